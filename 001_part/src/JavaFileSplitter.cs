@@ -1,0 +1,267 @@
+/// <summary>
+/// Splits converted Java text into one file per top-level class, interface or enum, each with the
+/// package and import lines in force at that point.
+/// </summary>
+internal static class JavaFileSplitter {
+    /// <summary>
+    /// With package folders on, "a.b" becomes "a" + sep + "b" + sep, with a trailing separator.
+    /// Otherwise the dotted name is returned unchanged.
+    /// </summary>
+    public static string HelperClassFolder {
+        get {
+            if (Options._g1520.Copyright_LorriVik_g1536) {
+                string folder = "";
+                string[] parts = AppCore.HelperClassPackageName.Split('.', System.StringSplitOptions.None);
+                for (int i = 0; i < parts.Length; i++) {
+                    folder = folder + parts[i] + System.IO.Path.DirectorySeparatorChar;
+                }
+                return folder;
+            }
+            return AppCore.HelperClassPackageName;
+        }
+    }
+    /// <summary>
+    /// Returns false on cancellation or an unmatched block, and otherwise whether any type
+    /// declaration was seen. Each file path written is appended to createdFiles, which is also used
+    /// to avoid name clashes.
+    /// </summary>
+    public static bool SplitIntoFiles(string code, string outputFolder, string packageRootFolder, System.Collections.Generic.List<string> createdFiles, System.Text.Encoding encoding) {
+        System.Text.StringBuilder pendingText = new System.Text.StringBuilder();
+        string trailingComment = "";
+        string line = "";
+        int lineIndex = -1;
+        System.Collections.Generic.List<string> lines = _g2208._g2223(code);
+        bool typeWritten = false;
+        bool hasPackage = false;
+        string packageName = "";
+        bool hasImports = false;
+        System.Collections.Generic.List<string> headerLines = new System.Collections.Generic.List<string>();
+        System.Collections.Generic.List<string> javaImports = new System.Collections.Generic.List<string>();
+        bool foundType = false;
+        string lastFileName = "";
+        // lineIndex starts at -1 and is pre-incremented, so a type block can move it to blockEnd
+        // and the loop resumes after the block.
+        while (lineIndex < lines.Count - 1) {
+            if (AppCore._g32) {
+                return false;
+            }
+            lineIndex++;
+            line = lines[lineIndex];
+            try {
+                trailingComment = "";
+                // Comment-only lines, preprocessor lines and lines of at most one non-blank
+                // character bypass parsing and go straight into pendingText.
+                if (line.Trim().Length > 1 && !_g2208._g2224(line, 0, Copyright_LorriVik_g331._g333, true, true) && !_g2208._g2224(line, 0, '#', true)) {
+                    Copyright_LorriVik_g331._g340(ref line, ref trailingComment);
+                    _g387._g389 = line;
+                    // A new package line resets the header, so types after it get only that
+                    // package's imports. The java.* imports are not cleared and carry over.
+                    if (_g2208._g2224(line, 0, "package ", true, true)) {
+                        typeWritten = false;
+                        headerLines.Clear();
+                        hasImports = false;
+                        headerLines.Add(line);
+                        hasPackage = true;
+                        packageName = line.TrimStart().Substring("package ".Length).Trim().TrimEnd(';');
+                        // Whitespace-only text collected before a header line is dropped so that
+                        // no blank lines come before the package or imports.
+                        if (pendingText.Length > 0 && string.IsNullOrWhiteSpace(pendingText.ToString())) {
+                            pendingText = new System.Text.StringBuilder();
+                        }
+                        continue;
+                    }
+                    if (!typeWritten && _g2208._g2224(line, 0, "import ", true, true)) {
+                        // Puts a blank line between the package line and the first import.
+                        if (hasPackage && !hasImports) {
+                            headerLines.Add("");
+                        }
+                        if (_g2208._g2224(line, 0, "import java.", true, true)) {
+                            javaImports.Add(line);
+                        } else {
+                            headerLines.Add(line);
+                        }
+                        hasImports = true;
+                        if (pendingText.Length > 0 && string.IsNullOrWhiteSpace(pendingText.ToString())) {
+                            pendingText = new System.Text.StringBuilder();
+                        }
+                        continue;
+                    }
+                    // This substring test is loose, so the checks below must still find a type
+                    // name before the line starts a new file.
+                    if (line.Contains("class ") || line.Contains("interface ") || line.Contains("enum ")) {
+                        foundType = true;
+                        string typeName;
+                        if (IsClassDeclaration(line)) {
+                            typeName = GetClassName(line);
+                        } else if (IsInterfaceDeclaration(line)) {
+                            typeName = GetInterfaceName(line);
+                        } else if (IsEnumDeclaration(line)) {
+                            typeName = GetEnumName(line);
+                        } else {
+                            typeName = "";
+                        }
+                        if (typeName.Length > 0) {
+                            bool opensBlock = _g422._g427(line, lines, lineIndex);
+                            if (!opensBlock && Options.Copyright_LorriVik_g1056._g1062) {
+                                // With this option, a '{' at the end of the line counts as opening
+                                // the block.
+                                opensBlock = _g2208._g2225(line, line.Length - 1, '{', true);
+                            }
+                            if (opensBlock) {
+                                int blockEnd = _g422._g428(lines, lineIndex);
+                                if (blockEnd == -1) {
+                                    return false;
+                                }
+                                System.Text.StringBuilder fileText = new System.Text.StringBuilder();
+                                foreach (string headerLine in headerLines) {
+                                    if (fileText.Length == 0) {
+                                        fileText.Append(headerLine);
+                                    } else {
+                                        fileText.Append("\r\n" + headerLine);
+                                    }
+                                }
+                                foreach (string javaImport in javaImports) {
+                                    if (fileText.Length == 0) {
+                                        fileText.Append(javaImport);
+                                    } else {
+                                        fileText.Append("\r\n" + javaImport);
+                                    }
+                                }
+                                // Header lines are written first, then java.* imports, then any
+                                // comments or text waiting above the type, then the type's lines
+                                // through blockEnd.
+                                if (headerLines.Count > 0 || javaImports.Count > 0) {
+                                    fileText.Append("\r\n");
+                                }
+                                typeWritten = true;
+                                if (pendingText.Length > 0) {
+                                    if (fileText.Length == 0) {
+                                        fileText.Append(pendingText.ToString());
+                                    } else {
+                                        fileText.Append("\r\n" + pendingText.ToString());
+                                    }
+                                    pendingText = new System.Text.StringBuilder();
+                                }
+                                for (int blockLine = lineIndex; blockLine <= blockEnd; blockLine++) {
+                                    string blockText = lines[blockLine];
+                                    if (fileText.Length == 0) {
+                                        fileText.Append(blockText);
+                                    } else {
+                                        fileText.Append("\r\n" + blockText);
+                                    }
+                                }
+                                if (!_g730._g739(fileText.ToString(), "\r\n")) {
+                                    fileText.Append("\r\n");
+                                }
+                                string basePath;
+                                if (packageName.Length > 0 && Options._g1520.Copyright_LorriVik_g1536) {
+                                    string packageFolder = "";
+                                    string[] packageParts = packageName.Split('.', System.StringSplitOptions.None);
+                                    for (int i = 0; i < packageParts.Length; i++) {
+                                        packageFolder = packageFolder + packageParts[i] + System.IO.Path.DirectorySeparatorChar;
+                                    }
+                                    basePath = packageRootFolder + System.IO.Path.DirectorySeparatorChar + packageFolder + typeName;
+                                } else {
+                                    basePath = outputFolder + System.IO.Path.DirectorySeparatorChar + typeName;
+                                }
+                                string fileName;
+                                int suffix = 0;
+                                // Duplicate type names get numeric suffixes, e.g. Foo.java,
+                                // Foo1.java, Foo2.java, checked only against createdFiles and not
+                                // against the disk.
+                                while (true) {
+                                    if (AppCore._g32) {
+                                        return false;
+                                    }
+                                    if (suffix == 0) {
+                                        fileName = basePath + _g42._g72;
+                                    } else {
+                                        fileName = basePath + suffix.ToString() + _g42._g72;
+                                    }
+                                    if (!createdFiles.Contains(fileName)) {
+                                        break;
+                                    }
+                                    suffix++;
+                                }
+                                lastFileName = fileName;
+                                createdFiles.Add(fileName);
+                                _g3019._g3029(lastFileName, fileText.ToString(), encoding);
+                                lineIndex = blockEnd;
+                                continue;
+                            }
+                        }
+                    }
+                }
+                if (pendingText.Length == 0) {
+                    pendingText.Append(line);
+                } else {
+                    pendingText.Append("\r\n" + line);
+                }
+                if (trailingComment.Length > 0) {
+                    pendingText.Append(" " + Copyright_LorriVik_g331._g333 + trailingComment);
+                    trailingComment = "";
+                }
+            } catch {
+                Copyright_LorriVik_g1661._g1684(pendingText, default(_g382));
+                pendingText.Append("\r\n" + _g387._g389);
+            }
+        }
+        // Text after the last type is appended to the last file written. If no file was written,
+        // it is dropped.
+        if (pendingText.Length > 0 && lastFileName.Length > 0) {
+            string remainder = "\r\n" + pendingText.ToString();
+            remainder += "\r\n";
+            _g3019._g3030(lastFileName, remainder, encoding);
+        }
+        return foundType;
+    }
+    private static bool IsClassDeclaration(string line) {
+        int position = _g2208._g2250(line, "class ", 0, true);
+        if (position > -1) {
+            // A "class " preceded by ':' is not treated as a declaration.
+            if (position == 0 || _g2208._g2265(line, position - 1) != ':') {
+                return true;
+            }
+        }
+        return false;
+    }
+    private static bool IsInterfaceDeclaration(string line) {
+        if (_g2208._g2250(line, "interface ", 0, true) > -1) {
+            return true;
+        }
+        return false;
+    }
+    private static bool IsEnumDeclaration(string line) {
+        if (_g2208._g2250(line, "enum ", 0, true) > -1) {
+            return true;
+        }
+        return false;
+    }
+    private static string GetClassName(string line) {
+        if (_g2208._g2250(line, "class ", 0, true) > -1) {
+            // The name starts one character past the keyword, e.g. "public class Foo {" gives a
+            // start index pointing at 'F'.
+            int start = _g2208._g2250(line, "class ", 0, true) + "class".Length + 1;
+            return _g1387.Copyright_LorriVik_g1396(line, start);
+        }
+        return "";
+    }
+    private static string GetInterfaceName(string line) {
+        if (_g2208._g2250(line, "interface ", 0, true) > -1) {
+            int start = _g2208._g2250(line, "interface ", 0, true) + "interface".Length + 1;
+            return _g1387.Copyright_LorriVik_g1396(line, start);
+        }
+        return "";
+    }
+    /// <summary>
+    /// For an enum, the name is the word before a ':' if there is one, or else the last word after
+    /// any trailing '{' is removed.
+    /// </summary>
+    private static string GetEnumName(string line) {
+        int colon = _g2208._g2247(line, ':', 0);
+        if (colon > -1) {
+            return _g1387._g1393(line, colon - 1);
+        }
+        return _g1387._g1393(line.TrimEnd('{'), -1);
+    }
+}

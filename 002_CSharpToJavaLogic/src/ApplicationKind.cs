@@ -1,0 +1,9 @@
+/// <summary>
+/// default(ApplicationKind) is Browser, value zero.
+/// </summary>
+public enum ApplicationKind
+{
+	Browser,
+	WindowsDesktop,
+	WindowsConsole
+}

@@ -1,0 +1,865 @@
+using System;
+using System.Collections.Generic;
+using CSharpToJavaConverter.TypeMethodsAndFields;
+using CSharpToJavaConverter.Utilities;
+
+namespace CSharpToJavaConverter.OOPMethods;
+
+internal static partial class CSharpToJavaOOP
+	{
+	public static bool IsValueType(string type)
+		{
+		switch (type)
+			{
+			// Includes Java names already substituted for .NET types, so the check works both
+			// before and after type conversion.
+			case "java.math.BigDecimal":
+			case "java.math.BigInteger":
+			case "java.util.Date":
+			case "System.UIntPtr":
+			case "java.time.LocalDateTime":
+			case "Guid":
+			case "System.Guid":
+			case "TimeSpan":
+			case "System.TimeSpan":
+			case "IntPtr":
+			case "System.IntPtr":
+			case "UIntPtr":
+				return true;
+			default:
+				return false;
+			}
+		}
+
+	// System.Object members supported by all classes.
+	private static bool IsObjectMemberName(string identifier)
+		{
+		return identifier switch
+			{
+			"CompareTo" or "Equals" or "GetHashCode" or "GetTypeCode" or "GetType" or "ToString" or "MemberwiseClone"
+				=> true,
+			_ => false
+			};
+		}
+
+	// Certain .NET method names must be modified to convert to Java.
+	private static bool IsMethodNameInCSharpNotJava(string identifier, string fullyQualifiedType)
+		{
+		switch (fullyQualifiedType)
+			{
+			case "System.Boolean":
+				switch (identifier)
+					{
+					case "Parse" or "TryParse" or "TrueString" or "FalseString":
+						return true;
+					default:
+						return false;
+					}
+			// All integral types share the same set of static members that need renaming.
+			case var value when value == "System.Byte" || value == "System.SByte" || value == "System.Int16" || value == "System.Int32" || value == "System.Int64" || value == "System.UInt16" || value == "System.UInt32" || value == "System.UInt64":
+				switch (identifier)
+					{
+					case "Parse" or "TryParse" or "MaxValue" or "MinValue":
+						return true;
+					default:
+						return false;
+					}
+			case var value when value == "System.Double" || value == "System.Single":
+				switch (identifier)
+					{
+					case "Parse" or "TryParse" or "IsInfinity" or "IsNaN" or "IsNegativeInfinity" or "IsPositiveInfinity" or "MaxValue" or "MinValue" or "Epsilon" or "NaN" or "NegativeInfinity" or "PositiveInfinity":
+						return true;
+					default:
+						return false;
+					}
+			case "System.Char":
+				switch (identifier)
+					{
+					case "Parse" or "IsControl" or "IsDigit" or "GetNumericValue" or "IsLetter" or "IsLetterOrDigit"
+						or "IsLower" or "ToLower" or "IsNumber" or "IsPunctuation" or "IsSeparator" or "IsSymbol" or "IsSurrogate"
+						or "IsUpper" or "ToUpper" or "IsWhiteSpace" or "GetUnicodeCategory" or "MaxValue" or "MinValue":
+						return true;
+					default:
+						return false;
+					}
+			default:
+				return false;
+			}
+		}
+
+	public static string GetPrimitiveFullyQualifiedName(string type)
+		{
+		// Maps Java or C# type names to the .NET type name; an unknown name gives an empty string.
+		return type switch
+			{
+			"String" => "System.String",
+			"float" => "System.Single",
+			"boolean" => "System.Boolean",
+			"double" => "System.Double",
+			"byte" => "System.Byte",
+			"sbyte" => "System.SByte",
+			"char" => "System.Char",
+			"java.math.BigDecimal" => "System.Decimal",
+			"java.math.BigInteger" => "System.Numerics.BigInteger",
+			"Object" => "System.Object",
+			"short" => "System.Int16",
+			"ushort" => "System.UInt16",
+			"int" => "System.Int32",
+			"uint" => "System.UInt32",
+			"long" => "System.Int64",
+			"ulong" => "System.UInt64",
+			_ => ""
+			};
+		}
+
+	public static void ConvertMiscellaneous(ref string csharpCode)
+		{
+		// The order of these conversions is fixed; each works on the text left by the one before.
+		_g1240(ref csharpCode);
+		Copyright_LorriVik_g1221(ref csharpCode);
+		_g1195(ref csharpCode);
+		ConvertHexToString(ref csharpCode);
+		_g1228(ref csharpCode);
+		_g1219(ref csharpCode);
+		Copyright_LorriVik_g1186(ref csharpCode);
+		_g1218(ref csharpCode);
+		}
+
+
+	// Converts hex to string.
+	private static void ConvertHexToString(ref string csharpCode)
+		{
+		int searchPosition = -1;
+		// Each search starts one past the previous match; after a replacement the search position
+		// may point into the new text, and "Integer.toHexString" does not contain the searched
+		// pattern, so it is not matched again.
+		while ((searchPosition = _g2208._g2247(csharpCode, ".ToString(\"x\")", searchPosition + 1, true)) > -1)
+			{
+			// Each loop checks this flag and stops early, leaving the text partly converted.
+			if (AppCore._g32)
+				return;
+
+			// This code only converts instances of ".ToString("x")".
+			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, _g1967.None);
+			_g350 type = Copyright_LorriVik_g2286._g2357(arg.Trim());
+			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
+			int closeParen = csharpCode.IndexOf(')', searchPosition);
+			switch (type)
+				{
+				case _g350.Int:
+					// Replaces the operand through the closing parenthesis of ToString, e.g.
+					// 'n.ToString("x")' becomes 'Integer.toHexString(n)'. Only int and long
+					// operands are converted; others stay.
+					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ")");
+					break;
+				case _g350.Long:
+					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ")");
+					break;
+				}
+			}
+
+		searchPosition = -1;
+		while ((searchPosition = _g2208._g2247(csharpCode, ".ToString(\"X\")", searchPosition + 1, true)) > -1)
+			{
+			if (AppCore._g32)
+				return;
+
+			// This code only converts instances of ".ToString("X")".
+			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, _g1967.None);
+			_g350 type = Copyright_LorriVik_g2286._g2357(arg.Trim());
+			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
+			int closeParen = csharpCode.IndexOf(')', searchPosition);
+			switch (type)
+				{
+				case _g350.Int:
+					// Java hex output is lowercase, so uppercase format "X" adds toUpperCase().
+					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ").toUpperCase()");
+					break;
+				case _g350.Long:
+					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ").toUpperCase()");
+					break;
+				}
+			}
+		}
+
+	private static void ConvertRelatedMethodCall(ref string javaCode, string methodBlock, ref int start, ref int end)
+		{
+		int openParen = javaCode.IndexOf('(', end);
+		if (openParen > -1)
+			{
+			int closeParen = _g305._g310(javaCode, openParen);
+			if (closeParen > -1)
+				{
+				int firstCharInCall = closeParen + 1;
+				// A call followed directly by end of text, ';' or ')' has no member access after
+				// it and needs no rewrite.
+				if (firstCharInCall == javaCode.Length || javaCode[firstCharInCall] == ';' || javaCode[firstCharInCall] == ')')
+					return;
+
+				string className, fieldName, fullyQualifiedExpression;
+				_g1969._g2010(methodBlock, out className, out fieldName, out fullyQualifiedExpression);
+				int oldStart = start;
+				_g2698 attributesObject = new _g2698(className, fieldName, fullyQualifiedExpression, new _g640(), false, Copyright_LorriVik_g1316.None);
+				int possibleMethodStart = -1;
+				_g2698._g2782(attributesObject, ref javaCode, true, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
+				// The rewrite may insert or remove text before the call, so end is shifted by the
+				// same change in start to keep the pair consistent.
+				end = end + (start - oldStart);
+				}
+			}
+		}
+
+	private static void ConvertUnrelatedMethodCall(ref string javaCode, string className, string methodName, ref int start, ref int end)
+		{
+		// Position just past ".method" assuming the name begins right after end and one separator
+		// character.
+		int firstCharInCall = end + methodName.Length + 1;
+		if (firstCharInCall == javaCode.Length || javaCode[firstCharInCall] == ';' || javaCode[firstCharInCall] == ')')
+			return;
+
+		int oldStart = start;
+		_g2698 attributesObject = new _g2698(className, "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
+		int possibleMethodStart = -1;
+		_g2698._g2782(attributesObject, ref javaCode, false, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
+		// Same shift as start so end still marks the same token after the rewrite.
+		end = end + (start - oldStart);
+		}
+
+	public static void FindCreatedInterfaces(string javaCode, int interfaceLevel, HashSet<_g1135> createdInterfaces)
+		{
+		// Unqualified generic and non-generic interface names are told apart only by
+		// interfaceLevel: above zero means generic, zero means non-generic.
+		if (javaCode == "System.IComparable" || javaCode == "IComparable")
+			createdInterfaces.Add(_g1135.Comparable);
+		#region Added Items
+		else if (javaCode == "System.IDisposable" || javaCode == "IDisposable")
+			createdInterfaces.Add(_g1135.Disposable);
+		else if (javaCode == "System.Collections.Generic.IEnumerable" || javaCode == "IEnumerable" && interfaceLevel > 0)
+			createdInterfaces.Add(_g1135.GenericEnumerable);
+		else if (javaCode == "System.Collections.IEnumerable" || javaCode == "IEnumerable" && interfaceLevel == 0)
+			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+		else if (javaCode == "System.Collections.Generic.IComparer" || javaCode == "IComparer" && interfaceLevel > 0)
+			createdInterfaces.Add(_g1135.GenericComparer);
+		else if (javaCode == "System.Collections.IComparer" || javaCode == "IComparer" && interfaceLevel == 0)
+			createdInterfaces.Add(_g1135.NonGenericComparer);
+		else if (javaCode == "System.Collections.Generic.IDictionary" || javaCode == "IDictionary" && interfaceLevel > 0)
+			{
+			// A dictionary also implies its collection and enumerable interfaces, so each base is
+			// recorded too; the set ignores duplicates.
+			createdInterfaces.Add(_g1135._g2783);
+			createdInterfaces.Add(_g1135.GenericCollection);
+			createdInterfaces.Add(_g1135.GenericEnumerable);
+			}
+		else if (javaCode == "System.Collections.IDictionary" || javaCode == "IDictionary" && interfaceLevel == 0)
+			{
+			createdInterfaces.Add(_g1135.NonGenericDictionary);
+			createdInterfaces.Add(_g1135.NonGenericCollection);
+			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			}
+		else if (javaCode == "System.Collections.Generic.IList" || javaCode == "IList" && interfaceLevel > 0)
+			{
+			createdInterfaces.Add(_g1135.GenericList);
+			createdInterfaces.Add(_g1135.GenericCollection);
+			createdInterfaces.Add(_g1135.GenericEnumerable);
+			}
+		else if (javaCode == "System.Collections.IList" || javaCode == "IList" && interfaceLevel == 0)
+			{
+			createdInterfaces.Add(_g1135.NonGenericList);
+			createdInterfaces.Add(_g1135.NonGenericCollection);
+			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			}
+		else if (javaCode == "System.Collections.Generic.ICollection" || javaCode == "ICollection" && interfaceLevel > 0)
+			{
+			createdInterfaces.Add(_g1135.GenericCollection);
+			createdInterfaces.Add(_g1135.GenericEnumerable);
+			}
+		else if (javaCode == "System.Collections.ICollection" || javaCode == "ICollection" && interfaceLevel == 0)
+			{
+			createdInterfaces.Add(_g1135.NonGenericCollection);
+			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			}
+		else if (javaCode == "System.Collections.Generic.ISet" || javaCode == "ISet" && interfaceLevel > 0)
+			{
+			createdInterfaces.Add(_g1135.GenericCollection);
+			createdInterfaces.Add(_g1135.GenericEnumerable);
+			}
+		#endregion
+		}
+
+	// Converts a Guid creation expression from C# to Java.
+	public static void ConvertGuidCreation(ref string csharpCode)
+		{
+		// Unqualified "Guid" is qualified first so a single search pattern covers both spellings.
+		if (_g398._g415("System") || _g387.Copyright_LorriVik_g396)
+			csharpCode = _g2208._g2243(csharpCode, "Guid", "System.Guid", true, true);
+
+		int guidCreationPosition = -1;
+		while ((guidCreationPosition = _g2208._g2250(csharpCode, "new System.Guid(", guidCreationPosition + 1, true)) > -1)
+			{
+			if (AppCore._g32)
+				return;
+
+			int openParen = csharpCode.IndexOf('(', guidCreationPosition);
+			// Find the matching close parenthesis.
+			int closeParen = _g305._g310(csharpCode, openParen);
+			if (closeParen > -1)
+				{
+				string argument = _g305._g307(csharpCode, openParen, closeParen);
+				// Only a single non-empty argument that passes the string check is converted,
+				// since UUID.fromString takes exactly one string; other Guid constructor forms are
+				// left as they are.
+				if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1 && Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
+					{
+					csharpCode = _g730._g735(csharpCode, guidCreationPosition, 1 + closeParen - guidCreationPosition,
+						"java.util.UUID.fromString(" + argument + ")");
+					}
+				}
+			}
+		}
+
+	// Converts a ThreadStart lambda expression to a method reference.
+	public static void ConvertThreadStart(ref string csharpCode, List<string> codeChunks, int chunkIndex)
+		{
+		// "new ThreadStart" is qualified only when the name resolves to
+		// System.Threading.ThreadStart.
+		if (Copyright_LorriVik_g2286._g2389("ThreadStart", "System.Threading.ThreadStart"))
+			csharpCode = _g2208._g2243(csharpCode, "new ThreadStart", "new System.Threading.ThreadStart", true, true);
+
+		int threadStartPosition = -1;
+		while ((threadStartPosition = _g2208._g2250(csharpCode, "new System.Threading.ThreadStart(", threadStartPosition + 1, true)) > -1)
+			{
+			if (AppCore._g32)
+				return;
+
+			int openParen = csharpCode.IndexOf('(', threadStartPosition);
+			// Find the matching close parenthesis.
+			int closeParen = _g305._g310(csharpCode, openParen);
+			if (closeParen > -1)
+				{
+				string argument = _g305._g307(csharpCode, openParen, closeParen);
+				if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1)
+					csharpCode = _g730._g735(csharpCode, threadStartPosition, 1 + closeParen - threadStartPosition, argument);
+				}
+			else /* Check for a lambda method chunk. */
+				{
+				// When the closing parenthesis is not on this line, the argument must be a lambda
+				// whose body starts on a following chunk.
+				if (!_g730._g739(csharpCode, "=>"))
+					continue;
+
+				int lambdaBlockStart = _g1969._g2023(codeChunks, chunkIndex + 1, true);
+				if (lambdaBlockStart <= -1 || !_g2208._g2224(codeChunks[lambdaBlockStart], 0, '{', true))
+					continue;
+				int lambdaBlockEnd = _g422._g428(codeChunks, lambdaBlockStart);
+				if (lambdaBlockEnd <= -1)
+					continue;
+
+				int lastLambdaLine;
+				int lambdaClosingParenPosition = codeChunks[lambdaBlockEnd].IndexOf('}');
+				// The lambda's closing parenthesis is either right after the "}" on the block's
+				// last line or first on the next non-empty line; anything else stops processing.
+				if (_g2208._g2263(codeChunks[lambdaBlockEnd], lambdaClosingParenPosition + 1) == ')')
+					{
+					lastLambdaLine = lambdaBlockEnd;
+					closeParen = codeChunks[lambdaBlockEnd].IndexOf(')', lambdaClosingParenPosition + 1);
+					}
+				else
+					{
+					// This assumes that the parenthesis is on the next non-empty line.
+					int lambdaParenNextLine = _g1969._g2023(codeChunks, lambdaBlockEnd + 1, true);
+					if (lambdaParenNextLine == -1)
+						return;
+					if (_g2208._g2224(codeChunks[lambdaParenNextLine], 0, ')', true))
+						{
+						lastLambdaLine = lambdaParenNextLine;
+						closeParen = codeChunks[lambdaParenNextLine].IndexOf(')');
+						}
+					else
+						return;
+					}
+
+				// Remove the close parenthesis.
+				codeChunks[lastLambdaLine] = codeChunks[lastLambdaLine].Remove(closeParen, 1);
+				// Remove the open parenthesis.
+				csharpCode = csharpCode.Remove(threadStartPosition, 1 + openParen - threadStartPosition);
+				}
+			}
+		}
+
+	// Certain .NET types have such different methods that they cannot be converted to Java.
+	public static bool IsTypeNotConvertibleToJava(string type)
+		{
+		switch (type)
+			{
+			case "System.IntPtr" or "IntPtr" or "System.UIntPtr" or "UIntPtr" or "System.Version" or "Version":
+				return true;
+			case "System.Windows.Forms.Cursor":
+				return true;
+			case "Cursor":
+				// The short names count as unconvertible only when they resolve to the framework
+				// type, unlike IntPtr and Version, which always count.
+				return Copyright_LorriVik_g2286._g2389(type, "System.Windows.Forms.Cursor");
+			case "System.Windows.Forms.HtmlDocument":
+				return true;
+			case "HtmlDocument":
+				return Copyright_LorriVik_g2286._g2389(type, "System.Windows.Forms.HtmlDocument");
+			case "System.Security.Principal.SecurityIdentifier":
+				return true;
+			case "SecurityIdentifier":
+				return Copyright_LorriVik_g2286._g2389(type, "System.Security.Principal.SecurityIdentifier");
+			default:
+				return false;
+			}
+		}
+
+	public static void ConvertLinqQuery(ref string csharpCode)
+		{
+		if (IsLinqQuerySyntax(csharpCode))
+			{
+			Copyright_LorriVik_g1661._g1683(_g382.NoEquivalentToLINQQuerySyntax);
+			return;
+			}
+
+		if (ContainsMethodSyntax(csharpCode))
+			ConvertLinqQueryMethodSyntax(ref csharpCode);
+		}
+
+	// Converts the C# method syntaxes to Java.
+	private static void ConvertLinqQueryMethodSyntax(ref string csharpCode)
+		{
+		foreach (string methodSyntax in _g1264)
+			{
+			int methodStart = -1;
+			while ((methodStart = _g2208._g2247(csharpCode, "." + methodSyntax + "(", methodStart + 1, true)) > -1)
+				{
+				if (AppCore._g32)
+					return;
+
+				// Matches that the check reports as empty are skipped and left unconverted.
+				if (Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(csharpCode, methodStart + 1).Length == 0)
+					continue;
+
+				int openParen = csharpCode.IndexOf('(', methodStart);
+				int closeParen = _g305._g310(csharpCode, openParen);
+				if (closeParen == -1)
+					return;
+				// Only chains are converted: the call must be followed by '.' and a known chained
+				// method that is itself invoked.
+				if (closeParen + 1 >= csharpCode.Length || _g2208._g2263(csharpCode, closeParen + 1) != '.')
+					continue;
+				string chainCall = _g1387._g1397(csharpCode, closeParen + 2);
+				if (chainCall.Length <= 0 || !_g1144.Contains(chainCall))
+					continue;
+
+				int methodInvocationFirstChar = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 2);
+				if (_g2208._g2263(csharpCode, methodInvocationFirstChar + chainCall.Length) != '(')
+					continue;
+
+				if (methodSyntax == "Where")
+					{
+					// Where becomes stream().filter, and the open parenthesis is searched again
+					// because the replacement changed positions.
+					csharpCode = _g730._g735(csharpCode, methodStart, ".Where".Length, ".stream().filter");
+					int filterStart = _g730.Copyright_LorriVik_g741(csharpCode, "filter", methodStart);
+					openParen = csharpCode.IndexOf('(', filterStart);
+					}
+				else if (methodSyntax == "OrderBy")
+					{
+					// OrderBy with a following chain becomes only stream(); its key selector
+					// argument is then handled by the chained call's rewrite.
+					csharpCode = _g730._g735(csharpCode, methodStart, ".OrderBy".Length, ".stream()");
+					openParen = csharpCode.IndexOf('(', methodStart);
+					}
+
+				closeParen = _g305._g310(csharpCode, openParen);
+				int nextExpression = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 1);
+				bool hasMethodChain = true;
+				do
+					{
+					switch (chainCall)
+						{
+						case "Aggregate":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "reduce");
+							break;
+						case "All":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "allMatch");
+							break;
+						case "Any":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "anyMatch");
+							break;
+						case "AsParallel":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "parallel");
+							break;
+						case "Average":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "average");
+							break;
+						case "Concat":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "concat");
+							break;
+						case "Count":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "count");
+							break;
+						case "Distinct":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "distinct");
+							break;
+						case "First":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "findFirst");
+							break;
+						case "ForEach":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "forEach");
+							break;
+						case "Max":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "max");
+							break;
+						case "Min":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "min");
+							break;
+						case "OrderBy":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "sorted");
+							break;
+						case "Select":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "map");
+							break;
+						case "Skip":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "skip");
+							break;
+						case "Sum":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "sum");
+							break;
+						case "Take":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "limit");
+							break;
+						case "ToArray":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "toArray");
+							break;
+						// ToDictionary without an argument list is left unchanged.
+						case "ToDictionary" when _g2208._g2263(csharpCode, nextExpression + chainCall.Length) != '(':
+							break;
+						case "ToDictionary":
+							int openParen2 = csharpCode.IndexOf('(', nextExpression + chainCall.Length);
+							int closeParen2 = _g305._g310(csharpCode, openParen2);
+							if (openParen2 == -1)
+								return;
+							string methodArg = _g305._g307(csharpCode, openParen2, closeParen2);
+							// Replaces "ToDictionary(args)" with
+							// "collect(Collectors.toMap(args))", keeping the original arguments.
+							csharpCode = _g730._g735(csharpCode, nextExpression, 1 + closeParen2 - nextExpression, "collect(Collectors.toMap(" + methodArg + "))");
+							break;
+						case "ToList":
+							int postCall = nextExpression + chainCall.Length;
+							// Only the empty-argument form is converted, since "ToList()" has a
+							// fixed length of 8 characters to replace.
+							if (!_g2208._g2224(csharpCode, postCall, "()", false, true))
+								// Avoid this case: ToList(list).
+								break;
+							csharpCode = _g730._g735(csharpCode, nextExpression, "ToList()".Length, "collect(Collectors.toList())");
+							break;
+						case "Where":
+							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "filter");
+							break;
+						}
+
+					int openParenPosition = csharpCode.IndexOf('(', nextExpression);
+					int closeParenPosition = _g305._g310(csharpCode, openParenPosition);
+					if (closeParenPosition == -1)
+						return;
+
+					// The loop continues while each call is followed by ".name(", walking the
+					// chain left to right after each replacement.
+					if (closeParenPosition + 1 < csharpCode.Length && _g2208._g2263(csharpCode, closeParenPosition + 1) == '.')
+						{
+						chainCall = _g1387._g1397(csharpCode, closeParenPosition + 2);
+						if (chainCall.Length == 0)
+							hasMethodChain = false;
+
+						nextExpression = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParenPosition + 2);
+						int startOfnextChainCall = nextExpression + chainCall.Length;
+						if (startOfnextChainCall == csharpCode.Length || _g2208._g2263(csharpCode, startOfnextChainCall) != '(')
+							hasMethodChain = false;
+						}
+					else
+						hasMethodChain = false;
+
+					if (AppCore._g32)
+						return;
+					}
+				while (hasMethodChain);
+				}
+			}
+		}
+
+	private static bool ContainsMethodSyntax(string csharpCode)
+		{
+		return _g2208._g2247(csharpCode, ".Where(", 0, true) > -1 || _g2208._g2247(csharpCode, ".Distinct(", 0, true) > -1 || _g2208._g2247(csharpCode, ".OrderBy(", 0, true) > -1 || _g2208._g2247(csharpCode, ".OrderByDescending(", 0, true) > -1 || _g2208._g2247(csharpCode, ".ThenBy(", 0, true) > -1 || _g2208._g2247(csharpCode, ".ThenByDescending(", 0, true) > -1;
+		}
+
+	private static bool IsLinqQuerySyntax(string csharpCode)
+		{
+		int queryStart = _g2208._g2250(csharpCode, "from", 0, true);
+		if (queryStart > -1)
+			{
+			int fromKeywordLength = queryStart + "from".Length;
+			if (fromKeywordLength < csharpCode.Length)
+				{
+				// "from" followed by '(', '.' or '{' is a call, member access or block, not the
+				// start of a query.
+				switch (_g2208._g2263(csharpCode, fromKeywordLength))
+					{
+					case '(':
+					case '.':
+					case '{':
+						break;
+					default:
+						// A query is reported only if "from" does not match any of these other
+						// checks on the identifier.
+						if (!_g2838._g2490.Copyright_LorriVik_g1916("from") && !_g2838._g2490._g1922("from") && !_g2838._g2490._g589("from") && !_g2838._g2490._g1934("from"))
+							return true;
+
+						break;
+					}
+				}
+			}
+
+		return false;
+		}
+
+	// Converts Guid to string in C# to Java.
+	public static void ConvertGuidToString(ref string csharpCode)
+		{
+		int searchPosition = -1;
+		while ((searchPosition = _g2208._g2247(csharpCode, ".toString()", searchPosition + 1, true)) > -1)
+			{
+			if (AppCore._g32)
+				return;
+
+			if (_g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, _g1967.None) is { Length: > 0 } operatorExpression)
+				{
+				string operand = _g1969._g2042(operatorExpression.Trim());
+				if (_g2208.Copyright_LorriVik_g2226(operand) || _g2208._g2229(operand) || _g1737._g1740(operand))
+					{
+					// Position just past ".toString()", so the replaced span runs from the operand
+					// start to the end of the call.
+					int length = searchPosition + ".toString()".Length;
+					int start = _g730.Copyright_LorriVik_g746(csharpCode, operatorExpression, searchPosition);
+					csharpCode = _g730._g735(csharpCode, start, length - start, "String.valueOf(" + operand + ")");
+					}
+				}
+			}
+		}
+
+	// Masks an unsigned source value that is assigned to a wider signed type.
+	public static bool ApplyUnsignedConversionMask(_g350 typeSyntaxKindOfRightType, ref string rightOperand)
+		{
+		if (!Options._g1520.Copyright_LorriVik_g1526)
+			return false;
+
+		if (typeSyntaxKindOfRightType == _g350.Short || typeSyntaxKindOfRightType == _g350.Int || typeSyntaxKindOfRightType == _g350.Long)
+			{
+			// Operands already containing '&' are assumed masked and skipped so a mask is never
+			// applied twice; a conversion function or type argument also disables masking.
+			if (rightOperand.IndexOf('&') == -1 && !_g1737._g1740(rightOperand) && Copyright_LorriVik_g2286._g133(rightOperand, out string leftType, out string fullyQualifiedLeftTypeArgument, out string integerConversionFunction, false, false) && fullyQualifiedLeftTypeArgument.Length == 0 && integerConversionFunction.Length == 0)
+				{
+				_g350 sourceType = Copyright_LorriVik_g2286._g2349(leftType);
+				string mask = "";
+				// A mask is needed only when the target type is wider than the unsigned source,
+				// e.g. ushort into int or long but not into short.
+				if (sourceType == _g350.Byte)
+					mask = _g1459._g1489(_g1458.UnsignedByte);
+				else if (sourceType == _g350.UnsignedShort && (typeSyntaxKindOfRightType == _g350.Int || typeSyntaxKindOfRightType == _g350.Long))
+					mask = _g1459._g1489(_g1458.UnsignedShort);
+				else if (sourceType == _g350.UnsignedInt && typeSyntaxKindOfRightType == _g350.Long)
+					mask = _g1459._g1489(_g1458.UnsignedInt);
+
+				const string castQualified = "(short)(";
+				const string cast = "(";
+				if (mask.Length > 0)
+					{
+					// Short targets need a (short) cast because in Java the result of '&' is at
+					// least int, e.g. "(short)(b & mask)".
+					rightOperand = (typeSyntaxKindOfRightType == _g350.Short ? castQualified : cast) + rightOperand + " & " + mask + ")";
+					return true;
+					}
+				}
+			}
+
+		return false;
+		}
+
+	public static void WarnOnUnsignedTypes(string csharpCode)
+		{
+		if (_g2208._g2250(csharpCode, "byte", 0, true) > -1 || _g2208._g2250(csharpCode, "ushort", 0, true) > -1 || _g2208._g2250(csharpCode, "uint", 0, true) > -1 || _g2208._g2250(csharpCode, "ulong", 0, true) > -1 || _g2208._g2250(csharpCode, "Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "UShort", 0, true) > -1 || _g2208._g2250(csharpCode, "UInteger", 0, true) > -1 || _g2208._g2250(csharpCode, "ULong", 0, true) > -1)
+			{
+			// "Byte.SIZE" suppresses this first warning, but the later System.Byte check can still
+			// report it.
+			if (!csharpCode.Contains("Byte.SIZE"))
+				{
+				Copyright_LorriVik_g1661._g1683(_g382.Copyright_LorriVik_g1486);
+				return;
+				}
+			}
+
+		if (_g2208._g2250(csharpCode, "System.Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt64", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt64", 0, true) > -1)
+			Copyright_LorriVik_g1661._g1683(_g382.Copyright_LorriVik_g1486);
+		}
+
+	// Creates conversions for use with certain types.
+	public static void ConvertAdditionalOperatorItems(
+		ref string javaCode,
+		string operand,
+		bool operandsSwapped,
+		ref int operandStart,
+		ref int operandEnd,
+		string fullyQualifiedType,
+		string javaTypeName,
+		bool checkCastOperand,
+		out bool operandReplacedByType)
+		{
+		operandReplacedByType = false;
+		string methodName = "";
+		int methodNameStart = -1;
+		int operandPosition = -1;
+		int operandLength = -1;
+		string operandText = "";
+		bool isCastOperand = false;
+
+		if (operandEnd < javaCode.Length)
+			{
+			/* Check for object field or method, e.g., "myDateTime.Date" and "myDateTime.ToString()". */
+			if (javaCode[operandEnd] == '.')
+				{
+				if (operandsSwapped) /* This handles cases with method calls/casts with the format: "methodCallOrCast.property". */
+					{
+					// With swapped operands the operand ends in a call or cast, so the member name
+					// is read after the closing parenthesis and its dot.
+					if (javaCode[operandEnd - 1] == ')')
+						{
+						int closeParenPos = operandEnd - 1;
+						if (_g305.Copyright_LorriVik_g311(javaCode, closeParenPos) > -1)
+							methodName = _g1387.Copyright_LorriVik_g1396(javaCode, closeParenPos + 2);
+						}
+					}
+				else
+					methodName = _g1387.Copyright_LorriVik_g1396(javaCode, operandStart + operand.Length + 1);
+
+				methodNameStart = operandEnd + 1;
+				operandPosition = operandStart;
+				operandLength = operand.Length;
+				operandText = operand;
+				}
+			else if (checkCastOperand && operandStart > 0 && _g2208._g2265(javaCode, operandStart - 1) == '(')
+				{
+				int openParenPosition = javaCode.LastIndexOf('(', operandStart - 1);
+				// A parenthesis preceded by an identifier character is a method call, not a cast
+				// or grouping, and is skipped.
+				if (openParenPosition <= 0 || !_g1387._g1389(_g2208._g2265(javaCode, openParenPosition - 1)))
+					{
+					int matchingParen = _g305._g310(javaCode, openParenPosition);
+					if (matchingParen > -1 && matchingParen < javaCode.Length - 1 && javaCode[matchingParen + 1] == '.')
+						{
+						// Check if a cast operation is in between the field or method call, e.g., "((double)(Value)).CompareTo(USD.Value)".
+						char operatorChar = _g2208._g2263(javaCode, operandEnd);
+						switch (operatorChar)
+							{
+							case '&' : case '+' : case '-' : case '|':
+								int operatorCharPosition = javaCode.IndexOf(operatorChar, operandEnd);
+								// The right-hand side of the operator up to the matching
+								// parenthesis must pass the value check before the whole
+								// parenthesized expression is treated as the operand.
+								if (_g1737._g1742(javaCode.Substring(operatorCharPosition + 1, matchingParen - operatorCharPosition - 1).Trim()))
+									{
+									methodName = _g1387.Copyright_LorriVik_g1396(javaCode, matchingParen + 2);
+									methodNameStart = matchingParen + 2;
+									operandPosition = openParenPosition;
+									operandLength = 1 + matchingParen - openParenPosition;
+									operandText = javaCode.Substring(openParenPosition, operandLength);
+									isCastOperand = true;
+									}
+								break;
+							}
+						}
+					}
+				}
+			}
+
+		if (methodName.Length == 0)
+			return;
+
+		bool isObjectMember = IsObjectMemberName(methodName);
+		// Object members are checked first so a name like "Equals" is never treated as a
+		// type-specific static member.
+		bool methodNameIsInCSharpNotJava = !isObjectMember && IsMethodNameInCSharpNotJava(methodName, fullyQualifiedType);
+
+		if (isObjectMember && methodName == "ToString")
+			{
+			int openParen = javaCode.IndexOf('(', methodNameStart);
+			if (openParen > -1)
+				{
+				string arguments = _g305._g307(javaCode, openParen);
+				if (arguments.Length > 0)
+					{
+					List<string> argumentList = _g2208._g2244(arguments, ',', false);
+					// A ToString call whose first argument passes the format check is left for
+					// other handling; note argumentList is never empty here because arguments is
+					// non-empty.
+					if (argumentList.Count < 3 && _g1247(argumentList[0].Trim()))
+						return;
+					}
+				else
+					{
+					int postCall = methodNameStart + methodName.Length;
+					if (_g2208._g2224(javaCode, postCall, "()", false, true))
+						{
+						int closeParen = javaCode.IndexOf(')', postCall);
+						// Rewrite "x.ToString()" as "String.valueOf(x)" and move operandStart and
+						// operandEnd back onto the operand so callers keep valid positions after
+						// the text length changes.
+						javaCode = _g730._g735(javaCode, operandStart, 1 + closeParen - operandStart, "String.valueOf(" + operand + ")");
+						operandStart = _g2208._g2250(javaCode, operand, operandStart, true);
+						operandEnd = operandStart + operand.Length;
+						return;
+						}
+					}
+				}
+			}
+
+		if (isObjectMember)
+			{
+			if (methodName == "CompareTo")
+				javaCode = _g730._g735(javaCode, operandEnd, ".CompareTo".Length, ".compareTo");
+
+			int insert;
+			if (operandText.StartsWith('(') && _g305._g310(operandText, 0) == operandText.Length - 1)
+				{
+				// A fully parenthesized cast operand already supplies the constructor's
+				// parentheses, so only "(new T" is prepended and one closing parenthesis is
+				// appended.
+				javaCode = _g730._g735(javaCode, operandPosition, operandLength, "(new " + javaTypeName + operandText + ")");
+				// The shift in operand positions must match the text inserted before the operand;
+				// here it is "(new " plus the type name, with no extra parenthesis.
+				insert = "(new ".Length + javaTypeName.Length;
+				}
+			else
+				{
+				javaCode = _g730._g735(javaCode, operandPosition, operandLength, "(new " + javaTypeName + "(" + operandText + "))");
+				// One more character than the parenthesized case because "(" is inserted before
+				// the operand as well.
+				insert = "(new ".Length + javaTypeName.Length + "(".Length;
+				}
+
+			// Both bounds move by the same amount since the operand text itself is unchanged, only
+			// wrapped.
+			operandStart = operandStart + insert;
+			operandEnd = operandEnd + insert;
+			return;
+			}
+
+		if (methodNameIsInCSharpNotJava && !isCastOperand)
+			{
+			// Replacing the operand with the Java type name turns an instance access such as
+			// "x.MaxValue" into a static access on the type; isCastOperand is excluded because the
+			// replaced span would be the whole cast expression.
+			javaCode = _g730._g735(javaCode, operandPosition, operandLength, javaTypeName);
+			operandReplacedByType = true;
+			}
+		}
+	}

@@ -1,0 +1,833 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using static CSharpToJavaLogic.AppCore;
+
+namespace CSharpToJavaLogic
+{
+	internal sealed class EnumConverter
+	{
+		public EnumConverter Clone
+		{
+			get
+			{
+				EnumConverter clone = (EnumConverter) this.MemberwiseClone();
+				// The member-value map is copied so the clone and the original can record members
+				// independently; the other fields are strings and bools, which MemberwiseClone
+				// already separates.
+				clone._memberValues = _g767._g644<string, string>(_memberValues);
+				return clone;
+			}
+		}
+
+		public void EndEnum(string line, System.Text.StringBuilder output)
+		{
+			// The closing text is written before the per-enum state is reset, because the writer
+			// reads the name, underlying type and flags values that are cleared below.
+			_g1459._g1475(output, line, _name, _underlyingType, _hasAssignedValue, _isFlags);
+			
+			// Resetting every field here means the next BeginEnum starts from an empty member map
+			// and no previous value, so values never leak from one enum into the next.
+			_name = "";
+			_hasAssignedValue = false;
+			_lastValue = "";
+			_memberValues.Clear();
+			_isFlags = false;
+			_underlyingType = "";
+		}
+
+		public void BeginEnum(ref string line, ElvaLin_g2601 context, _g2539 attributes)
+		{
+			_name = _g938.ElvaLin_g981(line);
+			_isFlags = attributes._g2547;
+			_hasAssignedValue = false;
+			_lastValue = "";
+			_g1459._g1469(_name);
+			
+			_g2663._g2668(ref line, _g2813._g2490._g1862, true);
+
+			// Everything after the first colon is taken as the underlying type, e.g. "enum Color :
+			// byte" gives "byte" and leaves "enum Color " on the line.
+			int nextOpenParen = line.IndexOf(':');
+
+			if(nextOpenParen > -1)
+			{
+				_underlyingType = line.Substring(nextOpenParen + 1).Trim();
+				ElvaLin_g1136._g1270(_underlyingType);
+				line = line.Substring(0, nextOpenParen);
+			}
+			else
+			{
+				_underlyingType = "";
+			}
+
+			_g2663._g2673(ref line);
+			
+			// A flags enum has a rewrite applied to its declaration line here, and its members are
+			// later emitted as static final instances rather than enum constants.
+			if(_isFlags)
+			{
+				line = _g2208._g2243(line, _g438._g452, _g438._g445, false, true);
+			}
+			
+			// The block is pushed with the leading whitespace of the declaration so the closing
+			// brace can be matched to this enum.
+			context._g2612.Push(new _g2528(_g2527.EnumBlock, _g2208._g2219(line)));
+
+			// The rename is applied after the block is pushed, so the pushed entry takes its
+			// indentation from the line before the name is replaced.
+			if(_g1400._g1440(_name, out string replacementName))
+			{
+				line = _g2208._g2243(line, _name, replacementName, false, true);
+			}
+		}
+		
+		private string _name = "";
+		private bool _isFlags;
+		private bool _hasAssignedValue;
+		private string _underlyingType = "";
+		private Dictionary<string, string> _memberValues = new Dictionary<string, string>();
+		private string _lastValue = "";
+
+		public void ConvertMemberLine(ref string line, System.Text.StringBuilder output, List<string> lines, int lineIndex, _g2539 attributes, ref string trailingComment, out bool handled)
+		{
+			handled = false;
+
+			// Blank lines and lone braces are left unhandled so the caller writes them unchanged.
+			if(!String.IsNullOrWhiteSpace(line) && (line.Trim() != "{") && (line.Trim() != "}"))
+			{
+				string leadingWhitespace = _g2208._g2219(line);
+
+				ElvaLin_g1136._g1270(line);
+
+				ElvaLin_g1661.ElvaLin_g1676(output);
+
+				bool hasAssignment = (line.IndexOf('=') > -1);
+
+				// A member with no value that ends in a comma still counts as part of an assigned
+				// enum when any later member before the closing brace has an '=', so a leading
+				// unassigned member gets an explicit 0.
+				if((hasAssignment == false) && line.EndsWith(','))
+				{
+					for(int j = lineIndex + 1; j < lines.Count; j++)
+					{
+						if(lines[j].TrimStart().IndexOf('}') > -1)
+						{
+							break;
+						}
+
+						if(lines[j].IndexOf('=') > -1)
+						{
+							hasAssignment = true;
+							break;
+						}
+					}
+				}
+
+				
+				int nextLineIndex = _g1969._g2023(lines, lineIndex + 1, true);
+				bool nextLineIsCloseBrace;
+				// Knowing whether the next significant line closes the enum decides below whether
+				// the constant list is terminated with a semicolon.
+				if(_g2208._g2224(lines[nextLineIndex], 0, '}', true))
+				{
+					nextLineIsCloseBrace = true;
+				}
+				else
+				{
+					nextLineIsCloseBrace = false;
+				}
+				
+				bool isSingleMember;
+				_g909._g928(ref line, out isSingleMember);
+				
+				if(attributes._g2540)
+				{
+					output.Append("\r\n" + leadingWhitespace + "@Deprecated");
+				}
+
+				// One source line may declare several members separated by commas, e.g. "A, B = 4,
+				// C" gives three entries.
+				List<string> dec_list = _g2208._g2244(line, ',', false); // handles multiple declarations
+
+				for(int d = 0; d < dec_list.Count; d++)
+				{
+					string singleDec = dec_list[d].Trim();
+
+					if(singleDec.Length == 0)
+					{
+						continue;
+					}
+
+					// A member may carry its own attributes; only the deprecation attribute is
+					// turned into an annotation, and any other attribute text is reported through
+					// the attributes notice.
+					if(singleDec.StartsWith('['))
+					{
+						_g2539 memberAttributes;
+						string attribTag;
+						_g2663._g2675(ref singleDec, out memberAttributes, out attribTag);
+
+						if(memberAttributes._g2540)
+						{
+							output.Append("\r\n" + leadingWhitespace + "@Deprecated");
+						}
+
+						if(memberAttributes.ElvaLin_g2546.Length > 0)
+						{
+							ElvaLin_g1661._g1683(_g382.Attributes);
+							ElvaLin_g1661.ElvaLin_g1676(output);
+							ElvaLin_g1661._g1675();
+						}
+					}
+						
+					string member = _g1387.ElvaLin_g1396(singleDec, 0);
+					
+					// The original member name is kept as the map key so later value expressions
+					// that refer to it by its source name still resolve after a rename.
+					string displayMember = member;
+					if(_g1400._g1450(member, out string renamedMember))
+					{
+						member = renamedMember;
+					}
+						
+					int memberAssignmentIndex = singleDec.IndexOf('=');
+						
+					string memberEnum;
+						
+					if(memberAssignmentIndex > -1)
+					{
+						_lastValue = singleDec.Substring(memberAssignmentIndex + 1).TrimStart();
+							
+						// Earlier member names in the value expression are replaced by their
+						// recorded values; "Prev + 1" and "Prev+1" are instead replaced by the
+						// incremented value, e.g. with Prev recorded as "4", "Prev + 1" becomes
+						// the incremented form of "4".
+						foreach(string currentMemberName in _memberValues.Keys)
+						{
+							if((_lastValue == (currentMemberName + " + 1")) || (_lastValue == (currentMemberName + "+1")))
+							{
+								_lastValue = _g1737.ElvaLin_g1776(_memberValues[currentMemberName]);
+							}
+							else
+							{
+								_lastValue = _g2208._g2243(_lastValue, currentMemberName, _memberValues[currentMemberName], true, true);
+							}
+						}
+
+						_g2663._g2679(ref _lastValue);
+
+						if(_isFlags)
+						{
+							// Flags members become constructor calls on the enum class, so each
+							// one is a complete statement ending in a semicolon.
+							memberEnum = "public static final " + _name + " " + member + " = new " + _name + "(" + _lastValue + ")";
+						}
+						else
+						{
+							if(_underlyingType.Length > 0)
+							{
+								// With a declared underlying type, the value is converted as an
+								// expression of that type before being passed to the constructor.
+								_g2785 typeConverter = new _g2785(_underlyingType, "", "");
+								typeConverter.ElvaLin_g2796(ref _lastValue, "", true, false);
+							}
+							memberEnum = member + "(" + _lastValue + ")";
+						}
+						
+						_hasAssignedValue = true;
+					}
+					else if(hasAssignment && (_hasAssignedValue == false))
+					{
+						_lastValue = "0";
+						memberEnum = member + "(0)";
+						_hasAssignedValue = true;
+					}
+					else if(_lastValue.Length > 0) // if there was a previous declaration that was assigned a value
+					{
+						string memberAssignment = _g1737.ElvaLin_g1776(_lastValue);
+						memberEnum = member + "(" + memberAssignment + ")";
+						_lastValue = memberAssignment;
+					}
+					else
+					{
+						memberEnum = member;
+					}
+
+					// TryAdd keeps the first value seen for a name, so a repeated member name does
+					// not overwrite the earlier entry or throw.
+					_memberValues.TryAdd(displayMember, _lastValue);
+						
+					if(_g1400._g1434 != _g1399.None)
+					{
+						int parenIndex = -1;
+						_g2838._g2490._g2863(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
+						_g2838._g2490._g2858(ref memberEnum, _name);
+					}
+						
+					if(_isFlags)
+					{
+						output.Append("\r\n" + leadingWhitespace + memberEnum + ";");
+					}
+					else if(d < dec_list.Count - 1)
+					{
+						output.Append("\r\n" + leadingWhitespace + memberEnum + ",");
+					}
+					else
+					{
+						output.Append("\r\n" + leadingWhitespace + memberEnum);
+					}
+				}
+
+				// A Java enum's constant list needs a semicolon before the closing brace; flags
+				// members already end with one.
+				if(nextLineIsCloseBrace && (_isFlags == false))
+				{
+					output.Append(';');
+				}
+					
+				// The trailing comment is consumed here so the caller does not write it a second
+				// time.
+				if(trailingComment.Length > 0)
+				{
+					output.Append(" " + ElvaLin_g331._g333 + trailingComment);
+					trailingComment = "";
+				}
+
+				handled = true;
+			}
+		}
+	}
+
+	/// <summary>
+	/// One instance per interface that declares the same method, so a single Java method can pick
+	/// the implementation by the runtime type.
+	/// </summary>
+	internal sealed class InterfaceMethodDispatcher
+	{		
+		private readonly string _methodName;
+		private readonly string _interfaceName;
+		private bool _isWritten;
+
+		public InterfaceMethodDispatcher(string methodName, string interfaceName)
+		{
+			_methodName = methodName;
+			_interfaceName = interfaceName;
+		}
+		
+		public static void WriteDispatchMethod(string declarationLine, IReadOnlyList<ElvaLin_g2806> parameters, System.Text.StringBuilder output, List<InterfaceMethodDispatcher> implementations)
+		{
+			// A dispatch method is written only when at least two interfaces share the method, and
+			// only once per group; the first entry's flag stands for the whole group because every
+			// entry is marked together below.
+			if((implementations != null) && (implementations.Count > 1) && (implementations[0]._isWritten == false))
+			{
+				string bases = "";
+
+				// The arguments forwarded to each implementation are the parameter names joined by
+				// ", ", e.g. "a, b".
+				if(parameters != null)
+				{
+					for(int i = 0; i < parameters.Count; i++)
+					{
+						if(i > 0)
+						{
+							bases += ", ";
+						}
+						bases += parameters[i]._name;
+					}
+				}
+
+				string methodDeclaration = declarationLine;
+				methodDeclaration = _g2208._g2243(methodDeclaration, "java.util.", "", true, true);
+				methodDeclaration = _g2208._g2243(methodDeclaration, _g438._g475, _g438._g475 + " " + _g438.ElvaLin_g456, false, true);
+					
+				// Void methods forward the call as a statement; others return its result.
+				bool isVoid = _g2208._g2250(methodDeclaration, _g438._g493, 0, true) > -1;
+				string leadingWhitespace = _g2208._g2219(declarationLine);
+
+				output.Append("\r\n" + methodDeclaration);
+				output.Append("\r\n" + leadingWhitespace + "{");
+
+				for(int i = 0; i < implementations.Count; i++)
+				{
+					if(i == 0)
+					{
+						// Each branch calls a method named interface plus underscore plus method,
+						// e.g. "IFoo_Run(a, b)".
+						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + "if (this instanceof " + implementations[i]._interfaceName + ")");
+					}
+					else
+					{
+						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + "else if (this instanceof " + implementations[i]._interfaceName + ")");
+					}
+
+					if(isVoid == true)
+					{
+						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + _g2412._g2427 + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
+					}
+					else
+					{
+						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + _g2412._g2427 + _g438._g478 + " " + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
+					}
+
+					implementations[i]._isWritten = true;
+				}
+
+				// A type that matches none of the interfaces gets an UnsupportedOperationException
+				// instead of falling through.
+				output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + "else");
+				output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + _g2412._g2427 + "throw new UnsupportedOperationException(\"No interface found.\");");
+				output.Append("\r\n" + leadingWhitespace + "}");
+				output.Append("\r\n");
+			}
+		}
+	}
+
+	public static class FinalPass
+	{
+		internal const string TempPrivatePrefix = "tempDorbevoPrivatePrefix";
+
+		public static string Execute(string code, string fileName, bool skipLineLimit = false)
+		{
+			int statementStart = Environment.TickCount;
+			System.Text.StringBuilder output = new System.Text.StringBuilder(code.Length);
+
+			List<string> lines = _g2208._g2223(code);
+			
+			string originalWhitespace = "";
+			bool awaitingClose = false;
+			int foreachAssignedVarCount = 0;
+			
+			bool isLogToFile = _g1092._g1103;
+
+			int lineIndex = -1;
+
+			// lineIndex is advanced at the top of the loop because callees below take it by ref
+			// and may consume further lines.
+			while(lineIndex < lines.Count - 1)
+			{
+				// A cancellation request abandons the whole file and returns an empty result.
+				if(AppCore._g32)
+				{
+					return "";
+				}
+
+				lineIndex++;
+
+				int originalLineIndex = lineIndex;
+				string currentLine = lines[lineIndex];
+				
+				// Lines replaced by "ignore" in earlier passes were already merged elsewhere and
+				// produce no output.
+				if(currentLine == "ignore")
+				{
+					continue;
+				}
+							
+				if(isLogToFile)
+				{
+					_g1092._g1107(currentLine, "FinalPass.Execute", fileName, false);
+				}
+
+				ElvaLin_g1661._g1675();
+
+				bool lineStartsWithAwaitingClose = false;
+				string leadingComment = "";
+
+				try
+				{
+					bool isDocCommentComplete = false;
+					bool isLineComplete = false;
+															
+					if(String.IsNullOrWhiteSpace(currentLine) == false)
+					{
+						_g387._g390 = currentLine;
+						if(currentLine.Trim().Length > 1)
+						{
+							// When the previous line left a comment open, this line is appended
+							// without a line break so the comment continues where it stopped.
+							if(awaitingClose == true)
+							{
+								lineStartsWithAwaitingClose = true;
+								awaitingClose = false;
+							}
+
+							bool isMultiLineCommentLine;
+							_g1018._g1040(ref currentLine, out originalWhitespace, out isMultiLineCommentLine, out awaitingClose);
+
+							if(isMultiLineCommentLine)
+							{
+								isLineComplete = true;
+							}
+							else
+							{
+								_g2192._g2195(ref currentLine);
+
+								if(_g2208._g2224(currentLine, 0, ElvaLin_g331._g333, true, true))
+								{
+									// A doc comment line that is to be merged into neighbouring
+									// lines is skipped here.
+									if(_g1018._g1037(lines, currentLine, lineIndex))
+									{
+										continue;
+									}
+																
+									isDocCommentComplete = true;
+									_g1459._g1484(ref currentLine);
+																			
+									currentLine = currentLine.Replace(ElvaLin_g331._g333 + "Dorbevo_doc_comment_start", "/**");
+									currentLine = currentLine.Replace(ElvaLin_g331._g333 + "Dorbevo_doc_comment_body", "");
+									currentLine = currentLine.Replace(ElvaLin_g331._g333 + "Dorbevo_doc_comment_end", "*/");
+
+									_g1865._g1870(ref currentLine, ref leadingComment);
+								}
+								else
+								{
+									if((skipLineLimit == false) && _g387._g392)
+									{
+										// The line count is only checked outside the skip option;
+										// once the limit is reached the notice is written and
+										// conversion stops.
+										if(AppCore._g23(++foreachAssignedVarCount))
+										{
+											AppCore._g24(output);
+											break;
+										}
+									}
+														
+									ElvaLin_g331._g340(ref currentLine, out leadingComment);
+																
+									_g387._g389 = currentLine;
+										
+									_g1400._g1410(ref currentLine);
+									// The readonly collection placeholders become the List and Map
+									// interfaces.
+									currentLine = _g2208._g2243(currentLine, "java.util.ArrayList_readonly".Replace("java.util.", ""), "List", true, true);
+									currentLine = _g2208._g2243(currentLine, "java.util.HashMap_readonly".Replace("java.util.", ""), "Map", true, true);
+
+									// Annotations and the package line are kept as they are apart
+									// from trimming trailing space, skipping every rewrite that
+									// follows.
+									if((_g2208._g2224(currentLine, 0, "@Deprecated", true, true)) || (_g2208._g2224(currentLine, 0, "@WebService", true, true)) || (_g2208._g2224(currentLine, 0, "@WebMethod", true, true)) || (_g2208._g2224(currentLine, 0, "package ", true, true)))
+									{
+										currentLine = _g2208._g2272(currentLine);
+										isLineComplete = true;
+									}
+									else
+									{
+										currentLine = _g2208.ElvaLin_g2241(currentLine, "=>", "->", true, true);
+										_g1459._g1503(ref currentLine);
+										currentLine = _g2208._g2243(currentLine, _g438._g492 + " ", "", false, true);
+
+										if(_g2208._g2250(currentLine, _g438._g472, 0, true) > -1)
+										{	
+											// The keyword found here is removed and replaced by a
+											// separate @Override line unless the option suppresses
+											// it.
+											currentLine = _g2208._g2243(currentLine, _g438._g472 + " ", "", false, true);
+											
+											if(Options._g1290._g1312 == false)
+											{
+												output.Append("\r\n" + _g2208._g2272(_g2208._g2219(currentLine) + "@Override"));
+											}
+										}
+
+										_g1274.ElvaLin_g1286(ref currentLine);
+										_g1459.ElvaLin_g1481(ref currentLine);
+										_g1459._g1480(ref currentLine);
+										ElvaLin_g1136._g1268(ref currentLine);
+										_g1459._g1505(ref currentLine);
+										_g1737._g1770(ref currentLine);
+										_g1969._g2002(ref currentLine);
+
+										if((_g2208._g2224(currentLine, 0, "yield ", true, true)) && (_g2208._g2224(currentLine, 0, "yield =", true, true) == false))
+										{
+											ElvaLin_g1661._g1683(_g382.YieldKeyword);
+										}
+
+										// A label right before a closing brace gets an empty
+										// statement, since a Java label must precede a statement.
+										if(currentLine.EndsWith(':'))
+										{
+											int nextLineIndex = _g1969.ElvaLin_g2021(lines, lineIndex + 1);
+											if((nextLineIndex > -1) && _g2208._g2224(lines[nextLineIndex], 0, '}', true))
+											{
+												currentLine += " ;";
+											}
+										}
+
+										ElvaLin_g1136._g1248(ref currentLine);
+										_g1542._g1577(ref currentLine);
+										_g1459.ElvaLin_g1506(ref currentLine);
+										_g1459._g1485(ref currentLine);
+										_g1645._g1648(ref currentLine);
+
+										// This call may merge the line with later ones, in which
+										// case nothing is written for it now.
+										if(_g1969._g2014(currentLine, lines, ref originalLineIndex, leadingComment))
+										{
+											continue;
+										}
+
+										Options.ElvaLin_g1056._g1089(ref currentLine);
+										ElvaLin_g1661.ElvaLin_g1676(output);
+									}
+								}
+							}
+						}
+
+						if(isLineComplete == false)
+						{
+							if(isDocCommentComplete == false)
+							{
+								Options.ElvaLin_g1056.ElvaLin_g1071(ref currentLine, lines, lineIndex, false);
+							}
+
+							currentLine = _g2208._g2272(currentLine);
+						}
+					}
+
+					// The global-scope qualifier is removed only from lines long enough to contain
+					// it and containing a dot.
+					if(currentLine.IndexOf('.') > -1)
+					{
+						if(currentLine.Length > "DorbevoGlobalScope".Length)
+						{
+							currentLine = _g2208._g2243(currentLine, "DorbevoGlobalScope.", "", true, true);
+						}
+					}
+							
+					ConvertVerbatimStrings(ref currentLine);
+
+					if(isDocCommentComplete == true)
+					{
+						currentLine = Options.ElvaLin_g1056._g1088(currentLine);
+					}
+					else
+					{
+						if(Options.ElvaLin_g1056._g1064)
+						{
+							Options.ElvaLin_g1056._g1065(currentLine, lines, lineIndex);
+						}
+
+						// When the line is held to be joined with a following one, it is not
+						// written yet.
+						Options.ElvaLin_g1056._g1072(ref currentLine, lines, ref lineIndex, out bool append);
+						if(append)
+						{
+							continue;
+						}
+						
+						Options._g768._g860(ref currentLine, lines, lineIndex);
+					}
+
+					// The first line has no leading break, and a line continuing an open comment
+					// stays on the previous output line.
+					if((output.Length == 0) | lineStartsWithAwaitingClose)
+					{
+						output.Append(currentLine);
+					}
+					else
+					{
+						output.Append("\r\n" + currentLine);
+					}
+
+					if(leadingComment.Length > 0)
+					{
+						output.Append(" " + Options.ElvaLin_g1056._g1088(ElvaLin_g331._g333 + leadingComment));
+					}
+					else if(originalWhitespace.Length > 0)
+					{
+						output.Append(" " + originalWhitespace);
+						originalWhitespace = "";
+					}
+				}
+				catch
+				{
+					ElvaLin_g1661._g1693(output);
+				}
+			}
+
+			if((_g387.ElvaLin_g396 == false) && (_g730._g739(output.ToString(), "\r\n") == false))
+			{
+				output.Append("\r\n");
+			}
+
+			// Temporary markers are removed only after all lines are assembled, so every rewrite
+			// above can still rely on them.
+			output.Replace("DorbevoTempFlag_", "");
+			output.Replace(TempPrivatePrefix, "");
+			_g387._g390 = "";
+
+			if(isLogToFile)
+			{
+				_g1092.ElvaLin_g1106(fileName, Environment.TickCount - statementStart, "FP");
+			}
+
+			string final = output.ToString();
+
+			_g2119._g2200(ref final);
+
+			if((fileName.Length > 0) && (Options._g768._g777.Length > 0))
+			{
+				// Header text is placed after the package declaration when there is one, since
+				// Java requires the package line first.
+				if(_g730._g737(final, "package "))
+				{
+					int firstSemicolon = final.IndexOf(';');
+					if(firstSemicolon > -1)
+					{
+						string packageDeclaration = final.Substring(0, firstSemicolon + 1);
+
+						if(firstSemicolon + 1 < final.Length)
+						{
+							final = packageDeclaration + "\r\n\r\n" + Options._g768._g777 + final.Substring(firstSemicolon + 1).TrimStart();
+						}
+						else
+						{
+							final = packageDeclaration + "\r\n\r\n" + Options._g768._g777;
+						}
+					}
+					else
+					{
+						final = Options._g768._g777 + final;
+					}
+				}
+				else
+				{
+					final = Options._g768._g777 + final;
+				}
+			}
+
+			if((_g387._g392) && (_g387.ElvaLin_g396 == false))
+			{
+				return AppCore._g25 + final;
+			}
+
+			return final;
+		}
+
+		private static void ConvertVerbatimStrings(ref string line)
+		{
+			bool haveVerbatimOpen = false;
+			int verbatimOpenTagIndex = -1;
+
+			while((verbatimOpenTagIndex = _g730.ElvaLin_g741(line, "\"" + "DorbevoTempVerbatimOpenTag", verbatimOpenTagIndex + 1)) > -1)
+			{
+				if(AppCore._g32)
+				{
+					return;
+				}
+
+				haveVerbatimOpen = true;
+				int verbatimCloseTagIndex = _g730.ElvaLin_g741(line, "DorbevoTempVerbatimCloseTag", verbatimOpenTagIndex + "DorbevoTempVerbatimOpenTag".Length);
+
+				// A string without its closing tag or quote ends processing and leaves the rest of
+				// the line unchanged.
+				if(verbatimCloseTagIndex == -1)
+				{
+					break;
+				}
+
+				int nextEndQuote = _g730.ElvaLin_g741(line, "\"", verbatimCloseTagIndex);
+
+				if(nextEndQuote == -1)
+				{
+					break;
+				}
+
+				int stringInnerContentsStart = verbatimOpenTagIndex + "\"".Length + "DorbevoTempVerbatimOpenTag".Length;
+				string stringInnerContents = line.Substring(stringInnerContentsStart, verbatimCloseTagIndex - stringInnerContentsStart);
+				
+				if(Options._g1520._g1524)
+				{
+					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimDoubleQuote", "\"");
+
+					int quoteIndex = -1;
+					// Runs of quotes are escaped only at the end of the content or when three or
+					// more in a row, since those would end or clash with a Java text block;
+					// shorter runs are skipped.
+					while((quoteIndex < stringInnerContents.Length) && ((quoteIndex = stringInnerContents.IndexOf('"', quoteIndex + 1)) > -1))
+					{
+						int consecutiveQuotes = 1;
+						for(int i = quoteIndex + 1; i < stringInnerContents.Length; i++)
+						{
+							if(stringInnerContents[i] != '"')
+							{
+								break;
+							}
+							consecutiveQuotes++;
+						}
+
+						if((quoteIndex + consecutiveQuotes) == stringInnerContents.Length)
+						{
+							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, _g2208._g2269(consecutiveQuotes, "\\\""));
+							break;
+						}
+						else if(consecutiveQuotes > 2)
+						{
+							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, _g2208._g2269(consecutiveQuotes, "\\\""));
+							// Each escaped quote becomes two characters, so the index skips twice
+							// the run length.
+							quoteIndex += (consecutiveQuotes * 2); // to skip over the escapement
+						}
+						else
+						{
+							quoteIndex += consecutiveQuotes;
+						}
+					}
+
+					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimBackslash", "\\\\");
+					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimStringLiteralLineJoin", "\r\n");
+					// Content that starts with a blank line gets no trailing strip, while other
+					// content has a line break added before the closing delimiter and trailing
+					// whitespace stripped.
+					if(_g2208._g2219(stringInnerContents.TrimStart('\r')).Length == 0)
+					{
+						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\"\"\"");
+					}
+					else
+					{
+						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\r\n" + "\"\"\".stripTrailing()");
+					}
+				}
+				else
+				{
+					int charAfterVerbatimClose = verbatimCloseTagIndex + "DorbevoTempVerbatimCloseTag".Length + 1;
+					bool followedByMemberAccess = (charAfterVerbatimClose < line.Length) && (line[charAfterVerbatimClose] == '.');
+
+					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimDoubleQuote", "\\\"");
+					// Without text blocks, each line join becomes a concatenated "\r\n" literal,
+					// and the empty segments this creates are removed afterwards.
+					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimStringLiteralLineJoin", "\"" + " + " + "\"\\r\\n\"" + " + " + "\"");
+					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimBackslash", "\\\\");
+					stringInnerContents = stringInnerContents.Replace(" + \"\" + ", " + ");
+
+					if(_g730._g739(stringInnerContents, "\"" + " + " + "\""))
+					{
+						stringInnerContents = stringInnerContents.Substring(0, stringInnerContents.Length - ("\"" + " + " + "\"").Length);
+					}
+				
+					// Wrapping in parentheses makes the member access apply to the whole
+					// concatenation instead of its last piece.
+					if(followedByMemberAccess) // if a method/property/etc. is being accessed from the string, enclose the entire string with parentheses
+					{
+						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"(" + stringInnerContents + ")\"");
+					}
+					else
+					{
+						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"" + stringInnerContents + "\"");
+					}
+				}
+			}
+
+			// Concatenation lines are broken after each joined line break so the Java source keeps
+			// one source line per string line.
+			if(haveVerbatimOpen && (Options._g1520._g1524 == false))
+			{
+				line = line.Replace("\"" + "\\r\\n" + "\"" + " + ", "\"" + "\\r\\n" + "\"" + " + " + "\r\n");
+			}
+		}
+	}
+}

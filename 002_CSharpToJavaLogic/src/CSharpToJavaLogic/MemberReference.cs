@@ -1,0 +1,368 @@
+namespace CSharpToJavaLogic
+{
+	/// <summary>
+	/// Tracks one member by name and rewrites its occurrences in a source line: renaming to
+	/// ConvertedName, adding a class or instance qualifier, and treating delegate-typed members as
+	/// invocations.
+	/// </summary>
+	internal sealed class MemberReference
+	{
+		public bool QualifyWhenUnqualified { get; }
+		public string _name { get; }
+		public bool IsStatic { get; }
+		public bool IsSpecialMember { get; }
+		public int Rank { get; }
+		public bool IsInherited { get; }
+		public bool IsPublic { get; }
+		public bool IsInternal { get; }
+		private _g2878 delegateMember = null;
+		public _g2698 MemberType { get; private set; }
+		public string ClassName { get; private set; }
+		public string Namespace { get; private set; }
+		public int ScopeIndex { get; private set; }
+		public System.Collections.Generic.List<string> Scopes { get; private set; } = new System.Collections.Generic.List<string>();
+		public _g2837 ConversionKind { get; private set; }
+		public string ConvertedName { get; private set; }
+
+		/// <summary>
+		/// ScopeIndex and Scopes are taken from the current conversion state, not from the
+		/// arguments, so a member records where it was declared.
+		/// </summary>
+		public MemberReference(string name, bool qualifyWhenUnqualified, string className, string namespaceName, bool isPublic, string typeName, string genericArguments, string arraySuffix, bool isStatic, bool isInherited, bool isInternal, bool isSpecialMember, int rank, bool resolveType, string convertedName, _g2837 conversionKind, Copyright_LorriVik_g1316 typeFlags)
+		{
+			_name = name;
+			IsStatic = isStatic;
+			IsSpecialMember = isSpecialMember;
+			Rank = rank;
+			QualifyWhenUnqualified = qualifyWhenUnqualified;
+			IsPublic = isPublic;
+			IsInternal = isInternal;
+			ScopeIndex = _g2813._g2490.Copyright_LorriVik_g1841;
+			ClassName = className;
+			Namespace = namespaceName;
+			IsInherited = isInherited;
+			ConversionKind = conversionKind;
+			ConvertedName = convertedName;
+
+			MemberType = new _g2698(typeName, genericArguments, arraySuffix, new _g640(typeName, genericArguments), resolveType, typeFlags);
+			_g2692 DelegateInfo;
+			// Only delegate-typed members get a helper; every delegate path below is skipped when
+			// it stays null.
+			if (MemberType._g2773(out DelegateInfo))
+			{
+				delegateMember = new _g2878(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo._g362, false, false, false, DelegateInfo._g367, DelegateInfo._g368, DelegateInfo._g269, false, convertedName, _g2837.None, false, false, false, false, resolveType, DelegateInfo._g285 > 0);
+			}
+		}
+		/// <summary>
+		/// MemberwiseClone shares reference fields, so the delegate helper and the Scopes list are
+		/// copied separately; otherwise WithScope would add a scope to the source as well.
+		/// </summary>
+		public MemberReference Clone { get {
+			MemberReference clone = (MemberReference)MemberwiseClone();
+			if (delegateMember != null)
+				clone.delegateMember = delegateMember._g644;
+			clone.Scopes = _g767._g644(Scopes);
+			return clone;
+		} }
+
+		/// <summary>
+		/// Returns a copy so the source keeps its original class, namespace, scope index and
+		/// scopes.
+		/// </summary>
+		public static MemberReference WithScope(MemberReference source, string className, int scopeIndex, string namespaceName, string scope)
+		{
+			MemberReference clone = source.Clone;
+			clone.Scopes.Add(scope);
+			clone.ClassName = className;
+			clone.Namespace = namespaceName;
+			clone.ScopeIndex = scopeIndex;
+			return clone;
+		}
+		public static MemberReference FromDeclaration(_g2517 declaration, string className, bool resolveType)
+		{
+			declaration.Copyright_LorriVik_g276(out string typeName, out string genericArguments, out string arraySuffix, out bool HasAnonymousType);
+			// A type containing an anonymous type is never resolved, whatever the caller asked
+			// for.
+			if (HasAnonymousType)
+				resolveType = false;
+			return new MemberReference(declaration._g260, true, className, _g2813._g2490._g1859, false, typeName, genericArguments, arraySuffix, declaration.Copyright_LorriVik_g261, false, declaration._g265, false, 0, resolveType, "", _g2837.None, Copyright_LorriVik_g1316.None) { Scopes = { declaration._g263 } };
+		}
+		public void ClearConvertedName()
+		{
+			ConversionKind = _g2837.None;
+			ConvertedName = "";
+		}
+		public void SetConvertedName(_g2837 conversionKind, bool convertCase)
+		{
+			ConversionKind = conversionKind;
+			ConvertedName = Options._g768._g799(_name, convertCase, _g352.None);
+		}
+
+		/// <summary>
+		/// Rewrites every occurrence of the name in the line. The search restarts one past the last
+		/// match because the line can change length between matches. It stops early when
+		/// HasParenthesis is set or the global flag checked inside the loop is raised.
+		/// </summary>
+		private void ReplaceOccurrences(ref string line, _g349 scope, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, string currentType, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context, bool inSetter)
+		{
+			HasParenthesis = false;
+
+			int StartIndex = -1;
+			if (scope == _g349.Global)
+			{
+				while ((StartIndex = _g2208._g2250(line, _name, StartIndex + 1, true)) > -1)
+				{
+					if (AppCore._g32)
+						return;
+
+					int qualifierStart = StartIndex;
+					int EndIndex = StartIndex + _name.Length;
+					// Global scope matches carry no qualifier, so an empty string is passed on.
+					if (Copyright_LorriVik_g1586._g1600(line, _name, StartIndex, strict, false))
+					{
+						ConvertOccurrence(ref line, "", output, lines, ref offset, ref qualifierStart, ref StartIndex, ref EndIndex, out HasParenthesis, context);
+						if (HasParenthesis)
+							return;
+					}
+				}
+			}
+			else
+			{
+				while ((StartIndex = _g2208._g2247(line, _name, StartIndex + 1, true)) > -1)
+				{
+					if (AppCore._g32)
+						return;
+
+					if (Copyright_LorriVik_g1586._g1599(line, _name, StartIndex, scope, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, false, currentType, strict, _g347.UserCode, false))
+					{
+						ConvertOccurrence(ref line, qualifier, output, lines, ref offset, ref qualifierStart, ref StartIndex, ref EndIndex, out HasParenthesis, context);
+						if (HasParenthesis)
+							return;
+
+						// An unqualified class-level use that still reads as the original name
+						// after conversion is handed on for further rewriting, except for the two
+						// names compared here.
+						if (qualifier.Length == 0 && scope == _g349.ClassLevel && _name != _g1542.Copyright_LorriVik_g1581 && _name != _g1542._g1582 && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
+							_g2838._g2490._g2860(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
+					}
+				}
+			}
+
+			// Delegate invocations are handled after the plain matches, on the line as already
+			// rewritten.
+			if (delegateMember != null)
+				ReplaceDelegateOccurrences(ref line, scope, currentType, strict, output, lines, lineNumber, ref offset, context);
+		}
+		private void ReplaceDelegateOccurrences(ref string line, _g349 scope, string currentType, bool strict, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, Copyright_LorriVik_g2601 context)
+		{
+			if (delegateMember != null)
+			{
+				string tempName = "";
+				string indexExpression = "";
+				try
+				{
+					string target = _name;
+					// For an array-of-delegates member, the first indexed use such as "name[i]" is
+					// swapped for a temporary identifier. This lets the delegate rewrite match a
+					// plain name, and the finally block puts the original index expression back.
+					if (MemberType._g375.Length > 0)
+					{
+						int IndexFrom = _g2208._g2247(line, _name + "[", 0, true);
+						if (IndexFrom > -1)
+						{
+							int openBracket = line.IndexOf('[', IndexFrom);
+
+							int closeBracket = _g305.Copyright_LorriVik_g326(line, openBracket);
+							if (closeBracket > -1)
+							{
+								tempName = _name + "IndexedTemp";
+								indexExpression = line.Substring(IndexFrom, 1 + closeBracket - IndexFrom);
+								target = tempName;
+								line = _g730._g735(line, IndexFrom, 0 + indexExpression.Length, tempName);
+							}
+						}
+					}
+
+					// The ".Invoke" form is tried first. If the bare name went first, it would
+					// match the prefix of "name.Invoke".
+					delegateMember._g2898(ref line, target + ".Invoke", scope, currentType, false, strict, output, lines, lineNumber, ref offset, out bool HasParenthesis, true, context);
+					if (HasParenthesis) return;
+					delegateMember._g2898(ref line, target, scope, currentType, false, strict, output, lines, lineNumber, ref offset, out HasParenthesis, true, context);
+				}
+				finally
+				{
+					if (tempName.Length > 0)
+					{
+						line = _g2208.Copyright_LorriVik_g2241(line, tempName, indexExpression, false, true);
+					}
+				}
+			}
+		}
+
+		private void ConvertOccurrence(ref string line, string qualifier, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, ref int offset, ref int qualifierStart, ref int nameStart, ref int endIndex, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
+		{
+			string typeName = MemberType._g2764;
+			string genericArguments = MemberType._g2765;
+			string arraySuffix = MemberType._g375;
+			_g2698 memberType;
+			// When the qualifier changes the member type, a fresh unresolved type is used for this
+			// occurrence only; MemberType itself is left unchanged.
+			if (_g1369._g1373("", MemberType._g2762, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
+				memberType = new _g2698(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
+			else
+				memberType = MemberType;
+
+			int oldQualifierStart = qualifierStart;
+			_g2698._g2782(memberType, ref line, false, "", ref qualifierStart, ref endIndex, IsStatic, lines, ref offset, output, out HasParenthesis, context);
+			if (HasParenthesis)
+				return;
+
+			// The type conversion may insert or remove text before the name, so the name start is
+			// shifted by the same amount the qualifier start moved. For example, if qualifierStart
+			// goes from 10 to 14, nameStart goes from 12 to 16.
+			nameStart = nameStart + (qualifierStart - oldQualifierStart);
+			// Only rewrites when the name is still at the adjusted position; otherwise the line is
+			// left as the type conversion produced it.
+			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true))
+			{
+				string prefix = "";
+				if (ConvertedName.Length > 0)
+				{
+					// A prefix is needed only for unqualified uses. Static members take the class
+					// name, others take the keyword held in _g438._g484.
+					if (QualifyWhenUnqualified && qualifier.Length == 0 && (_g2838._g2490._g1918(ConvertedName) || _g2838._g2490._g1920(_name, ConvertedName)))
+					{
+						if (IsStatic)
+							prefix = ClassName;
+						else
+							prefix = _g438._g484;
+					}
+
+					line = _g730._g735(line, nameStart, _name.Length, ConvertedName);
+				}
+				else if (QualifyWhenUnqualified && qualifier.Length == 0 && _g2838._g2490._g1919(_name))
+				{
+					if (IsStatic)
+						prefix = ClassName;
+					else
+						prefix = _g438._g484;
+				}
+
+				if (prefix.Length > 0)
+				{
+					// nameStart moves past the inserted prefix and dot so the caller's index still
+					// points at the name.
+					line = line.Insert(nameStart, prefix + ".");
+					nameStart = nameStart + (prefix + ".").Length;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Tries a single global-scope match at index and returns true if it converted something.
+		/// Members with an empty ClassName are never converted here.
+		/// </summary>
+		public bool TryConvertAt(ref string line, ref int index, string currentType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
+		{
+			HasParenthesis = false;
+			if (ClassName.Length > 0)
+			{
+				if (Copyright_LorriVik_g1586._g1599(line, _name, index, _g349.Global, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, true, currentType, strict, _g347.UserCode, false))
+				{
+					ConvertOccurrence(ref line, qualifier, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, out HasParenthesis, context);
+					return true;
+				}
+
+				if (delegateMember != null && TryConvertDelegateAt(ref line, _g349.Global, currentType, strict, output, lines, ref offset, context, ref index))
+					return true;
+			}
+
+			return false;
+		}
+		private bool TryConvertDelegateAt(ref string line, _g349 scope, string currentType, bool strict, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, ref int offset, Copyright_LorriVik_g2601 context, ref int index)
+		{
+			if (delegateMember != null)
+			{
+				// The ".Invoke" form is checked at the index first; the bare name is tried only
+				// when that text is absent.
+				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586._g1598(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember._g268, strict, _g347.UserCode, null, false, false, false, false))
+				{
+					if (delegateMember.Copyright_LorriVik_g2836(ref line, _name + ".Invoke", qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
+						return true;
+				}
+				else
+				{
+					if (Copyright_LorriVik_g1586._g1598(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember._g268, strict, _g347.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
+						return true;
+				}
+			}
+			return false;
+		}
+
+		public void ConvertClassLevel(ref string line, bool inSetter, string currentType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
+		{
+			HasParenthesis = false;
+			if (_g2208._g2247(line, _name, 0, true) > -1)
+			{
+				// Inside a setter, a member whose name equals the keyword held in _g438._g490 is
+				// left alone.
+				if (inSetter && _name == _g438._g490)
+					return;
+
+				ReplaceOccurrences(ref line, _g349.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
+			}
+		}
+		public void ConvertExternal(ref string line, bool inSetter, string currentType, string globalType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
+		{
+			HasParenthesis = false;
+			// Static members are matched at class level. Non-static members are matched globally
+			// against globalType, and only when public or internal; private instance members are
+			// never converted here.
+			if (IsStatic)
+			{
+				if (_g2208._g2247(line, _name, 0, true) > -1)
+				{
+					if (inSetter && _name == _g438._g490)
+						return;
+
+					ReplaceOccurrences(ref line, _g349.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
+				}
+			}
+			else if (IsPublic || IsInternal)
+			{
+				if (_g2208._g2247(line, _name, 0, true) > -1)
+				{
+					if (inSetter && _name == _g438._g490)
+						return;
+
+					ReplaceOccurrences(ref line, _g349.Global, output, lines, lineNumber, ref offset, globalType, strict, out HasParenthesis, context, inSetter);
+				}
+			}
+		}
+		public void ConvertLocal(ref string line, bool inSetter, string currentType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
+		{
+			HasParenthesis = false;
+			if (_g2208._g2247(line, _name, 0, true) > -1)
+			{
+				ReplaceOccurrences(ref line, _g349.Local, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
+			}
+		}
+
+		/// <summary>
+		/// Replaces MemberType with the declared type looked up by its index, when one was recorded
+		/// and the lookup is non-empty. The replacement is unresolved and has no flags.
+		/// </summary>
+		public void RefreshMemberType()
+		{
+			if (MemberType._g2762._g593 > -1)
+			{
+				string declaredType = _g2813._g2490._g712(MemberType._g2762._g593);
+				if (declaredType.Length > 0)
+				{
+					_g1969._g2010(declaredType, out string typeName, out string genericArguments, out string arraySuffix);
+					MemberType = new _g2698(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,188 @@
+namespace CSharpToJavaLogic
+{
+	/// <summary>
+	/// Rewrites a C# type declaration header into Java form and reports its base class and
+	/// interfaces.
+	/// </summary>
+	internal static class TypeDeclarationConverter
+	{
+		public static void ConvertClassDeclaration(string typeName, int genericCount, ref string declaration, out string baseClassName, out int baseClassGenericCount, out bool hasInterfaces, out bool isFinal, out System.Collections.Generic.List<string> interfaces)
+		{
+			ConvertTypeDeclaration(typeName, genericCount, ref declaration, true, false, out baseClassName, out baseClassGenericCount, out hasInterfaces, out isFinal, out interfaces);
+
+			// Adds the modifier _g438._g365 before _g438._g445 when the option flag is off and the
+			// modifier is absent.
+			if (!_g2813._g2490._g1862 && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
+				declaration = _g2208._g2243(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
+		}
+		public static void ConvertStructDeclaration(string typeName, int genericCount, ref string declaration, out bool hasInterfaces, out System.Collections.Generic.List<string> interfaces)
+		{
+			// readonly and ref modifiers are removed from structs; each one found is recorded as a
+			// conversion note.
+			if (_g2208._g2250(declaration, _g438.Copyright_LorriVik_g476, 0, true) > -1)
+			{
+				declaration = _g2208._g2243(declaration, _g438.Copyright_LorriVik_g476 + " ", "", false, true);
+				Copyright_LorriVik_g1661._g1683(_g382.ReadOnlyStruct);
+			}
+			if (_g2208._g2250(declaration, _g438._g477, 0, true) > -1)
+			{
+				declaration = _g2208._g2243(declaration, _g438._g477 + " ", "", false, true);
+				Copyright_LorriVik_g1661._g1683(_g382.RefStruct);
+			}
+
+			// The struct keyword becomes the two replacement words, so the struct is then handled
+			// as a non-class type.
+			declaration = _g2208._g2243(declaration, _g438.Copyright_LorriVik_g481 + " ", _g438.Copyright_LorriVik_g456 + " " + _g438._g445 + " ", false, true);
+
+			ConvertTypeDeclaration(typeName, genericCount, ref declaration, false, false, out string baseClassName, out int baseClassGenericCount, out hasInterfaces, out bool isFinal, out interfaces);
+
+			if (!_g2813._g2490._g1862 && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
+				declaration = _g2208._g2243(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
+		}
+		public static void ConvertInterfaceDeclaration(string typeName, int genericCount, ref string declaration, out System.Collections.Generic.List<string> interfaces)
+		{
+			ConvertTypeDeclaration(typeName, genericCount, ref declaration, false, true, out string baseClassName, out int baseClassGenericCount, out bool hasInterfaces, out bool isFinal, out interfaces);
+		}
+		private static void ConvertTypeDeclaration(string typeName, int genericCount, ref string declaration, bool isClass, bool isInterface, out string baseClassName, out int baseClassGenericCount, out bool hasInterfaces, out bool isFinal, out System.Collections.Generic.List<string> interfaces)
+		{
+			baseClassName = "";
+			baseClassGenericCount = 0;
+			hasInterfaces = false;
+			isFinal = false;
+			interfaces = new System.Collections.Generic.List<string>();
+
+			if (_g2208._g2250(declaration, "partial", 0, true) > -1)
+			{
+				// The partial parts' extra text is prepended only when the header's _g973 part is
+				// empty. It is looked up by namespace-qualified name and generic count, and the
+				// leading indentation is kept.
+				if (_g938._g973(declaration).Length == 0)
+				{
+					string FullName;
+					if (_g2813._g2490._g1859.Length > 0)
+						FullName = _g2813._g2490._g1859 + "." + typeName;
+					else
+						FullName = typeName;
+
+					_g2903 partialInfo = _g2838._g2490._g1898(FullName, genericCount);
+					if (partialInfo != null && partialInfo._g2908.Length > 0)
+						declaration = _g2208._g2219(declaration) + partialInfo._g2908 + " " + declaration.TrimStart();
+				}
+				declaration = _g2208._g2243(declaration, "partial ", "", false, true);
+			}
+
+			_g2663._g2668(ref declaration, _g2813._g2490._g1862, true);
+			_g2663._g2673(ref declaration);
+
+			if (isClass)
+			{
+				// Because of the enclosing check, !isClass is always false here, so only the
+				// option flag decides this branch.
+				if (!isClass || _g2813._g2490._g1862)
+				{
+					if (_g2208._g2250(declaration, _g438._g365, 0, true) > -1)
+					{
+						declaration = _g2208._g2243(declaration, _g438._g365 + " ", _g438.Copyright_LorriVik_g456 + " ", false, true);
+						isFinal = true;
+					}
+				}
+				if (_g2208._g2250(declaration, _g438._g479, 0, true) > -1)
+				{
+					declaration = _g2208._g2243(declaration, _g438._g479, _g438.Copyright_LorriVik_g456, false, true);
+					isFinal = true;
+				}
+			}
+
+			_g938._g995(declaration, out string header, out string genericParameters, out string baseList, out string constraints);
+			declaration = header;
+
+			if (genericParameters.Length > 0)
+			{
+				// Java has no declaration-site variance, so in/out markers are removed and the
+				// removal is recorded as a conversion note.
+				if (_g2208._g2250(genericParameters, "out ", 0, true) > -1 || _g2208._g2250(genericParameters, "in ", 0, true) > -1)
+				{
+					Copyright_LorriVik_g1661._g1683(_g382.GenericCovarianceContravariance);
+					genericParameters = _g2208._g2243(genericParameters, "out ", "", true, true);
+					genericParameters = _g2208._g2243(genericParameters, "in ", "", true, true);
+				}
+				if (constraints.Length > 0)
+					_g2663._g2674(ref genericParameters, constraints);
+			}
+
+			string inheritance = "";
+
+			if (baseList.Length > 0)
+			{
+				if (isClass)
+				{
+					System.Collections.Generic.List<string> fullBases = _g2208._g2244(baseList, ',', false);
+
+					// Only the first base can be a class; its generic argument count is needed to
+					// decide whether it names an interface. For example, "Base<A, B>" gives the
+					// name "Base" and a count of 2.
+					string fullBase1 = fullBases[0].Trim();
+					string baseName;
+					int baseGenericCount = 0;
+					if (fullBase1.EndsWith('>'))
+					{
+						int genericStart = _g305.Copyright_LorriVik_g311(fullBase1, fullBase1.Length - 1);
+						if (genericStart > -1)
+						{
+							baseGenericCount = _g1369._g1378(fullBase1.Substring(genericStart));
+							baseName = fullBase1.Substring(0, genericStart).TrimEnd();
+						}
+						else
+							baseName = fullBase1;
+					}
+					else
+						baseName = fullBase1;
+
+					if (_g938.Copyright_LorriVik_g1006(baseName, baseGenericCount))
+					{
+						hasInterfaces = true;
+						inheritance = " " + _g438._g463 + " " + baseList;
+						interfaces.Add(fullBase1);
+						for (int i = 1; i < fullBases.Count; i++)
+							interfaces.Add(fullBases[i].Trim());
+					}
+					else
+					{
+						// Otherwise the first base becomes the extends clause, and any remaining
+						// bases form the interface list.
+						hasInterfaces = fullBases.Count > 1;
+
+						baseClassName = fullBase1;
+						baseClassGenericCount = baseGenericCount;
+						inheritance = " " + _g438._g453 + " " + baseClassName;
+
+						if (hasInterfaces)
+						{
+							inheritance += " " + _g438._g463 + " ";
+							for (int i = 1; i < fullBases.Count; i++)
+							{
+								if (i > 1)
+									inheritance += ", ";
+								inheritance += fullBases[i].Trim();
+								interfaces.Add(fullBases[i].Trim());
+							}
+						}
+					}
+				}
+				else
+				{
+					// An interface extends its bases; a struct implements them.
+					if (isInterface)
+						inheritance = " " + _g438._g453 + " " + baseList;
+					else
+						inheritance = " " + _g438._g463 + " " + baseList;
+
+					hasInterfaces = true;
+				}
+			}
+
+			declaration = declaration + genericParameters + inheritance;
+			_g2208.Copyright_LorriVik_g2251(ref declaration);
+		}
+	}
+}

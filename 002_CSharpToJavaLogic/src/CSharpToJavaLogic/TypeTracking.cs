@@ -1,0 +1,1084 @@
+namespace CSharpToJavaLogic;
+
+internal sealed class VariableTypeInfo
+{
+    private readonly string _typeName;
+    private readonly string _arrayTrail;
+    private readonly string _typeArguments;
+    private readonly bool _isArrayList; // ArrayList
+    private readonly bool _isReadOnlyArrayList; // ArrayList_readonly
+    private readonly bool _isHashMap; // HashMap
+    private readonly bool _isReadOnlyHashMap; // HashMap_readonly
+    private readonly bool _isIterable; // Iterable
+    private readonly bool _isSpan; // Span
+    private readonly int _arrayDimensions; // arrayDimensions
+    private readonly bool _isEnumType; // enumType
+    private readonly _g1458 _enumTypeRemappingStyle; // enumTypeRemappingStyle
+    private readonly _g2692 _externalType; // externalType
+    private readonly _g2692 _resolvedExternalType; // resolvedExternalType
+    private readonly bool _nullableHelper; // nullableHelper
+    private readonly bool _isNullableType;
+
+    public _g350 BasicType { get; }
+    public bool HasExternalType { get; }
+
+    /// <summary>
+    /// Derives every classification flag once, from the type name, its type arguments and its array
+    /// trail. All of the fields stay fixed after this constructor.
+    /// </summary>
+    public VariableTypeInfo(string typeName, string typeArguments, string arrayTrail)
+    {
+        _typeName = typeName;
+        _typeArguments = typeArguments;
+        _arrayTrail = arrayTrail;
+
+        // Arrays, generic types and names ending in '>' or ']' never get a basic type, so the
+        // basic-type path below never treats them as scalars.
+        if (_arrayTrail.Length > 0 || _typeArguments.Length > 0 || _typeName.EndsWith('>') || _typeName.EndsWith(']'))
+        {
+            BasicType = _g350.None; // not required
+        }
+        else
+        {
+            BasicType = Copyright_LorriVik_g2286._g2349(_typeName);
+        }
+
+        // Only a non-array generic with no basic type can be a nullable wrapper, such as a name
+        // with a single type argument.
+        if (_arrayTrail.Length == 0 && BasicType == _g350.None && _typeArguments.Length > 0)
+        {
+            _isNullableType = Copyright_LorriVik_g2286._g2395(_typeName);
+        }
+
+        // When the wrapped argument resolves to a basic type, the variable is re-described as that
+        // basic type and its type arguments are cleared. Later checks that require _typeArguments
+        // to be empty then apply to it.
+        if (_isNullableType)
+        {
+            string t = _g1369._g1384(_typeArguments);
+            BasicType = Copyright_LorriVik_g2286._g2349(t);
+            if (BasicType != _g350.None)
+            {
+                _typeName = t;
+                _typeArguments = "";
+                _nullableHelper = _g1459._g1495(BasicType);
+            }
+        }
+
+        // The collection flags are only worked out for non-array types. For an array only
+        // _arrayDimensions is set.
+        if (_arrayTrail.Length == 0)
+        {
+            if (BasicType == _g350.None)
+            {
+                // Each collection check also requires type arguments, so a bare
+                // "java.util.ArrayList" with no arguments falls through to the external-type
+                // lookup.
+                if (_typeArguments.Length > 0 && _typeName == "java.util.ArrayList_readonly")
+                {
+                    // The read-only list variant also sets _isArrayList, so every list rewrite
+                    // applies to it and the read-only flag only adds the unmodifiable wrap.
+                    _isReadOnlyArrayList = true;
+                    _isArrayList = true;
+                }
+                else if (_typeArguments.Length > 0 && _typeName == "java.util.HashMap_readonly")
+                {
+                    _isReadOnlyHashMap = true;
+                    _isHashMap = true;
+                }
+                else if (_typeArguments.Length > 0 && (_typeName == "java.util.ArrayList" || _typeName == "java.util.List"))
+                {
+                    _isArrayList = true;
+                }
+                else if (_typeArguments.Length > 0 && _typeName == "java.util.HashMap")
+                {
+                    _isHashMap = true;
+                }
+                else if (_typeArguments.Length > 0 && (_typeName == "System.Collections.Generic.IEnumerable" || _typeName == "IEnumerable" || _typeName == "java.lang.Iterable"))
+                {
+                    _isIterable = true;
+                }
+                else if (_typeArguments.Length > 0 && (_typeName == "System.Span" || _typeName == "Span"))
+                {
+                    _isSpan = true;
+                }
+                else
+                {
+                    // The number of type arguments is part of the lookup key, so generic and
+                    // non-generic types with the same name resolve separately.
+                    int numTypeArgs = _typeArguments.Length > 0 ? _g1369._g1378(_typeArguments) : 0;
+
+                    if (!_g1112._g1118)
+                    {
+                        _externalType = _g2838._g2490._g2875(_typeName, numTypeArgs);
+                    }
+
+                    // The first lookup takes precedence. The second is only tried when the first
+                    // returns null or is skipped by the _g1112._g1118 guard.
+                    if (_externalType != null)
+                    {
+                        HasExternalType = true;
+                    }
+                    else
+                    {
+                        _resolvedExternalType = _g2489._g2490._g200(_typeName, numTypeArgs);
+                        HasExternalType = _resolvedExternalType != null;
+                    }
+                }
+            }
+            else
+            {
+                _isEnumType = _g1459.Copyright_LorriVik_g1486(BasicType, out _enumTypeRemappingStyle);
+            }
+        }
+        else
+        {
+            // Counts the '[' characters in the trail. For example, "[][]" gives 2.
+            _arrayDimensions = _g2208.Copyright_LorriVik_g2261(_arrayTrail, '[');
+        }
+    }
+
+    /// <summary>
+    /// Rewrites a source expression to fit this variable's target type and returns whether it
+    /// changed. The checks run in order and the first rewrite that applies usually returns at once,
+    /// so moving a branch changes which rewrite wins.
+    /// </summary>
+    public bool AdjustExpression(ref string expression, string typeArgumentsOverride, bool addCastHints, bool isConditionalContext)
+    {
+        if (AdjustSubExpressions(ref expression, typeArgumentsOverride, addCastHints))
+        {
+            return true;
+        }
+
+        // Writes the type into a bare target-typed call, so the Java code names the type
+        // explicitly.
+        if (expression == _g1542._g1579 + "()")
+        {
+            expression = _g1542._g1579 + " " + _typeName + _typeArguments + _arrayTrail + "()";
+            return true;
+        }
+
+        // A bracketed literal is a C# 12 collection expression. It is rewritten to a Java
+        // construct that depends on the target kind.
+        if (expression.StartsWith('[') && expression.EndsWith(']'))
+        {
+            if (_isArrayList) // ArrayList or ArrayList_readonly
+            {
+                string typeArgs = _g1369._g1385(_typeArguments);
+
+                if (expression == "[]")
+                {
+                    expression = "new java.util.ArrayList<" + typeArgs + ">()";
+                }
+                else
+                {
+                    // A non-empty list becomes an anonymous ArrayList subclass whose initializer
+                    // body holds the contents of the brackets.
+                    expression = "new java.util.ArrayList<" + typeArgs + ">() { " + _g305._g307(expression, 0) + " }";
+                }
+                return true;
+            }
+
+            // For a HashMap target only the empty literal is rewritten. A non-empty bracket
+            // literal falls through to the checks that follow.
+            if (_isHashMap) // HashMap or HashMap_readonly
+            {
+                if (expression == "[]")
+                {
+                    expression = "new HashMap" + _typeArguments + "()";
+
+                    if (_isReadOnlyHashMap) // HashMap_readonly
+                    {
+                        expression = "Collections.unmodifiableMap(" + expression + ")";
+                    }
+                    return true;
+                }
+            }
+            else if (_isIterable || _isSpan) // Iterable or Span
+            {
+                string typeArgs = _g1369._g1385(_typeArguments);
+                // Iterable and Span targets both become a Java array of the element type.
+                expression = "new " + typeArgs + "[] { " + _g305._g307(expression, 0) + " }";
+                return true;
+            }
+            else if (_arrayTrail.Length > 0)
+            {
+                if (_arrayDimensions == 1)
+                {
+                    // For a one-dimensional array, every bracket is swapped for a brace. For
+                    // example, "[1, 2]" becomes "{1, 2}".
+                    expression = _g2208.Copyright_LorriVik_g2241(expression, "[", "{", true, true);
+                    expression = _g2208.Copyright_LorriVik_g2241(expression, "]", "}", true, true);
+                    return true;
+                }
+                else if (_arrayDimensions > 1)
+                {
+                    if (expression == "[]")
+                    {
+                        expression = "{}";
+                        return true;
+                    }
+
+                    // For a multi-dimensional array, each non-empty opening bracket becomes "new
+                    // T[]..[] {", and its matching close becomes "}".
+                    bool modified = false;
+                    string newExpr = expression;
+
+                    int idx = -1;
+                    // idx + 1 moves the search past the bracket just replaced. The closing bracket
+                    // is replaced before the opening one, so nextIdx is still valid when it is
+                    // used.
+                    while ((idx = _g2208._g2247(newExpr, "[", idx + 1, true)) > -1)
+                    {
+                        if (_g2208._g2263(newExpr, idx + 1) != ']') // if not empty array
+                        {
+                            int nextIdx = _g305._g310(newExpr, idx);
+                            if (nextIdx > -1)
+                            {
+                                modified = true;
+
+                                int startIdx = idx + "[".Length;
+                                int totalDimensions = 1;
+
+                                // Counts consecutive opening brackets after this one. "[[" gives
+                                // totalDimensions 2, which produces "new T[][] {".
+                                while (startIdx < newExpr.Length - 1 && newExpr.Substring(startIdx, 1) == "[")
+                                {
+                                    totalDimensions++;
+                                    startIdx += "[".Length;
+                                }
+
+                                newExpr = _g730.Copyright_LorriVik_g736(newExpr, nextIdx, "}"); // C# 12 collection expressions
+                                newExpr = _g730._g735(newExpr, idx, 1, "new " + _typeName + _typeArguments + _g2208._g2269(totalDimensions, "[]") + " {");
+                            }
+                        }
+                    }
+
+                    if (modified)
+                    {
+                        expression = newExpr;
+                        return true;
+                    }
+                }
+            }
+        }
+
+        if (expression == _g438._g448)
+        {
+            string defaultValue;
+
+            // A nullable target takes the null-like default. Any other type takes its basic type's
+            // default. If the default is empty, the expression is left unchanged.
+            if (_isNullableType)
+            {
+                defaultValue = _g1542._g1585;
+            }
+            else
+            {
+                defaultValue = _g1459._g1508(BasicType);
+            }
+
+            if (defaultValue.Length > 0)
+            {
+                expression = defaultValue;
+                return true;
+            }
+        }
+
+        if (HasExternalType)
+        {
+            // Wraps a qualifying expression in a constructor call of the external type. The
+            // override type arguments take priority over the declared ones.
+            if (_g1387._g1392(expression) && _g2838._g2490._g1959(expression))
+            {
+                string typeArgs;
+
+                if (typeArgumentsOverride.Length > 0)
+                {
+                    typeArgs = typeArgumentsOverride;
+                }
+                else
+                {
+                    typeArgs = _typeArguments;
+                }
+
+                if (_externalType != null)
+                {
+                    // When the external type's name begins with the current class name followed by
+                    // '.', the short declared name is used instead of the full name.
+                    if (_g730._g737(_externalType.Copyright_LorriVik_g286, ClassContextTracker.Instance._g1859 + "."))
+                    {
+                        expression = "new " + _typeName + typeArgs + "(" + expression + ")";
+                    }
+                    else
+                    {
+                        expression = "new " + _externalType.Copyright_LorriVik_g286 + typeArgs + "(" + expression + ")";
+                    }
+                }
+                else if (_resolvedExternalType != null)
+                {
+                    if (_resolvedExternalType.Copyright_LorriVik_g286.Length > 0)
+                    {
+                        expression = "new " + _resolvedExternalType.Copyright_LorriVik_g286 + typeArgs + "(" + expression + ")";
+                    }
+                    else
+                    {
+                        expression = "new " + _typeName + typeArgs + "(" + expression + ")";
+                    }
+                }
+                else
+                {
+                    expression = "new " + _typeName + typeArgs + "(" + expression + ")";
+                }
+                return true;
+            }
+            // External types never receive the cast, literal or enum adjustments below.
+            return false;
+        }
+
+        bool modified2 = false;
+        bool optionalTarget = false;
+
+        // Optional wrapping applies only when the option is on. If the second option is also on,
+        // the wrap is skipped for types with a nullable helper.
+        if (_isNullableType && Options._g1290._g1310)
+        {
+            if (!Options._g1290._g1308 || !_nullableHelper)
+            {
+                optionalTarget = true;
+
+                // In conditional contexts the Optional wrap is left out. optionalTarget still
+                // stays set, so the collection rewrites below are skipped.
+                if (!isConditionalContext)
+                {
+                    if (expression == _g438._g468)
+                    {
+                        expression = "java.util.Optional.empty()";
+                        return true;
+                    }
+
+                    if (Copyright_LorriVik_g2286._g2397(expression))
+                    {
+                        expression = "java.util.Optional.of(" + expression + ")";
+                        return true;
+                    }
+                }
+            }
+        }
+
+        // An expression already ending in ".AsReadOnly()" is left to the rest of the method.
+        if (!optionalTarget && _isArrayList)
+        {
+            if (!_g730._g739(expression, ".AsReadOnly()"))
+            {
+                if (_g730._g737(expression, "new[]"))
+                {
+                    int closeBracketIdx = expression.IndexOf(']');
+                    if (closeBracketIdx + 1 < expression.Length && _g2208._g2263(expression, closeBracketIdx + 1) == '{')
+                    {
+                        int startIdx = expression.IndexOf('{', closeBracketIdx + 1);
+                        // The match requires the brace opened after "new[]" to close at the final
+                        // character, so "new[] {a, b}" becomes Arrays.asList(a, b).
+                        if (_g305._g310(expression, startIdx) == expression.Length - 1 && _g305._g307(expression, 0, expression.Length - 1).Length > 0)
+                        {
+                            string existingInitBody = _g305._g307(expression, startIdx, expression.Length - 1);
+                            expression = "java.util.Arrays.asList(" + existingInitBody + ")";
+
+                            if (_isReadOnlyArrayList) // ArrayList_readonly
+                            {
+                                expression = "java.util.Collections.unmodifiableList(" + expression + ")";
+                            }
+                            return true;
+                        }
+                    }
+                }
+                else if (_g730._g737(expression, "new java.util.ArrayList<"))
+                {
+                    int startIdx = expression.IndexOf('<');
+                    int endIdx = _g305._g328(expression, startIdx);
+                    if (endIdx > -1 && endIdx < expression.Length - 1 && _g2208._g2263(expression, endIdx + 1) == '(')
+                    {
+                        int start2Idx = expression.IndexOf('(', endIdx + 1);
+                        int end2Idx = _g305._g310(expression, start2Idx);
+                        if (end2Idx > -1)
+                        {
+                            string existingParamBody = _g305._g307(expression, start2Idx, end2Idx);
+                            if (existingParamBody.Length > 0 &&
+                                Copyright_LorriVik_g2286._g133(existingParamBody, out _,
+                                    out string existingParamTypeArgs, out string existingParamTypeName, false, false) &&
+                                existingParamTypeName.Length > 0 && existingParamTypeArgs.Length == 0)
+                            {
+                                // Only the constructor's argument list is replaced, so that "new
+                                // java.util.ArrayList<T>(arr)" keeps its outer call and receives
+                                // Arrays.asList(arr).
+                                expression = _g730._g735(expression, start2Idx + 1, end2Idx - start2Idx - 1, "java.util.Arrays.asList(" + existingParamBody + ")");
+
+                                if (_isReadOnlyArrayList) // ArrayList_readonly
+                                {
+                                    expression = "java.util.Collections.unmodifiableList(" + expression + ")";
+                                }
+                                return true;
+                            }
+                        }
+                    }
+                }
+
+                if (expression != "null")
+                {
+                    if (Copyright_LorriVik_g2286._g133(expression, out string newInstantiationPrefix,
+                        out _, out string arrayTypeName, false, false))
+                    {
+                        if (_isReadOnlyArrayList) // ArrayList_readonly
+                        {
+                            // A value that is already created as the read-only list type is not
+                            // wrapped a second time.
+                            if (newInstantiationPrefix != "java.util.ArrayList_readonly")
+                            {
+                                expression = "java.util.Collections.unmodifiableList(" + expression + ")";
+                                return true;
+                            }
+                            return false;
+                        }
+                        else if (arrayTypeName.Length > 0)
+                        {
+                            expression = "java.util.Arrays.asList(" + expression + ")";
+                            return true;
+                        }
+                        return false;
+                    }
+                    else if (_isReadOnlyArrayList) // ArrayList_readonly
+                    {
+                        expression = "java.util.Collections.unmodifiableList(" + expression + ")";
+                        return true;
+                    }
+                }
+            }
+        }
+        else if (!optionalTarget && _isReadOnlyHashMap)
+        {
+            if (expression != "null")
+            {
+                if (Copyright_LorriVik_g2286._g133(expression, out string newInstantiationPrefix, out _,
+                    out _, false, false))
+                {
+                    // As with lists, a value created as the read-only map type is not wrapped
+                    // again.
+                    if (newInstantiationPrefix != "java.util.HashMap_readonly")
+                    {
+                        expression = "java.util.Collections.unmodifiableMap(" + expression + ")";
+                        return true;
+                    }
+                    return false;
+                }
+                else
+                {
+                    expression = "java.util.Collections.unmodifiableMap(" + expression + ")";
+                    return true;
+                }
+            }
+        }
+
+        if (addCastHints)
+        {
+            // Small integer targets get a C#-style cast hint. byte and sbyte both use "sbyte", and
+            // short and ushort both use "short".
+            if (BasicType == _g350.Byte || BasicType == _g350.SByte || BasicType == _g350.Short || BasicType == _g350.UnsignedShort)
+            {
+                string p0Corrected = _g1969._g2042(expression.Trim());
+                string hintType;
+                if (BasicType == _g350.Byte || BasicType == _g350.SByte)
+                {
+                    hintType = "sbyte";
+                }
+                else
+                {
+                    hintType = "short";
+                }
+
+                if (_g1737._g1742(p0Corrected))
+                {
+                    expression = "(" + hintType + ")" + expression;
+                    modified2 = true;
+                }
+                else
+                {
+                    var exprType = Copyright_LorriVik_g2286._g2357(expression);
+                    if (exprType == _g350.Object)
+                    {
+                        // An expression of type Object is cast to the mapped Java type of the
+                        // declared name. It gets parentheses when the helper reports that it needs
+                        // them.
+                        var castType = _g1459._g1493(_typeName);
+                        if (castType.Length > 0)
+                        {
+                            if (_g1969._g2043(expression))
+                            {
+                                expression = "(" + castType + ")(" + expression + ")";
+                            }
+                            else
+                            {
+                                expression = "(" + castType + ")" + expression;
+                            }
+                            modified2 = true;
+                        }
+                    }
+                    else if (!Copyright_LorriVik_g2286._g2380(exprType, BasicType))
+                    {
+                        if (_g1969._g2043(expression))
+                        {
+                            expression = "(" + hintType + ")(" + expression + ")";
+                        }
+                        else
+                        {
+                            expression = "(" + hintType + ")" + expression;
+                        }
+                        modified2 = true;
+                    }
+                }
+            }
+        }
+
+        // This only runs when the option is on and the type is a plain scalar, because a cleared
+        // nullable wrapper also counts as having no type arguments.
+        if (addCastHints && Options._g1520.Copyright_LorriVik_g1526 && _typeArguments.Length == 0)
+        {
+            if (BasicType == _g350.Short || BasicType == _g350.Int || BasicType == _g350.Long)
+            {
+                if (Copyright_LorriVik_g1136._g1269(BasicType, ref expression))
+                {
+                    modified2 = true;
+                }
+            }
+        }
+
+        // Enum remapping is skipped in conditional contexts, matching the Optional handling above.
+        if (_isEnumType && !isConditionalContext)
+        {
+            if (_g1459._g1487(ref expression, _enumTypeRemappingStyle))
+            {
+                modified2 = true;
+            }
+        }
+
+        if (BasicType == _g350.Long || BasicType == _g350.UnsignedLong)
+        {
+            // A long target gets an L suffix on an integer literal that lacks one. For example,
+            // "5" becomes "5L".
+            if (_g1737._g1794(expression) && !expression.EndsWith('l') && !expression.EndsWith('L'))
+            {
+                expression += "L";
+                modified2 = true;
+            }
+        }
+
+        // With smaller data-type conversions for integer literals (or masked integers), since integer literals are
+        //    never declared as smaller types in Java, we want to add a hint that they're being stored in smaller-sized types.
+
+        if (BasicType == _g350.Byte || BasicType == _g350.SByte || BasicType == _g350.Short || BasicType == _g350.UnsignedShort)
+        {
+            if (!isConditionalContext)
+            {
+                // An expression that already starts with '(' is assumed to carry a cast and is
+                // skipped.
+                if (!expression.StartsWith('('))
+                {
+                    _g2918 fieldFromExpr = _g2838._g2490._g1965(expression);
+                    if (fieldFromExpr != null)
+                    {
+                        if (fieldFromExpr.Copyright_LorriVik_g2921)
+                        {
+                            _g350 fieldType = Copyright_LorriVik_g2286._g2349(fieldFromExpr.Copyright_LorriVik_g2886._g354);
+                            if (BasicType == _g350.Byte || BasicType == _g350.SByte)
+                            {
+                                // A field of int or uint type assigned to a byte or short target
+                                // gets a narrowing Java cast.
+                                if (fieldType == _g350.Int || fieldType == _g350.UnsignedInt)
+                                {
+                                    expression = "(byte)" + expression;
+                                    modified2 = true;
+                                }
+                            }
+                            else if (BasicType == _g350.Short || BasicType == _g350.UnsignedShort)
+                            {
+                                if (fieldType == _g350.Int || fieldType == _g350.UnsignedInt)
+                                {
+                                    expression = "(short)" + expression;
+                                    modified2 = true;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        return modified2;
+    }
+
+    /// <summary>
+    /// Adjusts each of the two parts found by the split helper on its own, as a non-conditional
+    /// context. Each part is spliced back using its length before the rewrite, so a change to one
+    /// part does not disturb the other's recorded position.
+    /// </summary>
+    private bool AdjustSubExpressions(ref string expression, string typeArgumentsOverride, bool addCastHints)
+    {
+        if (_g1969._g2005(expression, out int exprPos, out string exprStr, out int typeExprPos, out string typeExprStr))
+        {
+            bool typeExprModified = false;
+
+            if (!_g1969._g2018(typeExprStr))
+            {
+                // The length is captured before the recursive call, because the call can lengthen
+                // typeExprStr and the splice must replace the original span.
+                int origLen = typeExprStr.Length;
+                if (AdjustExpression(ref typeExprStr, typeArgumentsOverride,
+                    addCastHints, false))
+                {
+                    typeExprModified = true;
+                    // The type part is spliced first. The later splice at exprPos only lines up if
+                    // exprPos lies before typeExprPos or the splice does not shift it.
+                    expression = _g730._g735(expression, typeExprPos, origLen, typeExprStr);
+                }
+            }
+
+            bool exprModified = false;
+
+            if (!_g1969._g2018(exprStr))
+            {
+                int origLen = exprStr.Length;
+                if (AdjustExpression(ref exprStr, typeArgumentsOverride, addCastHints,
+                    false))
+                {
+                    exprModified = true;
+                    expression = _g730._g735(expression, exprPos, origLen, exprStr);
+                }
+            }
+
+            if (exprModified || typeExprModified)
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Adjusts the expression next to a variable name in a line. If the text after the name yields
+    /// a non-empty marker it handles the value that follows, and otherwise it handles the
+    /// expression before the name. nameStart and nameEnd are passed by ref so callers can keep
+    /// using them.
+    /// </summary>
+    public void AdjustAssignedExpression(ref string line, string typeArgumentsOverride, ref int nameStart, ref int nameEnd)
+    {
+        if (nameStart > 0 && _g2208._g2265(line, nameStart - 1) == ')') // return type includes array stuff
+        {
+            return;
+        }
+
+        if (nameEnd < line.Length)
+        {
+            // A non-empty marker after the name means there is a value to adjust to the right of
+            // the name.
+            string typeWordBegins = _g1969._g2029(line, nameEnd, out bool conditionalTypeDeclaration);
+
+            if (typeWordBegins.Length > 0)
+            {
+                int typeExprStart = _g730.Copyright_LorriVik_g741(line, typeWordBegins, nameEnd) + typeWordBegins.Length;
+                string typeExpr = _g1969._g2032(line, typeExprStart - 1, _g1967.None).Trim();
+                int newTypeExprLength = typeExpr.Length;
+
+                if (newTypeExprLength == 0)
+                {
+                    return;
+                }
+
+                // The search starts at typeExprStart, so an identical piece of text earlier in the
+                // line is never matched.
+                int typeExprIndex = _g730.Copyright_LorriVik_g741(line, typeExpr, typeExprStart);
+
+                if (AdjustExpression(ref typeExpr, typeArgumentsOverride, false,
+                    conditionalTypeDeclaration))
+                {
+                    line = _g730._g735(line, typeExprIndex, newTypeExprLength, typeExpr);
+                }
+                return;
+            }
+        }
+
+        if (nameStart > 0)
+        {
+            // A name followed by '.' is a member access, not an assignment target.
+            if (nameEnd < line.Length && _g2208._g2263(line, nameEnd) == '.')
+            {
+                return;
+            }
+
+            string exprWordEnds = _g1969._g2028(line, nameStart);
+            if (exprWordEnds.Length > 0)
+            {
+                // A backward search from just before the name finds the expression to the left of
+                // it.
+                int exprEnd = _g730.Copyright_LorriVik_g746(line, exprWordEnds, nameStart - 1);
+                string expr = _g1969.Copyright_LorriVik_g2031(line, exprEnd, _g1967.None).Trim();
+                int newExprLength = expr.Length;
+
+                if (newExprLength == 0)
+                {
+                    return;
+                }
+
+                int exprIndex = _g730.Copyright_LorriVik_g746(line, expr, exprEnd);
+
+                // The left-side expression is always treated as a conditional context, so Optional
+                // and enum rewrites are not applied there.
+                if (AdjustExpression(ref expr, typeArgumentsOverride, false,
+                    true))
+                {
+                    line = _g730._g735(line, exprIndex, newExprLength, expr);
+                    // The name sits after the rewritten text, so both of its indices move by the
+                    // change in length.
+                    nameStart += expr.Length - newExprLength;
+                    nameEnd += expr.Length - newExprLength;
+                }
+            }
+        }
+    }
+}
+
+internal sealed class TrackedVariable
+{
+    public string _name { get; }
+    public bool IsVarArgs { get; } // varargs
+    public string VarArgsArrayCreation { get; } // new or second part of array creation
+    public bool IsForEach { get; } // foreach
+    public bool IsForEachKeyValuePair { get; } // foreachKeyValuePair
+    public bool ExtraFlag { get; }
+
+    public _g640 Declaration { get; private set; }
+    public string TypeName { get; private set; }
+    public string TypeArguments { get; private set; }
+    public string ArrayTrail { get; private set; }
+
+    public VariableTypeInfo TypeInfo { get; private set; }
+    public System.Collections.Generic.HashSet<_g350> BasicTypes { get; private set; } = new();
+
+    /// <summary>
+    /// When the _g1112._g1118 guard is clear, the type name may be replaced by the name of a
+    /// matched import. The lookup uses the number of type arguments.
+    /// </summary>
+    public TrackedVariable(string name, string typeName, string arrayTrail,
+        string typeArguments, string varArgsArrayCreation, bool isForEach, bool isForEachKeyValuePair, _g640 declaration, bool extraFlag)
+    {
+        if (_g1112._g1118)
+        {
+            TypeName = typeName;
+        }
+        else
+        {
+            if (typeName.Length == 0)
+            {
+                TypeName = typeName;
+            }
+            else
+            {
+                int numTypeArgs = typeArguments.Length > 0 ? _g1369._g1378(typeArguments) : 0;
+
+                if (_g2838._g2490._g1900(typeName, numTypeArgs, out _g2903 possibleImport))
+                {
+                    TypeName = possibleImport.Copyright_LorriVik_g286;
+                }
+                else
+                {
+                    TypeName = typeName;
+                }
+            }
+        }
+
+        ArrayTrail = arrayTrail;
+        TypeArguments = typeArguments;
+
+        Declaration = declaration;
+
+        _name = name;
+        IsForEach = isForEach;
+        IsForEachKeyValuePair = isForEachKeyValuePair;
+        VarArgsArrayCreation = varArgsArrayCreation;
+        IsVarArgs = varArgsArrayCreation.Length > 0;
+        ExtraFlag = extraFlag;
+
+        UpdateTypeInfo();
+    }
+
+    /// <summary>
+    /// MemberwiseClone shares reference members. BasicTypes and Declaration are replaced with their
+    /// own copies so that a clone cannot change the original.
+    /// </summary>
+    public TrackedVariable Clone
+    {
+        get
+        {
+            var clone = (TrackedVariable)MemberwiseClone();
+
+            if (BasicTypes != null)
+            {
+                clone.BasicTypes = BasicTypes._g644(null);
+            }
+
+            if (Declaration != null)
+            {
+                clone.Declaration = Declaration._g644;
+            }
+
+            return clone;
+        }
+    }
+
+    /// <summary>
+    /// Re-derives the type from the stored initializer expression and then rebuilds TypeInfo, so
+    /// the two stay in step.
+    /// </summary>
+    public void RefreshTypeFromInitializer()
+    {
+        if (Declaration._g593 > -1) // not implicitly typed
+        {
+            string varInitExprOrg = ClassContextTracker.Instance._g712(Declaration._g593);
+            if (varInitExprOrg.Length > 0)
+            {
+                Declaration._g645();
+                _g1969._g2010(varInitExprOrg, out string newType, out string newTypeArgs, out string newRemainingArrayTrail);
+                TypeName = newType;
+                TypeArguments = newTypeArgs;
+                ArrayTrail = newRemainingArrayTrail;
+                UpdateTypeInfo();
+            }
+        }
+    }
+
+    private void UpdateTypeInfo()
+    {
+        TypeInfo = new VariableTypeInfo(TypeName, TypeArguments, ArrayTrail);
+    }
+}
+
+internal sealed class ClassContextTracker : _g694
+{
+    private ClassContextTracker()
+    {
+    }
+
+    /// <summary>
+    /// Takes a copy of the top saved state and leaves the stack untouched. Later changes to
+    /// Instance therefore cannot alter the saved state, and the same state can be restored more
+    /// than once.
+    /// </summary>
+    public static void Restore(System.Collections.Generic.Stack<ClassContextTracker> savedStates)
+    {
+        Instance = savedStates.Peek()._g644;
+    }
+
+    public new ClassContextTracker _g644
+    {
+        get
+        {
+            return (ClassContextTracker)base._g644;
+        }
+    }
+
+    public void PushClass(string className, System.Collections.Generic.IReadOnlyList<string> typeParameters,
+        System.Collections.Generic.IReadOnlyDictionary<string, System.Collections.Generic.List<string>> typeParameterConstraints, Copyright_LorriVik_g351 classKind, int typeParameterCount,
+        bool optionA, bool optionB, bool optionC,
+        System.Collections.Generic.IReadOnlyList<string> baseTypeNames, System.Collections.Generic.HashSet<Copyright_LorriVik_g376> usingStatics)
+    {
+        // The same class pushed twice in a row, once for the class and once for its constructor,
+        // produces only one context.
+        if (_g1819.Count > 0 && _g1819.Peek()._g650 == className) // if class is already added, like class and constructor
+        {
+            return;
+        }
+
+        var classContext = new ClassContext(className, typeParameters, classKind, typeParameterCount, optionA,
+            optionB, optionC, baseTypeNames, usingStatics, typeParameterConstraints);
+
+        _g1819.Push(classContext);
+
+        _g1854();
+        Copyright_LorriVik_g1861();
+    }
+
+    public bool CurrentOptionC
+    {
+        get
+        {
+            return _g1819.Count > 0 && ((ClassContext)_g1819.Peek()).OptionC;
+        }
+    }
+
+    public bool CurrentOptionA
+    {
+        get
+        {
+            return _g1819.Count > 0 && ((ClassContext)_g1819.Peek()).OptionA;
+        }
+    }
+
+    public override void Copyright_LorriVik_g706(string name, string qualifier)
+    {
+        // With no class on the stack the call is ignored.
+        if (_g1819.Count > 0)
+        {
+            base.Copyright_LorriVik_g706(name, qualifier);
+
+            if (!Copyright_LorriVik_g1821)
+            {
+                ((ClassContext)_g1819.Peek()).AddNamespaceImports();
+            }
+        }
+    }
+
+    public System.Collections.Generic.HashSet<_g1135> CurrentStaticImports
+    {
+        get
+        {
+            if (_g1819.Count > 0)
+            {
+                return ((ClassContext)_g1819.Peek()).StaticImports;
+            }
+            return null;
+        }
+    }
+
+    public bool CurrentMarked
+    {
+        get
+        {
+            return _g1819.Count > 0 && ((ClassContext)_g1819.Peek()).Marked;
+        }
+    }
+
+    public void MarkCurrent()
+    {
+        if (_g1819.Count > 0)
+        {
+            ((ClassContext)_g1819.Peek()).Marked = true;
+        }
+    }
+
+    public System.Collections.Generic.IReadOnlyList<_g592> CurrentMembers
+    {
+        get
+        {
+            if (_g1819.Count > 0)
+            {
+                return ((ClassContext)_g1819.Peek()).Members;
+            }
+            return null;
+        }
+    }
+
+    public System.Collections.Generic.IReadOnlyList<_g1617> CurrentPendingItems
+    {
+        get
+        {
+            if (_g1819.Count > 0)
+            {
+                return ((ClassContext)_g1819.Peek()).PendingItems;
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// There is no empty check here, so calling this with no class pushed makes Peek throw
+    /// InvalidOperationException.
+    /// </summary>
+    public void AddPendingItems(System.Collections.Generic.IReadOnlyList<_g1617> items)
+    {
+        ((ClassContext)_g1819.Peek()).PendingItems.AddRange(items);
+    }
+
+    public static ClassContextTracker Instance { get; private set; } = new();
+
+    private sealed class ClassContext : Copyright_LorriVik_g696
+    {
+        public bool Marked;
+
+        public bool OptionA { get; }
+        public bool OptionB { get; }
+        public bool OptionC { get; }
+        public System.Collections.Generic.IReadOnlyList<_g592> Members { get; private set; }
+        public System.Collections.Generic.HashSet<_g1135> StaticImports { get; private set; } = new();
+        public System.Collections.Generic.List<_g1617> PendingItems { get; private set; } = new();
+
+        public ClassContext(string className, System.Collections.Generic.IReadOnlyList<string> typeParameters,
+            Copyright_LorriVik_g351 classKind, int typeParameterCount, bool optionA, bool optionB, bool optionC,
+            System.Collections.Generic.IReadOnlyList<string> baseTypeNames, System.Collections.Generic.HashSet<Copyright_LorriVik_g376> usingStatics,
+            System.Collections.Generic.IReadOnlyDictionary<string, System.Collections.Generic.List<string>> typeParameterConstraints)
+            : base (className, typeParameters, classKind, baseTypeNames, typeParameterConstraints)
+        {
+            OptionA = optionA;
+            OptionB = optionB;
+            OptionC = optionC;
+
+            // The class name is passed as both the first and second arguments of the member
+            // lookup.
+            Members = _g2838._g2490._g120(_g650, _g650, typeParameterCount);
+
+            foreach (var usingStatic in usingStatics)
+            {
+                Copyright_LorriVik_g1136._g1259(usingStatic._g378, usingStatic._g285, StaticImports);
+
+                var usingNsImports = _g2489._g2490._g128(usingStatic._g379, usingStatic._g285);
+                if (usingNsImports != null)
+                {
+                    foreach (var importInfo in usingNsImports)
+                    {
+                        Copyright_LorriVik_g1136._g1259(importInfo.Copyright_LorriVik_g286, importInfo._g285, StaticImports);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Members and StaticImports are copied so that changes made after a restore stay separate
+        /// from the saved snapshot.
+        /// </summary>
+        public new ClassContext _g644
+        {
+            get
+            {
+                ClassContext clone = (ClassContext)base._g644;
+                clone.Members = Members._g644(null);
+                clone.StaticImports = StaticImports._g644(null);
+                return clone;
+            }
+        }
+
+        public void AddNamespaceImports()
+        {
+            if (_g379.Length > 0) // namespace
+            {
+                // A null generic list counts as zero type parameters.
+                int currentGenericTypeClassCount = _g699 != null ? _g699.Count : 0;
+                var usingNsImports = _g2489._g2490._g128(_g379, currentGenericTypeClassCount);
+                if (usingNsImports != null)
+                {
+                    foreach (var importInfo in usingNsImports)
+                    {
+                        Copyright_LorriVik_g1136._g1259(importInfo.Copyright_LorriVik_g286, importInfo._g285, StaticImports);
+                    }
+                }
+            }
+        }
+    }
+}
+
+public sealed class TypeTrackingRegistry : _g563
+{
+
+    private TypeTrackingRegistry()
+    {
+    }
+
+    public static TypeTrackingRegistry Instance { get; } = new();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// There is no None member, and default(CodeOrigin) is UserCode, value zero.
+/// </summary>
+enum CodeOrigin
+{
+	UserCode, CustomAssemblyCode, SystemAssemblyCode
+}

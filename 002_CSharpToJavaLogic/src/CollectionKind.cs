@@ -1,0 +1,7 @@
+/// <summary>
+/// There is no None member, so default(CollectionKind) is ListType.
+/// </summary>
+enum CollectionKind
+{
+	ListType, DictionaryType, ArrayType
+}

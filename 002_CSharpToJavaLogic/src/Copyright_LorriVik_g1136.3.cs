@@ -1,0 +1,428 @@
+using csharp;
+using System;
+using System.Collections.Generic;
+
+internal static partial class Copyright_LorriVik_g1136
+{
+    public static void _g1233(ref string _p0)
+	{
+		ConvertSplitCalls(ref _p0);
+		foreach (string key in _g1232.Keys)
+		{
+			if (key == "IndexOf" || key == "LastIndexOf" || key == "StartsWith" || key == "EndsWith" || key == "Equals")
+			{
+				int position = -1;
+				// Each search resumes one character past the previous hit, so a rewrite that
+				// lengthens the text cannot match itself again.
+				while ((position = _g2208._g2247(_p0, "." + key + "(", position + 1, true)) > -1)
+				{
+					if (AppCore._g32)
+						return;
+					int nameStart = position + 1;
+					int openParen = _p0.IndexOf('(', nameStart);
+					int closeParen = _g305._g310(_p0, openParen);
+					if (closeParen > -1)
+					{
+						string arguments = _g305._g307(_p0, openParen, closeParen);
+						if (arguments.Length > 0)
+						{
+							List<string> list = _g2208._g2244(arguments, ',', false);
+							if (list.Count > 1)
+							{
+								// Ordinal comparison is the default in Java, so a trailing
+								// StringComparison.Ordinal argument is dropped before the name is
+								// mapped.
+								if (list[list.Count - 1].Trim() == "StringComparison.Ordinal" || list[list.Count - 1].Trim() == "System.StringComparison.Ordinal")
+								{
+									string newValue = "";
+									for (int i = 0; i < list.Count - 1; i++)
+									{
+										if (i > 0)
+											newValue += ", ";
+										newValue += list[i].Trim();
+									}
+									// After this rewrite, closeParen still refers to the text
+									// before the replacement; list keeps the original arguments
+									// for the checks that follow.
+									_p0 = _g730._g735(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+								}
+							}
+							string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
+							if (caller.Length > 0)
+							{
+								bool isString = false;
+								if (Copyright_LorriVik_g2286._g133(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
+								{
+									if (thirdPart.Length == 0 && secondPart.Length == 0)
+										isString = Copyright_LorriVik_g2286._g2349(typeName) == _g350.String;
+								}
+								else if (!_g2838._g2490._g1900(caller))
+								{
+									isString = true;
+								}
+								if (isString)
+								{
+									if (key == "IndexOf")
+									{
+										if (list.Count == 3 || list.Count == 4)
+										{
+											// The count is only rewritten when the third argument
+											// passes _g2334; otherwise the call is skipped
+											// entirely.
+											if (!Copyright_LorriVik_g2286._g2334(list[2].Trim()))
+												continue;
+											// Java's three-argument indexOf takes a start and an
+											// end index, while .NET takes a start and a count, so
+											// the end becomes start + count, e.g. IndexOf(x, 2, 5)
+											// gives indexOf(x, 2, 2 + 5).
+											string newValue = list[0].Trim() + ", " + list[1].Trim() + ", " + list[1].Trim() + " + " + list[2].Trim();
+											if (list.Count == 4)
+												newValue = newValue + ", " + list[3].Trim();
+											_p0 = _g730._g735(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+										}
+									}
+									else if (key == "LastIndexOf")
+									{
+										// A LastIndexOf with a start and count that passes _g2334
+										// is left untouched, because the start-and-count form has
+										// no direct counterpart.
+										if ((list.Count == 3 || list.Count == 4) && Copyright_LorriVik_g2286._g2334(list[2].Trim()))
+											continue;
+									}
+									// Case-insensitive ordinal comparison is emulated by
+									// upper-casing both the receiver and the first argument, e.g.
+									// a.StartsWith(b, OrdinalIgnoreCase) becomes
+									// a.toUpperCase().startsWith(b.toUpperCase()).
+									if (list[list.Count - 1].Trim() == "StringComparison.OrdinalIgnoreCase" || list[list.Count - 1].Trim() == "System.StringComparison.OrdinalIgnoreCase")
+									{
+										string upperArguments = list[0].Trim() + ".toUpperCase()";
+										for (int i = 1; i < list.Count - 1; i++)
+										{
+											upperArguments += ", ";
+											upperArguments += list[i].Trim();
+										}
+										// This replaces everything from the method name to the
+										// closing parenthesis, so the trailing comparison argument
+										// is removed along with it.
+										_p0 = _g730._g735(_p0, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _g1232[key] + "(" + upperArguments + ")");
+									}
+									else
+									{
+										_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			else
+			{
+				int position = -1;
+				while ((position = _g2208._g2247(_p0, "." + key, position + 1, true)) > -1)
+				{
+					if (AppCore._g32)
+						return;
+					int nameStart = position + 1;
+					string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
+					if (caller.Length > 0)
+					{
+						if (Copyright_LorriVik_g2286._g133(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
+						{
+							if (secondPart.Length == 0 && thirdPart.Length == 0 && Copyright_LorriVik_g2286._g2349(typeName) == _g350.String)
+							{
+								// C# Trim becomes Java strip rather than trim, because strip
+								// removes Unicode whitespace as .NET does, while trim only removes
+								// control characters up to space.
+								if (key == "Trim")
+									_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
+								else
+									_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
+							}
+						}
+						else if (!_g2838._g2490._g1900(caller))
+						{
+							if (key == "Trim")
+								_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
+							else
+								_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	private static void ConvertSplitCalls(ref string code)
+	{
+		// The fully qualified form is shortened first, so the "Regex" prefix test further down
+		// matches both spellings.
+		code = _g2208._g2243(code, "System.Text.RegularExpressions.Regex.Split", "Regex.Split", true, true);
+		int position = -1;
+		while ((position = _g2208._g2247(code, ".Split(", position + 1, true)) > -1)
+		{
+			if (AppCore._g32)
+				return;
+			int openParen = code.IndexOf('(', position);
+			int closeParen = _g305._g310(code, openParen);
+			if (closeParen > -1)
+			{
+				string arguments = _g305._g307(code, openParen, closeParen);
+				if (arguments.Length > 0)
+				{
+					string caller = _g1387._g1394(code, position - 1);
+					if (caller.Length > 0)
+					{
+						string typeName = Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(caller, false);
+						// An instance Regex Split already has Java-compatible regex semantics, so
+						// it is skipped here.
+						if (typeName.Length > 0 && (typeName == "Regex" || typeName == "System.Text.RegularExpressions.Regex"))
+							continue;
+					}
+					List<string> list = _g2208._g2244(arguments, ',', false);
+					if (_g2208._g2225(code, position - 1, "Regex", false, true))
+					{
+						if (list.Count == 2)
+						{
+							int regexStart = _g730.Copyright_LorriVik_g746(code, "Regex", position);
+							// Static Regex.Split(input, pattern) becomes input.split(pattern).
+							string replacement = list[0].Trim() + ".split(" + list[1].Trim() + ")";
+							code = _g730._g735(code, regexStart, 1 + closeParen - regexStart, replacement);
+							// The loop position is moved by the change in length so the next
+							// search does not start inside the rewritten text.
+							if (list[0].Trim().Length > "Regex".Length)
+								position += list[0].Trim().Length - "Regex".Length;
+						}
+					}
+					else
+					{
+						string newValue = "";
+						bool allCharLiterals = true;
+						bool charArrayLiterals = false;
+						// Several char literals become one regex character class, e.g. Split(',',
+						// ';') gives "[,;]". Backslashes are doubled so an escaped char such as
+						// '\t' keeps its escape inside the Java string.
+						string charClass = "\"[";
+						for (int i = 0; i < list.Count; i++)
+						{
+							string argument = list[i].Trim();
+							if (!argument.StartsWith('\'') || !argument.EndsWith('\''))
+							{
+								allCharLiterals = false;
+								break;
+							}
+							string literal = argument.Substring(1, argument.Length - 2);
+							charClass += literal.Replace("\\", "\\\\");
+						}
+						if (allCharLiterals)
+						{
+							charClass += "]\"";
+							newValue = charClass;
+						}
+						else if (list.Count == 1 || list.Count == 2 && Copyright_LorriVik_g2286._g2334(list[1].Trim()))
+						{
+							string separator = list[0].Trim();
+							if (_g730._g737(arguments, "new char"))
+							{
+								int bracePosition = _g2208._g2247(separator, '{', 0);
+								if (bracePosition > -1)
+								{
+									int braceEnd = _g305._g310(separator, bracePosition);
+									if (braceEnd > -1)
+									{
+										string elements = _g305._g307(separator, bracePosition, braceEnd);
+										if (elements.Length > 0)
+										{
+											newValue = "\"[";
+											charArrayLiterals = true;
+											List<string> elementList = _g2208._g2244(elements, ',', false);
+											for (int j = 0; j < elementList.Count; j++)
+											{
+												string element = elementList[j].Trim();
+												if (!element.StartsWith('\'') || !element.EndsWith('\''))
+												{
+													charArrayLiterals = false;
+													break;
+												}
+												string elementLiteral = element.Substring(1, element.Length - 2);
+												newValue += elementLiteral.Replace("\\", "\\\\");
+											}
+											if (!charArrayLiterals)
+												continue;
+											newValue += "]\"";
+										}
+									}
+								}
+							}
+							else if (_g730._g739(separator, ".ToCharArray()"))
+								newValue = separator.Substring(0, separator.Length - ".ToCharArray()".Length);
+							else if (_g730._g737(separator, "(char)"))
+								newValue = separator.Substring("(char)".Length);
+							else if (_g730._g737(separator, "Convert.ToChar(") || _g730._g737(separator, "System.Convert.ToChar("))
+							{
+								int convertOpen = separator.IndexOf('(');
+								int convertClose = _g305._g310(separator, convertOpen);
+								if (convertClose > -1 && convertClose == separator.Length - 1)
+									newValue = _g305._g307(separator, convertOpen, convertClose);
+							}
+							else if (_g730._g737(separator, "\""))
+								newValue = separator;
+							else if (_g730._g739(separator, ".ToString()") || _g730._g739(separator, ".toString()") || _g730._g739(separator, ".Text") || _g730._g737(separator, "new String") || separator == "null")
+								newValue = separator;
+							else
+								newValue = "String.valueOf(" + separator + ")";
+							if (list.Count == 2)
+								newValue = newValue + ", " + list[1].Trim();
+						}
+						if (newValue.Length > 0)
+						{
+							if (!allCharLiterals && !charArrayLiterals)
+								newValue = "java.util.regex.Pattern.quote(" + newValue + ")";
+							if (list.Count == 1)
+							{
+								// A limit of -1 makes Java's split keep trailing empty strings, as
+								// .NET Split does; without a limit Java drops them.
+								newValue += ", -1";
+							}
+							code = _g730._g735(code, openParen + 1, closeParen - openParen - 1, newValue);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public static void _g1235(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	{
+		// The general conversions are tried first; the member-specific rewrites run only when
+		// neither of them handled the expression.
+		if (_g1272(ref _p0, Copyright_LorriVik_p1, _g350.Date, false, ref _p2, ref _p3))
+			return;
+		if (_g1273(ref _p0, Copyright_LorriVik_p1, _g350.Date, _p2, _p3))
+			return;
+		if (_p3 < _p0.Length)
+		{
+			// The Add* methods are mapped only when _g1304 is set, since that is the only branch
+			// that calls the plus* methods.
+			if (Options._g1290._g1304)
+			{
+				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddDays", "plusDays", 1))
+				{
+					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					return;
+				}
+				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddHours", "plusHours", 1))
+				{
+					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					return;
+				}
+				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddMinutes", "plusMinutes", 1))
+				{
+					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					return;
+				}
+				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddMonths", "plusMonths", 1))
+				{
+					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					return;
+				}
+				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddSeconds", "plusSeconds", 1))
+				{
+					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					return;
+				}
+				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddYears", "plusYears", 1))
+				{
+					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					return;
+				}
+			}
+			if (_g2208._g2224(_p0, _p3, ".DayOfWeek", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "DayOfWeek", "getDayOfWeek()");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".DayOfYear", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "DayOfYear", "getDayOfYear()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "DayOfYear".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Day", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Day", "getDayOfMonth()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Day".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Hour", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Hour", "getHour()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Hour".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Millisecond", false, true))
+			{
+				// Millisecond is only rewritten through the helper class; under _g1304 it is left
+				// as it is.
+				if (!Options._g1290._g1304 && Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Millisecond".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Minute", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Minute", "getMinute()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Minute".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Month", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Month", "getMonthValue()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Month".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Second", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Second", "getSecond()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Second".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Year", false, true))
+			{
+				if (Options._g1290._g1304)
+					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Year", "getYear()");
+				else if (Options._g1290.Copyright_LorriVik_g1306)
+					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Year".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
+			}
+			else if (_g2208._g2224(_p0, _p3, ".Ticks", false, true))
+			{
+				// Ticks is rewritten as getTime() whichever date option is chosen.
+				_p0 = _g730._g735(_p0, _p3, ".Ticks".Length, ".getTime()");
+			}
+		}
+	}
+
+	public static void Copyright_LorriVik_g1236(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	{
+		// CompareTo is mapped before the general conversions, which end this method as soon as one
+		// of them reports success.
+		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "CompareTo", "compareTo", 1))
+			return;
+		if (_g1272(ref _p0, Copyright_LorriVik_p1, _g350.None, false, ref _p2, ref _p3))
+			return;
+		_g1273(ref _p0, Copyright_LorriVik_p1, _g350.None, _p2, _p3);
+	}
+
+	public static void _g1237(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	{
+		// Signal maps to countDown; only when that does not apply is CurrentCount tried as
+		// getCount().
+		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "Signal", "countDown", 0))
+			return;
+		Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "CurrentCount", "getCount()");
+	}
+}

@@ -1,0 +1,774 @@
+using System;
+using System.Collections.Generic;
+
+internal static partial class Copyright_LorriVik_g1136
+{
+	public static void _g1214(ref string code, Copyright_LorriVik_g2601 context)
+	{
+	code = _g2208._g2243(code, "Activator.CreateInstance", "System.Activator.CreateInstance", true, true);
+	int activatorIndex = -1;
+	// Each search restarts one past the last match, so a match that is left unchanged is not found
+	// again. Rewritten matches no longer contain the pattern, so the loop ends.
+	while ((activatorIndex = _g2208._g2250(code, "System.Activator.CreateInstance(", activatorIndex + 1, true)) > -1) {
+
+		// Cancellation returns straight away and leaves the line partly converted. The same check
+		// appears in every loop below.
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', activatorIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	// Only a single argument is rewritten, as arguments + ".newInstance()". Calls that pass
+	// constructor arguments stay in their C# form.
+	if (arguments.Length > 0 && _g2208._g2244(arguments, ',', false).Count == 1) {
+	code = _g730._g735(code, activatorIndex, 1 + closeParen - activatorIndex, arguments + ".newInstance()");
+	}
+	}
+
+	}
+
+	// Bare GetType() is rewritten before the qualified form. After that, ".GetType()" only matches
+	// calls that have a receiver.
+	code = _g2208._g2243(code, "GetType()", "this.getClass()", true, true);
+	code = _g2208.Copyright_LorriVik_g2241(code, ".GetType()", ".getClass()", true, true);
+	// This has to follow the GetType rewrite, because it matches the ".getClass()" text that step
+	// produces.
+	code = _g2208.Copyright_LorriVik_g2241(code, ".getClass().FullName", ".getClass().getName()", true, true);
+	int getClassIndex = -1;
+	while ((getClassIndex = _g2208._g2247(code, ".getClass()", getClassIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', getClassIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1) {
+	// A System.Type description is built for each match and handed to _g2782. _g2782 receives the
+	// qualifier-to-parenthesis span through startPos and endPos.
+	_g2698 typeInfo = new _g2698("System.Type", "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
+	string qualifier = _g1969.Copyright_LorriVik_g2031(code, getClassIndex, _g1967.None);
+	// If no qualifier is found in front of ".getClass()", the call is left as it is.
+	if (qualifier.Length > 0) {
+	int startPos = _g730.Copyright_LorriVik_g746(code, qualifier, getClassIndex);
+	int endPos = closeParen + 1;
+	int adjustment = 0;
+	bool changed;
+	_g2698._g2782(typeInfo, ref code, true, "", ref startPos, ref endPos, false, null, ref adjustment, null, out changed, context);
+	}
+	}
+
+	}
+
+	code = _g2208.Copyright_LorriVik_g2241(code, ".class.Assembly", ".class.getPackage()", true, true);
+	// This matches the output of the ".class.Assembly" rewrite just above, so the two lines must
+	// stay in this order.
+	code = _g2208.Copyright_LorriVik_g2241(code, ".class.getPackage().GetName().Name", ".class.getPackage().getName()", true, true);
+	Copyright_LorriVik_g1716._g1722(ref code, "<any>", "BaseType", "", "getSuperclass", true);
+	code = _g2208._g2243(code, "Type.GetType(", "java.lang.Class.forName(", true, true);
+	code = _g2208._g2243(code, "System.Type.GetType(", "java.lang.Class.forName(", true, true);
+	int assignableIndex = -1;
+	while ((assignableIndex = _g2208._g2247(code, ".IsAssignableFrom(", assignableIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', assignableIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1) {
+	string argument = _g305._g307(code, openParen, closeParen);
+	string typeExpression = _g1969.Copyright_LorriVik_g2031(code, assignableIndex, _g1967.None).Trim();
+	int typeStart = _g730.Copyright_LorriVik_g746(code, typeExpression, assignableIndex);
+	code = _g730._g735(code, typeStart, 1 + closeParen - typeStart, argument + ".isAssignableFrom(" + typeExpression + ")");
+	}
+
+	}
+
+	int attributesIndex = -1;
+	while ((attributesIndex = _g2208._g2247(code, ".GetCustomAttributes(", attributesIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', attributesIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1) {
+	string argument = _g305._g307(code, openParen, closeParen);
+	if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1) {
+	// Literal true and false map directly to getAnnotations() and getDeclaredAnnotations(). Any
+	// other expression becomes a conditional that is chosen at run time.
+	if (argument == "true") {
+	code = _g730._g735(code, attributesIndex, 1 + closeParen - attributesIndex, ".getAnnotations()");
+	}
+	else if (argument == "false") {
+	code = _g730._g735(code, attributesIndex, 1 + closeParen - attributesIndex, ".getDeclaredAnnotations()");
+	}
+	else {
+	string target = _g1969.Copyright_LorriVik_g2031(code, attributesIndex, _g1967.None).Trim();
+	// If no target text comes before the call, the call is left unchanged.
+	if (target.Length > 0) {
+	int targetStart = _g730.Copyright_LorriVik_g746(code, target, attributesIndex);
+	// For example, t.GetCustomAttributes(inh) becomes "(inh ? t.getAnnotations() :
+	// t.getDeclaredAnnotations())", replacing the text from the start of the target to the ')'.
+	string replacement = "(" + argument + " ? " + target + ".getAnnotations() : " + target + ".getDeclaredAnnotations())";
+	code = _g730._g735(code, targetStart, 1 + closeParen - targetStart, replacement);
+	}
+	}
+	}
+	}
+
+	}
+
+	}
+	private static void _g1215(ref string code)
+	{
+	// Fully qualified asserts are reduced to the short name first, so the single prefix check
+	// below covers both spellings.
+	code = _g2208._g2243(code, "System.Diagnostics.Debug.Assert", "Debug.Assert", false, true);
+	if (_g2208._g2224(code, 0, "Debug.Assert(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	// The call must span the whole line apart from one trailing character. For example, in
+	// "Debug.Assert(x);" (length 15) the ')' is at index 13, which is 15 - 2. Calls followed by
+	// more code are not turned into an assert statement.
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	// Only a single-argument assert is converted. A message argument would produce a list count of
+	// 2 and leave the line unchanged.
+	if (arguments.Length > 0 && _g2208._g2244(arguments, ',', false).Count == 1) {
+	code = _g2208._g2219(code) + "assert " + arguments + ";";
+	}
+	}
+	}
+	}
+	private static void Copyright_LorriVik_g1216(ref string code)
+	{
+	if (_g2208._g2224(code, 0, "Assert.AreEqual(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	// Same whole-statement rule as Debug.Assert: the ')' must be the last character but one, or
+	// the line is left unchanged.
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	// Only the two-argument form is converted. An overload with a message or a delta gives a
+	// different count and is skipped.
+	if (argumentList.Count == 2) {
+	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " == " + argumentList[1].Trim() + ";";
+	}
+	}
+	}
+	}
+
+	if (_g2208._g2224(code, 0, "Assert.AreNotEqual(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 2) {
+	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " != " + argumentList[1].Trim() + ";";
+	}
+	}
+	}
+	}
+
+	if (_g2208._g2224(code, 0, "Assert.IsTrue(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	// Only the single-condition form is converted. A version with a message is left as it is.
+	if (argumentList.Count == 1) {
+	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + ";";
+	}
+	}
+	}
+	}
+
+	if (_g2208._g2224(code, 0, "Assert.IsFalse(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+	code = _g2208._g2219(code) + "assert ! " + argumentList[0].Trim() + ";";
+	}
+	}
+	}
+	}
+
+	if (_g2208._g2224(code, 0, "Assert.IsNull(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " == null;";
+	}
+	}
+	}
+	}
+
+	if (_g2208._g2224(code, 0, "Assert.IsNotNull(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " != null;";
+	}
+	}
+	}
+	}
+
+	}
+	/// <summary>
+	/// The expression and member indices are updated in place when a '!' is added or removed ahead
+	/// of them.
+	/// </summary>
+	public static void _g1217(ref string code, string typeName, ref int expressionStart, ref int memberIndex)
+	{
+	// The first matching mapping returns, so order matters. "Parent.FullName" has to be tried
+	// before "Parent", or only the prefix would be rewritten.
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "MoveTo", "renameTo")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Name", "getName()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "FullName", "getPath()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "DirectoryName", "getParent()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Directory", "getParentFile()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Parent.FullName", "getParent()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Parent", "getParentFile()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Exists", "exists()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Delete()", "delete()")) return;
+
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Length", "length()")) return;
+
+
+	// This guard keeps the prefix check from starting at or beyond the end of the string.
+	if (memberIndex < code.Length && _g2208._g2224(code, memberIndex, ".IsReadOnly", false, true)) {
+
+	// The assignment form is tried first, because the plain "IsReadOnly" rule below would also
+	// match it and turn a setter into a read.
+	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "IsReadOnly = true", "setReadOnly()")) return;
+
+
+	string leftSide, rightSide;
+	// Only when _g1594 returns false is IsReadOnly treated as a read and negated. Otherwise the
+	// code is left for other handling.
+	if (!Copyright_LorriVik_g1586._g1594(code, "IsReadOnly", expressionStart, out leftSide, out rightSide)) {
+
+	Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "IsReadOnly", "canWrite()");
+
+	// Converting IsReadOnly to canWrite() inverts its meaning, so a '!' right before the
+	// expression is removed and a missing one is added, keeping the truth value the same.
+	if (expressionStart > 0 && _g2208._g2265(code, expressionStart - 1) == '!') {
+
+	int bangIndex = code.LastIndexOf('!', expressionStart - 1);
+	code = code.Remove(bangIndex, 1);
+	// If the '!' sits two characters back, it is taken as "! " and both characters are removed.
+	// Removing at bangIndex twice drops the '!' and then the space that has shifted into its
+	// place.
+	if (bangIndex == expressionStart - 2) {
+
+	code = code.Remove(bangIndex, 1);
+	// Both indices are passed by ref, so they must move left by the number of characters removed
+	// ahead of them. Otherwise the caller would point past the member.
+	expressionStart = expressionStart - 2;
+	memberIndex = memberIndex - 2;
+
+	}
+	else {
+
+	expressionStart = expressionStart - 1;
+	memberIndex = memberIndex - 1;
+
+	}
+	}
+	else {
+
+	// Two characters are inserted ahead of the expression. For example, "f.IsReadOnly" becomes "!
+	// f.canWrite()", and both indices move right by 2.
+	code = code.Insert(expressionStart, "! ");
+	expressionStart = expressionStart + 2;
+	memberIndex = memberIndex + 2;
+
+	}
+
+	}
+
+	}
+	}
+	private static void _g1218(ref string code)
+	{
+	code = _g2208._g2243(code, "System.IO.Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
+	code = _g2208._g2243(code, "Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
+	code = _g2208._g2243(code, "System.IO.Path.PathSeparator", "java.io.File.pathSeparatorChar", true, true);
+	code = _g2208._g2243(code, "Path.PathSeparator", "java.io.File.pathSeparatorChar", true, true);
+	code = _g2208._g2243(code, "System.Environment.OSVersion", "System.getProperty(\"os.version\")", true, true);
+	code = _g2208._g2243(code, "Environment.OSVersion", "System.getProperty(\"os.version\")", true, true);
+	code = _g2208._g2243(code, "System.Environment.UserName", "System.getProperty(\"user.name\")", true, true);
+	code = _g2208._g2243(code, "Environment.UserName", "System.getProperty(\"user.name\")", true, true);
+	// The qualified name is shortened first, so the loop only has to search for the short form.
+	// The same is done before each helper below.
+	code = _g2208._g2243(code, "System.IO.Path.IsPathRooted", "Path.IsPathRooted", true, true);
+	int rootedIndex = -1;
+	while ((rootedIndex = _g2208._g2250(code, "Path.IsPathRooted(", rootedIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', rootedIndex);
+	int closeParen = _g305._g310(code, openParen);
+	// An unbalanced parenthesis ends the whole loop, so later occurrences on the line are not
+	// rewritten either. The other helper loops do the same.
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	// Only single-argument calls are rewritten. Others are skipped, and the search moves on.
+	if (arguments.Length > 0 && _g2208._g2244(arguments, ',', false).Count == 1) {
+
+	// A negated call is handled by rewriting the call and then deleting the '!'. The '!' lies
+	// before rootedIndex, so the replacement does not move it, and LastIndexOf still finds it.
+	if (rootedIndex > 0 && _g2208._g2265(code, rootedIndex - 1) == '!') {
+
+	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getParent() != null");
+	int bangIndex = code.LastIndexOf('!', rootedIndex - 1);
+	// A space after the '!' is removed along with it, so "! Path.IsPathRooted(p)" leaves no stray
+	// leading space.
+	if (code[bangIndex + 1] == ' ') {
+
+	code = code.Remove(bangIndex, 2);
+
+	}
+	else {
+
+	code = code.Remove(bangIndex, 1);
+
+	}
+
+	}
+	else {
+
+	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getParent() == null");
+
+	}
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Path.Combine", "Path.Combine", true, true);
+	int combineIndex = -1;
+	while ((combineIndex = _g2208._g2250(code, "Path.Combine(", combineIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', combineIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 2) {
+
+	string basePath = argumentList[0].Trim();
+	// A CurrentDirectory base is matched here by its C# text. This only works because the general
+	// CurrentDirectory rewrite runs at the end of the method, so this loop must stay ahead of it.
+	if (basePath == "Environment.CurrentDirectory" || basePath == "System.Environment.CurrentDirectory") {
+
+	code = _g730._g735(code, combineIndex, 1 + closeParen - combineIndex, "java.nio.file.Paths.get(\"\").toAbsolutePath().resolve(" + argumentList[1].Trim() + ").toString()");
+
+	}
+	else {
+
+	code = _g730._g735(code, combineIndex, 1 + closeParen - combineIndex, "java.nio.file.Paths.get(" + argumentList[0].Trim() + ").resolve(" + argumentList[1].Trim() + ").toString()");
+
+	}
+
+	}
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Path.GetFullPath", "Path.GetFullPath", true, true);
+	int fullPathIndex = -1;
+	while ((fullPathIndex = _g2208._g2250(code, "Path.GetFullPath(", fullPathIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', fullPathIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+
+	code = _g730._g735(code, fullPathIndex, 1 + closeParen - fullPathIndex, "(new java.io.File(" + arguments + ")).getAbsolutePath()");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Path.GetFileName", "Path.GetFileName", true, true);
+	int fileNameIndex = -1;
+	while ((fileNameIndex = _g2208._g2250(code, "Path.GetFileName(", fileNameIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', fileNameIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+
+	code = _g730._g735(code, fileNameIndex, 1 + closeParen - fileNameIndex, "(new java.io.File(" + arguments + ")).getName()");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Path.GetDirectoryName", "Path.GetDirectoryName", true, true);
+	int directoryNameIndex = -1;
+	while ((directoryNameIndex = _g2208._g2250(code, "Path.GetDirectoryName(", directoryNameIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', directoryNameIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+
+	code = _g730._g735(code, directoryNameIndex, 1 + closeParen - directoryNameIndex, "(new java.io.File(" + arguments + ")).getParent()");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.File.Copy", "File.Copy", true, true);
+	int copyIndex = -1;
+	while ((copyIndex = _g2208._g2250(code, "File.Copy(", copyIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', copyIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	// An empty argument list skips this match but keeps searching further along the line.
+	if (arguments.Length == 0) {
+
+	continue;
+
+	}
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	// Three arguments ending in false are treated the same as the two-argument form. Only literal
+	// true adds REPLACE_EXISTING, and any other third argument is left unchanged.
+	if (argumentList.Count == 2 || (argumentList.Count == 3 && argumentList[2].Trim() == "false")) {
+
+	code = _g730._g735(code, copyIndex, 1 + closeParen - copyIndex, "java.nio.file.Files.copy(Paths.get(" + argumentList[0].Trim() + "), Paths.get(" + argumentList[1].Trim() + "), StandardCopyOption.COPY_ATTRIBUTES)");
+
+	}
+	else if (argumentList.Count == 3 && argumentList[2].Trim() == "true") {
+
+	code = _g730._g735(code, copyIndex, 1 + closeParen - copyIndex, "java.nio.file.Files.copy(Paths.get(" + argumentList[0].Trim() + "), Paths.get(" + argumentList[1].Trim() + "), StandardCopyOption.COPY_ATTRIBUTES, StandardCopyOption.REPLACE_EXISTING)");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.File.Move", "File.Move", true, true);
+	int moveIndex = -1;
+	while ((moveIndex = _g2208._g2250(code, "File.Move(", moveIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', moveIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length == 0) {
+
+	continue;
+
+	}
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 2) {
+
+	code = _g730._g735(code, moveIndex, 1 + closeParen - moveIndex, "java.nio.file.Files.move(Paths.get(" + argumentList[0].Trim() + "), java.nio.file.Paths.get(" + argumentList[1].Trim() + "))");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.File.ReadAllText", "File.ReadAllText", true, true);
+	int readIndex = -1;
+	while ((readIndex = _g2208._g2250(code, "File.ReadAllText(", readIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', readIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+	// Only the method name is swapped, so the original parentheses and path argument stay in
+	// place.
+	code = _g730._g735(code, readIndex, "File.ReadAllText".Length, "java.nio.file.Files.readString");
+	}
+	else if (argumentList.Count == 2) {
+	string path = argumentList[0].Trim();
+	string encoding = Copyright_LorriVik_g1241(argumentList[1].Trim());
+	code = _g730._g735(code, readIndex, 1 + closeParen - readIndex, "java.nio.file.Files.readString(" + path + ", " + encoding + ")");
+	}
+	}
+	}
+	}
+
+	code = _g2208._g2243(code, "System.IO.File.WriteAllText", "File.WriteAllText", true, true);
+	int writeIndex = -1;
+	while ((writeIndex = _g2208._g2250(code, "File.WriteAllText(", writeIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', writeIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 2) {
+	// Only the name is replaced, so the path and contents arguments are kept exactly as written.
+	code = _g730._g735(code, writeIndex, "File.WriteAllText".Length, "java.nio.file.Files.writeString");
+	}
+	else if (argumentList.Count == 3) {
+	string path = argumentList[0].Trim();
+	string contents = argumentList[1].Trim();
+	string encoding = Copyright_LorriVik_g1241(argumentList[2].Trim());
+	code = _g730._g735(code, writeIndex, 1 + closeParen - writeIndex, "java.nio.file.Files.writeString(" + path + ", " + contents + ", " + encoding + ")");
+	}
+	}
+	}
+	}
+
+	code = _g2208._g2243(code, "System.IO.File.Exists", "File.Exists", true, true);
+	// The trailing 1 is passed to _g1735 with each mapping. The same value is used for all four
+	// File and Directory members.
+	Copyright_LorriVik_g1716._g1735(ref code, "File.Exists", "isFile()", "java.io.File", 1);
+
+	code = _g2208._g2243(code, "System.IO.File.Delete", "File.Delete", true, true);
+	Copyright_LorriVik_g1716._g1735(ref code, "File.Delete", "delete()", "java.io.File", 1);
+
+	code = _g2208._g2243(code, "System.IO.Directory.Exists", "Directory.Exists", true, true);
+	Copyright_LorriVik_g1716._g1735(ref code, "Directory.Exists", "isDirectory()", "java.io.File", 1);
+
+	code = _g2208._g2243(code, "System.IO.Directory.CreateDirectory", "Directory.CreateDirectory", true, true);
+	Copyright_LorriVik_g1716._g1735(ref code, "Directory.CreateDirectory", "mkdirs()", "java.io.File", 1);
+
+	code = _g2208._g2243(code, "System.IO.Directory.Move", "Directory.Move", true, true);
+	int directoryMoveIndex = -1;
+	while ((directoryMoveIndex = _g2208._g2250(code, "Directory.Move(", directoryMoveIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', directoryMoveIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 2) {
+
+	code = _g730._g735(code, directoryMoveIndex, 1 + closeParen - directoryMoveIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).renameTo(new java.io.File(" + argumentList[1].Trim() + "))");
+
+	}
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Directory.GetParent", "Directory.GetParent", true, true);
+	int parentIndex = -1;
+	while ((parentIndex = _g2208._g2250(code, "Directory.GetParent(", parentIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', parentIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	// There must be at least one character after the closing parenthesis to test for a suffix.
+	// Calls with no such suffix are left unchanged.
+	if (closeParen + 1 < code.Length) {
+
+	if (_g2208._g2224(code, closeParen + 1, ".FullName", false, true)) {
+
+	// The suffix after the closing parenthesis is replaced before the name in front. Doing the
+	// front first would change its length and shift closeParen. For example,
+	// "Directory.GetParent(d).FullName" becomes "(new java.io.File(d).getParent()".
+	code = _g730._g735(code, closeParen + 1, ".FullName".Length, ").getParent()");
+	code = _g730._g735(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
+
+	}
+	else if (_g2208._g2224(code, closeParen + 1, ".getPath()", false, true)) {
+
+	code = _g730._g735(code, closeParen + 1, ".getPath()".Length, ").getParent()");
+	code = _g730._g735(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
+
+	}
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Directory.Delete", "Directory.Delete", true, true);
+	int directoryDeleteIndex = -1;
+	while ((directoryDeleteIndex = _g2208._g2250(code, "Directory.Delete(", directoryDeleteIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', directoryDeleteIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length == 0) {
+
+	continue;
+
+	}
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+
+	code = _g730._g735(code, directoryDeleteIndex, 1 + closeParen - directoryDeleteIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).delete()");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Directory.GetFiles", "Directory.GetFiles", true, true);
+	int getFilesIndex = -1;
+	while ((getFilesIndex = _g2208._g2250(code, "Directory.GetFiles(", getFilesIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', getFilesIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length == 0) {
+
+	continue;
+
+	}
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+
+	// With a single argument, the whole argument text is used as the File constructor argument.
+	code = _g730._g735(code, getFilesIndex, 1 + closeParen - getFilesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isFile)");
+
+	}
+
+	}
+
+	code = _g2208._g2243(code, "System.IO.Directory.GetDirectories", "Directory.GetDirectories", true, true);
+	int getDirectoriesIndex = -1;
+	while ((getDirectoriesIndex = _g2208._g2250(code, "Directory.GetDirectories(", getDirectoriesIndex + 1, true)) > -1) {
+
+		if (AppCore._g32) return;
+
+	int openParen = code.IndexOf('(', getDirectoriesIndex);
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen == -1) {
+
+	break;
+
+	}
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length == 0) {
+
+	continue;
+
+	}
+	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	if (argumentList.Count == 1) {
+
+	code = _g730._g735(code, getDirectoriesIndex, 1 + closeParen - getDirectoriesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isDirectory)");
+
+	}
+
+	}
+
+	// This runs last so the Path.Combine special case above still sees the C# spelling. The
+	// qualified form is replaced before the short form, so the short pattern does not match inside
+	// the qualified one.
+	code = _g2208._g2243(code, "System.Environment.CurrentDirectory", "java.nio.file.Paths.get(\"\").toAbsolutePath().toString()", true, true);
+	code = _g2208._g2243(code, "Environment.CurrentDirectory", "java.nio.file.Paths.get(\"\").toAbsolutePath().toString()", true, true);
+	}
+}

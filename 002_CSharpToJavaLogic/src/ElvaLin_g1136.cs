@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+
+internal static partial class ElvaLin_g1136
+{
+	/// <summary>
+	/// Rewrites a == or != comparison involving a nullable, decimal or string variable that spans
+	/// startIndex..endIndex in code. Returns true only when code was changed; startIndex and
+	/// endIndex are updated only on paths that move the variable.
+	/// </summary>
+	public static bool _g1272(ref string code, string variableName, _g350 variableType, bool isNullable, ref int startIndex, ref int endIndex)
+	{
+		bool isEqual, isNotEqual;
+		
+		if (endIndex < code.Length)
+		{
+			// A variable preceded by ')' is treated as following a cast or call, so the comparison
+			// is left untouched.
+			if (code.Substring(0, startIndex).EndsWith(')'))
+				return false;
+			isEqual = _g2208._g2224(code, endIndex, "==", true, true);
+			if (isEqual)
+				isNotEqual = false;
+			else
+				isNotEqual = _g2208._g2224(code, endIndex, "!=", true, true);
+			if (isEqual || isNotEqual)
+			{
+				if (startIndex > 0)
+				{
+					// A listed character just before the variable means it is part of a larger
+					// operand, so rewriting it alone would change the expression's meaning.
+					char previousChar = _g2208._g2265(code, startIndex - 1);
+					if (_g1139.Contains(previousChar))
+						return false;
+				}
+				
+				int operatorIndex;
+				if (isEqual)
+					operatorIndex = _g730.ElvaLin_g741(code, "==", endIndex);
+				else
+					operatorIndex = _g730.ElvaLin_g741(code, "!=", endIndex);
+				string rightOperand = _g1969._g2032(code, operatorIndex + 1, _g1967.None).Trim();
+				// The right operand is searched for again after the operator so rightEnd covers
+				// its full original text, including any surrounding spaces dropped by Trim.
+				int rightEnd = _g730.ElvaLin_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
+				if (rightOperand == "null")
+				{
+					if (isNullable)
+					{
+						// Null checks become isPresent() only when the options enable it and,
+						// under the second option, only for types the check excludes; otherwise
+						// the comparison stays as written.
+						if (Options._g1290._g1310 && (!Options._g1290._g1308 || ! _g1459._g1495(variableType)))
+						{
+							if (isEqual)
+								code = _g730._g735(code, startIndex, rightEnd - startIndex, " ! " + variableName + ".isPresent()");
+							else
+								code = _g730._g735(code, endIndex, rightEnd - endIndex, ".isPresent()");
+							return true;
+						}
+						return false;
+					}
+					else
+						return false;
+				}
+				string replacement;
+				if (variableType == _g350.Decimal)
+				{
+					// Decimal values map to a type compared with compareTo, because equals would
+					// also compare scale.
+					if (isNotEqual)
+						replacement = ".compareTo(" + rightOperand + ") != 0";
+					else
+						replacement = ".compareTo(" + rightOperand + ") == 0";
+					code = _g730._g735(code, endIndex, rightEnd - endIndex, replacement);
+				}
+				else if (variableType == _g350.String)
+				{
+					// Objects.equals is used so a null on either side does not throw, unlike
+					// calling equals on the variable.
+					replacement = "java.util.Objects.equals(" + variableName + ", " + rightOperand + ")";
+					code = _g730._g735(code, startIndex, rightEnd - startIndex, replacement);
+					if (isNotEqual)
+						code = code.Insert(startIndex, "! ");
+					// The variable has moved inside the call text, so both indexes are found again
+					// from startIndex.
+					startIndex = _g2208._g2250(code, variableName, startIndex, true);
+					endIndex = startIndex + variableName.Length;
+				}
+				else
+				{
+					replacement = ".equals(" + rightOperand + ")";
+					code = _g730._g735(code, endIndex, rightEnd - endIndex, replacement);
+					if (isNotEqual)
+					{
+						code = code.Insert(startIndex, "! ");
+						startIndex += "! ".Length;
+						endIndex += "! ".Length;
+						// Keeps a space before the inserted "! " so it does not fuse with a
+						// preceding token, for example "a&&! b" becoming "a&& ! b".
+						if (startIndex > 2 && code[startIndex - 3] != ' ')
+						{
+							code = code.Insert(startIndex - 2, " ");
+							startIndex ++;
+							endIndex ++;
+						}
+					}
+				}
+				return true;
+			}
+		}
+		
+		char nextChar;
+		if (endIndex == code.Length)
+			nextChar = '\0';
+		else
+			nextChar = _g2208._g2263(code, endIndex);
+		// A following '.', '(', '[' or '+' means the variable is only the start of a larger
+		// operand, so it is not the right side of a comparison.
+		if (nextChar == '.' || nextChar == '(' || nextChar == '[' || nextChar == '+')
+			return false;
+		
+		isEqual = false;
+		isNotEqual = false;
+		// The second form handles the variable on the right of the operator, as in "y == x",
+		// scanning backward from the character before the variable.
+		if (_g2208._g2225(code, startIndex - 1, "==", true, true))
+			isEqual = true;
+		else if (_g2208._g2225(code, startIndex - 1, "!=", true, true))
+			isNotEqual = true;
+		if (isEqual || isNotEqual)
+		{
+			int leftOperatorIndex;
+			if (isEqual)
+				leftOperatorIndex = _g730.ElvaLin_g746(code, "==", startIndex);
+			else
+				leftOperatorIndex = _g730.ElvaLin_g746(code, "!=", startIndex);
+			string leftOperand = _g1969.ElvaLin_g2031(code, leftOperatorIndex, _g1967.None).Trim();
+			if (leftOperand.Length > 0)
+			{
+				int leftStart = _g730.ElvaLin_g746(code, leftOperand, leftOperatorIndex);
+				if (variableType == _g350.String)
+				{
+					string stringComparison = "java.util.Objects.equals(" + leftOperand + ", " + variableName + ")";
+					// The span from the left operand through the variable is replaced by one call,
+					// so the operator disappears.
+					code = _g730._g735(code, leftStart, endIndex - leftStart, stringComparison);
+					startIndex = _g2208._g2250(code, variableName, leftStart, true);
+					endIndex = startIndex + variableName.Length;
+				}
+				else
+				{
+					string equalsCall = variableName + ".equals(" + leftOperand + ")";
+					code = _g730._g735(code, leftStart, endIndex - leftStart, equalsCall);
+					startIndex = _g2208._g2250(code, variableName, leftStart, true);
+					endIndex = startIndex + variableName.Length;
+				}
+				if (isNotEqual)
+				{
+					code = code.Insert(leftStart, "! ");
+					startIndex += "! ".Length;
+					endIndex += "! ".Length;
+					// As above, a space is added when the inserted "!" would touch the character
+					// before it.
+					if (leftStart > 0 && code[leftStart - 1] != ' ')
+					{
+						code = code.Insert(leftStart, " ");
+						startIndex ++;
+						endIndex ++;
+					}
+				}
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Rewrites &lt;, &lt;=, &gt; or &gt;= after a variable as compareTo(...) against 0. Shift
+	/// operators, and a '&gt;' after '&lt;' or ',' that may close a generic argument list, are
+	/// skipped.
+	/// </summary>
+	public static bool _g1273(ref string code, string variableName, _g350 variableType, int startIndex, int endIndex)
+	{
+		if (endIndex < code.Length)
+		{
+			if (code.Substring(0, startIndex).EndsWith(')'))
+				return false;
+			string comparisonOperator = "";
+			char nextChar = _g2208._g2263(code, endIndex);
+			if (nextChar == '<')
+			{
+				if (_g2208._g2224(code, endIndex, "<<", true, true))
+					return false;
+				// Adds a space between the variable and the operator so the operator offsets
+				// computed from endIndex fit the spaced form.
+				code = _g2208.ElvaLin_g2241(code, variableName + "<", variableName + " <", false, true);
+				if (endIndex < code.Length && _g2208._g2224(code, endIndex, "<=", true, true))
+					comparisonOperator = "<=";
+				else
+					comparisonOperator = "<";
+			}
+			else if (nextChar == '>')
+			{
+				if (_g2208._g2224(code, endIndex, ">>", true, true))
+					return false;
+				char previousChar;
+				
+				if (startIndex > 0)
+					previousChar = _g2208._g2265(code, startIndex - 1);
+				else
+					previousChar = '\0';
+				if (previousChar != '<' && previousChar != ',')
+				{
+					code = _g2208.ElvaLin_g2241(code, variableName + ">", variableName + " >", false, true);
+					if (endIndex < code.Length && _g2208._g2224(code, endIndex, ">=", true, true))
+						comparisonOperator = ">=";
+					else
+						comparisonOperator = ">";
+				}
+			}
+			if (comparisonOperator.Length > 0)
+			{
+				if (startIndex > 0)
+				{
+					char precedingChar = _g2208._g2265(code, startIndex - 1);
+					if (_g1140.Contains(precedingChar))
+						return false;
+				}
+				
+				// Index of the first character after "x <" or "x <=" once the separating space is
+				// in place.
+				int afterOperatorIndex = endIndex + 1 + comparisonOperator.Length;
+				if (code[afterOperatorIndex] != ' ')
+					code = code.Insert(afterOperatorIndex, " ");
+				if (variableType != _g350.String)
+				{
+					string rightOperand = _g1969._g2032(code, endIndex + comparisonOperator.Length + 1, _g1967.None);
+					// Comparisons against null are kept as plain operators. String operands are
+					// left unchanged apart from the spacing.
+					if (rightOperand.Trim() != "null")
+						code = _g730._g735(code, endIndex, comparisonOperator.Length + 2 + rightOperand.Length, ".compareTo(" + rightOperand + ") " + comparisonOperator + " 0");
+				}
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Describes one Convert-style conversion method, its target Java type and the replacement
+	/// method name used when the argument is parsed as text.
+	/// </summary>
+	private sealed class _g1147(string sourceMethod, string javaType, string replacementMethod)
+	{
+		private readonly string _sourceMethod = sourceMethod;
+		private readonly string _javaType = javaType;
+		private readonly string _replacementMethod = replacementMethod;
+
+		public void ElvaLin_g1151(ref string code)
+		{
+			code = _g2208._g2243(code, "System." + _sourceMethod, _sourceMethod, true, true);
+		}
+
+		public void _g1152(ref string code)
+		{
+			int matchIndex = -1;
+			// matchIndex + 1 continues the scan after each match. Replacements start at
+			// matchIndex, so rewritten text is scanned again from just after its start.
+			while ((matchIndex = _g2208._g2250(code, _sourceMethod + "(", matchIndex + 1, true)) > -1)
+			{
+				// Stops early when the shared cancellation flag is set, leaving code partly
+				// converted.
+				if (AppCore._g32)
+					return;
+				int openParenIndex = code.IndexOf('(', matchIndex);
+				int closeParenIndex = _g305._g310(code, openParenIndex);
+				if (closeParenIndex > -1)
+				{
+					string argument = _g305._g307(code, openParenIndex, closeParenIndex);
+					if (argument.Length != 0)
+					{
+						if (ElvaLin_g2286.ElvaLin_g2331(argument))
+						{
+							// When the argument is recognised by the helper check, only the method
+							// name is swapped and the argument is kept.
+							code = _g730._g735(code, matchIndex, _sourceMethod.Length, _replacementMethod);
+						}
+						else
+						{
+							string castExpression = "";
+							List<string> arguments;
+							switch (_sourceMethod)
+							{
+								case "Convert.ToByte":
+								case "Convert.ToSByte":
+								case "Convert.ToInt16":
+								case "Convert.ToInt32":
+								case "Convert.ToInt64":
+								case "Convert.ToUInt16":
+								case "Convert.ToUInt32":
+								case "Convert.ToUInt64":
+									arguments = _g2208._g2244(argument, ',', false);
+									// A two-argument form keeps its arguments and is renamed only
+									// when the second argument passes the check; otherwise the
+									// call stays as written.
+									if (arguments.Count == 2)
+									{
+										if (!ElvaLin_g2286._g2334(arguments[1]))
+											continue;
+										code = _g730._g735(code, matchIndex, _sourceMethod.Length, _replacementMethod);
+										continue;
+									}
+									else
+									{
+										_g350 argumentType = ElvaLin_g2286._g2357(argument);
+										if (argumentType is _g350.Float or _g350.Double or _g350.Decimal)
+										{
+											string helperMethod = "";
+											switch (_sourceMethod)
+											{
+												case "Convert.ToByte":
+												case "Convert.ToSByte":
+													// Byte and SByte share one helper, and each unsigned
+													// size shares the helper of its signed size, so
+													// range checks follow the signed types.
+													helperMethod = "toSByte";
+													break;
+												case "Convert.ToInt16":
+												case "Convert.ToUInt16":
+													helperMethod = "toInt16";
+													break;
+												case "Convert.ToInt32":
+												case "Convert.ToUInt32":
+													helperMethod = "toInt32";
+													break;
+												case "Convert.ToInt64":
+												case "Convert.ToUInt64":
+													helperMethod = "toInt64";
+													break;
+											}
+											if (helperMethod.Length > 0)
+											{
+												_g2568._g2578(_g2567.FloatingPointToIntegerHelper);
+												if (argumentType == _g350.Decimal)
+													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassName + "." + helperMethod + "(" + argument + ".doubleValue())");
+												else
+													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassName + "." + helperMethod + "(" + argument + ")");
+											}
+											continue;
+										}
+									}
+									break;
+							}
+							if (castExpression.Length == 0)
+							{
+								if (_g1969._g2043(argument))
+									castExpression = "(" + _javaType + ")(" + argument + ")";
+								else
+									castExpression = "(" + _javaType + ")" + argument;
+							}
+							if (closeParenIndex > -1 && code.Length > closeParenIndex + 1 && code[closeParenIndex + 1] == '.')
+								castExpression = "(" + castExpression + ")";
+							code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, castExpression);
+						}
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,645 @@
+internal static class JavaStreamConversion {
+	public static string GetJavaStreamClassName(Copyright_LorriVik_g1316 streamType) {
+		string result = "";
+		if (streamType != Copyright_LorriVik_g1316.None) {
+			switch (streamType) {
+				case Copyright_LorriVik_g1316.InputStream:
+				result = "java.io.InputStream";
+				break;
+				case Copyright_LorriVik_g1316.OutputStream:
+				result = "java.io.OutputStream";
+				break;
+				case Copyright_LorriVik_g1316.FileInputStream:
+				result = "java.io.FileInputStream";
+				break;
+				case Copyright_LorriVik_g1316.FileOutputStream:
+				result = "java.io.FileOutputStream";
+				break;
+				case Copyright_LorriVik_g1316.ByteArrayInputStream:
+				result = "java.io.ByteArrayInputStream";
+				break;
+				case Copyright_LorriVik_g1316.ByteArrayOutputStream:
+				result = "java.io.ByteArrayOutputStream";
+				break;
+				case Copyright_LorriVik_g1316.FileReader:
+				result = "java.io.FileReader";
+				break;
+				case Copyright_LorriVik_g1316.FileWriter:
+				result = "java.io.FileWriter";
+				break;
+				case Copyright_LorriVik_g1316.InputStreamReader:
+				result = "java.io.InputStreamReader";
+				break;
+				case Copyright_LorriVik_g1316.OutputStreamWriter:
+				result = "java.io.OutputStreamWriter";
+				break;
+			}
+		}
+		return result;
+	}
+	public static Copyright_LorriVik_g1316 DetermineStreamType(string typeName, string identifier, System.Collections.Generic.List<string> lines, int startLine) {
+		bool bool_isStream = typeName == "System.IO.Stream" || typeName == "Stream";
+		// Each flag excludes the ones before it, so at most one of the five is true for a given
+		// type name.
+		bool bool_isFileStream = !bool_isStream && (typeName == "System.IO.FileStream" || typeName == "FileStream");
+		bool bool_isMemoryStream = !bool_isStream && !bool_isFileStream && (typeName == "System.IO.MemoryStream" || typeName == "MemoryStream");
+		bool bool_isStreamWriter = !bool_isStream && !bool_isFileStream && !bool_isMemoryStream && (typeName == "System.IO.StreamWriter" || typeName == "StreamWriter");
+		bool bool_isStreamReader = !bool_isStream && !bool_isFileStream && !bool_isMemoryStream && !bool_isStreamWriter && (typeName == "System.IO.StreamReader" || typeName == "StreamReader");
+		if (bool_isStream || bool_isFileStream || bool_isMemoryStream || bool_isStreamWriter || bool_isStreamReader) {
+			// The search runs from the declaration to the end of its scope; -1 means no end was
+			// found, so it runs to the last line instead. The loop stops before int_endLine, so
+			// that line itself is never scanned.
+			int int_endLine = _g422._g428(lines, startLine);
+			if (int_endLine == -1) {
+				int_endLine = lines.Count - 1;
+			}
+			for (int int_i = startLine; int_i < int_endLine; int_i++) {
+				string string_line = lines[int_i].Trim();
+				// Blank lines and lines starting with "//" are skipped, so usage inside a line
+				// comment does not decide the direction.
+				if (string_line.Length != 0 && !_g730._g737(string_line, "//")) {
+					int int_matchPosition = -1;
+					while ((int_matchPosition = _g2208._g2250(string_line, identifier, int_matchPosition + 1, true)) > -1) {
+						// When this flag is set the whole scan is abandoned and None is returned,
+						// even if a type was already recognised.
+						if (AppCore._g32) {
+							return Copyright_LorriVik_g1316.None;
+						}
+						int int_pos = int_matchPosition + identifier.Length;
+						if (int_pos < string_line.Length) {
+							char char_nextSignificantChar = _g2208._g2263(string_line, int_pos);
+							if (char_nextSignificantChar == '=') {
+								string string_afterEqual = string_line.Substring(int_pos).TrimStart();
+								// A "==" after the identifier is a comparison, not an assignment,
+								// and must not be read as a File.Open or File.Create call.
+								if (!_g730._g737(string_afterEqual, "==")) {
+									if (_g2208._g2247(string_afterEqual, "File.Open(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.OpenRead(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.OpenText(", 0, true) > -1) {
+										// No StreamWriter case in this branch: a writer assigned
+										// from File.Open falls through and later defaults to
+										// OutputStreamWriter.
+										if (bool_isStream) {
+											return Copyright_LorriVik_g1316.InputStream;
+										}
+										if (bool_isFileStream) {
+											return Copyright_LorriVik_g1316.FileInputStream;
+										}
+										if (bool_isMemoryStream) {
+											return Copyright_LorriVik_g1316.ByteArrayInputStream;
+										}
+										if (bool_isStreamReader) {
+											return Copyright_LorriVik_g1316.FileReader;
+										}
+									}
+									else if (_g2208._g2247(string_afterEqual, "File.Create(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.OpenWrite(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.CreateText(", 0, true) > -1) {
+										// No StreamReader case here for the same reason; a reader
+										// assigned from File.Create later defaults to
+										// InputStreamReader.
+										if (bool_isStream) {
+											return Copyright_LorriVik_g1316.OutputStream;
+										}
+										if (bool_isFileStream) {
+											return Copyright_LorriVik_g1316.FileOutputStream;
+										}
+										if (bool_isMemoryStream) {
+											return Copyright_LorriVik_g1316.ByteArrayOutputStream;
+										}
+										if (bool_isStreamWriter) {
+											return Copyright_LorriVik_g1316.FileWriter;
+										}
+									}
+								}
+							}
+							else if (char_nextSignificantChar == '.' && !bool_isStreamReader && !bool_isStreamWriter) {
+								string string_afterPeriod = string_line.Substring(int_pos).TrimStart();
+								if (_g730._g737(string_afterPeriod, ".Read(") || _g730._g737(string_afterPeriod, ".BeginRead(") || _g730._g737(string_afterPeriod, ".EndRead(") || _g730._g737(string_afterPeriod, ".ReadByte(") || _g730._g737(string_afterPeriod, ".ReadAsync(")) {
+									if (bool_isStream) {
+										return Copyright_LorriVik_g1316.InputStream;
+									}
+									if (bool_isFileStream) {
+										return Copyright_LorriVik_g1316.FileInputStream;
+									}
+									if (bool_isMemoryStream) {
+										return Copyright_LorriVik_g1316.ByteArrayInputStream;
+									}
+								}
+								// Flush counts as a write, so a stream that is only flushed is
+								// still treated as output.
+								if (_g730._g737(string_afterPeriod, ".Flush(") || _g730._g737(string_afterPeriod, ".Write(") || _g730._g737(string_afterPeriod, ".BeginWrite(") || _g730._g737(string_afterPeriod, ".EndWrite(") || _g730._g737(string_afterPeriod, ".WriteByte(") || _g730._g737(string_afterPeriod, ".WriteAsync(")) {
+									if (bool_isStream) {
+										return Copyright_LorriVik_g1316.OutputStream;
+									}
+									if (bool_isFileStream) {
+										return Copyright_LorriVik_g1316.FileOutputStream;
+									}
+									if (bool_isMemoryStream) {
+										return Copyright_LorriVik_g1316.ByteArrayOutputStream;
+									}
+								}
+							}
+							// A FileStream built with "new" is classified from its constructor
+							// arguments through GetFileStreamDirection. If they name neither
+							// direction, scanning goes on to later uses.
+							if (bool_isFileStream && char_nextSignificantChar == '=') {
+								int int_posEqual = string_line.IndexOf('=', int_pos);
+								if (_g2208._g2224(string_line, int_posEqual + 1, "new ", true, true)) {
+									int int_parenPosition = string_line.IndexOf('(', int_pos);
+									if (int_parenPosition > -1) {
+										int int_closingParenPosition = _g305._g310(string_line, int_parenPosition);
+										if (int_closingParenPosition > -1) {
+											bool bool_isInput;
+											bool bool_isOutput;
+											GetFileStreamDirection(_g305._g307(string_line, int_parenPosition, int_closingParenPosition), out bool_isInput, out bool_isOutput);
+											if (bool_isInput) {
+												return Copyright_LorriVik_g1316.FileInputStream;
+											}
+											if (bool_isOutput) {
+												return Copyright_LorriVik_g1316.FileOutputStream;
+											}
+										}
+									}
+								}
+							}
+							// This handles the identifier passed as an argument inside round
+							// brackets. A call whose name ends in "Reader" or "Writer" marks the
+							// stream as input or output. Failing that, a ".Read" or ".Write"
+							// inside the bracketed text decides it.
+							if (!bool_isStreamReader && !bool_isStreamWriter && _g305._g317(string_line, int_matchPosition, _g303.Round)) {
+								int int_periodPosition = _g305._g309(string_line, int_matchPosition, _g303.Round);
+								if (int_periodPosition > -1) {
+									bool bool_isReader = false;
+									bool bool_isWriter = false;
+									string string_beforePeriod = string_line.Substring(0, int_periodPosition).TrimEnd();
+									if (_g730._g739(string_beforePeriod, "Reader")) {
+										bool_isReader = true;
+									}
+									else if (_g730._g739(string_beforePeriod, "Writer")) {
+										bool_isWriter = true;
+									}
+									else {
+										int int_eqPosition = _g305._g310(string_line, int_periodPosition);
+										if (int_eqPosition > -1) {
+											string string_afterIdentifier = _g305._g307(string_line, int_periodPosition, int_eqPosition);
+											if (string_afterIdentifier.Length > 0) {
+												if (_g2208._g2247(string_afterIdentifier, ".Read", 0, true) > -1) {
+													bool_isReader = true;
+												}
+												else if (_g2208._g2247(string_afterIdentifier, ".Write", 0, true) > -1) {
+													bool_isWriter = true;
+												}
+											}
+										}
+									}
+									if (bool_isReader) {
+										if (bool_isStream) {
+											return Copyright_LorriVik_g1316.InputStream;
+										}
+										if (bool_isFileStream) {
+											return Copyright_LorriVik_g1316.FileInputStream;
+										}
+										if (bool_isMemoryStream) {
+											return Copyright_LorriVik_g1316.ByteArrayInputStream;
+										}
+									}
+									else if (bool_isWriter) {
+										if (bool_isStream) {
+											return Copyright_LorriVik_g1316.OutputStream;
+										}
+										if (bool_isFileStream) {
+											return Copyright_LorriVik_g1316.FileOutputStream;
+										}
+										if (bool_isMemoryStream) {
+											return Copyright_LorriVik_g1316.ByteArrayOutputStream;
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+		// When usage decides nothing, readers and writers still get their default type. Plain,
+		// file and memory streams get None.
+		if (bool_isStreamReader) {
+			return Copyright_LorriVik_g1316.InputStreamReader;
+		}
+		if (bool_isStreamWriter) {
+			return Copyright_LorriVik_g1316.OutputStreamWriter;
+		}
+		return Copyright_LorriVik_g1316.None;
+	}
+	/// <summary>
+	/// Order matters: the 3-argument Read is tried before the general Read, and the general Read is
+	/// tried only for InputStreamReader and FileReader.
+	/// </summary>
+	public static void ConvertReaderMember(ref string line, Copyright_LorriVik_g1316 streamType, string replacement, string originalText, int originalPosition, int position) {
+		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Close", "close")) {
+			return;
+		}
+		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Read", "read", 3)) {
+			return;
+		}
+		if (streamType == Copyright_LorriVik_g1316.InputStreamReader || streamType == Copyright_LorriVik_g1316.FileReader) {
+			if (Copyright_LorriVik_g1716._g1719(ref line, position, "Read", "read")) {
+				return;
+			}
+		}
+		// ReadByte becomes read() for every type except InputStreamReader.
+		if (streamType != Copyright_LorriVik_g1316.InputStreamReader && Copyright_LorriVik_g1716._g1719(ref line, position, "ReadByte", "read")) {
+			return;
+		}
+		if (streamType == Copyright_LorriVik_g1316.FileReader && position < line.Length) {
+			// ReadLine is renamed only when a non-empty replacement is given, and then the
+			// original text at originalPosition is also replaced with it.
+			if (replacement != null && replacement.Length > 0 && Copyright_LorriVik_g1716._g1719(ref line, position, "ReadLine", "readLine")) {
+				line = _g730._g735(line, originalPosition, originalText.Length, replacement);
+				return;
+			}
+			string string_endOfLine = line.Substring(position).TrimStart();
+			// This rewrites "= File.OpenText(path)" as "= new java.io.FileReader(path)". Only the
+			// text between '=' and '(' is replaced, and only when the parenthesis closes on this
+			// line. Both spaced and unspaced forms are matched, with or without System.IO.
+			if (_g730._g737(string_endOfLine, "= File.OpenText(") || _g730._g737(string_endOfLine, "=File.OpenText(") || _g730._g737(string_endOfLine, "= System.IO.File.OpenText(") || _g730._g737(string_endOfLine, "=System.IO.File.OpenText(")) {
+				int int_parenPosition = line.IndexOf('(', position);
+				if (_g305._g310(line, int_parenPosition) > -1) {
+					int int_afterEqual = line.IndexOf('=', position);
+					line = _g730._g735(line, int_afterEqual, int_parenPosition - int_afterEqual, "= new java.io.FileReader");
+				}
+				return;
+			}
+		}
+	}
+	public static void ConvertWriterMember(ref string line, Copyright_LorriVik_g1316 streamType, int identifierPosition, int position) {
+		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Close", "close")) {
+			return;
+		}
+		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Flush", "flush")) {
+			return;
+		}
+		// OutputStreamWriter is left out here; its Write calls are handled further down with
+		// String.valueOf and lineSeparator rewrites.
+		if (streamType != Copyright_LorriVik_g1316.OutputStreamWriter) {
+			if (Copyright_LorriVik_g1716._g1719(ref line, position, "Write", "write", 3)) {
+				return;
+			}
+			if (Copyright_LorriVik_g1716._g1719(ref line, position, "WriteByte", "write", 1)) {
+				return;
+			}
+			if (Copyright_LorriVik_g1716._g1719(ref line, position, "ReadByte", "read")) {
+				return;
+			}
+		}
+		if (streamType == Copyright_LorriVik_g1316.FileWriter && position < line.Length) {
+			string string_endOfLine = line.Substring(position).TrimStart();
+			// The File.CreateText counterpart of the reader case, producing "= new
+			// java.io.FileWriter(path)".
+			if (_g730._g737(string_endOfLine, "= File.CreateText(") || _g730._g737(string_endOfLine, "=File.CreateText(") || _g730._g737(string_endOfLine, "= System.IO.File.CreateText(") || _g730._g737(string_endOfLine, "=System.IO.File.CreateText(")) {
+				int int_parenPosition = line.IndexOf('(', position);
+				if (_g305._g310(line, int_parenPosition) > -1) {
+					int int_afterEqual = line.IndexOf('=', position);
+					line = _g730._g735(line, int_afterEqual, int_parenPosition - int_afterEqual, "= new java.io.FileWriter");
+				}
+				return;
+			}
+		}
+		if (streamType == Copyright_LorriVik_g1316.OutputStreamWriter || streamType == Copyright_LorriVik_g1316.FileWriter) {
+			if (Copyright_LorriVik_g1716._g1719(ref line, position, "BaseStream.WriteByte", "write", 1)) {
+				return;
+			}
+			if (Copyright_LorriVik_g1716._g1719(ref line, position, "BaseStream.Write", "write", 3)) {
+				return;
+			}
+			// Write is tested first. Because ".Write(" needs the parenthesis right after the name,
+			// it does not also match WriteLine.
+			bool bool_isWrite = position < line.Length && _g2208._g2224(line, position, ".Write(", false, true);
+			bool bool_isWriteLine = !bool_isWrite && position < line.Length && _g2208._g2224(line, position, ".WriteLine(", false, true);
+			if (bool_isWrite || bool_isWriteLine) {
+				int int_parenPosition = line.IndexOf('(', position);
+				int int_closingParenPosition = _g305._g310(line, int_parenPosition);
+				if (int_closingParenPosition > -1) {
+					string string_arguments = _g305._g307(line, int_parenPosition, int_closingParenPosition);
+					if (string_arguments.Length > 0) {
+						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						// With three arguments (buffer, offset, count), only Write is renamed. A
+						// three-argument WriteLine is left unchanged.
+						if (list_arguments.Count == 3) {
+							if (bool_isWrite) {
+								line = _g730._g735(line, position, ".Write".Length, ".write");
+								return;
+							}
+						}
+						else if (list_arguments.Count == 1) {
+							string string_argument = list_arguments[0].Trim();
+							string string_name;
+							string string_castTo;
+							string string_castType;
+							Copyright_LorriVik_g2286._g133(string_argument, out string_name, out string_castTo, out string_castType);
+							// An argument with a cast target is left untouched. An argument with
+							// only a cast type is renamed only when it is a char.
+							if (string_castTo.Length == 0) {
+								_g350 enum_type = Copyright_LorriVik_g2286._g2349(string_name);
+								if (string_castType.Length > 0) {
+									if (enum_type == _g350.Char) {
+										if (bool_isWrite) {
+											line = _g730._g735(line, position, ".Write".Length, ".write");
+											return;
+										}
+									}
+								}
+								else if (enum_type == _g350.String) {
+									if (bool_isWrite) {
+										line = _g730._g735(line, position, ".Write".Length, ".write");
+										return;
+									}
+									else if (bool_isWriteLine) {
+										// Java writers have no WriteLine, so WriteLine(s) becomes
+										// write(s + System.lineSeparator()). The replaced span
+										// runs from position through the opening parenthesis, so
+										// the original argument stays in place behind the new
+										// text.
+										line = _g730._g735(line, position, 1 + int_parenPosition - position, ".write(" + string_argument + " + System.lineSeparator())");
+										return;
+									}
+								}
+								else {
+									if (bool_isWrite) {
+										// Non-string values are wrapped in String.valueOf so that
+										// write receives text and not a char code. For example,
+										// Write(5) becomes write(String.valueOf(5)).
+										line = _g730._g735(line, position, 1 + int_parenPosition - position, ".write(String.valueOf(" + string_argument + "))");
+										return;
+									}
+									else if (bool_isWriteLine) {
+										line = _g730._g735(line, position, 1 + int_parenPosition - position, ".write(String.valueOf(" + string_argument + ") + System.lineSeparator())");
+										return;
+									}
+								}
+							}
+						}
+					}
+				}
+				// Once a Write or WriteLine call is recognised, the method ends here whether or
+				// not it was rewritten.
+				return;
+			}
+		}
+	}
+	/// <summary>
+	/// Output wins when both are named: FileAccess.Write or FileMode.Append makes isOutput true and
+	/// forces isInput false. Input needs FileAccess.Read without FileAccess.ReadWrite, because
+	/// ReadWrite also contains "FileAccess.Read" as a substring. With neither, both stay false and
+	/// the caller must decide some other way.
+	/// </summary>
+	private static void GetFileStreamDirection(string arguments, out bool isInput, out bool isOutput) {
+		isOutput = arguments.Contains("FileAccess.Write") || arguments.Contains("FileMode.Append");
+		isInput = !isOutput && arguments.Contains("FileAccess.Read") && !arguments.Contains("FileAccess.ReadWrite");
+	}
+	public static void CheckAmbiguousStreamTypes(string code) {
+		// Each type is flagged at most once. The fully qualified name always flags. The short name
+		// flags only when it resolves to System.IO and no type of that name is otherwise known.
+		if (_g2208._g2250(code, "System.IO.Stream", 0, true) > -1) {
+			Copyright_LorriVik_g1661._g1683(_g382.StreamAmbiguous);
+		}
+		else if (_g2208._g2250(code, "Stream", 0, true) > -1) {
+			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !_g2838._g2490.Copyright_LorriVik_g1916("Stream")) {
+				Copyright_LorriVik_g1661._g1683(_g382.StreamAmbiguous);
+			}
+		}
+		if (_g2208._g2250(code, "System.IO.FileStream", 0, true) > -1) {
+			Copyright_LorriVik_g1661._g1683(_g382.FileStreamAmbiguous);
+		}
+		else if (_g2208._g2250(code, "FileStream", 0, true) > -1) {
+			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !_g2838._g2490.Copyright_LorriVik_g1916("FileStream")) {
+				Copyright_LorriVik_g1661._g1683(_g382.FileStreamAmbiguous);
+			}
+		}
+		if (_g2208._g2250(code, "System.IO.MemoryStream", 0, true) > -1) {
+			Copyright_LorriVik_g1661._g1683(_g382.MemoryStreamAmbiguous);
+			// This early return has no effect, since nothing follows in the method.
+			return;
+		}
+		else if (_g2208._g2250(code, "MemoryStream", 0, true) > -1) {
+			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !_g2838._g2490.Copyright_LorriVik_g1916("MemoryStream")) {
+				Copyright_LorriVik_g1661._g1683(_g382.MemoryStreamAmbiguous);
+			}
+		}
+	}
+	public static void ConvertStreamArrayCreation(ref string line, _g2698 variable, int position) {
+		if (position < line.Length && variable.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
+			// Array creation such as "new Stream[n]" gets the Java class name. If the declared
+			// type is qualified, its simple name is tried as well.
+			if (_g730._g738(line.Substring(position).TrimStart(), "= new " + variable._g2764 + "[")) {
+				int int_startPosition = _g730._g742(line, variable._g2764, position);
+				line = _g730._g735(line, int_startPosition, variable._g2764.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
+			}
+			else if (variable._g2764.IndexOf('.') > -1) {
+				string string_type = _g1969._g2017(variable._g2764);
+				if (_g730._g738(line.Substring(position).TrimStart(), "= new " + string_type + "[")) {
+					int int_startPosition = _g730._g742(line, string_type, position);
+					line = _g730._g735(line, int_startPosition, string_type.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
+				}
+			}
+		}
+	}
+	public static void ConvertStreamConstructors(ref string code) {
+		// FileStream and MemoryStream run before the reader and writer constructors. This lets a
+		// nested "new FileStream(...)" inside a reader or writer be rewritten within the same
+		// pass.
+		ConvertFileStreamConstructors(ref code);
+		ConvertMemoryStreamConstructors(ref code);
+		ConvertStreamReaderConstructors(ref code);
+		ConvertStreamWriterConstructors(ref code);
+	}
+	private static void ConvertStreamReaderConstructors(ref string code) {
+		System.Collections.Generic.List<string> list_classes = new System.Collections.Generic.List<string>();
+		list_classes.Add("System.IO.StreamReader");
+		list_classes.Add("StreamReader");
+		foreach (string string_class in list_classes) {
+			int int_matchPosition = -1;
+			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+				if (AppCore._g32) {
+					return;
+				}
+				int int_parenPosition = code.IndexOf('(', int_matchPosition);
+				int int_closingParenPosition = _g305._g310(code, int_parenPosition);
+				if (int_closingParenPosition != -1) {
+					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
+					if (string_arguments.Length != 0) {
+						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						// Java readers take only a stream and a charset. A recognised encoding in
+						// the second argument is kept. Any other extra argument is dropped and a
+						// warning is recorded.
+						if (list_arguments.Count > 1) {
+							string string_argument2 = list_arguments[1].Trim();
+							if (string_argument2.Contains("Encoding.")) {
+								string string_encoding = Copyright_LorriVik_g1136.Copyright_LorriVik_g1241(string_argument2);
+								if (string_encoding.Length > 0) {
+									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
+									code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
+									if (list_arguments.Count > 2) {
+										Copyright_LorriVik_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
+									}
+								}
+							}
+							else {
+								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
+								Copyright_LorriVik_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
+							}
+						}
+						// The class name is replaced last, after the argument rewrite, which does
+						// not shift int_matchPosition.
+						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
+						code = _g730._g735(code, int_startPosition, string_class.Length, "java.io.InputStreamReader");
+					}
+				}
+			}
+		}
+	}
+	private static void ConvertStreamWriterConstructors(ref string code) {
+		System.Collections.Generic.List<string> list_classes = new System.Collections.Generic.List<string>();
+		list_classes.Add("System.IO.StreamWriter");
+		list_classes.Add("StreamWriter");
+		foreach (string string_class in list_classes) {
+			int int_matchPosition = -1;
+			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+				if (AppCore._g32) {
+					return;
+				}
+				int int_parenPosition = code.IndexOf('(', int_matchPosition);
+				int int_closingParenPosition = _g305._g310(code, int_parenPosition);
+				if (int_closingParenPosition != -1) {
+					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
+					if (string_arguments.Length != 0) {
+						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						if (list_arguments.Count > 1) {
+							string string_argument2 = list_arguments[1].Trim();
+							string string_encoding = "";
+							if (string_argument2.Contains("Encoding.")) {
+								string_encoding = Copyright_LorriVik_g1136.Copyright_LorriVik_g1241(string_argument2);
+							}
+							else if (list_arguments.Count > 2) {
+								string string_argument3 = list_arguments[2].Trim();
+								if (string_argument3.Contains("Encoding.")) {
+									string_encoding = Copyright_LorriVik_g1136.Copyright_LorriVik_g1241(string_argument3);
+								}
+							}
+							if (string_encoding.Length > 0) {
+								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
+								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
+								if (list_arguments.Count > 2) {
+									Copyright_LorriVik_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
+								}
+							}
+							else {
+								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
+								Copyright_LorriVik_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
+							}
+						}
+						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
+						code = _g730._g735(code, int_startPosition, string_class.Length, "java.io.OutputStreamWriter");
+					}
+				}
+			}
+		}
+	}
+	private static void ConvertMemoryStreamConstructors(ref string code) {
+		System.Collections.Generic.List<string> list_classes = new System.Collections.Generic.List<string>();
+		list_classes.Add("System.IO.MemoryStream");
+		list_classes.Add("MemoryStream");
+		foreach (string string_class in list_classes) {
+			int int_matchPosition = -1;
+			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+				if (AppCore._g32) {
+					return;
+				}
+				// The target class comes from the type recorded for the assigned variable, so this
+				// only applies to "x = new MemoryStream(...)". Stand-alone creations keep their
+				// name.
+				if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
+					int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
+					string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
+					_g2918 object_typeInformation = _g2838._g2490._g1965(string_identifier);
+					if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
+						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
+						string string_replaceClass = GetJavaStreamClassName(object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761);
+						if (string_replaceClass.Length > 0) {
+							code = _g730._g735(code, int_startPosition, string_class.Length, string_replaceClass);
+						}
+					}
+				}
+			}
+		}
+	}
+	private static void ConvertFileStreamConstructors(ref string code) {
+		System.Collections.Generic.List<string> list_classes = new System.Collections.Generic.List<string>();
+		list_classes.Add("System.IO.FileStream");
+		list_classes.Add("FileStream");
+		foreach (string string_class in list_classes) {
+			int int_matchPosition = -1;
+			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+				if (AppCore._g32) {
+					return;
+				}
+				int int_parenPosition = code.IndexOf('(', int_matchPosition);
+				int int_closingParenPosition = _g305._g310(code, int_parenPosition);
+				if (int_closingParenPosition != -1) {
+					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
+					if (string_arguments.Length != 0) {
+						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						bool bool_isInput;
+						bool bool_isOutput;
+						GetFileStreamDirection(string_arguments, out bool_isInput, out bool_isOutput);
+						// When the arguments do not show the direction, the type already
+						// determined for the assigned variable decides it.
+						if (!bool_isInput && !bool_isOutput) {
+							if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
+								int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
+								string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
+								_g2918 object_typeInformation = _g2838._g2490._g1965(string_identifier);
+								if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
+									if (object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 == Copyright_LorriVik_g1316.FileInputStream) {
+										bool_isInput = true;
+									}
+									else if (object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 == Copyright_LorriVik_g1316.FileOutputStream) {
+										bool_isOutput = true;
+									}
+								}
+							}
+						}
+						if (bool_isInput || bool_isOutput) {
+							// Only the path is kept for input. For output, the second argument is
+							// assumed to exist; a one-argument output call would throw here.
+							string string_argument1 = list_arguments[0].Trim();
+							if (bool_isInput) {
+								code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileInputStream(" + string_argument1 + ")");
+							}
+							else if (bool_isOutput) {
+								string string_argument2 = list_arguments[1].Trim();
+								if (string_argument2.Contains("FileMode.Append")) {
+									// Only a bare FileMode.Append maps cleanly to the Java append
+									// flag true. Any other expression containing it, or a
+									// non-FileMode second argument, is copied through unchanged
+									// and flagged.
+									if (string_argument2 == "FileMode.Append" || string_argument2 == "System.IO.FileMode.Append") {
+										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
+									}
+									else {
+										Copyright_LorriVik_g1661._g1683(_g382.FileModeAmbiguous);
+										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
+									}
+								}
+								else if (!string_argument2.Contains("FileMode")) {
+									Copyright_LorriVik_g1661._g1683(_g382.FileModeAmbiguous);
+									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
+								}
+								else {
+									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ")");
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// None is last at value 4, and the default is LowerCamelCase.
+/// </summary>
+public enum NamingConvention
+{
+	LowerCamelCase, UpperCamelCase, SnakeCase, AllCaps, None
+}
