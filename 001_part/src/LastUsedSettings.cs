@@ -16,50 +16,50 @@ internal static class LastUsedSettings {
     /// </summary>
     public static string LastSaveSnippetDir {
         get {
-            return _g3059._g2100(SaveSnippetDirKey, "");
+            return OptionStore.GetString(SaveSnippetDirKey, "");
         }
         set {
-            _g3059._g2104(SaveSnippetDirKey, value);
+            OptionStore.SetString(SaveSnippetDirKey, value);
         }
     }
     public static string LastInsertFileDir {
         get {
-            return _g3059._g2100(InsertFileDirKey, "");
+            return OptionStore.GetString(InsertFileDirKey, "");
         }
         set {
-            _g3059._g2104(InsertFileDirKey, value);
+            OptionStore.SetString(InsertFileDirKey, value);
         }
     }
     public static string LastOptionsFolder {
         get {
-            return _g3059._g2100(OptionsFolderKey, "");
+            return OptionStore.GetString(OptionsFolderKey, "");
         }
         set {
-            _g3059._g2104(OptionsFolderKey, value);
+            OptionStore.SetString(OptionsFolderKey, value);
         }
     }
     public static string LastSourceFolder {
         get {
-            return _g3059._g2100(SourceFolderKey, "");
+            return OptionStore.GetString(SourceFolderKey, "");
         }
         set {
-            _g3059._g2104(SourceFolderKey, value);
+            OptionStore.SetString(SourceFolderKey, value);
         }
     }
     public static string LastTargetFolder {
         get {
-            return _g3059._g2100(TargetFolderKey, "");
+            return OptionStore.GetString(TargetFolderKey, "");
         }
         set {
-            _g3059._g2104(TargetFolderKey, value);
+            OptionStore.SetString(TargetFolderKey, value);
         }
     }
     public static string LastSourceProjectFolder {
         get {
-            return _g3059._g2100(SourceProjectFolderKey, "");
+            return OptionStore.GetString(SourceProjectFolderKey, "");
         }
         set {
-            _g3059._g2104(SourceProjectFolderKey, value);
+            OptionStore.SetString(SourceProjectFolderKey, value);
         }
     }
     /// <summary>
@@ -67,18 +67,18 @@ internal static class LastUsedSettings {
     /// </summary>
     public static int PreferredHistorySortColumn {
         get {
-            return _g3059._g2102(HistorySortColumnKey, 0);
+            return OptionStore.GetInt(HistorySortColumnKey, 0);
         }
         set {
-            _g3059.Copyright_LorriVik_g2106(HistorySortColumnKey, value);
+            OptionStore.SetInt(HistorySortColumnKey, value);
         }
     }
     public static bool PreferHistorySortDescending {
         get {
-            return _g3059.Copyright_LorriVik_g2101(HistorySortDescendingKey, false);
+            return OptionStore.GetBool(HistorySortDescendingKey, false);
         }
         set {
-            _g3059._g2105(HistorySortDescendingKey, value);
+            OptionStore.SetBool(HistorySortDescendingKey, value);
         }
     }
 }

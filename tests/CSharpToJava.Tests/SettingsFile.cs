@@ -1,0 +1,18 @@
+using System;
+using System.IO;
+
+namespace CSharpToJava.Tests;
+
+/// <summary>
+/// Points the settings store at a fresh file of the test run, so no test reads or writes the
+/// user's own settings.
+/// </summary>
+internal static class SettingsFile
+{
+    public static readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "csharptojava-tests-" + Guid.NewGuid().ToString("N"), "settings.txt");
+
+    public static void Use()
+    {
+        Environment.SetEnvironmentVariable(OptionStore.SettingsFileVariable, Path);
+    }
+}
