@@ -9,7 +9,7 @@ internal static class JavaFileSplitter {
     /// </summary>
     public static string HelperClassFolder {
         get {
-            if (Options._g1520.Copyright_LorriVik_g1536) {
+            if (Options.SharedConversionOptions.BaseOutputFolderStructureOnPackageStructure) {
                 string folder = "";
                 string[] parts = AppCore.HelperClassPackageName.Split('.', System.StringSplitOptions.None);
                 for (int i = 0; i < parts.Length; i++) {
@@ -102,7 +102,7 @@ internal static class JavaFileSplitter {
                         }
                         if (typeName.Length > 0) {
                             bool opensBlock = _g422._g427(line, lines, lineIndex);
-                            if (!opensBlock && Options.Copyright_LorriVik_g1056._g1062) {
+                            if (!opensBlock && Options.ElvaLin_g1056._g1062) {
                                 // With this option, a '{' at the end of the line counts as opening
                                 // the block.
                                 opensBlock = _g2208._g2225(line, line.Length - 1, '{', true);
@@ -154,7 +154,7 @@ internal static class JavaFileSplitter {
                                     fileText.Append("\r\n");
                                 }
                                 string basePath;
-                                if (packageName.Length > 0 && Options._g1520.Copyright_LorriVik_g1536) {
+                                if (packageName.Length > 0 && Options.SharedConversionOptions.BaseOutputFolderStructureOnPackageStructure) {
                                     string packageFolder = "";
                                     string[] packageParts = packageName.Split('.', System.StringSplitOptions.None);
                                     for (int i = 0; i < packageParts.Length; i++) {

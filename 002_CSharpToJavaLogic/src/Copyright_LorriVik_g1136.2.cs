@@ -101,16 +101,16 @@ internal static partial class Copyright_LorriVik_g1136
 				// With neither option set, the call is left as written.
 				if (Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
 				{
-					if (Options._g1290._g1304)
+					if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 						line = _g730._g735(line, j, "Convert.ToDateTime".Length, "java.time.LocalDateTime.parse");
-					else if (Options._g1290.Copyright_LorriVik_g1306)
+					else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 						line = _g730._g735(line, j, 1 + closeParen - j, "(java.util.Date)" + argument);
 				}
 				else
 				{
-					if (Options._g1290._g1304)
+					if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 						line = _g730._g735(line, j, 1 + closeParen - j, "(java.time.LocalDateTime)" + argument);
-					else if (Options._g1290.Copyright_LorriVik_g1306)
+					else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 						line = _g730._g735(line, j, 1 + closeParen - j, "(java.util.Date)" + argument);
 				}
 			}
@@ -218,14 +218,14 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		if (Options._g1290._g1304 ||
-			Options._g1290.Copyright_LorriVik_g1306)
+		if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime ||
+			Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 		{
 			// Earlier Java-style names are turned back into DateTime.Parse, so the single loop
 			// below produces one consistent output for both spellings.
-			if (Options._g1290._g1304)
+			if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 				line = _g2208._g2243(line, "java.time.LocalDateTime.Parse", "DateTime.Parse", true, true);
-			else if (Options._g1290.Copyright_LorriVik_g1306)
+			else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 				line = _g2208._g2243(line, "java.util.Date.Parse", "DateTime.Parse", true, true);
 
 			int i = -1;
@@ -245,9 +245,9 @@ internal static partial class Copyright_LorriVik_g1136
 						// provider or styles keep their C# form.
 						if (_g2208._g2244(argument, ',', false).Count == 1)
 						{
-							if (Options._g1290._g1304)
+							if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 								line = _g730._g735(line, i, 1 + closeParen - i, "java.time.LocalDateTime.parse(" + argument + ")");
-							else if (Options._g1290.Copyright_LorriVik_g1306)
+							else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 								line = _g730._g735(line, i, 1 + closeParen - i, "new java.util.Date(java.util.Date.parse(" + argument + "))");
 						}
 					}

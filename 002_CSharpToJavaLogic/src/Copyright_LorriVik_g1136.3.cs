@@ -304,7 +304,7 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			// The Add* methods are mapped only when _g1304 is set, since that is the only branch
 			// that calls the plus* methods.
-			if (Options._g1290._g1304)
+			if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 			{
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddDays", "plusDays", 1))
 				{
@@ -339,63 +339,63 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 			if (_g2208._g2224(_p0, _p3, ".DayOfWeek", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "DayOfWeek", "getDayOfWeek()");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".DayOfYear", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "DayOfYear", "getDayOfYear()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "DayOfYear".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Day", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Day", "getDayOfMonth()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Day".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Hour", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Hour", "getHour()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Hour".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Millisecond", false, true))
 			{
 				// Millisecond is only rewritten through the helper class; under _g1304 it is left
 				// as it is.
-				if (!Options._g1290._g1304 && Options._g1290.Copyright_LorriVik_g1306)
+				if (!Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime && Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Millisecond".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Minute", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Minute", "getMinute()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Minute".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Month", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Month", "getMonthValue()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Month".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Second", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Second", "getSecond()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Second".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Year", false, true))
 			{
-				if (Options._g1290._g1304)
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Year", "getYear()");
-				else if (Options._g1290.Copyright_LorriVik_g1306)
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Year".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (_g2208._g2224(_p0, _p3, ".Ticks", false, true))

@@ -317,7 +317,7 @@ internal static partial class DotNetToJavaStringHelper
     {
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "System.DateTimeOffset.Now.ToUnixTimeSeconds()", "java.time.Instant.now().getEpochSecond()", true, true);
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "DateTimeOffset.Now.ToUnixTimeSeconds()", "java.time.Instant.now().getEpochSecond()", true, true);
-        if (Options.Current.UseJavaLocalDateTimeInsteadOfDate)
+        if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
         {
             // Convert Now to now().
             convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "java.time.LocalDateTime.Now", "java.time.LocalDateTime.now()", true, true);
@@ -337,7 +337,7 @@ internal static partial class DotNetToJavaStringHelper
             convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "java.time.LocalDateTime.MinValue", "java.time.LocalDateTime.MIN", true, true);
             convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "java.time.LocalDateTime.MaxValue", "java.time.LocalDateTime.MAX", true, true);
         }
-        else if (Options.Current.UseJavaDateInsteadOfLocalDateTime)
+        else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
         {
             // The helper class is only marked as used when the member actually occurs, so it is
             // emitted only when needed.
@@ -357,7 +357,7 @@ internal static partial class DotNetToJavaStringHelper
     }
     private static void ConvertDateTimeConstruction(ref string convertedLine)
     {
-        if (Options.Current.UseJavaLocalDateTimeInsteadOfDate)
+        if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
         {
             // The no-argument form must be handled first; otherwise the next replacement would
             // turn it into "LocalDateTime.of()".
@@ -366,7 +366,7 @@ internal static partial class DotNetToJavaStringHelper
             return;
         }
         // Neither date option is set, so no date construction is rewritten.
-        if (!Options.Current.UseJavaDateInsteadOfLocalDateTime)
+        if (!Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
             return;
         // Convert no argument construction "new java.util.Date()" to "new java.util.Date(0)" (the equivalent of DateTime.MinValue).
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "new java.util.Date()", "new java.util.Date(0)", true, true);

@@ -50,7 +50,7 @@ internal static partial class ElvaLin_g1136
 						// Null checks become isPresent() only when the options enable it and,
 						// under the second option, only for types the check excludes; otherwise
 						// the comparison stays as written.
-						if (Options._g1290._g1310 && (!Options._g1290._g1308 || ! _g1459._g1495(variableType)))
+						if (Options.CSharpToJavaOptions.ConvertNullableToOptional && (!Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes || ! _g1459._g1495(variableType)))
 						{
 							if (isEqual)
 								code = _g730._g735(code, startIndex, rightEnd - startIndex, " ! " + variableName + ".isPresent()");

@@ -28,7 +28,7 @@ internal static class FieldStatementConversion
         {
             while ((indexSpace = StringHelperClass.IndexOfOutsideLiterals(statement, ' ', 0)) > -1)
             {
-                if (AppCore.CancellationRequested)
+                if (AppCore._g32)
                 {
                     return false;
                 }
@@ -57,7 +57,7 @@ internal static class FieldStatementConversion
         {
             while ((indexSpace = StringHelperClass.IndexOfOutsideLiterals(statement, ' ', 0)) > -1)
             {
-                if (AppCore.CancellationRequested)
+                if (AppCore._g32)
                 {
                     return false;
                 }

@@ -62,7 +62,7 @@ internal static class FunctionalInterfaces
             foreach (int action_param_count in _actionParamCounts)
             {
                 string actionInterface = packageStatement;
-                if (Options._g1520._g1530)
+                if (Options.SharedConversionOptions.FunctionalInterfaceAnnotation)
                     actionInterface += "\r\n@FunctionalInterface";
                 actionInterface += "\r\npublic interface " + GetActionName(action_param_count);
                 // A count of zero declares no type parameters and a void invoke with none; one
@@ -103,7 +103,7 @@ internal static class FunctionalInterfaces
             foreach (int func_param_count in _funcParamCounts)
             {
                 string funcInterface = packageStatement;
-                if (Options._g1520._g1530)
+                if (Options.SharedConversionOptions.FunctionalInterfaceAnnotation)
                     funcInterface += "\r\n@FunctionalInterface";
                 // Func interfaces always declare type parameters, and the last one is always
                 // TResult.

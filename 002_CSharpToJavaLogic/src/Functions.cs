@@ -449,7 +449,7 @@ internal static class Functions
 
 				// With PreserveAttributes on, attributes are copied as written, without
 				// conversion.
-				if (Options.Instance.PreserveAttributes)
+				if (Options.CSharpToJavaOptions.BypassAttributeConversion)
 				{
 					if (atts.Length > 0)
 						atts += ", ";
@@ -589,7 +589,7 @@ internal static class Functions
 			while ((testChar == '|' && !StringHelper.NextTextIs(resultText, index, "||", true, true))
 			 || (testChar == '&' && !StringHelper.NextTextIs(resultText, index, "&&", true, true)))
 			{
-				if (AppCore.CancelRequested)
+				if (AppCore._g32)
 					return;
 
 				int nextOperator = resultText.IndexOf(testChar, index);

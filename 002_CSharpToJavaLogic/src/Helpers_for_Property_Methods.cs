@@ -340,7 +340,7 @@ internal static partial class Helpers_for_Property_Methods
                 return;
             }
 
-            if (Options.Conversion.use_isPresent_method)
+            if (Options.CSharpToJavaOptions.ConvertNullableToOptional)
             {
                 file_contents = StringHelper.Replace_Text(file_contents, name_end_index, ".HasValue".Length, ".isPresent()");
                 return;
@@ -384,7 +384,7 @@ internal static partial class Helpers_for_Property_Methods
                 return;
             }
 
-            if (Options.Conversion.use_isPresent_method)
+            if (Options.CSharpToJavaOptions.ConvertNullableToOptional)
             {
                 if (StringReplacers.Convert_Function_Simple(ref file_contents, name_end_index, "Value", "get()"))
                     return;
@@ -428,7 +428,7 @@ internal static partial class Helpers_for_Property_Methods
                     }
                 }
             }
-            else if (Options.Conversion.use_isPresent_method)
+            else if (Options.CSharpToJavaOptions.ConvertNullableToOptional)
             {
                 // The empty-argument form is tried first, so that it gets the default value
                 // supplied. The general rename that follows only renames the method and keeps the
@@ -766,7 +766,7 @@ internal static partial class Helpers_for_Property_Methods
                             file_contents = StringHelper.Replace_Text(file_contents, name_end_index, 1 + close_paren_index - name_end_index, 
                                 ".subList(" + index_arg + ", " + subList_end_index + "))");
 
-                            string use_Array_List_File_Value = Options.Output.use_diamond_operator ? "new ArrayList<>(" : "new ArrayList" + java_or_sharp_generic + "(";
+                            string use_Array_List_File_Value = Options.SharedConversionOptions.GenericTypeInference ? "new ArrayList<>(" : "new ArrayList" + java_or_sharp_generic + "(";
 
                             // The ArrayList constructor is inserted in front of the property name
                             // only after the subList call has been written, because the subList
@@ -792,7 +792,7 @@ internal static partial class Helpers_for_Property_Methods
         // The predicate methods below have no direct Java List equivalent. When list extensions
         // are enabled, each call is routed through the generated list helper, and that helper is
         // registered.
-        if (name_end_index < file_contents.Length && Options.Conversion.List_Extensions)
+        if (name_end_index < file_contents.Length && Options.CSharpToJavaOptions.ConvertGenericListMethodsUsingPredicates)
         {
             if (StringFunctions.Starts_With_At(file_contents, name_end_index, ".Exists(", false, true))
             {

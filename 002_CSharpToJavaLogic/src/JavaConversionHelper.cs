@@ -5,7 +5,7 @@ internal static class JavaConversionHelper
    {
       // Nothing is written when there are no collected fields, so no empty AssemblyInfo class is
       // created.
-      if (Options.Miscellaneous.ConvertAssemblyAttributes && fields.Count > 0)
+      if (Options.CSharpToJavaOptions.ConvertAssemblyInfoAttributesToFields && fields.Count > 0)
       {
          output.Append("\r\n\r\npublic final class AssemblyInfo");
          output.Append("\r\n{");
@@ -20,7 +20,7 @@ internal static class JavaConversionHelper
    {
       if (ConversionState.IsAssemblyInfoFile || fileName == "AssemblyInfo.java")
       {
-         if (Options.Miscellaneous.ConvertAssemblyAttributes)
+         if (Options.CSharpToJavaOptions.ConvertAssemblyInfoAttributesToFields)
          {
             string str = line.TrimStart();
             if (TextHelper.StartsWith(str, "[assembly:"))
@@ -96,7 +96,7 @@ internal static class JavaConversionHelper
          while ((index = StringUtility.IndexOfCode(line, "<" + tag, index + 1, true)) > -1)
          {
             // The scan can be cancelled partway, which leaves the line only partly converted.
-            if (AppCore.CancelRequested)
+            if (AppCore._g32)
                return;
             int quoteStart = BracketHelper.FindCloser(line, index);
             if (quoteStart > -1)
@@ -175,7 +175,7 @@ internal static class JavaConversionHelper
       int index = -1;
       while ((index = StringUtility.IndexOfKeyword(line, "new", index + 1, true)) > -1)
       {
-         if (AppCore.CancelRequested)
+         if (AppCore._g32)
             return;
          int nameStart = index + "new".Length;
          string objectName = IdentifierHelper.ReadIdentifier(line, nameStart);
@@ -397,7 +397,7 @@ internal static class JavaConversionHelper
    }
    public static void AppendFunctionalInterface(string name, System.Text.StringBuilder output, string indentation, string modifiers, string methodSignature, string typeParameters)
    {
-      if (Options.Java.TargetsJava8)
+      if (Options.SharedConversionOptions.FunctionalInterfaceAnnotation)
          output.Append("\r\n" + indentation + "@@FunctionalInterface");
       output.Append("\r\n" + indentation + modifiers + " interface " + name + typeParameters);
       output.Append("\r\n" + indentation + "{");

@@ -32,7 +32,7 @@ internal static partial class JavaMappings
 		// The date options are checked before the mapping table, so with either option set,
 		// DateTime never reaches the general lookup. UseJavaTimeApi takes precedence if both are
 		// set.
-		if (Options.Settings.UseJavaTimeApi)
+		if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 		{
 			switch (typeName)
 			{
@@ -42,7 +42,7 @@ internal static partial class JavaMappings
 					return "java.time.DayOfWeek";
 			}
 		}
-		else if (Options.Settings.UseJavaUtilDate)
+		else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 		{
 			if (typeName == "System.DateTime" || typeName == "DateTime")
 			{
@@ -172,7 +172,7 @@ internal static partial class JavaMappings
 
 	public static void ReplaceTypeNames(ref string code)
 	{
-		if (Options.Settings.UseJavaTimeApi)
+		if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 		{
 			// Collapsing the qualified form first means the loop below only has to look for the
 			// short name, and the qualified form is never rewritten twice.
@@ -187,7 +187,7 @@ internal static partial class JavaMappings
 			{
 				// Cancellation returns with code partly rewritten; the ref parameter already holds
 				// whatever edits were made.
-				if (AppCore.IsCancelled)
+				if (AppCore._g32)
 				{
 					return;
 				}
@@ -204,7 +204,7 @@ internal static partial class JavaMappings
 
 			while ((index = StringSearch.IndexOfWholeWord(code, "DayOfWeek", index + 1, true)) > -1)
 			{
-				if (AppCore.IsCancelled)
+				if (AppCore._g32)
 				{
 					return;
 				}
@@ -214,14 +214,14 @@ internal static partial class JavaMappings
 				}
 			}
 		}
-		else if (Options.Settings.UseJavaUtilDate)
+		else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 		{
 			code = StringSearch.ReplaceWholeWord(code, "System.DateTime", "DateTime", true, true);
 			int index = -1;
 
 			while ((index = StringSearch.IndexOfWholeWord(code, "DateTime", index + 1, true)) > -1)
 			{
-				if (AppCore.IsCancelled)
+				if (AppCore._g32)
 				{
 					return;
 				}
@@ -236,7 +236,7 @@ internal static partial class JavaMappings
 		// never-removed-from dictionary, so registration order also decides replacement order.
 		foreach (string typeName in _mappingsByQualifiedName.Keys)
 		{
-			if (AppCore.IsCancelled)
+			if (AppCore._g32)
 			{
 				return;
 			}
@@ -265,7 +265,7 @@ internal static partial class JavaMappings
 
 		while ((index = StringSearch.IndexOfWholeWord(code, "System.Runtime.InteropServices.Marshal.SizeOf(", index + 1, true)) > -1)
 		{
-			if (AppCore.IsCancelled)
+			if (AppCore._g32)
 			{
 				return;
 			}

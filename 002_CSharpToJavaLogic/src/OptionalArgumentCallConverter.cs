@@ -89,7 +89,7 @@ internal sealed class OptionalArgumentCallConverter
         code = _g730._g735(code, openParen + 1, originalLength, convertedArguments);
         endPosition = endPosition + (convertedArguments.Length - originalLength);
       }
-      if (!Options._g1520._g1522)
+      if (!Options.SharedConversionOptions.GenerateOverloadsForOptionalParameters)
       {
         // The closing parenthesis is found again here because the replacement above may have
         // changed the length of code.

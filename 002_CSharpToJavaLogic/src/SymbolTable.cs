@@ -228,7 +228,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		// match, so a line rewritten by ConvertCreation is searched again from that point on.
 		while ((position = TextSearch.IndexOfWord(line, CSharpKeywords.New, position + 1, true)) > -1)
 		{
-			if (AppCore.CancellationRequested)
+			if (AppCore._g32)
 			{
 				return;
 			}
@@ -302,7 +302,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		int dot = -1;
 		while ((dot = TextSearch.IndexOfCode(line, '.', dot + 1)) > -1)
 		{
-			if (AppCore.CancellationRequested)
+			if (AppCore._g32)
 			{
 				return;
 			}
@@ -663,7 +663,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		position = -1;
 		while ((position = TextSearch.IndexOfCode(line, eventSymbol.Name, position + 1, true)) > -1)
 		{
-			if (AppCore.CancellationRequested)
+			if (AppCore._g32)
 			{
 				return;
 			}
@@ -1218,7 +1218,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		int dot = -1;
 		while ((dot = TextSearch.IndexOfCode(line, '.', dot + 1)) > -1)
 		{
-			if (AppCore.CancellationRequested)
+			if (AppCore._g32)
 			{
 				return;
 			}

@@ -497,7 +497,7 @@ internal sealed class VariableMapping
                         SetLibraryFlags(ancestorJavaType, ancestor.GenericArgCount);
                     }
                     // Cancellation stops the recursive walk up the base chain.
-                    if (AppCore.Cancelled) return;
+                    if (AppCore._g32) return;
                     CollectTypeFlags(baseUserType.BaseType, baseUserType.Name, baseUserType.GenericArgCount, true);
                 }
                 else
@@ -854,7 +854,7 @@ internal sealed class VariableMapping
         try
         {
             var expression = line.Substring(start, end - start);
-            if (AppCore.Cancelled) return;
+            if (AppCore._g32) return;
             // Nested inner expressions are converted first, because that rewrite changes the
             // line's length and content.
             if (NestedExpressions.TryFind(line, start, end, out int innerStart, out int innerEnd))

@@ -560,7 +560,7 @@ internal sealed class CodeBlock
 			// "B.C." and "C." are also removed.
 			while ((dotIndex = _switchTypeName.IndexOf('.', dotIndex + 1)) > -1)
 			{
-				if (AppCore.CancellationRequested)
+				if (AppCore._g32)
 					return;
 				string partialName = _switchTypeName.Substring(dotIndex + 1);
 				line = TextSearch.ReplaceIdentifier(line, partialName + ".", "", true, true);

@@ -696,7 +696,7 @@ internal static class CodeBlocks
 
         // One overload is emitted per defaulted parameter, each dropping one more trailing
         // parameter. Defaults are assumed to be at the end, as C# requires.
-        if (defaultParameterCount > 0 && !skipOverloadCreation && Options.Conversion.ConvertDefaultParametersToOverloads)
+        if (defaultParameterCount > 0 && !skipOverloadCreation && Options.SharedConversionOptions.GenerateOverloadsForOptionalParameters)
         {
             var indexOfMethodEnd = MethodHeader.IndexOfParameterList(blockHeader);
             if (indexOfMethodEnd > 0)

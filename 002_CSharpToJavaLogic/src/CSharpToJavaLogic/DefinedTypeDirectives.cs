@@ -202,7 +202,7 @@ internal sealed class DefinedTypeDirectives
 		// than the original offsets.
 		while ((nextIndex = TextSearch.IndexOfIdentifier(code, name, nextIndex + 1, true)) > -1)
 		{
-			if (AppCore.CancelRequested)
+			if (AppCore._g32)
 				return;
 			if (ReferenceMatcher.TryMatch(code, name, nextIndex, scope, DirectiveLine, DirectiveLineNumber, SourceLines, out var LCB_DEF, out var LCB_REF, out var RCB_REF, out var RCB_DEF, false, qualifier, Info, allowPartial, CodeOrigin.UserCode, Parameters, StripTypeArguments, KeepTypeArguments, false, false))
 			{
@@ -345,7 +345,7 @@ internal sealed class DefinedTypeDirectives
 				rcbIndex += (newArguments.Length - oldArgumentsLength);
 			}
 
-			if (!Options.Arguments.OmitDefaults) // Provide Defaults
+			if (!Options.SharedConversionOptions.GenerateOverloadsForOptionalParameters) // Provide Defaults
 			{
 				RCB = Brackets.FindClosing(code, LCB);
 				string arguments = Brackets.GetArgumentText(code, LCB, RCB);

@@ -32,7 +32,7 @@ internal static class ExpressionBodiedMembers
 		int methodBodyExpressionTokenIdx = -1;
 		while ((methodBodyExpressionTokenIdx = StringUtils.IndexOfOutsideQuotes(mainPassLineOfCode, methodBodyExpressionToken, methodBodyExpressionTokenIdx + 1, true)) > -1)
 		{
-			if (AppCore.ConversionCanceled)
+			if (AppCore._g32)
 			{
 				return;
 			}
@@ -92,7 +92,7 @@ internal static class ExpressionBodiedMembers
 						{
 							string lineComment;
 							Common.PossiblyRemoveComment(ref futureLine, out lineComment);
-							if (AppCore.ConversionCanceled)
+							if (AppCore._g32)
 							{
 								return;
 							}
@@ -140,7 +140,7 @@ internal static class ExpressionBodiedMembers
 											futureLine2 != "ignore")
 										{
 											Common.PossiblyRemoveComment(ref futureLine2, out lineComment2);
-											if (AppCore.ConversionCanceled)
+											if (AppCore._g32)
 											{
 												return;
 											}
@@ -210,7 +210,7 @@ internal static class ExpressionBodiedMembers
 		int tokenIdx;
 		while ((tokenIdx = TextHelper.LastIndexOf(mainPassLineOfCode, javaTemporaryLineToken, mainPassLineOfCode.Length - 1)) > -1)
 		{
-			if (AppCore.ConversionCanceled)
+			if (AppCore._g32)
 			{
 				return false;
 			}

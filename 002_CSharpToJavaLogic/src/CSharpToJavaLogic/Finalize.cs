@@ -527,7 +527,7 @@ namespace CSharpToJavaLogic
 											// it.
 											currentLine = _g2208._g2243(currentLine, _g438._g472 + " ", "", false, true);
 											
-											if(Options._g1290._g1312 == false)
+											if(Options.CSharpToJavaOptions.BypassAttributeConversion == false)
 											{
 												output.Append("\r\n" + _g2208._g2272(_g2208._g2219(currentLine) + "@Override"));
 											}
@@ -740,7 +740,7 @@ namespace CSharpToJavaLogic
 				int stringInnerContentsStart = verbatimOpenTagIndex + "\"".Length + "DorbevoTempVerbatimOpenTag".Length;
 				string stringInnerContents = line.Substring(stringInnerContentsStart, verbatimCloseTagIndex - stringInnerContentsStart);
 				
-				if(Options._g1520._g1524)
+				if(Options.SharedConversionOptions.UseTextBlocks)
 				{
 					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimDoubleQuote", "\"");
 
@@ -824,7 +824,7 @@ namespace CSharpToJavaLogic
 
 			// Concatenation lines are broken after each joined line break so the Java source keeps
 			// one source line per string line.
-			if(haveVerbatimOpen && (Options._g1520._g1524 == false))
+			if(haveVerbatimOpen && (Options.SharedConversionOptions.UseTextBlocks == false))
 			{
 				line = line.Replace("\"" + "\\r\\n" + "\"" + " + ", "\"" + "\\r\\n" + "\"" + " + " + "\r\n");
 			}

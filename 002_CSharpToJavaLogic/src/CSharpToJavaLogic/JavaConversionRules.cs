@@ -28,7 +28,7 @@ internal static class JavaConversionRules
 		// Each pass may lengthen the line, and pos is moved forward to skip the inserted text.
 		while ((pos = StringUtility.FindText(line, ">>", pos + 1, true)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			// In C# source an existing ">>>" is left alone; skipping two characters moves past it
 			// so the inner ">>" is not matched again.
@@ -117,7 +117,7 @@ internal static class JavaConversionRules
 		int pos = -1;
 		while ((pos = StringUtility.FindText(line, "Arrays.asList(", pos + 1, true)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			// The match guarantees that a '(' exists at or after pos, so openParen is always
 			// valid.
@@ -507,7 +507,7 @@ internal static class JavaConversionRules
 		int pos = -1;
 		while ((pos = StringUtility.FindText(line, ".substring(", pos + 1, true)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			int openParen = line.IndexOf('(', pos);
 			int closeParen = BracketUtility.IndexOfMatchingClose(line, openParen);
@@ -559,7 +559,7 @@ internal static class JavaConversionRules
 				int pos = -1;
 				while ((pos = StringUtility.FindWord(line, typeName, pos + 1, true)) > -1)
 				{
-					if (AppCore.CancelConversions) { return; }
+					if (AppCore._g32) { return; }
 
 					bool isTypeArgument = false;
 					// A type name counts as a type argument only when its nearest non-space
@@ -602,7 +602,7 @@ internal static class JavaConversionRules
 		// '{' that does not.
 		while ((bracePos = StringUtility.FindText(line, "{", bracePos + 1, true)) > -1 && StringUtility.LastNonSpaceCharFrom(line, bracePos - 1) == ']')
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			int closeBracket = line.LastIndexOf(']', bracePos);
 			int openBracket = BracketUtility.IndexOfMatchingOpenSquare(line, closeBracket);
@@ -977,7 +977,7 @@ internal static class JavaConversionRules
 
 		// ulong values are never masked: long has no wider type to widen into. Masking is also
 		// skipped when start is 0.
-		if (Options.Conversion.MaskUnsignedValues && kind != UnsignedKind.UnsignedLong && !isAssignmentTarget && start > 0)
+		if (Options.SharedConversionOptions.BitMaskUnsignedReferences && kind != UnsignedKind.UnsignedLong && !isAssignmentTarget && start > 0)
 		{
 			// An operand already followed by '&' is assumed to be masked or used in a bitwise and,
 			// so nothing is added.
@@ -1164,7 +1164,7 @@ internal static class JavaConversionRules
 	/// </summary>
 	public static string GetUnsignedMask(UnsignedKind kind)
 	{
-		if (Options.Conversion.MaskUnsignedValues)
+		if (Options.SharedConversionOptions.BitMaskUnsignedReferences)
 		{
 			// The uint mask is a long literal (L suffix), so the result is widened to long and the
 			// top bit is not read as a sign.
@@ -1192,13 +1192,13 @@ internal static class JavaConversionRules
 			int castPos = -1;
 			while ((castPos = StringUtility.FindText(line, cast, castPos + 1, true)) > -1)
 			{
-				if (AppCore.CancelConversions) { return; }
+				if (AppCore._g32) { return; }
 
 				int afterCast = castPos + cast.Length;
 				string operand = OperandUtility.GetOperandAfter(line, afterCast - 1, OperandKind.UnaryOps);
 				if (operand.Length > 0)
 				{
-					if (Options.Conversion.MaskUnsignedValues)
+					if (Options.SharedConversionOptions.BitMaskUnsignedReferences)
 					{
 						string mask = GetUnsignedMask(UnsignedCasts[cast]);
 						// The mask is not added again if the operand already ends with it, so
@@ -1213,7 +1213,7 @@ internal static class JavaConversionRules
 							line = line.Insert(operandStart, "(");
 						}
 					}
-					else if (Options.Conversion.WidenUnsignedTypes)
+					else if (Options.SharedConversionOptions.UnsignedTypesToNextLargerSignedType)
 					{
 						switch (UnsignedCasts[cast])
 						{
@@ -1247,7 +1247,7 @@ internal static class JavaConversionRules
 		int pos = -1;
 		while ((pos = StringUtility.FindText(line, "." + fieldName, pos + 1, true)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			string variableName = IdentifierUtility.IdentifierEndingAt(line, pos - 1);
 			if (variableName.Length > 0)
@@ -1479,7 +1479,7 @@ internal static class JavaConversionRules
 			int pos = -1;
 			while (pos + 1 < line.Length && (pos = TextUtility.IndexOfOrdinal(line, @"\" + escapeLetters[letterIndex], pos + 1)) > 0)
 			{
-				if (AppCore.CancelConversions) { return; }
+				if (AppCore._g32) { return; }
 
 				if (line.Length < pos + 2)
 				{
@@ -1545,7 +1545,7 @@ internal static class JavaConversionRules
 		int closeAngle = -1;
 		while ((closeAngle = StringUtility.FindText(line, '>', closeAngle + 1)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			if (StringUtility.FirstNonSpaceCharFrom(line, closeAngle + 1) == '(')
 			{
@@ -1582,7 +1582,7 @@ internal static class JavaConversionRules
 		int quotePos = -1;
 		while ((quotePos = TextUtility.IndexOfOrdinal(line, @"""", quotePos + 1)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			bool isEquals = StringUtility.EndsWithAt(line, quotePos - 1, "==", true, true);
 			bool isNotEquals;
@@ -1692,7 +1692,7 @@ internal static class JavaConversionRules
 			CommonTypes.Decimal => "new java.math.BigDecimal(0)",
 			CommonTypes.IntPtr => "System.IntPtr.Zero",
 			CommonTypes.UIntPtr => "System.UIntPtr.Zero",
-			CommonTypes.Date => Options.Output.UseLocalDateTime ? "java.time.LocalDateTime.MIN" : Options.Output.UseJavaUtilDate ? "new java.util.Date(0)" : "new System.DateTime()",
+			CommonTypes.Date => Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime ? "java.time.LocalDateTime.MIN" : Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate ? "new java.util.Date(0)" : "new System.DateTime()",
 			_ => "null",
 		};
 	}
@@ -1798,7 +1798,7 @@ internal static class JavaConversionRules
 		int openParen = -1;
 		while ((openParen = StringUtility.FindText(line, "(", openParen + 1, true)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			int closeParen = BracketUtility.IndexOfMatchingClose(line, openParen);
 			if (closeParen > -1)
@@ -1910,7 +1910,7 @@ internal static class JavaConversionRules
 			int castPos = -1;
 			while ((castPos = StringUtility.FindText(line, castPrefix, castPos + 1, true)) > -1)
 			{
-				if (AppCore.CancelConversions) { return; }
+				if (AppCore._g32) { return; }
 
 				int afterCast = castPos + castPrefix.Length;
 				char nextChar = StringUtility.FirstNonSpaceCharFrom(line, afterCast);
@@ -2051,7 +2051,7 @@ internal static class JavaConversionRules
 	{
 		// new List<int>() becomes new List<>() only when its type arguments match the declared
 		// ones exactly.
-		if (Options.Conversion.OmitInferableTypeArguments && typeArguments.Length > 0)
+		if (Options.SharedConversionOptions.GenericTypeInference && typeArguments.Length > 0)
 		{
 			int equalsPos = line.IndexOf('=');
 			if (equalsPos > -1 && StringUtility.StartsWithAt(line, equalsPos + 1, "new ", true, true))
@@ -2087,7 +2087,7 @@ internal static class JavaConversionRules
 					int partPos = -1;
 					while ((partPos = StringUtility.FindWord(line, part + ".", partPos + 1, true)) > -1)
 					{
-						if (AppCore.CancelConversions) { return; }
+						if (AppCore._g32) { return; }
 
 						int dotPos = line.IndexOf('.', partPos + part.Length);
 						string className = IdentifierUtility.IdentifierAt(line, dotPos + 1);
@@ -2108,7 +2108,7 @@ internal static class JavaConversionRules
 		int newPos = -1;
 		while ((newPos = StringUtility.FindWord(line, "new", newPos + 1, true)) > -1)
 		{
-			if (AppCore.CancelConversions) { return; }
+			if (AppCore._g32) { return; }
 
 			int typeStart = newPos + "new".Length;
 			string typeName = IdentifierUtility.IdentifierAt(line, typeStart);
@@ -2137,7 +2137,7 @@ internal static class JavaConversionRules
 						// becomes "[,]".
 						dimensions = dimensions + "[" + StringUtility.Repeat(sizes.Count - 1, ",") + "]";
 					}
-					if (AppCore.CancelConversions) { return; }
+					if (AppCore._g32) { return; }
 				}
 				while (closeBracket + 1 < line.Length && StringUtility.FirstNonSpaceCharFrom(line, closeBracket + 1) == '[');
 				// Java cannot create arrays of a type parameter, so an Object array is created and

@@ -85,7 +85,7 @@ public static class StringHelper
 		// The index is read again each pass because ProcessLine can change it and the list.
 		while (fileContentsListIdx < fileContentsList.Count - 1)
 		{
-			if (AppCore.ConversionCanceled)
+			if (AppCore._g32)
 			{
 				return "";
 			}
@@ -146,9 +146,9 @@ public static class StringHelper
 					}
 				}
 			}
-			else if (Options.Configuration.PackageName.Length > 0)
+			else if (Options.SharedConversionOptions.PackageNameIfNoNamespace.Length > 0)
 			{
-				packageName = Options.Configuration.PackageName;
+				packageName = Options.SharedConversionOptions.PackageNameIfNoNamespace;
 			}
 		}
 

@@ -341,9 +341,9 @@ internal sealed class VariableTypeInfo
 
         // Optional wrapping applies only when the option is on. If the second option is also on,
         // the wrap is skipped for types with a nullable helper.
-        if (_isNullableType && Options._g1290._g1310)
+        if (_isNullableType && Options.CSharpToJavaOptions.ConvertNullableToOptional)
         {
-            if (!Options._g1290._g1308 || !_nullableHelper)
+            if (!Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes || !_nullableHelper)
             {
                 optionalTarget = true;
 
@@ -540,7 +540,7 @@ internal sealed class VariableTypeInfo
 
         // This only runs when the option is on and the type is a plain scalar, because a cleared
         // nullable wrapper also counts as having no type arguments.
-        if (addCastHints && Options._g1520.Copyright_LorriVik_g1526 && _typeArguments.Length == 0)
+        if (addCastHints && Options.SharedConversionOptions.BitMaskUnsignedReferences && _typeArguments.Length == 0)
         {
             if (BasicType == _g350.Short || BasicType == _g350.Int || BasicType == _g350.Long)
             {

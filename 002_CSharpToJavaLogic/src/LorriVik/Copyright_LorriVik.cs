@@ -161,7 +161,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOf(text, "String.Compare", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
 
             // 14 is the length of "String.Compare"; the next character must be '(', which also
@@ -223,7 +223,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOf(text, "String.CompareOrdinal", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             
             // 21 is the length of "String.CompareOrdinal", so this checks for the opening
@@ -257,7 +257,7 @@ internal static partial class Copyright_LorriVik
         // the second pass converts its pattern together with the explicit String.Format calls.
         while ((start = IndexOfText(text, ".ToString(", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
 
             int startParen = text.IndexOf('(', start);
@@ -302,7 +302,7 @@ internal static partial class Copyright_LorriVik
         int startParen;
         while ((start = IndexOf(text, "String.Format", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             
             if (CharAt(text, start + 13) != '(')
@@ -373,7 +373,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = newIfStatement.IndexOf('{', start + 1)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return "";
             
             // A doubled brace "{{" is an escaped literal brace: drop one copy and move on, so the
@@ -491,7 +491,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOf(text, "System.Nullable<", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             
             int startAngle = text.IndexOf('<', start);
@@ -504,9 +504,9 @@ internal static partial class Copyright_LorriVik
                 // With boxed type arguments enabled, Nullable<int> becomes the boxed Java type;
                 // otherwise it becomes Optional<T> if that option is set, or just the bare type
                 // argument.
-                if(Options.Current.PrimitiveTypesInBoxedTypeArgs && valueType.Length > 0)
+                if(Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes && valueType.Length > 0)
                     text = ReplaceAt(text, start, 1 + closeAngle - start, valueType);
-                else if (Options.Current.ConvertNullableTypesToJavaOptionalTypes)
+                else if (Options.CSharpToJavaOptions.ConvertNullableToOptional)
                     text = ReplaceAt(text, start, "System.Nullable".Length, "java.util.Optional");
                 else
                     text = ReplaceAt(text, start, 1 + closeAngle - start, typeArgument);
@@ -548,7 +548,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOf(text, "char.GetUnicodeCategory(", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             int startParen = text.IndexOf('(', start);
             int closeParen = CloseParen(text, startParen);
@@ -568,7 +568,7 @@ internal static partial class Copyright_LorriVik
         start = -1;
         while ((start = IndexOf(text, "char.ConvertToUtf32(", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             int startParen = text.IndexOf('(', start);
             int closeParen = CloseParen(text, startParen);
@@ -595,7 +595,7 @@ internal static partial class Copyright_LorriVik
             int startInitializer = -1;
             while ((startInitializer = IndexOf(text, newType, startInitializer + 1, true)) > -1)
             {
-                if (AppCore.Stop)
+                if (AppCore._g32)
                     return;
                 
                 int endNew;
@@ -738,7 +738,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOfText(text, "((", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             
             int endParen1 = CloseParen(text, start);
@@ -782,7 +782,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOf(text, "new String(", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
             
             int startParen = text.IndexOf('(', start);
@@ -842,7 +842,7 @@ internal static partial class Copyright_LorriVik
         UpdateEncodingMemberNames(ref text);
         UpdateBigIntegerMemberNames(ref text);
 
-        if (Options.Current.UseUpperCaseDayOfWeekConstants)
+        if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
         {
             text = ReplaceWholeWord(text, "java.time.DayOfWeek.Sunday", "java.time.DayOfWeek.SUNDAY", true, true);
             text = ReplaceWholeWord(text, "java.time.DayOfWeek.Monday", "java.time.DayOfWeek.MONDAY", true, true);
@@ -871,7 +871,7 @@ internal static partial class Copyright_LorriVik
         int start = -1;
         while ((start = IndexOfText(text, "ReferenceEquals(", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
 
             int startParen = text.IndexOf('(', start);
@@ -931,7 +931,7 @@ internal static partial class Copyright_LorriVik
         start = -1;
         while ((start = IndexOfText(text, "Equals(", start + 1, true)) > -1)
         {
-            if (AppCore.Stop)
+            if (AppCore._g32)
                 return;
 
             int startParen = text.IndexOf('(', start);

@@ -650,7 +650,7 @@ internal static partial class CSharpToJavaOOP
 	// Masks an unsigned source value that is assigned to a wider signed type.
 	public static bool ApplyUnsignedConversionMask(_g350 typeSyntaxKindOfRightType, ref string rightOperand)
 		{
-		if (!Options._g1520.Copyright_LorriVik_g1526)
+		if (!Options.SharedConversionOptions.BitMaskUnsignedReferences)
 			return false;
 
 		if (typeSyntaxKindOfRightType == _g350.Short || typeSyntaxKindOfRightType == _g350.Int || typeSyntaxKindOfRightType == _g350.Long)
