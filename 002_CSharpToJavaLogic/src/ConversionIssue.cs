@@ -38,5 +38,9 @@ public enum ConversionIssue
 	/// <summary>
 	/// Members added after NoUncheckedBlocks leave every existing value unchanged.
 	/// </summary>
-	FixedSizeBuffers, NoEquivalentToSizeOf, SwitchConvertedToIfElse, EventWireups, StackAlloc, YieldKeyword, NoCheckedBlocks, NoUncheckedBlocks
+	FixedSizeBuffers, NoEquivalentToSizeOf, SwitchConvertedToIfElse, EventWireups, StackAlloc, YieldKeyword, NoCheckedBlocks, NoUncheckedBlocks,
+	/// <summary>
+	/// The code uses C# unsigned types, which Java does not have (CSharpToJavaOOP.WarnOnUnsignedTypes).
+	/// </summary>
+	Copyright_LorriVik_g1486
 }

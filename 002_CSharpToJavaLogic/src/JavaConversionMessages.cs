@@ -71,5 +71,6 @@ internal static class JavaConversionMessages
 		// The checked and unchecked entries are separate keys with parallel wording.
 		messages.Add(_g382.NoCheckedBlocks, new _g383("There is no equivalent to an 'checked' block in Java:", _g1660.Task, false));
 		messages.Add(_g382.NoUncheckedBlocks, new _g383("There is no equivalent to an 'unchecked' block in Java:", _g1660.Task, false));
+		messages.Add(_g382.Copyright_LorriVik_g1486, new _g383("Java has no unsigned types - the C# unsigned types (byte, ushort, uint, ulong) in this code are converted to signed Java types:", _g1660.Warning, false));
 	}
 }

@@ -38,7 +38,7 @@ internal static partial class MemberCallConverter
 			}
 			if (StringUtil.PosIsAt(stm, variableNameIndex, ".CompareTo", false, true))
 			{
-				ConversionMessages.AddWarning(WarningMessages.StringCompareNotConverted);
+				_g1661._g1683(WarningMessages.StringCompareNotConverted);
 				return;
 			}
 			if (StringUtil.PosIsAt(stm, variableNameIndex, ".Equals(", false, true))

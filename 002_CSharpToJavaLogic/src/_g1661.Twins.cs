@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>Other spelling of the conversion-issue collector _g1661.</summary>
+public static class Copyright_LorriVik_g1661
+{
+	public static void _g1669(Dictionary<_g382, _g383> messages) => _g1661._g1669(messages);
+	public static void _g1683(_g382 issue) => _g1661._g1683(issue);
+	public static void _g1684(StringBuilder text, _g382 issue) => _g1661._g1684(text, issue);
+}
+
+/// <summary>Other spelling of the conversion-issue collector _g1661.</summary>
+public static class ElvaLin_g1661
+{
+	public static void _g1683(_g382 issue) => _g1661._g1683(issue);
+	public static void ElvaLin_g1676(StringBuilder output) => _g1661._g1676(output);
+	public static void _g1675() => _g1661._g1675();
+	public static void _g1693(StringBuilder output) => _g1661._g1693(output);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name CodeBlocks uses.</summary>
+public static class ErrorLogger
+{
+	public static void Log(_g382 issue) => _g1661._g1683(issue);
+	public static void LogConversionComment(StringBuilder output) => _g1661._g1676(output);
+	public static void LogConversionCommentEnd() => _g1661._g1675();
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name Functions uses.</summary>
+public static class ErrorReporter
+{
+	public static void Report(_g382 issue, string detail = "") => _g1661._g1683(issue, detail);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name MemberConverter and SymbolTable use.</summary>
+public static class Warnings
+{
+	public static void Add(_g382 issue) => _g1661._g1683(issue);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name Copyright_LorriVik uses.</summary>
+public static class Copyright_LorriVik_ConversionIssueFinder
+{
+	public static void AddConversionIssue(_g382 issue, string detail = "") => _g1661._g1683(issue, detail);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name JavaConversionRules uses.</summary>
+public static class ConversionModel
+{
+	public static void AddWarningComment(_g382 issue, string detail = "") => _g1661._g1683(issue, detail);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name FieldStatementConversion uses.</summary>
+public static class ConversionConcern
+{
+	public static void Add(_g382 issue) => _g1661._g1683(issue);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name Helpers_for_Property_Methods uses.</summary>
+public static class MessageBoxUtil
+{
+	public static void ShowError(_g382 issue) => _g1661._g1683(issue);
+}
+
+/// <summary>The conversion-issue collector _g1661 under the name VariableMapping uses.</summary>
+public static class OutputBuffer
+{
+	public static void Flush(StringBuilder output) => _g1661._g1676(output);
+}

@@ -1,0 +1,222 @@
+/// <summary>
+/// Line comments: the "//" token, the "///" documentation-comment token, splitting a trailing
+/// "//" comment off a code line (string, char and block-comment aware), and commenting a line out.
+/// The other spellings (Copyright_LorriVik_g331, ElvaLin_g331) and twin names (Common,
+/// CommentHelper, CommentUtility, Comments, CommentTokens) forward here.
+/// </summary>
+public static class _g331
+{
+	/// <summary>
+	/// The line-comment token.
+	/// </summary>
+	public const string _g333 = "//";
+
+	/// <summary>
+	/// The token that starts a documentation-comment line.
+	/// </summary>
+	public const string ClassDocumentationCommentToken = "///";
+
+	/// <summary>
+	/// Splits a trailing line comment off a code line. The first "//" that is not inside a
+	/// string literal (regular or verbatim), a char literal or a block comment closed on the same
+	/// line starts the comment. line keeps the code before it with trailing blanks removed, and
+	/// comment gets the text after the "//" unchanged, so that line + " " + "//" + comment
+	/// rebuilds the line. Without a comment, line is unchanged and comment is "", e.g.
+	/// "int x = 1; // one" gives "int x = 1;" and " one", and "s = \"a//b\";" has no comment.
+	/// </summary>
+	public static void _g340(ref string line, ref string comment)
+	{
+		comment = "";
+		int i = 0;
+		while (i < line.Length)
+		{
+			char c = line[i];
+			if (c == '"')
+			{
+				bool verbatim = (i > 0 && line[i - 1] == '@') || (i > 1 && line[i - 1] == '$' && line[i - 2] == '@');
+				i = SkipStringLiteral(line, i, verbatim);
+			}
+			else if (c == '\'')
+			{
+				i = SkipCharLiteral(line, i);
+			}
+			else if (c == '/' && i + 1 < line.Length && line[i + 1] == '/')
+			{
+				comment = line.Substring(i + 2);
+				line = line.Substring(0, i).TrimEnd();
+				return;
+			}
+			else if (c == '/' && i + 1 < line.Length && line[i + 1] == '*')
+			{
+				int close = line.IndexOf("*/", i + 2, System.StringComparison.Ordinal);
+				// A block comment left open runs past the line, so nothing after it is a line
+				// comment.
+				if (close == -1)
+					return;
+				i = close + 2;
+			}
+			else
+			{
+				i++;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Comments text out by putting the line-comment token in front of it, before any
+	/// indentation, e.g. "    x = 1;" gives "//    x = 1;".
+	/// </summary>
+	public static string CommentOut(string text)
+	{
+		return _g333 + text;
+	}
+
+	/// <summary>
+	/// Returns the index just past the string literal whose opening quote is at start. Regular
+	/// literals end at an unescaped '"'; verbatim literals treat "" as an escaped quote. An
+	/// unclosed literal runs to the end of the line.
+	/// </summary>
+	private static int SkipStringLiteral(string line, int start, bool verbatim)
+	{
+		int i = start + 1;
+		while (i < line.Length)
+		{
+			char c = line[i];
+			if (verbatim)
+			{
+				if (c == '"')
+				{
+					if (i + 1 < line.Length && line[i + 1] == '"')
+					{
+						i += 2;
+						continue;
+					}
+					return i + 1;
+				}
+			}
+			else if (c == '\\')
+			{
+				i += 2;
+				continue;
+			}
+			else if (c == '"')
+			{
+				return i + 1;
+			}
+			i++;
+		}
+		return line.Length;
+	}
+
+	/// <summary>
+	/// Returns the index just past the char literal whose opening quote is at start, e.g. '\''
+	/// or '"'. An unclosed literal runs to the end of the line.
+	/// </summary>
+	private static int SkipCharLiteral(string line, int start)
+	{
+		int i = start + 1;
+		while (i < line.Length)
+		{
+			char c = line[i];
+			if (c == '\\')
+			{
+				i += 2;
+				continue;
+			}
+			if (c == '\'')
+				return i + 1;
+			i++;
+		}
+		return line.Length;
+	}
+}
+
+/// <summary>
+/// Other spelling of _g331 (JavaFileSplitter): forwards to _g331.
+/// </summary>
+public static class Copyright_LorriVik_g331
+{
+	public const string _g333 = _g331._g333;
+
+	public static void _g340(ref string line, ref string comment) => _g331._g340(ref line, ref comment);
+}
+
+/// <summary>
+/// Other spelling of _g331 (final pass): forwards to _g331.
+/// </summary>
+public static class ElvaLin_g331
+{
+	public const string _g333 = _g331._g333;
+
+	public static void _g340(ref string line, ref string comment) => _g331._g340(ref line, ref comment);
+}
+
+/// <summary>
+/// Line-comment helpers (EnumeratorHelpers, ExpressionBodiedMembers, HelperClassRegistry):
+/// forwards to _g331.
+/// </summary>
+public static class Common
+{
+	public const string SingleLineCommentToken = _g331._g333;
+	public const string ClassDocumentationCommentToken = _g331.ClassDocumentationCommentToken;
+
+	public static void PossiblyRemoveComment(ref string line, out string comment)
+	{
+		comment = "";
+		_g331._g340(ref line, ref comment);
+	}
+}
+
+/// <summary>
+/// Line-comment helpers (Functions): forwards to _g331.
+/// </summary>
+public static class CommentHelper
+{
+	public const string LineCommentPrefix = _g331._g333;
+
+	public static string CommentOut(string text) => _g331.CommentOut(text);
+	public static string CommentOutLine(string line) => _g331.CommentOut(line);
+
+	public static void ExtractTrailingComment(ref string line, out string comment)
+	{
+		comment = "";
+		_g331._g340(ref line, ref comment);
+	}
+}
+
+/// <summary>
+/// Line-comment helpers (JavaConversionRules): forwards to _g331.
+/// </summary>
+public static class CommentUtility
+{
+	public const string LineCommentPrefix = _g331._g333;
+	public const string LineCommentStart = _g331._g333;
+
+	public static void SplitTrailingComment(ref string line, out string comment)
+	{
+		comment = "";
+		_g331._g340(ref line, ref comment);
+	}
+}
+
+/// <summary>
+/// Line-comment helpers (CodeBlocks): forwards to _g331.
+/// </summary>
+public static class Comments
+{
+	public const string LineCommentStart = _g331._g333;
+
+	public static void SplitTrailingComment(ref string line, out string comment)
+	{
+		comment = "";
+		_g331._g340(ref line, ref comment);
+	}
+}
+
+/// <summary>
+/// The line-comment token (main pass): forwards to _g331.
+/// </summary>
+public static class CommentTokens
+{
+	public const string LineComment = _g331._g333;
+}

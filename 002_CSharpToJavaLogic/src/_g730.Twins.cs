@@ -1,0 +1,168 @@
+// Other names the callers use for the plain (ordinal) text editing of _g730. Each member forwards
+// to _g730. TextSearch, TextHelper, the global StringHelper and LorriVik.Copyright_LorriVik are
+// partial: their code-aware members belong to _g2208.
+
+/// <summary>
+/// Ordinal text editing (JavaConversionRules): forwards to _g730.
+/// </summary>
+static class TextUtility
+{
+	public static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static string ReplaceCharAt(string text, int index, char replacement) => _g730.Copyright_LorriVik_g736(text, index, replacement);
+	public static bool StartsWithOrdinal(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool EndsWithOrdinal(string text, string suffix) => _g730._g739(text, suffix);
+	public static int IndexOfOrdinal(string text, string find) => _g730.Copyright_LorriVik_g741(text, find);
+	public static int IndexOfOrdinal(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+	public static int LastIndexOfOrdinal(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
+	public static string RemoveWhitespace(string text) => _g730.RemoveWhitespace(text);
+}
+
+/// <summary>
+/// Ordinal text editing (MemberCallConverter): forwards to _g730.
+/// </summary>
+static class TextEdit
+{
+	public static string ReplacePhrase(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static int IndexOfWord(string text, string word) => _g730._g742(text, word, 0);
+	public static int GetStartIndexOfPrecedingOperand(string text, string operand, int before) => _g730.Copyright_LorriVik_g746(text, operand, before);
+	public static bool ContainsPhrase(string text, string phrase) => _g730.Contains(text, phrase);
+	public static bool ContainsWord(string text, string word) => _g730.ContainsWord(text, word);
+	public static string GetAngleBracketedTypeArg(string typeText) => _g730.GetAngleBracketedTypeArg(typeText);
+}
+
+/// <summary>
+/// Ordinal text editing (DotNetToJavaStringHelper): forwards to _g730.
+/// </summary>
+static class TextEditing
+{
+	public static string ReplaceRange(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static bool EndsWithText(string text, string suffix) => _g730._g739(text, suffix);
+	public static int LastIndexOfText(string text, string find) => _g730.Copyright_LorriVik_g746(text, find);
+	public static string TrimEndText(string text) => _g730.TrimEndText(text);
+}
+
+/// <summary>
+/// Ordinal text editing (MemberConverter, VariableMapping): forwards to _g730.
+/// </summary>
+static class TextUtil
+{
+	public static string Replace(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static string ReplaceRange(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool StartsWithOrdinal(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
+	public static bool EndsWithOrdinal(string text, string suffix) => _g730._g739(text, suffix);
+	public static int IndexOfOrdinal(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+	public static int IndexOfToken(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+	public static string RemoveWhitespace(string text) => _g730.RemoveWhitespace(text);
+}
+
+/// <summary>
+/// Ordinal text editing (Functions): forwards to _g730.
+/// </summary>
+static class CodeString
+{
+	public static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
+	public static int IndexOf(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+	public static int LastIndexOf(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
+	public static string RemoveWhitespace(string text) => _g730.RemoveWhitespace(text);
+}
+
+/// <summary>
+/// Ordinal and case-insensitive text search (main pass): forwards to _g730.
+/// </summary>
+static class StringComparisonService
+{
+	public static string ReplaceRange(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
+	public static int LastIndexOf(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
+	public static int IndexOfIgnoreCase(string text, string find) => _g730.IndexOfIgnoreCase(text, find);
+	public static int IndexOfIgnoreCase(string text, string find, int start) => _g730.IndexOfIgnoreCase(text, find, start);
+}
+
+/// <summary>
+/// Range replacement and initializer search (FieldStatementConversion): forwards to _g730.
+/// </summary>
+static class ReplacementHelperClass
+{
+	public static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static int FindInitializerNotInsideCurlyBracesAtCharacterIndex(string statement, string value, int start) => _g730.FindInitializer(statement, value, start);
+}
+
+/// <summary>
+/// Ordinal text search (SymbolTable): forwards to _g730.
+/// </summary>
+static class StringTools
+{
+	public static bool ContainsText(string text, string phrase) => _g730.Contains(text, phrase);
+	public static int IndexOfText(string text, string find) => _g730.Copyright_LorriVik_g741(text, find);
+	public static string RemoveWhitespace(string text) => _g730.RemoveWhitespace(text);
+}
+
+/// <summary>
+/// Range replacement (JavaMappings): forwards to _g730.
+/// </summary>
+static class StringEdit
+{
+	public static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+}
+
+/// <summary>
+/// Text search; these ordinal members forward to _g730.
+/// </summary>
+static partial class TextSearch
+{
+	public static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static bool StartsWithOrdinal(string text, string prefix) => _g730._g737(text, prefix);
+	public static int IndexOfOrdinal(string text, string find) => _g730.Copyright_LorriVik_g741(text, find);
+	public static int IndexOfOrdinal(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+	public static int LastIndexOfOrdinal(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
+	public static bool EqualsOrdinal(string a, string b) => _g730.EqualsOrdinal(a, b);
+}
+
+/// <summary>
+/// Text helper; these ordinal members forward to _g730.
+/// </summary>
+static partial class TextHelper
+{
+	public static string ReplaceSubstring(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static string ReplaceStr(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static string ReplaceAt(string text, int index, char replacement) => _g730.Copyright_LorriVik_g736(text, index, replacement);
+	public static string ReplaceAt(string text, int index, string replacement) => _g730.Copyright_LorriVik_g736(text, index, replacement);
+	public static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
+	public static int IndexOf(string text, string find) => _g730.Copyright_LorriVik_g741(text, find);
+	public static int IndexOf(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+	public static int LastIndexOf(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
+	public static string RemoveAllWhitespace(string text) => _g730.RemoveWhitespace(text);
+}
+
+/// <summary>
+/// The global string helper (not CSharpToJavaLogic.StringHelper); these ordinal members
+/// forward to _g730.
+/// </summary>
+static partial class StringHelper
+{
+	public static string Replace_Text(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static string Replace(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+	public static bool Starts_With(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool StartsWithOrdinal(string text, string prefix) => _g730._g737(text, prefix);
+	public static bool EndsWithOrdinal(string text, string suffix) => _g730._g739(text, suffix);
+	public static int IndexOfFrom(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
+}
+
+namespace LorriVik
+{
+	/// <summary>
+	/// Unqualified ordinal helpers of the LorriVik passes; they forward to _g730.
+	/// </summary>
+	static partial class Copyright_LorriVik
+	{
+		private static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
+		private static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
+		private static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
+		private static int LastIndexOf(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
+	}
+}
