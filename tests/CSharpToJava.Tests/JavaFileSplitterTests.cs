@@ -16,7 +16,8 @@ public class JavaFileSplitterTests
 
         Assert.True(JavaFileSplitter.SplitIntoFiles(java, folder, folder, created, System.Text.Encoding.UTF8));
 
-        Assert.Equal(new[] { Path.Combine(folder, "Order.java"), Path.Combine(folder, "Line.java") }, created);
+        string packageFolder = Path.Combine(folder, "shop", "model");
+        Assert.Equal(new[] { Path.Combine(packageFolder, "Order.java"), Path.Combine(packageFolder, "Line.java") }, created);
         string order = File.ReadAllText(created[0]);
         string line = File.ReadAllText(created[1]);
         Assert.StartsWith("package shop.model;\r\n\r\nimport java.util.*;\r\n", order);
