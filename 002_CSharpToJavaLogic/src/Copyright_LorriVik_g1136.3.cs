@@ -1,4 +1,3 @@
-using csharp;
 using System;
 using System.Collections.Generic;
 
@@ -308,32 +307,32 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddDays", "plusDays", 1))
 				{
-					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddHours", "plusHours", 1))
 				{
-					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddMinutes", "plusMinutes", 1))
 				{
-					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddMonths", "plusMonths", 1))
 				{
-					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddSeconds", "plusSeconds", 1))
 				{
-					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddYears", "plusYears", 1))
 				{
-					_g1257(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 			}

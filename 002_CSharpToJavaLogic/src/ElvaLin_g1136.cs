@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal static partial class ElvaLin_g1136
+internal static partial class Copyright_LorriVik_g1136
 {
 	/// <summary>
 	/// Rewrites a == or != comparison involving a nullable, decimal or string variable that spans
@@ -50,7 +50,7 @@ internal static partial class ElvaLin_g1136
 						// Null checks become isPresent() only when the options enable it and,
 						// under the second option, only for types the check excludes; otherwise
 						// the comparison stays as written.
-						if (Options.CSharpToJavaOptions.ConvertNullableToOptional && (!Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes || ! _g1459._g1495(variableType)))
+						if (Options.CSharpToJavaOptions.ConvertNullableToOptional && (!Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes || ! CSharpToJavaLogic.JavaConversionRules.IsPrimitiveType(variableType)))
 						{
 							if (isEqual)
 								code = _g730._g735(code, startIndex, rightEnd - startIndex, " ! " + variableName + ".isPresent()");
@@ -257,7 +257,7 @@ internal static partial class ElvaLin_g1136
 		private readonly string _javaType = javaType;
 		private readonly string _replacementMethod = replacementMethod;
 
-		public void ElvaLin_g1151(ref string code)
+		public void Copyright_LorriVik_g1151(ref string code)
 		{
 			code = _g2208._g2243(code, "System." + _sourceMethod, _sourceMethod, true, true);
 		}

@@ -14,7 +14,7 @@ internal static class Functions
 		followingStatementAdded = false;
 
 		List<int> levelStarts;
-		ArgumentHelper.MapNamedArguments(ref argumentsText, methodInfo.ParameterNames, parameters, out levelStarts, out noConversion);
+		ArgumentHelper.MapNamedArguments(ref argumentsText, methodInfo.ParameterCount, parameters, out levelStarts, out noConversion);
 		if (noConversion)
 			return "";
 

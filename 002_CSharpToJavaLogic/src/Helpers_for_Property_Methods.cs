@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// This class contains methods that are used by the converter to convert usages of .NET class members to their Java equivalents.
 /// </summary>
-internal static partial class Helpers_for_Property_Methods
+internal static partial class Copyright_LorriVik_g1136
 {
     /// <summary>
     /// This method converts BitArray instance method usages.
@@ -314,7 +314,7 @@ internal static partial class Helpers_for_Property_Methods
             // do not produce forms like "x != null == true".
             file_contents = StringFunctions.Replace_All(file_contents, ".HasValue == true", ".HasValue", true, true);
 
-            if (Options.Conversion.convert_to_generated_properties && is_auto_property)
+            if (Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes && is_auto_property)
             {
                 // A '!' directly before the name means the test is negated. That case becomes a
                 // null equality test rather than an inequality test, which keeps the logic the
@@ -352,7 +352,7 @@ internal static partial class Helpers_for_Property_Methods
 
         if (name_end_index < file_contents.Length && StringFunctions.Starts_With_At(file_contents, name_end_index, ".Value", false, true))
         {
-            if (Options.Conversion.convert_to_generated_properties && is_auto_property)
+            if (Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes && is_auto_property)
             {
                 // With generated properties the nullable is held as a boxed Java value. .Value
                 // becomes the unboxing method for the output type, such as intValue(). When no
@@ -395,7 +395,7 @@ internal static partial class Helpers_for_Property_Methods
 
         if (name_end_index < file_contents.Length && StringFunctions.Starts_With_At(file_contents, name_end_index, ".GetValueOrDefault(", false, true))
         {
-            if (Options.Conversion.convert_to_generated_properties && writable_output_type.Length > 0)
+            if (Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes && writable_output_type.Length > 0)
             {
                 string default_value_method = ConversionTables.Get_Nullable_Value_Method(writable_output_type);
 
@@ -446,12 +446,12 @@ internal static partial class Helpers_for_Property_Methods
         // Each branch above returns once it has rewritten the text. What falls through is handled
         // as a general type usage, and then by equality-operator conversion for plain properties.
         if (setter_method == false 
-        && Convert_Type(ref file_contents, property_name, Known_Types.None, true, ref property_name_index, ref name_end_index)) return;
+        && _g1272(ref file_contents, property_name, Known_Types.None, true, ref property_name_index, ref name_end_index)) return;
 
         if (is_auto_property == false 
         && setter_method == false)
         {
-            Convert_Equals_Operator(ref file_contents, property_name, Known_Types.None, property_name_index, name_end_index);
+            _g1273(ref file_contents, property_name, Known_Types.None, property_name_index, name_end_index);
             return;
         }
     }
@@ -491,7 +491,7 @@ internal static partial class Helpers_for_Property_Methods
             return;
         }
 
-        if (Convert_List_HashSet_Or_Queue(ref file_contents, property_name, ref property_name_index, ref name_end_index, java_or_sharp_generic))
+        if (ConvertCommonMembers(ref file_contents, property_name, ref property_name_index, ref name_end_index, java_or_sharp_generic))
             return;
 
         if (StringReplacers.Convert_Function_With_Parameters(ref file_contents, name_end_index, "CopyTo", "toArray", 1))

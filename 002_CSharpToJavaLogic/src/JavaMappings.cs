@@ -1,15 +1,15 @@
-internal static partial class JavaMappings
+internal static partial class Copyright_LorriVik_g1136
 {
 	public const string ReadOnlyListJavaType = "java.util.ArrayList_readonly";
 	public const string ReadOnlyMapJavaType = "java.util.HashMap_readonly";
 
 
-	private static readonly System.Collections.Generic.IReadOnlyList<string> JavaCollectionTypeNames = new string[] {"java.util.ArrayList", "java.util.List", "java.util.Collection", "java.util.Map", "java.util.HashMap", "java.util.Hashtable", "java.util.TreeMap"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> Copyright_LorriVik_g1141 = new string[] {"java.util.ArrayList", "java.util.List", "java.util.Collection", "java.util.Map", "java.util.HashMap", "java.util.Hashtable", "java.util.TreeMap"};
 
-	private static readonly System.Collections.Generic.Dictionary<string, TypeMapping> _mappingsByQualifiedName = new System.Collections.Generic.Dictionary<string, TypeMapping>();
+	private static readonly System.Collections.Generic.Dictionary<string, TypeReplacement> _mappingsByQualifiedName = new System.Collections.Generic.Dictionary<string, TypeReplacement>();
 	private static readonly System.Collections.Generic.Dictionary<string, string> _qualifiedNamesByUnqualifiedName = new System.Collections.Generic.Dictionary<string, string>(); // Given an unqualified type name, returns the qualified type name associated with that type that exists in the dictionary.
 
-	private static readonly System.Collections.Generic.HashSet<string> _linqMethodNames = new System.Collections.Generic.HashSet<string> {"Aggregate", "All", "Any", "AsParallel", "Average", "Concat", "Count", "Distinct", "First", "ForEach", "Max", "Min", "OrderBy", "Select", "Sum", "Take", "ToArray", "ToDictionary", "ToList", "Where"};
+	private static readonly System.Collections.Generic.HashSet<string> _g1144 = new System.Collections.Generic.HashSet<string> {"Aggregate", "All", "Any", "AsParallel", "Average", "Concat", "Count", "Distinct", "First", "ForEach", "Max", "Min", "OrderBy", "Select", "Sum", "Take", "ToArray", "ToDictionary", "ToList", "Where"};
 
 	private static readonly System.Collections.Generic.List<OperatorMethod> _bigDecimalOperators = new System.Collections.Generic.List<OperatorMethod>(){new OperatorMethod(OperatorKind.OpUnaryNegation, "negate"), new OperatorMethod(OperatorKind.OpMultiply, "multiply"), new OperatorMethod(OperatorKind.OpDivision, "divide"), new OperatorMethod(OperatorKind.OpAddition, "add"), new OperatorMethod(OperatorKind.OpSubtraction, "subtract")};
 
@@ -18,9 +18,9 @@ internal static partial class JavaMappings
 	public static System.Collections.Generic.IReadOnlyList<OperatorMethod> BigDecimalOperators => _bigDecimalOperators;
 	public static System.Collections.Generic.IReadOnlyList<OperatorMethod> BigIntegerOperators => _bigIntegerOperators;
 
-	private static readonly System.Collections.Generic.IReadOnlyList<JavaMappings.ConvertMethod> _convertMethods = new JavaMappings.ConvertMethod[] {new JavaMappings.ConvertMethod("Convert.ToBoolean", "boolean", "Boolean.parseBoolean"), new JavaMappings.ConvertMethod("Convert.ToByte", "byte", "Byte.parseByte"), new JavaMappings.ConvertMethod("Convert.ToSByte", "sbyte", "SByte.parseSByte"), new JavaMappings.ConvertMethod("Convert.ToDouble", "double", "Double.parseDouble"), new JavaMappings.ConvertMethod("Convert.ToInt32", "int", "Integer.parseInt"), new JavaMappings.ConvertMethod("Convert.ToInt64", "long", "Long.parseLong"), new JavaMappings.ConvertMethod("Convert.ToInt16", "short", "Short.parseShort"), new JavaMappings.ConvertMethod("Convert.ToUInt32", "uint", "UInteger.parseUInt"), new JavaMappings.ConvertMethod("Convert.ToUInt64", "ulong", "ULong.parseULong"), new JavaMappings.ConvertMethod("Convert.ToUInt16", "ushort", "UShort.parseUShort"), new JavaMappings.ConvertMethod("Convert.ToSingle", "float", "Float.parseFloat")};
+	private static readonly System.Collections.Generic.IReadOnlyList<_g1147> _g1153 = new _g1147[] {new _g1147("Convert.ToBoolean", "boolean", "Boolean.parseBoolean"), new _g1147("Convert.ToByte", "byte", "Byte.parseByte"), new _g1147("Convert.ToSByte", "sbyte", "SByte.parseSByte"), new _g1147("Convert.ToDouble", "double", "Double.parseDouble"), new _g1147("Convert.ToInt32", "int", "Integer.parseInt"), new _g1147("Convert.ToInt64", "long", "Long.parseLong"), new _g1147("Convert.ToInt16", "short", "Short.parseShort"), new _g1147("Convert.ToUInt32", "uint", "UInteger.parseUInt"), new _g1147("Convert.ToUInt64", "ulong", "ULong.parseULong"), new _g1147("Convert.ToUInt16", "ushort", "UShort.parseUShort"), new _g1147("Convert.ToSingle", "float", "Float.parseFloat")};
 
-	static JavaMappings()
+	static Copyright_LorriVik_g1136()
 	{
 		// Runs before any member of the class is used, so every lookup and ReplaceTypeNames always
 		// see the full table built by RegisterMappings.
@@ -55,18 +55,18 @@ internal static partial class JavaMappings
 		// null, so callers must test Length rather than null.
 		if (_mappingsByQualifiedName.ContainsKey(typeName))
 		{
-			return _mappingsByQualifiedName[typeName].GetJavaName(typeName);
+			return _mappingsByQualifiedName[typeName].GetReplacement(typeName);
 		}
 		else if (_qualifiedNamesByUnqualifiedName.ContainsKey(typeName))
 		{
 			string qualifiedName = _qualifiedNamesByUnqualifiedName[typeName];
-			return _mappingsByQualifiedName[qualifiedName].GetJavaName(typeName);
+			return _mappingsByQualifiedName[qualifiedName].GetReplacement(typeName);
 		}
 
 		return "";
 	}
 
-	public static System.Collections.Generic.Dictionary<string, TypeMapping>.ValueCollection Mappings
+	public static System.Collections.Generic.Dictionary<string, TypeReplacement>.ValueCollection Mappings
 	{
 		get
 		{
@@ -87,7 +87,7 @@ internal static partial class JavaMappings
 		// one kept.
 		if (namespaceName.Length > 0 && unqualifiedName.Length > 0 && !_mappingsByQualifiedName.ContainsKey(dotNetType))
 		{
-			_mappingsByQualifiedName.Add(dotNetType, new TypeMapping(dotNetType, unqualifiedName, javaType, isGeneric, needsExtraHandling));
+			_mappingsByQualifiedName.Add(dotNetType, new TypeReplacement(dotNetType, unqualifiedName, javaType, isGeneric, needsExtraHandling));
 			_qualifiedNamesByUnqualifiedName.TryAdd(unqualifiedName, dotNetType); // TryAdd(), not Add(), in case multiple .NET types share the same unqualified name.
 		}
 	}
@@ -137,7 +137,7 @@ internal static partial class JavaMappings
 		AddMapping("System.Collections.Generic.IList", "java.util.List", true, true);
 		AddMapping("System.Collections.IList", "java.util.List", false);
 		// UnicodeCategory maps to a numeric type rather than an enum; its members are spelled
-		// through the _unicodeCategories names.
+		// through the _g1194 names.
 		AddMapping("System.Globalization.UnicodeCategory", "sbyte", false);
 		AddMapping("System.Predicate", "java.util.function.Predicate", false);
 		AddMapping("System.Threading.ThreadStart", "java.lang.Runnable", false);
@@ -240,7 +240,7 @@ internal static partial class JavaMappings
 			{
 				return;
 			}
-			_mappingsByQualifiedName[typeName].Replace(ref code);
+			_mappingsByQualifiedName[typeName].ReplaceReferences(ref code);
 		}
 	}
 
@@ -275,10 +275,10 @@ internal static partial class JavaMappings
 			if (closeParen > -1)
 			{
 				string argument = Brackets.GetContents(code, openParen, closeParen);
-				TypeKind kind = CodeAnalysis.GetTypeKind(argument);
+				PrimitiveKind kind = CodeAnalysis.GetTypeKind(argument);
 				// If the argument is not itself a type name, it is treated as a variable and its
 				// declared type is used instead.
-				if (kind == TypeKind.None)
+				if (kind == PrimitiveKind.None)
 				{
 					string variableType = CodeAnalysis.GetVariableTypeName(argument, false);
 					if (variableType.Length > 0)
@@ -287,13 +287,13 @@ internal static partial class JavaMappings
 					}
 				}
 
-				if (kind != TypeKind.None)
+				if (kind != PrimitiveKind.None)
 				{
 					// Only numeric kinds other than decimal, plus char, are rewritten, because
 					// these have Java wrapper classes with a SIZE constant. Anything else keeps
 					// the original call. Note that SIZE is a bit count, while SizeOf is a byte
 					// count.
-					if (CodeAnalysis.IsNumericType(kind) && kind != TypeKind.Decimal || kind == TypeKind.Char)
+					if (CodeAnalysis.IsNumericType(kind) && kind != PrimitiveKind.Decimal || kind == PrimitiveKind.Char)
 					{
 						string wrapperClass = JavaTypes.GetWrapperClassName(kind);
 						if (wrapperClass.Length > 0)
@@ -363,37 +363,37 @@ internal static partial class JavaMappings
 	/// <summary>
 	/// Also lists the .NET DateTime.Parse alongside the Java parse calls.
 	/// </summary>
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _parseMethods = new string[] {"Byte.parseByte", "Double.parseDouble", "Integer.parseInt", "Long.parseLong", "Short.parseShort", "Float.parseFloat", "DateTime.Parse"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1220 = new string[] {"Byte.parseByte", "Double.parseDouble", "Integer.parseInt", "Long.parseLong", "Short.parseShort", "Float.parseFloat", "DateTime.Parse"};
 
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _doubleTypeNames = new string[] {"double", "System.Double", "Double"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _floatTypeNames = new string[] {"float", "System.Single", "Single"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _decimalTypeNames = new string[] {"decimal", "System.Decimal", "Decimal"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _signedIntegerTypeNames = new string[] {"sbyte", "System.SByte", "SByte", "short", "System.Int16", "Int16", "int", "System.Int32", "Int32", "long", "System.Int64", "Int64"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _unsignedIntegerTypeNames = new string[] {"byte", "System.Byte", "Byte", "ushort", "System.UInt16", "UInt16", "uint", "System.UInt32", "UInt32", "ulong", "System.UInt64", "UInt64"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _roundMethods = new string[] {"Math.Round", "MathF.Round", "double.Round", "System.Double.Round", "Double.Round", "float.Round", "System.Single.Round", "Single.Round", "decimal.Round", "System.Decimal.Round", "Decimal.Round"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1222 = new string[] {"double", "System.Double", "Double"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1223 = new string[] {"float", "System.Single", "Single"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1224 = new string[] {"decimal", "System.Decimal", "Decimal"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1225 = new string[] {"sbyte", "System.SByte", "SByte", "short", "System.Int16", "Int16", "int", "System.Int32", "Int32", "long", "System.Int64", "Int64"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> Copyright_LorriVik_g1226 = new string[] {"byte", "System.Byte", "Byte", "ushort", "System.UInt16", "UInt16", "uint", "System.UInt32", "UInt32", "ulong", "System.UInt64", "UInt64"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1227 = new string[] {"Math.Round", "MathF.Round", "double.Round", "System.Double.Round", "Double.Round", "float.Round", "System.Single.Round", "Single.Round", "decimal.Round", "System.Decimal.Round", "Decimal.Round"};
 
 	/// <summary>
 	/// Keys are .NET UnicodeCategory member names; values are the matching java.lang.Character
 	/// constant names, which differ for some members, for example OpenPunctuation becomes
 	/// START_PUNCTUATION.
 	/// </summary>
-	private static readonly System.Collections.Generic.Dictionary<string, string> _unicodeCategories = new System.Collections.Generic.Dictionary<string, string>() {{"SpacingCombiningMark", "COMBINING_SPACING_MARK"}, {"ConnectorPunctuation", "CONNECTOR_PUNCTUATION"}, {"Control", "CONTROL"}, {"CurrencySymbol", "CURRENCY_SYMBOL"}, {"DashPunctuation", "DASH_PUNCTUATION"}, {"DecimalDigitNumber", "DECIMAL_DIGIT_NUMBER"}, {"EnclosingMark", "ENCLOSING_MARK"}, {"ClosePunctuation", "END_PUNCTUATION"}, {"FinalQuotePunctuation", "FINAL_QUOTE_PUNCTUATION"}, {"Format", "FORMAT"}, {"InitialQuotePunctuation", "INITIAL_QUOTE_PUNCTUATION"}, {"LetterNumber", "LETTER_NUMBER"}, {"LineSeparator", "LINE_SEPARATOR"}, {"LowercaseLetter", "LOWERCASE_LETTER"}, {"MathSymbol", "MATH_SYMBOL"}, {"ModifierLetter", "MODIFIER_LETTER"}, {"ModifierSymbol", "MODIFIER_SYMBOL"}, {"NonSpacingMark", "NON_SPACING_MARK"}, {"OtherLetter", "OTHER_LETTER"}, {"OtherNumber", "OTHER_NUMBER"}, {"OtherPunctuation", "OTHER_PUNCTUATION"}, {"OtherSymbol", "OTHER_SYMBOL"}, {"ParagraphSeparator", "PARAGRAPH_SEPARATOR"}, {"PrivateUse", "PRIVATE_USE"}, {"SpaceSeparator", "SPACE_SEPARATOR"}, {"OpenPunctuation", "START_PUNCTUATION"}, {"Surrogate", "SURROGATE"}, {"TitlecaseLetter", "TITLECASE_LETTER"}, {"OtherNotAssigned", "UNASSIGNED"}, {"UppercaseLetter", "UPPERCASE_LETTER"}};
+	private static readonly System.Collections.Generic.Dictionary<string, string> _g1194 = new System.Collections.Generic.Dictionary<string, string>() {{"SpacingCombiningMark", "COMBINING_SPACING_MARK"}, {"ConnectorPunctuation", "CONNECTOR_PUNCTUATION"}, {"Control", "CONTROL"}, {"CurrencySymbol", "CURRENCY_SYMBOL"}, {"DashPunctuation", "DASH_PUNCTUATION"}, {"DecimalDigitNumber", "DECIMAL_DIGIT_NUMBER"}, {"EnclosingMark", "ENCLOSING_MARK"}, {"ClosePunctuation", "END_PUNCTUATION"}, {"FinalQuotePunctuation", "FINAL_QUOTE_PUNCTUATION"}, {"Format", "FORMAT"}, {"InitialQuotePunctuation", "INITIAL_QUOTE_PUNCTUATION"}, {"LetterNumber", "LETTER_NUMBER"}, {"LineSeparator", "LINE_SEPARATOR"}, {"LowercaseLetter", "LOWERCASE_LETTER"}, {"MathSymbol", "MATH_SYMBOL"}, {"ModifierLetter", "MODIFIER_LETTER"}, {"ModifierSymbol", "MODIFIER_SYMBOL"}, {"NonSpacingMark", "NON_SPACING_MARK"}, {"OtherLetter", "OTHER_LETTER"}, {"OtherNumber", "OTHER_NUMBER"}, {"OtherPunctuation", "OTHER_PUNCTUATION"}, {"OtherSymbol", "OTHER_SYMBOL"}, {"ParagraphSeparator", "PARAGRAPH_SEPARATOR"}, {"PrivateUse", "PRIVATE_USE"}, {"SpaceSeparator", "SPACE_SEPARATOR"}, {"OpenPunctuation", "START_PUNCTUATION"}, {"Surrogate", "SURROGATE"}, {"TitlecaseLetter", "TITLECASE_LETTER"}, {"OtherNotAssigned", "UNASSIGNED"}, {"UppercaseLetter", "UPPERCASE_LETTER"}};
 
-	private static readonly System.Collections.Generic.Dictionary<string, string> _objectMethods = new System.Collections.Generic.Dictionary<string, string>() {{"ToString", "toString"}, {"Equals", "equals"}, {"GetHashCode", "hashCode"}};
-	private static readonly System.Collections.Generic.Dictionary<string, string> _stringMethods = new System.Collections.Generic.Dictionary<string, string>() {{"EndsWith", "endsWith"}, {"IndexOf", "indexOf"}, {"LastIndexOf", "lastIndexOf"}, {"Split", "split"}, {"StartsWith", "startsWith"}, {"Substring", "substring"}, {"ToCharArray", "toCharArray"}, {"ToLower", "toLowerCase"}, {"ToUpper", "toUpperCase"}, {"Trim", "trim"}};
+	private static readonly System.Collections.Generic.Dictionary<string, string> _g1229 = new System.Collections.Generic.Dictionary<string, string>() {{"ToString", "toString"}, {"Equals", "equals"}, {"GetHashCode", "hashCode"}};
+	private static readonly System.Collections.Generic.Dictionary<string, string> _g1232 = new System.Collections.Generic.Dictionary<string, string>() {{"EndsWith", "endsWith"}, {"IndexOf", "indexOf"}, {"LastIndexOf", "lastIndexOf"}, {"Split", "split"}, {"StartsWith", "startsWith"}, {"Substring", "substring"}, {"ToCharArray", "toCharArray"}, {"ToLower", "toLowerCase"}, {"ToUpper", "toUpperCase"}, {"Trim", "trim"}};
 
 	/// <summary>
 	/// The call spellings are matched as literal text, so each accepted spelling of an encoder must
 	/// be listed, including the parenthesized new-instance forms.
 	/// </summary>
-	private static readonly System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> _getBytesCallsByCharset = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>() {{"java.nio.charset.StandardCharsets.US_ASCII", new System.Collections.Generic.List<string>{"System.Text.Encoding.ASCII.GetBytes", "Encoding.ASCII.GetBytes", "System.Text.ASCIIEncoding.ASCII.GetBytes", "ASCIIEncoding.ASCII.GetBytes", "(new ASCIIEncoding()).GetBytes", "(new System.Text.ASCIIEncoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_8", new System.Collections.Generic.List<string>{"System.Text.Encoding.UTF8.GetBytes", "Encoding.UTF8.GetBytes", "System.Text.UTF8Encoding.UTF8.GetBytes", "UTF8Encoding.UTF8.GetBytes", "(new UTF8Encoding()).GetBytes", "(new System.Text.UTF8Encoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16BE", new System.Collections.Generic.List<string>{"System.Text.Encoding.BigEndianUnicode.GetBytes", "Encoding.BigEndianUnicode.GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16LE", new System.Collections.Generic.List<string>{"System.Text.Encoding.Unicode.GetBytes", "Encoding.Unicode.GetBytes", "System.Text.UnicodeEncoding.Unicode.GetBytes", "UnicodeEncoding.Unicode.GetBytes", "(new UnicodeEncoding()).GetBytes", "(new System.Text.UnicodeEncoding()).GetBytes"}}};
+	private static readonly System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> _g1242 = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>() {{"java.nio.charset.StandardCharsets.US_ASCII", new System.Collections.Generic.List<string>{"System.Text.Encoding.ASCII.GetBytes", "Encoding.ASCII.GetBytes", "System.Text.ASCIIEncoding.ASCII.GetBytes", "ASCIIEncoding.ASCII.GetBytes", "(new ASCIIEncoding()).GetBytes", "(new System.Text.ASCIIEncoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_8", new System.Collections.Generic.List<string>{"System.Text.Encoding.UTF8.GetBytes", "Encoding.UTF8.GetBytes", "System.Text.UTF8Encoding.UTF8.GetBytes", "UTF8Encoding.UTF8.GetBytes", "(new UTF8Encoding()).GetBytes", "(new System.Text.UTF8Encoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16BE", new System.Collections.Generic.List<string>{"System.Text.Encoding.BigEndianUnicode.GetBytes", "Encoding.BigEndianUnicode.GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16LE", new System.Collections.Generic.List<string>{"System.Text.Encoding.Unicode.GetBytes", "Encoding.Unicode.GetBytes", "System.Text.UnicodeEncoding.Unicode.GetBytes", "UnicodeEncoding.Unicode.GetBytes", "(new UnicodeEncoding()).GetBytes", "(new System.Text.UnicodeEncoding()).GetBytes"}}};
 
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _lambdaQueryMethods = new string[] {"Where", "OrderBy"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1264 = new string[] {"Where", "OrderBy"};
 
-	private static readonly char[] _operatorChars = new char[] {'+', '-', '!', '~', '*', '/', '%', '<', '>'};
+	private static readonly char[] _g1139 = new char[] {'+', '-', '!', '~', '*', '/', '%', '<', '>'};
 	/// <summary>
-	/// This is the same set as _operatorChars without '&lt;' and '&gt;', for contexts where those
+	/// This is the same set as _g1139 without '&lt;' and '&gt;', for contexts where those
 	/// characters would be generic brackets rather than shift or comparison operators.
 	/// </summary>
-	private static readonly char[] _operatorCharsWithoutShifts = new char[] {'+', '-', '!', '~', '*', '/', '%'};
+	private static readonly char[] _g1140 = new char[] {'+', '-', '!', '~', '*', '/', '%'};
 }

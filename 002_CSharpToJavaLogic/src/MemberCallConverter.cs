@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-internal static partial class MemberCallConverter
+internal static partial class Copyright_LorriVik_g1136
 {
 	public static void Convert(ref string stm, string typeString, ref int startIndexOfTypeString, ref int variableNameIndex)
 	{
@@ -85,7 +85,7 @@ internal static partial class MemberCallConverter
 							string param1 = ParameterList[0].Trim();
 							string param4 = ParameterList[3].Trim();
 							string offset;
-							if (ExpressionTypes.TryGetType(param1, out Variable.VariableType param1Type) && param1Type == Variable.VariableType.Int && ExpressionTypes.TryGetType(param4, out Variable.VariableType param4Type) && param4Type == Variable.VariableType.Int)
+							if (ExpressionTypes.TryGetType(param1, out PrimitiveKind param1Type) && param1Type == PrimitiveKind.Int && ExpressionTypes.TryGetType(param4, out PrimitiveKind param4Type) && param4Type == PrimitiveKind.Int)
 							{
 								// When both offsets are known ints they are folded into one
 								// literal, e.g. 2 and 3 give "5"; otherwise the sum is emitted as
@@ -322,7 +322,7 @@ internal static partial class MemberCallConverter
 			MemberRenamer.ConvertPropertiesToMethods(ref stm, "Length", "setLength", "length", variableNameIndex + 1);
 			return;
 		}
-		else if (MemberCallConverter.Convert(ref stm, typeString, Variable.VariableType.String, false, ref startIndexOfTypeString, ref variableNameIndex))
+		else if (_g1272(ref stm, typeString, PrimitiveKind.String, false, ref startIndexOfTypeString, ref variableNameIndex))
 		{
 			return;
 		}
@@ -335,14 +335,14 @@ internal static partial class MemberCallConverter
 			stm = TextEdit.ReplacePhrase(stm, variableNameIndex, ".Dispose".Length, ".close");
 		}
 	}
-	private static void SpecialToJavaInterface(ref string stm)
+	private static void _g1240(ref string stm)
 	{
 		foreach (string item in KnownMembers.SpecialStringArrayMethods)
 		{
 			int searchIndex = -1;
 			while ((searchIndex = StringUtil.PosOf(stm, item, searchIndex + 1, false)) > -1)
 			{
-				if (AppCore.CancelRequested)
+				if (AppCore._g32)
 				{return;}
 				if (CharTests.IsWordStart(stm, searchIndex) && StringUtil.NextCharAt(stm, searchIndex + item.Length) == '(')
 				{
@@ -367,7 +367,7 @@ internal static partial class MemberCallConverter
 			int searchIndex = -1;
 			while ((searchIndex = StringUtil.PosOf(stm, item, searchIndex + 1, false)) > -1)
 			{
-				if (AppCore.CancelRequested)
+				if (AppCore._g32)
 				{return;}
 				if (CharTests.IsWordStart(stm, searchIndex) && StringUtil.NextCharAt(stm, searchIndex + item.Length) == '(')
 				{
@@ -390,7 +390,7 @@ internal static partial class MemberCallConverter
 			}
 		}
 	}
-	public static string GetEncoding(string EncodingTypeString)
+	public static string Copyright_LorriVik_g1241(string EncodingTypeString)
 	{
 		switch (EncodingTypeString)
 		{
@@ -421,7 +421,7 @@ internal static partial class MemberCallConverter
 				int searchIndex = -1;
 				while ((searchIndex = StringUtil.WordPosOf(stm, methodName + "(", searchIndex + 1, true)) > -1)
 				{
-					if (AppCore.CancelRequested)
+					if (AppCore._g32)
 					{return;}
 					int parenIndex = stm.IndexOf('(', searchIndex + methodName.Length);
 					int endParenIndex = Parentheses.GetEndParenthesesIndex(stm, parenIndex);
@@ -482,7 +482,7 @@ internal static partial class MemberCallConverter
 		int nextQuote = -1;
 		while ((nextQuote = StringUtil.PosOf(stm, "\"", nextQuote + 1, true)) > -1)
 		{
-			if (AppCore.CancelRequested)
+			if (AppCore._g32)
 			{return;}
 			int closingQuote = StringUtil.ClosingDubQuoteIndex(stm, nextQuote);
 			if (closingQuote == -1)
@@ -562,7 +562,7 @@ internal static partial class MemberCallConverter
 		int lengthIndex = -1;
 		while ((lengthIndex = StringUtil.PosOf(stm, ").Length", lengthIndex + 1, true)) > -1)
 		{
-			if (AppCore.CancelRequested)
+			if (AppCore._g32)
 			{return;}
 			int parenIndex = Parentheses.FindStartParenthesesIndex(stm, lengthIndex);
 			// Only a (String) cast makes the operand a string, so .Length on other parenthesized
@@ -579,7 +579,7 @@ internal static partial class MemberCallConverter
 		int valueIndex = -1;
 		while ((valueIndex = StringUtil.PosOf(stm, ").Value", valueIndex + 1, true)) > -1)
 		{
-			if (AppCore.CancelRequested)
+			if (AppCore._g32)
 			{return;}
 			int parenIndex = Parentheses.FindStartParenthesesIndex(stm, valueIndex);
 			if (parenIndex > -1)
@@ -607,7 +607,7 @@ internal static partial class MemberCallConverter
 	{
 		MemberRenamer.ConvertPhrases(ref stm, startIndexOfType, "CompareTo", "compareTo", 1);
 	}
-	private static bool AtHexadecimalFormSpecifier(string str)
+	private static bool _g1247(string str)
 	{
 		// The second character is the format letter; these are the specifiers counted as numeric
 		// ones.
@@ -631,7 +631,7 @@ internal static partial class MemberCallConverter
 		}
 		return false;
 	}
-	public static void KeyValuePairNewEntry(ref string stm)
+	public static void _g1248(ref string stm)
 	{
 		stm = StringUtil.PosReplace(stm, "new java.util.Map.Entry", "new KeyValuePair", true, true);
 	}
@@ -641,9 +641,9 @@ internal static partial class MemberCallConverter
 		{
 			return true;
 		}
-		return MemberCallConverter.ConvertListAndArray(ref stm, typeString, ref startIndexOfTypeString, ref variableNameIndex, paramString);
+		return ConvertCommonMembers(ref stm, typeString, ref startIndexOfTypeString, ref variableNameIndex, paramString);
 	}
-	public static bool ConvertListAndArray(ref string stm, string typeString, ref int startIndexOfTypeString, ref int variableNameIndex, string paramString)
+	public static bool ConvertCommonMembers(ref string stm, string typeString, ref int startIndexOfTypeString, ref int variableNameIndex, string paramString)
 	{
 		if (ConvertObjectMethods(ref stm, typeString, ref startIndexOfTypeString, ref variableNameIndex))
 		{

@@ -1,4 +1,4 @@
-internal static partial class MemberConverter
+internal static partial class Copyright_LorriVik_g1136
 {
     /// <summary>Converts .NET StringBuilder members to Java equivalents.</summary>
     public static void ConvertStringBuilderMember(ref string line, string variableName, int startPosition, int memberPosition)
@@ -12,7 +12,7 @@ internal static partial class MemberConverter
 
         if (MemberReplacer.Replace(ref line, memberPosition, "Insert", "insert"))
         {
-            ConvertChainedMembers(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
+            MethodInvocation(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
             return;
         }
 
@@ -20,7 +20,7 @@ internal static partial class MemberConverter
         // general AppendLine branch below.
         if (MemberReplacer.Replace(ref line, memberPosition, "AppendLine()", "append(\"\\r\\n\")"))
         {
-            ConvertChainedMembers(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
+            MethodInvocation(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
             return;
         }
 
@@ -36,14 +36,14 @@ internal static partial class MemberConverter
                 // Java's StringBuilder has no appendLine, so the line break is concatenated onto
                 // the argument, e.g. sb.AppendLine(x) becomes sb.append(x + "\r\n").
                 line = line.Substring(0, memberPosition) + ".append(" + r + " + \"\\r\\n\")" + line.Substring(q + 1);
-                ConvertChainedMembers(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
+                MethodInvocation(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
             }
             return;
         }
 
         if (MemberReplacer.Replace(ref line, memberPosition, "Append", "append"))
         {
-            ConvertChainedMembers(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
+            MethodInvocation(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
             return;
         }
 
@@ -84,7 +84,7 @@ internal static partial class MemberConverter
                 line = line.Insert(q, ")");
                 // The .NET placeholders are rewritten into Java format syntax before the literal
                 // is swapped back into the line.
-                string firstArg = ConvertFormatString(arg0);
+                string firstArg = CsharpToJavaFormattingPatternString(arg0);
                 line = TextSearch.ReplaceToken(line, arg0, firstArg, false, true);
 
                 // p lies before the format string, so it is unaffected by the replacement above.
@@ -202,7 +202,7 @@ internal static partial class MemberConverter
                     }
                     // Chained members are converted even when the argument count is not two and
                     // the call itself was left as it was.
-                    ConvertChainedMembers(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
+                    MethodInvocation(ref line, "System.Text.StringBuilder", ref startPosition, ref memberPosition);
                 }
             }
             return;
@@ -369,12 +369,12 @@ internal static partial class MemberConverter
             // Converting the key or value with the matching generic argument type lets members
             // chained after it be converted for that type.
             string keyType = GenericArguments.GetArgument(typeName, 0);
-            ConvertChainedMembers(ref line, keyType, ref startPosition, ref memberPosition);
+            MethodInvocation(ref line, keyType, ref startPosition, ref memberPosition);
         }
         else if (MemberReplacer.Replace(ref line, memberPosition, "Value", "getValue()"))
         {
             string valueType = GenericArguments.GetArgument(typeName, 1);
-            ConvertChainedMembers(ref line, valueType, ref startPosition, ref memberPosition);
+            MethodInvocation(ref line, valueType, ref startPosition, ref memberPosition);
         }
     }
 
@@ -774,11 +774,11 @@ internal static partial class MemberConverter
         // decimal are converted instead.
         if (!settingValue)
         {
-            if (OptimizeBigNumberArguments(ref line, variableName, PrimitiveKind.Decimal, false, ref startPosition, ref memberPosition))
+            if (_g1272(ref line, variableName, PrimitiveKind.Decimal, false, ref startPosition, ref memberPosition))
             {
                 return;
             }
-            UpdateBigNumberArguments(ref line, variableName, PrimitiveKind.Decimal, startPosition, memberPosition);
+            _g1273(ref line, variableName, PrimitiveKind.Decimal, startPosition, memberPosition);
         }
     }
 
@@ -834,11 +834,11 @@ internal static partial class MemberConverter
 
         if (!settingValue)
         {
-            if (OptimizeBigNumberArguments(ref line, variableName, PrimitiveKind.None, false, ref startPosition, ref memberPosition))
+            if (_g1272(ref line, variableName, PrimitiveKind.None, false, ref startPosition, ref memberPosition))
             {
                 return;
             }
-            UpdateBigNumberArguments(ref line, variableName, PrimitiveKind.None, startPosition, memberPosition);
+            _g1273(ref line, variableName, PrimitiveKind.None, startPosition, memberPosition);
         }
     }
 }

@@ -56,7 +56,7 @@ internal sealed class NamespaceImportList
                 string refNamespaceMember = _g1387.ElvaLin_g1396(line, startIndex);
                 // The qualifier is kept when any helper check matches the referenced name.
                 if (!_g2838._g2490._g1900(refNamespaceMember, 0) &&
-                    !_g2838._g2490.ElvaLin_g1916(refNamespaceMember) && 
+                    !_g2838._g2490.Copyright_LorriVik_g1916(refNamespaceMember) && 
                     !_g2838._g2490._g1934(refNamespaceMember) && 
                     !_g2838._g2490._g1922(refNamespaceMember) && 
                     !_g2838._g2490._g1938(refNamespaceMember) && 

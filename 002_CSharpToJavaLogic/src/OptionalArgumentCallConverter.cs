@@ -61,7 +61,7 @@ internal sealed class OptionalArgumentCallConverter
       string argumentText = _g305.Copyright_LorriVik_g306(code, openParen, closeParen);
       if (argumentText.Length > 0)
       {
-        int originalLength = argumentText.Length;
+        int originalLength = closeParen - openParen - 1;
         string convertedArguments = "";
         bool firstChange = false;
         bool secondChange = false;

@@ -23,7 +23,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			// A scope depth of -1 marks a global as out of scope; only those entries are dropped,
 			// and the relative order of the rest is kept.
-			if (GlobalVariables[i].ScopeDepth == -1)
+			if (GlobalVariables[i].Rank == -1)
 			{
 				GlobalVariables.RemoveAt(i);
 				// Step the index back after RemoveAt so the element that shifted into slot i is
@@ -36,7 +36,7 @@ internal sealed class SymbolTable : SymbolTableBase
 
 	public void ExitScope(int depth)
 	{
-		VariableScope.ExitScope(depth, GlobalVariables);
+		VariableScopes.ExitScope(depth, GlobalVariables);
 	}
 
 	public override void Clear()
@@ -135,9 +135,9 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			foreach (MethodSymbol method in methods)
 			{
-				if (!method.Declaration.IsAbstract)
+				if (!method.IsOverridden)
 				{
-					method.ConvertMethodCalls(ref line, output, currentMethod, inStaticContext, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
+					method.ApplyToClassLevel(ref line, output, currentMethod, inStaticContext, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 					if (converted)
 					{
 						return;
@@ -171,7 +171,7 @@ internal sealed class SymbolTable : SymbolTableBase
 			{
 				foreach (MethodSymbol method in methods)
 				{
-					method.ConvertOuterClassMethodCalls(ref line, output, outerClass, currentMethod, inStaticContext, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
+					method.ApplyToNestedOrGlobal(ref line, output, outerClass, currentMethod, inStaticContext, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 					if (converted)
 					{
 						return;
@@ -197,7 +197,7 @@ internal sealed class SymbolTable : SymbolTableBase
 			{
 				foreach (ConstructorSymbol constructor in constructors)
 				{
-					if (constructor.ConvertThisCall(ref line, thisCall, output, lines, ref lineIndex, isDeclaration, context))
+					if (constructor.ProcessBaseCall(ref line, thisCall, output, lines, ref lineIndex, isDeclaration, context))
 					{
 						return;
 					}
@@ -215,7 +215,7 @@ internal sealed class SymbolTable : SymbolTableBase
 			{
 				foreach (ConstructorSymbol baseConstructor in baseConstructors)
 				{
-					if (baseConstructor.ConvertSuperCall(ref line, ref superCall, output, CurrentScope.Instance.BaseClassName, lines, ref lineIndex, isDeclaration, context))
+					if (baseConstructor.ProcessThisCall(ref line, ref superCall, output, CurrentScope.Instance.BaseClassName, lines, ref lineIndex, isDeclaration, context))
 					{
 						break;
 					}
@@ -250,7 +250,7 @@ internal sealed class SymbolTable : SymbolTableBase
 						{
 							// Private constructors are only considered from inside their own
 							// class.
-							if (!constructor.IsPrivate || className == CurrentScope.Instance.QualifiedClassName)
+							if (!constructor.IsSpecial || className == CurrentScope.Instance.QualifiedClassName)
 							{
 								if (constructorName == null)
 								{
@@ -258,7 +258,7 @@ internal sealed class SymbolTable : SymbolTableBase
 									// reused for every class that is checked.
 									constructorName = TypeNames.StripTypeArguments(typeName);
 								}
-								if (constructorName == constructor.Declaration.Name)
+								if (constructorName == constructor.Method.Name)
 								{
 									if (!typeMatches.HasValue)
 									{
@@ -273,7 +273,7 @@ internal sealed class SymbolTable : SymbolTableBase
 										// next class.
 										break;
 									}
-									if (constructor.ConvertCreation(ref line, constructorName, typeStart, output, lines, ref lineIndex, isDeclaration, context))
+									if (constructor.ProcessCall(ref line, constructorName, typeStart, output, lines, ref lineIndex, isDeclaration, context))
 									{
 										found = true;
 										break;
@@ -323,11 +323,11 @@ internal sealed class SymbolTable : SymbolTableBase
 							// Static methods are only matched through static access (Type.M) and
 							// instance methods only through instance access, so a same-named
 							// method of the other kind is never rewritten.
-							if (method.Declaration.IsStatic != isStaticAccess)
+							if (method.AppliesGlobally != isStaticAccess)
 							{
 								continue;
 							}
-							if (method.Declaration.Name == memberName && method.ConvertQualifiedCall(ref line, ref nameStart, output, currentMethod, lines, ref lineIndex, isDeclaration, out converted, context))
+							if (method.Info.Name == memberName && method.ApplyToGlobalReference(ref line, ref nameStart, output, currentMethod, lines, ref lineIndex, isDeclaration, out converted, context))
 							{
 								// Restarts the dot scan from the end of the rewritten name, so
 								// inserted text is not scanned again. Note that converted ends up
@@ -1113,7 +1113,7 @@ internal sealed class SymbolTable : SymbolTableBase
 				bool converted;
 				// Every field is applied without stopping early, and without output or line
 				// context.
-				field.ConvertFieldReferences(ref line, false, "", null, null, -1, ref nextLineIndex, false, out converted, null);
+				field.ConvertClassLevel(ref line, false, "", null, null, -1, ref nextLineIndex, false, out converted, null);
 			}
 		}
 	}
@@ -1130,7 +1130,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			foreach (VariableSymbol field in fields)
 			{
-				field.ConvertFieldReferences(ref line, isLeftHandSide, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
+				field.ConvertClassLevel(ref line, isLeftHandSide, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 				if (converted)
 				{
 					return;
@@ -1154,11 +1154,11 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			foreach (VariableSymbol field in fields)
 			{
-				if (field.Name == SpecialNames.This)
+				if (field._name == SpecialNames.This)
 				{
 					line = line.Insert(position, SpecialNames.This + ".");
 					bool converted;
-					field.ConvertFieldReferences(ref line, isLeftHandSide, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
+					field.ConvertClassLevel(ref line, isLeftHandSide, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 					if (position >= line.Length || !TextSearch.IsAt(line, position, SpecialNames.This + ".", false, true))
 					{
 						// If the rewrite moved or consumed the inserted "this.", it is left in the
@@ -1189,7 +1189,7 @@ internal sealed class SymbolTable : SymbolTableBase
 			{
 				foreach (VariableSymbol field in fields)
 				{
-					field.ConvertOuterClassFieldReferences(ref line, isLeftHandSide, outerClass, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
+					field.ConvertExternal(ref line, isLeftHandSide, outerClass, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 					if (converted)
 					{
 						return;
@@ -1204,7 +1204,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		converted = false;
 		foreach (VariableSymbol variable in GlobalVariables)
 		{
-			variable.ConvertGlobalVariableReferences(ref line, isLeftHandSide, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
+			variable.ConvertLocal(ref line, isLeftHandSide, currentMethod, output, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 			if (converted)
 			{
 				return;
@@ -1243,7 +1243,7 @@ internal sealed class SymbolTable : SymbolTableBase
 								{
 									continue;
 								}
-								if (field.Name == memberName && field.ConvertQualifiedReference(ref line, ref nameStart, currentMethod, output, lines, ref lineIndex, isDeclaration, out converted, context))
+								if (field._name == memberName && field.TryConvertAt(ref line, ref nameStart, currentMethod, output, lines, ref lineIndex, isDeclaration, out converted, context))
 								{
 									dot = nameStart;
 									break;
@@ -1386,7 +1386,7 @@ internal sealed class SymbolTable : SymbolTableBase
 				List<MethodSymbol> methods = MethodsByClass[currentClass];
 				for (int i = 0; i < methods.Count; i++)
 				{
-					if (methods[i].Declaration.IsProperty && methods[i].Declaration.Name == name && baseTypeName == TypeNames.StripTypeArguments(methods[i].ReturnType))
+					if (methods[i].Info.IsProperty && methods[i].Info.Name == name && baseTypeName == TypeNames.StripTypeArguments(methods[i].ReturnType))
 					{
 						return true;
 					}
@@ -1402,7 +1402,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			for (int i = 0; i < GlobalVariables.Count; i++)
 			{
-				if (GlobalVariables[i].Name == name && GlobalVariables[i].IsTypeAlias)
+				if (GlobalVariables[i]._name == name && GlobalVariables[i].IsTypeAlias)
 				{
 					return true;
 				}

@@ -1,5 +1,5 @@
 // Other names the callers use for the plain (ordinal) text editing of _g730. Each member forwards
-// to _g730. TextSearch, TextHelper, the global StringHelper and LorriVik.Copyright_LorriVik are
+// to _g730. TextSearch, TextHelper and the global StringHelper are
 // partial: their code-aware members belong to _g2208.
 
 /// <summary>
@@ -153,16 +153,3 @@ static partial class StringHelper
 	public static int IndexOfFrom(string text, string find, int start) => _g730.Copyright_LorriVik_g741(text, find, start);
 }
 
-namespace LorriVik
-{
-	/// <summary>
-	/// Unqualified ordinal helpers of the LorriVik passes; they forward to _g730.
-	/// </summary>
-	static partial class Copyright_LorriVik
-	{
-		private static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
-		private static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
-		private static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
-		private static int LastIndexOf(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
-	}
-}

@@ -17,7 +17,7 @@ namespace CSharpToJavaLogic
         /// This cache is static, so it is shared by all instances. Each property's index parameters
         /// are fetched through reflection only once.
         /// </summary>
-        private static readonly ConcurrentDictionary<PropertyInfo, ParameterInfo[]> IndexParamsCache = new();
+        private static readonly ConcurrentDictionary<PropertyInfo, System.Reflection.ParameterInfo[]> IndexParamsCache = new();
 
         private readonly DictionaryWithKeyList<AccessorRecipe> AccessorRecipes = new();
         private readonly DictionaryWithKeyList<string> AccessorTypeNames = new();

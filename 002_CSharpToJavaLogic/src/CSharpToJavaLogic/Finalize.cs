@@ -315,7 +315,7 @@ namespace CSharpToJavaLogic
 			_interfaceName = interfaceName;
 		}
 		
-		public static void WriteDispatchMethod(string declarationLine, IReadOnlyList<ElvaLin_g2806> parameters, System.Text.StringBuilder output, List<InterfaceMethodDispatcher> implementations)
+		public static void WriteDispatchMethod(string declarationLine, IReadOnlyList<Copyright_LorriVik_g2806> parameters, System.Text.StringBuilder output, List<InterfaceMethodDispatcher> implementations)
 		{
 			// A dispatch method is written only when at least two interfaces share the method, and
 			// only once per group; the first entry's flag stands for the whole group because every

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-namespace LorriVik;
-
-internal static partial class Copyright_LorriVik
+internal static partial class Copyright_LorriVik_g1136
 {
-    private static void UpdateConsoleMemberNames(ref string text)
+    private static void Copyright_LorriVik_g1186(ref string text)
     {
         if (text.IndexOf('.') == -1)
             return;
@@ -56,7 +54,7 @@ internal static partial class Copyright_LorriVik
             {
                 int start = text.IndexOf('(', index);
                 
-                string parameters = Parentheses(text, start);
+                string parameters = _g305._g307(text, start);
                 // Write with no arguments is not converted.
                 if (parameters.Length == 0)
                     return false;
@@ -115,7 +113,7 @@ internal static partial class Copyright_LorriVik
             {
                 int start = text.IndexOf('(', index);
             
-                string parameters = Parentheses(text, start);
+                string parameters = _g305._g307(text, start);
                 if (parameters.Length == 0)
                 {
                     text = ReplaceAt(text, index, before.Length, replace + ".println");
@@ -171,7 +169,7 @@ internal static partial class Copyright_LorriVik
 
             int startParen = text.IndexOf('(', start);
             int endParen = CloseParen(text, startParen);
-            string parameters = Parentheses(text, startParen, endParen);
+            string parameters = _g305._g307(text, startParen, endParen);
             if (parameters.Length == 0)
                 continue;
 
@@ -234,7 +232,7 @@ internal static partial class Copyright_LorriVik
             int startParen = text.IndexOf('(', start);
             int end = CloseParen(text, startParen);
 
-            string parameters = Parentheses(text, startParen, end);
+            string parameters = _g305._g307(text, startParen, end);
             if (parameters.Length == 0)
                 continue;
 
@@ -265,7 +263,7 @@ internal static partial class Copyright_LorriVik
 
             if (endParen > -1)
             {
-                string parameters = Parentheses(text, startParen, endParen);
+                string parameters = _g305._g307(text, startParen, endParen);
                 if (parameters.Length > 0)
                 {
                     string objectText = PreviousWholeExpression(text, start, PatternOptions.None);
@@ -278,7 +276,7 @@ internal static partial class Copyright_LorriVik
                         string format = "";
                         List<string> parameterList = Split(parameters, ',');
                         string formatSpecifier = parameterList[0].Trim();
-                        if (parameterList.Count < 3 && IsValidFormatSpecifier(formatSpecifier))
+                        if (parameterList.Count < 3 && _g1247(formatSpecifier))
                         {
                             // A specifier "N2" (quoted) becomes the pattern "{0:N2}"; [1..^1]
                             // drops the surrounding quotes.
@@ -299,7 +297,6 @@ internal static partial class Copyright_LorriVik
         }
 
         start = -1;
-        int startParen;
         while ((start = IndexOf(text, "String.Format", start + 1, true)) > -1)
         {
             if (AppCore._g32)
@@ -308,8 +305,8 @@ internal static partial class Copyright_LorriVik
             if (CharAt(text, start + 13) != '(')
                 continue;
             
-            startParen = text.IndexOf('(', start);
-            string parameters = Parentheses(text, startParen);
+            int startParen = text.IndexOf('(', start);
+            string parameters = _g305._g307(text, startParen);
             if (parameters.Length == 0)
                 continue;
 
@@ -498,7 +495,7 @@ internal static partial class Copyright_LorriVik
             int closeAngle = CloseAngleBracket(text, startAngle);
             if (closeAngle > -1)
             {
-                string typeArgument = Parentheses(text, startAngle, closeAngle);
+                string typeArgument = _g305._g307(text, startAngle, closeAngle);
                 string valueType = GetJavaBoxedType(typeArgument);
                 
                 // With boxed type arguments enabled, Nullable<int> becomes the boxed Java type;
@@ -514,7 +511,7 @@ internal static partial class Copyright_LorriVik
         }
     }
 
-    private static void UpdateCharacterMemberNames(ref string text)
+    private static void _g1195(ref string text)
     {
         if (text.IndexOf('.') == -1)
             return;
@@ -554,7 +551,7 @@ internal static partial class Copyright_LorriVik
             int closeParen = CloseParen(text, startParen);
             if (closeParen == -1)
                 continue;
-            string args = Parentheses(text, startParen, closeParen);
+            string args = _g305._g307(text, startParen, closeParen);
             if (args.Length > 0)
             {
                 List<string> parameterList = Split(args, ',');
@@ -574,7 +571,7 @@ internal static partial class Copyright_LorriVik
             int closeParen = CloseParen(text, startParen);
             if (closeParen == -1)
                 continue;
-            string args = Parentheses(text, startParen, closeParen);
+            string args = _g305._g307(text, startParen, closeParen);
             if (args.Length <= 0)
                 continue;
             List<string> parameterList = Split(args, ',');
@@ -607,7 +604,7 @@ internal static partial class Copyright_LorriVik
                     if (closeAngle == -1)
                         return;
                     endNew = closeAngle + 1;
-                    typeArgument = Parentheses(text, startAngle, closeAngle);
+                    typeArgument = _g305._g307(text, startAngle, closeAngle);
                 }
                 else
                 {
@@ -630,7 +627,7 @@ internal static partial class Copyright_LorriVik
                 if (endParen == -1)
                     return;
 
-                string parameters = Parentheses(text, startParen, endParen);
+                string parameters = _g305._g307(text, startParen, endParen);
 
                 // A single collection argument is wrapped in Arrays.asList so it can be passed to
                 // a Java collection constructor.
@@ -692,7 +689,7 @@ internal static partial class Copyright_LorriVik
                                 }
                             }
                             
-                            string elements = Parentheses(text, startBrace);
+                            string elements = _g305._g307(text, startBrace);
                             if (elements.Length <= 0)
                                 continue;
                             
@@ -755,7 +752,7 @@ internal static partial class Copyright_LorriVik
                 if (identifierSegmentEnd == -1)
                     return;
 
-                string identifier = Parentheses(text, identifierSegmentStart, identifierSegmentEnd);
+                string identifier = _g305._g307(text, identifierSegmentStart, identifierSegmentEnd);
                 if (IsPrimitiveType(identifier))
                 {
                     string boxedIdentifier = GetJavaBoxedType(identifier);
@@ -790,7 +787,7 @@ internal static partial class Copyright_LorriVik
             if (endParen == -1)
                 return;
 
-            string parameters = Parentheses(text, startParen, endParen);
+            string parameters = _g305._g307(text, startParen, endParen);
 
             // Only the two-argument form, new String(char, count), is turned into the helper's
             // repeatChar.
@@ -879,7 +876,7 @@ internal static partial class Copyright_LorriVik
             
             if (endParen > -1)
             {
-                string parameters = Parentheses(text, startParen, endParen);
+                string parameters = _g305._g307(text, startParen, endParen);
                 if (parameters.Length > 0)
                 {
                     List<string> parameterList = Split(parameters, ',');
@@ -939,7 +936,7 @@ internal static partial class Copyright_LorriVik
             
             if (endParen > -1)
             {
-                string parameters = Parentheses(text, startParen, endParen);
+                string parameters = _g305._g307(text, startParen, endParen);
                 if (parameters.Length > 0)
                 {
                     List<string> parameterList = Split(parameters, ',');

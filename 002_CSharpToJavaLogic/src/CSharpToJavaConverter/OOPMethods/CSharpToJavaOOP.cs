@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CSharpToJavaConverter.TypeMethodsAndFields;
-using CSharpToJavaConverter.Utilities;
 
-namespace CSharpToJavaConverter.OOPMethods;
-
-internal static partial class CSharpToJavaOOP
+internal static partial class Copyright_LorriVik_g1136
 	{
 	public static bool IsValueType(string type)
 		{
@@ -182,7 +178,7 @@ internal static partial class CSharpToJavaOOP
 			}
 		}
 
-	private static void ConvertRelatedMethodCall(ref string javaCode, string methodBlock, ref int start, ref int end)
+	private static void MethodInvocation(ref string javaCode, string methodBlock, ref int start, ref int end)
 		{
 		int openParen = javaCode.IndexOf('(', end);
 		if (openParen > -1)
@@ -209,7 +205,7 @@ internal static partial class CSharpToJavaOOP
 			}
 		}
 
-	private static void ConvertUnrelatedMethodCall(ref string javaCode, string className, string methodName, ref int start, ref int end)
+	private static void ConvertMembersAfterMember(ref string javaCode, string className, string methodName, ref int start, ref int end)
 		{
 		// Position just past ".method" assuming the name begins right after end and one separator
 		// character.
@@ -225,7 +221,7 @@ internal static partial class CSharpToJavaOOP
 		end = end + (start - oldStart);
 		}
 
-	public static void FindCreatedInterfaces(string javaCode, int interfaceLevel, HashSet<_g1135> createdInterfaces)
+	public static void _g1259(string javaCode, int interfaceLevel, HashSet<_g1135> createdInterfaces)
 		{
 		// Unqualified generic and non-generic interface names are told apart only by
 		// interfaceLevel: above zero means generic, zero means non-generic.
@@ -246,7 +242,7 @@ internal static partial class CSharpToJavaOOP
 			{
 			// A dictionary also implies its collection and enumerable interfaces, so each base is
 			// recorded too; the set ignores duplicates.
-			createdInterfaces.Add(_g1135._g2783);
+			createdInterfaces.Add(_g1135.KeyValuePair);
 			createdInterfaces.Add(_g1135.GenericCollection);
 			createdInterfaces.Add(_g1135.GenericEnumerable);
 			}
@@ -290,7 +286,7 @@ internal static partial class CSharpToJavaOOP
 	public static void ConvertGuidCreation(ref string csharpCode)
 		{
 		// Unqualified "Guid" is qualified first so a single search pattern covers both spellings.
-		if (_g398._g415("System") || _g387.Copyright_LorriVik_g396)
+		if (_g398._g415("System") || _g387.ElvaLin_g396)
 			csharpCode = _g2208._g2243(csharpCode, "Guid", "System.Guid", true, true);
 
 		int guidCreationPosition = -1;
@@ -624,7 +620,7 @@ internal static partial class CSharpToJavaOOP
 		}
 
 	// Converts Guid to string in C# to Java.
-	public static void ConvertGuidToString(ref string csharpCode)
+	public static void _g1268(ref string csharpCode)
 		{
 		int searchPosition = -1;
 		while ((searchPosition = _g2208._g2247(csharpCode, ".toString()", searchPosition + 1, true)) > -1)
@@ -648,7 +644,7 @@ internal static partial class CSharpToJavaOOP
 		}
 
 	// Masks an unsigned source value that is assigned to a wider signed type.
-	public static bool ApplyUnsignedConversionMask(_g350 typeSyntaxKindOfRightType, ref string rightOperand)
+	public static bool _g1269(_g350 typeSyntaxKindOfRightType, ref string rightOperand)
 		{
 		if (!Options.SharedConversionOptions.BitMaskUnsignedReferences)
 			return false;
@@ -664,11 +660,11 @@ internal static partial class CSharpToJavaOOP
 				// A mask is needed only when the target type is wider than the unsigned source,
 				// e.g. ushort into int or long but not into short.
 				if (sourceType == _g350.Byte)
-					mask = _g1459._g1489(_g1458.UnsignedByte);
+					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(_g1458.UnsignedByte);
 				else if (sourceType == _g350.UnsignedShort && (typeSyntaxKindOfRightType == _g350.Int || typeSyntaxKindOfRightType == _g350.Long))
-					mask = _g1459._g1489(_g1458.UnsignedShort);
+					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(_g1458.UnsignedShort);
 				else if (sourceType == _g350.UnsignedInt && typeSyntaxKindOfRightType == _g350.Long)
-					mask = _g1459._g1489(_g1458.UnsignedInt);
+					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(_g1458.UnsignedInt);
 
 				const string castQualified = "(short)(";
 				const string cast = "(";
@@ -685,7 +681,7 @@ internal static partial class CSharpToJavaOOP
 		return false;
 		}
 
-	public static void WarnOnUnsignedTypes(string csharpCode)
+	public static void _g1270(string csharpCode)
 		{
 		if (_g2208._g2250(csharpCode, "byte", 0, true) > -1 || _g2208._g2250(csharpCode, "ushort", 0, true) > -1 || _g2208._g2250(csharpCode, "uint", 0, true) > -1 || _g2208._g2250(csharpCode, "ulong", 0, true) > -1 || _g2208._g2250(csharpCode, "Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "UShort", 0, true) > -1 || _g2208._g2250(csharpCode, "UInteger", 0, true) > -1 || _g2208._g2250(csharpCode, "ULong", 0, true) > -1)
 			{

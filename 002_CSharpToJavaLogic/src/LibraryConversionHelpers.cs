@@ -1,0 +1,242 @@
+// Small helpers that only the .NET-library rewrites of class g1136 call (GAPS 4.17
+// ConverterOptions.FunctionSynonyms, 4.63 StatementParser (assignment part), 4.84
+// ConversionTables, 4.105 CommonConversions, 4.139 VariableTypes, 4.157 ProjectSettings, 4.159
+// _g398), and the helper-class registry under the names those rewrites use (GAPS 4.22).
+global using DotNetClass = HelperClassKind;
+global using HelperClass = HelperClassKind;
+global using Conversion_Helper_Classes = HelperClassKind;
+global using _g2567 = HelperClassKind;
+global using EnumHelperClass = HelperClassKind;
+
+using System.Collections.Generic;
+
+/// <summary>
+/// Marks a helper class for output (MemberCallConverter): forwards to HelperClassRegistry.
+/// </summary>
+static class Imports
+{
+	public static void AddImport(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
+	public static string ConvertProperType(string primitiveType, out HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.GetHelperClassNameForPrimitiveType(primitiveType, out helperClass);
+}
+
+/// <summary>
+/// Marks a helper class for output (DotNetToJavaStringHelper, JavaConversionRules): forwards to
+/// HelperClassRegistry.
+/// </summary>
+static class HelperClassUsage
+{
+	public static void MarkUsed(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
+}
+
+/// <summary>
+/// Helper-class registry under the name Helpers_for_Property_Methods uses: forwards to
+/// HelperClassRegistry. Partial: the helper-class names of this name for the global-namespace
+/// files are another part.
+/// </summary>
+static partial class HelperClasses
+{
+	public static void Add_Helper(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
+	public static string Get_Qualified_Arrays_Helper_Class_Name(string primitiveType, out HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.GetHelperClassNameForPrimitiveType(primitiveType, out helperClass);
+}
+
+/// <summary>
+/// Marks a helper class for output (LorriVik part of g1136): forwards to HelperClassRegistry.
+/// </summary>
+static class ImportManager
+{
+	public static void AddHelpersImport(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
+}
+
+/// <summary>
+/// Marks a helper class for output (ElvaLin part of g1136): forwards to HelperClassRegistry.
+/// </summary>
+static class _g2568
+{
+	public static void _g2578(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
+}
+
+/// <summary>
+/// The namespaces the using directives of the file being converted import, e.g. whether a short
+/// "Guid" can stand for System.Guid. The using-directive handling adds each imported namespace
+/// and clears the set for the next file.
+/// </summary>
+static class _g398
+{
+	private static readonly HashSet<string> _importedNamespaces = new HashSet<string>();
+
+	/// <summary>True when a using directive of the current file imports namespaceName.</summary>
+	public static bool _g415(string namespaceName) => _importedNamespaces.Contains(namespaceName);
+
+	public static void Add(string namespaceName) => _importedNamespaces.Add(namespaceName.Trim());
+
+	public static void Clear() => _importedNamespaces.Clear();
+}
+
+/// <summary>
+/// Settings of the project being converted (DotNetToJavaStringHelper).
+/// </summary>
+sealed class ProjectSettings
+{
+	public static ProjectSettings Current { get; } = new ProjectSettings();
+
+	/// <summary>
+	/// The package the converted types are placed in when their file names no namespace
+	/// (SharedConversionOptions.PackageNameIfNoNamespace).
+	/// </summary>
+	public string PackageName => Options.SharedConversionOptions.PackageNameIfNoNamespace;
+}
+
+/// <summary>
+/// Converter options the member rewrites consult (MemberCallConverter).
+/// </summary>
+static class ConverterOptions
+{
+	public static FunctionSynonymTable FunctionSynonyms { get; } = new FunctionSynonymTable();
+
+	/// <summary>
+	/// The user's replacement sets: a function named there has the user's own Java
+	/// implementation and is not rewritten by the converter.
+	/// </summary>
+	public sealed class FunctionSynonymTable
+	{
+		public bool HasCustomImplementation(string functionName) => ReplacementSetManager.Instance.IsReplacementKey(functionName);
+	}
+}
+
+/// <summary>
+/// Call-site tests of the LorriVik part of g1136.
+/// </summary>
+static class CommonConversions
+{
+	/// <summary>
+	/// True when the method name at index is called on an explicit receiver ("this.Equals(",
+	/// "base.Equals(", "object.Equals(", "x.Equals("), i.e. a '.' stands before it; false for an
+	/// unqualified call, whose receiver is the implicit this.
+	/// </summary>
+	public static bool IsExplicitInvocationOfThisOrBaseDotMethodMember(string text, int index)
+	{
+		return index > 0 && _g2208._g2265(text, index - 1) == '.';
+	}
+}
+
+/// <summary>
+/// Element types of collection types (MemberCallConverter).
+/// </summary>
+static class VariableTypes
+{
+	/// <summary>
+	/// The element type of a collection, its first type argument: "&lt;int&gt;" and "List&lt;int&gt;" give
+	/// "int"; "" when there is none.
+	/// </summary>
+	public static string GetArrayTypeOfVariableType(string typeArguments) => _g1369._g1384(typeArguments);
+}
+
+/// <summary>
+/// Lookup tables of the nullable and range rewrites (Helpers_for_Property_Methods).
+/// </summary>
+static class ConversionTables
+{
+	/// <summary>
+	/// The unboxing method of a boxed basic type, given as the Java or C# type name: "Integer" or
+	/// "int" gives "intValue", "Boolean" gives "booleanValue"; "" for any other type.
+	/// </summary>
+	public static string Get_Nullable_Value_Method(string javaType)
+	{
+		PrimitiveKind kind = _g2286._g2349(javaType);
+		if (kind == PrimitiveKind.None)
+		{
+			kind = javaType switch
+			{
+				"Integer" or "java.lang.Integer" => PrimitiveKind.Int,
+				"Long" or "java.lang.Long" => PrimitiveKind.Long,
+				"Short" or "java.lang.Short" => PrimitiveKind.Short,
+				"Byte" or "java.lang.Byte" => PrimitiveKind.Byte,
+				"Double" or "java.lang.Double" => PrimitiveKind.Double,
+				"Float" or "java.lang.Float" => PrimitiveKind.Float,
+				"Character" or "java.lang.Character" => PrimitiveKind.Char,
+				_ => PrimitiveKind.None,
+			};
+		}
+		return kind switch
+		{
+			PrimitiveKind.Int or PrimitiveKind.UnsignedInt => "intValue",
+			PrimitiveKind.Long or PrimitiveKind.UnsignedLong => "longValue",
+			PrimitiveKind.Short or PrimitiveKind.UnsignedShort => "shortValue",
+			PrimitiveKind.Byte or PrimitiveKind.SByte => "byteValue",
+			PrimitiveKind.Double => "doubleValue",
+			PrimitiveKind.Float => "floatValue",
+			PrimitiveKind.Boolean => "booleanValue",
+			PrimitiveKind.Char => "charValue",
+			_ => "",
+		};
+	}
+
+	/// <summary>
+	/// The exclusive Java end index of the range that starts at index and holds count elements:
+	/// two integer literals are added up ("2", "3" give "5", isLiteral true), a zero start or count
+	/// drops out, other operands give "index + count" (the count parenthesized when it is a
+	/// compound expression). null when either operand is missing.
+	/// </summary>
+	public static string Java_End_Index_From_Count(string index, string count, out bool isLiteral)
+	{
+		isLiteral = false;
+		index = index.Trim();
+		count = count.Trim();
+		if (index.Length == 0 || count.Length == 0)
+			return null;
+		if (_g1737._g1742(index) && _g1737._g1742(count))
+		{
+			isLiteral = true;
+			return ((long)_g1737.ParseInt(index) + _g1737.ParseInt(count)).ToString();
+		}
+		if (index == "0")
+			return count;
+		if (count == "0")
+			return index;
+		return index + " + " + (_g1969._g2043(count) ? "(" + count + ")" : count);
+	}
+}
+
+/// <summary>
+/// Assignment parts of a statement (MemberConverter). Partial: the statement splitting and
+/// tests of this name belong to the main pass.
+/// </summary>
+static partial class StatementParser
+{
+	/// <summary>
+	/// Writes the assignment to variableName with single blanks around its '=', so that the
+	/// operator stands at the end of the name as " = ": "d=1.5;" gives "d = 1.5;". Compound
+	/// assignments and comparisons are left unchanged, as is a line without the assignment.
+	/// </summary>
+	public static void PrepareAssignment(ref string line, string variableName)
+	{
+		int nameStart = _g2208._g2250(line, variableName, 0, true);
+		if (nameStart == -1)
+			return;
+		int nameEnd = nameStart + variableName.Length;
+		int equals = nameEnd;
+		while (equals < line.Length && char.IsWhiteSpace(line[equals]))
+			equals++;
+		if (equals >= line.Length || line[equals] != '=' || (equals + 1 < line.Length && line[equals + 1] == '='))
+			return;
+		int valueStart = equals + 1;
+		while (valueStart < line.Length && char.IsWhiteSpace(line[valueStart]))
+			valueStart++;
+		line = _g730._g735(line, nameEnd, valueStart - nameEnd, " = ");
+	}
+
+	/// <summary>
+	/// The right-hand side of the assignment whose '=' is at equalsIndex: the text after it up to
+	/// the ';' or ',' that ends the expression (outside brackets and literals), untrimmed.
+	/// </summary>
+	public static string GetRightHandSide(string line, int equalsIndex, OperatorPrecedence level)
+	{
+		if (equalsIndex < 0 || equalsIndex + 1 >= line.Length)
+			return "";
+		string rest = line.Substring(equalsIndex + 1);
+		List<string> statements = _g2208._g2244(rest, ';', false);
+		string expression = statements.Count > 0 ? statements[0] : rest;
+		List<string> declarators = _g2208._g2244(expression, ',', false);
+		return declarators.Count > 0 ? declarators[0] : expression;
+	}
+}

@@ -1,0 +1,484 @@
+// The user symbol registry is spelled _g2838._g2490 by numbered callers: the same class and
+// instance as SymbolTable.Instance.
+global using _g2838 = SymbolTable;
+
+using System.Collections.Generic;
+
+/// <summary>
+/// Base of SymbolTable: the per-class method, field and constructor tables, the list of local
+/// variables and parameters in scope (GlobalVariables, each with its scope depth), and the user
+/// types by qualified name. Also answers the name questions other passes ask the registry
+/// (is this a user type, a field, a local...), always for the current class of CurrentScope.
+/// </summary>
+internal abstract class SymbolTableBase
+{
+	private readonly Dictionary<string, List<TypeSymbol>> _typesByQualifiedName = new Dictionary<string, List<TypeSymbol>>();
+	private readonly Dictionary<string, List<MethodSymbol>> _extensionMethodsByName = new Dictionary<string, List<MethodSymbol>>();
+
+	/// <summary>Methods, properties and indexers by qualified class name.</summary>
+	protected Dictionary<string, List<MethodSymbol>> MethodsByClass { get; } = new Dictionary<string, List<MethodSymbol>>();
+
+	/// <summary>Fields (and enum constants, under the enum name) by qualified class name.</summary>
+	protected Dictionary<string, List<VariableSymbol>> FieldsByClass { get; } = new Dictionary<string, List<VariableSymbol>>();
+
+	/// <summary>Constructors by qualified class name.</summary>
+	protected Dictionary<string, List<ConstructorSymbol>> ConstructorsByClass { get; } = new Dictionary<string, List<ConstructorSymbol>>();
+
+	/// <summary>Locals and parameters in scope, in declaration order (the newest last).</summary>
+	protected List<VariableSymbol> GlobalVariables { get; } = new List<VariableSymbol>();
+
+	/// <summary>The registry as the numbered callers spell SymbolTable.Instance.</summary>
+	public static SymbolTable _g2490 => SymbolTable.Instance;
+
+	/// <summary>
+	/// The user type being declared: the type recorded under the current class's qualified name
+	/// (any arity), or null when none is recorded.
+	/// </summary>
+	protected TypeSymbol CurrentType
+	{
+		get
+		{
+			List<TypeSymbol> types;
+			if (_typesByQualifiedName.TryGetValue(CurrentScope.Instance.QualifiedClassName, out types) && types.Count > 0)
+			{
+				return types[0];
+			}
+			return null;
+		}
+	}
+
+	/// <summary>The member map of the current type (FieldRegistry spelling of CurrentType).</summary>
+	public TypeSymbol CurrentMemberTypes => CurrentType;
+
+	public virtual void Clear()
+	{
+		MethodsByClass.Clear();
+		FieldsByClass.Clear();
+		ConstructorsByClass.Clear();
+		GlobalVariables.Clear();
+		_typesByQualifiedName.Clear();
+		_extensionMethodsByName.Clear();
+	}
+
+	/// <summary>
+	/// Records a user type under its qualified name. Types of the same name with different
+	/// arities are kept side by side.
+	/// </summary>
+	public void AddType(string qualifiedName, TypeSymbol type)
+	{
+		_typesByQualifiedName.TryAdd(qualifiedName, new List<TypeSymbol>());
+		_typesByQualifiedName[qualifiedName].Add(type);
+	}
+
+	/// <summary>
+	/// Records the instance form of an extension method under the method name.
+	/// </summary>
+	protected void AddExtensionMethod(string name, MethodSymbol method)
+	{
+		_extensionMethodsByName.TryAdd(name, new List<MethodSymbol>());
+		_extensionMethodsByName[name].Add(method);
+	}
+
+	/// <summary>
+	/// Finds a user type by name and arity: first as written (a qualified name), then relative to
+	/// the current class and each enclosing class or namespace ("A.B" looks for "A.B.name",
+	/// then "A.name", then "name"), and last by simple name alone. A negative arity matches any
+	/// arity. Null when nothing matches.
+	/// </summary>
+	public TypeSymbol LookupType(string name, int arity)
+	{
+		TypeSymbol type = FindByQualifiedName(name, arity);
+		if (type != null)
+		{
+			return type;
+		}
+		string scope = CurrentScope.Instance.QualifiedClassName;
+		while (scope.Length > 0)
+		{
+			type = FindByQualifiedName(scope + "." + name, arity);
+			if (type != null)
+			{
+				return type;
+			}
+			int dot = scope.LastIndexOf('.');
+			scope = dot > -1 ? scope.Substring(0, dot) : "";
+		}
+		foreach (List<TypeSymbol> types in _typesByQualifiedName.Values)
+		{
+			foreach (TypeSymbol candidate in types)
+			{
+				if (candidate.Name == name && (arity < 0 || candidate.GenericArgCount == arity))
+				{
+					return candidate;
+				}
+			}
+		}
+		return null;
+	}
+
+	private TypeSymbol FindByQualifiedName(string qualifiedName, int arity)
+	{
+		List<TypeSymbol> types;
+		if (_typesByQualifiedName.TryGetValue(qualifiedName, out types))
+		{
+			foreach (TypeSymbol type in types)
+			{
+				if (arity < 0 || type.GenericArgCount == arity)
+				{
+					return type;
+				}
+			}
+		}
+		return null;
+	}
+
+	public TypeSymbol FindType(string name, int arity) => LookupType(name, arity);
+
+	public TypeSymbol _g1898(string name, int arity) => LookupType(name, arity);
+
+	public bool TryGetType(string name, int arity, out TypeSymbol type)
+	{
+		type = LookupType(name, arity);
+		return type != null;
+	}
+
+	public bool _g1900(string name, int arity, out TypeSymbol type) => TryGetType(name, arity, out type);
+
+	public bool _g1900(string name, int arity) => TryGetType(name, arity, out _);
+
+	public bool _g1900(string name) => TryGetType(name, 0, out _);
+
+	public bool TryFindType(string name, int arity, out TypeSymbol type) => TryGetType(name, arity, out type);
+
+	/// <summary>
+	/// A user type of that name exists, of any kind and any arity.
+	/// </summary>
+	public bool Copyright_LorriVik_g1916(string name) => LookupType(name, -1) != null;
+
+	/// <summary>
+	/// A name that may stand for a type alias: it is not itself a user type.
+	/// </summary>
+	protected bool IsAliasCandidate(string name) => LookupType(name, -1) == null;
+
+	/// <summary>
+	/// A local variable or parameter of that (C#) name is in scope.
+	/// </summary>
+	protected bool IsGlobalVariable(string name)
+	{
+		foreach (VariableSymbol variable in GlobalVariables)
+		{
+			if (variable._name == name)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public bool _g1919(string name) => IsGlobalVariable(name);
+
+	public bool _g589(string name) => IsGlobalVariable(name);
+
+	/// <summary>
+	/// A local variable or parameter in scope will carry this name in Java (its converted name,
+	/// or its own name when it is not renamed). A member renamed to that name must be qualified.
+	/// </summary>
+	public bool _g1918(string javaName)
+	{
+		foreach (VariableSymbol variable in GlobalVariables)
+		{
+			if (JavaNameOf(variable) == javaName)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public bool IsUndefinedType(string javaName) => _g1918(javaName);
+
+	/// <summary>
+	/// Another field of the current class (not the one named name) carries javaName in Java.
+	/// </summary>
+	public bool _g1920(string name, string javaName)
+	{
+		List<VariableSymbol> fields;
+		if (FieldsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out fields))
+		{
+			foreach (VariableSymbol field in fields)
+			{
+				if (field._name != name && JavaNameOf(field) == javaName)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	public bool IsOutsideType(string name, string javaName) => _g1920(name, javaName);
+
+	private static string JavaNameOf(VariableSymbol variable)
+	{
+		return variable.ConvertedName.Length > 0 ? variable.ConvertedName : variable._name;
+	}
+
+	/// <summary>
+	/// A field of the current class has that name.
+	/// </summary>
+	public bool _g1922(string name)
+	{
+		List<VariableSymbol> fields;
+		if (FieldsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out fields))
+		{
+			foreach (VariableSymbol field in fields)
+			{
+				if (field._name == name)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A generic type parameter of the current type has that name.
+	/// </summary>
+	public bool ElvaLin_g1926(string name)
+	{
+		TypeSymbol type = CurrentType;
+		if (type != null)
+		{
+			foreach (TypeParameter typeParameter in type.TypeParameters)
+			{
+				if (typeParameter == name)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A property (or indexer) of the current class has that name.
+	/// </summary>
+	public bool _g1934(string name) => HasMethodNamed(name, true);
+
+	/// <summary>
+	/// A method (not a property) of the current class has that name, so the name used as a value
+	/// is a method group.
+	/// </summary>
+	public bool _g1959(string name) => HasMethodNamed(name, false);
+
+	private bool HasMethodNamed(string name, bool isProperty)
+	{
+		List<MethodSymbol> methods;
+		if (MethodsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out methods))
+		{
+			foreach (MethodSymbol method in methods)
+			{
+				if (method.Info.Name == name && method.Info.IsProperty == isProperty)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A non-static method of the current class has that name (so a method group of it becomes
+	/// "this::name").
+	/// </summary>
+	public bool IsInstanceMethod(string name)
+	{
+		List<MethodSymbol> methods;
+		if (MethodsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out methods))
+		{
+			foreach (MethodSymbol method in methods)
+			{
+				if (method.Info.Name == name && !method.Info.IsProperty && !method.AppliesGlobally)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The variable a name stands for: the newest local or parameter of that name, else a field of
+	/// the current class, else a field of an enclosing class (isOuterReference). Null when the
+	/// name is unknown.
+	/// </summary>
+	protected VariableSymbol FindVariable(string name, out bool isOuterReference, out bool isLocal)
+	{
+		isOuterReference = false;
+		isLocal = false;
+		for (int i = GlobalVariables.Count - 1; i >= 0; i--)
+		{
+			if (GlobalVariables[i]._name == name)
+			{
+				isLocal = true;
+				return GlobalVariables[i];
+			}
+		}
+		string scope = CurrentScope.Instance.QualifiedClassName;
+		while (scope.Length > 0)
+		{
+			List<VariableSymbol> fields;
+			if (FieldsByClass.TryGetValue(scope, out fields))
+			{
+				foreach (VariableSymbol field in fields)
+				{
+					if (field._name == name)
+					{
+						return field;
+					}
+				}
+			}
+			int dot = scope.LastIndexOf('.');
+			scope = dot > -1 ? scope.Substring(0, dot) : "";
+			isOuterReference = true;
+		}
+		isOuterReference = false;
+		return null;
+	}
+
+	/// <summary>
+	/// The variable behind a name or a "this."-qualified name, or null.
+	/// </summary>
+	public VariableSymbol FindVariable(string expression)
+	{
+		string name = expression.StartsWith("this.") ? expression.Substring("this.".Length) : expression;
+		return FindVariable(name, out _, out _);
+	}
+
+	public VariableSymbol _g1965(string expression) => FindVariable(expression);
+
+	/// <summary>
+	/// Collects every base type of a user type, walking up through the user base types.
+	/// </summary>
+	public void CollectBaseTypes(string name, int arity, HashSet<TypeReference> baseTypes)
+	{
+		TypeSymbol type = LookupType(name, arity);
+		if (type == null)
+		{
+			return;
+		}
+		foreach (TypeReference baseType in type.BaseTypeReferences)
+		{
+			if (baseTypes.Add(baseType))
+			{
+				CollectBaseTypes(baseType.Name, baseType.GenericArgCount, baseTypes);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Collects the interfaces a user type implements, also through its user base types: base
+	/// types recorded as user interfaces, and base types that are not user types but are named
+	/// like an interface ("IName").
+	/// </summary>
+	public void CollectInterfaces(string name, int arity, HashSet<TypeReference> interfaces)
+	{
+		TypeSymbol type = LookupType(name, arity);
+		if (type == null)
+		{
+			return;
+		}
+		foreach (TypeReference baseType in type.BaseTypeReferences)
+		{
+			TypeSymbol baseUserType = LookupType(baseType.Name, baseType.GenericArgCount);
+			if (baseUserType != null)
+			{
+				if (baseUserType.Kind == TypeKind.InterfaceType)
+				{
+					interfaces.Add(baseType);
+				}
+				CollectInterfaces(baseType.Name, baseType.GenericArgCount, interfaces);
+			}
+			else if (IsInterfaceStyleName(baseType.Name))
+			{
+				interfaces.Add(baseType);
+			}
+		}
+	}
+
+	private static bool IsInterfaceStyleName(string name)
+	{
+		int dot = name.LastIndexOf('.');
+		string simpleName = dot > -1 ? name.Substring(dot + 1) : name;
+		return simpleName.Length > 1 && simpleName[0] == 'I' && char.IsUpper(simpleName[1]);
+	}
+
+	/// <summary>
+	/// A user struct of that name (any arity).
+	/// </summary>
+	public static bool IsStructType(string typeName)
+	{
+		TypeSymbol type = SymbolTable.Instance.LookupType(typeName, -1);
+		return type != null && type.Kind == TypeKind.DotNetStructType;
+	}
+
+	public bool IsValueType(string typeName) => IsStructType(typeName);
+
+	/// <summary>
+	/// A user enum of that name; qualifiedName is its qualified name ("" when not an enum).
+	/// </summary>
+	public static bool IsEnumType(string typeName, out string qualifiedName)
+	{
+		TypeSymbol type = SymbolTable.Instance.LookupType(typeName, 0);
+		if (type != null && type.Kind == TypeKind.EnumType)
+		{
+			qualifiedName = type.QualifiedName;
+			return true;
+		}
+		qualifiedName = "";
+		return false;
+	}
+
+	public static bool IsEnumType(string typeName) => IsEnumType(typeName, out _);
+
+	/// <summary>
+	/// The name at position is the target of an assignment: followed by "=" (not "==" or "=>"),
+	/// a compound assignment ("+=", "??=", "&lt;&lt;=" ...), or "++"/"--" after or before it.
+	/// </summary>
+	public static bool IsAssignedAt(string text, string name, int position)
+	{
+		int after = position + name.Length;
+		while (after < text.Length && char.IsWhiteSpace(text[after]))
+		{
+			after++;
+		}
+		if (after < text.Length)
+		{
+			string rest = text.Substring(after);
+			if (rest.StartsWith("++") || rest.StartsWith("--"))
+			{
+				return true;
+			}
+			if (rest[0] == '=')
+			{
+				return rest.Length == 1 || (rest[1] != '=' && rest[1] != '>');
+			}
+			foreach (string compound in CompoundAssignments)
+			{
+				if (rest.StartsWith(compound))
+				{
+					return true;
+				}
+			}
+		}
+		int before = position - 1;
+		while (before >= 0 && char.IsWhiteSpace(text[before]))
+		{
+			before--;
+		}
+		return before >= 1 && ((text[before] == '+' && text[before - 1] == '+') || (text[before] == '-' && text[before - 1] == '-'));
+	}
+
+	private static readonly string[] CompoundAssignments = { "+=", "-=", "*=", "/=", "%=", "&=", "|=", "^=", "<<=", ">>=", ">>>=", "??=" };
+}

@@ -1,0 +1,234 @@
+using System.Collections.Generic;
+using System.Text;
+
+/// <summary>
+/// Set while the declaration pre-pass runs: meanwhile no name is reported as an interface or a
+/// delegate, because not all of them are recorded yet.
+/// </summary>
+internal static class Session
+{
+	public static bool IsPreprocessing { get; set; }
+}
+
+/// <summary>
+/// The user symbol registry as the type-mapping code names it: SymbolTable.
+/// </summary>
+internal static class TypeRegistry
+{
+	public static SymbolTable Instance => SymbolTable.Instance;
+	public static bool IsEnumType(string typeName) => SymbolTable.IsEnumType(typeName);
+	public static bool IsStructType(string typeName) => SymbolTable.IsStructType(typeName);
+}
+
+/// <summary>
+/// The user symbol registry as VariableMapping names it: SymbolTable.
+/// </summary>
+internal static class UserTypes
+{
+	public static SymbolTable Instance => SymbolTable.Instance;
+}
+
+/// <summary>
+/// The user symbol registry as the field statement conversion names it: SymbolTable.
+/// </summary>
+internal static class FieldRegistry
+{
+	public static SymbolTable Instance => SymbolTable.Instance;
+}
+
+/// <summary>
+/// The user symbol registry as the enumerator helpers name it: SymbolTable.
+/// </summary>
+internal static class MethodIndex
+{
+	public static SymbolTable Instance => SymbolTable.Instance;
+}
+
+/// <summary>
+/// Current is the user symbol registry (SymbolTable) as the method-block conversion names it.
+/// </summary>
+internal static partial class FileContext
+{
+	public static SymbolTable Current => SymbolTable.Instance;
+}
+
+/// <summary>
+/// User enum test as the string helper names it.
+/// </summary>
+internal static class EnumTypes
+{
+	public static bool IsKnownEnum(string typeName) => SymbolTable.IsEnumType(typeName);
+}
+
+/// <summary>
+/// Other names the callers use for SymbolTable members.
+/// </summary>
+internal static class SymbolTableTwins
+{
+	public static VariableSymbol RegisterVariable(this SymbolTable table, string name, string typeName, string arraySuffix, bool isParameter, string initialValue, bool isStatic, int scopeDepth, PropertyAccessors accessors) => table.AddGlobalVariable(name, typeName, arraySuffix, isParameter, initialValue, isStatic, scopeDepth, accessors);
+
+	public static VariableSymbol AddLocalVariable(this SymbolTable table, string name, string typeName, string arraySuffix, bool isParameter, string initialValue, bool isStatic, int scopeDepth, PropertyAccessors accessors) => table.AddGlobalVariable(name, typeName, arraySuffix, isParameter, initialValue, isStatic, scopeDepth, accessors);
+
+	public static VariableSymbol RegisterLocalVariable(this SymbolTable table, string name, string typeName, string arraySuffix, bool isParameter, string initialValue, bool isStatic, int scopeDepth, PropertyAccessors accessors) => table.AddGlobalVariable(name, typeName, arraySuffix, isParameter, initialValue, isStatic, scopeDepth, accessors);
+
+	public static VariableSymbol RegisterField(this SymbolTable table, string name, string modifiers, string accessModifier, string typeName, bool isReadOnly, bool isVolatile, string arraySuffix, bool isConstant, string initialValue, bool isStatic, PropertyAccessors accessors) => table.AddField(name, modifiers, accessModifier, typeName, isReadOnly, isVolatile, arraySuffix, isConstant, initialValue, isStatic, accessors);
+
+	public static void _g2858(this SymbolTable table, ref string line, string nestedClassName) => table.ConvertNestedClassFieldReferences(ref line, nestedClassName);
+
+	public static void _g2860(this SymbolTable table, ref string line, int position, string currentMethod, bool isLeftHandSide, StringBuilder output, List<string> lines, int lineIndex, ref int nextLineIndex, bool isDeclaration, ConversionContext context) => table.ConvertIndexerReference(ref line, position, currentMethod, isLeftHandSide, output, lines, lineIndex, ref nextLineIndex, isDeclaration, context);
+
+	public static void ConvertNestedReference(this SymbolTable table, ref string line, int position, string currentMethod, bool isLeftHandSide, StringBuilder output, List<string> lines, int lineIndex, ref int nextLineIndex, bool isDeclaration, ConversionContext context) => table.ConvertIndexerReference(ref line, position, currentMethod, isLeftHandSide, output, lines, lineIndex, ref nextLineIndex, isDeclaration, context);
+
+	public static void _g2863(this SymbolTable table, ref string line, bool isLeftHandSide, string currentMethod, StringBuilder output, List<string> lines, ref int lineIndex, bool isDeclaration, out bool converted, ConversionContext context) => table.ConvertQualifiedFieldReferences(ref line, isLeftHandSide, currentMethod, output, lines, ref lineIndex, isDeclaration, out converted, context);
+
+	public static DelegateSymbol _g2875(this SymbolTable table, string name, int arity) => table.FindDelegate(name, arity);
+
+	/// <summary>A user delegate of that name (no type arguments) exists.</summary>
+	public static bool _g1938(this SymbolTable table, string name) => table.IsDelegate(name, 0);
+}
+
+/// <summary>
+/// Choosing among same-named user symbols.
+/// </summary>
+internal static class Overloads
+{
+	/// <summary>
+	/// The type written after "new" ("Foo&lt;int&gt;", "NS.Foo") names the class className
+	/// ("NS.Foo"): equal to it, or its last segments, type arguments left out.
+	/// </summary>
+	public static bool MatchesType(string typeName, string className)
+	{
+		string name = WithoutTypeArguments(typeName);
+		return className == name || className.EndsWith("." + name);
+	}
+
+	/// <summary>
+	/// The symbol with the given arity; when name is qualified, only one whose qualified name is
+	/// it or ends with it. Null when none fits.
+	/// </summary>
+	public static T FindByArity<T>(string name, int arity, List<T> symbols) where T : DelegateSymbol
+	{
+		string baseName = WithoutTypeArguments(name);
+		foreach (T symbol in symbols)
+		{
+			if (symbol.Arity == arity && (baseName.IndexOf('.') == -1 || symbol.QualifiedName == baseName || symbol.QualifiedName.EndsWith("." + baseName)))
+			{
+				return symbol;
+			}
+		}
+		return null;
+	}
+
+	private static string WithoutTypeArguments(string typeName)
+	{
+		int angle = typeName.IndexOf('<');
+		return (angle > -1 ? typeName.Substring(0, angle) : typeName).Trim();
+	}
+}
+
+/// <summary>
+/// The source file each user type was declared in, by qualified name.
+/// </summary>
+internal static class TypeDirectory
+{
+	private static readonly Dictionary<string, string> SourceFiles = new Dictionary<string, string>();
+
+	public static void Register(string sourceFile, string qualifiedName)
+	{
+		SourceFiles[qualifiedName] = sourceFile;
+	}
+}
+
+/// <summary>
+/// Declaration helpers of the symbol table.
+/// </summary>
+internal static class Declarations
+{
+	/// <summary>
+	/// The type at the end of a declaration's type part, with its array suffix: "ref int[]"
+	/// gives "int[]", "params string [ ]" gives "string [ ]", "this Foo" gives "Foo".
+	/// </summary>
+	public static string GetTypePart(string typePart)
+	{
+		string text = typePart.Trim();
+		int end = text.Length;
+		int index = end - 1;
+		// Steps back over the trailing "[...]" groups of the array suffix.
+		while (index >= 0)
+		{
+			if (char.IsWhiteSpace(text[index]))
+			{
+				index--;
+			}
+			else if (text[index] == ']')
+			{
+				int open = text.LastIndexOf('[', index);
+				if (open == -1)
+				{
+					break;
+				}
+				index = open - 1;
+			}
+			else
+			{
+				break;
+			}
+		}
+		int start = index;
+		while (start >= 0 && (_g1387._g1389(text[start]) || text[start] == '.' || text[start] == '?' || text[start] == '*' || text[start] == ':'))
+		{
+			start--;
+		}
+		return text.Substring(start + 1);
+	}
+
+	/// <summary>
+	/// Drops earlier variables of this name before a new one is added. C# lets no local hide
+	/// another local that is still in scope, so an earlier entry of the same name is one whose
+	/// scope has ended.
+	/// </summary>
+	public static void HideOuterVariable(string name, List<VariableSymbol> variables)
+	{
+		variables.RemoveAll(variable => variable._name == name);
+	}
+}
+
+/// <summary>
+/// Attribute text in declarations.
+/// </summary>
+internal static class Attributes
+{
+	/// <summary>
+	/// Removes the attribute sections in front of a declaration: "[In, Out] ref int x" becomes
+	/// "ref int x".
+	/// </summary>
+	public static void Remove(ref string text)
+	{
+		string rest = text.TrimStart();
+		while (rest.StartsWith('['))
+		{
+			int close = _g305.Copyright_LorriVik_g326(rest, 0);
+			if (close == -1)
+			{
+				break;
+			}
+			rest = rest.Substring(close + 1).TrimStart();
+		}
+		text = rest;
+	}
+}
+
+/// <summary>
+/// Leaving a block scope (the static helper called as VariableScope.ExitScope next to the enum
+/// VariableScope).
+/// </summary>
+internal static class VariableScopes
+{
+	/// <summary>
+	/// Drops the locals declared at depth or deeper: they go out of scope with the block.
+	/// </summary>
+	public static void ExitScope(int depth, List<VariableSymbol> variables)
+	{
+		variables.RemoveAll(variable => variable.Rank >= depth);
+	}
+}
