@@ -47,8 +47,8 @@ internal sealed class MethodReplacementRule : Converter_Statement
 	{
 		// Replacement is assumed non-null here; callers reach this only after a match.
 		MethodReplacement replacement = Replacement!;
-		string prefix = replacement.ReplacementPrefix;
-		string body = replacement.ReplacementBody;
+		string prefix = replacement.CSharpType;
+		string body = replacement.CSharpGenericArguments;
 		string suffix = replacement.Suffix;
 		if (GenericTypeResolver.TryResolve(typeArguments, replacement.GenericParameters, name, ref prefix, ref body, ref suffix, true))
 		{
@@ -104,7 +104,7 @@ internal sealed class MethodReplacementRule : Converter_Statement
 				string getterName;
 				if (HasGetter)
 				{
-					string replacementText = replacement.Prefix + replacement.Body + replacement.Suffix;
+					string replacementText = replacement.CSharpType + replacement.CSharpGenericArguments + replacement.Suffix;
 					TemporaryVariableHelper.WrapPropertyArguments(ref text, SourceName, ref start, ref position, ref end, name, !replacement.LacksGetter, !replacement.LacksSetter, addedLines, ref lineIndex, insertions, replacementText, scope);
 				}
 				if (HasGetter)
@@ -179,7 +179,7 @@ internal sealed class MethodReplacementRule : Converter_Statement
 					}
 					else if (replacement.RenamesGetter)
 					{
-						GetterRenamer.Rename(ref text, getterName, replacement.ReplacementPrefix);
+						GetterRenamer.Rename(ref text, getterName, replacement.CSharpType);
 					}
 				}
 				else
