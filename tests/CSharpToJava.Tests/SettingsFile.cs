@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 
+// The converter keeps its state in static classes, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CSharpToJava.Tests;
 
 /// <summary>
