@@ -26,7 +26,9 @@ internal static partial class Copyright_LorriVik_g1136
 	private static bool EndsWith(string text, int index, string find, bool skipBlanks, bool wholeWord) => _g2208._g2225(text, index, find, skipBlanks, wholeWord);
 	private static bool EndsWith(string text, int index, char c, bool skipBlanks) => _g2208._g2225(text, index, c, skipBlanks);
 	private static List<string> Split(string text, char separator) => _g2208._g2244(text, separator, false);
-	private static char CharAt(string text, int index) => _g2208.CharAt(text, index);
+	// The LorriVik passes compare CharAt with the next code char and then search for it with
+	// IndexOf ("new List<int>() { 1 }"), so their CharAt skips blanks, as _g2263 does.
+	private static char CharAt(string text, int index) => _g2208._g2263(text, index);
 	private static char PreviousNonWhiteSpaceChar(string text, int index) => _g2208._g2265(text, index);
 	private static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
 	private static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);

@@ -189,16 +189,17 @@ internal static class NamespaceResolver
 	/// <summary>
 	/// isType: a generic or array target ("List&lt;int&gt;"), a type of the converted code, or a
 	/// .NET type. isNamespace: otherwise, for a plain directive (C# allows only namespaces there),
-	/// or for an alias to a .NET namespace. isUnsupported: a namespace of the .NET framework
-	/// (System, Microsoft and below), which has no Java package to import. An alias whose target is
-	/// none of these gets all three false. qualifiedName is the target without blanks.
+	/// or for an alias to a .NET namespace. isUnsupported: a plain directive for a namespace of the
+	/// .NET framework (System, Microsoft and below), which has no Java package to import. An alias
+	/// whose target is none of these gets all three false. qualifiedName is the target without
+	/// blanks.
 	/// </summary>
 	public static void Classify(string target, bool isAlias, out bool isUnsupported, out bool isNamespace, out bool isType, out string qualifiedName)
 	{
 		qualifiedName = RemoveBlanks(target);
 		isType = qualifiedName.IndexOf('<') > -1 || qualifiedName.IndexOf('[') > -1 || TypeRegistry.Instance.FindType(qualifiedName, 0) != null || IsDotNetType(qualifiedName);
 		isNamespace = !isType && (!isAlias || IsDotNetNamespace(qualifiedName));
-		isUnsupported = isNamespace && IsFrameworkName(qualifiedName);
+		isUnsupported = isNamespace && !isAlias && IsFrameworkName(qualifiedName);
 	}
 
 	private static string RemoveBlanks(string text)

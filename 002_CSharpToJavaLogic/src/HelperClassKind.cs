@@ -3,5 +3,5 @@
 /// </summary>
 enum HelperClassKind
 {
-	None, BooleanLists, ByteLists, CharacterLists, DateHelper, DoubleLists, EnumHelper, EventSimulation, FloatingPointToIntegerHelper, FloatLists, IntPtrHelper, IntegerLists, ListHelper, LongLists, OutObject, RefObject, ShortLists, StringHelper, SystemEventArgs, SystemEventHandler, TryParseHelper
+	None, BooleanLists, ByteLists, CharacterLists, DateHelper, DoubleLists, EnumHelper, EventSimulation, FloatingPointToIntegerHelper, FloatLists, IntPtrHelper, IntegerLists, ListHelper, LongLists, OutObject, RefObject, ShortLists, StringHelper, SystemEventArgs, SystemEventHandler, TryParseHelper, Interfaces
 }

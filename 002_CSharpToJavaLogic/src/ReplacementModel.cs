@@ -49,8 +49,8 @@ public abstract class _g88
 	}
 
 	/// <summary>
-	/// An assembly that cannot be loaded gets no set; it is reported once, with the message of
-	/// UnresolvedAssemblyReference.
+	/// An assembly that cannot be loaded gets no set; it is reported once per reading, with the
+	/// message of UnresolvedAssemblyReference.
 	/// </summary>
 	private static ReplacementSetGroup ReadReferencedAssemblies()
 	{
@@ -388,11 +388,14 @@ internal sealed class _g2502
 	}
 
 	/// <summary>
-	/// "System.Collections.Generic.List`1" gives "System.Collections.Generic.List";
-	/// "System.Environment+SpecialFolder" gives "System.Environment.SpecialFolder".
+	/// "System.Collections.Generic.List`1" (also List&lt;string&gt;) gives
+	/// "System.Collections.Generic.List"; "System.Environment+SpecialFolder" gives
+	/// "System.Environment.SpecialFolder".
 	/// </summary>
 	private static string QualifiedName(Type type)
 	{
+		if (type.IsGenericType)
+			type = type.GetGenericTypeDefinition();
 		string name = type.FullName ?? type.Name;
 		StringBuilder result = new StringBuilder(name.Length);
 		for (int index = 0; index < name.Length; index++)

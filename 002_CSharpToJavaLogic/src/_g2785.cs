@@ -100,6 +100,8 @@ internal class _g2785
 
 	public bool ConvertNumericLiteral(ref string value, string typeArguments, bool castNarrowing, bool unusedFlag) => ConvertValue(ref value, typeArguments, castNarrowing, unusedFlag);
 
+	public bool TryConvert(ref string value, string typeArguments, bool castNarrowing, bool unusedFlag) => ConvertValue(ref value, typeArguments, castNarrowing, unusedFlag);
+
 	/// <summary>
 	/// For a variable of this type at [start, end) of line: when it is assigned ("x = 5;",
 	/// "x = 5, y = 6"), the assigned value is converted (an assignment needs no narrowing cast in

@@ -291,11 +291,11 @@ internal static class CodeBlocks
                                     // reused; only the name is replaced with get plus the indexer
                                     // parameters.
                                     var javaMethod = CSharpProjectLogic.Indent + blockHeader.Substring(0, indexOfName).TrimStart() + "get(" + parameterContent + ");";
-                                    if (attributes.HasObsolete)
+                                    if (attributes.IsObsolete)
                                     {
                                         javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
                                     }
-                                    if (attributes.HasWebMethod)
+                                    if (attributes.IsWebMethod)
                                     {
                                         javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                                     }
@@ -318,11 +318,11 @@ internal static class CodeBlocks
                                         javaMethod = blockHeader.Substring(0, indexOfName) + CSharpKeyword.VOID + " set(" + parameterContent + ", " + returnTypeName + " " + CSharpKeyword.VALUE + ");";
                                     }
 
-                                    if (attributes.HasObsolete)
+                                    if (attributes.IsObsolete)
                                     {
                                         javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
                                     }
-                                    if (attributes.HasWebMethod)
+                                    if (attributes.IsWebMethod)
                                     {
                                         javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                                     }
@@ -409,11 +409,11 @@ internal static class CodeBlocks
                                 javaMethod = javaMethod + ";";
                             }
 
-                            if (attributes.HasObsolete)
+                            if (attributes.IsObsolete)
                             {
                                 javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
                             }
-                            if (attributes.HasWebMethod)
+                            if (attributes.IsWebMethod)
                             {
                                 javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                             }
@@ -469,11 +469,11 @@ internal static class CodeBlocks
                                 javaMethod = blockHeader.Substring(0, indexOfName) + CSharpKeyword.VOID + " " + JavaNaming.GetSetterName(name) + "(" + returnTypeName + " " + CSharpKeyword.VALUE + ");";
                             }
 
-                            if (attributes.HasObsolete)
+                            if (attributes.IsObsolete)
                             {
                                 javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
                             }
-                            if (attributes.HasWebMethod)
+                            if (attributes.IsWebMethod)
                             {
                                 javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                             }
@@ -508,11 +508,11 @@ internal static class CodeBlocks
                 {
                     var indexOfIndexerArrayStart = CSharpProjectLogic.IndexOfText(blockHeader, CSharpKeyword.THIS + "[", 0, true) + CSharpKeyword.THIS.Length;
                     var parameterContent = Brackets.GetInnerText(blockHeader, indexOfIndexerArrayStart);
-                    ConvertPropertyAccessors(methodBodyLines, lineIndex, "this", returnTypeName, parameterContent, visibility, CSharpProjectLogic.Indent, isAbstract, isSealed, isOverride, attributes.HasObsolete, isStatic);
+                    ConvertPropertyAccessors(methodBodyLines, lineIndex, "this", returnTypeName, parameterContent, visibility, CSharpProjectLogic.Indent, isAbstract, isSealed, isOverride, attributes.IsObsolete, isStatic);
                 }
                 else
                 {
-                    ConvertPropertyAccessors(methodBodyLines, lineIndex, basicName, returnTypeName, "", visibility, CSharpProjectLogic.Indent, isAbstract, isSealed, isOverride, attributes.HasObsolete, isStatic);
+                    ConvertPropertyAccessors(methodBodyLines, lineIndex, basicName, returnTypeName, "", visibility, CSharpProjectLogic.Indent, isAbstract, isSealed, isOverride, attributes.IsObsolete, isStatic);
                 }
             }
 
@@ -538,7 +538,7 @@ internal static class CodeBlocks
                 ErrorLogger.Log(ErrorMessages.OperatorOverloadNotConverted);
                 return;
             }
-            OperatorConversion.ConvertOperatorHeader(ref blockHeader);
+            CSharpToJavaConverter.ConvertOperatorDeclaration(ref blockHeader);
             // The operator header has been given a method name, so basicName is re-read to keep
             // the later name matching and overload forwarding consistent.
             basicName = MethodHeader.GetMethodName(blockHeader);
@@ -1141,6 +1141,7 @@ internal static class CodeBlocks
                         {
                             methodBodyLines[lineIndex] = methodBodyLines[lineIndex] + JavaNaming.GetGetterName(propertyName) + "()";
                         }
+                        methodBodyLines[lineIndex] += trailingComment.Length > 0 ? " " + Comments.LineCommentStart + trailingComment : "";
                     }
                     else
                     {
@@ -1179,6 +1180,7 @@ internal static class CodeBlocks
                             {
                                 methodBodyLines[lineIndex] = methodBodyLines[lineIndex] + JavaNaming.GetSetterName(propertyName) + "(" + propertyType + " " + CSharpKeyword.VALUE + ")";
                             }
+                            methodBodyLines[lineIndex] += trailingComment.Length > 0 ? " " + Comments.LineCommentStart + trailingComment : "";
                         }
                         else if (accessorIndentLength > baseIndentLength)
                         {

@@ -79,7 +79,7 @@ namespace CSharpToJavaLogic
                 AccessorRecipes.SafeAdd(type.FullName, info);
                 HandleDotNetType(type);
             }
-            else if (type.TypeKind == TypeKind.DotNetDelegateType)
+            else if (type.TypeKind == TypeKind.DelegateType)
             {
                 AccessorTypeNames.SafeAdd(type.FullName, type.Name);
                 var invokeMethod = type.NetType.GetMethod("Invoke");
@@ -162,7 +162,7 @@ namespace CSharpToJavaLogic
                             refParams, refName, numOfParameters, numOfMinParameters, parameterList));
                 }
             }
-            else if (type.TypeKind == TypeKind.DotNetClassType)
+            else if (type.TypeKind == TypeKind.ClassType)
             {
                 // System.String is not registered as a class accessor type.
                 if (type.NetTypeEnum != TypeOf.SystemString)
@@ -405,7 +405,7 @@ namespace CSharpToJavaLogic
                         type.RegisterTraceMethod(name, hasReturnValue, numOfParams, numOptionalParams, after,
                             TraceMode ? SwitchUseType.TraceEnumType : SwitchUseType.Enum, genMethodArgsLength);
                     if (numOfParams > 0)
-                        if (!isConvert || !StringHelper.StartsWithOrdinal(name, "To"))
+                        if (!isConvert || !global::StringHelper.StartsWithOrdinal(name, "To"))
                             MethodRecipesWithParams.SafeAdd(qualifiedName, methodInfo);
                 }
             }
@@ -460,7 +460,7 @@ namespace CSharpToJavaLogic
                     // codeText is passed by ref and a recipe may change it, so the key's position
                     // is searched again from startIndex for every recipe. The first recipe that
                     // applies wins.
-                    var keyIndex = StringHelper.IndexOfWord(codeText, key, startIndex);
+                    var keyIndex = global::StringHelper.IndexOfWord(codeText, key, startIndex);
                     if (recipe.TryApplyCall(ref codeText, keyIndex, refName, typeParams, parameters,
                             ref parameterListLevel, parameterList.Arguments.Count, parameterList, startIndex))
                         return true;

@@ -52,9 +52,10 @@ namespace CSharpToJavaLogic
 
 			if(nextOpenParen > -1)
 			{
-				_underlyingType = line.Substring(nextOpenParen + 1).Trim();
+				int openBrace = line.IndexOf('{', nextOpenParen);
+				_underlyingType = (openBrace > -1 ? line.Substring(nextOpenParen + 1, openBrace - nextOpenParen - 1) : line.Substring(nextOpenParen + 1)).Trim();
 				ElvaLin_g1136._g1270(_underlyingType);
-				line = line.Substring(0, nextOpenParen);
+				line = line.Substring(0, nextOpenParen) + (openBrace > -1 ? line.Substring(openBrace) : "");
 			}
 			else
 			{
@@ -496,7 +497,7 @@ namespace CSharpToJavaLogic
 										}
 									}
 														
-									ElvaLin_g331._g340(ref currentLine, out leadingComment);
+									ElvaLin_g331._g340(ref currentLine, ref leadingComment);
 																
 									_g387._g389 = currentLine;
 										
@@ -658,6 +659,7 @@ namespace CSharpToJavaLogic
 			// above can still rely on them.
 			output.Replace("DorbevoTempFlag_", "");
 			output.Replace(TempPrivatePrefix, "");
+			output.Replace("tempPrivateFieldPrefix", "");
 			_g387._g390 = "";
 
 			if(isLogToFile)
@@ -813,7 +815,7 @@ namespace CSharpToJavaLogic
 					// concatenation instead of its last piece.
 					if(followedByMemberAccess) // if a method/property/etc. is being accessed from the string, enclose the entire string with parentheses
 					{
-						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"(" + stringInnerContents + ")\"");
+						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "(\"" + stringInnerContents + "\")");
 					}
 					else
 					{

@@ -842,7 +842,7 @@ internal static class JavaConversionRules
 					{
 						if (intValue > int.MaxValue)
 						{
-							literal = "(int)" + literal;
+							literal = "(int)" + literal + "L";
 							return true;
 						}
 					}
@@ -863,7 +863,7 @@ internal static class JavaConversionRules
 					{
 						if (longValue > long.MaxValue)
 						{
-							literal = "(long)" + literal;
+							literal = "(long)0x" + longValue.ToString("X") + "L";
 							return true;
 						}
 					}
@@ -873,7 +873,7 @@ internal static class JavaConversionRules
 						{
 							if (ulong.TryParse(literal.Substring(2), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.CurrentCulture, out longValue) && longValue > long.MaxValue)
 							{
-								literal = "(long)" + literal;
+								literal = "(long)" + literal + "L";
 								return true;
 							}
 						}
@@ -901,7 +901,7 @@ internal static class JavaConversionRules
 				int equalsPos = line.IndexOf('=', end);
 				// "==" is a comparison and not an assignment, so the character after '=' is
 				// checked. This relies on '=' not being the last character on the line.
-				if (line[equalsPos + 1] != '=')
+				if (equalsPos + 1 == line.Length || line[equalsPos + 1] != '=')
 				{
 					isAssignmentTarget = true;
 				}
@@ -1704,7 +1704,7 @@ internal static class JavaConversionRules
 		if (!isArray && !typeName.EndsWith('>') && !typeName.EndsWith(']'))
 		{
 			CommonTypes type = TypeModel.GetTypeFromName(typeName);
-			if (type != CommonTypes.NotAvailable)
+			if (type != CommonTypes.None)
 			{
 				return GetDefaultValue(type);
 			}
@@ -1889,7 +1889,7 @@ internal static class JavaConversionRules
 							if (TypeModel.GetExpressionType(trimmedOperand) != CommonTypes.Object)
 							{
 								CommonTypes underlyingType = EnumModel.GetUnderlyingType(enumName);
-								if (underlyingType != CommonTypes.NotAvailable)
+								if (underlyingType != CommonTypes.None)
 								{
 									NumericLiteralConverter converter = new(TypeModel.GetJavaTypeName(underlyingType), "", "");
 									converter.Convert(ref trimmedOperand, "", true, false);

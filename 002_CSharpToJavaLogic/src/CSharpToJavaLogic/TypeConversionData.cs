@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace CSharpToJavaLogic;
 
 internal sealed class TypeConversionData(string name, string fullName, ElementKind kind, string baseTypeName, IReadOnlyList<string> modifiers) : CodeElement(name, fullName, kind, modifiers)

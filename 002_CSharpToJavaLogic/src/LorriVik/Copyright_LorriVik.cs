@@ -823,6 +823,9 @@ internal static partial class Copyright_LorriVik_g1136
         text = ReplaceWholeWord(text, "Boolean.FalseString", "Boolean.FALSE.toString()", true, true);
         
         text = ReplaceWholeWord(text, "java.util.UUID.Parse", "java.util.UUID.fromString", true, true);
+        text = ReplaceWholeWord(text, "java.util.UUID.NewGuid()", "java.util.UUID.randomUUID()", true, true);
+        text = ReplaceWholeWord(text, "System.Guid.NewGuid()", "java.util.UUID.randomUUID()", true, true);
+        text = ReplaceWholeWord(text, "Guid.NewGuid()", "java.util.UUID.randomUUID()", true, true);
         
         text = ReplaceWholeWord(text, "System.BitConverter.DoubleToInt64Bits", "Double.doubleToLongBits", false, true);
         text = ReplaceWholeWord(text, "BitConverter.DoubleToInt64Bits", "Double.doubleToLongBits", false, true);

@@ -1,0 +1,637 @@
+// The class-context state of the main pass: the stack of classes being converted (base of
+// CSharpToJavaLogic.ClassContextTracker) and the other names the callers use for it.
+global using Copyright_LorriVik_g351 = TypeKind;
+global using _g2517 = TypeDefinition;
+
+using System.Collections.Generic;
+using CSharpToJavaLogic;
+
+/// <summary>
+/// Base of ClassContextTracker: the stack of classes being converted (innermost on top), with
+/// the current class's qualified name, simple name, nesting, type parameters and kind, a scope
+/// index per pushed class, and the table of declared type texts that declarations refer to by
+/// index.
+/// </summary>
+internal abstract class _g694
+{
+    /// <summary>
+    /// Scope indexes are given out once per pushed class and never reused, also across restored
+    /// snapshots.
+    /// </summary>
+    private static int _lastScopeIndex;
+
+    /// <summary>
+    /// The classes being converted; the top is the current class.
+    /// </summary>
+    protected Stack<Copyright_LorriVik_g696> _g1819 = new Stack<Copyright_LorriVik_g696>();
+
+    /// <summary>
+    /// Declared type texts recorded by declarations (_g640), looked up by index with _g712.
+    /// Shared with the snapshots taken by _g644.
+    /// </summary>
+    private List<string> _declaredTypes = new List<string>();
+
+    /// <summary>
+    /// When set, naming the namespace of the current class adds no library interfaces.
+    /// </summary>
+    public bool Copyright_LorriVik_g1821 { get; set; }
+
+    /// <summary>
+    /// The project's root namespace ("" when the project has none).
+    /// </summary>
+    public string RootNamespace { get; set; } = "";
+
+    /// <summary>
+    /// When set, attribute arguments are copied without conversion.
+    /// </summary>
+    public bool SkipAttributeArgumentConversion { get; set; }
+
+    /// <summary>
+    /// The type parameters of the method being converted (empty outside generic methods).
+    /// </summary>
+    public IReadOnlyList<string> MethodTypeParameters { get; set; } = new List<string>();
+
+    /// <summary>
+    /// The scope index of the current class (0 before any class is pushed).
+    /// </summary>
+    public int Copyright_LorriVik_g1841 { get; private set; }
+    public int LineNumber => Copyright_LorriVik_g1841;
+
+    /// <summary>
+    /// Namespace-qualified name of the current class, e.g. "Ns.Outer.Inner"; "" with no class.
+    /// </summary>
+    public string QualifiedClassName => _g1819.Count > 0 ? _g1819.Peek()._g379 : "";
+    public string _g1859 => QualifiedClassName;
+    public string CurrentLine => QualifiedClassName;
+
+    /// <summary>
+    /// Simple name of the current class, e.g. "Inner"; "" with no class.
+    /// </summary>
+    public string GetClassName() => _g1819.Count > 0 ? _g1819.Peek()._g650 : "";
+    public string GetCurrentClassName() => GetClassName();
+    public string CurrentTypeName() => GetClassName();
+    public string GetEnclosingTypeName() => GetClassName();
+
+    /// <summary>
+    /// The class names on the stack from the outermost to the current one, e.g. "Outer.Inner";
+    /// it contains a '.' only for a nested class.
+    /// </summary>
+    public string ClassNesting
+    {
+        get
+        {
+            Copyright_LorriVik_g696[] contexts = _g1819.ToArray();
+            string nesting = "";
+            for (int i = contexts.Length - 1; i >= 0; i--)
+            {
+                nesting = nesting.Length == 0 ? contexts[i]._g650 : nesting + "." + contexts[i]._g650;
+            }
+            return nesting;
+        }
+    }
+
+    /// <summary>
+    /// The first base type of the current class without its type arguments ("Base&lt;T&gt;"
+    /// gives "Base"); "" when it has none.
+    /// </summary>
+    public string BaseClassName
+    {
+        get
+        {
+            if (_g1819.Count == 0 || _g1819.Peek().BaseTypeNames.Count == 0)
+            {
+                return "";
+            }
+            string baseType = _g1819.Peek().BaseTypeNames[0].Trim();
+            int angle = baseType.IndexOf('<');
+            return angle > -1 ? baseType.Substring(0, angle).TrimEnd() : baseType;
+        }
+    }
+
+    /// <summary>
+    /// The file being converted ("" for a snippet).
+    /// </summary>
+    public string SourceFile => _g387.Copyright_LorriVik_g391 ?? "";
+
+    /// <summary>
+    /// True when no class encloses the declaration being converted (top level), so a type gets
+    /// no "static" and a member no default "private".
+    /// </summary>
+    public bool _g1862 => _g1819.Count == 0;
+
+    public bool HasTypeParameters => _g1819.Count > 0 && _g1819.Peek()._g699.Count > 0;
+
+    /// <summary>
+    /// True when the current class is an interface.
+    /// </summary>
+    public bool IsInterface => _g1819.Count > 0 && _g1819.Peek().ClassKind == TypeKind.InterfaceType;
+
+    /// <summary>
+    /// True when the name is a type parameter of the current class or of a class enclosing it.
+    /// </summary>
+    public bool IsClassTypeParameter(string name)
+    {
+        foreach (Copyright_LorriVik_g696 context in _g1819)
+        {
+            foreach (string typeParameter in context._g699)
+            {
+                if (typeParameter == name)
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+    public bool IsTypeParameter(string name) => IsClassTypeParameter(name);
+
+    /// <summary>
+    /// True when the name is a type parameter of the method being converted.
+    /// </summary>
+    public bool IsMethodTypeParameter(string name)
+    {
+        foreach (string typeParameter in MethodTypeParameters)
+        {
+            if (typeParameter == name)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Records a declared type text (e.g. "List&lt;int&gt;[]") and returns its index for _g712.
+    /// </summary>
+    public int AddDeclaredType(string typeText)
+    {
+        _declaredTypes.Add(typeText);
+        return _declaredTypes.Count - 1;
+    }
+
+    /// <summary>
+    /// The declared type text recorded under the index; "" for an index not recorded.
+    /// </summary>
+    public string _g712(int index)
+    {
+        if (index < 0 || index >= _declaredTypes.Count)
+        {
+            return "";
+        }
+        return _declaredTypes[index];
+    }
+    public string GetSignaturelessName(int index) => _g712(index);
+
+    /// <summary>
+    /// Finds collectionType followed by two type arguments in code ("Dictionary&lt;K, V&gt;")
+    /// and gives the index of the first character of each; false (both -1) when it is not there
+    /// with exactly two.
+    /// </summary>
+    public bool _g1838(string code, string collectionType, out int keyTypeIndex, out int valueTypeIndex)
+    {
+        keyTypeIndex = -1;
+        valueTypeIndex = -1;
+        if (!FindTypeArguments(code, collectionType, out List<int> starts, out List<int> ends) || starts.Count != 2)
+        {
+            return false;
+        }
+        keyTypeIndex = starts[0];
+        valueTypeIndex = starts[1];
+        return true;
+    }
+
+    /// <summary>
+    /// Finds collectionType followed by one type argument in code ("List&lt;T&gt;") and gives the
+    /// index of its first character and the index just past it; false (both -1) when it is not
+    /// there with exactly one.
+    /// </summary>
+    public bool ElvaLin_g1836(string code, string collectionType, out int elementTypeIndex, out int elementTypeEndIndex)
+    {
+        elementTypeIndex = -1;
+        elementTypeEndIndex = -1;
+        if (!FindTypeArguments(code, collectionType, out List<int> starts, out List<int> ends) || starts.Count != 1)
+        {
+            return false;
+        }
+        elementTypeIndex = starts[0];
+        elementTypeEndIndex = ends[0];
+        return true;
+    }
+
+    /// <summary>
+    /// The start and end (exclusive, trimmed) of each top-level type argument written after the
+    /// first occurrence of typeName as a word in code.
+    /// </summary>
+    private static bool FindTypeArguments(string code, string typeName, out List<int> starts, out List<int> ends)
+    {
+        starts = new List<int>();
+        ends = new List<int>();
+        int nameIndex = _g2208._g2250(code, typeName, 0, true);
+        if (nameIndex < 0)
+        {
+            return false;
+        }
+        int open = nameIndex + typeName.Length;
+        while (open < code.Length && code[open] == ' ')
+        {
+            open++;
+        }
+        if (open >= code.Length || code[open] != '<')
+        {
+            return false;
+        }
+        int close = _g305._g328(code, open);
+        if (close < 0)
+        {
+            return false;
+        }
+        int depth = 0;
+        int itemStart = open + 1;
+        for (int i = open + 1; i <= close; i++)
+        {
+            char c = code[i];
+            if (c == '<' || c == '(' || c == '[')
+            {
+                depth++;
+            }
+            else if ((c == '>' || c == ')' || c == ']') && i < close)
+            {
+                depth--;
+            }
+            if ((c == ',' && depth == 0) || i == close)
+            {
+                int s = itemStart;
+                int e = i;
+                while (s < e && code[s] == ' ')
+                {
+                    s++;
+                }
+                while (e > s && code[e - 1] == ' ')
+                {
+                    e--;
+                }
+                starts.Add(s);
+                ends.Add(e);
+                itemStart = i + 1;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// The current class (named name) is declared in qualifier (a namespace or an outer class):
+    /// its qualified name becomes qualifier + "." + name (just name when qualifier is "").
+    /// </summary>
+    public virtual void Copyright_LorriVik_g706(string name, string qualifier)
+    {
+        if (_g1819.Count > 0)
+        {
+            _g1819.Peek()._g379 = qualifier.Length > 0 ? qualifier + "." + name : name;
+        }
+    }
+
+    /// <summary>
+    /// After a push: the new class is qualified by the class it is nested in.
+    /// </summary>
+    protected void _g1854()
+    {
+        Copyright_LorriVik_g696 current = _g1819.Pop();
+        string outer = _g1819.Count > 0 ? _g1819.Peek()._g379 : "";
+        current._g379 = outer.Length > 0 ? outer + "." + current._g650 : current._g650;
+        _g1819.Push(current);
+    }
+
+    /// <summary>
+    /// After a push: the new class gets the next scope index.
+    /// </summary>
+    protected void Copyright_LorriVik_g1861()
+    {
+        _lastScopeIndex++;
+        Copyright_LorriVik_g1841 = _lastScopeIndex;
+        _g1819.Peek().ScopeIndex = _lastScopeIndex;
+    }
+
+    /// <summary>
+    /// Leaves the current class (at its closing brace); the enclosing class, if any, becomes
+    /// current again with its scope index.
+    /// </summary>
+    public void PopClass()
+    {
+        if (_g1819.Count > 0)
+        {
+            _g1819.Pop();
+            Copyright_LorriVik_g1841 = _g1819.Count > 0 ? _g1819.Peek().ScopeIndex : 0;
+        }
+    }
+
+    /// <summary>
+    /// Sets the simple name of the current class; "" leaves every class (end of a file).
+    /// </summary>
+    public void SetClassName(string name)
+    {
+        if (name.Length == 0)
+        {
+            _g1819.Clear();
+            Copyright_LorriVik_g1841 = 0;
+        }
+        else if (_g1819.Count > 0)
+        {
+            _g1819.Peek()._g650 = name;
+        }
+    }
+
+    /// <summary>
+    /// A snapshot: its own stack of copied class contexts, so later pushes and pops do not
+    /// change it.
+    /// </summary>
+    public _g694 _g644
+    {
+        get
+        {
+            _g694 clone = (_g694)MemberwiseClone();
+            Copyright_LorriVik_g696[] contexts = _g1819.ToArray();
+            clone._g1819 = new Stack<Copyright_LorriVik_g696>();
+            for (int i = contexts.Length - 1; i >= 0; i--)
+            {
+                clone._g1819.Push(contexts[i]._g644);
+            }
+            return clone;
+        }
+    }
+}
+
+/// <summary>
+/// One class on the class-context stack: simple name (_g650), qualified name (_g379), type
+/// parameters (_g699), kind, base types and type-parameter constraints.
+/// </summary>
+internal class Copyright_LorriVik_g696
+{
+    public Copyright_LorriVik_g696(string className, IReadOnlyList<string> typeParameters, Copyright_LorriVik_g351 classKind, IReadOnlyList<string> baseTypeNames, IReadOnlyDictionary<string, List<string>> typeParameterConstraints)
+    {
+        _g650 = className;
+        _g379 = className;
+        _g699 = typeParameters ?? new List<string>();
+        ClassKind = classKind;
+        BaseTypeNames = baseTypeNames ?? new List<string>();
+        TypeParameterConstraints = typeParameterConstraints ?? new Dictionary<string, List<string>>();
+    }
+
+    /// <summary>Simple name of the class.</summary>
+    public string _g650 { get; set; }
+
+    /// <summary>Qualified name of the class (namespace and enclosing classes).</summary>
+    public string _g379 { get; set; }
+
+    /// <summary>Type parameters of the class.</summary>
+    public IReadOnlyList<string> _g699 { get; }
+
+    public Copyright_LorriVik_g351 ClassKind { get; }
+    public IReadOnlyList<string> BaseTypeNames { get; }
+    public IReadOnlyDictionary<string, List<string>> TypeParameterConstraints { get; }
+
+    /// <summary>The scope index the class got when it was pushed.</summary>
+    public int ScopeIndex { get; set; }
+
+    public Copyright_LorriVik_g696 _g644 => (Copyright_LorriVik_g696)MemberwiseClone();
+}
+
+/// <summary>
+/// A base type entry of a class (as the class context receives it): the name as written
+/// (_g378), its qualified name (_g379) and its number of type arguments (_g285). Equal entries
+/// have the same three values.
+/// </summary>
+internal sealed class Copyright_LorriVik_g376
+{
+    public Copyright_LorriVik_g376(string name, string qualifiedName, int arity)
+    {
+        _g378 = name;
+        _g379 = qualifiedName;
+        _g285 = arity;
+    }
+
+    public string _g378 { get; }
+    public string _g379 { get; }
+    public int _g285 { get; }
+
+    public override bool Equals(object obj)
+    {
+        Copyright_LorriVik_g376 other = obj as Copyright_LorriVik_g376;
+        return other != null && other._g378 == _g378 && other._g379 == _g379 && other._g285 == _g285;
+    }
+
+    public override int GetHashCode() => System.HashCode.Combine(_g378, _g379, _g285);
+}
+
+/// <summary>
+/// A parsed declaration of a member or type: its name, declared type text, declaration facts
+/// (MemberDeclaration) and parameters, static/internal flags, the scope it was declared in, the
+/// directive line it came from, and the type-level directive switches.
+/// </summary>
+internal sealed class TypeDefinition
+{
+    public TypeDefinition(string name, string declaredType, bool hasAnonymousType, MemberDeclaration info, List<ParameterSymbol> parameters, bool isStatic, bool isInternal, string scope, string directiveLine, bool appliesToNestedTypes, bool autoConvertGetter, bool autoConvertSetter)
+    {
+        Name = name;
+        DeclaredType = declaredType;
+        HasAnonymousType = hasAnonymousType;
+        Info = info;
+        Parameters = parameters;
+        IsStaticClass = isStatic;
+        IsInternal = isInternal;
+        Scope = scope;
+        DirectiveLine = directiveLine;
+        AppliesToNestedTypes = appliesToNestedTypes;
+        AutoConvertGetter = autoConvertGetter;
+        AutoConvertSetter = autoConvertSetter;
+    }
+
+    public string Name { get; }
+    public string _g260 => Name;
+
+    /// <summary>The type as declared, e.g. "List&lt;int&gt;[]" or "global::Ns.T".</summary>
+    public string DeclaredType { get; }
+
+    /// <summary>The declared type is (or contains) an anonymous type.</summary>
+    public bool HasAnonymousType { get; }
+    public MemberDeclaration Info { get; }
+
+    /// <summary>The parameters of a method (null for other members).</summary>
+    public List<ParameterSymbol> Parameters { get; }
+
+    /// <summary>The member (or type) is static.</summary>
+    public bool IsStaticClass { get; }
+    public bool Copyright_LorriVik_g261 => IsStaticClass;
+    public bool IsInternal { get; }
+    public bool _g265 => IsInternal;
+
+    /// <summary>The scope the declaration was made in.</summary>
+    public string Scope { get; }
+    public string _g263 => Scope;
+    public string DirectiveLine { get; }
+    public bool AppliesToNestedTypes { get; }
+    public bool AutoConvertGetter { get; }
+    public bool AutoConvertSetter { get; }
+
+    /// <summary>
+    /// Splits the declared type into name, type arguments and array suffix ("List&lt;int&gt;[]"
+    /// gives "List", "&lt;int&gt;", "[]"). unresolvable is true when the type must not be
+    /// qualified or resolved further: it is anonymous, or written from the global namespace
+    /// ("global::", dropped from the name).
+    /// </summary>
+    public void GetSignatureParts(out string typeName, out string genericArguments, out string arraySuffix, out bool unresolvable)
+    {
+        string type = DeclaredType.Trim();
+        bool globalAlias = type.StartsWith("global::", System.StringComparison.Ordinal);
+        if (globalAlias)
+        {
+            type = type.Substring("global::".Length);
+        }
+        _g1969._g2010(type, out typeName, out genericArguments, out arraySuffix);
+        unresolvable = globalAlias || HasAnonymousType;
+    }
+    public void Copyright_LorriVik_g276(out string typeName, out string genericArguments, out string arraySuffix, out bool unresolvable) => GetSignatureParts(out typeName, out genericArguments, out arraySuffix, out unresolvable);
+}
+
+/// <summary>
+/// An item queued on the current class context (ClassContextTracker.AddPendingItems); the
+/// code reads no member of it.
+/// </summary>
+internal sealed class _g1617
+{
+}
+
+/// <summary>
+/// Base of TypeTrackingRegistry; the code uses no member of it.
+/// </summary>
+public abstract class _g563
+{
+}
+
+/// <summary>
+/// Where a variable's declared type is recorded: _g593 is its index in the class context's
+/// table of declared type texts (-1 when none is recorded, or after _g645).
+/// </summary>
+internal sealed class _g640
+{
+    public _g640()
+    {
+        _g593 = -1;
+    }
+
+    /// <summary>
+    /// Records typeName + genericArguments (e.g. "List" + "&lt;int&gt;") in the class context.
+    /// </summary>
+    public _g640(string typeName, string genericArguments)
+    {
+        _g593 = ClassContextTracker.Instance.AddDeclaredType(typeName + genericArguments);
+    }
+
+    public int _g593 { get; private set; }
+
+    public _g640 _g644 => (_g640)MemberwiseClone();
+
+    /// <summary>
+    /// Forgets the recorded type once it has been read back.
+    /// </summary>
+    public void _g645()
+    {
+        _g593 = -1;
+    }
+}
+
+/// <summary>
+/// _g1118: true while the declaration pre-pass runs (Session.IsPreprocessing), when imports and
+/// external types are not resolved yet.
+/// </summary>
+internal static class _g1112
+{
+    public static bool _g1118 => Session.IsPreprocessing;
+}
+
+/// <summary>
+/// _g2490 is the class-context tracker (ClassContextTracker.Instance).
+/// </summary>
+internal static class _g2813
+{
+    public static ClassContextTracker _g2490 => ClassContextTracker.Instance;
+}
+
+/// <summary>
+/// The class-context tracker as the symbol table names it.
+/// </summary>
+internal static class CurrentScope
+{
+    public static ClassContextTracker Instance => ClassContextTracker.Instance;
+}
+
+/// <summary>
+/// The class-context tracker as the Java conversion rules name it.
+/// </summary>
+internal static class ProjectModel
+{
+    public static ClassContextTracker Instance => ClassContextTracker.Instance;
+}
+
+/// <summary>
+/// The class-context tracker as the directives and attribute conversion name it.
+/// </summary>
+internal static class ConversionSession
+{
+    public static ClassContextTracker Instance => ClassContextTracker.Instance;
+}
+
+/// <summary>
+/// The class-context tracker as the method-block and field conversion name it.
+/// </summary>
+internal static class TypeContext
+{
+    public static ClassContextTracker Current => ClassContextTracker.Instance;
+    public static ClassContextTracker Instance => ClassContextTracker.Instance;
+}
+
+/// <summary>
+/// The class-context tracker as the delegate conversion names it.
+/// </summary>
+internal static class TypeScope
+{
+    public static ClassContextTracker Instance => ClassContextTracker.Instance;
+}
+
+/// <summary>
+/// The simple name of the current class; setting "" leaves every class (end of a file).
+/// </summary>
+internal static class ClassNameTracker
+{
+    public static string CurrentClassName
+    {
+        get => ClassContextTracker.Instance.GetClassName();
+        set => ClassContextTracker.Instance.SetClassName(value);
+    }
+}
+
+/// <summary>
+/// _g644: copies of the collections a class context keeps, so a snapshot does not share them.
+/// </summary>
+internal static class CollectionCopies
+{
+    /// <summary>A copy of the set, with the given comparer (null: the source's comparer).</summary>
+    public static HashSet<T> _g644<T>(this HashSet<T> source, IEqualityComparer<T> comparer)
+    {
+        return new HashSet<T>(source, comparer ?? source.Comparer);
+    }
+
+    /// <summary>A copy of the list, each item passed through copyItem (null: the same items).</summary>
+    public static IReadOnlyList<T> _g644<T>(this IReadOnlyList<T> source, System.Func<T, T> copyItem)
+    {
+        if (source == null)
+        {
+            return null;
+        }
+        List<T> copy = new List<T>(source.Count);
+        foreach (T item in source)
+        {
+            copy.Add(copyItem != null ? copyItem(item) : item);
+        }
+        return copy;
+    }
+}

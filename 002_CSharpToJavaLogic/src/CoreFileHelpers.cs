@@ -1,0 +1,239 @@
+// Block kinds are spelled by number where the enum converter pushes its block (Finalize).
+global using _g2527 = BlockKind;
+
+using System.Collections.Generic;
+
+/// <summary>
+/// Copies of the collections that cloned converter objects must not share (EnumConverter,
+/// MemberReference).
+/// </summary>
+internal static class _g767
+{
+	public static Dictionary<TKey, TValue> _g644<TKey, TValue>(Dictionary<TKey, TValue> source) => new Dictionary<TKey, TValue>(source);
+
+	public static List<T> _g644<T>(List<T> source) => new List<T>(source);
+}
+
+/// <summary>
+/// Operator conversion of a lambda body moved out of its line (ExpressionBodiedMembers).
+/// </summary>
+internal static class MethodHelpers
+{
+	/// <summary>
+	/// Rewrites the uses of overloaded operators in text as method calls (the operator pass,
+	/// CSharpToJavaConverter.ConvertOperators), e.g. "a + b" of a type with an operator + gives
+	/// "Money.opAdd(a, b)".
+	/// </summary>
+	public static void ReplaceOperators(ref string text)
+	{
+		int literalCount = 0;
+		CSharpToJavaConverter.ConvertOperators(ref text, new List<string>(), ref literalCount);
+	}
+}
+
+/// <summary>
+/// Statement ends (ExpressionBodiedMembers).
+/// </summary>
+internal static class StatementHelper
+{
+	/// <summary>
+	/// True when line holds complete statements: its parentheses and brackets are balanced and
+	/// its last code character ends a statement (';') or a block ('{', '}'). Literals and a
+	/// trailing "//" comment do not count, e.g. "list.ForEach(x => Token1);" is complete and
+	/// "Run(x => Token1" or "var f = x => Token1" are not.
+	/// </summary>
+	public static bool IsStatementComplete(string line)
+	{
+		int depth = 0;
+		char last = '\0';
+		int i = 0;
+		while (i < line.Length)
+		{
+			char c = line[i];
+			if (c == '"' || c == '\'')
+			{
+				int close = _g2208.IndexOfClosingQuote(line, i);
+				if (close == -1)
+				{
+					return false;
+				}
+				last = c;
+				i = close + 1;
+				continue;
+			}
+			if (c == '/' && i + 1 < line.Length && line[i + 1] == '/')
+			{
+				break;
+			}
+			if (c == '(' || c == '[')
+			{
+				depth++;
+			}
+			else if (c == ')' || c == ']')
+			{
+				depth--;
+			}
+			if (!char.IsWhiteSpace(c))
+			{
+				last = c;
+			}
+			i++;
+		}
+		return depth == 0 && (last == ';' || last == '{' || last == '}');
+	}
+}
+
+/// <summary>
+/// Type-argument text (EnumeratorHelpers).
+/// </summary>
+internal static class GenericTypeHelper
+{
+	/// <summary>
+	/// text without its first and last character: the brackets of a type-argument list, e.g.
+	/// "&lt;string&gt;" gives "string". "" for text shorter than two characters.
+	/// </summary>
+	public static string RemoveFirstAndLastCharacters(string text)
+	{
+		return text.Length < 2 ? "" : text.Substring(1, text.Length - 2);
+	}
+}
+
+/// <summary>
+/// The generated functional interfaces under the name the helper-class registry uses: forwards
+/// to FunctionalInterfaces.
+/// </summary>
+internal static class InterfaceManager
+{
+	public static IReadOnlyList<string> InterfaceContentsCollection => FunctionalInterfaces.InterfaceSources;
+}
+
+/// <summary>
+/// Enum operands used as numbers (JavaConversionRules).
+/// </summary>
+internal static class EnumConversion
+{
+	/// <summary>
+	/// An enum operand at [start, end) of line that is used as a number gets ".getValue()",
+	/// since a Java enum is not a number: an operand of an arithmetic, shift or bitwise operator
+	/// ("e | 4", "~e", "n * e"), or one compared with == or != to an integer literal ("e == 0").
+	/// Comparisons with other enum values and string concatenation ("text" + e) are left as they
+	/// are, and so is an operand that already has ".getValue()". enumName and enumTypeName are
+	/// the operand and its enum type.
+	/// </summary>
+	public static void ConvertEnumOperand(ref string line, string enumName, string enumTypeName, int start, int end)
+	{
+		if (start < 0 || end > line.Length || start > end)
+		{
+			return;
+		}
+		if (_g2208._g2224(line, end, ".getValue()", true, false))
+		{
+			return;
+		}
+		if (IsNumericUseAfter(line.Substring(end).TrimStart()) || IsNumericUseBefore(line.Substring(0, start).TrimEnd()))
+		{
+			line = line.Insert(end, ".getValue()");
+		}
+	}
+
+	private static bool IsNumericUseAfter(string after)
+	{
+		if (after.Length == 0)
+		{
+			return false;
+		}
+		if (after.StartsWith("==") || after.StartsWith("!="))
+		{
+			return NumberUtility.IsIntegerLiteral(LeadingToken(after.Substring(2).TrimStart()));
+		}
+		if (after.StartsWith("<<") || after.StartsWith(">>"))
+		{
+			return !after.StartsWith("<<=") && !after.StartsWith(">>=");
+		}
+		char op = after[0];
+		if ("*/%|&^+-".IndexOf(op) == -1)
+		{
+			return false;
+		}
+		// Compound assignments, "&&", "||", "++", "--", "->" and comment starts are no numeric use.
+		if (after.Length > 1 && (after[1] == '=' || after[1] == op || (op == '-' && after[1] == '>') || (op == '/' && after[1] == '*')))
+		{
+			return false;
+		}
+		return !(op == '+' && _g2208._g2263(after, 1) == '"');
+	}
+
+	private static bool IsNumericUseBefore(string before)
+	{
+		if (before.Length == 0)
+		{
+			return false;
+		}
+		if (before.EndsWith("==") || before.EndsWith("!="))
+		{
+			return NumberUtility.IsIntegerLiteral(TrailingToken(before.Substring(0, before.Length - 2).TrimEnd()));
+		}
+		char op = before[before.Length - 1];
+		if (op == '~')
+		{
+			return true;
+		}
+		if ("*/%|&^+-".IndexOf(op) == -1)
+		{
+			return false;
+		}
+		if (before.Length > 1 && before[before.Length - 2] == op)
+		{
+			// "&&", "||", "++", "--"; a shift "<<" or ">>" ends in '<' or '>', not in op.
+			return false;
+		}
+		// The operator is binary only when an operand stands before it; "x = -e" is unary minus,
+		// which C# does not allow on an enum anyway, and "\"a\" + e" is string concatenation.
+		char previous = _g2208._g2265(before, before.Length - 2);
+		return char.IsLetterOrDigit(previous) || previous == '_' || previous == ')' || previous == ']';
+	}
+
+	private static string LeadingToken(string text)
+	{
+		int end = 0;
+		while (end < text.Length && (char.IsLetterOrDigit(text[end]) || text[end] == '_'))
+		{
+			end++;
+		}
+		return text.Substring(0, end);
+	}
+
+	private static string TrailingToken(string text)
+	{
+		int start = text.Length;
+		while (start > 0 && (char.IsLetterOrDigit(text[start - 1]) || text[start - 1] == '_'))
+		{
+			start--;
+		}
+		return text.Substring(start);
+	}
+}
+
+/// <summary>
+/// Namespace names (JavaConversionRules).
+/// </summary>
+internal static class NamespaceUtility
+{
+	/// <summary>
+	/// The parts of a dotted namespace name, "A.B.C" giving "A", "B", "C"; null when the name is
+	/// empty or has an empty part ("A..B").
+	/// </summary>
+	public static IReadOnlyList<string> SplitNamespace(string namespaceName)
+	{
+		string[] parts = namespaceName.Split('.');
+		for (int i = 0; i < parts.Length; i++)
+		{
+			parts[i] = parts[i].Trim();
+			if (parts[i].Length == 0)
+			{
+				return null;
+			}
+		}
+		return parts;
+	}
+}
