@@ -232,6 +232,7 @@ internal static class _g1018
 	/// Keeps block comments away from the code rewrites of the final pass. A line inside a block
 	/// comment opened on an earlier line is a comment line (isCommentLine); it is returned with a
 	/// leading "\r\n", since the final pass writes such a line straight after the line before it.
+	/// The indentation of a comment line is written with the indentation unit (_g2192._g2195).
 	/// A line starting a block comment is a comment line when nothing but the comment is on it.
 	/// A block comment after code is split off into trailingComment, to be written after the
 	/// converted code ("int x; /* one */" gives "int x;" and "/* one */"); a comment between
@@ -255,6 +256,7 @@ internal static class _g1018
 			{
 				_inBlockComment = false;
 			}
+			_g2192._g2195(ref line);
 			line = "\r\n" + line;
 			return;
 		}
@@ -279,6 +281,10 @@ internal static class _g1018
 			else if (afterClose.Length == 0)
 			{
 				isCommentLine = true;
+			}
+			if (isCommentLine)
+			{
+				_g2192._g2195(ref line);
 			}
 			return;
 		}

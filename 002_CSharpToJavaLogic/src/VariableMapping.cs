@@ -1,3 +1,11 @@
+// The type mapping is spelled _g2698 by the numbered callers, ExtensionConverter by the defined-type
+// directives and MethodReplacement by the replacement rules (ReplacementRuleBase.cs).
+global using _g2698 = VariableMapping;
+global using ExtensionConverter = VariableMapping;
+// How NextAccess reached the mapping it returns: the existing enum IndexerSource, whose
+// GetTypeWithIndexerForIndexerDeclaration member is the element of a generic collection.
+global using AccessKind = IndexerSource;
+
 using System.Collections.Generic;
 using System.Text;
 
@@ -157,7 +165,7 @@ internal sealed class VariableMapping
             else
                 basicType = BasicTypes.FromJavaName(JavaType);
             _memberMappings = MemberMappings.Find(CSharpType, CSharpGenericArguments, baseType);
-            _typeTag = JavaConversions.GetTypeTag(JavaType);
+            _typeTag = Copyright_LorriVik_g1136.GetPrimitiveFullyQualifiedName(JavaType);
             if (StreamKind == StreamType.None)
             {
                 if (BasicTypes.IsPrimitive(basicType))
@@ -369,6 +377,20 @@ internal sealed class VariableMapping
         }
     }
     public bool IsIndexable => _isString || ArraySuffix.Length > 0 || HasIndexer;
+    // Other spellings of the members above, as the numbered callers and the defined-type
+    // directives (ExtensionConverter) read them.
+    public string _g2764 => CSharpType;
+    public string SignatureName => CSharpType;
+    public string _g2765 => CSharpGenericArguments;
+    public string ReturnType => CSharpGenericArguments;
+    public string _g375 => ArraySuffix;
+    public string AccessThenMethodness => ArraySuffix;
+    public DeclarationInfo _g2762 => Declaration;
+    public DeclarationInfo Signature => Declaration;
+    public StreamType Copyright_LorriVik_g2761 => StreamKind;
+    public bool _g2773(out DelegateSignature signature) => TryGetDelegate(out signature);
+    public static void _g2782(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
+    public static void Apply(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
     void ResolveTypes(bool isFrameworkType, out UserType userType, out LibraryType libraryType, out string dotNetTypeName, out string javaTypeName)
     {
         userType = null;
@@ -803,7 +825,7 @@ internal sealed class VariableMapping
                         // spaces before '['.
                         expression += line.Substring(end, 1 + closeIndex - end);
                         end = closeIndex + 1;
-                        accessKind = AccessKind.CollectionElement;
+                        accessKind = AccessKind.GetTypeWithIndexerForIndexerDeclaration;
                         return _elementMapping;
                     }
                 }
@@ -815,7 +837,7 @@ internal sealed class VariableMapping
                     {
                         expression += line.Substring(end, 1 + closeIndex - end);
                         end = closeIndex + 1;
-                        accessKind = AccessKind.CollectionElement;
+                        accessKind = AccessKind.GetTypeWithIndexerForIndexerDeclaration;
                         return _elementMapping;
                     }
                 }
@@ -896,16 +918,16 @@ internal sealed class VariableMapping
                     // the variable name.
                     mapping = mapping.NextAccess(ref line, ref expression, ref end, out accessKind);
                     if (mapping is null) return;
-                    if (accessKind == AccessKind.CollectionElement)
+                    if (accessKind == AccessKind.GetTypeWithIndexerForIndexerDeclaration)
                     {
                         // Element reads and writes on generic collections are handled as a whole
                         // by these helpers. When either one rewrites the line, the remaining
                         // conversions in this pass must not run on the old positions.
-                        if (JavaConversions.ConvertElementAccess(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), mapping._isNullable, ref start, ref end))
+                        if (Copyright_LorriVik_g1136._g1272(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), mapping._isNullable, ref start, ref end))
                         {
                             return;
                         }
-                        if (JavaConversions.ConvertElementAssignment(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), start, end))
+                        if (Copyright_LorriVik_g1136._g1273(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), start, end))
                         {
                             return;
                         }
@@ -916,7 +938,7 @@ internal sealed class VariableMapping
                 mapping._valueConverter.ConvertUsage(ref line, scope, ref start, ref end);
                 if (mapping.ArraySuffix.Length > 0)
                 {
-                    JavaConversions.ConvertArray(ref line, expression, mapping._arrayRank, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertArrayMethodOrProperty(ref line, expression, mapping._arrayRank, ref start, ref end);
                     if (mapping.StreamKind != StreamType.None)
                     {
                         StreamConversions.ConvertArray(ref line, mapping, end);
@@ -997,7 +1019,7 @@ internal sealed class VariableMapping
                         // element mapping itself is not a generic collection.
                         if (isFirst || !mapping._isGenericCollection)
                         {
-                            JavaConversions.ConvertPrimitive(ref line, expression, isTarget, ref start, ref end, mapping._typeTag, mapping._wrapperType, mapping._isPrimitive, out bool handled);
+                            Copyright_LorriVik_g1136.ConvertAdditionalOperatorItems(ref line, expression, isTarget, ref start, ref end, mapping._typeTag, mapping._wrapperType, mapping._isPrimitive, out bool handled);
                             if (handled)
                             {
                                 return;
@@ -1026,7 +1048,7 @@ internal sealed class VariableMapping
                 }
                 if (mapping._isNullable)
                 {
-                    JavaConversions.ConvertNullable(ref line, expression, mapping.JavaGenericArguments, mapping._nullableNeedsUnwrap, mapping._nullableIsStruct, mapping._nullableWrapperType, mapping._nullableDefaultValue, ref start, ref end);
+                    Copyright_LorriVik_g1136.Convert_Nullable(ref line, expression, mapping.JavaGenericArguments, mapping._nullableNeedsUnwrap, mapping._nullableIsStruct, mapping._nullableWrapperType, mapping._nullableDefaultValue, ref start, ref end);
                     // ConvertNullable signals through start == -1 that the span is no longer
                     // valid, so the remaining steps of this pass are skipped.
                     if (start == -1)
@@ -1044,49 +1066,49 @@ internal sealed class VariableMapping
                 }
                 if (mapping._isString)
                 {
-                    JavaConversions.ConvertString(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.Convert(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isObject)
                 {
-                    JavaConversions.ConvertObject(ref line, isTarget, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertCastOrMonitorCall(ref line, isTarget, ref start, ref end);
                 }
                 if (mapping._isCloseable)
                 {
-                    JavaConversions.ConvertCloseable(ref line, end);
+                    Copyright_LorriVik_g1136.DisposeMethodToClose(ref line, end);
                 }
                 // The wrapper type takes precedence over every later type-specific branch. A type
                 // gets at most one of these conversions per pass.
                 if (!string.IsNullOrEmpty(mapping._wrapperType))
                 {
-                    JavaConversions.ConvertWrapper(ref line, expression, mapping._wrapperType, ref start, ref end);
+                    Copyright_LorriVik_g1136.AddCastAfterObjectCast(ref line, expression, mapping._wrapperType, ref start, ref end);
                 }
                 else if (mapping.IsDecimal)
                 {
-                    JavaConversions.ConvertDecimal(ref line, expression, isTarget, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertDecimalMember(ref line, expression, isTarget, ref start, ref end);
                 }
                 else if (mapping.IsBigInteger)
                 {
-                    JavaConversions.ConvertBigInteger(ref line, expression, isTarget, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertBigIntegerMember(ref line, expression, isTarget, ref start, ref end);
                 }
                 else if (mapping._isDate)
                 {
-                    JavaConversions.ConvertDate(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136._g1235(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isUuid)
                 {
-                    JavaConversions.ConvertUuid(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.Copyright_LorriVik_g1236(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isCountDownLatch)
                 {
-                    JavaConversions.ConvertCountDownLatch(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136._g1237(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isRandom)
                 {
-                    JavaConversions.ConvertRandom(ref line, end);
+                    Copyright_LorriVik_g1136.ConvertRandomMember(ref line, end);
                 }
                 else if (mapping._isList || mapping._isReadOnlyList)
                 {
-                    JavaConversions.ConvertList(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.Convert_List(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                     // After ConvertList, an add call with exactly one top-level argument has that
                     // argument converted with the element type's value converter. Calls with
                     // several arguments are left as they are.
@@ -1148,71 +1170,71 @@ internal sealed class VariableMapping
                 }
                 else if (mapping._isIterable)
                 {
-                    JavaConversions.ConvertIterable(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.Convert_Collection_Common(ref line, expression, ref start, ref end);
                 }
                 else if (IsMapType(mapping))
                 {
-                    JavaConversions.ConvertMap(ref line, expression, ref start, ref end, mapping._isConcurrentHashMap, mapping._isHashtable, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.ConvertDictionaryMember(ref line, expression, ref start, ref end, mapping._isConcurrentHashMap, mapping._isHashtable, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isCollection)
                 {
-                    JavaConversions.ConvertCollection(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.ConvertCollectionMember(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isSet)
                 {
-                    JavaConversions.ConvertSet(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.Convert(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isAbstractList)
                 {
-                    JavaConversions.ConvertAbstractList(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.ConvertBasicCollectionMember(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isMapEntry)
                 {
-                    JavaConversions.ConvertMapEntry(ref line, start, end, mapping.CSharpGenericArguments);
+                    Copyright_LorriVik_g1136.ConvertKeyValuePairMember(ref line, start, end, mapping.CSharpGenericArguments);
                 }
                 else if (mapping.IsIterator)
                 {
-                    JavaConversions.ConvertIterator(ref line, end);
+                    Copyright_LorriVik_g1136.ConvertIteratorMember(ref line, end);
                 }
                 else if (mapping._isStack)
                 {
-                    JavaConversions.ConvertStack(ref line, end);
+                    Copyright_LorriVik_g1136.ConvertStackMember(ref line, end);
                 }
                 else if (mapping._isTreeSet)
                 {
-                    JavaConversions.ConvertTreeSet(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.ConvertOrderedCollectionMember(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isLinkedList)
                 {
-                    JavaConversions.ConvertLinkedList(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.ConvertLinkedListMember(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isHashSet)
                 {
-                    JavaConversions.ConvertHashSet(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
+                    Copyright_LorriVik_g1136.Convert(ref line, expression, ref start, ref end, mapping.JavaGenericArguments);
                 }
                 else if (mapping._isStringBuilder)
                 {
-                    JavaConversions.ConvertStringBuilder(ref line, expression, start, end);
+                    Copyright_LorriVik_g1136.ConvertStringBuilderMember(ref line, expression, start, end);
                 }
                 else if (mapping._isThread)
                 {
-                    JavaConversions.ConvertThread(ref line, end);
+                    Copyright_LorriVik_g1136.ConvertThreadMembers(ref line, end);
                 }
                 else if (mapping._isException)
                 {
-                    JavaConversions.ConvertException(ref line, end);
+                    Copyright_LorriVik_g1136.ConvertExceptionMember(ref line, end);
                 }
                 else if (mapping._isClass)
                 {
-                    JavaConversions.ConvertClass(ref line, end);
+                    Copyright_LorriVik_g1136.Convert_System_Type(ref line, end);
                 }
                 else if (mapping._isField)
                 {
-                    JavaConversions.ConvertField(ref line, end);
+                    Copyright_LorriVik_g1136.Convert_Array(ref line, end);
                 }
                 else if (mapping._isConstructor)
                 {
-                    JavaConversions.ConvertConstructor(ref line, end);
+                    Copyright_LorriVik_g1136.Convert_ConstructorInfo(ref line, end);
                 }
                 else if (mapping.IsValueType)
                 {
@@ -1220,19 +1242,19 @@ internal sealed class VariableMapping
                 }
                 else if (mapping._isBitSet)
                 {
-                    JavaConversions.ConvertBitSet(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.Convert_BitArray(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isFile)
                 {
-                    JavaConversions.ConvertFile(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136._g1217(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isComparator)
                 {
-                    JavaConversions.ConvertComparator(ref line, start, end);
+                    Copyright_LorriVik_g1136.CharCompare(ref line, start, end);
                 }
                 else if (mapping._isComparable)
                 {
-                    JavaConversions.ConvertComparable(ref line, start, end);
+                    Copyright_LorriVik_g1136.CompareTo(ref line, start, end);
                 }
                 else if (mapping.StreamKind == StreamType.InputStream || mapping.StreamKind == StreamType.FileInputStream || mapping.StreamKind == StreamType.ByteArrayInputStream || mapping.StreamKind == StreamType.FileReader || mapping.StreamKind == StreamType.InputStreamReader)
                 {

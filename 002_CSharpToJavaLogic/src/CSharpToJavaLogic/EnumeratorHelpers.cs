@@ -48,8 +48,8 @@ internal static class EnumeratorHelpers
 			bool insertStatementsMethodCallIsValid = false;
 			int blockStartIndex = -1;
 			int blockEndIndex = -1;
-			// Inside a lambda the body is bounded by its matching braces; otherwise only the first
-			// line after the open brace is rewritten, since start and end are equal.
+			// Inside a lambda the body is bounded by its matching braces; otherwise by the braces of
+			// the loop's own block.
 			if (LambdaHelpers.IsInLambdaMethodBody(currentLine, fileContentsList, currentFileContentsListIdx))
 			{
 				int foundIdx;
@@ -66,9 +66,9 @@ internal static class EnumeratorHelpers
 			}
 			else
 			{
-				blockStartIndex = BraceHelpers.GetNextLineIndexAfterOpenBrace(fileContentsList, currentFileContentsListIdx + 1, true);
-				blockEndIndex = blockStartIndex;
-				insertStatementsMethodCallIsValid = true;
+				blockStartIndex = BraceHelpers.GetNextLineIndexAfterOpenBrace(fileContentsList, currentFileContentsListIdx, true);
+				blockEndIndex = LambdaHelpers.FindCloseBrace(fileContentsList, currentFileContentsListIdx) - 1;
+				insertStatementsMethodCallIsValid = blockStartIndex > -1 && blockEndIndex >= blockStartIndex && _g422._g427(currentLine, fileContentsList, currentFileContentsListIdx);
 			}
 
 			if (insertStatementsMethodCallIsValid)
@@ -89,7 +89,8 @@ internal static class EnumeratorHelpers
 					string iterationVariableType;
 					if (genericTypeName.Length > 0)
 					{
-						iterationVariableType = genericTypeName;
+						// Two type arguments are the key and value of a dictionary enumerator.
+						iterationVariableType = genericTypeName.IndexOf(',') > -1 ? "java.util.Map.Entry<" + genericTypeName + ">" : genericTypeName;
 					}
 					else
 					{
@@ -160,9 +161,9 @@ internal static class EnumeratorHelpers
 				}
 				else
 				{
-					blockStartIndex = BraceHelpers.GetNextLineIndexAfterOpenBrace(fileContentsList, currentFileContentsListIdx + 1, true);
-					blockEndIndex = blockStartIndex;
-					insertStatementsMethodCallIsValid = true;
+					blockStartIndex = BraceHelpers.GetNextLineIndexAfterOpenBrace(fileContentsList, currentFileContentsListIdx, true);
+					blockEndIndex = LambdaHelpers.FindCloseBrace(fileContentsList, currentFileContentsListIdx) - 1;
+					insertStatementsMethodCallIsValid = blockStartIndex > -1 && blockEndIndex >= blockStartIndex && _g422._g427(currentLine, fileContentsList, currentFileContentsListIdx);
 				}
 
 				if (insertStatementsMethodCallIsValid)
@@ -185,18 +186,20 @@ internal static class EnumeratorHelpers
 
 					if (statementRemoved)
 					{
+						// Text after the header's ')' (such as a '{') is kept.
+						string afterHeader = currentLine.Substring(BraceMap.FindCloseBrace(currentLine, currentLine.IndexOf('(')) + 1);
 						currentLine = StringUtils.GetIndentFromBeginningOfLine(currentLine) + "for (" +
 									  initializeHaltAdjustStatements[0].Trim() + "; " +
 									  initializeHaltAdjustStatements[1].Trim() + "; " +
-									  initializeHaltAdjustStatements[2].Trim() + ")";
+									  initializeHaltAdjustStatements[2].Trim() + ")" + afterHeader;
 
 						openParenthesisIdx = currentLine.IndexOf('(');
 						List<string> salsList = StringUtils.SplitOutsideOfQuotes(BraceMap.BraceContents(currentLine, openParenthesisIdx), ';', false);
 						// A for loop with empty initializer and iterator becomes a while loop,
 						// e.g. "for (; e.hasNext(); )" becomes "while (e.hasNext())".
-						if (string.IsNullOrWhiteSpace(salsList[0]) && salsList[2].Length == 0)
+						if (string.IsNullOrWhiteSpace(salsList[0]) && string.IsNullOrWhiteSpace(salsList[2]))
 						{
-							currentLine = StringUtils.GetIndentFromBeginningOfLine(currentLine) + "while (" + salsList[1].Trim() + ")";
+							currentLine = StringUtils.GetIndentFromBeginningOfLine(currentLine) + "while (" + salsList[1].Trim() + ")" + afterHeader;
 						}
 					}
 
@@ -206,7 +209,7 @@ internal static class EnumeratorHelpers
 						string iterationVariableType;
 						if (genericTypeName.Length > 0)
 						{
-							iterationVariableType = genericTypeName;
+							iterationVariableType = genericTypeName.IndexOf(',') > -1 ? "java.util.Map.Entry<" + genericTypeName + ">" : genericTypeName;
 						}
 						else
 						{

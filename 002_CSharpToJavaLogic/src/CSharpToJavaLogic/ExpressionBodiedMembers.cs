@@ -150,8 +150,12 @@ internal static class ExpressionBodiedMembers
 												ref fileContentsListSizeChange, projectSettings, output);
 										}
 
-										mainPassLineOfCode = mainPassLineOfCode + futureLine2.TrimStart();
+										if (futureLine2 != "ignore" && !StringUtils.StartsWithAt(futureLine2, 0, Common.SingleLineCommentToken, true, true))
+										{
+											mainPassLineOfCode = mainPassLineOfCode + futureLine2.TrimStart();
+										}
 										fileContentsList.RemoveAt(fileContentsListIdx3);
+										fileContentsListSizeChange--;
 										if (futureLine2.EndsWith(';'))
 										{
 											break;
@@ -164,6 +168,7 @@ internal static class ExpressionBodiedMembers
 								for (int fileContentsListIdx3 = fileContentsListIdx2; fileContentsListIdx3 >= currentFileContentsListIdx + 1; fileContentsListIdx3--)
 								{
 									fileContentsList.RemoveAt(fileContentsListIdx3);
+									fileContentsListSizeChange--;
 								}
 
 								if (lineComment.Length > 0)
@@ -194,6 +199,10 @@ internal static class ExpressionBodiedMembers
 					}
 					else
 					{
+						if (futureLine.Trim().Length > 0 && futureLine != "ignore" && !StringUtils.StartsWithAt(futureLine, 0, Common.SingleLineCommentToken, true, true))
+						{
+							break;
+						}
 						modifiedLines.Add(futureLine);
 					}
 				}
@@ -219,14 +228,14 @@ internal static class ExpressionBodiedMembers
 			string foundToken = NameHelper.ExtractQualifiedName(mainPassLineOfCode, tokenIdx);
 			if (foundToken.Length == 0)
 			{
-				return false;
+				break;
 			}
 
-			// An unknown token stops restoring and returns false; bodies already taken out are not
-			// written.
+			// An unknown token stops restoring; the bodies already taken out are still written
+			// after the line, which keeps the unknown token.
 			if (!tempMethods.ContainsKey(foundToken))
 			{
-				return false;
+				break;
 			}
 
 			string textAfterToken;
