@@ -122,6 +122,11 @@ internal abstract class _g694
     public bool HasTypeParameters => _g1819.Count > 0 && _g1819.Peek()._g699.Count > 0;
 
     /// <summary>
+    /// The number of type parameters of the current class (0 with no class).
+    /// </summary>
+    public int ClassTypeParameterCount => _g1819.Count > 0 ? _g1819.Peek()._g699.Count : 0;
+
+    /// <summary>
     /// True when the current class is an interface.
     /// </summary>
     public bool IsInterface => _g1819.Count > 0 && _g1819.Peek().ClassKind == TypeKind.InterfaceType;
@@ -527,6 +532,7 @@ internal sealed class _g640
     }
 
     public int _g593 { get; private set; }
+    public int SignaturelessIndex => _g593;
 
     public _g640 _g644 => (_g640)MemberwiseClone();
 

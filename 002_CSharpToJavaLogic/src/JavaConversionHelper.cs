@@ -458,7 +458,7 @@ internal static class JavaConversionHelper
                         insert3 = true;
                         foreach (var enumValue in System.Enum.GetValues(typeof(FunctionalInterfaceKind)))
                         {
-                           string typeInterface = FunctionalInterfaces.GetInterfaceName((FunctionalInterfaceKind)enumValue);
+                           string typeInterface = FunctionalInterfaceNames.GetInterfaceName((FunctionalInterfaceKind)enumValue);
                            // Arguments passed to a functional interface constructor are not
                            // cloned.
                            if (typeInterface.Length > 0 && StringUtility.MatchesBefore(line, argumentListOpenerIndex - 1, typeInterface, false, true))

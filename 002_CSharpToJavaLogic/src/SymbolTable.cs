@@ -914,6 +914,12 @@ internal sealed class SymbolTable : SymbolTableBase
 			return;
 		}
 		bool isIndexer = DeclarationParser.IsIndexer(declaration);
+		// A declared operator is also recorded for the operator pass, so "a + b" on operands of
+		// this class becomes a call of the method the header is converted to.
+		if (!isExternal && TextSearch.IndexOfWord(name, "operator", 0, true) == 0)
+		{
+			ClassOverloadLookup.AddOperator(CurrentScope.Instance.QualifiedClassName, CurrentScope.Instance.ClassTypeParameterCount, declaration);
+		}
 		string className;
 		if (isExternal)
 		{
@@ -982,6 +988,11 @@ internal sealed class SymbolTable : SymbolTableBase
 				int firstLine, lastLine;
 				DeclarationParser.FindAccessors(lines, lineIndex, out hasGetter, out hasSetter, out firstLine, out lastLine);
 			}
+		}
+		// An indexer is also recorded on the current type, for element access on its instances.
+		if (isIndexer && !isExternal && CurrentType != null)
+		{
+			CurrentType.AddIndexer(DeclarationParser.GetReturnType(declaration), hasGetter, hasSetter);
 		}
 		parameterCount = 0;
 		requiredParameterCount = 0;

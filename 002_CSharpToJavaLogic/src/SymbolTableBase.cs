@@ -14,6 +14,7 @@ internal abstract class SymbolTableBase
 {
 	private readonly Dictionary<string, List<TypeSymbol>> _typesByQualifiedName = new Dictionary<string, List<TypeSymbol>>();
 	private readonly Dictionary<string, List<MethodSymbol>> _extensionMethodsByName = new Dictionary<string, List<MethodSymbol>>();
+	private readonly Dictionary<VariableSymbol, FieldUsage> _usageByVariable = new Dictionary<VariableSymbol, FieldUsage>();
 
 	/// <summary>Methods, properties and indexers by qualified class name.</summary>
 	protected Dictionary<string, List<MethodSymbol>> MethodsByClass { get; } = new Dictionary<string, List<MethodSymbol>>();
@@ -58,6 +59,7 @@ internal abstract class SymbolTableBase
 		GlobalVariables.Clear();
 		_typesByQualifiedName.Clear();
 		_extensionMethodsByName.Clear();
+		_usageByVariable.Clear();
 	}
 
 	/// <summary>
@@ -68,6 +70,56 @@ internal abstract class SymbolTableBase
 	{
 		_typesByQualifiedName.TryAdd(qualifiedName, new List<TypeSymbol>());
 		_typesByQualifiedName[qualifiedName].Add(type);
+	}
+
+	/// <summary>
+	/// Records the header of a user type declaration (the pre-pass calls it for every class,
+	/// struct, interface, enum and record header, after the type is pushed on the class
+	/// context): the type is recorded under qualifiedName with its kind, base list and type
+	/// parameters, and the access modifiers of header are kept. Another part of a partial type
+	/// (same qualified name and arity) adds its base types to the recorded type, and gives its
+	/// access modifiers only when no earlier part had any. An interface is also recorded as one
+	/// (SymbolTable.AddInterface). Returns the recorded type.
+	/// </summary>
+	public TypeSymbol AddTypeDeclaration(string header, string qualifiedName, string name, TypeKind kind, string baseTypes, List<string> typeParameters)
+	{
+		int arity = typeParameters != null ? typeParameters.Count : 0;
+		if (kind == TypeKind.InterfaceType && this is SymbolTable table)
+		{
+			table.AddInterface(qualifiedName, name, arity, baseTypes, typeParameters);
+		}
+		TypeSymbol type = FindByQualifiedName(qualifiedName, arity);
+		if (type == null)
+		{
+			type = new TypeSymbol(qualifiedName, name, kind, baseTypes, typeParameters);
+			AddType(qualifiedName, type);
+			TypeDirectory.Register(CurrentScope.Instance.SourceFile, qualifiedName);
+		}
+		else
+		{
+			type.AddBaseTypes(baseTypes);
+		}
+		type.AddAccessModifiers(_g938._g973(header));
+		return type;
+	}
+
+	/// <summary>
+	/// The members recorded for the user type qualifiedName (else name, looked up as LookupType
+	/// does) with that arity; null when the type is not recorded.
+	/// </summary>
+	public IReadOnlyList<_g592> _g120(string name, string qualifiedName, int arity)
+	{
+		TypeSymbol type = LookupType(qualifiedName, arity) ?? LookupType(name, arity);
+		return type?.Members;
+	}
+
+	/// <summary>
+	/// The indexers declared in the user type of that name and arity (none: an empty list); null
+	/// when the type is not recorded.
+	/// </summary>
+	public IReadOnlyList<IndexerInfo> FindIndexers(string name, int arity)
+	{
+		return LookupType(name, arity)?.Indexers;
 	}
 
 	/// <summary>
@@ -357,6 +409,96 @@ internal abstract class SymbolTableBase
 	}
 
 	public VariableSymbol _g1965(string expression) => FindVariable(expression);
+
+	/// <summary>
+	/// The declared type of the variable behind an expression (a name or "this.name": the
+	/// newest local or parameter, else a field of the current or an enclosing class): its type
+	/// name, type arguments and array suffix as declared ("List", "&lt;int&gt;", "[]"). False, with
+	/// all three "", when the expression names no variable or its type is not known.
+	/// </summary>
+	public bool TryGetVariableType(string expression, out string typeName, out string typeArguments, out string arraySuffix)
+	{
+		VariableSymbol variable = FindVariable(expression.Trim());
+		if (variable == null || variable.MemberType == null || variable.MemberType.CSharpType.Length == 0)
+		{
+			typeName = "";
+			typeArguments = "";
+			arraySuffix = "";
+			return false;
+		}
+		typeName = variable.MemberType.CSharpType;
+		typeArguments = variable.MemberType.CSharpGenericArguments;
+		arraySuffix = variable.MemberType.ArraySuffix;
+		return true;
+	}
+
+	/// <summary>
+	/// The field of the current class with that name, or null.
+	/// </summary>
+	private VariableSymbol FindCurrentClassField(string name)
+	{
+		List<VariableSymbol> fields;
+		if (FieldsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out fields))
+		{
+			foreach (VariableSymbol field in fields)
+			{
+				if (field._name == name)
+				{
+					return field;
+				}
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The field of the current class with that name: its access ("public", "internal" or
+	/// "private") and how it has been used so far. False, with "" and None, when the class has no
+	/// such field.
+	/// </summary>
+	public bool TryGetField(string name, out string modifier, out FieldUsage usage)
+	{
+		VariableSymbol field = FindCurrentClassField(name);
+		if (field == null)
+		{
+			modifier = "";
+			usage = FieldUsage.None;
+			return false;
+		}
+		modifier = field.IsPublic ? "public" : field.IsInternal ? "internal" : "private";
+		usage = GetUsage(field);
+		return true;
+	}
+
+	/// <summary>
+	/// Adds usage to what is recorded for the field of the current class with that name; an
+	/// unknown name changes nothing.
+	/// </summary>
+	public void MarkFieldUsage(string name, FieldUsage usage)
+	{
+		VariableSymbol field = FindCurrentClassField(name);
+		if (field != null)
+		{
+			MarkUsage(field, usage);
+		}
+	}
+
+	/// <summary>
+	/// Adds usage to what is recorded for a variable or field.
+	/// </summary>
+	private void MarkUsage(VariableSymbol variable, FieldUsage usage)
+	{
+		_usageByVariable[variable] = GetUsage(variable) | usage;
+	}
+
+	/// <summary>
+	/// How a variable or field has been used so far (None when nothing is recorded).
+	/// </summary>
+	public FieldUsage GetUsage(VariableSymbol variable)
+	{
+		FieldUsage usage;
+		return _usageByVariable.TryGetValue(variable, out usage) ? usage : FieldUsage.None;
+	}
 
 	/// <summary>
 	/// Collects every base type of a user type, walking up through the user base types.

@@ -1,3 +1,7 @@
+// The open block a member declaration belongs to (SymbolTable.AddMethod): the main pass's
+// block-stack entry.
+global using SourceBlock = CSharpToJavaLogic.CodeBlock;
+
 using System.Collections.Generic;
 using System.Text;
 
@@ -53,6 +57,15 @@ internal static partial class FileContext
 }
 
 /// <summary>
+/// The user symbol registry (SymbolTable) as the delegate creation and clone-method conversion
+/// name it: the delegates and the fields of the types being converted.
+/// </summary>
+internal static class CurrentTypeInfo
+{
+	public static SymbolTable Instance => SymbolTable.Instance;
+}
+
+/// <summary>
 /// User enum test as the string helper names it.
 /// </summary>
 internal static class EnumTypes
@@ -85,6 +98,32 @@ internal static class SymbolTableTwins
 
 	/// <summary>A user delegate of that name (no type arguments) exists.</summary>
 	public static bool _g1938(this SymbolTable table, string name) => table.IsDelegate(name, 0);
+
+	/// <summary>
+	/// The functional shape of a user delegate in the slot order of the delegate creation
+	/// (JavaConversionHelper, like _g2489.TryGetDelegate): type parameters, whether invoke
+	/// returns a value, parameter list, invoke signature, argument list.
+	/// </summary>
+	public static bool TryGetDelegate(this SymbolTable table, string name, int arity, out string typeParameters, out bool returnsValue, out string parameterList, out string signature, out string argumentList) => table.TryGetDelegateInfo(name, arity, out typeParameters, out returnsValue, out parameterList, out argumentList, out signature);
+
+	extension(SymbolTable table)
+	{
+		/// <summary>The fields of the current class (null when it has none).</summary>
+		public IReadOnlyList<VariableSymbol> Fields => table.CurrentClassVariables;
+	}
+
+	extension(VariableSymbol variable)
+	{
+		/// <summary>How the variable or field has been used so far (SymbolTable.GetUsage).</summary>
+		public FieldUsage Usage => SymbolTable.Instance.GetUsage(variable);
+	}
+
+	extension(FieldUsage usage)
+	{
+		public bool IsWritten => (usage & FieldUsage.Written) != 0;
+
+		public bool IsWrittenOutside => (usage & FieldUsage.WrittenOutside) != 0;
+	}
 }
 
 /// <summary>
@@ -230,5 +269,17 @@ internal static class VariableScopes
 	public static void ExitScope(int depth, List<VariableSymbol> variables)
 	{
 		variables.RemoveAll(variable => variable.Rank >= depth);
+	}
+}
+
+namespace Options
+{
+	/// <summary>
+	/// Event options under the name the symbol table uses: ConvertEvents is
+	/// CSharpToJavaOptions.ConvertEvents.
+	/// </summary>
+	internal static class Events
+	{
+		public static bool ConvertEvents => CSharpToJavaOptions.ConvertEvents;
 	}
 }

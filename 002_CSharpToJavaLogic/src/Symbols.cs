@@ -124,6 +124,39 @@ internal sealed class ParameterSymbol
 	/// <summary>"ref", "out", "params" or "".</summary>
 	public string Modifier => IsRef ? "ref" : IsOut ? "out" : IsParams ? "params" : "";
 
+	private _g640 _declaredGenericType;
+
+	/// <summary>
+	/// The declared type ("T", "List&lt;T&gt;[]") recorded in the class context, as the generic
+	/// resolver (GenericTypeResolver) reads it to put the type arguments of a call in for its
+	/// type parameters; recorded on first use. A parameter without a type (__arglist) records
+	/// nothing.
+	/// </summary>
+	public _g640 DeclaredGenericType => _declaredGenericType ??= Type == null || Type.Name.Length == 0 ? new _g640() : new _g640(Type.Name, Type.TypeArguments + Type.ArraySuffix);
+	public _g640 GenericParameters => DeclaredGenericType;
+
+	// The parts of the parameter type as the replacement rules read them: "List", "<int>", "[]".
+	public string Prefix => TypeName;
+	public string Body => TypeArguments;
+	public string Suffix => ArraySuffix;
+
+	private _g2785 _expectedType;
+
+	/// <summary>
+	/// The value converter of the parameter type, which adapts an argument to it (a numeric
+	/// literal for a long parameter gets "L"); made on first use and kept until Reset.
+	/// </summary>
+	public _g2785 ExpectedType => _expectedType ??= new _g2785(TypeName, TypeArguments, ArraySuffix);
+	public _g2785 Converter => ExpectedType;
+
+	/// <summary>
+	/// Drops the value converter kept by the parameter, so a copy made with Clone gets its own.
+	/// </summary>
+	public void Reset()
+	{
+		_expectedType = null;
+	}
+
 	public ParameterSymbol Clone => (ParameterSymbol)MemberwiseClone();
 }
 
@@ -190,9 +223,9 @@ internal class DelegateSymbol
 	public string ParameterList { get; }
 	public string _g2694 => ParameterList;
 	public string ArgumentList { get; }
-	public string Copyright_LorriVik_g2696 => ArgumentList;
+	public string _g2695 => ArgumentList;
 	public string Signature { get; }
-	public string _g2695 => Signature;
+	public string Copyright_LorriVik_g2696 => Signature;
 	public int ParameterCount { get; }
 	public int _g367 => ParameterCount;
 	public int RequiredParameterCount { get; }
@@ -368,13 +401,14 @@ internal sealed class ExternalMember
 
 /// <summary>
 /// A user type (class, struct, interface, enum, delegate or record): qualified and simple name,
-/// kind, type parameters and base types, and the members, generic methods and enum constant
-/// values recorded for it.
+/// kind, type parameters and base types, the access modifiers its declarations were written
+/// with, and the members, indexers, generic methods and enum constant values recorded for it.
 /// </summary>
 internal sealed class TypeSymbol
 {
 	private readonly List<string> _baseTypes = new List<string>();
-	private readonly List<TypeMember> _members = new List<TypeMember>();
+	private readonly List<_g592> _members = new List<_g592>();
+	private readonly List<IndexerInfo> _indexers = new List<IndexerInfo>();
 	private readonly List<GenericMethod> _genericMethods = new List<GenericMethod>();
 	private readonly Dictionary<string, string> _enumConstantValues = new Dictionary<string, string>();
 
@@ -393,6 +427,40 @@ internal sealed class TypeSymbol
 	public TypeKind Kind { get; }
 	public IReadOnlyList<TypeParameter> TypeParameters { get; }
 	public int GenericArgCount => TypeParameters.Count;
+
+	/// <summary>
+	/// The access modifiers written on a declaration of the type ("public", "protected
+	/// internal"), "" while none had any. A part of a partial type written without them takes
+	/// these (TypeDeclarationConverter).
+	/// </summary>
+	public string _g2908 { get; private set; } = "";
+
+	/// <summary>The members recorded for the type, in the order they were recorded.</summary>
+	public IReadOnlyList<_g592> Members => _members;
+
+	/// <summary>The indexers declared in the type, in declaration order.</summary>
+	public IReadOnlyList<IndexerInfo> Indexers => _indexers;
+
+	/// <summary>
+	/// Keeps the access modifiers of a declaration of the type, unless an earlier declaration
+	/// (another part of a partial type) already gave some; "" changes nothing.
+	/// </summary>
+	public void AddAccessModifiers(string accessModifiers)
+	{
+		if (_g2908.Length == 0)
+		{
+			_g2908 = accessModifiers.Trim();
+		}
+	}
+
+	/// <summary>
+	/// Records an indexer of the type: its return type as declared ("List&lt;int&gt;[]") and its
+	/// accessors.
+	/// </summary>
+	public void AddIndexer(string returnType, bool hasGetter, bool hasSetter)
+	{
+		_indexers.Add(new IndexerInfo(returnType, hasGetter, hasSetter));
+	}
 
 	/// <summary>A class (not a struct, interface, enum, delegate or record).</summary>
 	public bool IsPlainClass => Kind == TypeKind.ClassType;
@@ -444,19 +512,19 @@ internal sealed class TypeSymbol
 
 	public void AddField(string name, bool isArray, CodeOrigin origin, bool isPrivate)
 	{
-		_members.Add(new TypeMember(name, MemberCategory.Fields, isArray, origin, isPrivate, false, 0, 0, false));
+		_members.Add(new _g592(name, MemberCategory.Fields, isArray, origin, isPrivate, false, 0, 0, false));
 	}
 
 	public void SetMemberTypeOfName(string name, bool isArray, CodeOrigin origin, bool isPrivate) => AddField(name, isArray, origin, isPrivate);
 
 	public void AddProperty(string name, bool isArray, CodeOrigin origin, bool isPrivate)
 	{
-		_members.Add(new TypeMember(name, MemberCategory.Properties, isArray, origin, isPrivate, true, 0, 0, false));
+		_members.Add(new _g592(name, MemberCategory.Properties, isArray, origin, isPrivate, true, 0, 0, false));
 	}
 
 	public void AddMethod(string name, bool returnsValue, int parameterCount, int requiredParameterCount, bool isArray, CodeOrigin origin, bool isPrivate, bool isVirtual)
 	{
-		_members.Add(new TypeMember(name, MemberCategory.Methods, isArray, origin, isPrivate, returnsValue, parameterCount, requiredParameterCount, isVirtual));
+		_members.Add(new _g592(name, MemberCategory.Methods, isArray, origin, isPrivate, returnsValue, parameterCount, requiredParameterCount, isVirtual));
 	}
 
 	public void AddGenericMethod(string name, List<ParameterSymbol> parameters, string typeParameters)
@@ -515,7 +583,25 @@ internal sealed class TypeSymbol
 		return value;
 	}
 
-	private sealed record TypeMember(string Name, MemberCategory Category, bool IsArray, CodeOrigin Origin, bool IsPrivate, bool ReturnsValue, int ParameterCount, int RequiredParameterCount, bool IsVirtual);
-
 	private sealed record GenericMethod(string Name, List<ParameterSymbol> Parameters, string TypeParameters);
+}
+
+/// <summary>
+/// A member recorded for a user type (TypeSymbol.Members): its name and category (field,
+/// property or method), whether its type is an array, where it comes from, and for a method
+/// whether it returns a value, its parameter counts and whether it is virtual.
+/// </summary>
+internal sealed record _g592(string Name, MemberCategory Category, bool IsArray, CodeOrigin Origin, bool IsPrivate, bool ReturnsValue, int ParameterCount, int RequiredParameterCount, bool IsVirtual);
+
+/// <summary>
+/// How a variable or field is used by the statements converted so far: written at all, and
+/// written from outside the scope it was declared in (a lambda or local function writing a
+/// local of its enclosing method). None while no write is recorded.
+/// </summary>
+[System.Flags]
+internal enum FieldUsage
+{
+	None = 0,
+	Written = 1,
+	WrittenOutside = 2
 }

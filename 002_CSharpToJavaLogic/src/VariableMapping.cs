@@ -389,6 +389,11 @@ internal sealed class VariableMapping
     public DeclarationInfo Signature => Declaration;
     public StreamType Copyright_LorriVik_g2761 => StreamKind;
     public bool _g2773(out DelegateSignature signature) => TryGetDelegate(out signature);
+    /// <summary>
+    /// The clone method of a struct (JavaConversionHelper.AppendCloneMethod) clones a field when
+    /// its type is itself copied by value.
+    /// </summary>
+    public bool IsClass => IsValueType;
     public static void _g2782(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
     public static void Apply(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
     void ResolveTypes(bool isFrameworkType, out UserType userType, out LibraryType libraryType, out string dotNetTypeName, out string javaTypeName)
@@ -475,6 +480,11 @@ internal sealed class VariableMapping
             lines.Insert(lineIndex + 1, TextHelper.GetIndentation(line) + "java.io.BufferedReader " + _bufferedReaderName + " = new java.io.BufferedReader(" + variableName + ");");
         }
     }
+    /// <summary>
+    /// The disposal step of a declaration (FieldStatementConversion) is the BufferedReader a file
+    /// reader gets.
+    /// </summary>
+    public void AddCorrespondingDisposeStatement(string line, string variableName, List<string> lines, int lineIndex) => InsertBufferedReader(line, variableName, lines, lineIndex);
     public bool TryGetDelegate(out DelegateSignature signature)
     {
         if (_isDelegate)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 
 namespace CSharpToJavaLogic;
@@ -254,7 +255,7 @@ internal sealed class DefinedTypeDirectives
 						if (fieldOrMethodName.Length == 0) // Local reference.
 							statementStart_Index = statement_Index;
 						else
-							statementStart_Index = StringHelper.FindStatementStart(code, fieldOrMethodName, statement_Index);
+							statementStart_Index = global::StringHelper.FindStatementStart(code, fieldOrMethodName, statement_Index);
 						int endIndex = rcb_index + 1;
 						CallConverter.ConvertCall(ref code, statement, true, ref statementStart_Index, ref endIndex);
 						return;
@@ -279,7 +280,7 @@ internal sealed class DefinedTypeDirectives
 						if (fieldOrMethodName.Length == 0) // Local reference.
 							statementStart_Index = statement_Index;
 						else
-							statementStart_Index = StringHelper.FindStatementStart(code, fieldOrMethodName, statement_Index);
+							statementStart_Index = global::StringHelper.FindStatementStart(code, fieldOrMethodName, statement_Index);
 						int endIndex = rcb_index + 1;
 						CallConverter.ConvertAlternateCall(ref code, statement, true, ref statementStart_Index, ref endIndex);
 						return;
@@ -339,7 +340,7 @@ internal sealed class DefinedTypeDirectives
 					rcbIndex = Brackets.FindClosing(code, LCB) + 1; // Fix rcbIndex to reference the position after the closing parenthesis of the arguments list.
 				}
 
-				code = StringHelper.Replace(code, LCB + 1, oldArgumentsLength, newArguments);
+				code = global::StringHelper.Replace(code, LCB + 1, oldArgumentsLength, newArguments);
 				// rcbIndex moves by the change in length, for example 5 old characters replaced by
 				// 8 new ones moves it by 3.
 				rcbIndex += (newArguments.Length - oldArgumentsLength);
@@ -471,17 +472,17 @@ internal sealed class DefinedTypeDirectives
 			// An explicit ".Invoke" is renamed in place. A bare delegate reference gets the method
 			// appended after the name instead. Predicates use "test" and all other delegates use
 			// "invoke".
-			if (StringHelper.EndsWithOrdinal(name, ".Invoke"))
+			if (global::StringHelper.EndsWithOrdinal(name, ".Invoke"))
 			{
-				int _index = StringHelper.IndexOfFrom(code, ".Invoke", nameIndex);
+				int _index = global::StringHelper.IndexOfFrom(code, ".Invoke", nameIndex);
 
 				if (Extension != null && Extension.IsPredicate)
 				{
-					code = StringHelper.Replace(code, _index, ".Invoke".Length, ".test");
+					code = global::StringHelper.Replace(code, _index, ".Invoke".Length, ".test");
 				}
 				else
 				{
-					code = StringHelper.Replace(code, _index, ".Invoke".Length, ".invoke");
+					code = global::StringHelper.Replace(code, _index, ".Invoke".Length, ".invoke");
 				}
 			}
 			else
@@ -519,7 +520,7 @@ internal sealed class DefinedTypeDirectives
 
 				// The name is swapped for MappedName before the prefix is inserted, and both edits
 				// start at nameIndex.
-				code = StringHelper.Replace(code, nameIndex, name.Length, MappedName);
+				code = global::StringHelper.Replace(code, nameIndex, name.Length, MappedName);
 			}
 
 			if (memberTypeName.Length > 0)

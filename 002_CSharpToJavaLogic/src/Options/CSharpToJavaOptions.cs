@@ -204,6 +204,44 @@ namespace Options
 			}
 		}
 
+		private const string UseMethodReferencesKey = "use_method_references";
+		/// <summary>
+		/// <para>If true, a delegate made from a method group ("new Handler(OnClick)", "h = OnClick")
+		/// becomes a Java method reference ("this::OnClick").</para>
+		/// <para>If false, it becomes a lambda that calls the method.</para>
+		/// <para>Default value is true.</para>
+		/// </summary>
+		public static bool UseMethodReferences
+		{
+			get
+			{
+				return OptionStore.GetBool(UseMethodReferencesKey, true);
+			}
+			set
+			{
+				OptionStore.SetBool(UseMethodReferencesKey, value);
+			}
+		}
+
+		private const string ConvertFrameworkIndexersKey = "convert_framework_indexers";
+		/// <summary>
+		/// <para>If true, an index on a variable of a .NET library type with an indexer ("list[i]",
+		/// "map[key] = v") becomes the Java get/set call.</para>
+		/// <para>If false, only indexers of the converted code's own types are rewritten.</para>
+		/// <para>Default value is true.</para>
+		/// </summary>
+		public static bool ConvertFrameworkIndexers
+		{
+			get
+			{
+				return OptionStore.GetBool(ConvertFrameworkIndexersKey, true);
+			}
+			set
+			{
+				OptionStore.SetBool(ConvertFrameworkIndexersKey, value);
+			}
+		}
+
 		private const string BypassAttributeConversionKey = "bypass_attribute_conversion";
 		/// <summary>
 		/// <para>If true, attributes are not converted.</para>
@@ -219,6 +257,25 @@ namespace Options
 			set
 			{
 				OptionStore.SetBool(BypassAttributeConversionKey, value);
+			}
+		}
+
+		private const string ConvertEventsKey = "convert_events";
+		/// <summary>
+		/// <para>If true, events are converted: a raise becomes a loop over the listeners, "+=" and
+		/// "-=" become addListener and removeListener calls.</para>
+		/// <para>If false, event raises and subscriptions are left as they are.</para>
+		/// <para>Default value is true.</para>
+		/// </summary>
+		public static bool ConvertEvents
+		{
+			get
+			{
+				return OptionStore.GetBool(ConvertEventsKey, true);
+			}
+			set
+			{
+				OptionStore.SetBool(ConvertEventsKey, value);
 			}
 		}
 
