@@ -341,7 +341,7 @@ internal static class FieldStatementConversion
         {
             // new is treated as the hiding modifier only when it is not an object creation: not
             // after '=', not after return, and not inside braces or parentheses.
-            if (indexNew == 0 || StringHelperClass.CharacterAt(line, indexNew - 1) != '=')
+            if (indexNew == 0 || !StringHelperClass.EndsWith(line, indexNew - 1, "=", true, false))
             {
                 if (indexNew <= 0 || !StringHelperClass.EndsWith(line, indexNew - 1, PreferredModifierOrder.ReturnKeyword, true, true))
                 {

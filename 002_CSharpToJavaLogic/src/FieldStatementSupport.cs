@@ -126,51 +126,11 @@ internal static class FieldKeywordsHelperClass
 }
 
 /// <summary>
-/// How a field is used, as the field registry records it.
+/// The type mapping of a variable or field (MemberReference.MemberType) under the names the
+/// declaration conversion and the clone method use.
 /// </summary>
-internal enum FieldUsage
+internal static class VariableSymbolMappingTwins
 {
-    None
-}
-
-/// <summary>
-/// Field usage and the other members the field conversion reads from the symbol table.
-/// </summary>
-internal static class FieldRegistryTwins
-{
-    private static readonly Dictionary<string, FieldUsage> Usages = new Dictionary<string, FieldUsage>();
-
-    private static string UsageKey(string name) => CurrentScope.Instance.QualifiedClassName + "." + name;
-
-    /// <summary>
-    /// True when the current class has a field of that name: modifier is its access ("public",
-    /// "internal" or "private") and usage what was marked for it (None until marked).
-    /// </summary>
-    public static bool TryGetField(this SymbolTable table, string name, out string modifier, out FieldUsage usage)
-    {
-        modifier = "";
-        usage = FieldUsage.None;
-        IReadOnlyList<VariableSymbol> fields = table.CurrentClassVariables;
-        if (fields == null)
-            return false;
-        foreach (VariableSymbol field in fields)
-        {
-            if (field._name == name)
-            {
-                modifier = field.IsPublic ? "public" : field.IsInternal ? "internal" : "private";
-                Usages.TryGetValue(UsageKey(name), out usage);
-                return true;
-            }
-        }
-        return false;
-    }
-
-    /// <summary>Records how the field of that name in the current class is used.</summary>
-    public static void MarkFieldUsage(this SymbolTable table, string name, FieldUsage usage)
-    {
-        Usages[UsageKey(name)] = usage;
-    }
-
     extension(VariableSymbol variable)
     {
         /// <summary>

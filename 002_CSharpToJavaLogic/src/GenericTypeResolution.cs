@@ -30,26 +30,7 @@ internal static class GenericTypeResolution
 		{
 			if (declaration == null || declaration._g593 < 0)
 				return false;
-			string declared = ClassContextTracker.Instance._g712(declaration._g593).Trim();
-			if (declared.Length == 0)
-				return false;
-			Dictionary<string, string> arguments = new Dictionary<string, string>();
-			if (resolveQualifier && qualifier.Trim().Length > 0)
-				AddQualifierArguments(qualifier.Trim(), arguments);
-			if (arguments.Count == 0 && typeArguments.Trim().StartsWith('<'))
-			{
-				List<string> parameters = TypeParametersOf(declared);
-				List<string> values = SplitTypeArguments(typeArguments);
-				for (int i = 0; i < parameters.Count && i < values.Count; i++)
-					arguments[parameters[i]] = values[i];
-			}
-			if (arguments.Count == 0)
-				return false;
-			string resolved = ReplaceIdentifiers(declared, arguments);
-			if (resolved == declared)
-				return false;
-			_g1969._g2010(resolved, out typeName, out genericArguments, out arraySuffix);
-			return true;
+			return Resolve(ClassContextTracker.Instance._g712(declaration._g593), typeArguments, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 		}
 
 		/// <summary>
@@ -105,6 +86,30 @@ internal static class GenericTypeResolution
 			}
 			return result.Append('>').ToString();
 		}
+	}
+
+	private static bool Resolve(string declaredType, string typeArguments, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier)
+	{
+		string declared = declaredType.Trim();
+		if (declared.Length == 0)
+			return false;
+		Dictionary<string, string> arguments = new Dictionary<string, string>();
+		if (resolveQualifier && qualifier.Trim().Length > 0)
+			AddQualifierArguments(qualifier.Trim(), arguments);
+		if (arguments.Count == 0 && typeArguments.Trim().StartsWith('<'))
+		{
+			List<string> parameters = TypeParametersOf(declared);
+			List<string> values = SplitTypeArguments(typeArguments);
+			for (int i = 0; i < parameters.Count && i < values.Count; i++)
+				arguments[parameters[i]] = values[i];
+		}
+		if (arguments.Count == 0)
+			return false;
+		string resolved = ReplaceIdentifiers(declared, arguments);
+		if (resolved == declared)
+			return false;
+		_g1969._g2010(resolved, out typeName, out genericArguments, out arraySuffix);
+		return true;
 	}
 
 	/// <summary>

@@ -211,7 +211,7 @@ namespace Options
 	/// </summary>
 	internal static class Naming
 	{
-		public static string Capitalize(string name) => _g1400.Capitalize(name);
+		public static string Capitalize(string name) => _g1400.GetGetterName(name).Substring("get".Length);
 
 		public static string GetVariableName(string name, string convertedName, bool nameChanged) => JavaNameOf(name, convertedName);
 

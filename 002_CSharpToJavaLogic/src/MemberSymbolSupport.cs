@@ -454,3 +454,71 @@ namespace Options
 		}
 	}
 }
+
+/// <summary>
+/// The member symbols as SymbolTable and the other passes name their members: a method or
+/// property symbol is a DefinedTypeDirectives, a field or variable symbol a MemberReference.
+/// </summary>
+internal static class SymbolRecordTwins
+{
+	extension(DefinedTypeDirectives method)
+	{
+		/// <summary>
+		/// The symbol of a method of a referenced assembly's type (SymbolTable.AddExternalMethod),
+		/// recorded under the current class: its return type, parameter counts and static flag;
+		/// it keeps its name.
+		/// </summary>
+		public static DefinedTypeDirectives FromExternalMethod(ExternalMember member, string className, bool isInherited) => FromExternal(member, className, isInherited, false);
+
+		/// <summary>
+		/// The symbol of a property of a referenced assembly's type: its uses become getter and
+		/// setter calls, as the converted assembly declares them.
+		/// </summary>
+		public static DefinedTypeDirectives FromExternalProperty(ExternalMember member, string className, bool isInherited) => FromExternal(member, className, isInherited, true);
+
+		/// <summary>The type of the member as C# writes it ("List&lt;int&gt;"), "" without one.</summary>
+		public string ReturnType => method.Extension != null ? method.Extension.CSharpType + method.Extension.CSharpGenericArguments : "";
+	}
+
+	extension(MemberReference variable)
+	{
+		/// <summary>
+		/// The symbol of a field of a referenced assembly's type (SymbolTable.AddExternalField):
+		/// public, with its declared type, recorded under the current class.
+		/// </summary>
+		public static MemberReference FromExternalField(ExternalMember member, string className, bool isInherited)
+		{
+			TypeReference type = member.ReturnType;
+			return new MemberReference(member.Name, true, className, CurrentScope.Instance.QualifiedClassName, true, type.Name, type.TypeArguments, type.ArraySuffix, member.Declaration.IsStatic, isInherited, false, false, 0, true, "", NameConflictKind.None, JavaStreamType.None);
+		}
+
+		/// <summary>The Java name the registry gave the variable ("" when it keeps its name).</summary>
+		public string RenamedName => variable.ConvertedName;
+
+		/// <summary>A name registered for a type alias (the registry's special-member flag).</summary>
+		public bool IsTypeAlias => variable.IsSpecialMember;
+
+		/// <summary>The type mapping of the variable's declared type.</summary>
+		public VariableMapping Copyright_LorriVik_g2886 => variable.MemberType;
+		public VariableMapping Declaration => variable.MemberType;
+
+		/// <summary>A field of a class (qualified with this or the class name when used bare).</summary>
+		public bool Copyright_LorriVik_g2921 => variable.QualifyWhenUnqualified;
+	}
+
+	extension(VariableMapping mapping)
+	{
+		/// <summary>A declared type is recorded for the variable.</summary>
+		public bool VariableExists => mapping.CSharpType.Length > 0;
+		public string VariableType => mapping.CSharpType;
+		public string GenericTypeNames => mapping.CSharpGenericArguments;
+	}
+
+	private static DefinedTypeDirectives FromExternal(ExternalMember member, string className, bool isInherited, bool isProperty)
+	{
+		MemberDeclaration declaration = member.Declaration;
+		TypeReference type = member.ReturnType;
+		return new DefinedTypeDirectives(member.Name, className, CurrentScope.Instance.QualifiedClassName, type.Name, type.TypeArguments, type.ArraySuffix, false, declaration.IsStatic, false, isProperty, declaration.ReturnsValue, false,
+			isProperty, isProperty, declaration.ParameterCount, declaration.RequiredParameterCount, null, declaration.HasParamsArray, "", NameConflictKind.None, true, isInherited, false, true, false, declaration.IsFinal);
+	}
+}

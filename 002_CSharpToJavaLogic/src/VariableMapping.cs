@@ -384,6 +384,7 @@ internal sealed class VariableMapping
     public string _g2765 => CSharpGenericArguments;
     public string ReturnType => CSharpGenericArguments;
     public string _g375 => ArraySuffix;
+    public string _g354 => JavaType;
     public string AccessThenMethodness => ArraySuffix;
     public DeclarationInfo _g2762 => Declaration;
     public DeclarationInfo Signature => Declaration;

@@ -323,3 +323,127 @@ internal sealed class FileConversionState
         IndentLevel = 0;
     }
 }
+
+/// <summary>
+/// The member rules a replacement set holds for one type (the rules ReplacementSetManager
+/// applies to a qualifier whose type it resolves), bound to that type.
+/// </summary>
+internal sealed class MemberMapping
+{
+    private readonly _g2502 _set;
+    private readonly _g374 _type;
+
+    public MemberMapping(_g2502 set, _g374 type)
+    {
+        _set = set;
+        _type = type;
+    }
+
+    /// <summary>
+    /// Converts the use of memberName at memberStart on qualifier with the rules of this type:
+    /// a method with a replacement, a property, a field (when no call follows), or else the
+    /// argument list of a call. True when a rule converted it.
+    /// </summary>
+    public bool TryConvert(ref string line, string qualifier, string memberName, int memberStart, bool isCall, bool isStatement, List<string> lines, ref int lineIndex, System.Text.StringBuilder output, ConversionContext context)
+    {
+        int position = memberStart;
+        if (_set._g2514(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
+            return true;
+        position = memberStart;
+        if (_set._g2515(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
+            return true;
+        position = memberStart;
+        if (!isCall && _set.Copyright_LorriVik_g2516(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
+            return true;
+        int level = context != null ? context._g2612.Count : 0;
+        return isCall && _set._g2513(ref line, _type, output, lines, ref lineIndex, isStatement, qualifier, memberName, memberStart, level, context, false);
+    }
+}
+
+/// <summary>
+/// The member rules of a type held by the replacement sets of the referenced assemblies (the
+/// libraries the converted code uses, read as ReplacementSetManager reads them, _g88). The .NET
+/// core library is left out: its types have the type-specific conversions of VariableMapping.
+/// </summary>
+internal static class MemberMappings
+{
+    private sealed class RuleSets : _g88
+    {
+        public IReadOnlyList<_g2502> Referenced => _g89._g230;
+    }
+
+    private static readonly RuleSets Sets = new RuleSets();
+
+    /// <summary>
+    /// The rules for typeName, or else for its base type (a user type deriving from a library
+    /// type); null when no set knows either type.
+    /// </summary>
+    public static IReadOnlyList<MemberMapping> Find(string typeName, string genericArguments, TypeReference baseType)
+    {
+        List<MemberMapping> mappings = FindFor(typeName);
+        if (mappings == null && baseType != null)
+            mappings = FindFor(baseType.Name);
+        return mappings;
+    }
+
+    private static List<MemberMapping> FindFor(string typeName)
+    {
+        if (string.IsNullOrEmpty(typeName))
+            return null;
+        string strippedName = _g1969._g2017(typeName);
+        List<MemberMapping> mappings = null;
+        foreach (_g2502 set in Sets.Referenced)
+        {
+            if (set._g2492(typeName, strippedName))
+            {
+                mappings ??= new List<MemberMapping>();
+                mappings.Add(new MemberMapping(set, new _g374(typeName)));
+            }
+        }
+        return mappings;
+    }
+}
+
+/// <summary>
+/// Applies member rules to the member access that follows a variable.
+/// </summary>
+internal static class MemberConversions
+{
+    /// <summary>
+    /// The expression at [start, end) of line followed by ".Member": the first rule of mappings
+    /// that converts that use wins (applied). A member followed by ++ or -- is left to the
+    /// type's own operator when convertIncrement or convertDecrement is false. start and end keep
+    /// pointing at the expression. False when nothing was converted.
+    /// </summary>
+    public static bool TryConvert(ref string line, IReadOnlyList<MemberMapping> mappings, string expression, ref int start, ref int end, List<string> lines, ref int lineIndex, System.Text.StringBuilder output, bool convertIncrement, bool convertDecrement, out MemberMapping applied, ConversionContext context)
+    {
+        applied = null;
+        int dot = end;
+        while (dot < line.Length && char.IsWhiteSpace(line[dot]))
+            dot++;
+        if (dot >= line.Length || line[dot] != '.')
+            return false;
+        int memberStart = dot + 1;
+        while (memberStart < line.Length && char.IsWhiteSpace(line[memberStart]))
+            memberStart++;
+        string memberName = _g1387._g1397(line, memberStart);
+        if (memberName.Length == 0)
+            return false;
+        int memberEnd = memberStart + memberName.Length;
+        if ((!convertIncrement && _g2208._g2224(line, memberEnd, "++", true, false)) || (!convertDecrement && _g2208._g2224(line, memberEnd, "--", true, false)))
+            return false;
+        bool isCall = _g2208._g2263(line, memberEnd) == '(';
+        bool isStatement = line.Substring(0, start).Trim().Length == 0;
+        foreach (MemberMapping mapping in mappings)
+        {
+            if (AppCore._g32)
+                return false;
+            if (mapping.TryConvert(ref line, expression, memberName, memberStart, isCall, isStatement, lines, ref lineIndex, output, context))
+            {
+                applied = mapping;
+                return true;
+            }
+        }
+        return false;
+    }
+}

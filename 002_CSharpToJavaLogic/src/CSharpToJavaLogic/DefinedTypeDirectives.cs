@@ -37,7 +37,7 @@ internal sealed class DefinedTypeDirectives
 	public string PreviousDirectiveLine { get; private set; } = "";
 
 	public DefinedTypeDirectives(string name, string targetName, string directiveLine, string signatureName, string returnTypeName, string accessThenMethodnessName, bool ignored, bool appliesGlobally, bool appliesToNestedTypes, bool isTypeLevel, bool isMethod, bool isStaticClass,
-	  bool autoConvertSetter, bool autoConvertGetter, int parameterCount, int optionalParameterCount, IReadOnlyList<ParameterInfo>? parameters, bool isExplicit, string mappedName, MappingKind mapping, bool isActive, bool isInherited, bool isOverridden, bool noPrefix, bool qualifyExtension, bool isFinal)
+	  bool autoConvertGetter, bool autoConvertSetter, int parameterCount, int optionalParameterCount, IReadOnlyList<ParameterInfo>? parameters, bool isExplicit, string mappedName, MappingKind mapping, bool isActive, bool isInherited, bool isOverridden, bool noPrefix, bool qualifyExtension, bool isFinal)
 	{
 		Parameters = parameters;
 		Info = new DefinedTypeInfo(name, isMethod, false, isTypeLevel, parameterCount, optionalParameterCount, isExplicit, isStaticClass, isFinal);
@@ -101,6 +101,15 @@ internal sealed class DefinedTypeDirectives
 	}
 
 	/// <summary>
+	/// The instance form of an extension method is a member of the type it extends (SymbolTable):
+	/// that type, with its type arguments and array suffix, becomes the target.
+	/// </summary>
+	public void SetExtendedType(string typeName, string arraySuffix, string typeArguments)
+	{
+		TargetName = typeName + typeArguments + arraySuffix;
+	}
+
+	/// <summary>
 	/// Builds a copy of a template that points at another target and directive line. The source
 	/// line is added to the copied list, never to the template's list.
 	/// </summary>
@@ -121,7 +130,7 @@ internal sealed class DefinedTypeDirectives
 		if (globalAlias)
 			qualifyExtension = false;
 		return new DefinedTypeDirectives(definition.Name, targetName, ConversionSession.Instance.CurrentLine, signatureName, returnTypeName, accessThenMethodnessName, false, false, definition.AppliesToNestedTypes, true, false, definition.IsStaticClass,
-		   definition.AutoConvertSetter, definition.AutoConvertGetter, 0, 0, null, false, "", MappingKind.None, true, false, false, true, qualifyExtension, false) { SourceLines = { definition.DirectiveLine } };
+		   definition.AutoConvertGetter, definition.AutoConvertSetter, 0, 0, null, false, "", MappingKind.None, true, false, false, true, qualifyExtension, false) { SourceLines = { definition.DirectiveLine } };
 	}
 
 	public static DefinedTypeDirectives CreateForMember(TypeDefinition definition, string targetName, bool qualifyExtension)

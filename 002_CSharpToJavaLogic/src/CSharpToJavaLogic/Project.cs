@@ -1,0 +1,1592 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace CSharpToJavaLogic;
+
+/// <summary>
+/// The settings and state of one main-pass conversion, and its per-line dispatcher. ProcessLine
+/// recognises each line (namespace, using directive, type header, member header, field, event,
+/// delegate, enum member, block brace, statement, comment, preprocessor line) and hands it to the
+/// converters written for it, then appends the converted line to the output. Nested conversions
+/// (lambda bodies) run on SharedSettings, which shares the imports and name mappings of this
+/// project but has its own line state; a Stack of clones follows #if branches.
+/// </summary>
+internal sealed class Project
+{
+	/// <summary>
+	/// The project whose ProcessLine is running; a nested conversion started from a line (a
+	/// lambda body) runs on its SharedSettings.
+	/// </summary>
+	internal static Project Current { get; private set; }
+
+	private Project _sharedSettings;
+	private ConversionContext _context = new ConversionContext();
+	private EnumConverter _enumConverter = new EnumConverter();
+	private RefOutParameterNames _refOutNames = new RefOutParameterNames();
+	private Stack<string> _namespaces = new Stack<string>();
+
+	// The kind and header of the block the next "{" line opens, and a constructor initializer
+	// ("base(x)") written as the first statement of the constructor body.
+	private BlockKind _pendingBlockKind = BlockKind.UnknownBlock;
+	private string _pendingBlockHeader = "";
+	private string _pendingConstructorCall = "";
+
+	// Attribute sections ("[Obsolete]") waiting for the declaration they belong to.
+	private string _pendingAttributes = "";
+
+	// The member whose body is converted (for the symbol conversions) and whether it is static.
+	private bool _inStaticMember;
+
+	private bool _inBlockComment;
+	private bool _documentationWaitsForMethod;
+	private bool _topLevelStatementReported;
+	private bool _packageClosed;
+	private int _skippedBlockDepth;
+
+	public Project()
+	{
+		Initialize(false);
+	}
+
+	/// <summary>
+	/// The imports the converted lines need (java.util, java.io, ...), shared with nested
+	/// conversions.
+	/// </summary>
+	public NamespaceImportList ImportTracker { get; private set; } = new NamespaceImportList();
+
+	/// <summary>
+	/// The namespaces of the file, outermost first; popped and joined with '.' they give the
+	/// Java package.
+	/// </summary>
+	public Stack<string> PackageNames { get; private set; } = new Stack<string>();
+
+	/// <summary>
+	/// Documentation-comment lines (with their markers) waiting for the declaration they
+	/// document; written just before it.
+	/// </summary>
+	public List<string> DocumentationComments { get; private set; } = new List<string>();
+
+	/// <summary>
+	/// The user's type renames (source name to Java name).
+	/// </summary>
+	public IReadOnlyDictionary<string, string> TypeNameMappings => _g1400.TypeRenames;
+
+	/// <summary>
+	/// The user's member renames (source name to Java name).
+	/// </summary>
+	public IReadOnlyDictionary<string, string> MemberNameMappings => _g1400.MemberRenames;
+
+	/// <summary>
+	/// The fields made of the [assembly: ...] attributes of an AssemblyInfo file, written as the
+	/// AssemblyInfo class after the main pass (cleared per file).
+	/// </summary>
+	public static List<string> AssemblyInfoFields { get; } = new List<string>();
+
+	/// <summary>
+	/// The "using static" directives of the file, given to each class context.
+	/// </summary>
+	public HashSet<Copyright_LorriVik_g376> StaticUsings { get; private set; } = new HashSet<Copyright_LorriVik_g376>();
+
+	/// <summary>
+	/// True when the text is a snippet: code outside a type is converted as members or
+	/// statements.
+	/// </summary>
+	public bool TreatAsSnippet { get; private set; }
+
+	/// <summary>
+	/// The project nested conversions run on: it shares the imports, usings and name mappings of
+	/// this project and has its own line state (Initialize resets it for each nested text).
+	/// </summary>
+	public Project SharedSettings
+	{
+		get
+		{
+			if (_sharedSettings == null)
+			{
+				_sharedSettings = new Project();
+				_sharedSettings.ImportTracker = ImportTracker;
+				_sharedSettings.StaticUsings = StaticUsings;
+			}
+			return _sharedSettings;
+		}
+	}
+
+	/// <summary>
+	/// Resets the line state for a new text; treatAsSnippet allows code outside any type.
+	/// </summary>
+	public void Initialize(bool treatAsSnippet)
+	{
+		TreatAsSnippet = treatAsSnippet;
+		_context = new ConversionContext();
+		_enumConverter = new EnumConverter();
+		_refOutNames = new RefOutParameterNames();
+		_namespaces = new Stack<string>();
+		_pendingBlockKind = BlockKind.UnknownBlock;
+		_pendingBlockHeader = "";
+		_pendingConstructorCall = "";
+		_pendingAttributes = "";
+		_inStaticMember = false;
+		_inBlockComment = false;
+		_documentationWaitsForMethod = false;
+		_topLevelStatementReported = false;
+		_packageClosed = false;
+		_skippedBlockDepth = 0;
+		DocumentationComments.Clear();
+	}
+
+	/// <summary>
+	/// A copy of the line state, taken at "#if" so that each branch starts from the same state.
+	/// The imports, package names, pending documentation and shared settings stay shared.
+	/// </summary>
+	public Project Clone
+	{
+		get
+		{
+			Project clone = (Project)MemberwiseClone();
+			clone._context = CopyContext(_context);
+			clone._enumConverter = _enumConverter.Clone;
+			clone._namespaces = new Stack<string>(new Stack<string>(_namespaces));
+			return clone;
+		}
+	}
+
+	private static ConversionContext CopyContext(ConversionContext context)
+	{
+		ConversionContext copy = new ConversionContext();
+		CodeBlock[] blocks = context.LevelStarts.ToArray();
+		for (int i = blocks.Length - 1; i >= 0; i--)
+		{
+			copy.LevelStarts.Push(blocks[i].Clone);
+		}
+		foreach (KeyValuePair<string, int> count in context.RefTempNameCounts)
+		{
+			copy.RefTempNameCounts.Add(count.Key, count.Value);
+		}
+		foreach (KeyValuePair<string, int> count in context.OutTempNameCounts)
+		{
+			copy.OutTempNameCounts.Add(count.Key, count.Value);
+		}
+		return copy;
+	}
+
+	/// <summary>
+	/// The kinds of the blocks open at the current line, innermost first.
+	/// </summary>
+	internal int BlockDepth => _context.LevelStarts.Count;
+
+	internal bool IsInsideEnum => _context.LevelStarts.Count > 0 && _context.LevelStarts.Peek().Kind == BlockKind.EnumBlock;
+
+	/// <summary>
+	/// Converts the line at idx and appends the result to output. The line list may grow or
+	/// shrink (accessors inserted, lambda bodies taken out) and idx may move past lines this call
+	/// consumed.
+	/// </summary>
+	public void ProcessLine(ref string line, List<string> lines, ref int idx, StringBuilder output, bool removeHelperClasses, bool usePackage, ref bool lambdaNeedsBraces, ref bool waitMethodBlockEnd, string topLevelClass)
+	{
+		Project previous = Current;
+		Current = this;
+		try
+		{
+			_g387._g389 = line;
+			StringUtils.Indent = _g2208._g2219(line);
+			ProcessLineCore(ref line, lines, ref idx, output, usePackage && !removeHelperClasses, ref waitMethodBlockEnd);
+		}
+		finally
+		{
+			Current = previous;
+		}
+	}
+
+	private void ProcessLineCore(ref string line, List<string> lines, ref int idx, StringBuilder output, bool usePackage, ref bool waitMethodBlockEnd)
+	{
+		string indent = _g2208._g2219(line);
+		string trimmed = line.Trim();
+
+		if (_inBlockComment)
+		{
+			bool open = true;
+			CodeText.Mask(line, ref open, out _);
+			_inBlockComment = open;
+			WriteComment(output, line);
+			return;
+		}
+		if (trimmed.Length == 0)
+		{
+			output.Append("\r\n");
+			return;
+		}
+		if (trimmed[0] == '#')
+		{
+			ConvertPreprocessorLine(trimmed, indent, output);
+			return;
+		}
+		if (trimmed.StartsWith(_g331._g333, StringComparison.Ordinal))
+		{
+			if (DocumentationComments.Count > 0 || trimmed.StartsWith(_g331._g333 + JavaConversionRules.DocCommentStartTag, StringComparison.Ordinal))
+			{
+				DocumentationComments.Add(line);
+			}
+			else
+			{
+				WriteComment(output, line);
+			}
+			return;
+		}
+		if (trimmed.StartsWith("/*", StringComparison.Ordinal))
+		{
+			bool open = false;
+			CodeText.Mask(line, ref open, out _);
+			_inBlockComment = open;
+			WriteComment(output, line);
+			return;
+		}
+		if (waitMethodBlockEnd)
+		{
+			SkipBlockLine(line, output, ref waitMethodBlockEnd);
+			return;
+		}
+
+		string code = CodeText.SplitComment(line, out string comment);
+		bool codeOpensComment = false;
+		string masked = CodeText.Mask(code, ref codeOpensComment, out _);
+		_inBlockComment = codeOpensComment;
+		string trimmedCode = code.Trim();
+
+		if (IsInsideEnum)
+		{
+			ConvertEnumLine(code, masked, comment, lines, idx, output);
+			return;
+		}
+		if (trimmedCode == "{")
+		{
+			OpenBlock(indent, comment, lines, idx, output);
+			return;
+		}
+		if (trimmedCode.StartsWith('}'))
+		{
+			CloseBlock(code, comment, lines, ref idx, output);
+			return;
+		}
+
+		// Attribute sections wait for the declaration they belong to.
+		if (masked.TrimStart().StartsWith('['))
+		{
+			if (TakeAttributeSections(ref code, indent, comment, output))
+			{
+				return;
+			}
+			masked = CodeText.Mask(code);
+			trimmedCode = code.Trim();
+		}
+
+		LineKind kind = Classify(masked, lines, idx);
+		switch (kind)
+		{
+			case LineKind.NamespaceStatement:
+				ConvertNamespace(trimmedCode, indent, comment, usePackage, output);
+				break;
+			case LineKind.UsingDirective:
+				ConvertUsingDirective(code, comment, output);
+				break;
+			case LineKind.ClassHeader:
+			case LineKind.StructureHeader:
+			case LineKind.InterfaceHeader:
+			case LineKind.RecordHeader:
+				ConvertTypeHeader(kind, code, indent, comment, output);
+				break;
+			case LineKind.EnumHeader:
+				ConvertEnumHeader(code, indent, comment, output);
+				break;
+			case LineKind.DelegateDeclaration:
+				ConvertDelegate(code, masked, indent, comment, lines, idx, output);
+				break;
+			case LineKind.EventDeclaration:
+				ConvertEvent(code, masked, indent, comment, output);
+				break;
+			case LineKind.CustomEventHeader:
+				StartSkippedBlock(_g382.EventCannotBeConvertedToJava, line, output, ref waitMethodBlockEnd);
+				break;
+			case LineKind.ExtensionBlock:
+				StartSkippedBlock(_g382.ExtensionBlock, line, output, ref waitMethodBlockEnd);
+				break;
+			case LineKind.StandardMethodHeader:
+			case LineKind.ConstructorMethodHeader:
+			case LineKind.PartialConstructorDefinition:
+			case LineKind.OperatorMethodHeader:
+			case LineKind.PropertyMethodHeader:
+			case LineKind.APIDeclaration:
+				ConvertMemberHeader(kind, code, masked, indent, comment, lines, ref idx, output, ref waitMethodBlockEnd);
+				break;
+			case LineKind.FieldDeclaration:
+				ConvertField(code, indent, comment, lines, ref idx, output);
+				break;
+			default:
+				ConvertStatement(code, masked, indent, comment, lines, ref idx, output);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The kind of a code line at the current block level: declarations at namespace and type
+	/// level, statements inside member bodies (and at namespace level of a file, as top-level
+	/// statements, unless they declare something).
+	/// </summary>
+	private LineKind Classify(string masked, List<string> lines, int idx)
+	{
+		BlockKind top = _context.LevelStarts.Count > 0 ? _context.LevelStarts.Peek().Kind : BlockKind.NamespaceBlock;
+		bool typeLevel = top == BlockKind.ClassBlock || top == BlockKind.StructBlock || top == BlockKind.InterfaceBlock;
+		bool namespaceLevel = top == BlockKind.NamespaceBlock;
+		if (!typeLevel && !namespaceLevel)
+		{
+			return LineKind.MethodLogic;
+		}
+		LineKind kind = LineClassifier.Classify(masked, ClassContextTracker.Instance.GetClassName());
+		if (namespaceLevel && LineClassifier.IsMemberKind(kind))
+		{
+			// Outside a type only a snippet holds members, and only when written as a
+			// declaration (with a modifier, or as a method header followed by its body).
+			if (!TreatAsSnippet || !LineClassifier.LooksLikeMemberDeclaration(masked, kind, lines, idx))
+			{
+				return LineKind.MethodLogic;
+			}
+		}
+		return kind;
+	}
+
+	private BlockKind TopKind => _context.LevelStarts.Count > 0 ? _context.LevelStarts.Peek().Kind : BlockKind.UnknownBlock;
+
+	#region writing
+
+	/// <summary>
+	/// Appends a converted line: the pending documentation comment first (unless it waits for an
+	/// accessor), then the comments of the issues recorded for the line, then the line.
+	/// </summary>
+	private void Write(StringBuilder output, string text)
+	{
+		if (!_documentationWaitsForMethod)
+		{
+			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		}
+		_g1661._g1676(output);
+		output.Append("\r\n" + text);
+	}
+
+	private void WriteComment(StringBuilder output, string line)
+	{
+		if (DocumentationComments.Count > 0)
+		{
+			DocumentationComments.Add(line);
+			return;
+		}
+		output.Append("\r\n" + line);
+	}
+
+	private static string WithComment(string code, string comment)
+	{
+		return comment.Length > 0 ? code + " " + _g331._g333 + comment : code;
+	}
+
+	/// <summary>
+	/// A line of a block that has no Java equivalent (custom event accessors, extension blocks):
+	/// written as a comment until the block closes.
+	/// </summary>
+	private void StartSkippedBlock(ConversionIssue issue, string line, StringBuilder output, ref bool waitMethodBlockEnd)
+	{
+		_g1661._g1683(issue);
+		_skippedBlockDepth = 0;
+		waitMethodBlockEnd = true;
+		Write(output, _g331.CommentOut(line));
+	}
+
+	private void SkipBlockLine(string line, StringBuilder output, ref bool waitMethodBlockEnd)
+	{
+		string masked = CodeText.Mask(line);
+		int opened = CodeText.Depth(masked, '{', '}');
+		bool hadOpened = _skippedBlockDepth > 0 || masked.IndexOf('{') > -1;
+		_skippedBlockDepth += opened;
+		output.Append("\r\n" + _g331.CommentOut(line));
+		if (hadOpened && _skippedBlockDepth <= 0)
+		{
+			_skippedBlockDepth = 0;
+			waitMethodBlockEnd = false;
+		}
+	}
+
+	#endregion
+
+	#region preprocessor lines and attributes
+
+	/// <summary>
+	/// A preprocessor line: #region and #endregion become folding comments or go (option
+	/// RegionConversion); the conditional directives stay as they are with a note, since Java has
+	/// no preprocessor; other directives (#pragma, #nullable, #warning, ...) are commented out.
+	/// </summary>
+	private void ConvertPreprocessorLine(string directive, string indent, StringBuilder output)
+	{
+		string text = directive;
+		bool isRegion = text.StartsWith("#region", StringComparison.Ordinal);
+		if (isRegion || text.StartsWith("#endregion", StringComparison.Ordinal))
+		{
+			if (Options.CSharpToJavaOptions.RegionConversion == RegionConversionOption.CommentRegion)
+			{
+				string rest = isRegion ? text.Substring("#region".Length) : text.Substring("#endregion".Length);
+				WriteComment(output, indent + _g331._g333 + (isRegion ? "region" : "endregion") + rest.TrimEnd());
+			}
+			return;
+		}
+		Functions.ConvertUndefine(ref text);
+		if (JavaConversionRules.IsPreprocessorDirective(text))
+		{
+			_g1661._g1683(_g382.NoPreprocessor);
+			Write(output, indent + text);
+		}
+		else
+		{
+			WriteComment(output, indent + _g331.CommentOut(text));
+		}
+	}
+
+	/// <summary>
+	/// Takes the attribute sections at the start of code into the pending attributes; an
+	/// [assembly: ...] attribute of an AssemblyInfo file becomes a field of the AssemblyInfo
+	/// class. True when nothing else is left on the line.
+	/// </summary>
+	private bool TakeAttributeSections(ref string code, string indent, string comment, StringBuilder output)
+	{
+		string trimmed = code.TrimStart();
+		if (trimmed.StartsWith("[assembly:", StringComparison.Ordinal) || trimmed.StartsWith("[module:", StringComparison.Ordinal))
+		{
+			if (!JavaConversionHelper.ConvertAssemblyAttribute(code, _g387.Copyright_LorriVik_g391 ?? "", AssemblyInfoFields))
+			{
+				_g1661._g1683(_g382.Attributes);
+				Write(output, indent + _g331.CommentOut(WithComment(trimmed, comment)));
+			}
+			return true;
+		}
+		string rest = code;
+		Functions.ConvertAttributes(ref rest, out AttributeSet attributes, out string sections);
+		_pendingAttributes += sections;
+		code = indent + rest.TrimStart();
+		if (rest.Trim().Length == 0)
+		{
+			if (comment.Length > 0)
+			{
+				WriteComment(output, indent + _g331._g333 + comment);
+			}
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The attributes waiting for the declaration on this line, read again as one set; none are
+	/// waiting afterwards.
+	/// </summary>
+	private AttributeFlags TakeAttributes(out string unconverted)
+	{
+		string sections = _pendingAttributes;
+		_pendingAttributes = "";
+		if (sections.Length == 0)
+		{
+			unconverted = "";
+			return new AttributeFlags();
+		}
+		Functions.ConvertAttributes(ref sections, out AttributeSet attributes, out _);
+		unconverted = attributes.UnconvertedAttributes;
+		return attributes;
+	}
+
+	/// <summary>
+	/// The Java annotations of a declaration's attributes: @Deprecated for Obsolete, @WebService
+	/// and @WebMethod; attributes without a Java form are written as a comment with a note.
+	/// </summary>
+	private void WriteAnnotations(AttributeFlags attributes, string unconverted, string indent, StringBuilder output)
+	{
+		if (attributes.IsObsolete)
+		{
+			Write(output, indent + "@Deprecated");
+		}
+		if (attributes.IsWebService)
+		{
+			Write(output, indent + "@WebService");
+		}
+		if (attributes.IsWebMethod)
+		{
+			Write(output, indent + "@WebMethod");
+		}
+		if (unconverted.Length > 0)
+		{
+			_g1661._g1683(_g382.Attributes);
+			Write(output, indent + _g331.CommentOut(unconverted));
+		}
+	}
+
+	#endregion
+
+	#region blocks
+
+	/// <summary>
+	/// A "{" line opens the block announced by the header before it. Namespace braces have no
+	/// Java counterpart and are not written.
+	/// </summary>
+	private void OpenBlock(string indent, string comment, List<string> lines, int idx, StringBuilder output)
+	{
+		BlockKind kind = _pendingBlockKind;
+		_context.LevelStarts.Push(new CodeBlock(kind, _pendingBlockHeader));
+		_pendingBlockKind = BlockKind.UnknownBlock;
+		_pendingBlockHeader = "";
+		if (kind != BlockKind.NamespaceBlock)
+		{
+			Write(output, WithComment(indent + "{", comment));
+		}
+		else if (comment.Length > 0)
+		{
+			WriteComment(output, indent + _g331._g333 + comment);
+		}
+		if (_pendingConstructorCall.Length > 0)
+		{
+			// The constructor initializer becomes the first statement of the body and is
+			// converted with it.
+			lines.Insert(idx + 1, indent + Formatting.Indent + _pendingConstructorCall + ";");
+			_pendingConstructorCall = "";
+		}
+	}
+
+	/// <summary>
+	/// A line starting with "}" closes the innermost block: an enum gets its Java tail, a type
+	/// leaves the class context, a member body forgets its locals; the locals of the block go out
+	/// of scope. Text after the brace ("} while (x);") is converted as a statement.
+	/// </summary>
+	private void CloseBlock(string code, string comment, List<string> lines, ref int idx, StringBuilder output)
+	{
+		string indent = _g2208._g2219(code);
+		string rest = code.Trim().Substring(1).Trim();
+		if (rest.Length > 0 && rest != ";" && !rest.StartsWith(')') && !rest.StartsWith(';') && !rest.StartsWith(','))
+		{
+			ConvertExpressions(ref rest, lines, ref idx, output, false);
+			code = indent + "} " + rest;
+		}
+		if (_context.LevelStarts.Count == 0)
+		{
+			Write(output, WithComment(code, comment));
+			return;
+		}
+		int depth = _context.LevelStarts.Count;
+		CodeBlock block = _context.LevelStarts.Pop();
+		switch (block.Kind)
+		{
+			case BlockKind.ClassBlock:
+			case BlockKind.StructBlock:
+			case BlockKind.InterfaceBlock:
+				ClassContextTracker.Instance.PopClass();
+				ClassNode.Leave();
+				break;
+			case BlockKind.NamespaceBlock:
+				if (_namespaces.Count > 0)
+				{
+					_namespaces.Pop();
+				}
+				if (_namespaces.Count == 0 && PackageNames.Count > 0)
+				{
+					_packageClosed = true;
+				}
+				break;
+			case BlockKind.MethodBlock:
+			case BlockKind.ConstructorBlock:
+			case BlockKind.OperatorBlock:
+			case BlockKind.PropertyBlock:
+				// Parameters are registered at depth 0, so a member body forgets every local.
+				SymbolTable.Instance.ExitScope(0);
+				_inStaticMember = false;
+				break;
+		}
+		SymbolTable.Instance.ExitScope(depth);
+		SymbolTable.Instance.RemoveOutOfScopeGlobals();
+		if (block.Kind != BlockKind.NamespaceBlock)
+		{
+			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+			_g1661._g1676(output);
+		}
+		block.AppendClosing(code, output, ref comment);
+	}
+
+	private static BlockKind ControlBlockKind(string keyword, string masked)
+	{
+		switch (keyword)
+		{
+			case "if": return BlockKind.IfBlock;
+			case "else": return StartsWithWord(masked.Trim().Substring(4).TrimStart(), "if") ? BlockKind.ElseIfBlock : BlockKind.ElseBlock;
+			case "for": return BlockKind.ForBlock;
+			case "foreach": return BlockKind.ForEachBlock;
+			case "while": return BlockKind.WhileBlock;
+			case "do": return BlockKind.DoWhileBlock;
+			case "switch": return BlockKind.SwitchBlock;
+			case "try": return BlockKind.TryBlock;
+			case "catch": return BlockKind.CatchBlock;
+			case "finally": return BlockKind.FinallyBlock;
+			case "using": return BlockKind.UsingBlock;
+			case "lock": return BlockKind.LockBlock;
+			case "fixed": return BlockKind.FixedBlock;
+			case "checked": return BlockKind.CheckedBlock;
+			case "unchecked": return BlockKind.UncheckedBlock;
+			default: return BlockKind.UnknownBlock;
+		}
+	}
+
+	#endregion
+
+	#region declarations
+
+	/// <summary>
+	/// "namespace A.B" (or "namespace A.B;") gives the package; a second namespace after the
+	/// first has closed cannot share the file in Java and is only noted.
+	/// </summary>
+	private void ConvertNamespace(string code, string indent, string comment, bool usePackage, StringBuilder output)
+	{
+		bool fileScoped = code.EndsWith(';');
+		string name = code.Substring("namespace".Length).Trim().TrimEnd(';').Trim();
+		name = name.Replace(SourcePreprocessor.GlobalScope, "");
+		if (_packageClosed)
+		{
+			_g1661._g1683(_g382.FollowingPackageShouldBeSavedToSeparateFile);
+			Write(output, indent + _g331.CommentOut("package " + name + ";"));
+		}
+		else if (usePackage)
+		{
+			PackageNames.Push(name);
+		}
+		_namespaces.Push(_namespaces.Count > 0 ? _namespaces.Peek() + "." + name : name);
+		if (!fileScoped)
+		{
+			_pendingBlockKind = BlockKind.NamespaceBlock;
+			_pendingBlockHeader = code;
+		}
+		if (comment.Length > 0)
+		{
+			WriteComment(output, indent + _g331._g333 + comment);
+		}
+	}
+
+	/// <summary>
+	/// A using directive becomes an import (a .NET namespace has none and is dropped); the
+	/// namespace is remembered for the library rewrites, and a "using static" is given to the
+	/// class contexts.
+	/// </summary>
+	private void ConvertUsingDirective(string code, string comment, StringBuilder output)
+	{
+		string indent = _g2208._g2219(code);
+		string statement = code.Trim();
+		if (statement.StartsWith("global ", StringComparison.Ordinal))
+		{
+			statement = statement.Substring("global ".Length).TrimStart();
+		}
+		bool isStatic = statement.StartsWith("using static ", StringComparison.Ordinal);
+		statement = indent + statement;
+		Functions.ConvertUsingDirective(ref statement, out bool noConversion, out string target, out string alias, out bool importedDirectly);
+		if (alias.Length == 0 && target.Length > 0)
+		{
+			_g398.Add(target);
+			if (isStatic)
+			{
+				string name = target;
+				int arity = 0;
+				int angle = name.IndexOf('<');
+				if (angle > -1)
+				{
+					arity = _g1369._g1378(name.Substring(angle));
+					name = name.Substring(0, angle).Trim();
+				}
+				StaticUsings.Add(new Copyright_LorriVik_g376(name, name, arity));
+			}
+		}
+		if (noConversion)
+		{
+			return;
+		}
+		ImportTracker.RemoveNamespaceQualifiers(ref statement);
+		Write(output, WithComment(statement, comment));
+	}
+
+	/// <summary>
+	/// A class, struct, interface or record header: converted by TypeDeclarationConverter, then
+	/// the class context enters the type.
+	/// </summary>
+	private void ConvertTypeHeader(LineKind kind, string code, string indent, string comment, StringBuilder output)
+	{
+		AttributeFlags attributes = TakeAttributes(out string unconverted);
+		string declaration = code.TrimEnd();
+		_g938._g995(declaration.Trim(), out string head, out string genericParameters, out string baseList, out string constraints);
+		string name = _g1387._g1393(head, head.Length - 1);
+		List<string> typeParameters = TypeParameterNames(genericParameters);
+		int genericCount = typeParameters.Count;
+		List<string> baseTypes = baseList.Length > 0 ? _g2208._g2244(baseList, ',', true) : new List<string>();
+
+		TypeKind typeKind;
+		BlockKind blockKind;
+		switch (kind)
+		{
+			case LineKind.StructureHeader:
+				TypeDeclarationConverter.ConvertStructDeclaration(name, genericCount, ref declaration, out _, out _);
+				typeKind = TypeKind.DotNetStructType;
+				blockKind = BlockKind.StructBlock;
+				break;
+			case LineKind.InterfaceHeader:
+				TypeDeclarationConverter.ConvertInterfaceDeclaration(name, genericCount, ref declaration, out _);
+				typeKind = TypeKind.InterfaceType;
+				blockKind = BlockKind.InterfaceBlock;
+				break;
+			case LineKind.RecordHeader:
+				_g1661._g1683(_g382.RecordsNotConverted);
+				typeKind = TypeKind.RecordType;
+				blockKind = BlockKind.ClassBlock;
+				break;
+			default:
+				TypeDeclarationConverter.ConvertClassDeclaration(name, genericCount, ref declaration, out _, out _, out _, out _, out _);
+				typeKind = TypeKind.ClassType;
+				blockKind = BlockKind.ClassBlock;
+				break;
+		}
+
+		bool isTopLevel = ClassContextTracker.Instance.GetClassName().Length == 0;
+		WriteAnnotations(attributes, unconverted, indent, output);
+		ImportTracker.RemoveNamespaceQualifiers(ref declaration);
+		Write(output, WithComment(indent + declaration.TrimStart(), comment));
+
+		EnterType(name, typeParameters, typeKind, baseTypes, isTopLevel);
+		if (declaration.TrimEnd().EndsWith(';'))
+		{
+			LeaveType();
+			return;
+		}
+		_pendingBlockKind = blockKind;
+		_pendingBlockHeader = declaration;
+	}
+
+	private void EnterType(string name, List<string> typeParameters, TypeKind typeKind, List<string> baseTypes, bool isTopLevel)
+	{
+		ClassContextTracker.Instance.PushClass(name, typeParameters, new Dictionary<string, List<string>>(), typeKind, typeParameters.Count, false, false, false, baseTypes, StaticUsings);
+		if (isTopLevel && _namespaces.Count > 0)
+		{
+			ClassContextTracker.Instance.Copyright_LorriVik_g706(name, _namespaces.Peek());
+		}
+		ClassNode.Enter(name);
+	}
+
+	private static void LeaveType()
+	{
+		ClassContextTracker.Instance.PopClass();
+		ClassNode.Leave();
+	}
+
+	/// <summary>
+	/// The names of the type parameters in "&lt;in T, U&gt;" ("T", "U").
+	/// </summary>
+	internal static List<string> TypeParameterNames(string genericParameters)
+	{
+		List<string> names = new List<string>();
+		string text = genericParameters.Trim();
+		if (text.StartsWith('<') && text.EndsWith('>'))
+		{
+			foreach (string parameter in _g2208._g2244(text.Substring(1, text.Length - 2), ',', true))
+			{
+				List<(string Word, int Index)> words = CodeText.Words(parameter);
+				if (words.Count > 0)
+				{
+					names.Add(words[words.Count - 1].Word);
+				}
+			}
+		}
+		return names;
+	}
+
+	/// <summary>
+	/// An enum header: EnumConverter opens the enum (its block is on the block stack from here)
+	/// and rewrites the header.
+	/// </summary>
+	private void ConvertEnumHeader(string code, string indent, string comment, StringBuilder output)
+	{
+		AttributeFlags attributes = TakeAttributes(out string unconverted);
+		string header = code.TrimEnd();
+		_enumConverter.BeginEnum(ref header, _context, attributes);
+		WriteAnnotations(new AttributeFlags(), unconverted, indent, output);
+		if (attributes.IsObsolete)
+		{
+			Write(output, indent + "@Deprecated");
+		}
+		Write(output, WithComment(indent + header.Trim(), comment));
+	}
+
+	/// <summary>
+	/// A line inside an enum: its braces, attributes and members (EnumConverter); the closing
+	/// brace writes the Java enum tail.
+	/// </summary>
+	private void ConvertEnumLine(string code, string masked, string comment, List<string> lines, int idx, StringBuilder output)
+	{
+		string indent = _g2208._g2219(code);
+		string trimmed = code.Trim();
+		if (trimmed == "{")
+		{
+			Write(output, WithComment(code, comment));
+			return;
+		}
+		if (trimmed.StartsWith('}'))
+		{
+			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+			_g1661._g1676(output);
+			_enumConverter.EndEnum(code, output);
+			_context.LevelStarts.Pop();
+			output.Append("\r\n" + WithComment(code.TrimEnd(), comment));
+			return;
+		}
+		if (masked.TrimStart().StartsWith('[') && masked.TrimEnd().EndsWith(']') && _g305._g310(masked, masked.IndexOf('[')) == masked.TrimEnd().Length - 1)
+		{
+			string sections = code;
+			Functions.ConvertAttributes(ref sections, out _, out string raw);
+			_pendingAttributes += raw;
+			return;
+		}
+		DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		AttributeFlags attributes = TakeAttributes(out _);
+		string member = code.TrimEnd();
+		string trailingComment = comment;
+		_enumConverter.ConvertMemberLine(ref member, output, lines, idx, attributes, ref trailingComment, out bool handled);
+		if (!handled)
+		{
+			Write(output, WithComment(member, trailingComment));
+		}
+	}
+
+	/// <summary>
+	/// A delegate declaration becomes a Java functional interface with the signature the symbol
+	/// table recorded for it.
+	/// </summary>
+	private void ConvertDelegate(string code, string masked, string indent, string comment, List<string> lines, int idx, StringBuilder output)
+	{
+		AttributeFlags attributes = TakeAttributes(out string unconverted);
+		string declaration = code.Trim();
+		string name = _g938.ElvaLin_g981(declaration);
+		string typeParameters = _g938.GetTypeParameters(declaration);
+		int arity = TypeParameterNames(typeParameters).Count;
+		DelegateSymbol symbol = SymbolTable.Instance.GetDelegate(name, arity);
+		if (symbol == null)
+		{
+			SymbolTable.Instance.AddDelegate(declaration, name, lines, idx);
+			symbol = SymbolTable.Instance.GetDelegate(name, arity);
+		}
+		int keyword = _g2208._g2250(declaration, "delegate", 0, true);
+		string modifiers = keyword > 0 ? declaration.Substring(0, keyword).Trim() : "";
+		Functions.ConvertAccessModifiers(ref modifiers, false, false);
+		modifiers = _g2208._g2243(modifiers, "new", "", false, true).Trim();
+		if (modifiers.Length == 0)
+		{
+			modifiers = "public";
+		}
+		WriteAnnotations(attributes, unconverted, indent, output);
+		DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		_g1661._g1676(output);
+		if (symbol == null)
+		{
+			Write(output, WithComment(indent + declaration, comment));
+			return;
+		}
+		JavaConversionHelper.AppendFunctionalInterface(name, output, indent, modifiers, symbol.Signature, symbol.TypeParameters);
+		if (comment.Length > 0)
+		{
+			output.Append(" " + _g331._g333 + comment);
+		}
+	}
+
+	/// <summary>
+	/// A field-like event becomes a field of the Event helper class holding its listeners (the
+	/// symbol table converts raising and wiring it).
+	/// </summary>
+	private void ConvertEvent(string code, string masked, string indent, string comment, StringBuilder output)
+	{
+		AttributeFlags attributes = TakeAttributes(out string unconverted);
+		string declaration = code.Trim().TrimEnd(';').TrimEnd();
+		int keyword = _g2208._g2250(declaration, "event", 0, true);
+		string modifiers = declaration.Substring(0, keyword).Trim();
+		string rest = declaration.Substring(keyword + "event".Length).Trim();
+		string name = _g1387._g1393(rest, rest.Length - 1);
+		string delegateType = rest.Substring(0, rest.Length - name.Length).Trim();
+		string package = AppCore.HelperClassPackageName;
+		string listenerType;
+		if (delegateType == "EventHandler" || delegateType == "System.EventHandler")
+		{
+			listenerType = package + "." + HelperClasses.EventHandlerClassName + "<" + package + "." + HelperClasses.EventArgsClassName + ">";
+			HelperClassRegistry.SetWasUsed(HelperClassKind.SystemEventHandler);
+			HelperClassRegistry.SetWasUsed(HelperClassKind.SystemEventArgs);
+		}
+		else if (delegateType.StartsWith("EventHandler<", StringComparison.Ordinal) || delegateType.StartsWith("System.EventHandler<", StringComparison.Ordinal))
+		{
+			listenerType = package + "." + HelperClasses.EventHandlerClassName + delegateType.Substring(delegateType.IndexOf('<'));
+			HelperClassRegistry.SetWasUsed(HelperClassKind.SystemEventHandler);
+			HelperClassRegistry.SetWasUsed(HelperClassKind.SystemEventArgs);
+		}
+		else
+		{
+			listenerType = delegateType;
+		}
+		HelperClassRegistry.SetWasUsed(HelperClassKind.EventSimulation);
+		Functions.ConvertAccessModifiers(ref modifiers, TypeContext.Current.IsInterface, true);
+		string eventType = package + "." + HelperClasses.EventSimulationClassName + "<" + listenerType + ">";
+		string field = indent + (modifiers.Length > 0 ? modifiers + " " : "") + eventType + " " + name + " = new " + eventType + "();";
+		List<string> fieldLines = new List<string> { field };
+		int fieldIndex = 0;
+		ConvertExpressions(ref field, fieldLines, ref fieldIndex, output, true);
+		WriteAnnotations(attributes, unconverted, indent, output);
+		Write(output, WithComment(field, comment));
+	}
+
+	/// <summary>
+	/// A member header (method, constructor, operator, property, indexer, extern method):
+	/// CodeBlocks rewrites it; a property's header goes (its accessors, inserted or rewritten
+	/// below it, are converted as methods), the others open their body block.
+	/// </summary>
+	private void ConvertMemberHeader(LineKind kind, string code, string masked, string indent, string comment, List<string> lines, ref int idx, StringBuilder output, ref bool waitMethodBlockEnd)
+	{
+		AttributeFlags attributes = TakeAttributes(out string unconverted);
+		string header = code.TrimEnd();
+		string className = ClassContextTracker.Instance.GetClassName();
+		string first = CodeText.FirstNonModifier(masked, out int firstIndex);
+		bool hasBody = !masked.TrimEnd().EndsWith(';');
+		bool isInterfaceMember = TypeContext.Current.IsInterface;
+
+		// A finalizer has one Java form.
+		if (first.StartsWith('~'))
+		{
+			WriteAnnotations(attributes, unconverted, indent, output);
+			_documentationWaitsForMethod = false;
+			Write(output, WithComment(indent + "protected void finalize() throws Throwable", comment));
+			OpenMember(BlockKind.MethodBlock, header, false, hasBody);
+			return;
+		}
+
+		bool isConstructor = kind == LineKind.ConstructorMethodHeader || kind == LineKind.PartialConstructorDefinition;
+		bool isOperator = kind == LineKind.OperatorMethodHeader;
+		if (kind == LineKind.PartialConstructorDefinition)
+		{
+			_g1661._g1683(_g382.PartialConstructors);
+		}
+
+		// A constructor initializer ": base(x)" or ": this(x)" becomes the first statement.
+		string constructorCall = "";
+		if (isConstructor)
+		{
+			int open = masked.IndexOf('(');
+			int close = open > -1 ? _g305._g310(masked, open) : -1;
+			if (close > -1)
+			{
+				int colon = masked.IndexOf(':', close + 1);
+				if (colon > -1)
+				{
+					constructorCall = header.Substring(colon + 1).Trim();
+					header = header.Substring(0, colon).TrimEnd();
+					masked = masked.Substring(0, colon).TrimEnd();
+				}
+			}
+		}
+
+		string basicName;
+		if (isConstructor)
+		{
+			basicName = first;
+		}
+		else if (isOperator)
+		{
+			int operatorWord = _g2208._g2250(masked, "operator", 0, true);
+			int open = masked.IndexOf('(', operatorWord);
+			basicName = open > -1 ? header.Substring(operatorWord + "operator".Length, open - operatorWord - "operator".Length).Trim() : "";
+		}
+		else if (kind == LineKind.PropertyMethodHeader)
+		{
+			basicName = PropertyName(masked);
+		}
+		else
+		{
+			basicName = _g938.ElvaLin_g981(header);
+		}
+
+		int brace = CodeText.TopLevelBrace(masked);
+		bool isAutoProperty = kind == LineKind.PropertyMethodHeader && brace > -1 && !isInterfaceMember && IsAutoAccessorList(masked, brace);
+		bool isAbstract = _g2208._g2250(masked, "abstract", 0, true) > -1 && !hasBody;
+		bool isDeclarationOnly = !hasBody && !isAbstract && !isInterfaceMember && !isAutoProperty && kind != LineKind.PropertyMethodHeader;
+		if (isDeclarationOnly && _g2208._g2250(masked, "partial", 0, true) > -1)
+		{
+			_g1661._g1683(_g382.PartialMethods);
+		}
+		bool isStatic = _g938.IsStatic(header);
+
+		if (kind != LineKind.PropertyMethodHeader)
+		{
+			_documentationWaitsForMethod = false;
+			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		}
+		CodeBlocks.ConvertMethodBlock(ref header, basicName, className, isOperator, isInterfaceMember, isAbstract, isAutoProperty, isDeclarationOnly, false, out CodeBlockType blockType, output, lines, idx, true, attributes, false, out JavaDataType returnType, false, _refOutNames, isConstructor);
+
+		if (blockType == BlockKind.PropertyBlock)
+		{
+			// The accessors written below the header carry the documentation and the attributes.
+			_documentationWaitsForMethod = DocumentationComments.Count > 0;
+			if (unconverted.Length > 0)
+			{
+				_g1661._g1683(_g382.Attributes);
+				Write(output, indent + _g331.CommentOut(unconverted));
+			}
+			return;
+		}
+
+		if (isConstructor && isStatic)
+		{
+			// A static constructor is the static initializer block of the Java class.
+			header = indent + "static";
+		}
+		else if (isOperator && _g2208._g2250(header, "operator", 0, true) > -1)
+		{
+			// An operator without a Java form (true, false) stays as a comment with its note, and
+			// so does its body.
+			Write(output, WithComment(indent + _g331.CommentOut(header.Trim()), comment));
+			if (hasBody)
+			{
+				_skippedBlockDepth = 0;
+				waitMethodBlockEnd = true;
+			}
+			return;
+		}
+
+		ImportTracker.RemoveNamespaceQualifiers(ref header);
+		WriteAnnotations(attributes, unconverted, indent, output);
+		Write(output, WithComment(indent + header.Trim(), comment));
+		OpenMember(isConstructor ? BlockKind.ConstructorBlock : isOperator ? BlockKind.OperatorBlock : BlockKind.MethodBlock, header, isStatic, hasBody && !header.TrimEnd().EndsWith(';'));
+		if (constructorCall.Length > 0)
+		{
+			_pendingConstructorCall = constructorCall;
+		}
+	}
+
+	private void OpenMember(BlockKind kind, string header, bool isStatic, bool hasBody)
+	{
+		_inStaticMember = isStatic;
+		if (hasBody)
+		{
+			_pendingBlockKind = kind;
+			_pendingBlockHeader = header;
+		}
+	}
+
+	/// <summary>
+	/// The name of a property or indexer header ("this" for an indexer).
+	/// </summary>
+	private static string PropertyName(string masked)
+	{
+		string text = masked;
+		int brace = CodeText.TopLevelBrace(text);
+		if (brace > -1)
+		{
+			text = text.Substring(0, brace);
+		}
+		int square = text.IndexOf('[');
+		if (square > -1 && _g2208._g2250(text, "this", 0, true) > -1)
+		{
+			return "this";
+		}
+		text = text.TrimEnd();
+		return _g1387._g1393(text, text.Length - 1);
+	}
+
+	/// <summary>
+	/// True when the braces at brace hold only accessors without bodies ("{ get; private set; }").
+	/// </summary>
+	private static bool IsAutoAccessorList(string masked, int brace)
+	{
+		int close = _g305._g310(masked, brace);
+		if (close == -1)
+		{
+			return false;
+		}
+		string inside = masked.Substring(brace + 1, close - brace - 1);
+		return inside.IndexOf('{') == -1 && inside.IndexOf("=>", StringComparison.Ordinal) == -1 && inside.IndexOf(';') > -1;
+	}
+
+	/// <summary>
+	/// A field declaration: FieldStatementConversion converts it (the declaration scan has
+	/// registered it), then its initializer is converted like a statement.
+	/// </summary>
+	private void ConvertField(string code, string indent, string comment, List<string> lines, ref int idx, StringBuilder output)
+	{
+		AttributeFlags attributes = TakeAttributes(out string unconverted);
+		string field = code.TrimEnd();
+		FieldStatementConversion.ConvertFieldLine(ref field, false, lines, idx, attributes);
+		field = indent + field.TrimStart();
+		ConvertExpressions(ref field, lines, ref idx, output, true);
+		if (field == "ignore")
+		{
+			return;
+		}
+		if (ExpressionBodiedMembers.ConvertBackToExpressionBodyMembersIfTemporaryMethodsRemain(ref field, output, this))
+		{
+			return;
+		}
+		ImportTracker.RemoveNamespaceQualifiers(ref field);
+		WriteAnnotations(attributes, unconverted, indent, output);
+		Write(output, WithComment(field, comment));
+		PushOpenBraces(field, "");
+	}
+
+	#endregion
+
+	#region statements
+
+	/// <summary>
+	/// A statement (or a line of one): lambda bodies are taken out first, control headers are
+	/// rewritten (foreach, enumerator loops, lock, using, switch expressions), a local
+	/// declaration is converted and registered, then the expressions are converted and the lambda
+	/// bodies put back.
+	/// </summary>
+	private void ConvertStatement(string code, string masked, string indent, string comment, List<string> lines, ref int idx, StringBuilder output)
+	{
+		if (_context.LevelStarts.Count == 0 && !TreatAsSnippet && !_topLevelStatementReported)
+		{
+			_g1661._g1683(_g382.TopLevelStatements);
+			_topLevelStatementReported = true;
+		}
+		_pendingAttributes = "";
+
+		string statement = code.TrimEnd();
+		int sizeChange = 0;
+		ExpressionBodiedMembers.ConvertExpressionBodiedMembersAndMethodBodyExpressions(ref statement, lines, idx, ref sizeChange, this, output);
+		masked = CodeText.Mask(statement);
+
+		string keyword = CodeText.Words(masked).Count > 0 ? CodeText.Words(masked)[0].Word : "";
+		BlockKind controlKind = ControlBlockKind(keyword, masked);
+		bool isControlHeader = controlKind != BlockKind.UnknownBlock && !masked.TrimEnd().EndsWith(';') && !(keyword == "using" && masked.IndexOf('(') == -1);
+		if (controlKind == BlockKind.DoWhileBlock && keyword == "while")
+		{
+			isControlHeader = false;
+		}
+		if (isControlHeader)
+		{
+			if (!ConvertControlHeader(keyword, ref statement, lines, idx, output))
+			{
+				return;
+			}
+			_pendingBlockKind = controlKind;
+			_pendingBlockHeader = statement;
+		}
+		else if (statement.TrimEnd().EndsWith("switch", StringComparison.Ordinal))
+		{
+			Functions.ConvertSwitchExpression(ref statement, lines, idx, out _);
+		}
+		else if (LineClassifier.IsLocalDeclaration(masked))
+		{
+			FieldStatementConversion.ConvertLocalVariableStatement(ref statement, lines, idx, _context.LevelStarts.Count);
+			statement = indent + statement.TrimStart();
+		}
+
+		ConvertExpressions(ref statement, lines, ref idx, output, false);
+		if (statement == "ignore")
+		{
+			return;
+		}
+		if (ExpressionBodiedMembers.ConvertBackToExpressionBodyMembersIfTemporaryMethodsRemain(ref statement, output, this))
+		{
+			return;
+		}
+		ImportTracker.RemoveNamespaceQualifiers(ref statement);
+		Write(output, WithComment(statement, comment));
+		PushOpenBraces(statement, statement);
+	}
+
+	/// <summary>
+	/// A statement line that leaves braces open (an initializer or a lambda over several lines)
+	/// opens blocks that its closing lines close.
+	/// </summary>
+	private void PushOpenBraces(string statement, string header)
+	{
+		int open = CodeText.Depth(CodeText.Mask(statement), '{', '}');
+		for (int i = 0; i < open; i++)
+		{
+			_context.LevelStarts.Push(new CodeBlock(BlockKind.UnknownBlock, header));
+		}
+	}
+
+	/// <summary>
+	/// Rewrites a control-statement header into its Java form: foreach (T x in e) gives
+	/// for (T x : e), lock gives synchronized, using (...) gives try (...); loops over an
+	/// enumerator get hasNext/next; checked, unchecked, unsafe and fixed have no Java keyword and
+	/// only their block is kept. False when the header line is not written.
+	/// </summary>
+	private bool ConvertControlHeader(string keyword, ref string statement, List<string> lines, int idx, StringBuilder output)
+	{
+		string indent = _g2208._g2219(statement);
+		switch (keyword)
+		{
+			case "foreach":
+				ConvertForEachHeader(ref statement, lines, idx);
+				break;
+			case "while":
+				EnumeratorHelpers.ApplyChangesForForEachLoops(ref statement, lines, idx);
+				break;
+			case "for":
+				EnumeratorHelpers.ApplyChangesForForLoops(ref statement, lines, idx);
+				break;
+			case "lock":
+				statement = indent + "synchronized" + statement.TrimStart().Substring("lock".Length);
+				break;
+			case "using":
+				statement = indent + "try" + statement.TrimStart().Substring("using".Length);
+				break;
+			case "checked":
+				_g1661._g1683(_g382.NoCheckedBlocks);
+				return false;
+			case "unchecked":
+				_g1661._g1683(_g382.NoUncheckedBlocks);
+				return false;
+			case "unsafe":
+				_g1661._g1683(_g382.CSharpUnsafeCode);
+				return false;
+			case "fixed":
+				_g1661._g1683(_g382.NoEquivalentToFixedBlocks);
+				break;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// "foreach (T x in e)" becomes "for (T x : e)"; the loop variable is converted and
+	/// registered like a local of the loop body.
+	/// </summary>
+	private void ConvertForEachHeader(ref string statement, List<string> lines, int idx)
+	{
+		string indent = _g2208._g2219(statement);
+		string masked = CodeText.Mask(statement);
+		int open = masked.IndexOf('(');
+		int close = open > -1 ? _g305._g310(masked, open) : -1;
+		int inWord = open > -1 ? _g2208._g2250(masked, "in", open, true) : -1;
+		if (open == -1 || close == -1 || inWord == -1 || inWord > close)
+		{
+			return;
+		}
+		string variable = statement.Substring(open + 1, inWord - open - 1).Trim();
+		string collection = statement.Substring(inWord + 2, close - inWord - 2).Trim();
+		string after = statement.Substring(close + 1);
+		List<(string Word, int Index)> words = CodeText.Words(CodeText.Mask(variable));
+		if (words.Count >= 2 && words[0].Word != "var")
+		{
+			string declaration = variable + ";";
+			FieldStatementConversion.ConvertLocalVariableStatement(ref declaration, lines, idx, _context.LevelStarts.Count + 1);
+			variable = declaration.Trim().TrimEnd(';').TrimEnd();
+		}
+		statement = indent + "for (" + variable + " : " + collection + ")" + after;
+	}
+
+	/// <summary>
+	/// The conversions of the expressions of a line, in the order the converters need: .NET
+	/// type names first (the library rewrites look for the Java names), then the library
+	/// rewrites of class g1136, the replacement tables, the user members known to the symbol
+	/// table (an event raise writes its own lines and leaves "ignore"), the operator overloads and
+	/// the type keywords.
+	/// </summary>
+	internal void ConvertExpressions(ref string code, List<string> lines, ref int idx, StringBuilder output, bool isDeclaration)
+	{
+		string qualifier = CurrentScope.Instance.QualifiedClassName;
+		string className = ClassContextTracker.Instance.GetClassName();
+
+		Functions.ReplaceBaseReferences(ref code);
+		Copyright_LorriVik_g1136.ReplaceTypeNames(ref code);
+		Copyright_LorriVik_g1136.ConvertMarshalSizeOf(ref code);
+
+		Copyright_LorriVik_g1136.ConvertMiscellaneous(ref code);
+		Copyright_LorriVik_g1136.ConvertGuidCreation(ref code);
+		Copyright_LorriVik_g1136.ConvertThreadStart(ref code, lines, idx);
+		Copyright_LorriVik_g1136.ConvertLinqQuery(ref code);
+		Copyright_LorriVik_g1136._g1214(ref code, _context);
+		Copyright_LorriVik_g1136._g1233(ref code);
+		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
+		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
+		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
+		Copyright_LorriVik_g1136.ConvertParenthesizedLambdas(ref code);
+		Copyright_LorriVik_g1136.ConvertCreateStringCalls(ref code);
+
+		ReplacementSetManager.Instance.ConvertObjectCreations(ref code, output, lines, ref idx, _context);
+		ReplacementSetManager.Instance.ConvertMethodCalls(ref code, output, lines, ref idx, isDeclaration, className, _context);
+		ReplacementSetManager.Instance.ConvertMemberAccesses(ref code, isDeclaration, className, output, lines, ref idx, _context);
+
+		SymbolTable symbols = SymbolTable.Instance;
+		symbols.ConvertEventUsage(ref code, output);
+		if (code == "ignore")
+		{
+			return;
+		}
+		int position = -1;
+		symbols.ConvertConstructorCalls(ref code, output, lines, ref idx, isDeclaration, _context);
+		symbols.ConvertMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);
+		position = -1;
+		symbols.ConvertOuterClassMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);
+		symbols.ConvertQualifiedMethodCalls(ref code, output, qualifier, lines, ref idx, isDeclaration, out _, _context);
+		position = -1;
+		symbols.ConvertFieldReferences(ref code, false, qualifier, output, lines, idx, ref position, isDeclaration, out _, _context);
+		position = -1;
+		symbols.ConvertOuterClassFieldReferences(ref code, false, qualifier, output, lines, idx, ref position, isDeclaration, out _, _context);
+		position = -1;
+		symbols.ConvertGlobalVariableReferences(ref code, false, qualifier, output, lines, idx, ref position, isDeclaration, out _, _context);
+		symbols.ConvertQualifiedFieldReferences(ref code, false, qualifier, output, lines, ref idx, isDeclaration, out _, _context);
+
+		int literalCount = 0;
+		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
+		StatementConversion.ConvertKeywords(ref code);
+	}
+
+	private static bool StartsWithWord(string text, string word)
+	{
+		return text.StartsWith(word, StringComparison.Ordinal) && (text.Length == word.Length || !(char.IsLetterOrDigit(text[word.Length]) || text[word.Length] == '_'));
+	}
+
+	#endregion
+}
+
+/// <summary>
+/// Recognises what a code line declares (LineKind) from its words: the keyword after the
+/// modifiers (namespace, using, class, struct, interface, enum, record, delegate, event), an
+/// operator, a parameter list, braces of a property, or a field's ';'.
+/// </summary>
+internal static class LineClassifier
+{
+	public static LineKind Classify(string masked, string className)
+	{
+		string first = CodeText.FirstNonModifier(masked, out int firstIndex);
+		if (first.Length == 0)
+		{
+			return LineKind.None;
+		}
+		List<(string Word, int Index)> words = CodeText.Words(masked);
+		string afterFirst = masked.Substring(firstIndex + first.Length);
+		switch (first)
+		{
+			case "namespace":
+				return LineKind.NamespaceStatement;
+			case "using":
+				return afterFirst.TrimStart().StartsWith('(') ? LineKind.MethodLogic : LineKind.UsingDirective;
+			case "global":
+				return afterFirst.TrimStart().StartsWith("using ", StringComparison.Ordinal) ? LineKind.UsingDirective : LineKind.MethodLogic;
+			case "class":
+				return LineKind.ClassHeader;
+			case "struct":
+				return LineKind.StructureHeader;
+			case "interface":
+				return LineKind.InterfaceHeader;
+			case "enum":
+				return LineKind.EnumHeader;
+			case "record":
+				return LineKind.RecordHeader;
+			case "delegate":
+				return afterFirst.TrimStart().StartsWith('(') || afterFirst.TrimStart().StartsWith('{') ? LineKind.MethodLogic : LineKind.DelegateDeclaration;
+			case "event":
+				return masked.TrimEnd().EndsWith(';') ? LineKind.EventDeclaration : LineKind.CustomEventHeader;
+			case "extension":
+				return afterFirst.TrimStart().StartsWith('(') ? LineKind.ExtensionBlock : LineKind.MethodLogic;
+		}
+		foreach ((string word, int index) in words)
+		{
+			if (word == "operator" && index > firstIndex)
+			{
+				return LineKind.OperatorMethodHeader;
+			}
+		}
+		if (first.StartsWith('~'))
+		{
+			return LineKind.StandardMethodHeader;
+		}
+
+		int paren = CodeText.TopLevelIndexOf(masked, "(");
+		int assignment = CodeText.TopLevelIndexOf(masked, "=");
+		int brace = CodeText.TopLevelBrace(masked);
+		if (paren > -1 && (assignment == -1 || paren < assignment) && (brace == -1 || paren < brace) && !IsIndexer(words, masked))
+		{
+			bool isExtern = false, isPartial = false;
+			foreach ((string word, int index) in words)
+			{
+				if (index >= firstIndex)
+					break;
+				if (word == "extern")
+					isExtern = true;
+				else if (word == "partial")
+					isPartial = true;
+			}
+			if (afterFirst.TrimStart().StartsWith('('))
+			{
+				return isPartial ? LineKind.PartialConstructorDefinition : LineKind.ConstructorMethodHeader;
+			}
+			return isExtern ? LineKind.APIDeclaration : LineKind.StandardMethodHeader;
+		}
+		if (IsIndexer(words, masked) || (brace > -1 && (assignment == -1 || brace < assignment)))
+		{
+			return LineKind.PropertyMethodHeader;
+		}
+		if (masked.TrimEnd().EndsWith(';'))
+		{
+			return LineKind.FieldDeclaration;
+		}
+		// A type and a name with neither ';' nor '(': a property whose accessors follow.
+		foreach ((string word, int index) in words)
+		{
+			if (index > firstIndex && assignment == -1)
+			{
+				return LineKind.PropertyMethodHeader;
+			}
+		}
+		return LineKind.MethodLogic;
+	}
+
+	private static bool IsIndexer(List<(string Word, int Index)> words, string masked)
+	{
+		foreach ((string word, int index) in words)
+		{
+			if (word == "this" && masked.Substring(index + 4).TrimStart().StartsWith('['))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// True for the kinds that declare a member of a type.
+	/// </summary>
+	public static bool IsMemberKind(LineKind kind)
+	{
+		switch (kind)
+		{
+			case LineKind.StandardMethodHeader:
+			case LineKind.ConstructorMethodHeader:
+			case LineKind.PartialConstructorDefinition:
+			case LineKind.OperatorMethodHeader:
+			case LineKind.PropertyMethodHeader:
+			case LineKind.APIDeclaration:
+			case LineKind.FieldDeclaration:
+			case LineKind.EventDeclaration:
+			case LineKind.CustomEventHeader:
+			case LineKind.ExtensionBlock:
+				return true;
+			default:
+				return false;
+		}
+	}
+
+	/// <summary>
+	/// Outside a type (a snippet): a member is taken as declared when it has a modifier, or
+	/// when it is a method or property header whose body follows on the next line.
+	/// </summary>
+	public static bool LooksLikeMemberDeclaration(string masked, LineKind kind, List<string> lines, int idx)
+	{
+		CodeText.FirstNonModifier(masked, out int firstIndex);
+		foreach ((string word, int index) in CodeText.Words(masked))
+		{
+			if (index >= firstIndex)
+				break;
+			if (CodeText.IsModifier(word))
+				return true;
+		}
+		if (kind != LineKind.StandardMethodHeader && kind != LineKind.PropertyMethodHeader)
+		{
+			return false;
+		}
+		for (int i = idx + 1; i < lines.Count; i++)
+		{
+			string next = lines[i].Trim();
+			if (next.Length > 0 && next != "ignore")
+			{
+				return next.StartsWith('{') && !masked.TrimEnd().EndsWith(';');
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// True for a statement that declares locals: a type (a name, possibly qualified, with type
+	/// arguments, '?' and array brackets) followed by a name and then '=', ';' or ','.
+	/// </summary>
+	public static bool IsLocalDeclaration(string masked)
+	{
+		string text = masked.Trim();
+		foreach (string prefix in new[] { "const ", "readonly ", "ref readonly ", "ref ", "scoped " })
+		{
+			if (text.StartsWith(prefix, StringComparison.Ordinal))
+			{
+				text = text.Substring(prefix.Length).TrimStart();
+			}
+		}
+		int i = 0;
+		if (!ReadName(text, ref i, out string firstWord) || IsStatementWord(firstWord))
+		{
+			return false;
+		}
+		while (i < text.Length && text[i] == '.')
+		{
+			i++;
+			if (!ReadName(text, ref i, out _))
+				return false;
+		}
+		if (i < text.Length && text[i] == '<')
+		{
+			int close = _g305._g328(text, i);
+			if (close == -1)
+				return false;
+			i = close + 1;
+		}
+		while (i < text.Length && (text[i] == '?' || text[i] == '[' || text[i] == ']' || text[i] == ',' && InsideSquare(text, i) || text[i] == '*'))
+		{
+			i++;
+		}
+		int typeEnd = i;
+		while (i < text.Length && text[i] == ' ')
+			i++;
+		if (i == typeEnd || !ReadName(text, ref i, out string name) || IsStatementWord(name))
+		{
+			return false;
+		}
+		while (i < text.Length && text[i] == ' ')
+			i++;
+		return i == text.Length || text[i] == '=' && (i + 1 >= text.Length || text[i + 1] != '=') || text[i] == ';' || text[i] == ',';
+	}
+
+	private static bool InsideSquare(string text, int index)
+	{
+		int open = text.LastIndexOf('[', index);
+		return open > -1 && text.IndexOf(']', open) > index;
+	}
+
+	private static bool ReadName(string text, ref int i, out string name)
+	{
+		int start = i;
+		if (i < text.Length && text[i] == '@')
+			i++;
+		if (i >= text.Length || !(char.IsLetter(text[i]) || text[i] == '_'))
+		{
+			i = start;
+			name = "";
+			return false;
+		}
+		while (i < text.Length && (char.IsLetterOrDigit(text[i]) || text[i] == '_'))
+			i++;
+		name = text.Substring(start, i - start);
+		return true;
+	}
+
+	private static bool IsStatementWord(string word)
+	{
+		switch (word)
+		{
+			case "return": case "throw": case "yield": case "await": case "goto": case "new": case "else":
+			case "case": case "default": case "break": case "continue": case "using": case "lock": case "if":
+			case "while": case "for": case "foreach": case "switch": case "do": case "try": case "catch":
+			case "finally": case "checked": case "unchecked": case "fixed": case "unsafe": case "delete":
+			case "is": case "as": case "in": case "out": case "when": case "typeof": case "sizeof": case "nameof":
+			case "this": case "base": case "null": case "true": case "false":
+				return true;
+			default:
+				return false;
+		}
+	}
+}
