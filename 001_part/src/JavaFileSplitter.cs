@@ -51,8 +51,8 @@ internal static class JavaFileSplitter {
                 trailingComment = "";
                 // Comment-only lines, preprocessor lines and lines of at most one non-blank
                 // character bypass parsing and go straight into pendingText.
-                if (line.Trim().Length > 1 && !_g2208._g2224(line, 0, Copyright_LorriVik_g331._g333, true, true) && !_g2208._g2224(line, 0, '#', true)) {
-                    Copyright_LorriVik_g331._g340(ref line, ref trailingComment);
+                if (line.Trim().Length > 1 && !_g2208._g2224(line, 0, _g331._g333, true, true) && !_g2208._g2224(line, 0, '#', true)) {
+                    _g331._g340(ref line, ref trailingComment);
                     _g387._g389 = line;
                     // A new package line resets the header, so types after it get only that
                     // package's imports. The java.* imports are not cleared and carry over.
@@ -198,11 +198,11 @@ internal static class JavaFileSplitter {
                     pendingText.Append("\r\n" + line);
                 }
                 if (trailingComment.Length > 0) {
-                    pendingText.Append(" " + Copyright_LorriVik_g331._g333 + trailingComment);
+                    pendingText.Append(" " + _g331._g333 + trailingComment);
                     trailingComment = "";
                 }
             } catch {
-                Copyright_LorriVik_g1661._g1684(pendingText, default(_g382));
+                _g1661._g1684(pendingText, default(_g382));
                 pendingText.Append("\r\n" + _g387._g389);
             }
         }

@@ -27,10 +27,10 @@ internal static class BasicTypes
     };
 
     /// <summary>The basic type kind of a .NET name ("System.Int32", "Int32", "int").</summary>
-    public static PrimitiveKind FromDotNetName(string typeName) => _g2286._g2349(typeName);
+    public static PrimitiveKind FromDotNetName(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
 
     /// <summary>The basic type kind of a Java name ("int", "java.lang.String").</summary>
-    public static PrimitiveKind FromJavaName(string typeName) => _g2286._g2349(typeName);
+    public static PrimitiveKind FromJavaName(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
 
     /// <summary>True for the kinds written as Java primitive types (int, char, boolean, ...).</summary>
     public static bool IsPrimitive(PrimitiveKind kind) => JavaConversionRules.IsPrimitiveType(kind);
@@ -132,5 +132,5 @@ internal static partial class PrimitiveTypes
     }
 
     /// <summary>The default value of a Java type ("0" for int, "false" for boolean, else "null").</summary>
-    public static string GetDefaultValue(string javaType) => JavaConversionRules.GetDefaultValue(_g2286._g2349(javaType));
+    public static string GetDefaultValue(string javaType) => JavaConversionRules.GetDefaultValue(Copyright_LorriVik_g2286._g2349(javaType));
 }

@@ -263,7 +263,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// </summary>
 	private static string GetJavaBoxedType(string typeName)
 	{
-		return JavaTypes.GetWrapperClassName(_g2286._g2349(typeName.Trim()));
+		return JavaTypes.GetWrapperClassName(Copyright_LorriVik_g2286._g2349(typeName.Trim()));
 	}
 
 	/// <summary>
@@ -371,7 +371,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (elements.Trim().Length == 0)
 			return;
 
-		PrimitiveKind elementKind = _g2286._g2349(elementType.Trim());
+		PrimitiveKind elementKind = Copyright_LorriVik_g2286._g2349(elementType.Trim());
 		if (elementKind == PrimitiveKind.None)
 			elementKind = WrapperKind(elementType.Trim());
 		if (elementKind == PrimitiveKind.None)

@@ -36,13 +36,13 @@ internal static partial class Copyright_LorriVik_g1136
 				
 				int operatorIndex;
 				if (isEqual)
-					operatorIndex = _g730.ElvaLin_g741(code, "==", endIndex);
+					operatorIndex = _g730.Copyright_LorriVik_g741(code, "==", endIndex);
 				else
-					operatorIndex = _g730.ElvaLin_g741(code, "!=", endIndex);
+					operatorIndex = _g730.Copyright_LorriVik_g741(code, "!=", endIndex);
 				string rightOperand = _g1969._g2032(code, operatorIndex + 1, _g1967.None).Trim();
 				// The right operand is searched for again after the operator so rightEnd covers
 				// its full original text, including any surrounding spaces dropped by Trim.
-				int rightEnd = _g730.ElvaLin_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
+				int rightEnd = _g730.Copyright_LorriVik_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
 				if (rightOperand == "null")
 				{
 					if (isNullable)
@@ -132,13 +132,13 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			int leftOperatorIndex;
 			if (isEqual)
-				leftOperatorIndex = _g730.ElvaLin_g746(code, "==", startIndex);
+				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "==", startIndex);
 			else
-				leftOperatorIndex = _g730.ElvaLin_g746(code, "!=", startIndex);
-			string leftOperand = _g1969.ElvaLin_g2031(code, leftOperatorIndex, _g1967.None).Trim();
+				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "!=", startIndex);
+			string leftOperand = _g1969.Copyright_LorriVik_g2031(code, leftOperatorIndex, _g1967.None).Trim();
 			if (leftOperand.Length > 0)
 			{
-				int leftStart = _g730.ElvaLin_g746(code, leftOperand, leftOperatorIndex);
+				int leftStart = _g730.Copyright_LorriVik_g746(code, leftOperand, leftOperatorIndex);
 				if (variableType == _g350.String)
 				{
 					string stringComparison = "java.util.Objects.equals(" + leftOperand + ", " + variableName + ")";
@@ -194,7 +194,7 @@ internal static partial class Copyright_LorriVik_g1136
 					return false;
 				// Adds a space between the variable and the operator so the operator offsets
 				// computed from endIndex fit the spaced form.
-				code = _g2208.ElvaLin_g2241(code, variableName + "<", variableName + " <", false, true);
+				code = _g2208.Copyright_LorriVik_g2241(code, variableName + "<", variableName + " <", false, true);
 				if (endIndex < code.Length && _g2208._g2224(code, endIndex, "<=", true, true))
 					comparisonOperator = "<=";
 				else
@@ -212,7 +212,7 @@ internal static partial class Copyright_LorriVik_g1136
 					previousChar = '\0';
 				if (previousChar != '<' && previousChar != ',')
 				{
-					code = _g2208.ElvaLin_g2241(code, variableName + ">", variableName + " >", false, true);
+					code = _g2208.Copyright_LorriVik_g2241(code, variableName + ">", variableName + " >", false, true);
 					if (endIndex < code.Length && _g2208._g2224(code, endIndex, ">=", true, true))
 						comparisonOperator = ">=";
 					else
@@ -280,7 +280,7 @@ internal static partial class Copyright_LorriVik_g1136
 					string argument = _g305._g307(code, openParenIndex, closeParenIndex);
 					if (argument.Length != 0)
 					{
-						if (ElvaLin_g2286.ElvaLin_g2331(argument))
+						if (Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
 						{
 							// When the argument is recognised by the helper check, only the method
 							// name is swapped and the argument is kept.
@@ -306,14 +306,14 @@ internal static partial class Copyright_LorriVik_g1136
 									// call stays as written.
 									if (arguments.Count == 2)
 									{
-										if (!ElvaLin_g2286._g2334(arguments[1]))
+										if (!Copyright_LorriVik_g2286._g2334(arguments[1]))
 											continue;
 										code = _g730._g735(code, matchIndex, _sourceMethod.Length, _replacementMethod);
 										continue;
 									}
 									else
 									{
-										_g350 argumentType = ElvaLin_g2286._g2357(argument);
+										_g350 argumentType = Copyright_LorriVik_g2286._g2357(argument);
 										if (argumentType is _g350.Float or _g350.Double or _g350.Decimal)
 										{
 											string helperMethod = "";

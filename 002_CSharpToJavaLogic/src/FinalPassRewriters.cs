@@ -110,7 +110,7 @@ internal static class _g1274
 	/// </summary>
 	public static void ElvaLin_g1286(ref string line)
 	{
-		line = _g2208._g2243(line, _g438._g479, _g438.ElvaLin_g456, true, true);
+		line = _g2208._g2243(line, _g438._g479, _g438.Copyright_LorriVik_g456, true, true);
 	}
 }
 

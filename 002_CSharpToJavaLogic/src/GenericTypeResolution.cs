@@ -68,7 +68,7 @@ internal static class GenericTypeResolution
 					string argument = arguments[i].Trim();
 					if (argument.StartsWith("ref ") || argument.StartsWith("out "))
 						continue;
-					string argumentType = _g2286._g1911(argument, false);
+					string argumentType = Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(argument, false);
 					if (argumentType.Length > 0)
 						inferred[parameterType] = argumentType;
 				}
@@ -184,7 +184,7 @@ internal static class GenericTypeResolution
 	/// </summary>
 	private static bool IsTypeParameterName(string name)
 	{
-		return name.Length > 0 && _g1387.IsIdentifier(name) && name.IndexOf('.') == -1 && _g2286._g2349(name) == PrimitiveKind.None && Copyright_LorriVik_g1136.GetJavaTypeName(name).Length == 0 && SymbolTable.Instance.LookupType(name, -1) == null;
+		return name.Length > 0 && _g1387.IsIdentifier(name) && name.IndexOf('.') == -1 && Copyright_LorriVik_g2286._g2349(name) == PrimitiveKind.None && Copyright_LorriVik_g1136.GetJavaTypeName(name).Length == 0 && SymbolTable.Instance.LookupType(name, -1) == null;
 	}
 
 	/// <summary>

@@ -11,7 +11,7 @@ internal static class JavaConversionMessages
 	{
 		// These shared registrations run first, so a key they already add cannot be added again
 		// below without an exception.
-		Copyright_LorriVik_g1661._g1669(messages);
+		_g1661._g1669(messages);
 		_g1015.Copyright_LorriVik_g1016(messages);
 		Copyright_LorriVik_g1541.Copyright_LorriVik_g1016(messages);
 		_g1134.Copyright_LorriVik_g1016(messages);

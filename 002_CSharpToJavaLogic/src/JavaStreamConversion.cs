@@ -398,29 +398,29 @@ internal static class JavaStreamConversion {
 		// Each type is flagged at most once. The fully qualified name always flags. The short name
 		// flags only when it resolves to System.IO and no type of that name is otherwise known.
 		if (_g2208._g2250(code, "System.IO.Stream", 0, true) > -1) {
-			Copyright_LorriVik_g1661._g1683(_g382.StreamAmbiguous);
+			_g1661._g1683(_g382.StreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "Stream", 0, true) > -1) {
 			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !_g2838._g2490.Copyright_LorriVik_g1916("Stream")) {
-				Copyright_LorriVik_g1661._g1683(_g382.StreamAmbiguous);
+				_g1661._g1683(_g382.StreamAmbiguous);
 			}
 		}
 		if (_g2208._g2250(code, "System.IO.FileStream", 0, true) > -1) {
-			Copyright_LorriVik_g1661._g1683(_g382.FileStreamAmbiguous);
+			_g1661._g1683(_g382.FileStreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "FileStream", 0, true) > -1) {
 			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !_g2838._g2490.Copyright_LorriVik_g1916("FileStream")) {
-				Copyright_LorriVik_g1661._g1683(_g382.FileStreamAmbiguous);
+				_g1661._g1683(_g382.FileStreamAmbiguous);
 			}
 		}
 		if (_g2208._g2250(code, "System.IO.MemoryStream", 0, true) > -1) {
-			Copyright_LorriVik_g1661._g1683(_g382.MemoryStreamAmbiguous);
+			_g1661._g1683(_g382.MemoryStreamAmbiguous);
 			// This early return has no effect, since nothing follows in the method.
 			return;
 		}
 		else if (_g2208._g2250(code, "MemoryStream", 0, true) > -1) {
 			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !_g2838._g2490.Copyright_LorriVik_g1916("MemoryStream")) {
-				Copyright_LorriVik_g1661._g1683(_g382.MemoryStreamAmbiguous);
+				_g1661._g1683(_g382.MemoryStreamAmbiguous);
 			}
 		}
 	}
@@ -477,13 +477,13 @@ internal static class JavaStreamConversion {
 									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 									code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 									if (list_arguments.Count > 2) {
-										Copyright_LorriVik_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
+										_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
 									}
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								Copyright_LorriVik_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
+								_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
 							}
 						}
 						// The class name is replaced last, after the argument rewrite, which does
@@ -527,12 +527,12 @@ internal static class JavaStreamConversion {
 								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 								if (list_arguments.Count > 2) {
-									Copyright_LorriVik_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
+									_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								Copyright_LorriVik_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
+								_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
 							}
 						}
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
@@ -624,12 +624,12 @@ internal static class JavaStreamConversion {
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
 									}
 									else {
-										Copyright_LorriVik_g1661._g1683(_g382.FileModeAmbiguous);
+										_g1661._g1683(_g382.FileModeAmbiguous);
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 									}
 								}
 								else if (!string_argument2.Contains("FileMode")) {
-									Copyright_LorriVik_g1661._g1683(_g382.FileModeAmbiguous);
+									_g1661._g1683(_g382.FileModeAmbiguous);
 									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 								}
 								else {

@@ -57,9 +57,9 @@ static class NameParser
 {
     /// <summary>
     /// The type of the expression, split into type name, generic arguments and array suffix (see
-    /// _g2286._g133); false when the type is not known.
+    /// Copyright_LorriVik_g2286._g133); false when the type is not known.
     /// </summary>
-    public static bool SeparateNameFromArgs(string expression, out string typeName, out string genericArguments, out string arraySuffix, bool flag1, bool flag2) => _g2286._g133(expression, out typeName, out genericArguments, out arraySuffix, flag1, flag2);
+    public static bool SeparateNameFromArgs(string expression, out string typeName, out string genericArguments, out string arraySuffix, bool flag1, bool flag2) => Copyright_LorriVik_g2286._g133(expression, out typeName, out genericArguments, out arraySuffix, flag1, flag2);
 
     /// <summary>
     /// Pointer depth of a type name: the number of '*' after it, e.g. "int*" gives 1 and "Money"

@@ -142,7 +142,7 @@ static class ConversionTables
 	/// </summary>
 	public static string Get_Nullable_Value_Method(string javaType)
 	{
-		PrimitiveKind kind = _g2286._g2349(javaType);
+		PrimitiveKind kind = Copyright_LorriVik_g2286._g2349(javaType);
 		if (kind == PrimitiveKind.None)
 		{
 			kind = javaType switch

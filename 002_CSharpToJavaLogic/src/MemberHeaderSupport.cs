@@ -96,7 +96,7 @@ internal static class StatementConversion
 	{
 		foreach (string keyword in TypeKeywords)
 		{
-			string javaName = _g2286.ConvertTypeName(keyword);
+			string javaName = Copyright_LorriVik_g2286.ConvertTypeName(keyword);
 			if (javaName != keyword)
 				statement = _g2208._g2243(statement, keyword, javaName, true, true);
 		}

@@ -53,7 +53,7 @@ internal sealed class NamespaceImportList
             if (nextI < line.Length && char.IsUpper(line[nextI])) // any class name begins with an uppercase letter
             {
                 int startIndex = index + (namespaceName + ".").Length;
-                string refNamespaceMember = _g1387.ElvaLin_g1396(line, startIndex);
+                string refNamespaceMember = _g1387.Copyright_LorriVik_g1396(line, startIndex);
                 // The qualifier is kept when any helper check matches the referenced name.
                 if (!_g2838._g2490._g1900(refNamespaceMember, 0) &&
                     !_g2838._g2490.Copyright_LorriVik_g1916(refNamespaceMember) && 

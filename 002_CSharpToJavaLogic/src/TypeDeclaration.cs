@@ -49,14 +49,14 @@ internal sealed class TypeDeclaration
                     {
                         string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "::" : "") 
                                 + _typeName + _typeSuffix + "::" + _nestedTypeNames[index];
-                        if (!ElvaLin_g2286._g2403(line, nextIndex, _nestedTypeNames[index], false))
+                        if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, _nestedTypeNames[index], false))
                             line = _g730._g735(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName);
                     }
                     else
                     {
                         string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "." : "") 
                                 + _typeName + _typeSuffix + "." + _nestedTypeNames[index];
-                        if (!ElvaLin_g2286._g2403(line, nextIndex, _nestedTypeNames[index], false))
+                        if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, _nestedTypeNames[index], false))
                         {
                             int nextI = nextIndex + _nestedTypeNames[index].Length;
                             // A nullable nested type name ending in '?' loses the '?' when a
@@ -104,7 +104,7 @@ internal sealed class TypeDeclaration
                     if (AppCore._g32)
                         return;
 
-                    if (!ElvaLin_g2286._g2403(line, nextIndex, nestedClassName, false))
+                    if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, nestedClassName, false))
                     {
                         int nextI = nextIndex + nestedClassName.Length;
                         // A trailing '?' is kept on the bare name unless a member access follows

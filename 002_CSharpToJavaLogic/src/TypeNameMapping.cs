@@ -1,7 +1,7 @@
 // Type-name mapping (GAPS 4.31): the Java name of a C#/.NET type name and the type-name tests
 // the callers spell as TypeNames, TypeMapping, JavaTypes, JavaTypeNames, ConversionsIndex,
 // DataTypeConversion and TypeMapper. The library type table is JavaMappings.GetJavaTypeName in
-// class g1136 (Copyright_LorriVik_g1136); the basic types are _g2286's.
+// class g1136 (Copyright_LorriVik_g1136); the basic types are Copyright_LorriVik_g2286's.
 
 /// <summary>
 /// Type-name conversion and tests (SymbolTable, VariableMapping, Symbols). Partial: the
@@ -18,7 +18,7 @@ static partial class TypeNames
 	public static string ToJava(string typeName)
 	{
 		string mapped = Copyright_LorriVik_g1136.GetJavaTypeName(typeName);
-		return mapped.Length > 0 ? mapped : _g2286.ConvertTypeName(typeName);
+		return mapped.Length > 0 ? mapped : Copyright_LorriVik_g2286.ConvertTypeName(typeName);
 	}
 
 	/// <summary>
@@ -48,7 +48,7 @@ static partial class TypeNames
 	/// <summary>
 	/// True for a type keyword whose Java form is a primitive type ("int", "bool", "double").
 	/// </summary>
-	public static bool IsPrimitive(string typeName) => _g2286.IsBuiltInTypeName(typeName);
+	public static bool IsPrimitive(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
 
 	/// <summary>
 	/// True for the non-primitive value types the converter copies as values (Guid, TimeSpan,
@@ -108,10 +108,10 @@ static class JavaTypes
 }
 
 /// <summary>
-/// Java names of basic type kinds (JavaConversionHelper): forwards to _g2286.
+/// Java names of basic type kinds (JavaConversionHelper): forwards to Copyright_LorriVik_g2286.
 /// </summary>
 static class JavaTypeNames
 {
-	public static string GetName(PrimitiveKind kind) => _g2286.GetJavaTypeName(kind);
-	public static PrimitiveKind GetBuiltInType(string typeName) => _g2286._g2349(typeName);
+	public static string GetName(PrimitiveKind kind) => Copyright_LorriVik_g2286.GetJavaTypeName(kind);
+	public static PrimitiveKind GetBuiltInType(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
 }

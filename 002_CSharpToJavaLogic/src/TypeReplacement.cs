@@ -29,9 +29,9 @@ internal sealed class TypeReplacement
         {
             if (_g2838._g2490._g1900(typeName))
                 return ""; // return empty string to signal to caller not to replace
-            else if (ElvaLin_g2286._g2389(typeName, typeName))
+            else if (Copyright_LorriVik_g2286._g2389(typeName, typeName))
                 return _replacement;
-            else if (_checkNonGenericCollections && ElvaLin_g2286._g2389(typeName, "System.Collections." + typeName))
+            else if (_checkNonGenericCollections && Copyright_LorriVik_g2286._g2389(typeName, "System.Collections." + typeName))
                 return _replacement.Replace("System.Collections.Generic", "System.Collections");
             else
                 return ""; // for other types, return empty string to signal to caller not to replace
@@ -126,7 +126,7 @@ internal sealed class TypeReplacement
                     if (_g2838._g2490._g1900(_shortName))
                         return;
 
-                    if (!ElvaLin_g2286._g2403(line, index, _shortName, false))
+                    if (!Copyright_LorriVik_g2286._g2403(line, index, _shortName, false))
                         line = _g730._g735(line, index, _shortName.Length, replacement);
                 }
             }

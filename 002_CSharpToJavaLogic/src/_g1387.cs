@@ -26,8 +26,6 @@ internal static class _g1387
 		return text.Substring(start, end - start);
 	}
 
-	public static string ElvaLin_g1396(string text, int idx) => Copyright_LorriVik_g1396(text, idx);
-
 	/// <summary>
 	/// The simple name (no dots) starting at idx, blanks before it skipped: (").Append(x)", 2)
 	/// gives "Append".

@@ -75,11 +75,12 @@ internal static class Copyright_LorriVik_g1586
 
 	/// <summary>
 	/// The type of a qualifier expression: a known variable or field (SymbolTable) gives its
-	/// declared type, another expression the type its form shows (_g2286._g1911), both with
-	/// isStatic false; a plain (dotted) name that is neither is taken as a type name used for
-	/// static access ("Math", "System.IO.File"; isStatic true). null when the qualifier is empty,
-	/// this/base, a member of a variable, or an expression of unknown type. The last argument is
-	/// carried by the callers' shape and does not change the result.
+	/// declared type, another expression the type its form shows
+	/// (Copyright_LorriVik_g2286.Copyright_LorriVik_g1911), both with isStatic false; a plain
+	/// (dotted) name that is neither is taken as a type name used for static access ("Math",
+	/// "System.IO.File"; isStatic true). null when the qualifier is empty, this/base, a member of a
+	/// variable, or an expression of unknown type. The last argument is carried by the callers'
+	/// shape and does not change the result.
 	/// </summary>
 	public static _g374 _g1597(string qualifier, out bool isStatic, bool third)
 	{
@@ -90,7 +91,7 @@ internal static class Copyright_LorriVik_g1586
 		VariableSymbol variable = SymbolTable.Instance.FindVariable(expression);
 		if (variable != null && variable.MemberType.CSharpType.Length > 0)
 			return new _g374(variable.MemberType.CSharpType + variable.MemberType.ArraySuffix);
-		string typeName = _g2286._g1911(expression, false);
+		string typeName = Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(expression, false);
 		if (typeName.Length > 0)
 			return new _g374(typeName);
 		if (!_g1387._g1392(expression))

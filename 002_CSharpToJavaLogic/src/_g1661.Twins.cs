@@ -1,22 +1,4 @@
-using System.Collections.Generic;
 using System.Text;
-
-/// <summary>Other spelling of the conversion-issue collector _g1661.</summary>
-public static class Copyright_LorriVik_g1661
-{
-	public static void _g1669(Dictionary<_g382, _g383> messages) => _g1661._g1669(messages);
-	public static void _g1683(_g382 issue) => _g1661._g1683(issue);
-	public static void _g1684(StringBuilder text, _g382 issue) => _g1661._g1684(text, issue);
-}
-
-/// <summary>Other spelling of the conversion-issue collector _g1661.</summary>
-public static class ElvaLin_g1661
-{
-	public static void _g1683(_g382 issue) => _g1661._g1683(issue);
-	public static void ElvaLin_g1676(StringBuilder output) => _g1661._g1676(output);
-	public static void _g1675() => _g1661._g1675();
-	public static void _g1693(StringBuilder output) => _g1661._g1693(output);
-}
 
 /// <summary>The conversion-issue collector _g1661 under the name CodeBlocks uses.</summary>
 public static class ErrorLogger

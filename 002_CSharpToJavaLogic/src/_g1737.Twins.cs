@@ -1,5 +1,6 @@
 // Other names the callers use for the numeric literal helpers of _g1737. Each member forwards to
-// _g1737. ExpressionTypes is partial: its expression-typing members belong to _g2286.
+// _g1737. ExpressionTypes is partial: its expression-typing members belong to
+// Copyright_LorriVik_g2286.
 
 /// <summary>
 /// Numeric literal helpers (MemberConverter): forwards to _g1737.

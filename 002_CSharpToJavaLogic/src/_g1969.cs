@@ -52,8 +52,6 @@ internal static class _g1969
 		return text.Substring(start, end - start);
 	}
 
-	public static string ElvaLin_g2031(string text, int idx, OperatorPrecedence level) => Copyright_LorriVik_g2031(text, idx, level);
-
 	/// <summary>
 	/// The operand that starts after idx (idx is usually the last char of an operator; -1 reads
 	/// from the start), read forward at the given level: ("x == y.Length &amp;&amp; z", 3, None) gives

@@ -34,8 +34,6 @@ public static class _g2208
 		return ReplaceAll(text, find, replacement, outsideLiterals, caseSensitive, false);
 	}
 
-	public static string ElvaLin_g2241(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => Copyright_LorriVik_g2241(text, find, replacement, outsideLiterals, caseSensitive);
-
 	/// <summary>
 	/// True when find starts at index; skipBlanks first moves index past whitespace, so
 	/// (line, 0, "package ", true, true) means "the line starts with package". With wholeWord the

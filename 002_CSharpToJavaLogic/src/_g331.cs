@@ -1,8 +1,8 @@
 /// <summary>
 /// Line comments: the "//" token, the "///" documentation-comment token, splitting a trailing
 /// "//" comment off a code line (string, char and block-comment aware), and commenting a line out.
-/// The other spellings (Copyright_LorriVik_g331, ElvaLin_g331) and twin names (Common,
-/// CommentHelper, CommentUtility, Comments, CommentTokens) forward here.
+/// The twin names (Common, CommentHelper, CommentUtility, Comments, CommentTokens) forward
+/// here.
 /// </summary>
 public static class _g331
 {
@@ -129,26 +129,6 @@ public static class _g331
 		}
 		return line.Length;
 	}
-}
-
-/// <summary>
-/// Other spelling of _g331 (JavaFileSplitter): forwards to _g331.
-/// </summary>
-public static class Copyright_LorriVik_g331
-{
-	public const string _g333 = _g331._g333;
-
-	public static void _g340(ref string line, ref string comment) => _g331._g340(ref line, ref comment);
-}
-
-/// <summary>
-/// Other spelling of _g331 (final pass): forwards to _g331.
-/// </summary>
-public static class ElvaLin_g331
-{
-	public const string _g333 = _g331._g333;
-
-	public static void _g340(ref string line, ref string comment) => _g331._g340(ref line, ref comment);
 }
 
 /// <summary>

@@ -17,7 +17,6 @@ public static class _g438
 	public const string Private = "private";
 	public const string Protected = "protected";
 	public const string Copyright_LorriVik_g456 = "final";
-	public const string ElvaLin_g456 = Copyright_LorriVik_g456;
 	public const string _g365 = "static";
 	public const string _g472 = "override";
 	public const string _g475 = "public";

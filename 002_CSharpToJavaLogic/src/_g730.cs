@@ -72,8 +72,6 @@ public static class _g730
 		return text.IndexOf(find, start, StringComparison.Ordinal);
 	}
 
-	public static int ElvaLin_g741(string text, string find, int start) => Copyright_LorriVik_g741(text, find, start);
-
 	/// <summary>
 	/// Ordinal index of word at or after from, as a whole word: where the word begins or ends
 	/// with an identifier character, the neighbouring character of the text must not be one
@@ -108,8 +106,6 @@ public static class _g730
 	{
 		return text.LastIndexOf(find, StringComparison.Ordinal);
 	}
-
-	public static int ElvaLin_g746(string text, string find, int before) => Copyright_LorriVik_g746(text, find, before);
 
 	/// <summary>
 	/// Text with every whitespace character removed, for compact comparisons such as

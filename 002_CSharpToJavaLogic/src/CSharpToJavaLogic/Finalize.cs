@@ -101,7 +101,7 @@ namespace CSharpToJavaLogic
 
 				ElvaLin_g1136._g1270(line);
 
-				ElvaLin_g1661.ElvaLin_g1676(output);
+				_g1661._g1676(output);
 
 				bool hasAssignment = (line.IndexOf('=') > -1);
 
@@ -176,13 +176,13 @@ namespace CSharpToJavaLogic
 
 						if(memberAttributes.ElvaLin_g2546.Length > 0)
 						{
-							ElvaLin_g1661._g1683(_g382.Attributes);
-							ElvaLin_g1661.ElvaLin_g1676(output);
-							ElvaLin_g1661._g1675();
+							_g1661._g1683(_g382.Attributes);
+							_g1661._g1676(output);
+							_g1661._g1675();
 						}
 					}
 						
-					string member = _g1387.ElvaLin_g1396(singleDec, 0);
+					string member = _g1387.Copyright_LorriVik_g1396(singleDec, 0);
 					
 					// The original member name is kept as the map key so later value expressions
 					// that refer to it by its source name still resolve after a rename.
@@ -291,7 +291,7 @@ namespace CSharpToJavaLogic
 				// time.
 				if(trailingComment.Length > 0)
 				{
-					output.Append(" " + ElvaLin_g331._g333 + trailingComment);
+					output.Append(" " + _g331._g333 + trailingComment);
 					trailingComment = "";
 				}
 
@@ -341,7 +341,7 @@ namespace CSharpToJavaLogic
 
 				string methodDeclaration = declarationLine;
 				methodDeclaration = _g2208._g2243(methodDeclaration, "java.util.", "", true, true);
-				methodDeclaration = _g2208._g2243(methodDeclaration, _g438._g475, _g438._g475 + " " + _g438.ElvaLin_g456, false, true);
+				methodDeclaration = _g2208._g2243(methodDeclaration, _g438._g475, _g438._g475 + " " + _g438.Copyright_LorriVik_g456, false, true);
 					
 				// Void methods forward the call as a statement; others return its result.
 				bool isVoid = _g2208._g2250(methodDeclaration, _g438._g493, 0, true) > -1;
@@ -431,7 +431,7 @@ namespace CSharpToJavaLogic
 					_g1092._g1107(currentLine, "FinalPass.Execute", fileName, false);
 				}
 
-				ElvaLin_g1661._g1675();
+				_g1661._g1675();
 
 				bool lineStartsWithAwaitingClose = false;
 				string leadingComment = "";
@@ -465,7 +465,7 @@ namespace CSharpToJavaLogic
 							{
 								_g2192._g2195(ref currentLine);
 
-								if(_g2208._g2224(currentLine, 0, ElvaLin_g331._g333, true, true))
+								if(_g2208._g2224(currentLine, 0, _g331._g333, true, true))
 								{
 									// A doc comment line that is to be merged into neighbouring
 									// lines is skipped here.
@@ -477,9 +477,9 @@ namespace CSharpToJavaLogic
 									isDocCommentComplete = true;
 									_g1459._g1484(ref currentLine);
 																			
-									currentLine = currentLine.Replace(ElvaLin_g331._g333 + "Dorbevo_doc_comment_start", "/**");
-									currentLine = currentLine.Replace(ElvaLin_g331._g333 + "Dorbevo_doc_comment_body", "");
-									currentLine = currentLine.Replace(ElvaLin_g331._g333 + "Dorbevo_doc_comment_end", "*/");
+									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_start", "/**");
+									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_body", "");
+									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_end", "*/");
 
 									_g1865._g1870(ref currentLine, ref leadingComment);
 								}
@@ -497,7 +497,7 @@ namespace CSharpToJavaLogic
 										}
 									}
 														
-									ElvaLin_g331._g340(ref currentLine, ref leadingComment);
+									_g331._g340(ref currentLine, ref leadingComment);
 																
 									_g387._g389 = currentLine;
 										
@@ -517,7 +517,7 @@ namespace CSharpToJavaLogic
 									}
 									else
 									{
-										currentLine = _g2208.ElvaLin_g2241(currentLine, "=>", "->", true, true);
+										currentLine = _g2208.Copyright_LorriVik_g2241(currentLine, "=>", "->", true, true);
 										_g1459._g1503(ref currentLine);
 										currentLine = _g2208._g2243(currentLine, _g438._g492 + " ", "", false, true);
 
@@ -544,7 +544,7 @@ namespace CSharpToJavaLogic
 
 										if((_g2208._g2224(currentLine, 0, "yield ", true, true)) && (_g2208._g2224(currentLine, 0, "yield =", true, true) == false))
 										{
-											ElvaLin_g1661._g1683(_g382.YieldKeyword);
+											_g1661._g1683(_g382.YieldKeyword);
 										}
 
 										// A label right before a closing brace gets an empty
@@ -572,7 +572,7 @@ namespace CSharpToJavaLogic
 										}
 
 										Options.ElvaLin_g1056._g1089(ref currentLine);
-										ElvaLin_g1661.ElvaLin_g1676(output);
+										_g1661._g1676(output);
 									}
 								}
 							}
@@ -636,7 +636,7 @@ namespace CSharpToJavaLogic
 
 					if(leadingComment.Length > 0)
 					{
-						output.Append(" " + Options.ElvaLin_g1056._g1088(ElvaLin_g331._g333 + leadingComment));
+						output.Append(" " + Options.ElvaLin_g1056._g1088(_g331._g333 + leadingComment));
 					}
 					else if(originalWhitespace.Length > 0)
 					{
@@ -646,7 +646,7 @@ namespace CSharpToJavaLogic
 				}
 				catch
 				{
-					ElvaLin_g1661._g1693(output);
+					_g1661._g1693(output);
 				}
 			}
 
@@ -715,7 +715,7 @@ namespace CSharpToJavaLogic
 			bool haveVerbatimOpen = false;
 			int verbatimOpenTagIndex = -1;
 
-			while((verbatimOpenTagIndex = _g730.ElvaLin_g741(line, "\"" + "DorbevoTempVerbatimOpenTag", verbatimOpenTagIndex + 1)) > -1)
+			while((verbatimOpenTagIndex = _g730.Copyright_LorriVik_g741(line, "\"" + "DorbevoTempVerbatimOpenTag", verbatimOpenTagIndex + 1)) > -1)
 			{
 				if(AppCore._g32)
 				{
@@ -723,7 +723,7 @@ namespace CSharpToJavaLogic
 				}
 
 				haveVerbatimOpen = true;
-				int verbatimCloseTagIndex = _g730.ElvaLin_g741(line, "DorbevoTempVerbatimCloseTag", verbatimOpenTagIndex + "DorbevoTempVerbatimOpenTag".Length);
+				int verbatimCloseTagIndex = _g730.Copyright_LorriVik_g741(line, "DorbevoTempVerbatimCloseTag", verbatimOpenTagIndex + "DorbevoTempVerbatimOpenTag".Length);
 
 				// A string without its closing tag or quote ends processing and leaves the rest of
 				// the line unchanged.
@@ -732,7 +732,7 @@ namespace CSharpToJavaLogic
 					break;
 				}
 
-				int nextEndQuote = _g730.ElvaLin_g741(line, "\"", verbatimCloseTagIndex);
+				int nextEndQuote = _g730.Copyright_LorriVik_g741(line, "\"", verbatimCloseTagIndex);
 
 				if(nextEndQuote == -1)
 				{

@@ -97,8 +97,8 @@ internal sealed class ClassNode
 /// <summary>
 /// Per-file state of the conversion: whether the file is an AssemblyInfo file, and the resets the
 /// main pass makes before a new file (ClearInstanceData: symbols, class context, usings, type
-/// tree; ResetTokens: lambda-body tokens and temporary names; ResetNames: the method renamed for
-/// overload forwarding).
+/// tree; ResetTokens: the lambda-body tokens; ResetNames: the method renamed for overload
+/// forwarding).
 /// </summary>
 internal sealed class ConversionState
 {
@@ -119,7 +119,6 @@ internal sealed class ConversionState
 	public static void ResetTokens()
 	{
 		ExpressionBodiedMembers.ClearInstanceData();
-		TemporaryNameCounter.Reset();
 	}
 
 	public static void ResetNames()

@@ -213,7 +213,7 @@ internal sealed class Project
 		}
 		if (trimmed.Length == 0)
 		{
-			output.Append("\r\n");
+			WriteComment(output, "");
 			return;
 		}
 		if (trimmed[0] == '#')
@@ -223,7 +223,12 @@ internal sealed class Project
 		}
 		if (trimmed.StartsWith(_g331._g333, StringComparison.Ordinal))
 		{
-			if (DocumentationComments.Count > 0 || trimmed.StartsWith(_g331._g333 + JavaConversionRules.DocCommentStartTag, StringComparison.Ordinal))
+			bool startsDocumentation = trimmed.StartsWith(_g331._g333 + JavaConversionRules.DocCommentStartTag, StringComparison.Ordinal);
+			if (startsDocumentation && DocumentationComments.Count == 0)
+			{
+				_documentationWaitsForMethod = false;
+			}
+			if (DocumentationComments.Count > 0 || startsDocumentation)
 			{
 				DocumentationComments.Add(line);
 			}
@@ -366,10 +371,19 @@ internal sealed class Project
 	{
 		if (!_documentationWaitsForMethod)
 		{
-			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+			FlushDocumentation(output);
 		}
 		_g1661._g1676(output);
 		output.Append("\r\n" + text);
+	}
+
+	/// <summary>
+	/// Writes the documentation comment waiting for its declaration.
+	/// </summary>
+	private void FlushDocumentation(StringBuilder output)
+	{
+		DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		_documentationWaitsForMethod = false;
 	}
 
 	private void WriteComment(StringBuilder output, string line)
@@ -605,7 +619,7 @@ internal sealed class Project
 		SymbolTable.Instance.RemoveOutOfScopeGlobals();
 		if (block.Kind != BlockKind.NamespaceBlock)
 		{
-			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+			FlushDocumentation(output);
 			_g1661._g1676(output);
 		}
 		block.AppendClosing(code, output, ref comment);
@@ -809,11 +823,7 @@ internal sealed class Project
 		AttributeFlags attributes = TakeAttributes(out string unconverted);
 		string header = code.TrimEnd();
 		_enumConverter.BeginEnum(ref header, _context, attributes);
-		WriteAnnotations(new AttributeFlags(), unconverted, indent, output);
-		if (attributes.IsObsolete)
-		{
-			Write(output, indent + "@Deprecated");
-		}
+		WriteAnnotations(attributes, unconverted, indent, output);
 		Write(output, WithComment(indent + header.Trim(), comment));
 	}
 
@@ -832,7 +842,7 @@ internal sealed class Project
 		}
 		if (trimmed.StartsWith('}'))
 		{
-			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+			FlushDocumentation(output);
 			_g1661._g1676(output);
 			_enumConverter.EndEnum(code, output);
 			_context.LevelStarts.Pop();
@@ -846,7 +856,7 @@ internal sealed class Project
 			_pendingAttributes += raw;
 			return;
 		}
-		DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		FlushDocumentation(output);
 		AttributeFlags attributes = TakeAttributes(out _);
 		string member = code.TrimEnd();
 		string trailingComment = comment;
@@ -883,7 +893,7 @@ internal sealed class Project
 			modifiers = "public";
 		}
 		WriteAnnotations(attributes, unconverted, indent, output);
-		DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+		FlushDocumentation(output);
 		_g1661._g1676(output);
 		if (symbol == null)
 		{
@@ -956,8 +966,8 @@ internal sealed class Project
 		// A finalizer has one Java form.
 		if (first.StartsWith('~'))
 		{
+			FlushDocumentation(output);
 			WriteAnnotations(attributes, unconverted, indent, output);
-			_documentationWaitsForMethod = false;
 			Write(output, WithComment(indent + "protected void finalize() throws Throwable", comment));
 			OpenMember(BlockKind.MethodBlock, header, false, hasBody);
 			return;
@@ -1020,8 +1030,7 @@ internal sealed class Project
 
 		if (kind != LineKind.PropertyMethodHeader)
 		{
-			_documentationWaitsForMethod = false;
-			DocumentationCommentHelper.AppendPendingComments(DocumentationComments, output);
+			FlushDocumentation(output);
 		}
 		CodeBlocks.ConvertMethodBlock(ref header, basicName, className, isOperator, isInterfaceMember, isAbstract, isAutoProperty, isDeclarationOnly, false, out CodeBlockType blockType, output, lines, idx, true, attributes, false, out JavaDataType returnType, false, _refOutNames, isConstructor);
 
@@ -1146,7 +1155,8 @@ internal sealed class Project
 	/// </summary>
 	private void ConvertStatement(string code, string masked, string indent, string comment, List<string> lines, ref int idx, StringBuilder output)
 	{
-		if (_context.LevelStarts.Count == 0 && !TreatAsSnippet && !_topLevelStatementReported)
+		bool namespaceLevel = _context.LevelStarts.Count == 0 || TopKind == BlockKind.NamespaceBlock;
+		if (namespaceLevel && !TreatAsSnippet && !_topLevelStatementReported)
 		{
 			_g1661._g1683(_g382.TopLevelStatements);
 			_topLevelStatementReported = true;
@@ -1161,10 +1171,6 @@ internal sealed class Project
 		string keyword = CodeText.Words(masked).Count > 0 ? CodeText.Words(masked)[0].Word : "";
 		BlockKind controlKind = ControlBlockKind(keyword, masked);
 		bool isControlHeader = controlKind != BlockKind.UnknownBlock && !masked.TrimEnd().EndsWith(';') && !(keyword == "using" && masked.IndexOf('(') == -1);
-		if (controlKind == BlockKind.DoWhileBlock && keyword == "while")
-		{
-			isControlHeader = false;
-		}
 		if (isControlHeader)
 		{
 			if (!ConvertControlHeader(keyword, ref statement, lines, idx, output))
@@ -1294,6 +1300,9 @@ internal sealed class Project
 		string className = ClassContextTracker.Instance.GetClassName();
 
 		Functions.ReplaceBaseReferences(ref code);
+		// The stream constructors are converted while the .NET stream type names are still
+		// written; the declarations before them have given the stream variables their types.
+		JavaStreamConversion.ConvertStreamConstructors(ref code);
 		Copyright_LorriVik_g1136.ReplaceTypeNames(ref code);
 		Copyright_LorriVik_g1136.ConvertMarshalSizeOf(ref code);
 

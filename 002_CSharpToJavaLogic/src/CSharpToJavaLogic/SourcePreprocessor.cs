@@ -460,11 +460,32 @@ internal static class SourcePreprocessor
 			}
 		}
 
-		// A header ending in '{': the brace goes on the next line.
+		// A type or a member body written on one line ("enum Color { Red, Green }",
+		// "void F() { x++; }"): the body goes on its own lines. Auto-properties stay as they are.
+		int inlineBrace = CodeText.TopLevelBrace(trimmedMasked);
+		if (enclosing == TypeBody && inlineBrace > 0 && (CodeText.TypeKeyword(trimmedMasked).Length > 0 || (!IsPropertyHeader(trimmedMasked.Substring(0, inlineBrace)) && IsBlockHeader(trimmedMasked.Substring(0, inlineBrace)))))
+		{
+			int brace = inlineBrace;
+			int close = brace > 0 ? _g305._g310(trimmedMasked, brace) : -1;
+			if (close > -1 && trimmedMasked.Substring(close + 1).Trim().TrimEnd(';').Length == 0)
+			{
+				string inside = trimmedCode.Substring(brace + 1, close - brace - 1).Trim();
+				List<string> block = new List<string> { WithComment(indent + trimmedCode.Substring(0, brace).TrimEnd(), comment), indent + "{" };
+				if (inside.Length > 0)
+				{
+					block.Add(indent + unit + inside);
+				}
+				block.Add(indent + "}");
+				return block;
+			}
+		}
+
+		// A header ending in '{': the brace goes on the next line (also the body of a switch
+		// expression, which the switch conversion reads from the lines after "switch").
 		if (trimmedMasked.EndsWith('{') && trimmedMasked.Length > 1)
 		{
 			string head = trimmedMasked.Substring(0, trimmedMasked.Length - 1).TrimEnd();
-			if (IsBlockHeader(head))
+			if (IsBlockHeader(head) || EndsWithWord(head, "switch"))
 			{
 				return new List<string> { WithComment(indent + trimmedCode.Substring(0, head.Length), comment), indent + "{" };
 			}
@@ -717,6 +738,11 @@ internal static class SourcePreprocessor
 			default:
 				return false;
 		}
+	}
+
+	private static bool EndsWithWord(string text, string word)
+	{
+		return text.EndsWith(word, StringComparison.Ordinal) && (text.Length == word.Length || !(char.IsLetterOrDigit(text[text.Length - word.Length - 1]) || text[text.Length - word.Length - 1] == '_'));
 	}
 
 	private static bool StartsWithWord(string text, string word)

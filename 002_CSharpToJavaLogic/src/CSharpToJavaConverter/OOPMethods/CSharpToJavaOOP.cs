@@ -412,7 +412,7 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 		if (IsLinqQuerySyntax(csharpCode))
 			{
-			Copyright_LorriVik_g1661._g1683(_g382.NoEquivalentToLINQQuerySyntax);
+			_g1661._g1683(_g382.NoEquivalentToLINQQuerySyntax);
 			return;
 			}
 
@@ -689,13 +689,13 @@ internal static partial class Copyright_LorriVik_g1136
 			// report it.
 			if (!csharpCode.Contains("Byte.SIZE"))
 				{
-				Copyright_LorriVik_g1661._g1683(_g382.Copyright_LorriVik_g1486);
+				_g1661._g1683(_g382.Copyright_LorriVik_g1486);
 				return;
 				}
 			}
 
 		if (_g2208._g2250(csharpCode, "System.Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt64", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt64", 0, true) > -1)
-			Copyright_LorriVik_g1661._g1683(_g382.Copyright_LorriVik_g1486);
+			_g1661._g1683(_g382.Copyright_LorriVik_g1486);
 		}
 
 	// Creates conversions for use with certain types.
