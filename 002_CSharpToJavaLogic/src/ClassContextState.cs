@@ -516,7 +516,7 @@ public abstract class _g563
 /// Where a variable's declared type is recorded: _g593 is its index in the class context's
 /// table of declared type texts (-1 when none is recorded, or after _g645).
 /// </summary>
-internal sealed class _g640
+internal class _g640
 {
     public _g640()
     {

@@ -48,6 +48,7 @@ internal static class TemporaryVariableHelper
 internal static class ArgumentRewriter
 {
 	public static void AddDefaultArguments(int parameterCount, ref List<string> arguments, IReadOnlyList<MethodParameter> parameters, ref bool changed) => JavaConversionHelper.FillOptionalArguments(parameterCount, ref arguments, parameters, ref changed);
+	public static void ApplyArgumentMapping(ref string code, string typeName, int nameIndex, ref int endIndex) => AssignmentRewriter.Rewrite(ref code, typeName, nameIndex, ref endIndex);
 }
 
 /// <summary>

@@ -1,15 +1,17 @@
-// The library type index: the .NET types read from assemblies (DotNetTypeIndex), answered by
-// .NET name, Java name or simple name; and the other names the callers use for it.
+// The library type index: the .NET types of the assemblies the replacement sets read (each set a
+// DotNetTypeIndex), answered by .NET name, Java name or simple name; and the other names the
+// callers use for it.
 global using LibraryTypeKind = TypeKind;
 
 using System.Collections.Generic;
 using CSharpToJavaLogic;
-using static CSharpToJavaLogic.RecipeCodeScanner;
+using static ElementAccessScanner;
 
 /// <summary>
-/// The library types known to the conversion: every assembly read by a DotNetTypeIndex adds its
-/// registered types here. Answers type, delegate, interface and indexer look-ups by qualified
-/// .NET name (or simple name), by Java name, and tells the Java wrapper classes.
+/// The library types known to the conversion: the types of the assemblies the replacement sets
+/// read (ReplacementSetManager, primary sets first). Answers type, delegate, interface and
+/// indexer look-ups by qualified .NET name (or simple name), by Java name, and tells the Java
+/// wrapper classes.
 /// </summary>
 internal sealed class _g2489
 {
@@ -18,22 +20,13 @@ internal sealed class _g2489
         "Boolean", "Byte", "Character", "Short", "Integer", "Long", "Float", "Double"
     };
 
-    private readonly List<DotNetTypeIndexRuntime> _indexes = new List<DotNetTypeIndexRuntime>();
-
     public static _g2489 _g2490 { get; } = new _g2489();
 
-    /// <summary>
-    /// Adds the types of an assembly read; a later read of the same assembly replaces the earlier.
-    /// </summary>
-    public void Add(DotNetTypeIndexRuntime index)
-    {
-        _indexes.RemoveAll(known => known.AssemblyName == index.AssemblyName);
-        _indexes.Add(index);
-    }
+    private static IEnumerable<_g2502> Indexes => ReplacementSetManager.Instance.Sets;
 
-    private IEnumerable<TypeInfo> Types(string name, int arity)
+    private static IEnumerable<TypeInfo> Types(string name, int arity)
     {
-        foreach (DotNetTypeIndexRuntime index in _indexes)
+        foreach (_g2502 index in Indexes)
         {
             foreach (TypeInfo type in index.FindTypes(name, arity))
             {
@@ -42,7 +35,7 @@ internal sealed class _g2489
         }
     }
 
-    private TypeInfo FindTypeInfo(string name, int arity)
+    private static TypeInfo FindTypeInfo(string name, int arity)
     {
         foreach (TypeInfo type in Types(name, arity))
         {
@@ -54,11 +47,11 @@ internal sealed class _g2489
     /// <summary>The Java name of a library type (its qualified name mapped to Java).</summary>
     private static string JavaNameOf(TypeInfo type) => ConversionsIndex.NetToJavaType(type.FullName);
 
-    private TypeInfo FindTypeInfoByJavaName(string javaName, int arity)
+    private static TypeInfo FindTypeInfoByJavaName(string javaName, int arity)
     {
-        foreach (DotNetTypeIndexRuntime index in _indexes)
+        foreach (_g2502 index in Indexes)
         {
-            foreach (TypeInfo type in index.RegisteredTypes)
+            foreach (TypeInfo type in index.Types)
             {
                 if (type.NumOfTypeParams == arity && (JavaNameOf(type) == javaName || type.FullName == javaName))
                 {
@@ -70,14 +63,31 @@ internal sealed class _g2489
     }
 
     /// <summary>
+    /// The qualified .NET name of the library type written as typeName (simple or qualified):
+    /// the first set that knows it once answers; "" when no set does.
+    /// </summary>
+    public string QualifiedName(string typeName)
+    {
+        foreach (_g2502 index in Indexes)
+        {
+            string resolved = index.ResolveTypeName(typeName);
+            if (resolved.Length > 0)
+            {
+                return resolved;
+            }
+        }
+        return "";
+    }
+
+    /// <summary>
     /// The delegate type with that .NET name (qualified or simple) and arity as a functional
     /// shape, or null.
     /// </summary>
     public DelegateSymbol _g200(string name, int arity)
     {
-        foreach (DotNetTypeIndexRuntime index in _indexes)
+        foreach (_g2502 index in Indexes)
         {
-            RecipeData recipe = index.FindDelegate(name, arity);
+            RecipeData recipe = index._g200(name, arity);
             if (recipe != null)
             {
                 return recipe;
@@ -151,22 +161,18 @@ internal sealed class _g2489
     }
 
     /// <summary>The indexers of the library type with that .NET name; null when unknown.</summary>
-    public IReadOnlyList<IndexerInfo> FindIndexers(string name, int arity) => IndexersOf(FindTypeInfo(name, arity));
+    public IReadOnlyList<IndexerInfo> FindIndexers(string name, int arity) => IndexersOf(name, arity, false);
 
     /// <summary>The indexers of the library type with that Java name; null when unknown.</summary>
-    public IReadOnlyList<IndexerInfo> FindIndexersByJavaName(string javaName, int arity) => IndexersOf(FindTypeInfoByJavaName(javaName, arity));
+    public IReadOnlyList<IndexerInfo> FindIndexersByJavaName(string javaName, int arity) => IndexersOf(javaName, arity, true);
 
-    private IReadOnlyList<IndexerInfo> IndexersOf(TypeInfo type)
+    private static IReadOnlyList<IndexerInfo> IndexersOf(string name, int arity, bool byJavaName)
     {
-        if (type == null)
+        foreach (_g2502 index in Indexes)
         {
-            return null;
-        }
-        foreach (DotNetTypeIndexRuntime index in _indexes)
-        {
-            foreach (TypeInfo registered in index.RegisteredTypes)
+            foreach (TypeInfo type in index.Types)
             {
-                if (registered == type)
+                if (type.NumOfTypeParams == arity && (byJavaName ? JavaNameOf(type) == name || type.FullName == name : type.FullName == name || (name.IndexOf('.') < 0 && type.Name == name)))
                 {
                     return index.FindIndexers(type);
                 }
@@ -178,14 +184,11 @@ internal sealed class _g2489
     /// <summary>True when a library type (of any arity) has that qualified name.</summary>
     public bool ContainsClass(string qualifiedName)
     {
-        foreach (DotNetTypeIndexRuntime index in _indexes)
+        foreach (_g2502 index in Indexes)
         {
-            foreach (TypeInfo type in index.RegisteredTypes)
+            if (index.Copyright_LorriVik_g2506.ContainsKey(qualifiedName))
             {
-                if (type.FullName == qualifiedName)
-                {
-                    return true;
-                }
+                return true;
             }
         }
         return false;
@@ -342,6 +345,116 @@ internal sealed class IndexerInfo
             }
         }
         return -1;
+    }
+}
+
+/// <summary>
+/// Reading positions in a line for the element-access rewrite (IndexerInfo): spaces, assignment
+/// operators and where an expression ends (string and char literals skipped).
+/// </summary>
+internal static class ElementAccessScanner
+{
+    public static int SkipSpaces(string code, int index)
+    {
+        while (index < code.Length && char.IsWhiteSpace(code[index]))
+        {
+            index++;
+        }
+        return index;
+    }
+
+    public static bool StartsWithAt(string code, int index, string text)
+    {
+        return index >= 0 && index + text.Length <= code.Length && string.CompareOrdinal(code, index, text, 0, text.Length) == 0;
+    }
+
+    /// <summary>
+    /// The assignment operator at index: "" for '=', the operator for a compound assignment
+    /// ("+" for "+=", "??" for "??="), null for none ("==" and "=&gt;" are not assignments).
+    /// </summary>
+    public static string CompoundOperatorAt(string code, int index)
+    {
+        if (index >= code.Length)
+        {
+            return null;
+        }
+        if (code[index] == '=')
+        {
+            return index + 1 < code.Length && (code[index + 1] == '=' || code[index + 1] == '>') ? null : "";
+        }
+        foreach (string op in new[] { "<<", ">>", "??", "+", "-", "*", "/", "%", "&", "|", "^" })
+        {
+            if (StartsWithAt(code, index, op + "=") && !StartsWithAt(code, index, op + "=="))
+            {
+                return op;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The end of the expression starting at start: the first ';' or ',' outside brackets, or a
+    /// closing bracket that was not opened in it, or the end of the code.
+    /// </summary>
+    public static int ExpressionEnd(string code, int start)
+    {
+        int depth = 0;
+        for (int i = start; i < code.Length; i++)
+        {
+            char c = code[i];
+            if (c == '"' || c == '\'')
+            {
+                i = LiteralEnd(code, i);
+            }
+            else if (c == '(' || c == '[' || c == '{')
+            {
+                depth++;
+            }
+            else if (c == ')' || c == ']' || c == '}')
+            {
+                if (depth == 0)
+                {
+                    return i;
+                }
+                depth--;
+            }
+            else if ((c == ';' || c == ',') && depth == 0)
+            {
+                return i;
+            }
+        }
+        return code.Length;
+    }
+
+    /// <summary>The index of the quote closing the literal opened at start.</summary>
+    public static int LiteralEnd(string code, int start)
+    {
+        char quote = code[start];
+        for (int i = start + 1; i < code.Length; i++)
+        {
+            if (code[i] == '\\')
+            {
+                i++;
+            }
+            else if (code[i] == quote)
+            {
+                return i;
+            }
+        }
+        return code.Length - 1;
+    }
+
+    /// <summary>The value as it is when it is a plain name or number, else in parentheses.</summary>
+    public static string Parenthesized(string value)
+    {
+        foreach (char c in value)
+        {
+            if (!char.IsLetterOrDigit(c) && c != '_' && c != '.')
+            {
+                return "(" + value + ")";
+            }
+        }
+        return value;
     }
 }
 

@@ -89,7 +89,7 @@ internal sealed class MemberDeclaration
 /// One declared parameter: name, Java type name, array suffix, type arguments, default value,
 /// ref/out/params, and the C# type it was declared with.
 /// </summary>
-internal sealed class ParameterSymbol
+internal class ParameterSymbol
 {
 	public ParameterSymbol(string name, string typeName, string arraySuffix, string typeArguments, string defaultValue, bool isRef, bool isOut, TypeReference type, bool isParams)
 	{

@@ -1,6 +1,6 @@
 // The declared-type record _g640 (ClassContextState.cs) is also spelled DeclarationInfo
-// (VariableMapping) and ConverterKey (DefinedTypeDirectives). GenericParams is another thing:
-// the generic-parameter position of a reflected member (CSharpToJavaLogic.GenericParams,
-// DotNetTypeIndexRuntime.cs), which is what DotNetTypeIndex and DotNetRecipes bind to.
+// (VariableMapping), ConverterKey (DefinedTypeDirectives) and ConversionContext (the replacement
+// rule, CSharpToJavaLogic.cs); CSharpToJavaLogic.GenericParams (DotNetTypeIndexRuntime.cs) is the
+// record of a reflected member type, which records no declared type.
 global using DeclarationInfo = _g640;
 global using ConverterKey = _g640;

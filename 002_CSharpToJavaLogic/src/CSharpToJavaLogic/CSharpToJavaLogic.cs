@@ -5,6 +5,7 @@ using System.Text;
 #nullable enable
 namespace CSharpToJavaLogic;
 using TypeConverter = _g2785;
+using ConversionContext = _g640;
 
 internal sealed class MethodReplacementRule : Converter_Statement
 {
@@ -48,8 +49,8 @@ internal sealed class MethodReplacementRule : Converter_Statement
 	{
 		// Replacement is assumed non-null here; callers reach this only after a match.
 		MethodReplacement replacement = Replacement!;
-		string prefix = replacement.CSharpType;
-		string body = replacement.CSharpGenericArguments;
+		string prefix = replacement.ReplacementPrefix;
+		string body = replacement.ReplacementBody;
 		string suffix = replacement.Suffix;
 		if (GenericTypeResolver.TryResolve(typeArguments, replacement.GenericParameters, name, ref prefix, ref body, ref suffix, true))
 		{
@@ -105,7 +106,7 @@ internal sealed class MethodReplacementRule : Converter_Statement
 				string getterName;
 				if (HasGetter)
 				{
-					string replacementText = replacement.CSharpType + replacement.CSharpGenericArguments + replacement.Suffix;
+					string replacementText = replacement.ReplacementPrefix + replacement.ReplacementBody + replacement.Suffix;
 					TemporaryVariableHelper.WrapPropertyArguments(ref text, SourceName, ref start, ref position, ref end, name, !replacement.LacksGetter, !replacement.LacksSetter, addedLines, ref lineIndex, insertions, replacementText, scope);
 				}
 				if (HasGetter)
@@ -180,7 +181,7 @@ internal sealed class MethodReplacementRule : Converter_Statement
 					}
 					else if (replacement.RenamesGetter)
 					{
-						GetterRenamer.Rename(ref text, getterName, replacement.CSharpType);
+						GetterRenamer.Rename(ref text, getterName, replacement.ReplacementPrefix);
 					}
 				}
 				else

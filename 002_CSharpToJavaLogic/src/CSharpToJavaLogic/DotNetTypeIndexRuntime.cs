@@ -1,19 +1,27 @@
 // The machinery behind DotNetTypeIndex: reading the public types of a .NET assembly into member
-// recipes (properties, methods, constructors, fields, delegates) and applying a recipe to a
-// member use in a line of code.
+// rules (MethodReplacementRule, spelled RecipesIndex by DotNetTypeIndex) and answering type
+// questions about what was read. DotNetTypeIndex is the replacement set _g2502 of one assembly
+// (ReplacementModel.cs), and its names for the records it reads are the classes below.
 global using TypeOf = ConversionCallKind;
+// The use whose member a set converts is the type its qualifier resolves to (_g374).
+global using Variable = _g374;
+// The fourth argument of a set's conversions is the conversion context; the index reads the
+// depth of its block stack (Arguments.Count) as the level new local variables are registered at.
+global using ParameterListInfo = ConversionContext;
 
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text;
 
 namespace CSharpToJavaLogic
 {
     /// <summary>
     /// Base of DotNetTypeIndex: reads the public top-level types of an assembly, hands each one
-    /// to RegisterAssemblyType, and keeps the registered types and the member recipes the
-    /// derived index produces. A finished index is added to the library type index (_g2489).
+    /// to RegisterAssemblyType, and keeps the registered types, the delegate shapes and the
+    /// member rules the derived index makes, by member name, by declaring type and in the
+    /// conversion tables DotNetTypeIndex searches.
     /// </summary>
     internal abstract class DotNetTypeIndexRuntime
     {
@@ -25,28 +33,30 @@ namespace CSharpToJavaLogic
             public static bool Contains(string name) => _g438.IsJavaKeyword(name);
         }
 
-        private readonly Dictionary<string, TypeInfo> _scannedTypes = new Dictionary<string, TypeInfo>(StringComparer.Ordinal);
+        private readonly Dictionary<string, List<TypeInfo>> _typesByQualifiedName = new Dictionary<string, List<TypeInfo>>(StringComparer.Ordinal);
         private readonly DictionaryWithKeyList<TypeInfo> _typesBySimpleName = new DictionaryWithKeyList<TypeInfo>();
+        private readonly DictionaryWithKeyList<TypeInfo> _registeredTypes = new DictionaryWithKeyList<TypeInfo>();
         private readonly DictionaryWithKeyList<RecipesIndex> _memberRecipes = new DictionaryWithKeyList<RecipesIndex>();
         private readonly DictionaryWithKeyList<RecipesIndex> _propertiesByType = new DictionaryWithKeyList<RecipesIndex>();
         private readonly DictionaryWithKeyList<RecipesIndex> _methodsByType = new DictionaryWithKeyList<RecipesIndex>();
         private readonly DictionaryWithKeyList<RecipesIndex> _fieldsByType = new DictionaryWithKeyList<RecipesIndex>();
         private readonly Dictionary<string, RecipeData> _delegates = new Dictionary<string, RecipeData>(StringComparer.Ordinal);
 
-        /// <summary>Constructors, by the simple name of their type.</summary>
+        /// <summary>Constructor rules, by the simple name of their type.</summary>
         protected readonly DictionaryWithKeyList<RecipesIndex> MethodRecipes = new DictionaryWithKeyList<RecipesIndex>();
-        /// <summary>Public properties (not of System.String), by qualified type name.</summary>
+        /// <summary>Public property rules (not of System.String), by qualified type name.</summary>
         protected readonly DictionaryWithKeyList<RecipesIndex> DotNetPropertyRecipes = new DictionaryWithKeyList<RecipesIndex>();
-        /// <summary>Public methods returning a value, by qualified type name.</summary>
+        /// <summary>Public method rules of methods returning a value, by qualified type name.</summary>
         protected readonly DictionaryWithKeyList<RecipesIndex> DotNetTypeRecipes = new DictionaryWithKeyList<RecipesIndex>();
-        /// <summary>Public methods with parameters, by qualified type name.</summary>
+        /// <summary>Public method rules of methods with parameters, by qualified type name.</summary>
         protected readonly DictionaryWithKeyList<RecipesIndex> MethodRecipesWithParams = new DictionaryWithKeyList<RecipesIndex>();
-        /// <summary>Public fields (not of System.String), by qualified type name.</summary>
+        /// <summary>Public field rules (not of System.String), by qualified type name.</summary>
         protected readonly DictionaryWithKeyList<RecipesIndex> DotNetFieldRecipes = new DictionaryWithKeyList<RecipesIndex>();
 
         /// <summary>
-        /// Reads the given assembly. In trace mode every member name is kept and the recipes only
-        /// report a match, leaving the code unchanged.
+        /// Reads the assembly (loaded from the file compilerResult). traceMode is the flag the
+        /// rules are made and applied with: it keeps the names ShortNameExcluded drops, and the
+        /// derived index hands it to every rule it makes and applies.
         /// </summary>
         protected DotNetTypeIndexRuntime(Assembly assembly, string compilerResult, bool traceMode)
         {
@@ -56,22 +66,18 @@ namespace CSharpToJavaLogic
         }
 
         /// <summary>
-        /// Reads the assembly file at the path compilerResult (a build output or a framework
-        /// assembly; one already loaded is taken as it is).
+        /// Reads the assembly file at the path compilerResult: the loaded assembly of the same
+        /// name when there is one (the framework's own), else the file loaded.
         /// </summary>
         protected DotNetTypeIndexRuntime(string compilerResult)
             : this(LoadAssembly(compilerResult), compilerResult, false)
         {
         }
 
-        /// <summary>
-        /// The assembly in the file: the loaded one of the same name when there is one (the
-        /// framework's own assemblies), else the file loaded.
-        /// </summary>
         private static Assembly LoadAssembly(string path)
         {
             string fullPath = Path.GetFullPath(path);
-            string name = System.Reflection.AssemblyName.GetAssemblyName(fullPath).Name;
+            string name = AssemblyName.GetAssemblyName(fullPath).Name;
             foreach (Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
             {
                 if (loaded.GetName().Name == name)
@@ -84,22 +90,14 @@ namespace CSharpToJavaLogic
 
         public bool TraceMode { get; }
 
-        /// <summary>The assembly file or name the index was read from.</summary>
+        /// <summary>The assembly file the index was read from.</summary>
         public string CompilerResult { get; }
-
-        /// <summary>The simple name of the assembly read.</summary>
-        public string AssemblyName { get; private set; } = "";
 
         private void ReadAssembly(Assembly assembly)
         {
-            AssemblyName = assembly.GetName().Name ?? "";
             List<TypeInfo> types = new List<TypeInfo>();
-            foreach (Type type in PublicTypes(assembly))
+            foreach (Type type in PublicTopLevelTypes(assembly))
             {
-                if (type.IsNested)
-                {
-                    continue;
-                }
                 TypeInfo info;
                 try
                 {
@@ -107,10 +105,16 @@ namespace CSharpToJavaLogic
                 }
                 catch (FileNotFoundException)
                 {
-                    // A type whose base types live in an assembly that cannot be found is left out.
+                    // A type whose interfaces live in an assembly that cannot be found is left out.
                     continue;
                 }
-                _scannedTypes[info.FullName + TypeInfo.ArityKey(info.NumOfTypeParams)] = info;
+                if (!_typesByQualifiedName.TryGetValue(info.FullName, out List<TypeInfo> sameName))
+                {
+                    sameName = new List<TypeInfo>();
+                    _typesByQualifiedName.Add(info.FullName, sameName);
+                }
+                sameName.Add(info);
+                _typesBySimpleName.SafeAdd(info.Name, info);
                 types.Add(info);
             }
             foreach (TypeInfo info in types)
@@ -128,10 +132,9 @@ namespace CSharpToJavaLogic
                     // Members whose types live in an assembly that cannot be found are left out.
                 }
             }
-            _g2489._g2490.Add(this);
         }
 
-        private static IEnumerable<Type> PublicTypes(Assembly assembly)
+        private static IEnumerable<Type> PublicTopLevelTypes(Assembly assembly)
         {
             Type[] types;
             try
@@ -144,7 +147,7 @@ namespace CSharpToJavaLogic
             }
             foreach (Type type in types)
             {
-                if (type != null && (type.IsPublic || type.IsNestedPublic))
+                if (type != null && type.IsPublic)
                 {
                     yield return type;
                 }
@@ -174,33 +177,36 @@ namespace CSharpToJavaLogic
         }
 
         /// <summary>
-        /// Registers the type read under fullName (an enum) under the simple name.
+        /// Registers the type read under fullName (an enum) without reading its members.
         /// </summary>
-        protected void RegisterType(string name, string fullName) => RegisterScanned(name, fullName);
+        protected void RegisterType(string name, string fullName) => RegisterRead(name, fullName);
 
         /// <summary>
-        /// Registers the type read under fullName (a struct) under the simple name.
+        /// Registers the type read under fullName (a struct) before its members are read.
         /// </summary>
-        protected void RegisterAccessorTypeName(string name, string fullName) => RegisterScanned(name, fullName);
+        protected void RegisterAccessorTypeName(string name, string fullName) => RegisterRead(name, fullName);
 
-        private void RegisterScanned(string name, string fullName)
+        private void RegisterRead(string name, string fullName)
         {
-            foreach (KeyValuePair<string, TypeInfo> entry in _scannedTypes)
+            if (_typesByQualifiedName.TryGetValue(fullName, out List<TypeInfo> types))
             {
-                if (entry.Value.FullName == fullName && entry.Value.Name == name)
+                foreach (TypeInfo type in types)
                 {
-                    AddRegisteredType(entry.Value);
+                    if (type.Name == name)
+                    {
+                        AddRegisteredType(type);
+                    }
                 }
             }
         }
 
         private void AddRegisteredType(TypeInfo type)
         {
-            if (_typesBySimpleName.TryGetValue(type.Name, out List<TypeInfo> known) && known.Contains(type))
+            if (_registeredTypes.TryGetValue(type.Name, out List<TypeInfo> known) && known.Contains(type))
             {
                 return;
             }
-            _typesBySimpleName.SafeAdd(type.Name, type);
+            _registeredTypes.SafeAdd(type.Name, type);
         }
 
         /// <summary>
@@ -208,7 +214,7 @@ namespace CSharpToJavaLogic
         /// </summary>
         protected TypeInfo FindRegisteredType(string name, int numOfTypeParams)
         {
-            if (_typesBySimpleName.TryGetValue(name, out List<TypeInfo> types))
+            if (_registeredTypes.TryGetValue(name, out List<TypeInfo> types))
             {
                 foreach (TypeInfo type in types)
                 {
@@ -222,37 +228,42 @@ namespace CSharpToJavaLogic
         }
 
         /// <summary>
-        /// Names left out of the index outside trace mode: one-character names, which would match
-        /// too many identifiers in code, and compiler-generated names.
+        /// Names C# code cannot write as a member name: compiler-generated names ("&lt;Name&gt;k__",
+        /// "$") and explicit interface implementations ("System.IDisposable.Dispose"). Trace mode
+        /// keeps them.
         /// </summary>
         protected static bool ShortNameExcluded(string name)
         {
-            return name.Length <= 1 || name.IndexOf('<') > -1 || name.IndexOf('$') > -1 || name.IndexOf('.') > -1;
+            return name.IndexOf('<') > -1 || name.IndexOf('>') > -1 || name.IndexOf('$') > -1 || name.IndexOf('.') > -1;
         }
 
+        /// <summary>A public member's rule, by member name (without a Java keyword's '@').</summary>
         protected void RegisterMemberRecipe(RecipesIndex recipe) => _memberRecipes.SafeAdd(recipe.JavaName, recipe);
 
+        /// <summary>A property's rule (indexers included), by the simple name of its type.</summary>
         protected void RegisterPropOrFieldInfo(string simpleName, RecipesIndex recipe) => _propertiesByType.SafeAdd(simpleName, recipe);
 
+        /// <summary>A (non-abstract) method's rule, by the simple name of its type.</summary>
         protected void RegisterMethodInfo(string simpleName, RecipesIndex recipe) => _methodsByType.SafeAdd(simpleName, recipe);
 
+        /// <summary>A field's rule, by the simple name of its type.</summary>
         protected void RegisterFieldInfo(string simpleName, RecipesIndex recipe) => _fieldsByType.SafeAdd(simpleName, recipe);
 
         /// <summary>
-        /// Registers a delegate type (by qualified name) with its invoke shape.
+        /// Registers a delegate type (by qualified name) with its Java functional shape.
         /// </summary>
         protected void RegisterDelegateRecipe(string fullName, RecipeData recipe)
         {
             _delegates[fullName + TypeInfo.ArityKey(recipe.Arity)] = recipe;
-            RegisterScanned(recipe.QualifiedName, fullName);
+            RegisterRead(recipe.QualifiedName, fullName);
         }
 
         /// <summary>
-        /// The recipe of member name of the given kind. The declaring type is the variable's type,
-        /// else callType, else the type refName names (then only static members); with none of
-        /// them the recipe is looked up by name alone and is ambiguous when several types declare
-        /// such a member. Methods match only a call; properties and fields match a call only when
-        /// their value is a delegate.
+        /// The rule of member name of the given kind. The declaring type is the variable's type,
+        /// else callType, else the type refName names (then only static members count); with
+        /// none of them the rule is looked up by name alone, and the look-up is ambiguous (null,
+        /// ambiguous true) when several types declare such a member. A method matches only a
+        /// call; a property matches a call only when its value is a delegate, a field never.
         /// </summary>
         protected RecipesIndex FindRecipe(string name, RecipeType recipeType, string callType, Variable variable, string refName, bool staticOnly, out bool ambiguous, bool isCall)
         {
@@ -265,21 +276,15 @@ namespace CSharpToJavaLogic
             }
             if (declaringType.Length == 0 && !string.IsNullOrEmpty(refName))
             {
-                string typeNamedByRef = ResolveTypeName(refName);
-                if (typeNamedByRef.Length > 0)
-                {
-                    declaringType = typeNamedByRef;
-                    staticOnly = true;
-                }
+                declaringType = ResolveTypeName(refName);
+                staticOnly = declaringType.Length > 0;
             }
 
             List<RecipesIndex> candidates;
             if (declaringType.Length > 0)
             {
-                int lastDot = declaringType.LastIndexOf('.');
-                string simpleName = lastDot > -1 ? declaringType.Substring(lastDot + 1) : declaringType;
                 DictionaryWithKeyList<RecipesIndex> table = recipeType == RecipeType.Methods ? _methodsByType : recipeType == RecipeType.Fields ? _fieldsByType : _propertiesByType;
-                table.TryGetValue(simpleName, out candidates);
+                table.TryGetValue(SimpleNameOf(declaringType), out candidates);
             }
             else
             {
@@ -293,11 +298,11 @@ namespace CSharpToJavaLogic
             RecipesIndex found = null;
             foreach (RecipesIndex recipe in candidates)
             {
-                if (recipe.RecipeKind != recipeType || recipe.JavaName != memberName)
+                if (recipe.Kind != recipeType || recipe.JavaName != memberName)
                 {
                     continue;
                 }
-                if (declaringType.Length > 0 && recipe.DeclaringTypeQualifiedName != declaringType)
+                if (declaringType.Length > 0 && recipe.ReturnTypeName != declaringType)
                 {
                     continue;
                 }
@@ -305,7 +310,7 @@ namespace CSharpToJavaLogic
                 {
                     continue;
                 }
-                if (recipeType == RecipeType.Methods ? !isCall : isCall && !recipe.IsMethodReference)
+                if (recipeType == RecipeType.Methods ? !isCall : isCall && !recipe.IsDelegateValued)
                 {
                     continue;
                 }
@@ -313,7 +318,7 @@ namespace CSharpToJavaLogic
                 {
                     found = recipe;
                 }
-                else if (found.DeclaringTypeQualifiedName != recipe.DeclaringTypeQualifiedName)
+                else if (found.ReturnTypeName != recipe.ReturnTypeName)
                 {
                     ambiguous = true;
                     return null;
@@ -323,65 +328,56 @@ namespace CSharpToJavaLogic
         }
 
         /// <summary>
-        /// The qualified name of a registered type written as typeName (simple or qualified);
-        /// "" when none or more than one type has that simple name.
+        /// The qualified name of a type of this assembly written as typeName (simple or
+        /// qualified, with or without type arguments); "" when none, or when the simple name is
+        /// shared by types of several namespaces.
         /// </summary>
-        private string ResolveTypeName(string typeName)
+        internal string ResolveTypeName(string typeName)
         {
-            int lastDot = typeName.LastIndexOf('.');
-            string simpleName = lastDot > -1 ? typeName.Substring(lastDot + 1) : typeName;
-            if (!_typesBySimpleName.TryGetValue(simpleName, out List<TypeInfo> types))
+            string name = WithoutTypeArguments(typeName);
+            if (_typesByQualifiedName.ContainsKey(name))
+            {
+                return name;
+            }
+            if (name.IndexOf('.') > -1 || !_typesBySimpleName.TryGetValue(name, out List<TypeInfo> types))
             {
                 return "";
             }
             string resolved = "";
             foreach (TypeInfo type in types)
             {
-                if (type.FullName == typeName)
+                if (resolved.Length > 0 && resolved != type.FullName)
                 {
-                    return type.FullName;
+                    return "";
                 }
-                if (lastDot < 0)
-                {
-                    if (resolved.Length > 0 && resolved != type.FullName)
-                    {
-                        return "";
-                    }
-                    resolved = type.FullName;
-                }
+                resolved = type.FullName;
             }
             return resolved;
         }
 
-        // ---------------------------------------------------------------- library type queries
+        // ------------------------------------------------------------ the set's type questions
 
         /// <summary>
-        /// The registered types with that qualified name (or, for a name without a dot, that
-        /// simple name) and number of type parameters.
+        /// The public types of the assembly by qualified name ("System.Text.StringBuilder"; the
+        /// types of one name and different arity share an entry): the keys are the type names a
+        /// replacement set answers for.
         /// </summary>
-        internal IEnumerable<TypeInfo> FindTypes(string name, int arity)
+        public Dictionary<string, List<TypeInfo>> Copyright_LorriVik_g2506 => _typesByQualifiedName;
+
+        /// <summary>
+        /// True when the assembly has a public type named typeName, or else one named
+        /// strippedName (simple or qualified, type arguments ignored).
+        /// </summary>
+        public bool _g2492(string typeName, string strippedName)
         {
-            int lastDot = name.LastIndexOf('.');
-            string simpleName = lastDot > -1 ? name.Substring(lastDot + 1) : name;
-            if (_typesBySimpleName.TryGetValue(simpleName, out List<TypeInfo> types))
-            {
-                foreach (TypeInfo type in types)
-                {
-                    if (type.NumOfTypeParams == arity && (type.FullName == name || lastDot < 0))
-                    {
-                        yield return type;
-                    }
-                }
-            }
+            return ResolveTypeName(typeName).Length > 0 || ResolveTypeName(strippedName).Length > 0;
         }
 
-        /// <summary>All registered types.</summary>
-        internal IEnumerable<TypeInfo> RegisteredTypes => _typesBySimpleName.Items;
-
         /// <summary>
-        /// The delegate type with that qualified (or simple) name and arity, or null.
+        /// The Java functional shape of the delegate type with that name (qualified, or simple when
+        /// one namespace has it) and number of type parameters; null when there is none.
         /// </summary>
-        internal RecipeData FindDelegate(string name, int arity)
+        public RecipeData _g200(string name, int arity)
         {
             foreach (TypeInfo type in FindTypes(name, arity))
             {
@@ -393,30 +389,80 @@ namespace CSharpToJavaLogic
             return null;
         }
 
+        /// <summary>True when name with that number of type parameters is a delegate type here.</summary>
+        public bool Copyright_LorriVik_g201(string name, int arity) => _g200(name, arity) != null;
+
         /// <summary>
-        /// The indexers (default indexed properties) of the type with that qualified name.
+        /// The public types with that qualified name (or, for a name without a dot, that simple
+        /// name) and number of type parameters.
+        /// </summary>
+        internal IEnumerable<TypeInfo> FindTypes(string name, int arity)
+        {
+            string plain = WithoutTypeArguments(name);
+            List<TypeInfo> types;
+            if (plain.IndexOf('.') > -1)
+            {
+                _typesByQualifiedName.TryGetValue(plain, out types);
+            }
+            else
+            {
+                _typesBySimpleName.TryGetValue(plain, out types);
+            }
+            if (types != null)
+            {
+                foreach (TypeInfo type in types)
+                {
+                    if (type.NumOfTypeParams == arity)
+                    {
+                        yield return type;
+                    }
+                }
+            }
+        }
+
+        /// <summary>All public top-level types read.</summary>
+        internal IEnumerable<TypeInfo> Types => _typesBySimpleName.Items;
+
+        /// <summary>
+        /// The indexers (C# this[...], the type's default member) of a type of this assembly,
+        /// each with its value type as .NET text ("System.Collections.Generic.List" + Java type
+        /// arguments + array suffix) and whether it can be read and written.
         /// </summary>
         internal List<IndexerInfo> FindIndexers(TypeInfo type)
         {
             List<IndexerInfo> indexers = new List<IndexerInfo>();
-            if (_propertiesByType.TryGetValue(type.Name, out List<RecipesIndex> properties))
+            string defaultMember = TypeReflection.DefaultMemberName(type.NetType);
+            foreach (PropertyInfo property in type.NetType.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                foreach (RecipesIndex property in properties)
+                if (property.Name != defaultMember || property.GetIndexParameters().Length == 0)
                 {
-                    if (property.IsIndexer && property.DeclaringTypeQualifiedName == type.FullName && property.DeclaringTypeArity == type.NumOfTypeParams)
-                    {
-                        indexers.Add(new IndexerInfo(property.TypeRef.JavaTypeName, property.HasGetter, property.HasSetter));
-                    }
+                    continue;
                 }
+                TypeReflection.DeterminePropAccess(property, out bool getter, out bool setter, out _, out _, out _);
+                TypeReflection.ParseTypeInfo(property.PropertyType, out string baseName, out string before, out string after);
+                indexers.Add(new IndexerInfo(baseName + before + after, getter, setter));
             }
             return indexers;
+        }
+
+        private static string WithoutTypeArguments(string name)
+        {
+            string text = (name ?? "").Trim();
+            int open = text.IndexOf('<');
+            return open > -1 ? text.Substring(0, open).TrimEnd() : text;
+        }
+
+        private static string SimpleNameOf(string qualifiedName)
+        {
+            int lastDot = qualifiedName.LastIndexOf('.');
+            return lastDot > -1 ? qualifiedName.Substring(lastDot + 1) : qualifiedName;
         }
     }
 
     /// <summary>
     /// A public type read from an assembly: simple and qualified name, number of type parameters,
-    /// kind, the System.Type itself (only while the assembly is read), its interfaces, and what
-    /// the index records about it (nested types, static properties, traced members).
+    /// kind, the System.Type itself, its interfaces, and what the index records about it (nested
+    /// types, static properties, static methods and fields).
     /// </summary>
     internal sealed class TypeInfo
     {
@@ -510,8 +556,7 @@ namespace CSharpToJavaLogic
     }
 
     /// <summary>
-    /// How a recorded member is used: as a traced member (trace mode) or as a plain enumerable
-    /// member.
+    /// How a recorded member is used: in trace mode or as a plain member.
     /// </summary>
     internal enum SwitchUseType
     {
@@ -519,8 +564,8 @@ namespace CSharpToJavaLogic
     }
 
     /// <summary>
-    /// A member a TypeInfo records: name, whether it gives a value, parameter counts, the array
-    /// suffix of its type, its use and whether it is a generic method.
+    /// A static member a TypeInfo records: name, whether it gives a value, parameter counts, the
+    /// array suffix of its type, its use and whether it is a generic method.
     /// </summary>
     internal sealed class TraceMember
     {
@@ -595,20 +640,20 @@ namespace CSharpToJavaLogic
     }
 
     /// <summary>
-    /// The Java functional shape of a .NET delegate type (a DelegateSymbol): simple name, arity,
-    /// whether invoke returns a value, type parameters, parameter list, argument list, invoke
-    /// signature, parameter counts and parameters.
+    /// The Java functional shape of a .NET delegate type (a DelegateSymbol) as DotNetTypeIndex
+    /// reads it: its parameters come as reflected parameters.
     /// </summary>
     internal sealed class RecipeData : DelegateSymbol
     {
         public RecipeData(string name, int arity, bool returnsValue, string typeParameters, string parameterList, string argumentList, string signature, int parameterCount, int requiredParameterCount, List<Parameter> parameters)
-            : base(name, arity, returnsValue, typeParameters, parameterList, argumentList, signature, parameterCount, requiredParameterCount, Parameter.ToSymbols(parameters))
+            : base(name, arity, returnsValue, typeParameters, parameterList, argumentList, signature, parameterCount, requiredParameterCount, new List<ParameterSymbol>(parameters))
         {
         }
     }
 
     /// <summary>
-    /// Recipe helpers: HasNParams tells whether an interface of that name has n type parameters.
+    /// HasNParams: whether an interface of that name (the part after the last dot) has n type
+    /// parameters.
     /// </summary>
     internal static class RecipeHelper
     {
@@ -640,10 +685,13 @@ namespace CSharpToJavaLogic
     }
 
     /// <summary>
-    /// Where a member's type is a generic parameter: its position among the declaring type's
-    /// type parameters and among the method's (-1 when it is not one).
+    /// The declared-type record (_g640) of a reflected member type that may be a type parameter:
+    /// its position among the declaring type's type parameters and among the method's (-1 when
+    /// it is not one). The type parameters of a library type are not declared in the converted
+    /// code, so nothing is recorded in the class context: the generic resolver leaves such a
+    /// member type as it was read.
     /// </summary>
-    internal sealed class GenericParams
+    internal sealed class GenericParams : _g640
     {
         public GenericParams() : this(-1, -1)
         {
@@ -657,105 +705,334 @@ namespace CSharpToJavaLogic
 
         public int TypeParameterIndex { get; }
         public int MethodTypeParameterIndex { get; }
-        public bool IsGenericParameter => TypeParameterIndex > -1 || MethodTypeParameterIndex > -1;
     }
 
     /// <summary>
-    /// One parameter of a reflected member: name, Java type name, array suffix, type arguments,
-    /// default value as Java text ("" when required), ref/out, generic position, params.
+    /// A parameter of a reflected member (a ParameterSymbol): name, Java type name, array suffix,
+    /// type arguments, default value as Java text ("" when required), ref/out, params. Its
+    /// declared type is the type as read, which the generic resolver takes its type parameters
+    /// from (ParameterSymbol.GenericParameters); the reflected generic positions add nothing to
+    /// it and are not kept.
     /// </summary>
-    internal sealed class Parameter
+    internal sealed class Parameter : ParameterSymbol
     {
         public Parameter(string name, string typeName, string arraySuffix, string typeArguments, string defaultValue, bool isRef, bool isOut, GenericParams genericParams, bool isParams)
+            : base(name ?? "", typeName, arraySuffix, typeArguments, defaultValue, isRef, isOut, new TypeReference(typeName, typeArguments, arraySuffix), isParams)
         {
-            Name = name ?? "";
-            TypeName = typeName;
-            ArraySuffix = arraySuffix;
-            TypeArguments = typeArguments;
-            DefaultValue = defaultValue;
-            IsRef = isRef;
-            IsOut = isOut;
-            GenericParams = genericParams ?? new GenericParams();
-            IsParams = isParams;
-        }
-
-        public string Name { get; }
-        public string TypeName { get; }
-        public string ArraySuffix { get; }
-        public string TypeArguments { get; }
-        public string DefaultValue { get; }
-        public bool IsOptional => DefaultValue.Length > 0;
-        public bool IsRef { get; }
-        public bool IsOut { get; }
-        public GenericParams GenericParams { get; }
-        public bool IsParams { get; }
-
-        public ParameterSymbol ToSymbol() => new ParameterSymbol(Name, TypeName, ArraySuffix, TypeArguments, DefaultValue, IsRef, IsOut, new TypeReference(TypeName, TypeArguments, ArraySuffix), IsParams);
-
-        public static List<ParameterSymbol> ToSymbols(List<Parameter> parameters)
-        {
-            List<ParameterSymbol> symbols = new List<ParameterSymbol>();
-            if (parameters != null)
-            {
-                foreach (Parameter parameter in parameters)
-                {
-                    symbols.Add(parameter.ToSymbol());
-                }
-            }
-            return symbols;
         }
     }
 
     /// <summary>
-    /// The variable whose member is used: its name and the qualified .NET name of its type.
+    /// Reflection helpers of the index: the text of a reflected type, parameter lists, property
+    /// access, generic parameter positions and default values.
     /// </summary>
-    internal sealed class Variable
+    internal static class TypeReflection
     {
-        public Variable(string name, string qualifiedTypeName)
+        /// <summary>
+        /// The members read from a type: public and non-public, instance and static, inherited
+        /// ones included (the reader itself keeps the public and protected ones).
+        /// </summary>
+        public const BindingFlags BidnIgnoreSpecialName = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+        /// <summary>"List`1" gives "List".</summary>
+        public static string WithoutArity(string name)
         {
-            Name = name;
-            QualifiedTypeName = qualifiedTypeName;
+            int tick = name.IndexOf('`');
+            return tick > -1 ? name.Substring(0, tick) : name;
         }
 
-        public string Name { get; }
-        public string QualifiedTypeName { get; }
-    }
-
-    /// <summary>
-    /// An argument list in a line: the index of its '(' and ')' and the top-level arguments as
-    /// written (trimmed).
-    /// </summary>
-    internal sealed class ParameterListInfo
-    {
-        public ParameterListInfo(int openIndex, int closeIndex, List<string> arguments)
+        public static bool IsDelegateType(Type type)
         {
-            OpenIndex = openIndex;
-            CloseIndex = closeIndex;
-            Arguments = arguments;
+            return type.BaseType != null && (type.BaseType.FullName == "System.MulticastDelegate" || type.BaseType.FullName == "System.Delegate");
         }
-
-        public int OpenIndex { get; }
-        public int CloseIndex { get; }
-        public List<string> Arguments { get; }
 
         /// <summary>
-        /// The argument list whose '(' is at openIndex, or null when there is none or it is not
-        /// closed.
+        /// Splits a reflected type into its qualified .NET name (a generic parameter gives its
+        /// name, a nested type "Outer.Inner"), its type arguments as Java text ("&lt;String,
+        /// T&gt;") and its array/pointer suffix ("[]", "[,]", "*"); a ref type gives its element.
         /// </summary>
-        public static ParameterListInfo Parse(string code, int openIndex)
+        public static void ParseTypeInfo(Type type, out string baseName, out string before, out string after)
         {
-            if (openIndex < 0 || openIndex >= code.Length || code[openIndex] != '(')
+            after = "";
+            while (type.IsByRef || type.IsArray || type.IsPointer)
             {
-                return null;
+                if (type.IsArray)
+                {
+                    after = "[" + new string(',', type.GetArrayRank() - 1) + "]" + after;
+                }
+                else if (type.IsPointer)
+                {
+                    after = "*" + after;
+                }
+                type = type.GetElementType();
             }
-            int closeIndex = _g305._g310(code, openIndex);
-            if (closeIndex < 0)
+            if (type.IsGenericParameter)
             {
-                return null;
+                baseName = type.Name;
+                before = "";
+                return;
             }
-            string inner = code.Substring(openIndex + 1, closeIndex - openIndex - 1);
-            List<string> arguments = inner.Trim().Length == 0 ? new List<string>() : _g2208._g2244(inner, ',', true);
-            return new ParameterListInfo(openIndex, closeIndex, arguments);
+            string name = WithoutArity(type.Name);
+            Type declaring = type.DeclaringType;
+            while (declaring != null)
+            {
+                name = WithoutArity(declaring.Name) + "." + name;
+                declaring = declaring.DeclaringType;
+            }
+            baseName = string.IsNullOrEmpty(type.Namespace) ? name : type.Namespace + "." + name;
+            before = "";
+            if (type.IsGenericType)
+            {
+                StringBuilder arguments = new StringBuilder("<");
+                foreach (Type argument in type.GetGenericArguments())
+                {
+                    if (arguments.Length > 1)
+                    {
+                        arguments.Append(", ");
+                    }
+                    ParseTypeInfo(argument, out string argumentName, out string argumentBefore, out string argumentAfter);
+                    arguments.Append(argument.IsGenericParameter ? argumentName : ConversionsIndex.NetToJavaType(argumentName));
+                    arguments.Append(argumentBefore).Append(argumentAfter);
+                }
+                before = arguments.Append('>').ToString();
+            }
         }
+
+        /// <summary>
+        /// Where a member type named baseName is a type parameter: its position among the type's
+        /// type parameters and among the method's.
+        /// </summary>
+        public static GenericParams ParsePossibleGenericParam(Type[] typeGenArgs, Type[] methodGenArgs, string baseName, string before, string after)
+        {
+            return new GenericParams(PositionOf(typeGenArgs, baseName), PositionOf(methodGenArgs, baseName));
+        }
+
+        private static int PositionOf(Type[] genericArguments, string name)
+        {
+            if (genericArguments != null)
+            {
+                for (int i = 0; i < genericArguments.Length; i++)
+                {
+                    if (genericArguments[i].Name == name)
+                    {
+                        return i;
+                    }
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The parameters of a method or constructor with Java type names (a type parameter keeps
+        /// its name). genArgs holds the generic parameters of the member itself (or of the type,
+        /// for a constructor), and otherGenArgs those of the declaring type (null for a
+        /// constructor).
+        /// </summary>
+        public static List<Parameter> RegisterParameters(System.Reflection.ParameterInfo[] parameterInfos, Type[] genArgs, Type[] otherGenArgs, out int numOptionalParams, out bool hasParamArray)
+        {
+            numOptionalParams = 0;
+            hasParamArray = false;
+            List<Parameter> parameters = new List<Parameter>();
+            bool genArgsAreMethods = genArgs != null && genArgs.Length > 0 && genArgs[0].DeclaringMethod != null;
+            Type[] typeGenArgs = genArgsAreMethods ? otherGenArgs : genArgs;
+            Type[] methodGenArgs = genArgsAreMethods ? genArgs : null;
+            foreach (System.Reflection.ParameterInfo parameterInfo in parameterInfos)
+            {
+                Type parameterType = parameterInfo.ParameterType;
+                bool isByRef = parameterType.IsByRef;
+                bool isOut = isByRef && parameterInfo.IsOut;
+                bool isRef = isByRef && !isOut;
+                bool isParams = parameterInfo.IsDefined(typeof(ParamArrayAttribute), false);
+                hasParamArray |= isParams;
+                ParseTypeInfo(parameterType, out string baseName, out string before, out string after);
+                Type elementType = isByRef ? parameterType.GetElementType() : parameterType;
+                string javaType = elementType.IsGenericParameter ? baseName : ConversionsIndex.NetToJavaType(baseName);
+                string defaultValue = "";
+                if (parameterInfo.IsOptional && !isParams)
+                {
+                    numOptionalParams++;
+                    defaultValue = DefaultValueText(parameterInfo, elementType);
+                }
+                parameters.Add(new Parameter(parameterInfo.Name, javaType, after, before, defaultValue, isRef, isOut, ParsePossibleGenericParam(typeGenArgs, methodGenArgs, baseName, before, after), isParams));
+            }
+            return parameters;
+        }
+
+        /// <summary>
+        /// The Java text of an optional parameter's default value: literals as Java literals, an
+        /// enum value as "Enum.Member", no value as the type's default (null, 0, false).
+        /// </summary>
+        private static string DefaultValueText(System.Reflection.ParameterInfo parameterInfo, Type type)
+        {
+            object value;
+            try
+            {
+                value = parameterInfo.RawDefaultValue;
+            }
+            catch (FormatException)
+            {
+                value = null;
+            }
+            if (value == null || value is DBNull || value == Missing.Value)
+            {
+                return JavaDefaultOf(type);
+            }
+            if (type.IsEnum)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
+                {
+                    if (Equals(field.GetRawConstantValue(), value))
+                    {
+                        return WithoutArity(type.Name) + "." + field.Name;
+                    }
+                }
+            }
+            switch (value)
+            {
+                case bool flag:
+                    return flag ? "true" : "false";
+                case string text:
+                    return "\"" + text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n").Replace("\t", "\\t") + "\"";
+                case char character:
+                    return character == '\'' ? "'\\''" : character == '\\' ? "'\\\\'" : "'" + character + "'";
+                case float single:
+                    return single.ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "f";
+                case double number:
+                    return number.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+                case long or ulong:
+                    return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) + "L";
+                case decimal:
+                    return "new java.math.BigDecimal(\"" + Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture) + "\")";
+                default:
+                    return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+
+        private static string JavaDefaultOf(Type type)
+        {
+            if (!type.IsValueType || type.IsGenericParameter)
+            {
+                return "null";
+            }
+            if (type.IsEnum)
+            {
+                return "0";
+            }
+            switch (type.FullName)
+            {
+                case "System.Boolean":
+                    return "false";
+                case "System.Char":
+                    return "'\\0'";
+                case "System.Int64":
+                case "System.UInt64":
+                    return "0L";
+                case "System.Single":
+                    return "0f";
+                case "System.Double":
+                    return "0.0";
+                case "System.Byte":
+                case "System.SByte":
+                case "System.Int16":
+                case "System.UInt16":
+                case "System.Int32":
+                case "System.UInt32":
+                    return "0";
+                default:
+                    // Any other struct: its default instance.
+                    ParseTypeInfo(type, out string baseName, out string before, out string after);
+                    return "new " + ConversionsIndex.NetToJavaType(baseName) + before + "()";
+            }
+        }
+
+        /// <summary>
+        /// The name of the type's default member (the property C# writes as this[...]); "" when
+        /// it has none.
+        /// </summary>
+        public static string DefaultMemberName(Type type)
+        {
+            foreach (CustomAttributeData attribute in type.GetCustomAttributesData())
+            {
+                if (attribute.AttributeType.FullName == "System.Reflection.DefaultMemberAttribute" && attribute.ConstructorArguments.Count == 1)
+                {
+                    return attribute.ConstructorArguments[0].Value as string ?? "";
+                }
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// Names of the properties with index parameters that are not the type's default member
+        /// (its C# indexer): Java has no named indexed properties.
+        /// </summary>
+        public static HashSet<string> TypesWithIndexPropsMethods(Type type)
+        {
+            string defaultMember = DefaultMemberName(type);
+            HashSet<string> names = new HashSet<string>(StringComparer.Ordinal);
+            foreach (PropertyInfo property in type.GetProperties(BidnIgnoreSpecialName))
+            {
+                if (property.Name != defaultMember && property.GetIndexParameters().Length > 0)
+                {
+                    names.Add(property.Name);
+                }
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// Whether a property can be read and written from outside (public, protected or
+        /// protected internal accessor), is static, is an indexer, and holds a delegate.
+        /// </summary>
+        public static void DeterminePropAccess(PropertyInfo property, out bool getter, out bool setter, out bool isStatic, out bool isIndexer, out bool isMethodRef)
+        {
+            MethodInfo get = property.GetMethod;
+            MethodInfo set = property.SetMethod;
+            getter = get != null && (get.IsPublic || get.IsFamily || get.IsFamilyOrAssembly);
+            setter = set != null && (set.IsPublic || set.IsFamily || set.IsFamilyOrAssembly);
+            isStatic = (get ?? set) != null && (get ?? set).IsStatic;
+            isIndexer = property.GetIndexParameters().Length > 0;
+            isMethodRef = IsDelegateType(property.PropertyType);
+        }
+    }
+}
+
+/// <summary>
+/// The type of a qualifier as the replacement sets read it (DotNetTypeIndex spells _g374
+/// Variable): its qualified .NET name.
+/// </summary>
+internal static class QualifierTypeNames
+{
+    extension(_g374 variable)
+    {
+        /// <summary>
+        /// The qualified .NET name of the type: a C# keyword gives its .NET type ("string" gives
+        /// "System.String"), a name without namespace the library type of that simple name when
+        /// one namespace of the read assemblies has it ("StringBuilder" gives
+        /// "System.Text.StringBuilder"); any other name as written.
+        /// </summary>
+        public string QualifiedTypeName
+        {
+            get
+            {
+                string name = variable.TypeName;
+                string keywordType = BasicTypes.GetDotNetName(name);
+                if (keywordType.Length > 0)
+                {
+                    return keywordType;
+                }
+                if (name.IndexOf('.') > -1)
+                {
+                    return name;
+                }
+                string resolved = _g2489._g2490.QualifiedName(name);
+                return resolved.Length > 0 ? resolved : name;
+            }
+        }
+    }
+
+    extension(ConversionContext context)
+    {
+        /// <summary>The blocks open at the current line (LevelStarts), as DotNetTypeIndex reads them.</summary>
+        public System.Collections.Generic.Stack<CSharpToJavaLogic.CodeBlock> Arguments => context.LevelStarts;
     }
 }

@@ -1297,7 +1297,6 @@ internal sealed class Project
 	internal void ConvertExpressions(ref string code, List<string> lines, ref int idx, StringBuilder output, bool isDeclaration)
 	{
 		string qualifier = CurrentScope.Instance.QualifiedClassName;
-		string className = ClassContextTracker.Instance.GetClassName();
 
 		Functions.ReplaceBaseReferences(ref code);
 		// The stream constructors are converted while the .NET stream type names are still
@@ -1319,8 +1318,8 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.ConvertCreateStringCalls(ref code);
 
 		ReplacementSetManager.Instance.ConvertObjectCreations(ref code, output, lines, ref idx, _context);
-		ReplacementSetManager.Instance.ConvertMethodCalls(ref code, output, lines, ref idx, isDeclaration, className, _context);
-		ReplacementSetManager.Instance.ConvertMemberAccesses(ref code, isDeclaration, className, output, lines, ref idx, _context);
+		ReplacementSetManager.Instance.ConvertMethodCalls(ref code, output, lines, ref idx, !isDeclaration, qualifier, _context);
+		ReplacementSetManager.Instance.ConvertMemberAccesses(ref code, !isDeclaration, qualifier, output, lines, ref idx, _context);
 
 		SymbolTable symbols = SymbolTable.Instance;
 		symbols.ConvertEventUsage(ref code, output);
