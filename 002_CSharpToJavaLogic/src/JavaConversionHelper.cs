@@ -122,7 +122,7 @@ internal static class JavaConversionHelper
                   if (quoteStart < line.Length && line[quoteStart] != ' ')
                      line = line.Insert(quoteStart, " ");
                   line = line.Remove(quoteEnd, 1);
-                  line = line.Remove(greaterThanIndex, 1);
+                  line = line.Remove(line.IndexOf('"', index), 1);
                   int equalsIndex = line.IndexOf('=', index);
                   // Only when '=' falls inside the tag is the "tag cref=" prefix replaced by the
                   // Javadoc tag plus a space.
@@ -398,7 +398,7 @@ internal static class JavaConversionHelper
    public static void AppendFunctionalInterface(string name, System.Text.StringBuilder output, string indentation, string modifiers, string methodSignature, string typeParameters)
    {
       if (Options.SharedConversionOptions.FunctionalInterfaceAnnotation)
-         output.Append("\r\n" + indentation + "@@FunctionalInterface");
+         output.Append("\r\n" + indentation + "@FunctionalInterface");
       output.Append("\r\n" + indentation + modifiers + " interface " + name + typeParameters);
       output.Append("\r\n" + indentation + "{");
       output.Append("\r\n" + indentation + Formatting.IndentUnit + methodSignature + ";");

@@ -283,3 +283,33 @@ namespace Options
 		public static bool ConvertEvents => CSharpToJavaOptions.ConvertEvents;
 	}
 }
+
+/// <summary>
+/// User enum questions (JavaConversionRules): the constants of a converted enum carry their value
+/// through getValue().
+/// </summary>
+internal static class EnumModel
+{
+	/// <summary>
+	/// "Color.Red" where Color is an enum declared in the converted code.
+	/// </summary>
+	public static bool IsEnumConstant(string text)
+	{
+		int dot = text.LastIndexOf('.');
+		return dot > 0 && _g1387._g1392(text) && SymbolTable.IsEnumType(text.Substring(0, dot));
+	}
+
+	/// <summary>
+	/// The underlying type of a user enum ("enum Color : byte" gives Byte, no base type gives
+	/// Int); None for a name that is not a user enum.
+	/// </summary>
+	public static PrimitiveKind GetUnderlyingType(string enumName)
+	{
+		if (!SymbolTable.IsEnumType(enumName))
+		{
+			return PrimitiveKind.None;
+		}
+		TypeReference underlying = SymbolTable.Instance.LookupType(enumName, 0).BaseType;
+		return Copyright_LorriVik_g2286._g2349(underlying == null ? "int" : underlying.Name);
+	}
+}

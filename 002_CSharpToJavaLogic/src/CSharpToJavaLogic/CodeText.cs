@@ -185,23 +185,29 @@ internal static class CodeText
 		int depth = 0;
 		for (int i = 0; i < masked.Length; i++)
 		{
+			if (i >= start && depth == 0 && string.CompareOrdinal(masked, i, token, 0, token.Length) == 0 && !IsOtherOperator(masked, i, token))
+			{
+				return i;
+			}
 			char c = masked[i];
 			if (c == '(' || c == '[' || c == '{')
 				depth++;
 			else if (c == ')' || c == ']' || c == '}')
 				depth--;
-			if (i < start || depth != 0 || string.CompareOrdinal(masked, i, token, 0, token.Length) != 0)
-				continue;
-			if (token == "=")
-			{
-				char before = i > 0 ? masked[i - 1] : ' ';
-				char after = i + 1 < masked.Length ? masked[i + 1] : ' ';
-				if (after == '=' || after == '>' || before == '=' || before == '!' || before == '<' || before == '>')
-					continue;
-			}
-			return i;
 		}
 		return -1;
+	}
+
+	/// <summary>
+	/// True when the "=" at index belongs to another operator ("==", "!=", "&lt;=", "&gt;=", "=&gt;").
+	/// </summary>
+	private static bool IsOtherOperator(string masked, int index, string token)
+	{
+		if (token != "=")
+			return false;
+		char before = index > 0 ? masked[index - 1] : ' ';
+		char after = index + 1 < masked.Length ? masked[index + 1] : ' ';
+		return after == '=' || after == '>' || before == '=' || before == '!' || before == '<' || before == '>';
 	}
 
 	/// <summary>

@@ -262,105 +262,124 @@ internal static class LineScanner
 			{
 				continue;
 			}
-			string className = ClassContextTracker.Instance.GetClassName();
-			LineKind kind = LineClassifier.Classify(maskedDeclaration, className);
-			if (top == BlockKind.NamespaceBlock && LineClassifier.IsMemberKind(kind) && !LineClassifier.LooksLikeMemberDeclaration(maskedDeclaration, kind, lines, idx))
+			try
 			{
-				continue;
+				pending = RegisterDeclaration(declaration, maskedDeclaration, lines, idx, top, namespaces, typeArities, ref enumName);
 			}
-			bool hasBody = !maskedDeclaration.EndsWith(';') && CodeText.TopLevelBrace(maskedDeclaration) == -1;
-			pending = BlockKind.UnknownBlock;
-			switch (kind)
+			catch (Exception) when (!AppCore._g32)
 			{
-				case LineKind.NamespaceStatement:
-				{
-					string name = declaration.Substring("namespace".Length).Trim().TrimEnd(';').Trim().Replace(SourcePreprocessor.GlobalScope, "");
-					namespaces.Push(namespaces.Count > 0 ? namespaces.Peek() + "." + name : name);
-					if (!declaration.EndsWith(';'))
-					{
-						pending = BlockKind.NamespaceBlock;
-					}
-					break;
-				}
-				case LineKind.ClassHeader:
-				case LineKind.StructureHeader:
-				case LineKind.InterfaceHeader:
-				case LineKind.RecordHeader:
-				case LineKind.EnumHeader:
-				{
-					string name = EnterType(declaration, kind, namespaces, out int arity);
-					typeArities.Push(arity);
-					if (kind == LineKind.EnumHeader)
-					{
-						enumName = name;
-					}
-					if (declaration.EndsWith(';'))
-					{
-						CloseBlock(BlockKind.ClassBlock, namespaces, typeArities);
-					}
-					else
-					{
-						pending = kind == LineKind.EnumHeader ? BlockKind.EnumBlock : kind == LineKind.StructureHeader ? BlockKind.StructBlock : kind == LineKind.InterfaceHeader ? BlockKind.InterfaceBlock : BlockKind.ClassBlock;
-					}
-					break;
-				}
-				case LineKind.DelegateDeclaration:
-				{
-					string name = _g938.ElvaLin_g981(declaration);
-					SymbolTable.Instance.AddDelegate(declaration, name, lines, idx);
-					break;
-				}
-				case LineKind.EventDeclaration:
-					AddEvent(declaration, maskedDeclaration);
-					break;
-				case LineKind.OperatorMethodHeader:
-				{
-					ClassOverloadLookup.AddOperator(className, typeArities.Count > 0 ? typeArities.Peek() : 0, declaration);
-					pending = hasBody ? BlockKind.OperatorBlock : BlockKind.UnknownBlock;
-					break;
-				}
-				case LineKind.ConstructorMethodHeader:
-				case LineKind.PartialConstructorDefinition:
-				{
-					string header = declaration;
-					int open = maskedDeclaration.IndexOf('(');
-					int close = open > -1 ? _g305._g310(maskedDeclaration, open) : -1;
-					int colon = close > -1 ? maskedDeclaration.IndexOf(':', close + 1) : -1;
-					if (colon > -1)
-					{
-						header = header.Substring(0, colon).TrimEnd();
-					}
-					if (!maskedDeclaration.TrimStart().StartsWith('~'))
-					{
-						SymbolTable.Instance.AddConstructor(header);
-					}
-					pending = hasBody ? BlockKind.ConstructorBlock : BlockKind.UnknownBlock;
-					break;
-				}
-				case LineKind.StandardMethodHeader:
-				case LineKind.APIDeclaration:
-					if (!maskedDeclaration.StartsWith('~'))
-					{
-						SymbolTable.Instance.AddMethod(declaration, null, lines, idx, "", false, false);
-					}
-					pending = hasBody ? BlockKind.MethodBlock : BlockKind.UnknownBlock;
-					break;
-				case LineKind.PropertyMethodHeader:
-					SymbolTable.Instance.AddMethod(declaration, null, lines, idx, "", false, false);
-					pending = hasBody ? BlockKind.PropertyBlock : BlockKind.UnknownBlock;
-					break;
-				case LineKind.FieldDeclaration:
-				{
-					string field = declaration;
-					FieldStatementConversion.ConvertFieldLine(ref field, true, lines, idx, new AttributeFlags());
-					break;
-				}
-				case LineKind.CustomEventHeader:
-				case LineKind.ExtensionBlock:
-					pending = BlockKind.UnknownBlock;
-					break;
+				// A declaration the symbol table cannot read is left unregistered; the main pass
+				// notes the line when it cannot convert it either.
+				pending = BlockKind.UnknownBlock;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Registers the declaration of one line at namespace or type level and returns the kind of
+	/// the block its "{" opens (UnknownBlock when it opens none).
+	/// </summary>
+	private static BlockKind RegisterDeclaration(string declaration, string maskedDeclaration, List<string> lines, int idx, BlockKind top, Stack<string> namespaces, Stack<int> typeArities, ref string enumName)
+	{
+		BlockKind pending = BlockKind.UnknownBlock;
+		string className = ClassContextTracker.Instance.GetClassName();
+		LineKind kind = LineClassifier.Classify(maskedDeclaration, className);
+		if (top == BlockKind.NamespaceBlock && LineClassifier.IsMemberKind(kind) && !LineClassifier.LooksLikeMemberDeclaration(maskedDeclaration, kind, lines, idx))
+		{
+			return pending;
+		}
+		bool hasBody = !maskedDeclaration.EndsWith(';') && CodeText.TopLevelBrace(maskedDeclaration) == -1;
+		switch (kind)
+		{
+			case LineKind.NamespaceStatement:
+			{
+				string name = declaration.Substring("namespace".Length).Trim().TrimEnd(';').Trim().Replace(SourcePreprocessor.GlobalScope, "");
+				namespaces.Push(namespaces.Count > 0 ? namespaces.Peek() + "." + name : name);
+				if (!declaration.EndsWith(';'))
+				{
+					pending = BlockKind.NamespaceBlock;
+				}
+				break;
+			}
+			case LineKind.ClassHeader:
+			case LineKind.StructureHeader:
+			case LineKind.InterfaceHeader:
+			case LineKind.RecordHeader:
+			case LineKind.EnumHeader:
+			{
+				string name = EnterType(declaration, kind, namespaces, out int arity);
+				typeArities.Push(arity);
+				if (kind == LineKind.EnumHeader)
+				{
+					enumName = name;
+				}
+				if (declaration.EndsWith(';'))
+				{
+					CloseBlock(BlockKind.ClassBlock, namespaces, typeArities);
+				}
+				else
+				{
+					pending = kind == LineKind.EnumHeader ? BlockKind.EnumBlock : kind == LineKind.StructureHeader ? BlockKind.StructBlock : kind == LineKind.InterfaceHeader ? BlockKind.InterfaceBlock : BlockKind.ClassBlock;
+				}
+				break;
+			}
+			case LineKind.DelegateDeclaration:
+			{
+				string name = _g938.ElvaLin_g981(declaration);
+				SymbolTable.Instance.AddDelegate(declaration, name, lines, idx);
+				break;
+			}
+			case LineKind.EventDeclaration:
+				AddEvent(declaration, maskedDeclaration);
+				break;
+			case LineKind.OperatorMethodHeader:
+			{
+				ClassOverloadLookup.AddOperator(className, typeArities.Count > 0 ? typeArities.Peek() : 0, declaration);
+				pending = hasBody ? BlockKind.OperatorBlock : BlockKind.UnknownBlock;
+				break;
+			}
+			case LineKind.ConstructorMethodHeader:
+			case LineKind.PartialConstructorDefinition:
+			{
+				string header = declaration;
+				int open = maskedDeclaration.IndexOf('(');
+				int close = open > -1 ? _g305._g310(maskedDeclaration, open) : -1;
+				int colon = close > -1 ? maskedDeclaration.IndexOf(':', close + 1) : -1;
+				if (colon > -1)
+				{
+					header = header.Substring(0, colon).TrimEnd();
+				}
+				if (!maskedDeclaration.TrimStart().StartsWith('~'))
+				{
+					SymbolTable.Instance.AddConstructor(header);
+				}
+				pending = hasBody ? BlockKind.ConstructorBlock : BlockKind.UnknownBlock;
+				break;
+			}
+			case LineKind.StandardMethodHeader:
+			case LineKind.APIDeclaration:
+				if (!maskedDeclaration.StartsWith('~'))
+				{
+					SymbolTable.Instance.AddMethod(declaration, null, lines, idx, "", false, false);
+				}
+				pending = hasBody ? BlockKind.MethodBlock : BlockKind.UnknownBlock;
+				break;
+			case LineKind.PropertyMethodHeader:
+				SymbolTable.Instance.AddMethod(declaration, null, lines, idx, "", false, false);
+				pending = hasBody ? BlockKind.PropertyBlock : BlockKind.UnknownBlock;
+				break;
+			case LineKind.FieldDeclaration:
+			{
+				string field = declaration;
+				FieldStatementConversion.ConvertFieldLine(ref field, true, lines, idx, new AttributeFlags());
+				break;
+			}
+			case LineKind.CustomEventHeader:
+			case LineKind.ExtensionBlock:
+				pending = BlockKind.UnknownBlock;
+				break;
+		}
+		return pending;
 	}
 
 	private static void CloseBlock(BlockKind kind, Stack<string> namespaces, Stack<int> typeArities)
@@ -686,5 +705,26 @@ internal static class CSharpToJavaConversion
 		}
 		HelperClassRegistry.AppendUsedHelperClasses(ref java);
 		return java;
+	}
+}
+
+/// <summary>
+/// The outcome of StatementConverter.Convert; its callers read no member of it.
+/// </summary>
+internal enum DeclarationResult
+{
+}
+
+/// <summary>
+/// The statement conversion as the symbol table calls it to convert a delegate's signature:
+/// forwards to Project.ConvertSignature (the member-header conversion of the main pass).
+/// </summary>
+internal static class StatementConverter
+{
+	public static void Convert(ref string statement, string memberName, string qualifier, bool isStatement, bool isDeclaration, bool isLambda, bool isProperty, bool isLocal, bool isSignature, out DeclarationResult result, StringBuilder output, List<string> lines, int lineIndex, bool isNested, ConversionState state, bool inStaticContext, out ResolvedType resolvedType, bool isConstant, string initializer, bool recordParameters)
+	{
+		result = default;
+		resolvedType = null;
+		Project.ConvertSignature(ref statement, memberName, lines, lineIndex);
 	}
 }

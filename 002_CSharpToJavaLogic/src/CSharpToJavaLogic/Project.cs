@@ -186,11 +186,19 @@ internal sealed class Project
 	{
 		Project previous = Current;
 		Current = this;
+		string original = line;
 		try
 		{
 			_g387._g389 = line;
 			StringUtils.Indent = _g2208._g2219(line);
 			ProcessLineCore(ref line, lines, ref idx, output, usePackage && !removeHelperClasses, ref waitMethodBlockEnd);
+		}
+		catch (Exception) when (!AppCore._g32)
+		{
+			// As in the final pass, a line a converter fails on is written as it came, after the
+			// "could not be converted" note.
+			_g1661._g1683(_g382.LineCouldNotBeConverted);
+			Write(output, original);
 		}
 		finally
 		{
@@ -613,6 +621,8 @@ internal sealed class Project
 				// Parameters are registered at depth 0, so a member body forgets every local.
 				SymbolTable.Instance.ExitScope(0);
 				_inStaticMember = false;
+				_refOutNames.RefNames.Clear();
+				_refOutNames.OutNames.Clear();
 				break;
 		}
 		SymbolTable.Instance.ExitScope(depth);
@@ -762,6 +772,12 @@ internal sealed class Project
 				break;
 		}
 
+		if (attributes.IsSerializable && kind != LineKind.InterfaceHeader)
+		{
+			// [Serializable] is the marker interface java.io.Serializable.
+			int implementsWord = _g2208._g2250(declaration, "implements", 0, true);
+			declaration = implementsWord > -1 ? declaration.Insert(implementsWord + "implements".Length, " java.io.Serializable,") : declaration.TrimEnd() + " implements java.io.Serializable";
+		}
 		bool isTopLevel = ClassContextTracker.Instance.GetClassName().Length == 0;
 		WriteAnnotations(attributes, unconverted, indent, output);
 		ImportTracker.RemoveNamespaceQualifiers(ref declaration);
@@ -1034,6 +1050,17 @@ internal sealed class Project
 		}
 		CodeBlocks.ConvertMethodBlock(ref header, basicName, className, isOperator, isInterfaceMember, isAbstract, isAutoProperty, isDeclarationOnly, false, out CodeBlockType blockType, output, lines, idx, true, attributes, false, out JavaDataType returnType, false, _refOutNames, isConstructor);
 
+		// The ref and out parameters are RefObject and OutObject wrappers in Java; the body
+		// reads and writes their value field.
+		if (_refOutNames.RefNames.Count > 0)
+		{
+			HelperClassRegistry.SetWasUsed(HelperClassKind.RefObject);
+		}
+		if (_refOutNames.OutNames.Count > 0)
+		{
+			HelperClassRegistry.SetWasUsed(HelperClassKind.OutObject);
+		}
+
 		if (blockType == BlockKind.PropertyBlock)
 		{
 			// The accessors written below the header carry the documentation and the attributes.
@@ -1219,7 +1246,8 @@ internal sealed class Project
 
 	/// <summary>
 	/// Rewrites a control-statement header into its Java form: foreach (T x in e) gives
-	/// for (T x : e), lock gives synchronized, using (...) gives try (...); loops over an
+	/// for (T x : e), lock gives synchronized, using (...) gives try (...), the variables of
+	/// foreach and catch are registered; loops over an
 	/// enumerator get hasNext/next; checked, unchecked, unsafe and fixed have no Java keyword and
 	/// only their block is kept. False when the header line is not written.
 	/// </summary>
@@ -1230,6 +1258,9 @@ internal sealed class Project
 		{
 			case "foreach":
 				ConvertForEachHeader(ref statement, lines, idx);
+				break;
+			case "catch":
+				ConvertCatchHeader(ref statement, lines, idx);
 				break;
 			case "while":
 				EnumeratorHelpers.ApplyChangesForForEachLoops(ref statement, lines, idx);
@@ -1288,6 +1319,29 @@ internal sealed class Project
 	}
 
 	/// <summary>
+	/// The exception variable of "catch (T e)" is converted and registered like a local of the
+	/// catch block.
+	/// </summary>
+	private void ConvertCatchHeader(ref string statement, List<string> lines, int idx)
+	{
+		string masked = CodeText.Mask(statement);
+		int open = masked.IndexOf('(');
+		int close = open > -1 ? _g305._g310(masked, open) : -1;
+		if (close == -1)
+		{
+			return;
+		}
+		string variable = statement.Substring(open + 1, close - open - 1).Trim();
+		if (CodeText.Words(CodeText.Mask(variable)).Count < 2)
+		{
+			return;
+		}
+		string declaration = variable + ";";
+		FieldStatementConversion.ConvertLocalVariableStatement(ref declaration, lines, idx, _context.LevelStarts.Count + 1);
+		statement = statement.Substring(0, open + 1) + declaration.Trim().TrimEnd(';').TrimEnd() + statement.Substring(close);
+	}
+
+	/// <summary>
 	/// The conversions of the expressions of a line, in the order the converters need: .NET
 	/// type names first (the library rewrites look for the Java names), then the library
 	/// rewrites of class g1136, the replacement tables, the user members known to the symbol
@@ -1298,6 +1352,14 @@ internal sealed class Project
 	{
 		string qualifier = CurrentScope.Instance.QualifiedClassName;
 
+		foreach (string name in _refOutNames.RefNames)
+		{
+			UseWrappedValue(ref code, name, DotNetToJavaHelperClasses.RefArgValueFieldName);
+		}
+		foreach (string name in _refOutNames.OutNames)
+		{
+			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
+		}
 		Functions.ReplaceBaseReferences(ref code);
 		// The stream constructors are converted while the .NET stream type names are still
 		// written; the declarations before them have given the stream variables their types.
@@ -1344,6 +1406,43 @@ internal sealed class Project
 		int literalCount = 0;
 		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
 		StatementConversion.ConvertKeywords(ref code);
+	}
+
+	/// <summary>
+	/// A ref or out parameter is a wrapper object in Java: each use of name in the body reads or
+	/// writes its value field (name.valueField). A name passed on as a ref or out argument stays
+	/// the wrapper, and so does a member access of that name.
+	/// </summary>
+	private static void UseWrappedValue(ref string code, string name, string valueField)
+	{
+		int index = -1;
+		while ((index = _g2208._g2250(code, name, index + 1, true)) > -1)
+		{
+			int end = index + name.Length;
+			if (_g2208._g2265(code, index - 1) == '.' || _g2208._g2225(code, index - 1, "ref", true, true) || _g2208._g2225(code, index - 1, "out", true, true) || _g2208._g2224(code, end, "." + valueField, true, true))
+			{
+				continue;
+			}
+			code = code.Insert(end, "." + valueField);
+			index = end;
+		}
+	}
+
+	/// <summary>
+	/// Converts a member signature written as a declaration without a body ("int Handler(string
+	/// s);", a delegate's) into its Java form, the way an interface member header is converted:
+	/// types, parameters and modifiers; the ';' stays.
+	/// </summary>
+	internal static void ConvertSignature(ref string signature, string name, List<string> lines, int lineIndex)
+	{
+		string header = signature.Trim();
+		if (lines == null)
+		{
+			lines = new List<string> { header };
+			lineIndex = 0;
+		}
+		CodeBlocks.ConvertMethodBlock(ref header, name, "", false, true, false, false, false, true, out _, new StringBuilder(), lines, lineIndex, false, new AttributeFlags(), false, out _, false, null, false);
+		signature = header.Trim();
 	}
 
 	private static bool StartsWithWord(string text, string word)
