@@ -13,7 +13,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The unqualified text helpers the LorriVik part calls; each forwards to the shared owner
-/// (_g2208 code-aware search, _g730 ordinal edits, _g305 brackets, _g1969 operands, _g2286 typing).
+/// (_g2208 code-aware search, _g730 ordinal edits, _g305 brackets, _g1969 operands,
+/// Copyright_LorriVik_g2286 typing).
 /// </summary>
 internal static partial class Copyright_LorriVik_g1136
 {
@@ -38,6 +39,6 @@ internal static partial class Copyright_LorriVik_g1136
 	private static int CloseAngleBracket(string text, int ltIdx) => _g305._g328(text, ltIdx);
 	private static string CurlyBraces(string text, int openIdx, int closeIdx) => _g305._g307(text, openIdx, closeIdx);
 	private static string PreviousWholeExpression(string text, int index, PatternOptions options) => _g1969.Copyright_LorriVik_g2031(text, index, options);
-	private static bool IsPrimitiveType(string typeName) => _g2286.IsBuiltInTypeName(typeName);
-	private static PrimitiveKind DataTypeOf(string expression) => _g2286._g2357(expression);
+	private static bool IsPrimitiveType(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
+	private static PrimitiveKind DataTypeOf(string expression) => Copyright_LorriVik_g2286._g2357(expression);
 }

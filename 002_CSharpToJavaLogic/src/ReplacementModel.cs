@@ -12,14 +12,26 @@ using CSharpToJavaLogic;
 /// <summary>
 /// Base of ReplacementSetManager: the replacement sets in two groups. The primary group (_g89)
 /// holds the indexes of the reference assemblies of the converted project, which the project
-/// conversion hands in; until it does, the group is empty. The secondary group (_g90) holds the
-/// indexes of the .NET core library, read on first use. _g102 drops the sets read, so the next
-/// use reads them again.
+/// conversion hands in (UseProjectReferences); until it does, the group is empty. It is one
+/// group for every owner of sets. The secondary group (_g90) holds the indexes of the .NET core
+/// library, read on first use. _g102 drops the sets read, so the next use reads them again.
 /// </summary>
 public abstract class _g88
 {
-	private readonly ReplacementSetGroup primarySets = new ReplacementSetGroup();
+	private static ReplacementSetGroup primarySets = new ReplacementSetGroup();
 	private ReplacementSetGroup secondarySets;
+
+	/// <summary>
+	/// Makes the indexes of the converted project's reference assemblies the primary sets, in
+	/// place of those handed in before.
+	/// </summary>
+	internal static void UseProjectReferences(IEnumerable<_g2502> sets)
+	{
+		ReplacementSetGroup group = new ReplacementSetGroup();
+		foreach (_g2502 set in sets)
+			group.Add(set);
+		primarySets = group;
+	}
 
 	private protected ReplacementSetGroup _g89 => primarySets;
 

@@ -428,4 +428,24 @@ internal static class OverloadMarker
 		foreach (OptionalArgumentCallConverter other in constructors)
 			other.SetExtraFlag();
 	}
+
+	/// <summary>
+	/// Methods of one name in the current class are overloads of one another: when one of them is
+	/// renamed because of a name conflict, the others are renamed with it, so the overloads keep
+	/// one Java name.
+	/// </summary>
+	public static void MarkMethod(MethodSymbol method, Dictionary<string, List<MethodSymbol>> methodsByClass, string qualifier)
+	{
+		if (!methodsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out List<MethodSymbol> methods))
+			return;
+		foreach (MethodSymbol other in methods)
+		{
+			if (other.Info._name != method.Info._name || other.Mapping == method.Mapping)
+				continue;
+			if (method.Mapping == MappingKind.None)
+				method.SetMapping(other.Mapping, qualifier.Length > 0);
+			else
+				other.SetMapping(method.Mapping, qualifier.Length > 0);
+		}
+	}
 }

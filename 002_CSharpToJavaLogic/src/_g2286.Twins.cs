@@ -1,112 +1,85 @@
-// Other names the callers use for the expression and type-name typing of _g2286. Each member
-// forwards to _g2286. ExpressionTypes is partial: its EvaluateExpression belongs to _g1737.
+// Other names the callers use for the expression and type-name typing of Copyright_LorriVik_g2286.
+// Each member forwards to Copyright_LorriVik_g2286. ExpressionTypes is partial: its EvaluateExpression
+// belongs to _g1737.
 
 /// <summary>
-/// Other spelling of the expression and type-name typing _g2286.
-/// </summary>
-internal static class Copyright_LorriVik_g2286
-{
-	public static PrimitiveKind _g2357(string expression) => _g2286._g2357(expression);
-	public static bool Copyright_LorriVik_g2331(string expression) => _g2286._g2331(expression);
-	public static bool _g2389(string shortName, string qualifiedName) => _g2286._g2389(shortName, qualifiedName);
-	public static bool _g133(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag = false, bool creationOnly = false) => _g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
-	public static PrimitiveKind _g2349(string typeName) => _g2286._g2349(typeName);
-	public static bool _g2334(string expression) => _g2286._g2334(expression);
-	public static string Copyright_LorriVik_g1911(string expression, bool ignoredFlag) => _g2286._g1911(expression, ignoredFlag);
-	public static bool _g2395(string typeName) => _g2286._g2395(typeName);
-	public static bool _g2397(string expression) => _g2286._g2397(expression);
-	public static bool _g2380(PrimitiveKind from, PrimitiveKind to) => _g2286._g2380(from, to);
-}
-
-/// <summary>
-/// Other spelling of the expression and type-name typing _g2286.
-/// </summary>
-internal static class ElvaLin_g2286
-{
-	public static bool _g2389(string shortName, string qualifiedName) => _g2286._g2389(shortName, qualifiedName);
-	public static bool _g2403(string line, int index, string name, bool ignoredFlag) => _g2286._g2403(line, index, name, ignoredFlag);
-	public static bool ElvaLin_g2331(string expression) => _g2286._g2331(expression);
-	public static bool _g2334(string expression) => _g2286._g2334(expression);
-	public static PrimitiveKind _g2357(string expression) => _g2286._g2357(expression);
-}
-
-/// <summary>
-/// Expression and type-name typing (JavaConversionRules): forwards to _g2286.
+/// Expression and type-name typing (JavaConversionRules): forwards to Copyright_LorriVik_g2286.
 /// </summary>
 internal static class TypeModel
 {
-	public static PrimitiveKind GetExpressionType(string expression) => _g2286._g2357(expression);
-	public static bool IsBuiltInTypeName(string typeName) => _g2286.IsBuiltInTypeName(typeName);
-	public static PrimitiveKind GetTypeFromName(string typeName) => _g2286._g2349(typeName);
-	public static bool IsNumeric(PrimitiveKind kind) => _g2286.IsNumeric(kind);
-	public static bool IsIntegral(PrimitiveKind kind) => _g2286.IsIntegral(kind);
-	public static string GetJavaTypeName(PrimitiveKind kind) => _g2286.GetJavaTypeName(kind);
-	public static bool TryParseInvocation(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag, bool creationOnly) => _g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
+	public static PrimitiveKind GetExpressionType(string expression) => Copyright_LorriVik_g2286._g2357(expression);
+	public static bool IsBuiltInTypeName(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
+	public static PrimitiveKind GetTypeFromName(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
+	public static bool IsNumeric(PrimitiveKind kind) => Copyright_LorriVik_g2286.IsNumeric(kind);
+	public static bool IsIntegral(PrimitiveKind kind) => Copyright_LorriVik_g2286.IsIntegral(kind);
+	public static string GetJavaTypeName(PrimitiveKind kind) => Copyright_LorriVik_g2286.GetJavaTypeName(kind);
+	public static bool TryParseInvocation(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag, bool creationOnly) => Copyright_LorriVik_g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
 }
 
 /// <summary>
-/// Expression and type-name typing (JavaMappings): forwards to _g2286.
+/// Expression and type-name typing (JavaMappings): forwards to Copyright_LorriVik_g2286.
 /// </summary>
 internal static class CodeAnalysis
 {
-	public static bool IsNotTypeUsage(string line, int index, string name, bool ignoredFlag) => _g2286._g2403(line, index, name, ignoredFlag);
-	public static bool RefersTo(string shortName, string qualifiedName) => _g2286._g2389(shortName, qualifiedName);
-	public static PrimitiveKind GetTypeKind(string typeName) => _g2286._g2349(typeName);
-	public static string GetVariableTypeName(string expression, bool ignoredFlag) => _g2286._g1911(expression, ignoredFlag);
-	public static bool IsNumericType(PrimitiveKind kind) => _g2286.IsNumeric(kind);
+	public static bool IsNotTypeUsage(string line, int index, string name, bool ignoredFlag) => Copyright_LorriVik_g2286._g2403(line, index, name, ignoredFlag);
+	public static bool RefersTo(string shortName, string qualifiedName) => Copyright_LorriVik_g2286._g2389(shortName, qualifiedName);
+	public static PrimitiveKind GetTypeKind(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
+	public static string GetVariableTypeName(string expression, bool ignoredFlag) => Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(expression, ignoredFlag);
+	public static bool IsNumericType(PrimitiveKind kind) => Copyright_LorriVik_g2286.IsNumeric(kind);
 }
 
 /// <summary>
-/// Static type helpers (Helpers_for_Property_Methods, MemberConverter): forwards to _g2286. The
-/// instance converter built with "new TypeConverter(prefix, body, suffix)" in namespace
-/// CSharpToJavaLogic is a different class.
+/// Static type helpers (Helpers_for_Property_Methods, MemberConverter): forwards to
+/// Copyright_LorriVik_g2286. The instance converter built with "new TypeConverter(prefix, body,
+/// suffix)" in namespace CSharpToJavaLogic is a different class.
 /// </summary>
 internal static class TypeConverter
 {
-	public static void Record_Property_Access(string text, int start, int end) => _g2286.Record_Property_Access(text, start, end);
-	public static bool Get_Translated_Type(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag, bool creationOnly) => _g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
-	public static bool Is_Primitive(string typeName) => _g2286.IsBuiltInTypeName(typeName);
-	public static string ConvertTypeName(string castType) => _g2286.ConvertTypeName(castType);
+	public static void Record_Property_Access(string text, int start, int end) => Copyright_LorriVik_g2286.Record_Property_Access(text, start, end);
+	public static bool Get_Translated_Type(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag, bool creationOnly) => Copyright_LorriVik_g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
+	public static bool Is_Primitive(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
+	public static string ConvertTypeName(string castType) => Copyright_LorriVik_g2286.ConvertTypeName(castType);
 }
 
 /// <summary>
-/// Known string members and type tests (MemberCallConverter): forwards to _g2286.
+/// Known string members and type tests (MemberCallConverter): forwards to Copyright_LorriVik_g2286.
 /// </summary>
 internal static class KnownMembers
 {
-	public static System.Collections.Generic.IReadOnlyList<string> SpecialStringArrayMethods => _g2286.SpecialStringArrayMethods;
-	public static System.Collections.Generic.IReadOnlyList<string> StringMethods => _g2286.StringMethods;
-	public static bool IsStringType(string expression) => _g2286._g2331(expression);
-	public static bool IsPrimitiveType(string typeName) => _g2286.IsBuiltInTypeName(typeName);
+	public static System.Collections.Generic.IReadOnlyList<string> SpecialStringArrayMethods => Copyright_LorriVik_g2286.SpecialStringArrayMethods;
+	public static System.Collections.Generic.IReadOnlyList<string> StringMethods => Copyright_LorriVik_g2286.StringMethods;
+	public static bool IsStringType(string expression) => Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(expression);
+	public static bool IsPrimitiveType(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
 }
 
 /// <summary>
-/// Field and variable type tests (FieldStatementConversion): forwards to _g2286.
+/// Field and variable type tests (FieldStatementConversion): forwards to Copyright_LorriVik_g2286.
 /// </summary>
 internal static class DataTypeHelperClass
 {
-	public static bool IsLambdaType(string javaType) => _g2286.IsLambdaType(javaType);
+	public static bool IsLambdaType(string javaType) => Copyright_LorriVik_g2286.IsLambdaType(javaType);
+	public static bool IsEnumType(string typeName, out string enumType) => SymbolTable.IsEnumType(typeName, out enumType);
 }
 
 /// <summary>
-/// Object-creation typing (FieldStatementConversion): forwards to _g2286.
+/// Object-creation typing (FieldStatementConversion): forwards to Copyright_LorriVik_g2286.
 /// </summary>
 internal static class ExpressionsHelperClass
 {
-	public static bool TryExtractObjectCreation(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag, bool creationOnly) => _g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
+	public static bool TryExtractObjectCreation(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag, bool creationOnly) => Copyright_LorriVik_g2286._g133(expression, out typeName, out typeArguments, out arraySuffix, ignoredFlag, creationOnly);
 }
 
 /// <summary>
 /// Expression typing (MemberCallConverter, DotNetToJavaStringHelper); this part forwards to
-/// _g2286.
+/// Copyright_LorriVik_g2286.
 /// </summary>
 internal static partial class ExpressionTypes
 {
 	public static bool TryGetType(string expression, out PrimitiveKind kind)
 	{
-		kind = _g2286._g2357(expression);
+		kind = Copyright_LorriVik_g2286._g2357(expression);
 		return kind != PrimitiveKind.None;
 	}
 
-	public static string GetExpressionType(string expression, bool ignoredFlag) => _g2286._g1911(expression, ignoredFlag);
+	public static string GetExpressionType(string expression, bool ignoredFlag) => Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(expression, ignoredFlag);
 }

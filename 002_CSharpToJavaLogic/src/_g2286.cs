@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// variables, fields, method results and user types belong to the symbol registry; an expression
 /// whose type only the registry knows gives "not known" here (false, "" or None).
 /// </summary>
-internal static class _g2286
+internal static class Copyright_LorriVik_g2286
 {
 	private static readonly Dictionary<string, PrimitiveKind> _kindsByTypeName = new Dictionary<string, PrimitiveKind>()
 	{
@@ -125,10 +125,11 @@ internal static class _g2286
 	/// "new int[3, 4]" gives ("int", "", "[,]"), "new byte[n][]" ("byte", "", "[][]"); a cast
 	/// "(ushort)x" gives ("ushort", "", ""); a literal gives its C# type ("\"a\"" gives "string",
 	/// "'a'" "char", "5L" "long", "true" "bool"); a concatenation with a string part and a
-	/// ToString() call give "string". Parentheses around the whole expression are ignored. With
+	/// ToString() call give "string"; a variable or field ("x", "this.x") gives the type it was
+	/// declared with (SymbolTable). Parentheses around the whole expression are ignored. With
 	/// creationOnly only creations count. False, with three empty parts, for any other
-	/// expression (a variable, field or method result needs the symbol registry), for null and
-	/// for "new[] {...}", "new()" and anonymous types. ignoredFlag is false at every call site
+	/// expression (a method result, an unknown name), for null and for "new[] {...}", "new()"
+	/// and anonymous types. ignoredFlag is false at every call site
 	/// and has no effect.
 	/// </summary>
 	public static bool _g133(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag = false, bool creationOnly = false)
@@ -180,7 +181,8 @@ internal static class _g2286
 				return true;
 			}
 		}
-		return false;
+		// A variable or field has the type it was declared with.
+		return SymbolTable.Instance.TryGetVariableType(expr, out typeName, out typeArguments, out arraySuffix);
 	}
 
 	/// <summary>
@@ -248,7 +250,7 @@ internal static class _g2286
 	/// interpolated string, a concatenation with a string part, a ToString() call, a (string)
 	/// cast.
 	/// </summary>
-	public static bool _g2331(string expression)
+	public static bool Copyright_LorriVik_g2331(string expression)
 	{
 		return _g2357(expression) == PrimitiveKind.String;
 	}
@@ -277,7 +279,7 @@ internal static class _g2286
 	/// suffix ("new List&lt;int&gt;()" gives "List&lt;int&gt;", "\"a\"" gives "string"); "" when the form
 	/// does not show it. ignoredFlag is false at every call site and has no effect.
 	/// </summary>
-	public static string _g1911(string expression, bool ignoredFlag)
+	public static string Copyright_LorriVik_g1911(string expression, bool ignoredFlag)
 	{
 		return _g133(expression, out string typeName, out string typeArguments, out string arraySuffix) ? typeName + typeArguments + arraySuffix : "";
 	}

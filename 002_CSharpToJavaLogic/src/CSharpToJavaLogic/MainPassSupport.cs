@@ -174,8 +174,68 @@ internal static class LineConverter
 /// </summary>
 internal static class LineScanner
 {
+	/// <summary>
+	/// The explicit interface implementations of each class ("void IFoo.Run()"), by qualified
+	/// class name and method name; a method implemented for two or more interfaces gets one Java
+	/// method that dispatches to each.
+	/// </summary>
+	private static readonly Dictionary<string, List<InterfaceMethodDispatcher>> ExplicitImplementations = new Dictionary<string, List<InterfaceMethodDispatcher>>();
+
+	/// <summary>
+	/// The explicit implementations of methodName in the class qualifiedClassName, one per
+	/// interface; null when there are none.
+	/// </summary>
+	public static List<InterfaceMethodDispatcher> FindExplicitImplementations(string qualifiedClassName, string methodName)
+	{
+		ExplicitImplementations.TryGetValue(qualifiedClassName + "|" + methodName, out List<InterfaceMethodDispatcher> implementations);
+		return implementations;
+	}
+
+	/// <summary>
+	/// For a method header whose name is qualified by an interface ("void IFoo&lt;T&gt;.Run(int a)"),
+	/// the interface's simple name ("IFoo") and the method name ("Run"); "" otherwise.
+	/// </summary>
+	public static string ExplicitInterfaceName(string maskedHeader, out string methodName)
+	{
+		methodName = "";
+		int open = CodeText.TopLevelIndexOf(maskedHeader, "(");
+		if (open < 1)
+		{
+			return "";
+		}
+		int end = open - 1;
+		while (end >= 0 && maskedHeader[end] == ' ')
+		{
+			end--;
+		}
+		if (end >= 0 && maskedHeader[end] == '>')
+		{
+			end = _g305.Copyright_LorriVik_g311(maskedHeader, end) - 1;
+		}
+		int start = end;
+		while (start >= 0 && (char.IsLetterOrDigit(maskedHeader[start]) || maskedHeader[start] == '_' || maskedHeader[start] == '.' || maskedHeader[start] == '<' || maskedHeader[start] == '>' || maskedHeader[start] == ','))
+		{
+			start--;
+		}
+		string name = maskedHeader.Substring(start + 1, end - start).Replace(" ", "");
+		int dot = name.LastIndexOf('.');
+		if (dot < 1)
+		{
+			return "";
+		}
+		methodName = name.Substring(dot + 1);
+		string interfaceName = name.Substring(0, dot);
+		int angle = interfaceName.IndexOf('<');
+		if (angle > -1)
+		{
+			interfaceName = interfaceName.Substring(0, angle);
+		}
+		return _g1387._g1393(interfaceName, interfaceName.Length - 1);
+	}
+
 	public static void Scan(List<string> lines)
 	{
+		ExplicitImplementations.Clear();
 		bool wasPreprocessing = Session.IsPreprocessing;
 		Session.IsPreprocessing = true;
 		try
@@ -361,6 +421,17 @@ internal static class LineScanner
 				if (!maskedDeclaration.StartsWith('~'))
 				{
 					SymbolTable.Instance.AddMethod(declaration, null, lines, idx, "", false, false);
+					string interfaceName = ExplicitInterfaceName(maskedDeclaration, out string methodName);
+					if (interfaceName.Length > 0)
+					{
+						string key = CurrentScope.Instance.QualifiedClassName + "|" + methodName;
+						if (!ExplicitImplementations.TryGetValue(key, out List<InterfaceMethodDispatcher> implementations))
+						{
+							implementations = new List<InterfaceMethodDispatcher>();
+							ExplicitImplementations.Add(key, implementations);
+						}
+						implementations.Add(new InterfaceMethodDispatcher(methodName, interfaceName));
+					}
 				}
 				pending = hasBody ? BlockKind.MethodBlock : BlockKind.UnknownBlock;
 				break;
@@ -619,12 +690,35 @@ static partial class CommentAndRegionTrackers
 			before = PreviousCodeLine(lines, start - 1);
 		}
 		string file = _g387.Copyright_LorriVik_g391 ?? "";
-		if (RecordedInterruptions.Add((file, start + 1)))
+		int lineNumber = OriginalLineNumber(lines, lineIndex, start);
+		if (RecordedInterruptions.Add((file, lineNumber)))
 		{
 			AppCore._g35.Add(lines[start].Trim());
 			AppCore.Copyright_LorriVik_g36.Add(file);
-			AppCore._g37.Add(start + 1);
+			AppCore._g37.Add(lineNumber);
 		}
+	}
+
+	/// <summary>
+	/// The line number in the file as written of the line at index, which stands before the
+	/// preprocessor line at directiveIndex: the directive's own line number is known from the
+	/// pass before the main pass (the lines between them keep their distance).
+	/// </summary>
+	private static int OriginalLineNumber(List<string> lines, int directiveIndex, int index)
+	{
+		int directivesBefore = 0;
+		for (int i = 0; i < directiveIndex; i++)
+		{
+			if (lines[i].TrimStart().StartsWith('#'))
+			{
+				directivesBefore++;
+			}
+		}
+		if (directivesBefore < SourcePreprocessor.DirectiveLineNumbers.Count)
+		{
+			return SourcePreprocessor.DirectiveLineNumbers[directivesBefore] - (directiveIndex - index);
+		}
+		return index + 1;
 	}
 
 	private static bool IsUnfinished(string masked)
@@ -668,9 +762,11 @@ internal static class CSharpToJavaConversion
 {
 	/// <summary>
 	/// The Java text of csharpText, the content of the file fileName ("" for a snippet); ""
-	/// when the conversion was cancelled.
+	/// when the conversion was cancelled. With appendHelperClasses the helper classes the text
+	/// uses are appended to it (their used flags cleared); otherwise they stay marked, for
+	/// HelperClassRegistry.InterfacesAndHelperClasses.
 	/// </summary>
-	public static string ConvertFile(string csharpText, string fileName)
+	public static string ConvertFile(string csharpText, string fileName, bool appendHelperClasses = true)
 	{
 		_g387.Copyright_LorriVik_g391 = fileName.Length > 0 ? fileName : null;
 		_g387.ElvaLin_g396 = fileName.Length == 0;
@@ -703,7 +799,10 @@ internal static class CSharpToJavaConversion
 		{
 			HelperClassRegistry.SetWasUsed(HelperClassKind.Interfaces);
 		}
-		HelperClassRegistry.AppendUsedHelperClasses(ref java);
+		if (appendHelperClasses)
+		{
+			HelperClassRegistry.AppendUsedHelperClasses(ref java);
+		}
 		return java;
 	}
 }
@@ -727,4 +826,14 @@ internal static class StatementConverter
 		resolvedType = null;
 		Project.ConvertSignature(ref statement, memberName, lines, lineIndex);
 	}
+}
+
+/// <summary>
+/// The counters of the temporary names made for ref and out arguments ("tempRef_x2"): a lambda
+/// body converted on its own (ExpressionBodiedMembers) starts them again. Forwards to
+/// Project.ResetTemporaryNames.
+/// </summary>
+internal static class TemporaryNameCounter
+{
+	public static void Reset() => Project.ResetTemporaryNames();
 }

@@ -35,7 +35,7 @@ internal sealed class Project
 	// Attribute sections ("[Obsolete]") waiting for the declaration they belong to.
 	private string _pendingAttributes = "";
 
-	// The member whose body is converted (for the symbol conversions) and whether it is static.
+	// The member whose body is being converted is static (for the symbol conversions).
 	private bool _inStaticMember;
 
 	private bool _inBlockComment;
@@ -171,10 +171,22 @@ internal sealed class Project
 	}
 
 	/// <summary>
-	/// The kinds of the blocks open at the current line, innermost first.
+	/// Forgets how many ref and out temporaries ("tempRef_x2") the nested conversions of the
+	/// current line's project have named, so the next nested text starts from the first name.
 	/// </summary>
-	internal int BlockDepth => _context.LevelStarts.Count;
+	internal static void ResetTemporaryNames()
+	{
+		if (Current != null)
+		{
+			ConversionContext nestedContext = Current.SharedSettings._context;
+			nestedContext.RefTempNameCounts.Clear();
+			nestedContext.OutTempNameCounts.Clear();
+		}
+	}
 
+	/// <summary>
+	/// True when the current line is inside an enum body.
+	/// </summary>
 	internal bool IsInsideEnum => _context.LevelStarts.Count > 0 && _context.LevelStarts.Peek().Kind == BlockKind.EnumBlock;
 
 	/// <summary>
@@ -635,7 +647,7 @@ internal sealed class Project
 		block.AppendClosing(code, output, ref comment);
 	}
 
-	private static BlockKind ControlBlockKind(string keyword, string masked)
+	private static BlockKind BlockKindOfControlHeader(string keyword, string masked)
 	{
 		switch (keyword)
 		{
@@ -1034,6 +1046,27 @@ internal sealed class Project
 			basicName = _g938.ElvaLin_g981(header);
 		}
 
+		// A method implemented explicitly for two or more interfaces ("void IFoo.Run()", "void
+		// IBar.Run()") becomes one method per interface (IFoo_Run, IBar_Run) and one Run that
+		// dispatches by the runtime type.
+		List<InterfaceMethodDispatcher> implementations = null;
+		string dispatchedName = "";
+		if (kind == LineKind.StandardMethodHeader)
+		{
+			string interfaceName = LineScanner.ExplicitInterfaceName(masked, out string methodName);
+			List<InterfaceMethodDispatcher> group = interfaceName.Length > 0 ? LineScanner.FindExplicitImplementations(CurrentScope.Instance.QualifiedClassName, methodName) : null;
+			if (group != null && group.Count > 1)
+			{
+				implementations = group;
+				dispatchedName = methodName;
+				basicName = interfaceName + "_" + methodName;
+			}
+		}
+		if (!isConstructor)
+		{
+			Functions.RemoveNewModifier(ref header);
+		}
+
 		int brace = CodeText.TopLevelBrace(masked);
 		bool isAutoProperty = kind == LineKind.PropertyMethodHeader && brace > -1 && !isInterfaceMember && IsAutoAccessorList(masked, brace);
 		bool isAbstract = _g2208._g2250(masked, "abstract", 0, true) > -1 && !hasBody;
@@ -1092,6 +1125,13 @@ internal sealed class Project
 		}
 
 		ImportTracker.RemoveNamespaceQualifiers(ref header);
+		if (implementations != null)
+		{
+			SymbolTable.Instance.ParseParameters(code.Trim(), false, out _, out _, out _, out List<ParameterSymbol> parameters);
+			string dispatcher = _g2208._g2243(header.Trim().TrimEnd(';'), basicName, dispatchedName, false, true);
+			_g1661._g1676(output);
+			InterfaceMethodDispatcher.WriteDispatchMethod(indent + dispatcher, parameters, output, implementations);
+		}
 		WriteAnnotations(attributes, unconverted, indent, output);
 		Write(output, WithComment(indent + header.Trim(), comment));
 		OpenMember(isConstructor ? BlockKind.ConstructorBlock : isOperator ? BlockKind.OperatorBlock : BlockKind.MethodBlock, header, isStatic, hasBody && !header.TrimEnd().EndsWith(';'));
@@ -1196,7 +1236,7 @@ internal sealed class Project
 		masked = CodeText.Mask(statement);
 
 		string keyword = CodeText.Words(masked).Count > 0 ? CodeText.Words(masked)[0].Word : "";
-		BlockKind controlKind = ControlBlockKind(keyword, masked);
+		BlockKind controlKind = BlockKindOfControlHeader(keyword, masked);
 		bool isControlHeader = controlKind != BlockKind.UnknownBlock && !masked.TrimEnd().EndsWith(';') && !(keyword == "using" && masked.IndexOf('(') == -1);
 		if (isControlHeader)
 		{

@@ -34,8 +34,23 @@ internal static class SourcePreprocessor
 	private const char EnumBody = 'E';
 	private const char CodeBody = 'C';
 
+	/// <summary>
+	/// The line numbers (from 1) of the preprocessor lines of the text last processed, in order;
+	/// the layout changes the line numbers of the code, not the order of these lines.
+	/// </summary>
+	public static List<int> DirectiveLineNumbers { get; } = new List<int>();
+
 	public static string Process(string csharpCode)
 	{
+		DirectiveLineNumbers.Clear();
+		List<string> originalLines = _g2208._g2223(csharpCode);
+		for (int i = 0; i < originalLines.Count; i++)
+		{
+			if (originalLines[i].TrimStart().StartsWith('#'))
+			{
+				DirectiveLineNumbers.Add(i + 1);
+			}
+		}
 		string text = MarkVerbatimStringsAndGlobalScope(csharpCode);
 		List<string> lines = _g2208._g2223(text);
 		lines = MarkDocumentationComments(lines);

@@ -21,5 +21,135 @@ namespace Options
 				OptionStore.SetBool(OpeningBraceOnSameLineKey, value);
 			}
 		}
+
+		private const string RemoveBlankLinesAfterOpeningBraceKey = "remove_blank_lines_after_opening_brace";
+		/// <summary>
+		/// If true, the blank lines that directly follow a line ending with an opening brace are
+		/// removed, so a block starts with its first statement.
+		/// <para>Default value is false.</para>
+		/// </summary>
+		public static bool _g1064
+		{
+			get
+			{
+				return OptionStore.GetBool(RemoveBlankLinesAfterOpeningBraceKey, false);
+			}
+			set
+			{
+				OptionStore.SetBool(RemoveBlankLinesAfterOpeningBraceKey, value);
+			}
+		}
+
+		/// <summary>
+		/// Final pass, with _g1064: when line (the output line at lineIndex) ends with an opening
+		/// brace, the blank lines after it are removed from lines ("ignore" lines between them are
+		/// passed over).
+		/// </summary>
+		public static void _g1065(string line, System.Collections.Generic.List<string> lines, int lineIndex)
+		{
+			if (!line.TrimEnd().EndsWith('{'))
+			{
+				return;
+			}
+			int next = lineIndex + 1;
+			while (next < lines.Count)
+			{
+				if (lines[next] == "ignore")
+				{
+					next++;
+				}
+				else if (string.IsNullOrWhiteSpace(lines[next]))
+				{
+					lines.RemoveAt(next);
+				}
+				else
+				{
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Final pass, for a line that is not a doc comment: its indentation is written with the
+		/// indentation unit (see _g2192._g2195), and with _g1062 a block-opening brace standing
+		/// alone on the next line is moved to the end of this line ("if (x)" and "{" give
+		/// "if (x) {"; the brace line becomes "ignore"). Nothing is moved for a comment line, a
+		/// line ending a statement or a block (';', '{', '}'), an annotation or a preprocessor line.
+		/// </summary>
+		public static void ElvaLin_g1071(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, bool isCommentLine)
+		{
+			_g2192._g2195(ref line);
+			if (isCommentLine || !_g1062)
+			{
+				return;
+			}
+			string code = line.Trim();
+			if (code.Length == 0 || code.EndsWith(';') || code.EndsWith('{') || code.EndsWith('}') || code.StartsWith("//") || code.StartsWith("/*") || code.StartsWith('*') || code.StartsWith('@') || code.StartsWith('#'))
+			{
+				return;
+			}
+			int next = lineIndex + 1;
+			if (next < lines.Count && lines[next].Trim() == "{")
+			{
+				line = line.TrimEnd() + " {";
+				lines[next] = "ignore";
+			}
+		}
+
+		/// <summary>
+		/// Final pass, with _g1062: a closing brace standing alone before "else", "catch",
+		/// "finally" or the "while (...);" of a do loop is held back and joined to that line
+		/// ("}" and "else" give "} else"): the joined text replaces the following line, lineIndex
+		/// moves to just before it (blank lines between are dropped) and append is true, so this
+		/// line is not written now. A brace line with a comment is left as it is.
+		/// </summary>
+		public static void _g1072(ref string line, System.Collections.Generic.List<string> lines, ref int lineIndex, out bool append)
+		{
+			append = false;
+			if (!_g1062 || line.Trim() != "}" || lines[lineIndex].Trim() != "}")
+			{
+				return;
+			}
+			int next = lineIndex + 1;
+			while (next < lines.Count && string.IsNullOrWhiteSpace(lines[next]))
+			{
+				next++;
+			}
+			if (next >= lines.Count)
+			{
+				return;
+			}
+			string following = lines[next].TrimStart();
+			bool continuesBlock = _g2208._g2224(following, 0, "else", false, true) || _g2208._g2224(following, 0, "catch", false, true) || _g2208._g2224(following, 0, "finally", false, true) || (_g2208._g2224(following, 0, "while", false, true) && following.TrimEnd().EndsWith(';'));
+			if (!continuesBlock)
+			{
+				return;
+			}
+			lines[next] = line.TrimEnd() + " " + following;
+			lineIndex = next - 1;
+			append = true;
+		}
+
+		/// <summary>
+		/// A comment as written into the Java output (a doc-comment line, or "//" and the trailing
+		/// comment of a code line): without trailing whitespace.
+		/// </summary>
+		public static string _g1088(string comment)
+		{
+			return comment.TrimEnd();
+		}
+
+		/// <summary>
+		/// Final pass, for a code line: a C# preprocessor line ("#if DEBUG", "#region Setup", ...)
+		/// has no Java form and is written as a line comment after its indentation ("//#if DEBUG").
+		/// </summary>
+		public static void _g1089(ref string line)
+		{
+			string indentation = _g2208._g2219(line);
+			if (indentation.Length < line.Length && line[indentation.Length] == '#')
+			{
+				line = indentation + "//" + line.Substring(indentation.Length);
+			}
+		}
 	}
 }

@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class FolderConversionTests
+{
+    private readonly string source = NewFolder();
+    private readonly string output = NewFolder();
+
+    public FolderConversionTests()
+    {
+        SettingsFile.Use();
+    }
+
+    private static string NewFolder()
+    {
+        return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "csharptojava-folder-" + Guid.NewGuid().ToString("N"))).FullName;
+    }
+
+    private string Java(string relativePath)
+    {
+        return File.ReadAllText(Path.Combine(output, relativePath));
+    }
+
+    [Fact]
+    public void FolderGivesOneJavaFilePerTypeAndTheHelperClassOneOfThemUses()
+    {
+        File.WriteAllText(Path.Combine(source, "Order.cs"), "using System.Collections.Generic;\r\n\r\nnamespace Shop\r\n{\r\n    public class Order\r\n    {\r\n        private List<int> lines = new List<int>();\r\n        public void Change(ref int count) { count = 2; }\r\n    }\r\n\r\n    public class Line\r\n    {\r\n    }\r\n}\r\n");
+        File.WriteAllText(Path.Combine(source, "Store.cs"), "namespace Shop.Data\r\n{\r\n    public class Store\r\n    {\r\n    }\r\n}\r\n");
+
+        Assert.Equal(0, FolderConversion.Convert(source, output));
+
+        string[] files = Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(file => Path.GetRelativePath(output, file).Replace('\\', '/')).OrderBy(file => file, StringComparer.Ordinal).ToArray();
+        Assert.Equal(new[] { "Shop/Data/Store.java", "Shop/Line.java", "Shop/Order.java", "helperclasses/RefObject.java" }, files);
+        Assert.StartsWith("package Shop;\r\n\r\nimport java.util.*;\r\n", Java("Shop/Order.java"));
+        Assert.StartsWith("package Shop;\r\n\r\nimport java.util.*;\r\n", Java("Shop/Line.java"));
+        Assert.StartsWith("package Shop.Data;\r\n", Java("Shop/Data/Store.java"));
+        Assert.Contains("public final class RefObject<T>", Java("helperclasses/RefObject.java"));
+    }
+
+    [Fact]
+    public void UnresolvedReferenceIsReportedOnceAndTheProjectStillConverts()
+    {
+        Options.AssemblyResolutionOptions.BypassAssemblyResolutionDialogs = true;
+        File.WriteAllText(Path.Combine(source, "App.csproj"), "<Project Sdk=\"Microsoft.NET.Sdk\">\r\n  <ItemGroup>\r\n    <Reference Include=\"Missing.Lib, Version=1.0.0.0\">\r\n      <HintPath>lib\\Missing.Lib.dll</HintPath>\r\n    </Reference>\r\n  </ItemGroup>\r\n</Project>\r\n");
+        File.WriteAllText(Path.Combine(source, "Store.cs"), "namespace Shop\r\n{\r\n    public class Store\r\n    {\r\n    }\r\n}\r\n");
+        StringWriter console = new StringWriter();
+        TextWriter standardOutput = Console.Out;
+        Console.SetOut(console);
+        try
+        {
+            Assert.Equal(0, FolderConversion.Convert(Path.Combine(source, "App.csproj"), output));
+        }
+        finally
+        {
+            Console.SetOut(standardOutput);
+        }
+
+        Assert.Equal("The Missing.Lib assembly could not be resolved." + Environment.NewLine, console.ToString());
+        Assert.Contains("public class Store", Java("Shop/Store.java"));
+    }
+
+    [Fact]
+    public void PropertyOfATypeFromAReferencedAssemblyBecomesItsGetterCall()
+    {
+        Options.CSharpToJavaOptions.AdjustSyntaxOfAssemblyPropertyReferences = true;
+        File.WriteAllText(Path.Combine(source, "App.csproj"), "<Project Sdk=\"Microsoft.NET.Sdk\">\r\n  <ItemGroup>\r\n    <Reference Include=\"System.Drawing.Primitives\" />\r\n  </ItemGroup>\r\n</Project>\r\n");
+        File.WriteAllText(Path.Combine(source, "Shape.cs"), "using System.Drawing;\r\n\r\nnamespace Shapes\r\n{\r\n    public class Shape\r\n    {\r\n        public int Area()\r\n        {\r\n            Size size = new Size(3, 4);\r\n            int width = size.Width;\r\n            return width;\r\n        }\r\n    }\r\n}\r\n");
+
+        Assert.Equal(0, FolderConversion.Convert(Path.Combine(source, "App.csproj"), output));
+
+        Assert.Contains("int width = size.getWidth();", Java("Shapes/Shape.java"));
+    }
+}
