@@ -70,13 +70,14 @@ internal static partial class Copyright_LorriVik_g1136
 	private static void ConvertEnvironmentEntropy(ref string text) => ConvertEnvironment(ref text);
 
 	/// <summary>
-	/// The DateTime members after the type names are Java ones: Now, MinValue, MaxValue,
-	/// DaysInMonth, Today (ConvertDateTime), then the constructions (ConvertDateTimeConstruction).
+	/// The DateTime constructions after the type names are Java ones (ConvertDateTimeConstruction),
+	/// then the members Now, MinValue, MaxValue, DaysInMonth, Today (ConvertDateTime): Now gives
+	/// "new java.util.Date()", which the construction pass would read as MinValue.
 	/// </summary>
 	private static void UpdateDateTimeMembers(ref string text)
 	{
-		ConvertDateTime(ref text);
 		ConvertDateTimeConstruction(ref text);
+		ConvertDateTime(ref text);
 	}
 
 	/// <summary>

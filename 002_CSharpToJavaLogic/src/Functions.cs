@@ -19,6 +19,9 @@ internal static class Functions
 			return "";
 
 		List<string> arguments = StringHelper.SplitTopLevel(argumentsText, ',', false);
+		// More arguments than parameters (and no params array): the call is to another overload.
+		if (arguments.Count > parameters.Count && !methodInfo.HasParamsArray)
+			return "";
 		string result = "";
 		for (int i = 0; i < arguments.Count; i++)
 		{
@@ -265,7 +268,14 @@ internal static class Functions
 
 		if (isImportStatic)
 		{
-			statement = StringHelper.GetIndentation(statement) + "import static " + target + ';';
+			// A .NET type has no Java class to import (its members are mapped by the library
+			// rewrites); Java imports all static members of a type with ".*".
+			if (CodeString.StartsWith(target, "System.") || CodeString.StartsWith(target, "Microsoft."))
+			{
+				noConversion = true;
+				return;
+			}
+			statement = StringHelper.GetIndentation(statement) + "import static " + target + ".*;";
 			return;
 		}
 

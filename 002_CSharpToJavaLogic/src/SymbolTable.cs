@@ -638,10 +638,10 @@ internal sealed class SymbolTable : SymbolTableBase
 						string indentation = TextSearch.GetIndentation(line);
 						string listenerType;
 						// A plain EventHandler needs an explicit type argument in Java, so it is
-						// emitted as EventHandler<dorbevo.EventArgs>.
+						// emitted as EventHandler<EventArgs> of the helper package.
 						if (eventSymbol.DelegateType == "EventHandler" || eventSymbol.DelegateType == "System.EventHandler")
 						{
-							listenerType = eventSymbol.DelegateType + "<dorbevo.EventArgs>";
+							listenerType = eventSymbol.DelegateType + "<" + AppCore.HelperClassPackageName + ".EventArgs>";
 						}
 						else
 						{

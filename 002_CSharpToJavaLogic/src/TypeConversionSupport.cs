@@ -82,12 +82,6 @@ internal sealed class OperatorConversion
     public string CastType { get; } = "";
     public string SourceType { get; } = "";
     public string DestinationType { get; } = "";
-
-    /// <summary>
-    /// Rewrites a C# operator declaration header into its Java method form
-    /// (CSharpToJavaConverter.ConvertOperatorDeclaration).
-    /// </summary>
-    public static void ConvertOperatorHeader(ref string header) => CSharpToJavaConverter.ConvertOperatorDeclaration(ref header);
 }
 
 /// <summary>

@@ -77,9 +77,9 @@ internal sealed class TypeReplacement
                 }
             }
 
-            // Short-name forms are normalised to the full name here, so the replacement below also
-            // matches them.
-            line = _g2208._g2243(line, _shortName + " <", _fullName + "<", true, true);
+            // The same collapse for the short name, so the search below finds "Name<" in both
+            // spellings.
+            line = _g2208._g2243(line, _shortName + " <", _shortName + "<", true, true);
             for (int index = -1; (index = _g2208._g2250(line, _shortName + "<", index + 1, true)) > -1; )
             {
                 if (AppCore._g32)

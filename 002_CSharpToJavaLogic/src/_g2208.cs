@@ -369,8 +369,6 @@ public static class _g2208
 		return index >= 0 && index < text.Length ? text[index] : '\0';
 	}
 
-	public static char GetChar(string text, int index) => CharAt(text, index);
-
 	/// <summary>
 	/// char.IsLetter.
 	/// </summary>

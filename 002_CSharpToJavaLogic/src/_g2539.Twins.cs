@@ -16,7 +16,5 @@ internal static class AttributeFlagsTwins
 		public bool _g2540 => attributes.IsObsolete;
 		public string ElvaLin_g2546 => attributes.UnconvertedAttributes;
 		public bool _g2547 => attributes.IsFlags;
-		public bool HasObsolete => attributes.IsObsolete;
-		public bool HasWebMethod => attributes.IsWebMethod;
 	}
 }

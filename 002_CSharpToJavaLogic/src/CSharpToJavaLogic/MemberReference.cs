@@ -223,7 +223,9 @@ namespace CSharpToJavaLogic
 			nameStart = nameStart + (qualifierStart - oldQualifierStart);
 			// Only rewrites when the name is still at the adjusted position; otherwise the line is
 			// left as the type conversion produced it.
-			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true))
+			// An unqualified name that a local or parameter of the same name shadows is that
+			// variable, not this member, and is left alone.
+			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || !_g2838._g2490._g1919(_name)))
 			{
 				string prefix = "";
 				if (ConvertedName.Length > 0)
@@ -240,7 +242,7 @@ namespace CSharpToJavaLogic
 
 					line = _g730._g735(line, nameStart, _name.Length, ConvertedName);
 				}
-				else if (QualifyWhenUnqualified && qualifier.Length == 0 && _g2838._g2490._g1919(_name))
+				else if (QualifyWhenUnqualified && qualifier.Length == 0 && _g2838._g2490._g1918(_name))
 				{
 					if (IsStatic)
 						prefix = ClassName;

@@ -1026,6 +1026,10 @@ internal sealed class Project
 			}
 		}
 
+		if (kind == LineKind.StandardMethodHeader)
+		{
+			Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref header, true);
+		}
 		string basicName;
 		if (isConstructor)
 		{
@@ -1413,6 +1417,8 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.ConvertLinqQuery(ref code);
 		Copyright_LorriVik_g1136._g1214(ref code, _context);
 		Copyright_LorriVik_g1136._g1233(ref code);
+		JavaConversionRules.ConvertSubstringCalls(ref code);
+		Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref code, false);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);

@@ -485,6 +485,9 @@ internal static partial class Copyright_LorriVik_g1136
 
     public static void ConvertCSharpNullableTypes(ref string text)
     {
+        // The "T?" spelling of a primitive value type is Nullable<T>.
+        foreach (string primitive in new[] { "bool", "boolean", "byte", "char", "short", "int", "long", "float", "double" })
+            text = ReplaceWholeWord(text, primitive + "?", "System.Nullable<" + primitive + ">", true, true);
         int start = -1;
         while ((start = IndexOf(text, "System.Nullable<", start + 1, true)) > -1)
         {
@@ -825,7 +828,6 @@ internal static partial class Copyright_LorriVik_g1136
         text = ReplaceWholeWord(text, "java.util.UUID.Parse", "java.util.UUID.fromString", true, true);
         text = ReplaceWholeWord(text, "java.util.UUID.NewGuid()", "java.util.UUID.randomUUID()", true, true);
         text = ReplaceWholeWord(text, "System.Guid.NewGuid()", "java.util.UUID.randomUUID()", true, true);
-        text = ReplaceWholeWord(text, "Guid.NewGuid()", "java.util.UUID.randomUUID()", true, true);
         
         text = ReplaceWholeWord(text, "System.BitConverter.DoubleToInt64Bits", "Double.doubleToLongBits", false, true);
         text = ReplaceWholeWord(text, "BitConverter.DoubleToInt64Bits", "Double.doubleToLongBits", false, true);

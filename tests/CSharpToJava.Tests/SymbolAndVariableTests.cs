@@ -1,0 +1,74 @@
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class SymbolAndVariableTests
+{
+    public SymbolAndVariableTests()
+    {
+        SettingsFile.Use();
+    }
+
+    private static string Java(string members)
+    {
+        return CSharpToJavaConversion.ConvertFile("using System;\r\nusing System.Collections.Generic;\r\n\r\npublic class Counter\r\n{\r\n" + members + "}\r\n", "Counter.cs", false);
+    }
+
+    [Fact]
+    public void PropertyUseBecomesItsGetterAndSetterCalls()
+    {
+        string java = Java("    public int Size { get; set; }\r\n    public void Run()\r\n    {\r\n        Size = 4;\r\n        int s = Size;\r\n    }\r\n");
+
+        Assert.Contains("        setSize(4);\r\n        int s = getSize();\r\n", java);
+    }
+
+    [Fact]
+    public void ReadonlyFieldBecomesFinal()
+    {
+        Assert.Contains("    private final int x = 5;\r\n", Java("    private readonly int x = 5;\r\n"));
+    }
+
+    [Fact]
+    public void CountOfAListBecomesSize()
+    {
+        Assert.Contains("        int n = items.size();\r\n", Java("    private List<int> items = new List<int>();\r\n    public void Run()\r\n    {\r\n        int n = items.Count;\r\n    }\r\n"));
+    }
+
+    [Fact]
+    public void RefAndOutArgumentsGoThroughTemporariesAndARefParameterIsPassedOn()
+    {
+        string java = Java("    private int total;\r\n    public void Change(ref int count)\r\n    {\r\n        Change(ref count);\r\n    }\r\n    public void Get(out int value)\r\n    {\r\n        value = 1;\r\n    }\r\n    public void Run(Counter other)\r\n    {\r\n        Change(ref other.total);\r\n        Get(out this.total);\r\n    }\r\n");
+
+        Assert.Contains("        Change(count);\r\n", java);
+        Assert.Contains("        helperclasses.RefObject<Integer> tempRef_total = new helperclasses.RefObject<Integer>(other.total);\r\n        Change(tempRef_total);\r\n        other.total = tempRef_total.refArgValue;\r\n", java);
+        Assert.Contains("        helperclasses.OutObject<Integer> tempOut_total = new helperclasses.OutObject<Integer>();\r\n        Get(tempOut_total);\r\n        this.total = tempOut_total.outArgValue;\r\n", java);
+    }
+
+    [Fact]
+    public void LeftOutOptionalArgumentGetsAnOverloadOrItsDefaultInTheCall()
+    {
+        string members = "    public void Add(int a, int b = 3)\r\n    {\r\n    }\r\n    public void Run()\r\n    {\r\n        Add(1);\r\n    }\r\n";
+        Options.SharedConversionOptions.GenerateOverloadsForOptionalParameters = false;
+        string withDefault = Java(members);
+        Options.SharedConversionOptions.GenerateOverloadsForOptionalParameters = true;
+        string withOverload = Java(members);
+
+        Assert.Contains("void Add(int a)\r\n    {\r\n        Add(a, 3);\r\n    }\r\n", withOverload);
+        Assert.Contains("        Add(1);\r\n", withOverload);
+        Assert.Contains("        Add(1, 3);\r\n", withDefault);
+        Assert.DoesNotContain("void Add(int a)", withDefault);
+    }
+
+    [Fact]
+    public void LibraryPropertyBecomesItsGetterOnlyWhenTheOptionIsOn()
+    {
+        string members = "    public int Run(Version version)\r\n    {\r\n        return version.Major;\r\n    }\r\n";
+        Options.CSharpToJavaOptions.AdjustSyntaxOfAssemblyPropertyReferences = true;
+        string getter = Java(members);
+        Options.CSharpToJavaOptions.AdjustSyntaxOfAssemblyPropertyReferences = false;
+        string kept = Java(members);
+
+        Assert.Contains("        return version.Major;\r\n", kept);
+        Assert.Contains("        return version.getMajor();\r\n", getter);
+    }
+}
