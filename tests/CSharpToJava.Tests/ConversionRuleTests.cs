@@ -14,6 +14,7 @@ public class ConversionRuleTests
     [Fact]
     public void RecordedIssueIsWrittenAsItsRegisteredComment()
     {
+        _g1661._g1675();
         _g387._g389 = "        event Handler Changed;";
         _g1661._g1683(ConversionIssue.PartialEvents);
         _g1661._g1683(ConversionIssue.PartialEvents);

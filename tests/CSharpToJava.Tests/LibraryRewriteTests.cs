@@ -9,37 +9,98 @@ public class LibraryRewriteTests
         SettingsFile.Use();
     }
 
-    private static string Java(string statement)
+    private static string Java(params string[] statements)
     {
-        return CSharpToJavaConversion.ConvertFile("using System;\r\nusing System.IO;\r\nusing System.Linq;\r\nusing System.Collections.Generic;\r\n\r\nclass A\r\n{\r\n    void M(string s, int a, int b, List<int> xs, Stream stream)\r\n    {\r\n        " + statement + "\r\n    }\r\n}\r\n", "A.cs");
+        return CSharpToJavaConversion.ConvertFile("using System;\r\nusing System.IO;\r\nusing System.Linq;\r\nusing System.Collections.Generic;\r\n\r\nclass A\r\n{\r\n    void M(string s, int a, int b, List<int> xs, Stream stream)\r\n    {\r\n        " + string.Join("\r\n        ", statements) + "\r\n    }\r\n}\r\n", "A.cs");
     }
 
     [Fact]
-    public void Probe()
+    public void ConvertToInt32GivesParseInt()
     {
-        string[] inputs = {
-            "int n = Convert.ToInt32(s);",
-            "DateTime d = DateTime.Now;",
-            "var ys = xs.Where(x => x > 1).Select(x => x * 2).ToList();",
-            "StreamReader r = new StreamReader(stream);",
-            "StreamReader r = new StreamReader(stream, true);",
-            "StreamReader r = new StreamReader(stream, System.Text.Encoding.UTF8);",
-        };
-        System.Text.StringBuilder sb = new System.Text.StringBuilder();
-        foreach (string i in inputs) sb.Append("=== " + i + "\n" + Java(i) + "\n");
+        Assert.Contains("int n = Integer.parseInt(s);", Java("int n = Convert.ToInt32(s);"));
+    }
+
+    [Fact]
+    public void StringMethodsTakeTheirJavaNamesAndSubstringItsEndIndex()
+    {
+        string java = Java("string u = s.ToUpper();", "string t = s.Substring(a + 1, b);");
+
+        Assert.Contains("String u = s.toUpperCase();", java);
+        Assert.Contains("String t = s.substring(a + 1, a + 1 + b);", java);
+    }
+
+    [Fact]
+    public void SubstringWhoseStartIsACallUsesTheHelperClass()
+    {
+        string java = Java("string t = s.Substring(s.IndexOf(\"x\"), b);");
+
+        Assert.Contains("String t = helperclasses.StringHelper.substring(s, s.indexOf(\"x\"), b);", java);
+        Assert.Contains("public static String substring(String string, int start, int length)", java);
+    }
+
+    [Fact]
+    public void MathMaxGivesMathMax()
+    {
+        Assert.Contains("int m = Math.max(a, b);", Java("int m = Math.Max(a, b);"));
+    }
+
+    [Fact]
+    public void DateTimeNowGivesLocalDateTimeOrWithTheOptionANewDate()
+    {
+        Assert.Contains("LocalDateTime d = LocalDateTime.now();", Java("DateTime d = DateTime.Now;"));
+
         Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime = false;
         Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate = true;
-        sb.Append("=== util date\n" + Java("DateTime d = DateTime.Now;") + "\n");
-        Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime = true;
-        Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate = false;
+        try
+        {
+            Assert.Contains("Date d = new Date();", Java("DateTime d = DateTime.Now;"));
+        }
+        finally
+        {
+            Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime = true;
+            Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate = false;
+        }
+    }
+
+    [Fact]
+    public void NewGuidGivesRandomUuid()
+    {
+        Assert.Contains("UUID g = UUID.randomUUID();", Java("Guid g = Guid.NewGuid();"));
+    }
+
+    [Fact]
+    public void LinqWhereSelectChainGivesAStream()
+    {
+        Assert.Contains("var ys = xs.stream().filter(x -> x > 1).map(x -> x * 2).collect(Collectors.toList());", Java("var ys = xs.Where(x => x > 1).Select(x => x * 2).ToList();"));
+    }
+
+    [Fact]
+    public void NullableIntGivesIntegerOrWithTheOptionAnOptional()
+    {
+        Assert.Contains("Integer k;", Java("int? k;"));
+
         Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes = false;
         Options.CSharpToJavaOptions.ConvertNullableToOptional = true;
-        sb.Append("=== optional\n" + Java("int? k = a;") + "\n");
-        Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes = true;
-        Options.CSharpToJavaOptions.ConvertNullableToOptional = false;
-        string c = "        StreamReader r = new StreamReader(stream, true);";
-        JavaStreamConversion.ConvertStreamConstructors(ref c);
-        sb.Append("=== direct\n" + c + "\n" + _g2208._g2250("x = new StreamReader(stream, true);", "new StreamReader(", 0, true) + "\n");
-        System.IO.File.WriteAllText("/tmp/hC/probe.txt", sb.ToString());
+        try
+        {
+            Assert.Contains("Optional<Integer> k;", Java("int? k;"));
+        }
+        finally
+        {
+            Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes = true;
+            Options.CSharpToJavaOptions.ConvertNullableToOptional = false;
+        }
+    }
+
+    [Fact]
+    public void StreamReaderGivesAnInputStreamReaderKeepingItsEncoding()
+    {
+        Assert.Contains("var r = new InputStreamReader(stream, java.nio.charset.StandardCharsets.UTF_8);", Java("var r = new StreamReader(stream, System.Text.Encoding.UTF8);"));
+    }
+
+    [Fact]
+    public void StreamReaderArgumentWithoutJavaEquivalentIsDroppedUnderItsIssueComment()
+    {
+        Assert.Contains("// WARNING: The Java reader constructor is not identical to the following 'StreamReader' constructor - arguments without a Java equivalent are dropped:\r\n        var r = new InputStreamReader(stream);", Java("var r = new StreamReader(stream, true);"));
     }
 }
