@@ -133,7 +133,7 @@ internal static class FieldStatementConversion
         }
         else
         {
-            javaType = DataTypeConversion.DataTypeForFieldOrVariableNamed(dataType);
+            javaType = TypeNames.ToJava(dataType, typeArguments);
         }
         System.Collections.Generic.List<string> declarations;
         // A var declaration may hold only one name, so it is not split on commas; this also keeps
@@ -166,7 +166,7 @@ internal static class FieldStatementConversion
                     if (ExpressionsHelperClass.TryExtractObjectCreation(declarationRest.Substring(indexEquals + 1).TrimStart().TrimEnd(';'), out string type, out string typeArgs, out string arrayInit, false, true))
                     {
                         dataType = type;
-                        javaType = DataTypeConversion.DataTypeForFieldOrVariableNamed(type);
+                        javaType = TypeNames.ToJava(type, typeArgs);
                         typeArguments = typeArgs;
                         arrayBrackets = arrayInit;
                         // The field-type check runs only when the type mapping left the name

@@ -279,6 +279,9 @@ internal static class ClassOverloadLookup
         overloads.Add(new OperatorMethod(kind, methodName, typeName, castType));
     }
 
+    /// <summary>Forgets every recorded overload (a new file is converted).</summary>
+    public static void Clear() => _overloadsByType.Clear();
+
     private static string Key(string typeName, int genericArgumentCount)
     {
         return genericArgumentCount > 0 ? typeName + "`" + genericArgumentCount : typeName;

@@ -22,6 +22,30 @@ static partial class TypeNames
 	}
 
 	/// <summary>
+	/// The Java name of a type written with its type argument list: System.Action and System.Func
+	/// (also unqualified, unless a user type has that name) become the generated functional
+	/// interface of their arity in the helper-class package, registered for output ("Action"
+	/// gives "helperclasses.Action0Param", "Action&lt;int, string&gt;" "helperclasses.Action2Param",
+	/// "Func&lt;int, bool&gt;" "helperclasses.Func1Param"); any other type is ToJava(typeName).
+	/// </summary>
+	public static string ToJava(string typeName, string typeArguments)
+	{
+		int arity = _g1369._g1378(typeArguments);
+		bool isSystemType = typeName.StartsWith("System.", System.StringComparison.Ordinal) || !SymbolTable.Instance._g1900(typeName, arity);
+		if ((typeName == "Action" || typeName == "System.Action") && isSystemType)
+		{
+			FunctionalInterfaces.AddAction(arity);
+			return AppCore.HelperClassPackageName + "." + FunctionalInterfaces.GetActionName(arity);
+		}
+		if ((typeName == "Func" || typeName == "System.Func") && arity > 0 && isSystemType)
+		{
+			FunctionalInterfaces.AddFunc(arity);
+			return AppCore.HelperClassPackageName + "." + FunctionalInterfaces.GetFuncName(arity);
+		}
+		return ToJava(typeName);
+	}
+
+	/// <summary>
 	/// The type name without its generic argument list: "Dictionary&lt;K, V&gt;" gives "Dictionary",
 	/// "List&lt;int&gt;[]" gives "List[]".
 	/// </summary>
@@ -79,14 +103,6 @@ static class TypeMapping
 static class ConversionsIndex
 {
 	public static string NetToJavaType(string typeName) => TypeNames.ToJava(typeName);
-}
-
-/// <summary>
-/// Java name of a field or variable type (FieldStatementConversion): forwards to TypeNames.ToJava.
-/// </summary>
-static class DataTypeConversion
-{
-	public static string DataTypeForFieldOrVariableNamed(string typeName) => TypeNames.ToJava(typeName);
 }
 
 /// <summary>

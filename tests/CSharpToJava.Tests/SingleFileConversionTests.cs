@@ -118,4 +118,14 @@ public class SingleFileConversionTests
 
         Assert.StartsWith("The file " + missing + " cannot be read: ", error.ToString());
     }
+
+    [Fact]
+    public void DelegateTypesBecomeGeneratedFunctionalInterfaces()
+    {
+        string java = Convert("public class Runner\n{\n    public void Run(System.Action<int, string> act, Func<int, bool> test) { }\n}\n");
+
+        Assert.Contains("public void Run(helperclasses.Action2Param<Integer, String> act, helperclasses.Func1Param<Integer, Boolean> test)", java);
+        Assert.Contains("public interface Action2Param<T1, T2>\r\n{\r\n\tvoid invoke(T1 t1, T2 t2);", java);
+        Assert.Contains("public interface Func1Param<T, TResult>\r\n{\r\n\tTResult invoke(T t);", java);
+    }
 }

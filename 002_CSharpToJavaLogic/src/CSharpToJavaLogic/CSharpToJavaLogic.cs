@@ -360,7 +360,7 @@ internal sealed class MethodReplacementRule : Converter_Statement
 							// An inserted declaration shifts the call, so the name and its
 							// argument list are found again past the old index; if the name is no
 							// longer found, the rewrite stops and false is returned.
-							nameIndex = TextSearch.FindIdentifier(text, searchName, nameIndex + searchName.Length, true);
+							nameIndex = TextSearch.IndexOfIdentifier(text, searchName, nameIndex + searchName.Length, true);
 							if (nameIndex == -1)
 							{
 								return false;

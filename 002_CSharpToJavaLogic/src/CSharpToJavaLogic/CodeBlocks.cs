@@ -660,7 +660,7 @@ internal static class CodeBlocks
                 String javaType, arraySuffix, otherSuffix;
                 TypeConversion.SplitType(returnTypeName, out javaType, out arraySuffix, out otherSuffix);
                 returnType = new JavaDataType(javaType, arraySuffix, otherSuffix);
-                var javaReturnType = TypeMapping.ToJava(javaType) + arraySuffix + otherSuffix;
+                var javaReturnType = TypeNames.ToJava(javaType, arraySuffix) + arraySuffix + otherSuffix;
                 blockHeader = indentation + ((modifiers.Length > 0) ? modifiers + " " : "") + javaReturnType + " " + basicName + "(" + parameterNamesString + ")";
                 if (genericConstraints.Length > 0)
                 {
@@ -671,6 +671,8 @@ internal static class CodeBlocks
                     }
                 }
             }
+            // Type keywords left in type argument lists ("List<string>") get their Java names.
+            StatementConversion.ConvertKeywords(ref blockHeader);
             if (hasNoBody)
             {
                 blockHeader = blockHeader + ";";
@@ -891,7 +893,7 @@ internal static class CodeBlocks
                 ErrorLogger.Log(ErrorMessages.DynamicKeyword);
             }
 
-            var javaDataType = TypeMapping.ToJava(dataType);
+            var javaDataType = TypeNames.ToJava(dataType, typeSuffix);
 
             if (defaultValue.Length > 0)
             {

@@ -96,7 +96,7 @@ internal sealed class ClassNode
 
 /// <summary>
 /// Per-file state of the conversion: whether the file is an AssemblyInfo file, and the resets the
-/// main pass makes before a new file (ClearInstanceData: symbols, class context, usings, type
+/// main pass makes before a new file (ClearInstanceData: symbols, operator overloads, class context, usings, type
 /// tree; ResetTokens: the lambda-body tokens; ResetNames: the method renamed for overload
 /// forwarding).
 /// </summary>
@@ -111,6 +111,7 @@ internal sealed class ConversionState
 	public static void ClearInstanceData()
 	{
 		SymbolTable.Instance.Clear();
+		ClassOverloadLookup.Clear();
 		ClassContextTracker.Instance.SetClassName("");
 		ClassNode.Reset();
 		_g398.Clear();
