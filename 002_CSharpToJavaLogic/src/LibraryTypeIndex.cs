@@ -329,7 +329,7 @@ internal sealed class IndexerInfo
             char c = line[i];
             if (c == '"' || c == '\'')
             {
-                i = LiteralEnd(line, i);
+                i = _g305.LiteralEnd(line, i);
             }
             else if (c == '[')
             {
@@ -404,7 +404,7 @@ internal static class ElementAccessScanner
             char c = code[i];
             if (c == '"' || c == '\'')
             {
-                i = LiteralEnd(code, i);
+                i = _g305.LiteralEnd(code, i);
             }
             else if (c == '(' || c == '[' || c == '{')
             {
@@ -424,24 +424,6 @@ internal static class ElementAccessScanner
             }
         }
         return code.Length;
-    }
-
-    /// <summary>The index of the quote closing the literal opened at start.</summary>
-    public static int LiteralEnd(string code, int start)
-    {
-        char quote = code[start];
-        for (int i = start + 1; i < code.Length; i++)
-        {
-            if (code[i] == '\\')
-            {
-                i++;
-            }
-            else if (code[i] == quote)
-            {
-                return i;
-            }
-        }
-        return code.Length - 1;
     }
 
     /// <summary>The value as it is when it is a plain name or number, else in parentheses.</summary>

@@ -119,7 +119,7 @@ internal static class PropertyRewriter
 		int afterName = nameIndex + name.Length;
 		if (_g2208._g2224(code, afterName, '(', true))
 			return;
-		string receiver = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(code, nameIndex);
+		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out string receiver, out int operandStart);
 		string oldValue = (receiver.Length > 0 ? receiver + "." : "") + getterName + "()";
 		if (Copyright_LorriVik_g1586.FindAssignment(code, name, nameIndex, out int nameStart, out string assignmentOperator, out int valueStart, out int valueEnd) && nameStart == nameIndex)
 		{
@@ -141,14 +141,6 @@ internal static class PropertyRewriter
 		while (next < code.Length && char.IsWhiteSpace(code[next]))
 			next++;
 		bool isPostfix = _g2208._g2224(code, next, "++", false, false) || _g2208._g2224(code, next, "--", false, false);
-		int operandStart = nameIndex;
-		if (receiver.Length > 0)
-		{
-			int dot = code.LastIndexOf('.', nameIndex - 1);
-			int found = dot > 0 ? code.LastIndexOf(receiver, dot, System.StringComparison.Ordinal) : -1;
-			if (found > -1)
-				operandStart = found;
-		}
 		int before = operandStart - 1;
 		while (before >= 0 && char.IsWhiteSpace(code[before]))
 			before--;
@@ -311,14 +303,7 @@ internal static class MemberRewriter
 		int close = _g305._g310(code, nameIndex + getterName.Length);
 		if (close == -1)
 			return;
-		string receiver = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(code, nameIndex);
-		int start = nameIndex;
-		if (receiver.Length > 0)
-		{
-			int found = code.LastIndexOf(receiver, code.LastIndexOf('.', nameIndex - 1), System.StringComparison.Ordinal);
-			if (found > -1)
-				start = found;
-		}
+		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out _, out int start);
 		if (start >= wrapper.Length + 1 && _g2208._g2224(code, start - wrapper.Length - 1, wrapper + "(", false, false))
 			return;
 		code = code.Insert(close + 1, ")").Insert(start, wrapper + "(");
@@ -346,14 +331,7 @@ internal static class AssignmentRewriter
 		int close = _g305._g310(code, open);
 		if (close == -1)
 			return;
-		string receiver = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(code, nameIndex);
-		int start = nameIndex;
-		if (receiver.Length > 0)
-		{
-			int found = code.LastIndexOf(receiver, code.LastIndexOf('.', nameIndex - 1), System.StringComparison.Ordinal);
-			if (found > -1)
-				start = found;
-		}
+		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out _, out int start);
 		int before = start - 1;
 		while (before >= 0 && char.IsWhiteSpace(code[before]))
 			before--;

@@ -278,21 +278,7 @@ internal abstract class SymbolTableBase
 	/// <summary>
 	/// A field of the current class has that name.
 	/// </summary>
-	public bool _g1922(string name)
-	{
-		List<VariableSymbol> fields;
-		if (FieldsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out fields))
-		{
-			foreach (VariableSymbol field in fields)
-			{
-				if (field._name == name)
-				{
-					return true;
-				}
-			}
-		}
-		return false;
-	}
+	public bool _g1922(string name) => FindCurrentClassField(name) != null;
 
 	/// <summary>
 	/// A generic type parameter of the current type has that name.

@@ -1473,6 +1473,13 @@ internal sealed class VariableMapping
                             declaration = TextHelper.ReplaceWord(declaration, lastSegment, renamed, false, true);
                         }
                     }
+                    // A statement that is not in lines (lineIndex -1) takes the declaration itself;
+                    // an insertion at index 0 would be met again on every pass.
+                    if (lineIndex < 0)
+                    {
+                        line = declaration;
+                        return true;
+                    }
                     if (FileContext.Instance.IndentLevel > 0)
                     {
                         lines.Insert(lineIndex + 1, TextHelper.Repeat(FileContext.Instance.IndentLevel, Formatting.IndentUnit) + declaration);

@@ -288,7 +288,7 @@ internal static class Copyright_LorriVik_g1586
 	/// The expression in front of the '.' that precedes index (blanks allowed; "?." too), and
 	/// where it starts; "" and index when there is none.
 	/// </summary>
-	private static void GetQualifier(string line, int index, out string qualifier, out int qualifierStart)
+	internal static void GetQualifier(string line, int index, out string qualifier, out int qualifierStart)
 	{
 		qualifier = "";
 		qualifierStart = index;

@@ -115,7 +115,7 @@ internal class _g2785
 		if (i >= line.Length || line[i] != '=' || (i + 1 < line.Length && (line[i + 1] == '=' || line[i + 1] == '>')))
 			return;
 		int valueStart = i + 1;
-		int valueEnd = ValueEnd(line, valueStart);
+		int valueEnd = ElementAccessScanner.ExpressionEnd(line, valueStart);
 		string value = line.Substring(valueStart, valueEnd - valueStart);
 		string trimmed = value.Trim();
 		if (trimmed.Length == 0 || !ConvertValue(ref trimmed, typeArguments, false, false))
@@ -123,37 +123,6 @@ internal class _g2785
 		int leading = value.Length - value.TrimStart().Length;
 		int trailing = value.Length - value.TrimEnd().Length;
 		line = line.Substring(0, valueStart + leading) + trimmed + line.Substring(valueEnd - trailing);
-	}
-
-	/// <summary>
-	/// Where an assigned value ends: at the first ';' or ',' outside brackets and literals, at a
-	/// bracket closing one opened before the value, or at the end of the line.
-	/// </summary>
-	private static int ValueEnd(string line, int start)
-	{
-		int depth = 0;
-		for (int i = start; i < line.Length; i++)
-		{
-			char c = line[i];
-			if (c == '"' || c == '\'')
-			{
-				int close = _g2208.IndexOfClosingQuote(line, i);
-				if (close == -1)
-					return line.Length;
-				i = close;
-			}
-			else if (c == '(' || c == '[' || c == '{')
-				depth++;
-			else if (c == ')' || c == ']' || c == '}')
-			{
-				if (depth == 0)
-					return i;
-				depth--;
-			}
-			else if ((c == ';' || c == ',') && depth == 0)
-				return i;
-		}
-		return line.Length;
 	}
 
 	/// <summary>

@@ -31,14 +31,9 @@ public static class _g331
 		while (i < line.Length)
 		{
 			char c = line[i];
-			if (c == '"')
+			if (c == '"' || c == '\'')
 			{
-				bool verbatim = (i > 0 && line[i - 1] == '@') || (i > 1 && line[i - 1] == '$' && line[i - 2] == '@');
-				i = SkipStringLiteral(line, i, verbatim);
-			}
-			else if (c == '\'')
-			{
-				i = SkipCharLiteral(line, i);
+				i = CodeText.LiteralEnd(line, i);
 			}
 			else if (c == '/' && i + 1 < line.Length && line[i + 1] == '/')
 			{
@@ -69,65 +64,6 @@ public static class _g331
 	public static string CommentOut(string text)
 	{
 		return _g333 + text;
-	}
-
-	/// <summary>
-	/// Returns the index just past the string literal whose opening quote is at start. Regular
-	/// literals end at an unescaped '"'; verbatim literals treat "" as an escaped quote. An
-	/// unclosed literal runs to the end of the line.
-	/// </summary>
-	private static int SkipStringLiteral(string line, int start, bool verbatim)
-	{
-		int i = start + 1;
-		while (i < line.Length)
-		{
-			char c = line[i];
-			if (verbatim)
-			{
-				if (c == '"')
-				{
-					if (i + 1 < line.Length && line[i + 1] == '"')
-					{
-						i += 2;
-						continue;
-					}
-					return i + 1;
-				}
-			}
-			else if (c == '\\')
-			{
-				i += 2;
-				continue;
-			}
-			else if (c == '"')
-			{
-				return i + 1;
-			}
-			i++;
-		}
-		return line.Length;
-	}
-
-	/// <summary>
-	/// Returns the index just past the char literal whose opening quote is at start, e.g. '\''
-	/// or '"'. An unclosed literal runs to the end of the line.
-	/// </summary>
-	private static int SkipCharLiteral(string line, int start)
-	{
-		int i = start + 1;
-		while (i < line.Length)
-		{
-			char c = line[i];
-			if (c == '\\')
-			{
-				i += 2;
-				continue;
-			}
-			if (c == '\'')
-				return i + 1;
-			i++;
-		}
-		return line.Length;
 	}
 }
 

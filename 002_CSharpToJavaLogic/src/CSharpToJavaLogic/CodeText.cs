@@ -91,7 +91,7 @@ internal static class CodeText
 	/// Index just past the literal whose opening quote is at start: a string ("..." with
 	/// escapes, @"..." with doubled quotes) or a char ('x'). An unclosed literal runs to the end.
 	/// </summary>
-	private static int LiteralEnd(string line, int start)
+	internal static int LiteralEnd(string line, int start)
 	{
 		char quote = line[start];
 		bool verbatim = quote == '"' && start > 0 && (line[start - 1] == '@' || (line[start - 1] == '$' && start > 1 && line[start - 2] == '@'));
