@@ -158,7 +158,6 @@ static partial class TextSearch
 	public static bool IsIdentifierAt(string text, int index, string find, bool skipBlanks, bool wholeWord) => _g2208._g2224(text, index, find, skipBlanks, wholeWord);
 	public static bool ContainsIdentifierAt(string text, int index, string find, bool skipBlanks, bool wholeWord) => _g2208._g2224(text, index, find, skipBlanks, wholeWord);
 	public static int IndexOfWord(string text, string word, int start, bool outsideLiterals) => _g2208._g2250(text, word, start, outsideLiterals);
-	public static int FindIdentifier(string text, string word, int start, bool outsideLiterals) => _g2208._g2250(text, word, start, outsideLiterals);
 	public static int IndexOfIdentifier(string text, string find, int start, bool outsideLiterals) => _g2208._g2247(text, find, start, outsideLiterals);
 	public static int IndexOfCode(string text, string find, int start, bool outsideLiterals) => _g2208._g2247(text, find, start, outsideLiterals);
 	public static int IndexOfCode(string text, char find, int start) => _g2208._g2247(text, find, start);
