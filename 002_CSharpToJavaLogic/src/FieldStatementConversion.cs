@@ -253,7 +253,9 @@ internal static class FieldStatementConversion
             {
                 // The type is replaced everywhere as a whole word. The next two calls put back the
                 // C# name where it was really a variable name equal to the type, or the first word
-                // after a closing '>' in a generic list, so those are not renamed.
+                // after a closing '>' in a generic list, so those are not renamed. Stream
+                // constructors are converted first, while they still carry their .NET names.
+                JavaStreamConversion.ConvertStreamConstructors(ref statement);
                 statement = StringHelperClass.ReplaceWholeWord(statement, dataType, javaType, false, true);
                 statement = StringHelperClass.ReplaceWholeWord(statement, javaType + " " + javaType, javaType + " " + dataType, false, true);
                 statement = StringHelperClass.ReplaceWholeWord(statement, "> " + javaType, "> " + dataType, false, true);

@@ -768,7 +768,7 @@ internal static class Functions
 				argument = argument.Substring(0, argument.Length - (".".Length + "clone".Length + "()".Length));
 			}
 			TypeRegistry.Instance.ClassifyType(originalArgument, out bool isArrayOrStringBuilder, out bool isComplexNumber, out bool isVector);
-			bool isInstanceMemberRef = NameHelper.IsMemberAccess(argument);
+			bool isInstanceMemberRef = NameHelper.IsMemberAccess(argument) || Identifiers.IsIdentifier(argument);
 			if (isInstanceMemberRef || isArrayOrStringBuilder || isComplexNumber || isVector)
 			{
 				string refObjectClassName = "";

@@ -13,6 +13,7 @@ internal sealed class NamespaceImportList
     private readonly IReadOnlyList<NamespaceImportList.NamespaceShort> _namespaces = new List<NamespaceImportList.NamespaceShort>()
     {
         new NamespaceImportList.NamespaceShort("java.util"),
+        new NamespaceImportList.NamespaceShort("java.util.stream"),
         new NamespaceImportList.NamespaceShort("java.io"),
         new NamespaceImportList.NamespaceShort("java.nio.file"),
         new NamespaceImportList.NamespaceShort("java.time"),

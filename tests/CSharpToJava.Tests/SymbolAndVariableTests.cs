@@ -71,4 +71,27 @@ public class SymbolAndVariableTests
         Assert.Contains("        return version.Major;\r\n", kept);
         Assert.Contains("        return version.getMajor();\r\n", getter);
     }
+
+    [Fact]
+    public void RefArgumentThatIsALocalVariableGoesThroughATemporaryAndIsWrittenBack()
+    {
+        string java = Java("    public void Change(ref int x)\r\n    {\r\n    }\r\n    public void Run()\r\n    {\r\n        int c = 0;\r\n        Change(ref c);\r\n    }\r\n");
+
+        Assert.Contains("        helperclasses.RefObject<Integer> tempRef_c = new helperclasses.RefObject<Integer>(c);\r\n        Change(tempRef_c);\r\n        c = tempRef_c.refArgValue;\r\n", java);
+    }
+
+    [Fact]
+    public void CollectionInitializerBecomesArraysAsList()
+    {
+        Assert.Contains("        var list = new ArrayList<Integer>(Arrays.asList( 1, 2, 3 ));\r\n", Java("    public void Run()\r\n    {\r\n        var list = new List<int> { 1, 2, 3 };\r\n    }\r\n"));
+    }
+
+    [Fact]
+    public void LinqToListCollectsAndImportsTheStreamPackage()
+    {
+        string java = Java("    public void Run(List<int> items)\r\n    {\r\n        var evens = items.Where(x => x > 1).ToList();\r\n    }\r\n");
+
+        Assert.Contains("import java.util.stream.*;\r\n", java);
+        Assert.Contains("        var evens = items.stream().filter(x -> x > 1).collect(Collectors.toList());\r\n", java);
+    }
 }

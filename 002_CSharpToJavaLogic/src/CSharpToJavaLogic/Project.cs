@@ -1410,6 +1410,8 @@ internal sealed class Project
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
 		Copyright_LorriVik_g1136.ReplaceTypeNames(ref code);
 		Copyright_LorriVik_g1136.ConvertMarshalSizeOf(ref code);
+		int initializerStart = 0;
+		Copyright_LorriVik_g1136.FixObjectInitializers(ref code, new List<string>(), ref initializerStart);
 
 		Copyright_LorriVik_g1136.ConvertMiscellaneous(ref code);
 		Copyright_LorriVik_g1136.ConvertGuidCreation(ref code);
@@ -1456,8 +1458,8 @@ internal sealed class Project
 
 	/// <summary>
 	/// A ref or out parameter is a wrapper object in Java: each use of name in the body reads or
-	/// writes its value field (name.valueField). A name passed on as a ref or out argument stays
-	/// the wrapper, and so does a member access of that name.
+	/// writes its value field (name.valueField), also as a ref or out argument (the argument
+	/// conversion then passes the wrapper on); a member access of that name is left alone.
 	/// </summary>
 	private static void UseWrappedValue(ref string code, string name, string valueField)
 	{
@@ -1465,7 +1467,7 @@ internal sealed class Project
 		while ((index = _g2208._g2250(code, name, index + 1, true)) > -1)
 		{
 			int end = index + name.Length;
-			if (_g2208._g2265(code, index - 1) == '.' || _g2208._g2225(code, index - 1, "ref", true, true) || _g2208._g2225(code, index - 1, "out", true, true) || _g2208._g2224(code, end, "." + valueField, true, true))
+			if (_g2208._g2265(code, index - 1) == '.' || _g2208._g2224(code, end, "." + valueField, true, true))
 			{
 				continue;
 			}

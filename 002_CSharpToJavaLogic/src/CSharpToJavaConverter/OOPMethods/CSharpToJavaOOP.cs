@@ -538,8 +538,8 @@ internal static partial class Copyright_LorriVik_g1136
 								return;
 							string methodArg = _g305._g307(csharpCode, openParen2, closeParen2);
 							// Replaces "ToDictionary(args)" with
-							// "collect(Collectors.toMap(args))", keeping the original arguments.
-							csharpCode = _g730._g735(csharpCode, nextExpression, 1 + closeParen2 - nextExpression, "collect(Collectors.toMap(" + methodArg + "))");
+							// "collect(java.util.stream.Collectors.toMap(args))", keeping the original arguments.
+							csharpCode = _g730._g735(csharpCode, nextExpression, 1 + closeParen2 - nextExpression, "collect(java.util.stream.Collectors.toMap(" + methodArg + "))");
 							break;
 						case "ToList":
 							int postCall = nextExpression + chainCall.Length;
@@ -548,7 +548,7 @@ internal static partial class Copyright_LorriVik_g1136
 							if (!_g2208._g2224(csharpCode, postCall, "()", false, true))
 								// Avoid this case: ToList(list).
 								break;
-							csharpCode = _g730._g735(csharpCode, nextExpression, "ToList()".Length, "collect(Collectors.toList())");
+							csharpCode = _g730._g735(csharpCode, nextExpression, "ToList()".Length, "collect(java.util.stream.Collectors.toList())");
 							break;
 						case "Where":
 							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "filter");
