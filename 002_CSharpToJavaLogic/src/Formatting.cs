@@ -13,14 +13,6 @@ static class Formatting
 }
 
 /// <summary>
-/// Member-level indentation of the accessor methods written for properties (CodeBlocks).
-/// </summary>
-static partial class CSharpProjectLogic
-{
-	public static string Indent => Formatting.Indent;
-}
-
-/// <summary>
 /// Indentation step of the final pass (interface dispatch methods).
 /// </summary>
 static class _g2412

@@ -103,4 +103,19 @@ public class LibraryRewriteTests
     {
         Assert.Contains("// WARNING: The Java reader constructor is not identical to the following 'StreamReader' constructor - arguments without a Java equivalent are dropped:\r\n        var r = new InputStreamReader(stream);", Java("var r = new StreamReader(stream, true);"));
     }
+
+    [Fact]
+    public void DeclaredStreamReaderIsConvertedLikeTheVarForm()
+    {
+        Assert.Contains("// WARNING: The Java reader constructor is not identical to the following 'StreamReader' constructor - arguments without a Java equivalent are dropped:\r\n        InputStreamReader r = new InputStreamReader(stream);", Java("StreamReader r = new StreamReader(stream, true);"));
+    }
+
+    [Fact]
+    public void ParameterRenamedAwayFromAJavaKeywordIsRenamedWhereItIsUsed()
+    {
+        string java = CSharpToJavaConversion.ConvertFile("class A\r\n{\r\n    int H(int native) { return native + 1; }\r\n}\r\n", "A.cs");
+
+        Assert.Contains("private int H(int native_)", java);
+        Assert.Contains("return native_ + 1;", java);
+    }
 }

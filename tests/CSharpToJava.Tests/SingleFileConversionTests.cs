@@ -27,8 +27,8 @@ public class SingleFileConversionTests
 
         Assert.StartsWith(AppCore._g25 + "package Shop;\r\n\r\nimport java.util.*;\r\n", java);
         Assert.Contains("    /**\r\n     * Keeps a count.\r\n     */\r\n    public class Counter\r\n", java);
-        Assert.Contains("public String getName()\r\n    {\r\n        return Name;\r\n    }", java);
-        Assert.Contains("public void setName(String value)\r\n    {\r\n        Name = value;\r\n    }", java);
+        Assert.Contains("        public String getName()\r\n        {\r\n            return Name;\r\n        }", java);
+        Assert.Contains("        public void setName(String value)\r\n        {\r\n            Name = value;\r\n        }", java);
         Assert.Contains("public Counter(int start)\r\n        {\r\n            total = start;\r\n        }", java);
         Assert.Contains("String path = \"\"\"\r\nc:\\\\temp\"\"\";\r\n            for (int value : values)\r\n            {\r\n                System.out.println(path + value);", java);
         Assert.DoesNotContain("Dorbevo", java);
@@ -127,5 +127,15 @@ public class SingleFileConversionTests
         Assert.Contains("public void Run(helperclasses.Action2Param<Integer, String> act, helperclasses.Func1Param<Integer, Boolean> test)", java);
         Assert.Contains("public interface Action2Param<T1, T2>\r\n{\r\n\tvoid invoke(T1 t1, T2 t2);", java);
         Assert.Contains("public interface Func1Param<T, TResult>\r\n{\r\n\tTResult invoke(T t);", java);
+    }
+
+    [Fact]
+    public void PropertyAccessorsTakeTheIndentationOfTheirMember()
+    {
+        string java = Convert("namespace N\n{\n    public interface IItem\n    {\n        decimal Price { get; }\n        void Run();\n    }\n    public class Item\n    {\n        public class Inner\n        {\n            public int Count { get; set; }\n            public void Run() { }\n        }\n    }\n}\n");
+
+        Assert.Contains("\r\n        BigDecimal getPrice();\r\n        void Run();", java);
+        Assert.Contains("\r\n            public int getCount()\r\n            {\r\n                return Count;\r\n            }", java);
+        Assert.Contains("\r\n            public void Run()\r\n", java);
     }
 }

@@ -290,14 +290,14 @@ internal static class CodeBlocks
                                     // The header text before "this" (modifiers and type) is
                                     // reused; only the name is replaced with get plus the indexer
                                     // parameters.
-                                    var javaMethod = CSharpProjectLogic.Indent + blockHeader.Substring(0, indexOfName).TrimStart() + "get(" + parameterContent + ");";
+                                    var javaMethod = indentation + blockHeader.Substring(0, indexOfName).TrimStart() + "get(" + parameterContent + ");";
                                     if (attributes.IsObsolete)
                                     {
-                                        javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
+                                        javaMethod = indentation + "[Obsolete()]" + javaMethod.TrimStart();
                                     }
                                     if (attributes.IsWebMethod)
                                     {
-                                        javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
+                                        javaMethod = indentation + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                                     }
                                     // Each generated line goes right after the previous one, so
                                     // the lines keep getter-then-setter order below the header
@@ -311,7 +311,7 @@ internal static class CodeBlocks
                                     string javaMethod;
                                     if (indexOfType > -1)
                                     {
-                                        javaMethod = CSharpProjectLogic.Indent + blockHeader.Substring(0, indexOfType).TrimStart() + CSharpKeyword.VOID + " set(" + parameterContent + ", " + returnTypeName + " " + CSharpKeyword.VALUE + ");";
+                                        javaMethod = indentation + blockHeader.Substring(0, indexOfType).TrimStart() + CSharpKeyword.VOID + " set(" + parameterContent + ", " + returnTypeName + " " + CSharpKeyword.VALUE + ");";
                                     }
                                     else
                                     {
@@ -320,11 +320,11 @@ internal static class CodeBlocks
 
                                     if (attributes.IsObsolete)
                                     {
-                                        javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
+                                        javaMethod = indentation + "[Obsolete()]" + javaMethod.TrimStart();
                                     }
                                     if (attributes.IsWebMethod)
                                     {
-                                        javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
+                                        javaMethod = indentation + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                                     }
                                     indexInMethodBody = indexInMethodBody + 1;
                                     methodBodyLines.Insert(indexInMethodBody, javaMethod);
@@ -381,12 +381,12 @@ internal static class CodeBlocks
                             // Field layout is "private [static] [readonly] Type field[ = init];".
                             // A get-only auto-property gets readonly, so it can be set only at
                             // declaration or construction.
-                            methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + CSharpKeyword.PRIVATE + " " + (isStatic ? CSharpKeyword.STATIC + " " : "") + (isReadOnlyAutoProperty ? CSharpKeyword.READONLY + " " : "") + returnTypeName + " " + varName + backingFieldValue + ";");
+                            methodBodyLines.Insert(indexInMethodBody, indentation + CSharpKeyword.PRIVATE + " " + (isStatic ? CSharpKeyword.STATIC + " " : "") + (isReadOnlyAutoProperty ? CSharpKeyword.READONLY + " " : "") + returnTypeName + " " + varName + backingFieldValue + ";");
                         }
                         var indexOfName = TextSearch.LastIndexOfOrdinal(blockHeader, name, indexOfPropertyStart);
                         if (hasGet)
                         {
-                            var javaMethod = CSharpProjectLogic.Indent + blockHeader.Substring(0, indexOfName).TrimStart() + JavaNaming.GetGetterName(name) + "()";
+                            var javaMethod = indentation + blockHeader.Substring(0, indexOfName).TrimStart() + JavaNaming.GetGetterName(name) + "()";
                             if (isAutoProperty)
                             {
                                 // The accessor-level restriction is found by plain substring
@@ -411,22 +411,22 @@ internal static class CodeBlocks
 
                             if (attributes.IsObsolete)
                             {
-                                javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
+                                javaMethod = indentation + "[Obsolete()]" + javaMethod.TrimStart();
                             }
                             if (attributes.IsWebMethod)
                             {
-                                javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
+                                javaMethod = indentation + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                             }
                             indexInMethodBody = indexInMethodBody + 1;
                             methodBodyLines.Insert(indexInMethodBody, javaMethod);
                             if (isAutoProperty)
                             {
                                 indexInMethodBody = indexInMethodBody + 1;
-                                methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + "{");
+                                methodBodyLines.Insert(indexInMethodBody, indentation + "{");
                                 indexInMethodBody = indexInMethodBody + 1;
-                                methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + CodeFormatter.Indent + CSharpKeyword.RETURN + " " + varName + ";");
+                                methodBodyLines.Insert(indexInMethodBody, indentation + CodeFormatter.Indent + CSharpKeyword.RETURN + " " + varName + ";");
                                 indexInMethodBody = indexInMethodBody + 1;
-                                methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + "}");
+                                methodBodyLines.Insert(indexInMethodBody, indentation + "}");
                             }
                         }
                         if (hasSet)
@@ -443,7 +443,7 @@ internal static class CodeBlocks
                             string javaMethod;
                             if (indexOfType > -1)
                             {
-                                javaMethod = CSharpProjectLogic.Indent + blockHeader.Substring(0, indexOfType).TrimStart() + CSharpKeyword.VOID + " " + JavaNaming.GetSetterName(name) + "(" + returnTypeName + " " + CSharpKeyword.VALUE + ")";
+                                javaMethod = indentation + blockHeader.Substring(0, indexOfType).TrimStart() + CSharpKeyword.VOID + " " + JavaNaming.GetSetterName(name) + "(" + returnTypeName + " " + CSharpKeyword.VALUE + ")";
                                 if (isAutoProperty)
                                 {
                                     if (blockHeader.Contains("private set;"))
@@ -471,22 +471,22 @@ internal static class CodeBlocks
 
                             if (attributes.IsObsolete)
                             {
-                                javaMethod = CSharpProjectLogic.Indent + "[Obsolete()]" + javaMethod.TrimStart();
+                                javaMethod = indentation + "[Obsolete()]" + javaMethod.TrimStart();
                             }
                             if (attributes.IsWebMethod)
                             {
-                                javaMethod = CSharpProjectLogic.Indent + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
+                                javaMethod = indentation + "[System.Web.Services.WebMethod()]" + javaMethod.TrimStart();
                             }
                             indexInMethodBody = indexInMethodBody + 1;
                             methodBodyLines.Insert(indexInMethodBody, javaMethod);
                             if (isAutoProperty)
                             {
                                 indexInMethodBody = indexInMethodBody + 1;
-                                methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + "{");
+                                methodBodyLines.Insert(indexInMethodBody, indentation + "{");
                                 indexInMethodBody = indexInMethodBody + 1;
-                                methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + CodeFormatter.Indent + varName + " = " + CSharpKeyword.VALUE + ";");
+                                methodBodyLines.Insert(indexInMethodBody, indentation + CodeFormatter.Indent + varName + " = " + CSharpKeyword.VALUE + ";");
                                 indexInMethodBody = indexInMethodBody + 1;
-                                methodBodyLines.Insert(indexInMethodBody, CSharpProjectLogic.Indent + "}");
+                                methodBodyLines.Insert(indexInMethodBody, indentation + "}");
                             }
                         }
                     }
@@ -508,11 +508,11 @@ internal static class CodeBlocks
                 {
                     var indexOfIndexerArrayStart = CSharpProjectLogic.IndexOfText(blockHeader, CSharpKeyword.THIS + "[", 0, true) + CSharpKeyword.THIS.Length;
                     var parameterContent = Brackets.GetInnerText(blockHeader, indexOfIndexerArrayStart);
-                    ConvertPropertyAccessors(methodBodyLines, lineIndex, "this", returnTypeName, parameterContent, visibility, CSharpProjectLogic.Indent, isAbstract, isSealed, isOverride, attributes.IsObsolete, isStatic);
+                    ConvertPropertyAccessors(methodBodyLines, lineIndex, "this", returnTypeName, parameterContent, visibility, indentation, isAbstract, isSealed, isOverride, attributes.IsObsolete, isStatic);
                 }
                 else
                 {
-                    ConvertPropertyAccessors(methodBodyLines, lineIndex, basicName, returnTypeName, "", visibility, CSharpProjectLogic.Indent, isAbstract, isSealed, isOverride, attributes.IsObsolete, isStatic);
+                    ConvertPropertyAccessors(methodBodyLines, lineIndex, basicName, returnTypeName, "", visibility, indentation, isAbstract, isSealed, isOverride, attributes.IsObsolete, isStatic);
                 }
             }
 

@@ -224,8 +224,9 @@ namespace CSharpToJavaLogic
 			// Only rewrites when the name is still at the adjusted position; otherwise the line is
 			// left as the type conversion produced it.
 			// An unqualified name that a local or parameter of the same name shadows is that
-			// variable, not this member, and is left alone.
-			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || !_g2838._g2490._g1919(_name)))
+			// variable, not this member, and is left alone; a local or parameter (no ClassName)
+			// is that variable itself.
+			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !_g2838._g2490._g1919(_name)))
 			{
 				string prefix = "";
 				if (ConvertedName.Length > 0)
