@@ -256,6 +256,26 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 	}
 
+	/// <summary>
+	/// A TryParse call of a basic type whose out argument the replacement rules have passed
+	/// through an OutObject temporary ("int.TryParse(s, tempOut_n)") becomes the TryParseHelper
+	/// method of that type ("helperclasses.TryParseHelper.tryParseInt(s, tempOut_n)"), and the
+	/// helper class is output.
+	/// </summary>
+	public static void ConvertTryParseCalls(ref string line)
+	{
+		foreach (KeyValuePair<string, string> type in _tryParseTypes)
+		{
+			string converted = _g2208._g2243(line, type.Key + ".TryParse(", AppCore.HelperClassPackageName + "." + CSharpToJavaLogic.HelperClasses.TryParseHelperClassName + ".tryParse" + type.Value + "(", true, true);
+			if (converted != line)
+				CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(HelperClassKind.TryParseHelper);
+			line = converted;
+		}
+	}
+
+	// The System forms come first so that the short forms do not match inside them.
+	private static readonly Dictionary<string, string> _tryParseTypes = new Dictionary<string, string>() {{"System.Boolean", "Boolean"}, {"System.Byte", "Byte"}, {"System.Int16", "Short"}, {"System.Int32", "Int"}, {"System.Int64", "Long"}, {"System.Single", "Float"}, {"System.Double", "Double"}, {"bool", "Boolean"}, {"Boolean", "Boolean"}, {"byte", "Byte"}, {"Byte", "Byte"}, {"short", "Short"}, {"Int16", "Short"}, {"int", "Int"}, {"Int32", "Int"}, {"long", "Long"}, {"Int64", "Long"}, {"float", "Float"}, {"Single", "Float"}, {"double", "Double"}, {"Double", "Double"}};
+
 	private static void _g1228(ref string line)
 	{
 		if (line.IndexOf('.') == -1)

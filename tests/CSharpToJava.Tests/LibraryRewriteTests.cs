@@ -118,4 +118,28 @@ public class LibraryRewriteTests
         Assert.Contains("private int H(int native_)", java);
         Assert.Contains("return native_ + 1;", java);
     }
+
+    [Fact]
+    public void IntTryParseGivesTheHelperCallWithItsOutObjectTemporary()
+    {
+        string java = Java("int n;", "bool ok = int.TryParse(s, out n);");
+
+        Assert.Contains("boolean ok = helperclasses.TryParseHelper.tryParseInt(s, tempOut_n);", java);
+        Assert.Contains("public static boolean tryParseInt(String s, helperclasses.OutObject<Integer> result)", java);
+    }
+
+    [Fact]
+    public void ToStringOfAPrimitiveGivesStringValueOfAndOfAnObjectToString()
+    {
+        string java = Java("string t = a.ToString();", "string u = xs.ToString();");
+
+        Assert.Contains("String t = String.valueOf(a);", java);
+        Assert.Contains("String u = xs.toString();", java);
+    }
+
+    [Fact]
+    public void ToStringOfAParenthesizedPrimitiveSumTakesTheWholeGroup()
+    {
+        Assert.Contains("String t = String.valueOf((a + 1));", Java("string t = (a + 1).ToString();"));
+    }
 }

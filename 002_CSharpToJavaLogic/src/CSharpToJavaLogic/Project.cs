@@ -1420,7 +1420,6 @@ internal sealed class Project
 		Copyright_LorriVik_g1136._g1214(ref code, _context);
 		Copyright_LorriVik_g1136._g1233(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
-		Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref code, false);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
@@ -1430,6 +1429,7 @@ internal sealed class Project
 		ReplacementSetManager.Instance.ConvertObjectCreations(ref code, output, lines, ref idx, _context);
 		ReplacementSetManager.Instance.ConvertMethodCalls(ref code, output, lines, ref idx, !isDeclaration, qualifier, _context);
 		ReplacementSetManager.Instance.ConvertMemberAccesses(ref code, !isDeclaration, qualifier, output, lines, ref idx, _context);
+		Copyright_LorriVik_g1136.ConvertTryParseCalls(ref code);
 
 		SymbolTable symbols = SymbolTable.Instance;
 		symbols.ConvertEventUsage(ref code, output);
@@ -1453,6 +1453,8 @@ internal sealed class Project
 
 		int literalCount = 0;
 		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
+		// After the user members: their rule for a primitive's ToString() reads the C# name.
+		Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref code, false);
 		StatementConversion.ConvertKeywords(ref code);
 	}
 

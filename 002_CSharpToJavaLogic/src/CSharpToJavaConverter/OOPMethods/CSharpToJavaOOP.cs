@@ -809,7 +809,7 @@ internal static partial class Copyright_LorriVik_g1136
 						// Rewrite "x.ToString()" as "String.valueOf(x)" and move operandStart and
 						// operandEnd back onto the operand so callers keep valid positions after
 						// the text length changes.
-						javaCode = _g730._g735(javaCode, operandStart, 1 + closeParen - operandStart, "String.valueOf(" + operand + ")");
+						javaCode = _g730._g735(javaCode, operandPosition, 1 + closeParen - operandPosition, "String.valueOf(" + operandText + ")");
 						operandStart = _g2208._g2250(javaCode, operand, operandStart, true);
 						operandEnd = operandStart + operand.Length;
 						return;
