@@ -743,7 +743,8 @@ internal static class Functions
 
 		// An argument already ending in the ref value field was converted before; a ref parameter
 		// needs no new wrapper.
-		if (CodeString.EndsWith(argument, '.' + DotNetToJavaHelperClasses.RefArgValueFieldName))
+		bool isRefParameter = CodeString.EndsWith(argument, '.' + DotNetToJavaHelperClasses.RefArgValueFieldName);
+		if (isRefParameter)
 		{
 			argument = argument.Substring(0, argument.Length - ('.' + DotNetToJavaHelperClasses.RefArgValueFieldName).Length);
 			if (isRef)
@@ -796,10 +797,12 @@ internal static class Functions
 				if (!isArrayOrStringBuilder)
 				{
 					string temp;
+					// A ref or out parameter passed on the other way gets the value in its wrapper's field.
+					string target = isRefParameter ? argument + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName : isOutArgKnownToBeAssigned ? argument + '.' + HelperClasses.OutArgValueFieldName : argument;
 					if (isRef)
-						temp = argument + " = " + refObjectClassName + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName + ';';
+						temp = target + " = " + refObjectClassName + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName + ';';
 					else
-						temp = argument + " = " + refObjectClassName + '.' + HelperClasses.OutArgValueFieldName + ';';
+						temp = target + " = " + refObjectClassName + '.' + HelperClasses.OutArgValueFieldName + ';';
 					ConversionHelper.InsertStatementAfter(ref statement, usageTracker, lines, lineIndex, temp, ref followingStatementAdded, true);
 				}
 
@@ -958,22 +961,16 @@ internal static class Functions
 
 				if (preIncrement || preDecrement)
 				{
-					int startOfParenthesis = full.IndexOf('(');
+					int lengthBefore = full.Length;
 					newValue = Formatter.FormatStatement(newValue, true, null, false);
-					bool noAddedSemicolon;
-					ConversionHelper.InsertStatementBefore(ref full, usageTracker, commentsThrownTogether, newValue, tempStrings, tempStringTotalCharCounter, out noAddedSemicolon, context, newValue, "");
-					// When the statement gained parentheses, the positions shift by the number of
-					// characters added before the first "(".
-					if (noAddedSemicolon) // parentheses added due to lack of semicolon
+					bool inserted;
+					ConversionHelper.InsertStatementBefore(ref full, usageTracker, commentsThrownTogether, newValue, tempStrings, tempStringTotalCharCounter, out inserted, context, newValue, "");
+					// The statement put in front of the text moves the positions by its length.
+					if (inserted && full.Length > lengthBefore)
 					{
-						int startOfParenthesis2 = full.IndexOf('(');
-						if (startOfParenthesis2 != startOfParenthesis) // one more '(' because of our newly added parenthesis
-						{
-							namePlaceStart = namePlaceStart + (startOfParenthesis2 - startOfParenthesis);
-							index1 = index1 + (startOfParenthesis2 - startOfParenthesis);
-
-							lineContentsStart = namePlaceStart + memberName.Length;
-						}
+						namePlaceStart += full.Length - lengthBefore;
+						index1 += full.Length - lengthBefore;
+						lineContentsStart = namePlaceStart + memberName.Length;
 					}
 				}
 				else if (postIncrement || postDecrement)

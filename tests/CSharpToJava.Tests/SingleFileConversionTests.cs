@@ -138,4 +138,12 @@ public class SingleFileConversionTests
         Assert.Contains("\r\n            public int getCount()\r\n            {\r\n                return Count;\r\n            }", java);
         Assert.Contains("\r\n            public void Run()\r\n", java);
     }
+
+    [Fact]
+    public void PropertyIncrementWhoseValueIsUsedBecomesASeparateSetterCall()
+    {
+        string java = Convert("public class C\n{\n    public int Count { get; set; }\n    public void Run()\n    {\n        int a = Count++;\n        int b = --Count;\n    }\n}\n");
+
+        Assert.Contains("        int a = getCount();\r\n        setCount(getCount() + 1);\r\n        setCount(getCount() - 1);\r\n        int b = getCount();\r\n", java);
+    }
 }

@@ -94,4 +94,25 @@ public class SymbolAndVariableTests
         Assert.Contains("import java.util.stream.*;\r\n", java);
         Assert.Contains("        var evens = items.stream().filter(x -> x > 1).collect(Collectors.toList());\r\n", java);
     }
+
+    [Fact]
+    public void EmptyCollectionExpressionAssignedToAListFieldBecomesANewList()
+    {
+        Assert.Contains("        items = new ArrayList<Integer>();\r\n", Java("    private List<int> items;\r\n    public void Run()\r\n    {\r\n        items = [];\r\n    }\r\n"));
+    }
+
+    [Fact]
+    public void QualifiedStreamTypeGetsTheAmbiguousStreamWarning()
+    {
+        Assert.Contains("// WARNING: The .NET 'Stream' type has no single Java equivalent", Java("    public void Run(System.IO.Stream s)\r\n    {\r\n    }\r\n"));
+    }
+
+    [Fact]
+    public void RefParameterPassedAsOutAndOutParameterPassedAsRefAreWrittenBackIntoTheirWrappers()
+    {
+        string java = Java("    public void Get(out int v)\r\n    {\r\n        v = 2;\r\n    }\r\n    public void Change(ref int v)\r\n    {\r\n    }\r\n    public void Run(ref int r, out int o)\r\n    {\r\n        o = 1;\r\n        Get(out r);\r\n        Change(ref o);\r\n    }\r\n");
+
+        Assert.Contains("        Get(tempOut_r);\r\n        r.refArgValue = tempOut_r.outArgValue;\r\n", java);
+        Assert.Contains("        Change(tempRef_o);\r\n        o.outArgValue = tempRef_o.refArgValue;\r\n", java);
+    }
 }

@@ -228,6 +228,8 @@ namespace CSharpToJavaLogic
 			// is that variable itself.
 			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !_g2838._g2490._g1919(_name)))
 			{
+				int nameEnd = nameStart + _name.Length;
+				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType._g375).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
 				string prefix = "";
 				if (ConvertedName.Length > 0)
 				{

@@ -81,6 +81,8 @@ public static class StringHelper
 			ConversionState.ResetTokens();
 			ConversionState.ResetNames();
 			LineScanner.Scan(fileContentsList);
+			// After the scan, which forgets its issues: these go with the first line written.
+			JavaStreamConversion.CheckAmbiguousStreamTypes(originalCSharp);
 		}
 		bool showStopWatches = WatchHelper.ShowStopWatches;
 		int fileContentsListIdx = -1;
