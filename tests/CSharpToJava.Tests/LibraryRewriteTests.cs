@@ -122,7 +122,7 @@ public class LibraryRewriteTests
     [Fact]
     public void IntTryParseGivesTheHelperCallWithItsOutObjectTemporary()
     {
-        string java = Java("int n;", "bool ok = int.TryParse(s, out n);");
+        string java = Java("int n;", "bool ok = int.TryParse(s, out this.n);");
 
         Assert.Contains("boolean ok = helperclasses.TryParseHelper.tryParseInt(s, tempOut_n);", java);
         Assert.Contains("public static boolean tryParseInt(String s, helperclasses.OutObject<Integer> result)", java);
