@@ -769,7 +769,7 @@ internal static class Functions
 				argument = argument.Substring(0, argument.Length - (".".Length + "clone".Length + "()".Length));
 			}
 			TypeRegistry.Instance.ClassifyType(originalArgument, out bool isArrayOrStringBuilder, out bool isComplexNumber, out bool isVector);
-			bool isInstanceMemberRef = NameHelper.IsMemberAccess(argument);
+			bool isInstanceMemberRef = NameHelper.IsMemberAccess(argument) || (Identifiers.IsIdentifier(argument) && argument != "_");
 			if (isInstanceMemberRef || isArrayOrStringBuilder || isComplexNumber || isVector)
 			{
 				string refObjectClassName = "";

@@ -131,7 +131,7 @@ static partial class ConversionHelper
 			added = true;
 			return;
 		}
-		if (lines == null)
+		if (lines == null || lineIndex < 0)
 			return;
 		int next = _g1969.ElvaLin_g2021(lines, lineIndex + 1);
 		if (usage != ControlBlockKind.NoBlock)

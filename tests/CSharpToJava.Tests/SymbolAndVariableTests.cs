@@ -98,4 +98,21 @@ public class SymbolAndVariableTests
     {
         Assert.Contains("// WARNING: The .NET 'Stream' type has no single Java equivalent", Java("    public void Run(System.IO.Stream s)\r\n    {\r\n    }\r\n"));
     }
+
+    [Fact]
+    public void RefArgumentThatIsALocalVariableGoesThroughATemporaryAndIsWrittenBack()
+    {
+        string java = Java("    public void Change(ref int x)\r\n    {\r\n    }\r\n    public void Run()\r\n    {\r\n        int c = 0;\r\n        Change(ref c);\r\n    }\r\n");
+
+        Assert.Contains("        helperclasses.RefObject<Integer> tempRef_c = new helperclasses.RefObject<Integer>(c);\r\n        Change(tempRef_c);\r\n        c = tempRef_c.refArgValue;\r\n", java);
+    }
+
+    [Fact]
+    public void RefParameterPassedAsOutAndOutParameterPassedAsRefAreWrittenBackIntoTheirWrappers()
+    {
+        string java = Java("    public void Get(out int v)\r\n    {\r\n        v = 2;\r\n    }\r\n    public void Change(ref int v)\r\n    {\r\n    }\r\n    public void Run(ref int r, out int o)\r\n    {\r\n        o = 1;\r\n        Get(out r);\r\n        Change(ref o);\r\n    }\r\n");
+
+        Assert.Contains("        Get(tempOut_r);\r\n        r.refArgValue = tempOut_r.outArgValue;\r\n", java);
+        Assert.Contains("        Change(tempRef_o);\r\n        o.outArgValue = tempRef_o.refArgValue;\r\n", java);
+    }
 }
