@@ -220,20 +220,9 @@ internal static class EnumConversion
 internal static class NamespaceUtility
 {
 	/// <summary>
-	/// The parts of a dotted namespace name, "A.B.C" giving "A", "B", "C"; null when the name is
-	/// empty or has an empty part ("A..B").
+	/// The qualified references recorded under a namespace, each without that namespace ("Models"
+	/// for "Root.Models" under "Root"); null when none is recorded. The references are kept by
+	/// QualifiedReferences.
 	/// </summary>
-	public static IReadOnlyList<string> SplitNamespace(string namespaceName)
-	{
-		string[] parts = namespaceName.Split('.');
-		for (int i = 0; i < parts.Length; i++)
-		{
-			parts[i] = parts[i].Trim();
-			if (parts[i].Length == 0)
-			{
-				return null;
-			}
-		}
-		return parts;
-	}
+	public static IReadOnlyList<string> SplitNamespace(string namespaceName) => QualifiedReferences.GetReferences(namespaceName);
 }
