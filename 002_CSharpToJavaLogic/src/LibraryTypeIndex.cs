@@ -256,7 +256,8 @@ internal sealed class IndexerInfo
     /// <summary>
     /// Rewrites the element access that follows expression (written at [start, end) in line):
     /// a read becomes expression.get(args), an assignment expression.set(args, value), a
-    /// compound assignment or ++/-- set with get's value combined. end moves past the rewrite.
+    /// compound assignment or ++/-- set with get's value combined. end stays after expression, at
+    /// the '.' of the call, where the caller's type rules (a map's set as put) read it.
     /// </summary>
     public void Convert(ref string line, string expression, ref int start, ref int end)
     {
@@ -317,7 +318,6 @@ internal sealed class IndexerInfo
             replacement = getterCall;
         }
         line = line.Substring(0, start) + replacement + line.Substring(accessEnd);
-        end = start + replacement.Length;
     }
 
     /// <summary>The ']' closing the '[' at open (literals and nested brackets skipped), or -1.</summary>

@@ -1086,6 +1086,8 @@ internal sealed class Project
 			FlushDocumentation(output);
 		}
 		CodeBlocks.ConvertMethodBlock(ref header, basicName, className, isOperator, isInterfaceMember, isAbstract, isAutoProperty, isDeclarationOnly, false, out CodeBlockType blockType, output, lines, idx, true, attributes, false, out JavaDataType returnType, false, _refOutNames, isConstructor);
+		// The T? types of the return type and parameters, as in a field or local declaration.
+		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref header);
 
 		// The ref and out parameters are RefObject and OutObject wrappers in Java; the body
 		// reads and writes their value field.

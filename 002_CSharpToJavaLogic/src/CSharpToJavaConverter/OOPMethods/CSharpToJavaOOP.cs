@@ -461,10 +461,10 @@ internal static partial class Copyright_LorriVik_g1136
 					}
 				else if (methodSyntax == "OrderBy")
 					{
-					// OrderBy with a following chain becomes only stream(); its key selector
-					// argument is then handled by the chained call's rewrite.
-					csharpCode = _g730._g735(csharpCode, methodStart, ".OrderBy".Length, ".stream()");
-					openParen = csharpCode.IndexOf('(', methodStart);
+					// OrderBy becomes stream().sorted, its key selector argument kept, as a chained
+					// OrderBy becomes sorted below.
+					csharpCode = _g730._g735(csharpCode, methodStart, ".OrderBy".Length, ".stream().sorted");
+					openParen = csharpCode.IndexOf('(', methodStart + ".stream()".Length);
 					}
 
 				closeParen = _g305._g310(csharpCode, openParen);
