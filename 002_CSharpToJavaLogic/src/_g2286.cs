@@ -51,14 +51,15 @@ internal static class Copyright_LorriVik_g2286
 
 	/// <summary>
 	/// Keywords after which a name is a type (a modifier, an operator keyword, a statement
-	/// keyword), not a member or variable being declared.
+	/// keyword; extends and implements of a converted type header), not a member or variable being
+	/// declared.
 	/// </summary>
 	private static readonly HashSet<string> _keywordsBeforeType = new HashSet<string>()
 	{
 		"abstract", "as", "async", "await", "case", "const", "default", "do", "else", "event", "explicit", "extern",
 		"fixed", "implicit", "in", "internal", "is", "new", "operator", "out", "override", "params", "partial",
 		"private", "protected", "public", "readonly", "ref", "required", "return", "scoped", "sealed", "sizeof",
-		"stackalloc", "static", "throw", "typeof", "unsafe", "using", "virtual", "volatile", "yield"
+		"stackalloc", "static", "throw", "typeof", "unsafe", "using", "virtual", "volatile", "yield", "extends", "implements"
 	};
 
 	/// <summary>

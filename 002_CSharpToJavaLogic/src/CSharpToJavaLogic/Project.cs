@@ -783,6 +783,9 @@ internal sealed class Project
 				blockKind = BlockKind.ClassBlock;
 				break;
 		}
+		// The .NET base types get their Java names (IComparable<T> gives java.lang.Comparable<T>)
+		// after the converter has told interfaces by their C# names.
+		Copyright_LorriVik_g1136.ReplaceTypeNames(ref declaration);
 
 		if (attributes.IsSerializable && kind != LineKind.InterfaceHeader)
 		{
