@@ -475,10 +475,23 @@ internal static class SourcePreprocessor
 			}
 		}
 
-		// A type or a member body written on one line ("enum Color { Red, Green }",
-		// "void F() { x++; }"): the body goes on its own lines. Auto-properties stay as they are.
+		// A control header with its statement on the same line ("foreach (int v in values)
+		// total += v;", "else x = 1;"): the statement goes on its own line.
+		int headerEnd = enclosing == CodeBody ? ControlHeaderEnd(trimmedMasked) : -1;
+		if (headerEnd > 0)
+		{
+			string statement = trimmedMasked.Substring(headerEnd).TrimStart();
+			if (statement.Length > 0 && statement[0] != '{' && statement[0] != ';')
+			{
+				return new List<string> { indent + trimmedCode.Substring(0, headerEnd).TrimEnd(), WithComment(indent + unit + trimmedCode.Substring(trimmedCode.Length - statement.Length), comment) };
+			}
+		}
+
+		// A type, a member or a code block written on one line ("enum Color { Red, Green }",
+		// "void F() { x++; }", "try { F(); }"): the body goes on its own lines. Auto-properties
+		// stay as they are.
 		int inlineBrace = CodeText.TopLevelBrace(trimmedMasked);
-		if (enclosing == TypeBody && inlineBrace > 0 && (CodeText.TypeKeyword(trimmedMasked).Length > 0 || (!IsPropertyHeader(trimmedMasked.Substring(0, inlineBrace)) && IsBlockHeader(trimmedMasked.Substring(0, inlineBrace)))))
+		if ((enclosing == TypeBody || enclosing == CodeBody) && inlineBrace > 0 && (CodeText.TypeKeyword(trimmedMasked).Length > 0 || (!IsPropertyHeader(trimmedMasked.Substring(0, inlineBrace)) && IsBlockHeader(trimmedMasked.Substring(0, inlineBrace)))))
 		{
 			int brace = inlineBrace;
 			int close = brace > 0 ? _g305._g310(trimmedMasked, brace) : -1;
@@ -506,6 +519,32 @@ internal static class SourcePreprocessor
 			}
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// Index just past the header of a control statement that starts maskedCode ("if (...)",
+	/// "else if (...)", "else", "for", "foreach", "while", "lock", "using" or "fixed" with its
+	/// parentheses), or -1.
+	/// </summary>
+	private static int ControlHeaderEnd(string maskedCode)
+	{
+		int start = 0;
+		if (StartsWithWord(maskedCode, "else"))
+		{
+			start = maskedCode.Length - maskedCode.Substring("else".Length).TrimStart().Length;
+			if (!StartsWithWord(maskedCode.Substring(start), "if"))
+				return "else".Length;
+		}
+		string rest = maskedCode.Substring(start);
+		foreach (string keyword in new[] { "if", "for", "foreach", "while", "lock", "using", "fixed" })
+		{
+			if (StartsWithWord(rest, keyword) && rest.Substring(keyword.Length).TrimStart().StartsWith('('))
+			{
+				int close = _g305._g310(maskedCode, maskedCode.IndexOf('(', start));
+				return close > -1 ? close + 1 : -1;
+			}
+		}
+		return -1;
 	}
 
 	private static string WithComment(string line, string comment)
