@@ -788,6 +788,8 @@ internal static class Functions
 					refObjCreationStatement = HelperClasses.OutObjectClassNamePackageQualified + '<' + argumentType + "> " + refObjectClassName + " = new " + HelperClasses.OutObjectClassNamePackageQualified + '<' + argumentType + ">();";
 				}
 				refObjCreationStatement = Formatter.FormatStatement(refObjCreationStatement, true, null, false);
+				// The temporary's class is output with the converted code.
+				CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(isRef ? HelperClassKind.RefObject : HelperClassKind.OutObject);
 
 				ConversionHelper.InsertStatementBefore(ref statement, usageTracker, commentsBuilder, refObjCreationStatement, lines, lineIndex, out statementInserted, context, "", "");
 				string exprResult = refObjectClassName;

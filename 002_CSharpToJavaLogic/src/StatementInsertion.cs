@@ -20,9 +20,21 @@ static partial class ConversionHelper
 	/// ForBlock ("for"/"foreach"), WhileBlock ("while (...)"), DoWhileBlock (the "} while (...);"
 	/// that ends a do loop), SwitchBlock ("switch (...)"); OtherBlock where no statement can be put
 	/// before it ("else", "else if", "do", "try", "catch", "finally", case labels, a line starting
-	/// with '}' such as "});"); NoBlock for an ordinary statement.
+	/// with '}' such as "});"); NoBlock for an ordinary statement. Statements already put before
+	/// or after it are plain statements on lines of their own and do not count.
 	/// </summary>
 	public static ControlBlockKind GetUsage(string statement)
+	{
+		foreach (string line in (statement ?? "").Split('\n'))
+		{
+			ControlBlockKind usage = GetLineUsage(line);
+			if (usage != ControlBlockKind.NoBlock)
+				return usage;
+		}
+		return ControlBlockKind.NoBlock;
+	}
+
+	private static ControlBlockKind GetLineUsage(string statement)
 	{
 		string code = CodeOf(statement).Trim();
 		bool closesBlock = code.StartsWith('}');
@@ -37,7 +49,10 @@ static partial class ConversionHelper
 			case "foreach":
 				return ControlBlockKind.ForBlock;
 			case "while":
-				return closesBlock || code.EndsWith(';') ? ControlBlockKind.DoWhileBlock : ControlBlockKind.WhileBlock;
+				// "while (...);" ends a do loop; "while (...) body;" is a loop with its body on the line.
+				int open = code.IndexOf('(');
+				int close = open < 0 ? -1 : _g305._g310(code, open);
+				return closesBlock || (code.EndsWith(';') && (close < 0 || code.Substring(close + 1).Trim() == ";")) ? ControlBlockKind.DoWhileBlock : ControlBlockKind.WhileBlock;
 			case "switch":
 				return ControlBlockKind.SwitchBlock;
 			case "else":
@@ -125,6 +140,22 @@ static partial class ConversionHelper
 			added = true;
 			return;
 		}
+		if ((code.EndsWith(';') || code.EndsWith('}')) && (usage == ControlBlockKind.IfBlock || usage == ControlBlockKind.WhileBlock || usage == ControlBlockKind.ForBlock))
+		{
+			// The header's body is on its line: the new statement starts that body, made a block.
+			int header = statement.IndexOf('(', HeaderLineStart(statement, usage));
+			int close = header < 0 ? -1 : _g305._g310(statement, header);
+			if (close < 0)
+				return;
+			string body = statement.Substring(close + 1).Trim();
+			string blockIndentation = _g2208._g2219(statement.Substring(statement.LastIndexOf('\n', header) + 1));
+			if (body.StartsWith('{'))
+				statement = statement.Insert(statement.IndexOf('{', close) + 1, "\r\n" + blockIndentation + Formatting.IndentUnit + text);
+			else
+				statement = statement.Substring(0, close + 1) + "\r\n" + blockIndentation + "{\r\n" + blockIndentation + Formatting.IndentUnit + text + "\r\n" + blockIndentation + Formatting.IndentUnit + body + "\r\n" + blockIndentation + "}";
+			added = true;
+			return;
+		}
 		if (code.EndsWith(';') || code.EndsWith('}'))
 		{
 			statement = statement + "\r\n" + indentation + text;
@@ -156,6 +187,21 @@ static partial class ConversionHelper
 			if (line.EndsWith('{') || line.EndsWith('}'))
 				return;
 		}
+	}
+
+	/// <summary>
+	/// Index of the line of the statement that holds its control header of kind usage.
+	/// </summary>
+	private static int HeaderLineStart(string statement, ControlBlockKind usage)
+	{
+		int start = 0;
+		foreach (string line in statement.Split('\n'))
+		{
+			if (GetLineUsage(line) == usage)
+				return start;
+			start += line.Length + 1;
+		}
+		return 0;
 	}
 
 	/// <summary>

@@ -49,18 +49,18 @@ namespace CSharpToJavaLogic
 			get
 			{
 				// The OutObject class holds one value of any type, which a Java method sets to
-				// stand in for a C# out argument; the text uses bare "\r" line breaks.
-				return "package " + AppCore.HelperClassPackageName + ";\r" +
-					"\r// ----------------------------------------------------------------------------------------" +
-					"\r// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
-					"\r// This class can be used by anyone provided that the copyright notice remains intact." +
-					"\r//" +
-					"\r// This class is used to replicate the ability to have 'out' parameters in Java." +
-					"\r// ----------------------------------------------------------------------------------------" +
-					"\rpublic final class " + OutObjectClassName + "<T>" +
-					"\r{" +
-					"\r\t" + "public T " + OutArgValueFieldName + ";" +
-					"\r}";
+				// stand in for a C# out argument.
+				return "package " + AppCore.HelperClassPackageName + ";\r\n" +
+					"\r\n// ----------------------------------------------------------------------------------------" +
+					"\r\n// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
+					"\r\n// This class can be used by anyone provided that the copyright notice remains intact." +
+					"\r\n//" +
+					"\r\n// This class is used to replicate the ability to have 'out' parameters in Java." +
+					"\r\n// ----------------------------------------------------------------------------------------" +
+					"\r\npublic final class " + OutObjectClassName + "<T>" +
+					"\r\n{" +
+					"\r\n\t" + "public T " + OutArgValueFieldName + ";" +
+					"\r\n}";
 			}
 		}
 
@@ -79,106 +79,106 @@ namespace CSharpToJavaLogic
 				// Every method returns false and leaves the out value unset when parsing throws
 				// NumberFormatException; parseBoolean never throws, so tryParseBoolean always
 				// returns true and yields false for any text other than "true" ignoring case.
-				return "package " + AppCore.HelperClassPackageName + ";\r" +
-					"\r// ----------------------------------------------------------------------------------------" +
-					"\r// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
-					"\r// This class can be used by anyone provided that the copyright notice remains intact." +
-					"\r//" +
-					"\r// This class is used to convert some of the C# TryParse methods to Java." +
-					"\r// ----------------------------------------------------------------------------------------" +
-					"\rpublic final class " + TryParseHelperClassName +
-					"\r{" +
-					"\r\t" + "public static boolean tryParseInt(String s, " + AppCore.HelperClassPackageName + ".OutObject<Integer> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Integer.parseInt(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r" +
-					"\r\t" + "public static boolean tryParseShort(String s, " + AppCore.HelperClassPackageName + ".OutObject<Short> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Short.parseShort(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r" +
-					"\r\t" + "public static boolean tryParseLong(String s, " + AppCore.HelperClassPackageName + ".OutObject<Long> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Long.parseLong(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r" +
-					"\r\t" + "public static boolean tryParseByte(String s, " + AppCore.HelperClassPackageName + ".OutObject<Byte> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Byte.parseByte(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r" +
-					"\r\t" + "public static boolean tryParseDouble(String s, " + AppCore.HelperClassPackageName + ".OutObject<Double> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Double.parseDouble(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r" +
-					"\r\t" + "public static boolean tryParseFloat(String s, " + AppCore.HelperClassPackageName + ".OutObject<Float> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Float.parseFloat(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r" +
-					"\r\t" + "public static boolean tryParseBoolean(String s, " + AppCore.HelperClassPackageName + ".OutObject<Boolean> result)" +
-					"\r\t{" +
-					"\r\t\t" + "try" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "result.outArgValue = Boolean.parseBoolean(s);" +
-					"\r\t\t\t" + "return true;" +
-					"\r\t\t}" +
-					"\r\t\t" + "catch (NumberFormatException e)" +
-					"\r\t\t{" +
-					"\r\t\t\t" + "return false;" +
-					"\r\t\t}" +
-					"\r\t}" +
-					"\r}";
+				return "package " + AppCore.HelperClassPackageName + ";\r\n" +
+					"\r\n// ----------------------------------------------------------------------------------------" +
+					"\r\n// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
+					"\r\n// This class can be used by anyone provided that the copyright notice remains intact." +
+					"\r\n//" +
+					"\r\n// This class is used to convert some of the C# TryParse methods to Java." +
+					"\r\n// ----------------------------------------------------------------------------------------" +
+					"\r\npublic final class " + TryParseHelperClassName +
+					"\r\n{" +
+					"\r\n\t" + "public static boolean tryParseInt(String s, " + AppCore.HelperClassPackageName + ".OutObject<Integer> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Integer.parseInt(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n" +
+					"\r\n\t" + "public static boolean tryParseShort(String s, " + AppCore.HelperClassPackageName + ".OutObject<Short> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Short.parseShort(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n" +
+					"\r\n\t" + "public static boolean tryParseLong(String s, " + AppCore.HelperClassPackageName + ".OutObject<Long> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Long.parseLong(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n" +
+					"\r\n\t" + "public static boolean tryParseByte(String s, " + AppCore.HelperClassPackageName + ".OutObject<Byte> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Byte.parseByte(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n" +
+					"\r\n\t" + "public static boolean tryParseDouble(String s, " + AppCore.HelperClassPackageName + ".OutObject<Double> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Double.parseDouble(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n" +
+					"\r\n\t" + "public static boolean tryParseFloat(String s, " + AppCore.HelperClassPackageName + ".OutObject<Float> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Float.parseFloat(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n" +
+					"\r\n\t" + "public static boolean tryParseBoolean(String s, " + AppCore.HelperClassPackageName + ".OutObject<Boolean> result)" +
+					"\r\n\t{" +
+					"\r\n\t\t" + "try" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = Boolean.parseBoolean(s);" +
+					"\r\n\t\t\t" + "return true;" +
+					"\r\n\t\t}" +
+					"\r\n\t\t" + "catch (NumberFormatException e)" +
+					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "return false;" +
+					"\r\n\t\t}" +
+					"\r\n\t}" +
+					"\r\n}";
 			}
 		}
 
@@ -195,15 +195,15 @@ namespace CSharpToJavaLogic
 			get
 			{
 				// The generated Empty field is never assigned, so in Java it stays null.
-				return "package " + AppCore.HelperClassPackageName + ";\r" +
-					"\rpublic class " + EventArgsClassName +
-					"\r{" +
-					"\r\tpublic static " + EventArgsClassName + " Empty;" +
-					"\r" +
-					"\r\tpublic " + EventArgsClassName + "()" +
-					"\r\t{" +
-					"\r\t}" +
-					"\r}";
+				return "package " + AppCore.HelperClassPackageName + ";\r\n" +
+					"\r\npublic class " + EventArgsClassName +
+					"\r\n{" +
+					"\r\n\tpublic static " + EventArgsClassName + " Empty;" +
+					"\r\n" +
+					"\r\n\tpublic " + EventArgsClassName + "()" +
+					"\r\n\t{" +
+					"\r\n\t}" +
+					"\r\n}";
 			}
 		}
 
@@ -221,11 +221,11 @@ namespace CSharpToJavaLogic
 			{
 				// The interface has a single method so a Java lambda can be passed wherever a
 				// handler is expected.
-				return "package " + AppCore.HelperClassPackageName + ";\r" +
-					"\r@FunctionalInterface" +
-					"\rpublic interface " + EventHandlerClassName + "<T extends " + EventArgsClassName + ">" + "\r{" +
-					"\r\t" + "void invoke(Object sender, T e);" +
-					"\r}";
+				return "package " + AppCore.HelperClassPackageName + ";\r\n" +
+					"\r\n@FunctionalInterface" +
+					"\r\npublic interface " + EventHandlerClassName + "<T extends " + EventArgsClassName + ">" + "\r\n{" +
+					"\r\n\t" + "void invoke(Object sender, T e);" +
+					"\r\n}";
 			}
 		}
 
@@ -244,43 +244,43 @@ namespace CSharpToJavaLogic
 				// Named listeners are kept once per method name, so adding the same name again is
 				// ignored, and only named ones can be removed; listeners() returns a new list with
 				// named listeners first, in map order, then anonymous ones in the order added.
-				return "package " + AppCore.HelperClassPackageName + ";\r" +
-					"\r// ----------------------------------------------------------------------------------------" +
-					"\r// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
-					"\r// This class can be used by anyone provided that the copyright notice remains intact." +
-					"\r//" +
-					"\r// This class is used to convert C# events to Java." +
-					"\r// ----------------------------------------------------------------------------------------" +
-					"\rpublic final class " + EventSimulationClassName + "<T>" +
-					"\r{" +
-					"\r\t" + "private java.util.Map<String, T> namedListeners = new java.util.HashMap<String, T>();" +
-					"\r\t" + "private java.util.List<T> anonymousListeners = new java.util.ArrayList<T>();" +
-					"\r" +
-					"\r\t" + "public void addListener(String methodName, T namedEventHandlerMethod)" +
-					"\r\t" + "{" +
-					"\r\t\t" + "if (!namedListeners.containsKey(methodName))" +
-					"\r\t\t\t" + "namedListeners.put(methodName, namedEventHandlerMethod);" +
-					"\r\t" + "}" +
-					"\r" +
-					"\r\t" + "public void addListener(T unnamedEventHandlerMethod)" +
-					"\r\t" + "{" +
-					"\r\t\t" + "anonymousListeners.add(unnamedEventHandlerMethod);" +
-					"\r\t" + "}" +
-					"\r" +
-					"\r\t" + "public void removeListener(String methodName)" +
-					"\r\t" + "{" +
-					"\r\t\t" + "if (namedListeners.containsKey(methodName))" +
-					"\r\t\t\t" + "namedListeners.remove(methodName);" +
-					"\r\t" + "}" +
-					"\r" +
-					"\r\t" + "public java.util.List<T> listeners()" +
-					"\r\t" + "{" +
-					"\r\t\t" + "java.util.List<T> allListeners = new java.util.ArrayList<T>();" +
-					"\r\t\t" + "allListeners.addAll(namedListeners.values());" +
-					"\r\t\t" + "allListeners.addAll(anonymousListeners);" +
-					"\r\t\t" + "return allListeners;" +
-					"\r\t" + "}" +
-					"\r}";
+				return "package " + AppCore.HelperClassPackageName + ";\r\n" +
+					"\r\n// ----------------------------------------------------------------------------------------" +
+					"\r\n// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
+					"\r\n// This class can be used by anyone provided that the copyright notice remains intact." +
+					"\r\n//" +
+					"\r\n// This class is used to convert C# events to Java." +
+					"\r\n// ----------------------------------------------------------------------------------------" +
+					"\r\npublic final class " + EventSimulationClassName + "<T>" +
+					"\r\n{" +
+					"\r\n\t" + "private java.util.Map<String, T> namedListeners = new java.util.HashMap<String, T>();" +
+					"\r\n\t" + "private java.util.List<T> anonymousListeners = new java.util.ArrayList<T>();" +
+					"\r\n" +
+					"\r\n\t" + "public void addListener(String methodName, T namedEventHandlerMethod)" +
+					"\r\n\t" + "{" +
+					"\r\n\t\t" + "if (!namedListeners.containsKey(methodName))" +
+					"\r\n\t\t\t" + "namedListeners.put(methodName, namedEventHandlerMethod);" +
+					"\r\n\t" + "}" +
+					"\r\n" +
+					"\r\n\t" + "public void addListener(T unnamedEventHandlerMethod)" +
+					"\r\n\t" + "{" +
+					"\r\n\t\t" + "anonymousListeners.add(unnamedEventHandlerMethod);" +
+					"\r\n\t" + "}" +
+					"\r\n" +
+					"\r\n\t" + "public void removeListener(String methodName)" +
+					"\r\n\t" + "{" +
+					"\r\n\t\t" + "if (namedListeners.containsKey(methodName))" +
+					"\r\n\t\t\t" + "namedListeners.remove(methodName);" +
+					"\r\n\t" + "}" +
+					"\r\n" +
+					"\r\n\t" + "public java.util.List<T> listeners()" +
+					"\r\n\t" + "{" +
+					"\r\n\t\t" + "java.util.List<T> allListeners = new java.util.ArrayList<T>();" +
+					"\r\n\t\t" + "allListeners.addAll(namedListeners.values());" +
+					"\r\n\t\t" + "allListeners.addAll(anonymousListeners);" +
+					"\r\n\t\t" + "return allListeners;" +
+					"\r\n\t" + "}" +
+					"\r\n}";
 			}
 		}
 	}
