@@ -340,7 +340,7 @@ internal static class Functions
 					return;
 				}
 				else // namespace import very common so don't show warning
-					statement = StringHelper.GetIndentation(statement) + "import " + target + ".*";
+					statement = StringHelper.GetIndentation(statement) + "import " + (Options.SharedConversionOptions.LowercasePackageNames ? target.ToLowerInvariant() : target) + ".*";
 			}
 		}
 

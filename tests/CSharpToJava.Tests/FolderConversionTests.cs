@@ -34,10 +34,10 @@ public class FolderConversionTests
         Assert.Equal(0, FolderConversion.Convert(source, output));
 
         string[] files = Directory.GetFiles(output, "*", SearchOption.AllDirectories).Select(file => Path.GetRelativePath(output, file).Replace('\\', '/')).OrderBy(file => file, StringComparer.Ordinal).ToArray();
-        Assert.Equal(new[] { "Shop/Data/Store.java", "Shop/Line.java", "Shop/Order.java", "helperclasses/RefObject.java" }, files);
-        Assert.StartsWith("package Shop;\r\n\r\nimport java.util.*;\r\n", Java("Shop/Order.java"));
-        Assert.StartsWith("package Shop;\r\n\r\nimport java.util.*;\r\n", Java("Shop/Line.java"));
-        Assert.StartsWith("package Shop.Data;\r\n", Java("Shop/Data/Store.java"));
+        Assert.Equal(new[] { "helperclasses/RefObject.java", "shop/Line.java", "shop/Order.java", "shop/data/Store.java" }, files);
+        Assert.StartsWith("package shop;\r\n\r\nimport java.util.*;\r\n", Java("shop/Order.java"));
+        Assert.StartsWith("package shop;\r\n\r\nimport java.util.*;\r\n", Java("shop/Line.java"));
+        Assert.StartsWith("package shop.data;\r\n", Java("shop/data/Store.java"));
         Assert.Contains("public final class RefObject<T>", Java("helperclasses/RefObject.java"));
     }
 
@@ -60,7 +60,7 @@ public class FolderConversionTests
         }
 
         Assert.Equal("The Missing.Lib assembly could not be resolved." + Environment.NewLine, console.ToString());
-        Assert.Contains("public class Store", Java("Shop/Store.java"));
+        Assert.Contains("public class Store", Java("shop/Store.java"));
     }
 
     [Fact]
@@ -72,6 +72,6 @@ public class FolderConversionTests
 
         Assert.Equal(0, FolderConversion.Convert(Path.Combine(source, "App.csproj"), output));
 
-        Assert.Contains("int width = size.getWidth();", Java("Shapes/Shape.java"));
+        Assert.Contains("int width = size.getWidth();", Java("shapes/Shape.java"));
     }
 }

@@ -25,7 +25,7 @@ public class SingleFileConversionTests
         Options.SharedConversionOptions.UseTextBlocks = true;
         string java = Convert("using System;\nusing System.Collections.Generic;\n\nnamespace Shop\n{\n    /// <summary>\n    /// Keeps a count.\n    /// </summary>\n    public class Counter\n    {\n        private int total;\n        public string Name { get; set; }\n\n        public Counter(int start)\n        {\n            total = start;\n        }\n\n        public void Print(List<int> values)\n        {\n            string path = @\"c:\\temp\";\n            foreach (int value in values)\n            {\n                Console.WriteLine(path + value);\n            }\n        }\n    }\n}\n");
 
-        Assert.StartsWith(AppCore._g25 + "package Shop;\r\n\r\nimport java.util.*;\r\n", java);
+        Assert.StartsWith(AppCore._g25 + "package shop;\r\n\r\nimport java.util.*;\r\n", java);
         Assert.Contains("    /**\r\n     * Keeps a count.\r\n     */\r\n    public class Counter\r\n", java);
         Assert.Contains("        public String getName()\r\n        {\r\n            return Name;\r\n        }", java);
         Assert.Contains("        public void setName(String value)\r\n        {\r\n            Name = value;\r\n        }", java);

@@ -683,14 +683,15 @@ internal sealed class Project
 		bool fileScoped = code.EndsWith(';');
 		string name = code.Substring("namespace".Length).Trim().TrimEnd(';').Trim();
 		name = name.Replace(SourcePreprocessor.GlobalScope, "");
+		string package = Options.SharedConversionOptions.LowercasePackageNames ? name.ToLowerInvariant() : name;
 		if (_packageClosed)
 		{
 			_g1661._g1683(_g382.FollowingPackageShouldBeSavedToSeparateFile);
-			Write(output, indent + _g331.CommentOut("package " + name + ";"));
+			Write(output, indent + _g331.CommentOut("package " + package + ";"));
 		}
 		else if (usePackage)
 		{
-			PackageNames.Push(name);
+			PackageNames.Push(package);
 		}
 		_namespaces.Push(_namespaces.Count > 0 ? _namespaces.Peek() + "." + name : name);
 		if (!fileScoped)
