@@ -437,6 +437,14 @@ internal static class LineScanner
 				pending = hasBody ? BlockKind.MethodBlock : BlockKind.UnknownBlock;
 				break;
 			case LineKind.PropertyMethodHeader:
+				if (Options.CSharpToJavaOptions.ConvertAutomaticPropertiesToFields && top != BlockKind.InterfaceBlock && CodeText.TopLevelBrace(maskedDeclaration) > -1 && _g2208._g2250(maskedDeclaration, "abstract", 0, true) == -1 && Project.IsAutoAccessorList(maskedDeclaration, CodeText.TopLevelBrace(maskedDeclaration)))
+				{
+					// The automatic property is a field: the main pass converts the line as one,
+					// and the property's uses stay field uses.
+					lines[idx] = AutoPropertyAsField(lines[idx], CodeText.Mask(lines[idx]));
+					declaration = AutoPropertyAsField(declaration, maskedDeclaration);
+					goto case LineKind.FieldDeclaration;
+				}
 				SymbolTable.Instance.AddMethod(declaration, null, lines, idx, "", false, false);
 				pending = hasBody ? BlockKind.PropertyBlock : BlockKind.UnknownBlock;
 				break;
@@ -452,6 +460,17 @@ internal static class LineScanner
 				break;
 		}
 		return pending;
+	}
+
+	/// <summary>
+	/// An automatic property line as a field declaration: "public int Count { get; set; } = 5;"
+	/// gives "public int Count = 5;" (a comment after it is kept).
+	/// </summary>
+	private static string AutoPropertyAsField(string text, string masked)
+	{
+		int brace = CodeText.TopLevelBrace(masked);
+		string rest = text.Substring(_g305._g310(masked, brace) + 1).TrimStart();
+		return text.Substring(0, brace).TrimEnd() + (rest.StartsWith('=') ? " " + rest : ";" + (rest.Length > 0 ? " " + rest : ""));
 	}
 
 	private static void CloseBlock(BlockKind kind, Stack<string> namespaces, Stack<int> typeArities)

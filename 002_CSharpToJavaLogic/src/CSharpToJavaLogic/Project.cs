@@ -1179,7 +1179,7 @@ internal sealed class Project
 	/// <summary>
 	/// True when the braces at brace hold only accessors without bodies ("{ get; private set; }").
 	/// </summary>
-	private static bool IsAutoAccessorList(string masked, int brace)
+	internal static bool IsAutoAccessorList(string masked, int brace)
 	{
 		int close = _g305._g310(masked, brace);
 		if (close == -1)
