@@ -122,6 +122,8 @@ internal static class FolderConversion {
     private static System.Collections.Generic.List<CSharpToJavaLogic.DotNetTypeIndex> ReadReferences(System.Xml.Linq.XDocument project, string projectFolder) {
         System.Collections.Generic.List<CSharpToJavaLogic.DotNetTypeIndex> indexes = new System.Collections.Generic.List<CSharpToJavaLogic.DotNetTypeIndex>();
         System.Collections.Generic.List<UnresolvedAssemblyReference> unresolved = new System.Collections.Generic.List<UnresolvedAssemblyReference>();
+        // The wait message is shown once, when the first referenced assembly is read.
+        bool extracting = false;
         foreach (System.Xml.Linq.XElement reference in project.Descendants()) {
             if (reference.Name.LocalName != "Reference" || reference.Attribute("Include") == null) {
                 continue;
@@ -141,6 +143,10 @@ internal static class FolderConversion {
             }
             CSharpToJavaLogic.DotNetTypeIndex index = null;
             if (path.Length > 0 && System.IO.File.Exists(path)) {
+                if (!extracting) {
+                    System.Console.Error.WriteLine(ConversionMessages.WaitForTypeExtractionMessage);
+                    extracting = true;
+                }
                 try {
                     index = new CSharpToJavaLogic.DotNetTypeIndex(path);
                 } catch (System.Exception e) when (e is System.BadImageFormatException || e is System.IO.IOException) {

@@ -105,7 +105,7 @@ internal sealed class Project
 			if (_sharedSettings == null)
 			{
 				_sharedSettings = new Project();
-				_sharedSettings.ImportTracker = ImportTracker;
+				_sharedSettings.ImportTracker = ImportTracker.Clone;
 				_sharedSettings.StaticUsings = StaticUsings;
 			}
 			return _sharedSettings;
