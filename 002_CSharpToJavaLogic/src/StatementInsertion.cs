@@ -150,9 +150,17 @@ static partial class ConversionHelper
 			string body = statement.Substring(close + 1).Trim();
 			string blockIndentation = _g2208._g2219(statement.Substring(statement.LastIndexOf('\n', header) + 1));
 			if (body.StartsWith('{'))
-				statement = statement.Insert(statement.IndexOf('{', close) + 1, "\r\n" + blockIndentation + Formatting.IndentUnit + text);
+			{
+				int brace = statement.IndexOf('{', close);
+				statement = statement.Substring(0, brace + 1) + "\r\n" + blockIndentation + Formatting.IndentUnit + text + "\r\n" + blockIndentation + Formatting.IndentUnit + statement.Substring(brace + 1).TrimStart();
+			}
 			else
-				statement = statement.Substring(0, close + 1) + "\r\n" + blockIndentation + "{\r\n" + blockIndentation + Formatting.IndentUnit + text + "\r\n" + blockIndentation + Formatting.IndentUnit + body + "\r\n" + blockIndentation + "}";
+			{
+				// The body is the first statement; what follows it ("else ...") comes after the block.
+				int end = CodeText.TopLevelIndexOf(CodeText.Mask(body), ";");
+				string rest = end > -1 ? body.Substring(end + 1).Trim() : "";
+				statement = statement.Substring(0, close + 1) + "\r\n" + blockIndentation + "{\r\n" + blockIndentation + Formatting.IndentUnit + text + "\r\n" + blockIndentation + Formatting.IndentUnit + body.Substring(0, body.Length - rest.Length).TrimEnd() + "\r\n" + blockIndentation + "}" + (rest.Length > 0 ? "\r\n" + blockIndentation + rest : "");
+			}
 			added = true;
 			return;
 		}

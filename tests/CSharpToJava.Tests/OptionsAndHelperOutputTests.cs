@@ -18,10 +18,11 @@ public class OptionsAndHelperOutputTests
     [Fact]
     public void OutArgumentOfAHeaderIsSetAtTheStartOfItsBodyAndItsHelperClassesAreOutput()
     {
-        string java = Convert("class Parser\n{\n    int Read(string text)\n    {\n        if (int.TryParse(text, out int amount)) return amount;\n        while (int.TryParse(text, out int w)) text = \"\";\n        return 0;\n    }\n}\n");
+        string java = Convert("class Parser\n{\n    int Read(string text)\n    {\n        if (int.TryParse(text, out int amount)) return amount;\n        while (int.TryParse(text, out int w)) text = \"\";\n        if (int.TryParse(text, out int n)) w = n; else w = 0;\n        return 0;\n    }\n}\n");
 
         Assert.Contains("        if (helperclasses.TryParseHelper.tryParseInt(text, tempOut_amount))\r\n        {\r\n            amount = tempOut_amount.outArgValue;\r\n            return amount;\r\n", java);
         Assert.Contains("        while (helperclasses.TryParseHelper.tryParseInt(text, tempOut_w))\r\n        {\r\n            w = tempOut_w.outArgValue;\r\n", java);
+        Assert.Contains("            n = tempOut_n.outArgValue;\r\n            w = n;\r\n        }\r\n        else w = 0;\r\n", java);
         Assert.Contains("\r\npublic final class OutObject<T>\r\n{\r\n\tpublic T outArgValue;\r\n}", java);
         Assert.Contains("\r\npublic final class TryParseHelper\r\n{\r\n", java);
     }
