@@ -122,8 +122,9 @@ static partial class ConversionHelper
 	/// Puts newStatement after the statement: on its own line after the statement's text when the
 	/// statement ends there (';' or '}'), at the start of the block when the statement opens one
 	/// ('{' at its end, or on the next code line, then in lines), or in lines after the line that
-	/// ends a statement continued on later lines. An if, for or while header whose one-statement
-	/// body is on the next line takes nothing. Nothing is added for SwitchBlock, DoWhileBlock and
+	/// ends a statement continued on later lines. An if, for or while header with its body on the
+	/// same line gets it at the start of that body (a single statement is made a block); one whose
+	/// one-statement body is on the next line takes nothing. Nothing is added for SwitchBlock, DoWhileBlock and
 	/// OtherBlock. added is set when the statement was added. With indentLikeStatement the new
 	/// statement gets the statement's indentation (plus one step inside a block).
 	/// </summary>
