@@ -105,7 +105,7 @@ internal sealed class Project
 			if (_sharedSettings == null)
 			{
 				_sharedSettings = new Project();
-				_sharedSettings.ImportTracker = ImportTracker;
+				_sharedSettings.ImportTracker = ImportTracker.Clone;
 				_sharedSettings.StaticUsings = StaticUsings;
 			}
 			return _sharedSettings;
@@ -683,14 +683,15 @@ internal sealed class Project
 		bool fileScoped = code.EndsWith(';');
 		string name = code.Substring("namespace".Length).Trim().TrimEnd(';').Trim();
 		name = name.Replace(SourcePreprocessor.GlobalScope, "");
+		string package = Options.SharedConversionOptions.LowercasePackageNames ? name.ToLowerInvariant() : name;
 		if (_packageClosed)
 		{
 			_g1661._g1683(_g382.FollowingPackageShouldBeSavedToSeparateFile);
-			Write(output, indent + _g331.CommentOut("package " + name + ";"));
+			Write(output, indent + _g331.CommentOut("package " + package + ";"));
 		}
 		else if (usePackage)
 		{
-			PackageNames.Push(name);
+			PackageNames.Push(package);
 		}
 		_namespaces.Push(_namespaces.Count > 0 ? _namespaces.Peek() + "." + name : name);
 		if (!fileScoped)
@@ -1183,7 +1184,7 @@ internal sealed class Project
 	/// <summary>
 	/// True when the braces at brace hold only accessors without bodies ("{ get; private set; }").
 	/// </summary>
-	private static bool IsAutoAccessorList(string masked, int brace)
+	internal static bool IsAutoAccessorList(string masked, int brace)
 	{
 		int close = _g305._g310(masked, brace);
 		if (close == -1)
