@@ -49,10 +49,7 @@ static partial class ConversionHelper
 			case "foreach":
 				return ControlBlockKind.ForBlock;
 			case "while":
-				// "while (...);" ends a do loop; "while (...) body;" is a loop with its body on the line.
-				int open = code.IndexOf('(');
-				int close = open < 0 ? -1 : _g305._g310(code, open);
-				return closesBlock || (code.EndsWith(';') && (close < 0 || code.Substring(close + 1).Trim() == ";")) ? ControlBlockKind.DoWhileBlock : ControlBlockKind.WhileBlock;
+				return closesBlock || code.EndsWith(';') ? ControlBlockKind.DoWhileBlock : ControlBlockKind.WhileBlock;
 			case "switch":
 				return ControlBlockKind.SwitchBlock;
 			case "else":
@@ -122,9 +119,8 @@ static partial class ConversionHelper
 	/// Puts newStatement after the statement: on its own line after the statement's text when the
 	/// statement ends there (';' or '}'), at the start of the block when the statement opens one
 	/// ('{' at its end, or on the next code line, then in lines), or in lines after the line that
-	/// ends a statement continued on later lines. An if, for or while header with its body on the
-	/// same line gets it at the start of that body (a single statement is made a block); one whose
-	/// one-statement body is on the next line takes nothing. Nothing is added for SwitchBlock, DoWhileBlock and
+	/// ends a statement continued on later lines. An if, for or while header whose one-statement
+	/// body is on the next line takes nothing. Nothing is added for SwitchBlock, DoWhileBlock and
 	/// OtherBlock. added is set when the statement was added. With indentLikeStatement the new
 	/// statement gets the statement's indentation (plus one step inside a block).
 	/// </summary>
@@ -138,30 +134,6 @@ static partial class ConversionHelper
 		if (code.EndsWith('{'))
 		{
 			statement = statement + "\r\n" + indentation + Formatting.IndentUnit + text;
-			added = true;
-			return;
-		}
-		if ((code.EndsWith(';') || code.EndsWith('}')) && (usage == ControlBlockKind.IfBlock || usage == ControlBlockKind.WhileBlock || usage == ControlBlockKind.ForBlock))
-		{
-			// The header's body is on its line: the new statement starts that body, made a block.
-			int header = statement.IndexOf('(', HeaderLineStart(statement, usage));
-			int close = header < 0 ? -1 : _g305._g310(statement, header);
-			if (close < 0)
-				return;
-			string body = statement.Substring(close + 1).Trim();
-			string blockIndentation = _g2208._g2219(statement.Substring(statement.LastIndexOf('\n', header) + 1));
-			if (body.StartsWith('{'))
-			{
-				int brace = statement.IndexOf('{', close);
-				statement = statement.Substring(0, brace + 1) + "\r\n" + blockIndentation + Formatting.IndentUnit + text + "\r\n" + blockIndentation + Formatting.IndentUnit + statement.Substring(brace + 1).TrimStart();
-			}
-			else
-			{
-				// The body is the first statement; what follows it ("else ...") comes after the block.
-				int end = CodeText.TopLevelIndexOf(CodeText.Mask(body), ";");
-				string rest = end > -1 ? body.Substring(end + 1).Trim() : "";
-				statement = statement.Substring(0, close + 1) + "\r\n" + blockIndentation + "{\r\n" + blockIndentation + Formatting.IndentUnit + text + "\r\n" + blockIndentation + Formatting.IndentUnit + body.Substring(0, body.Length - rest.Length).TrimEnd() + "\r\n" + blockIndentation + "}" + (rest.Length > 0 ? "\r\n" + blockIndentation + rest : "");
-			}
 			added = true;
 			return;
 		}
@@ -196,21 +168,6 @@ static partial class ConversionHelper
 			if (line.EndsWith('{') || line.EndsWith('}'))
 				return;
 		}
-	}
-
-	/// <summary>
-	/// Index of the line of the statement that holds its control header of kind usage.
-	/// </summary>
-	private static int HeaderLineStart(string statement, ControlBlockKind usage)
-	{
-		int start = 0;
-		foreach (string line in statement.Split('\n'))
-		{
-			if (GetLineUsage(line) == usage)
-				return start;
-			start += line.Length + 1;
-		}
-		return 0;
 	}
 
 	/// <summary>

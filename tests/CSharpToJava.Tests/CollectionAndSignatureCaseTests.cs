@@ -24,7 +24,7 @@ public class CollectionAndSignatureCaseTests
         Assert.Contains("    public Integer Find(Boolean all)\r\n", java);
         Assert.Contains("        ages.put(\"a\", 3);\r\n", java);
         Assert.Contains("        var ordered = xs.stream().sorted(x -> x).collect(Collectors.toList());\r\n", java);
-        Assert.Contains("        for (int v : xs)\r\n            total += v;\r\n", java);
+        Assert.Contains("        for (int v : xs)\r\n        {\r\n            total += v;\r\n        }\r\n", java);
         Assert.Contains("        try\r\n        {\r\n            System.out.println(1);\r\n        }\r\n", java);
     }
 }

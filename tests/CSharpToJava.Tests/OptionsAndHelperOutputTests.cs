@@ -22,7 +22,7 @@ public class OptionsAndHelperOutputTests
 
         Assert.Contains("        if (helperclasses.TryParseHelper.tryParseInt(text, tempOut_amount))\r\n        {\r\n            amount = tempOut_amount.outArgValue;\r\n            return amount;\r\n", java);
         Assert.Contains("        while (helperclasses.TryParseHelper.tryParseInt(text, tempOut_w))\r\n        {\r\n            w = tempOut_w.outArgValue;\r\n", java);
-        Assert.Contains("            n = tempOut_n.outArgValue;\r\n            w = n;\r\n        }\r\n        else w = 0;\r\n", java);
+        Assert.Contains("            n = tempOut_n.outArgValue;\r\n            w = n;\r\n        }\r\n        else\r\n        {\r\n            w = 0;\r\n", java);
         Assert.Contains("\r\npublic final class OutObject<T>\r\n{\r\n\tpublic T outArgValue;\r\n}", java);
         Assert.Contains("\r\npublic final class TryParseHelper\r\n{\r\n", java);
     }

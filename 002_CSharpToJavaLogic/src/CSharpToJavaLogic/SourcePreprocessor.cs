@@ -476,14 +476,29 @@ internal static class SourcePreprocessor
 		}
 
 		// A control header with its statement on the same line ("foreach (int v in values)
-		// total += v;", "else x = 1;"): the statement goes on its own line.
+		// total += v;", "else x = 1;"): the statement goes on its own line; a plain statement
+		// becomes the header's block, so a statement put before it (an out argument's write-back)
+		// stays in the body. What follows it ("else ...") comes after the block.
 		int headerEnd = enclosing == CodeBody ? ControlHeaderEnd(trimmedMasked) : -1;
 		if (headerEnd > 0)
 		{
 			string statement = trimmedMasked.Substring(headerEnd).TrimStart();
 			if (statement.Length > 0 && statement[0] != '{' && statement[0] != ';')
 			{
-				return new List<string> { indent + trimmedCode.Substring(0, headerEnd).TrimEnd(), WithComment(indent + unit + trimmedCode.Substring(trimmedCode.Length - statement.Length), comment) };
+				string header = indent + trimmedCode.Substring(0, headerEnd).TrimEnd();
+				string body = trimmedCode.Substring(trimmedCode.Length - statement.Length);
+				int end = CodeText.TopLevelIndexOf(statement, ";");
+				if (end == -1 || ControlHeaderEnd(statement) > -1)
+				{
+					return new List<string> { header, WithComment(indent + unit + body, comment) };
+				}
+				List<string> block = new List<string> { header, indent + "{", indent + unit + body.Substring(0, end + 1), indent + "}" };
+				if (body.Substring(end + 1).Trim().Length > 0)
+				{
+					block.Add(indent + body.Substring(end + 1).Trim());
+				}
+				block[block.Count - 1] = WithComment(block[block.Count - 1], comment);
+				return block;
 			}
 		}
 
