@@ -1085,6 +1085,8 @@ internal sealed class Project
 		{
 			FlushDocumentation(output);
 		}
+		// The catch clauses of the body get their variables and "throw;" rethrows them.
+		JavaConversionRules.ConvertCatchClauses(ref header, lines, idx, hasBody ? _g422._g428(lines, idx) : -1);
 		CodeBlocks.ConvertMethodBlock(ref header, basicName, className, isOperator, isInterfaceMember, isAbstract, isAutoProperty, isDeclarationOnly, false, out CodeBlockType blockType, output, lines, idx, true, attributes, false, out JavaDataType returnType, false, _refOutNames, isConstructor);
 
 		// The ref and out parameters are RefObject and OutObject wrappers in Java; the body
