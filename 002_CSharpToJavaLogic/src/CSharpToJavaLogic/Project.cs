@@ -1398,10 +1398,8 @@ internal sealed class Project
 	{
 		string qualifier = CurrentScope.Instance.QualifiedClassName;
 
-		foreach (string name in _refOutNames.RefNames)
-		{
-			UseWrappedValue(ref code, name, DotNetToJavaHelperClasses.RefArgValueFieldName);
-		}
+		JavaConversionRules.AppendRefArgValueAccess(ref code, _refOutNames.RefNames);
+		JavaConversionRules.ConvertCastsOfRefArgValues(ref code);
 		foreach (string name in _refOutNames.OutNames)
 		{
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
@@ -1412,8 +1410,10 @@ internal sealed class Project
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
 		Copyright_LorriVik_g1136.ReplaceTypeNames(ref code);
 		Copyright_LorriVik_g1136.ConvertMarshalSizeOf(ref code);
+		ConvertSizeOfOperators(ref code);
 		int initializerStart = 0;
 		Copyright_LorriVik_g1136.FixObjectInitializers(ref code, new List<string>(), ref initializerStart);
+		JavaConversionRules.BoxArraysAsListArguments(ref code);
 
 		Copyright_LorriVik_g1136.ConvertMiscellaneous(ref code);
 		Copyright_LorriVik_g1136.ConvertGuidCreation(ref code);
@@ -1455,9 +1455,31 @@ internal sealed class Project
 
 		int literalCount = 0;
 		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
+		// While the unsigned C# type keywords are still written.
+		JavaConversionRules.ConvertUnsignedRightShifts(ref code);
+		JavaConversionRules.ConvertUnsignedCasts(ref code);
 		// After the user members: their rule for a primitive's ToString() reads the C# name.
 		Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref code, false);
 		StatementConversion.ConvertKeywords(ref code);
+		JavaConversionRules.ConvertPrimitiveTypeMembers(ref code);
+	}
+
+	/// <summary>
+	/// Each "sizeof(T)" of the line goes to the sizeof rule with its type.
+	/// </summary>
+	private static void ConvertSizeOfOperators(ref string code)
+	{
+		int index = -1;
+		while ((index = _g2208._g2250(code, "sizeof", index + 1, true)) > -1)
+		{
+			int open = code.IndexOf('(', index);
+			int close = open > -1 && code.Substring(index + "sizeof".Length, open - index - "sizeof".Length).Trim().Length == 0 ? _g305._g310(code, open) : -1;
+			if (close > -1)
+			{
+				string typeName = code.Substring(open + 1, close - open - 1).Trim();
+				JavaConversionRules.ConvertSizeOf(ref code, typeName, TypeModel.GetTypeFromName(typeName), index, close);
+			}
+		}
 	}
 
 	/// <summary>
