@@ -137,39 +137,10 @@ static class VariableTypes
 static class ConversionTables
 {
 	/// <summary>
-	/// The unboxing method of a boxed basic type, given as the Java or C# type name: "Integer" or
-	/// "int" gives "intValue", "Boolean" gives "booleanValue"; "" for any other type.
+	/// The unboxing method of a wrapper class (the nullable's wrapper type): "Integer" gives
+	/// "intValue", "Boolean" gives "booleanValue"; "" for any other type.
 	/// </summary>
-	public static string Get_Nullable_Value_Method(string javaType)
-	{
-		PrimitiveKind kind = Copyright_LorriVik_g2286._g2349(javaType);
-		if (kind == PrimitiveKind.None)
-		{
-			kind = javaType switch
-			{
-				"Integer" or "java.lang.Integer" => PrimitiveKind.Int,
-				"Long" or "java.lang.Long" => PrimitiveKind.Long,
-				"Short" or "java.lang.Short" => PrimitiveKind.Short,
-				"Byte" or "java.lang.Byte" => PrimitiveKind.Byte,
-				"Double" or "java.lang.Double" => PrimitiveKind.Double,
-				"Float" or "java.lang.Float" => PrimitiveKind.Float,
-				"Character" or "java.lang.Character" => PrimitiveKind.Char,
-				_ => PrimitiveKind.None,
-			};
-		}
-		return kind switch
-		{
-			PrimitiveKind.Int or PrimitiveKind.UnsignedInt => "intValue",
-			PrimitiveKind.Long or PrimitiveKind.UnsignedLong => "longValue",
-			PrimitiveKind.Short or PrimitiveKind.UnsignedShort => "shortValue",
-			PrimitiveKind.Byte or PrimitiveKind.SByte => "byteValue",
-			PrimitiveKind.Double => "doubleValue",
-			PrimitiveKind.Float => "floatValue",
-			PrimitiveKind.Boolean => "booleanValue",
-			PrimitiveKind.Char => "charValue",
-			_ => "",
-		};
-	}
+	public static string Get_Nullable_Value_Method(string javaType) => CSharpToJavaLogic.JavaConversionRules.GetUnboxingMethodName(javaType);
 
 	/// <summary>
 	/// The exclusive Java end index of the range that starts at index and holds count elements:
