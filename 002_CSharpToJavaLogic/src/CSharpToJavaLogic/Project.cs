@@ -1483,9 +1483,10 @@ internal sealed class Project
 	}
 
 	/// <summary>
-	/// A ref or out parameter is a wrapper object in Java: each use of name in the body reads or
+	/// An out parameter is a wrapper object in Java: each use of name in the body reads or
 	/// writes its value field (name.valueField), also as a ref or out argument (the argument
-	/// conversion then passes the wrapper on); a member access of that name is left alone.
+	/// conversion then passes the wrapper on); a member access of that name is left alone. A ref
+	/// parameter gets the same from JavaConversionRules.AppendRefArgValueAccess.
 	/// </summary>
 	private static void UseWrappedValue(ref string code, string name, string valueField)
 	{

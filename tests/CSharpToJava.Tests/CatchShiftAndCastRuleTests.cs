@@ -1,0 +1,71 @@
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class CatchShiftAndCastRuleTests
+{
+    public CatchShiftAndCastRuleTests()
+    {
+        SettingsFile.Use();
+    }
+
+    private static string Java(params string[] statements)
+    {
+        string csharp = "using System;\nusing System.Collections.Generic;\n\nclass A\n{\n    uint u;\n    void M(int i, long l, ref int r)\n    {\n        " + string.Join("\n        ", statements) + "\n    }\n}\n";
+        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
+    }
+
+    [Fact]
+    public void CatchWithoutVariableGetsOneAndThrowRethrowsIt()
+    {
+        string java = Java("try", "{", "    M(i, l, ref r);", "}", "catch (ArgumentException)", "{", "    throw;", "}", "catch", "{", "    throw;", "}");
+
+        Assert.Contains("catch (IllegalArgumentException e)\r\n        {\r\n            throw e;", java);
+        Assert.Contains("catch (java.lang.Exception e2)\r\n        {\r\n            throw e2;", java);
+    }
+
+    [Fact]
+    public void UnsignedShiftIsLogicalAndUnsignedCastsFollowTheOptions()
+    {
+        Assert.Contains("u = u >>> 3;", Java("u = u >> 3;"));
+
+        Options.SharedConversionOptions.BitMaskUnsignedReferences = true;
+        try
+        {
+            Assert.Contains("u = (int)(l & 0xFFFFFFFFL);", Java("u = (uint)l;"));
+        }
+        finally
+        {
+            Options.SharedConversionOptions.BitMaskUnsignedReferences = false;
+        }
+        Options.SharedConversionOptions.UnsignedTypesToNextLargerSignedType = true;
+        try
+        {
+            Assert.Contains("l = (long)i;", Java("l = (uint)i;"));
+        }
+        finally
+        {
+            Options.SharedConversionOptions.UnsignedTypesToNextLargerSignedType = false;
+        }
+    }
+
+    [Fact]
+    public void PrimitiveMembersAndSizeOfTakeTheWrapperConstants()
+    {
+        string java = Java("int m = int.MaxValue;", "double d = double.MinValue;", "int s = sizeof(int);", "int b = sizeof(byte);");
+
+        Assert.Contains("int m = Integer.MAX_VALUE;", java);
+        Assert.Contains("double d = -Double.MAX_VALUE;", java);
+        Assert.Contains("int s = (Integer.SIZE / Byte.SIZE);", java);
+        Assert.Contains("int b = 1;", java);
+    }
+
+    [Fact]
+    public void RefValuesAndAsListArraysAreBoxed()
+    {
+        string java = Java("long v = (long)r;", "List<int> li = new List<int>(new int[] { 1, 2 });");
+
+        Assert.Contains("long v = r.refArgValue.longValue();", java);
+        Assert.Contains("ArrayList<Integer> li = new ArrayList<Integer>(Arrays.asList(new Integer[] { 1, 2 }));", java);
+    }
+}
