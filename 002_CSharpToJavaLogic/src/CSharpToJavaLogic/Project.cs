@@ -990,6 +990,8 @@ internal sealed class Project
 		string first = CodeText.FirstNonModifier(masked, out int firstIndex);
 		bool hasBody = !masked.TrimEnd().EndsWith(';');
 		bool isInterfaceMember = TypeContext.Current.IsInterface;
+		// The catch clauses of the body get their variables and "throw;" rethrows them.
+		JavaConversionRules.ConvertCatchClauses(ref header, lines, idx, _g422._g427(lines[idx], lines, idx) ? _g422._g428(lines, idx) : -1);
 
 		// A finalizer has one Java form.
 		if (first.StartsWith('~'))
@@ -1085,8 +1087,6 @@ internal sealed class Project
 		{
 			FlushDocumentation(output);
 		}
-		// The catch clauses of the body get their variables and "throw;" rethrows them.
-		JavaConversionRules.ConvertCatchClauses(ref header, lines, idx, hasBody ? _g422._g428(lines, idx) : -1);
 		CodeBlocks.ConvertMethodBlock(ref header, basicName, className, isOperator, isInterfaceMember, isAbstract, isAutoProperty, isDeclarationOnly, false, out CodeBlockType blockType, output, lines, idx, true, attributes, false, out JavaDataType returnType, false, _refOutNames, isConstructor);
 
 		// The ref and out parameters are RefObject and OutObject wrappers in Java; the body
