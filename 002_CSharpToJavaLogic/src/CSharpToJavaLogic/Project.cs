@@ -994,6 +994,8 @@ internal sealed class Project
 		string first = CodeText.FirstNonModifier(masked, out int firstIndex);
 		bool hasBody = !masked.TrimEnd().EndsWith(';');
 		bool isInterfaceMember = TypeContext.Current.IsInterface;
+		// The catch clauses of the body get their variables and "throw;" rethrows them.
+		JavaConversionRules.ConvertCatchClauses(ref header, lines, idx, _g422._g427(lines[idx], lines, idx) ? _g422._g428(lines, idx) : -1);
 
 		// A finalizer has one Java form.
 		if (first.StartsWith('~'))
@@ -1402,10 +1404,8 @@ internal sealed class Project
 	{
 		string qualifier = CurrentScope.Instance.QualifiedClassName;
 
-		foreach (string name in _refOutNames.RefNames)
-		{
-			UseWrappedValue(ref code, name, DotNetToJavaHelperClasses.RefArgValueFieldName);
-		}
+		JavaConversionRules.AppendRefArgValueAccess(ref code, _refOutNames.RefNames);
+		JavaConversionRules.ConvertCastsOfRefArgValues(ref code);
 		foreach (string name in _refOutNames.OutNames)
 		{
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
@@ -1416,8 +1416,10 @@ internal sealed class Project
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
 		Copyright_LorriVik_g1136.ReplaceTypeNames(ref code);
 		Copyright_LorriVik_g1136.ConvertMarshalSizeOf(ref code);
+		ConvertSizeOfOperators(ref code);
 		int initializerStart = 0;
 		Copyright_LorriVik_g1136.FixObjectInitializers(ref code, new List<string>(), ref initializerStart);
+		JavaConversionRules.BoxArraysAsListArguments(ref code);
 
 		Copyright_LorriVik_g1136.ConvertMiscellaneous(ref code);
 		Copyright_LorriVik_g1136.ConvertGuidCreation(ref code);
@@ -1459,15 +1461,38 @@ internal sealed class Project
 
 		int literalCount = 0;
 		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
+		// While the unsigned C# type keywords are still written.
+		JavaConversionRules.ConvertUnsignedRightShifts(ref code);
+		JavaConversionRules.ConvertUnsignedCasts(ref code);
 		// After the user members: their rule for a primitive's ToString() reads the C# name.
 		Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref code, false);
 		StatementConversion.ConvertKeywords(ref code);
+		JavaConversionRules.ConvertPrimitiveTypeMembers(ref code);
 	}
 
 	/// <summary>
-	/// A ref or out parameter is a wrapper object in Java: each use of name in the body reads or
+	/// Each "sizeof(T)" of the line goes to the sizeof rule with its type.
+	/// </summary>
+	private static void ConvertSizeOfOperators(ref string code)
+	{
+		int index = -1;
+		while ((index = _g2208._g2250(code, "sizeof", index + 1, true)) > -1)
+		{
+			int open = code.IndexOf('(', index);
+			int close = open > -1 && code.Substring(index + "sizeof".Length, open - index - "sizeof".Length).Trim().Length == 0 ? _g305._g310(code, open) : -1;
+			if (close > -1)
+			{
+				string typeName = code.Substring(open + 1, close - open - 1).Trim();
+				JavaConversionRules.ConvertSizeOf(ref code, typeName, TypeModel.GetTypeFromName(typeName), index, close);
+			}
+		}
+	}
+
+	/// <summary>
+	/// An out parameter is a wrapper object in Java: each use of name in the body reads or
 	/// writes its value field (name.valueField), also as a ref or out argument (the argument
-	/// conversion then passes the wrapper on); a member access of that name is left alone.
+	/// conversion then passes the wrapper on); a member access of that name is left alone. A ref
+	/// parameter gets the same from JavaConversionRules.AppendRefArgValueAccess.
 	/// </summary>
 	private static void UseWrappedValue(ref string code, string name, string valueField)
 	{
