@@ -79,8 +79,9 @@ internal static class Copyright_LorriVik_g1586
 	/// (Copyright_LorriVik_g2286.Copyright_LorriVik_g1911), both with isStatic false; a plain
 	/// (dotted) name that is neither is taken as a type name used for static access ("Math",
 	/// "System.IO.File"; isStatic true). null when the qualifier is empty, this/base, a member of a
-	/// variable, or an expression of unknown type. The last argument is carried by the callers'
-	/// shape and does not change the result.
+	/// variable, or an expression of unknown type. A user type is given by its qualified name,
+	/// the key of the symbol table's member lists ("Person" in namespace Demo gives "Demo.Person").
+	/// The last argument is carried by the callers' shape and does not change the result.
 	/// </summary>
 	public static _g374 _g1597(string qualifier, out bool isStatic, bool third)
 	{
@@ -90,17 +91,23 @@ internal static class Copyright_LorriVik_g1586
 			return null;
 		VariableSymbol variable = SymbolTable.Instance.FindVariable(expression);
 		if (variable != null && variable.MemberType.CSharpType.Length > 0)
-			return new _g374(variable.MemberType.CSharpType + variable.MemberType.ArraySuffix);
+			return QualifiedUserType(new _g374(variable.MemberType.CSharpType + variable.MemberType.ArraySuffix));
 		string typeName = Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(expression, false);
 		if (typeName.Length > 0)
-			return new _g374(typeName);
+			return QualifiedUserType(new _g374(typeName));
 		if (!_g1387._g1392(expression))
 			return null;
 		int dot = expression.IndexOf('.');
 		if (dot > -1 && SymbolTable.Instance.FindVariable(expression.Substring(0, dot)) != null)
 			return null;
 		isStatic = true;
-		return new _g374(expression);
+		return QualifiedUserType(new _g374(expression));
+	}
+
+	private static _g374 QualifiedUserType(_g374 type)
+	{
+		TypeSymbol userType = SymbolTable.Instance.LookupType(type.TypeName, -1);
+		return userType != null ? new _g374(userType.QualifiedName) : type;
 	}
 
 	/// <summary>

@@ -1,0 +1,28 @@
+using CSharpToJavaLogic;
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class MemberPropertyAndSymbolTests
+{
+    public MemberPropertyAndSymbolTests()
+    {
+        SettingsFile.Use();
+    }
+
+    private static string Convert(string csharp)
+    {
+        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
+    }
+
+    [Fact]
+    public void PropertyOfAnotherObjectBecomesGetterAndSetterCall()
+    {
+        string java = Convert("namespace Demo\n{\n    public interface IAccount { string Owner { get; set; } }\n    public class Person\n    {\n        public string Name { get; set; }\n        public int Age { get; set; }\n    }\n    public class Program\n    {\n        private Person boss = new Person();\n        public string Run(IAccount[] accounts)\n        {\n            Person p = new Person();\n            p.Name = \"Ann\";\n            boss.Age++;\n            string s = p.Name + boss.Name;\n            foreach (IAccount a in accounts)\n            {\n                s += a.Owner;\n            }\n            return s;\n        }\n    }\n}\n");
+
+        Assert.Contains("p.setName(\"Ann\");", java);
+        Assert.Contains("boss.setAge(boss.getAge() + 1);", java);
+        Assert.Contains("String s = p.getName() + boss.getName();", java);
+        Assert.Contains("s += a.getOwner();", java);
+    }
+}
