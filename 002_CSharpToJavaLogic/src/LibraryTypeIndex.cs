@@ -83,18 +83,7 @@ internal sealed class _g2489
     /// The delegate type with that .NET name (qualified or simple) and arity as a functional
     /// shape, or null.
     /// </summary>
-    public DelegateSymbol _g200(string name, int arity)
-    {
-        foreach (_g2502 index in Indexes)
-        {
-            RecipeData recipe = index._g200(name, arity);
-            if (recipe != null)
-            {
-                return recipe;
-            }
-        }
-        return null;
-    }
+    public DelegateSymbol _g200(string name, int arity) => ReplacementSetManager.Instance.FindReplacement(name, arity);
     public DelegateSymbol FindDelegate(string name, int arity) => _g200(name, arity);
 
     /// <summary>The delegate type whose Java name is javaName, or null.</summary>
@@ -205,16 +194,7 @@ internal sealed class _g2489
     /// The functional shape of a library delegate type: type parameters, whether invoke returns
     /// a value, lambda parameter list, invoke signature and argument list.
     /// </summary>
-    public bool TryGetDelegate(string name, int arity, out string typeParameters, out bool returnsValue, out string lambdaParameters, out string signature, out string argumentList)
-    {
-        DelegateSymbol found = _g200(name, arity);
-        typeParameters = found?.TypeParameters ?? "";
-        returnsValue = found != null && found.ReturnsValue;
-        lambdaParameters = found?.ParameterList ?? "";
-        signature = found?.Signature ?? "";
-        argumentList = found?.ArgumentList ?? "";
-        return found != null;
-    }
+    public bool TryGetDelegate(string name, int arity, out string typeParameters, out bool returnsValue, out string lambdaParameters, out string signature, out string argumentList) => ReplacementSetManager.Instance.TryGetReplacement(name, arity, out typeParameters, out returnsValue, out lambdaParameters, out signature, out argumentList);
 }
 
 /// <summary>
