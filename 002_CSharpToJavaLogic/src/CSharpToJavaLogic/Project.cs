@@ -608,6 +608,11 @@ internal sealed class Project
 		}
 		int depth = _context.LevelStarts.Count;
 		CodeBlock block = _context.LevelStarts.Pop();
+		if (block.Kind == BlockKind.StructBlock)
+		{
+			// A struct is a value: its copies call clone() (JavaConversionHelper.InsertCloneCall).
+			JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), output, indent);
+		}
 		switch (block.Kind)
 		{
 			case BlockKind.ClassBlock:
