@@ -1410,6 +1410,8 @@ internal sealed class Project
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
 		}
 		Functions.ReplaceBaseReferences(ref code);
+		// "new D(M)" of a delegate type D, looked up by its C# name before the type names change.
+		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
 		// The stream constructors are converted while the .NET stream type names are still
 		// written; the declarations before them have given the stream variables their types.
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
