@@ -500,13 +500,16 @@ internal static class _g938
 
 	/// <summary>
 	/// True when the base type name (with its number of type arguments) is an interface: one
-	/// declared in the converted code (SymbolTable), or a library type following the .NET rule
-	/// that interface names are "I" and a capital letter ("IDisposable", "System.IComparable").
+	/// declared in the converted code (SymbolTable), a library type the replacement sets read as
+	/// an interface of that arity, or a type known to neither following the .NET rule that
+	/// interface names are "I" and a capital letter ("IRepository").
 	/// </summary>
 	public static bool Copyright_LorriVik_g1006(string name, int arity)
 	{
 		if (SymbolTable.Instance.IsInterface(name, arity))
 			return true;
+		if (ReplacementSetManager.Instance.IsKnownTypeName(name))
+			return ReplacementSetManager.Instance.MatchesPrimarySets(name, arity) || ReplacementSetManager.Instance.MatchesSecondarySets(name, arity);
 		string simpleName = name.Substring(name.LastIndexOf('.') + 1);
 		return simpleName.Length > 1 && simpleName[0] == 'I' && char.IsUpper(simpleName[1]);
 	}
