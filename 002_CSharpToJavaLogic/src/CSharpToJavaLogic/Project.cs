@@ -1410,8 +1410,6 @@ internal sealed class Project
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
 		}
 		Functions.ReplaceBaseReferences(ref code);
-		// "new D(M)" of a delegate type D, looked up by its C# name before the type names change.
-		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
 		// The stream constructors are converted while the .NET stream type names are still
 		// written; the declarations before them have given the stream variables their types.
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
@@ -1444,6 +1442,9 @@ internal sealed class Project
 		{
 			return;
 		}
+		// "new D(M)" of a delegate type D; after the events, which read "+= new EventHandler(M)"
+		// themselves.
+		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
 		int position = -1;
 		symbols.ConvertConstructorCalls(ref code, output, lines, ref idx, isDeclaration, _context);
 		symbols.ConvertMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);
