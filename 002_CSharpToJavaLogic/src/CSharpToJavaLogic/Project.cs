@@ -608,6 +608,11 @@ internal sealed class Project
 		}
 		int depth = _context.LevelStarts.Count;
 		CodeBlock block = _context.LevelStarts.Pop();
+		if (block.Kind == BlockKind.StructBlock)
+		{
+			// A struct is a value: its copies call clone() (JavaConversionHelper.InsertCloneCall).
+			JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), output, indent);
+		}
 		switch (block.Kind)
 		{
 			case BlockKind.ClassBlock:
@@ -1445,6 +1450,9 @@ internal sealed class Project
 		{
 			return;
 		}
+		// "new D(M)" of a delegate type D; after the events, which read "+= new EventHandler(M)"
+		// themselves.
+		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
 		int position = -1;
 		symbols.ConvertConstructorCalls(ref code, output, lines, ref idx, isDeclaration, _context);
 		symbols.ConvertMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);

@@ -1,0 +1,39 @@
+using CSharpToJavaLogic;
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class MemberPropertyAndSymbolTests
+{
+    public MemberPropertyAndSymbolTests()
+    {
+        SettingsFile.Use();
+    }
+
+    private static string Convert(string csharp)
+    {
+        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
+    }
+
+    [Fact]
+    public void PropertyOfAnotherObjectBecomesGetterAndSetterCall()
+    {
+        string java = Convert("namespace Demo\n{\n    public interface IAccount { string Owner { get; set; } }\n    public class Person\n    {\n        public string Name { get; set; }\n        public int Age { get; set; }\n    }\n    public class Program\n    {\n        private Person boss = new Person();\n        public string Run(IAccount[] accounts)\n        {\n            Person p = new Person();\n            p.Name = \"Ann\";\n            boss.Age++;\n            string s = p.Name + boss.Name;\n            foreach (IAccount a in accounts)\n            {\n                s += a.Owner;\n            }\n            return s;\n        }\n    }\n}\n");
+
+        Assert.Contains("p.setName(\"Ann\");", java);
+        Assert.Contains("boss.setAge(boss.getAge() + 1);", java);
+        Assert.Contains("String s = p.getName() + boss.getName();", java);
+        Assert.Contains("s += a.getOwner();", java);
+    }
+
+    [Fact]
+    public void TypeSymbolsGiveCloneMethodDelegateCreationAndBaseKind()
+    {
+        string java = Convert("using System;\nusing System.IO;\npublic delegate int Op(int a, int b);\npublic struct Point\n{\n    public int X;\n}\npublic class DiskError : IOException\n{\n}\npublic class Calc\n{\n    public event EventHandler Changed;\n    public int Add(int a, int b) { return a + b; }\n    public void Register(Op o) { }\n    public void OnChanged(object s, EventArgs e) { }\n    public void Run()\n    {\n        Register(new Op(Add));\n        Changed += new EventHandler(OnChanged);\n    }\n}\n");
+
+        Assert.Contains("    public Point clone()\r\n    {\r\n        Point varCopy = new Point();\r\n\r\n        varCopy.X = this.X;", java);
+        Assert.Contains("public class DiskError extends IOException", java);
+        Assert.Contains("Register(this::Add);", java);
+        Assert.Contains("Changed.addListener(\"OnChanged\", ", java);
+    }
+}
