@@ -613,6 +613,11 @@ internal sealed class Project
 			case BlockKind.ClassBlock:
 			case BlockKind.StructBlock:
 			case BlockKind.InterfaceBlock:
+				if (block.Kind == BlockKind.StructBlock)
+				{
+					// A struct is copied by value: the copies (".clone()") call its clone method.
+					JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), output, indent);
+				}
 				ClassContextTracker.Instance.PopClass();
 				ClassNode.Leave();
 				break;
@@ -1405,6 +1410,10 @@ internal sealed class Project
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
 		}
 		Functions.ReplaceBaseReferences(ref code);
+		// Delegate creations and multi-dimensional indexes are read in their C# form, before
+		// the replacement tables and the user members see "new D(...)" and "a[i][j]".
+		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
+		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref code);
 		// The stream constructors are converted while the .NET stream type names are still
 		// written; the declarations before them have given the stream variables their types.
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
