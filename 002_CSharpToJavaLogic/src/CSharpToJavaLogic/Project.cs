@@ -568,6 +568,18 @@ internal sealed class Project
 	{
 		BlockKind kind = _pendingBlockKind;
 		_context.LevelStarts.Push(new CodeBlock(kind, _pendingBlockHeader));
+		if (kind == BlockKind.SwitchBlock)
+		{
+			// The block of a switch over an enum records that type (from the type of the switch
+			// expression); its case labels lose the type qualifier (ConvertCaseLabel).
+			string header = _pendingBlockHeader;
+			int open = header.IndexOf('(');
+			if (open > -1 && Copyright_LorriVik_g2286._g133(_g305._g307(header, open), out string switchType, out _, out _))
+			{
+				int nextIndex = idx;
+				_context.LevelStarts.Peek().DetectSwitchType(ref header, switchType, lines, idx, ref nextIndex, out _);
+			}
+		}
 		_pendingBlockKind = BlockKind.UnknownBlock;
 		_pendingBlockHeader = "";
 		if (kind != BlockKind.NamespaceBlock)
@@ -1245,6 +1257,10 @@ internal sealed class Project
 		masked = CodeText.Mask(statement);
 
 		string keyword = CodeText.Words(masked).Count > 0 ? CodeText.Words(masked)[0].Word : "";
+		if (keyword == "case" && TopKind == BlockKind.SwitchBlock)
+		{
+			_context.LevelStarts.Peek().ConvertCaseLabel(ref statement, output, out _);
+		}
 		BlockKind controlKind = BlockKindOfControlHeader(keyword, masked);
 		bool isControlHeader = controlKind != BlockKind.UnknownBlock && !masked.TrimEnd().EndsWith(';') && !(keyword == "using" && masked.IndexOf('(') == -1);
 		if (isControlHeader)
