@@ -117,7 +117,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 
 	}
-	private static void _g1215(ref string code)
+	internal static void _g1215(ref string code)
 	{
 	// Fully qualified asserts are reduced to the short name first, so the single prefix check
 	// below covers both spellings.
@@ -139,7 +139,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	}
 	}
-	private static void Copyright_LorriVik_g1216(ref string code)
+	internal static void Copyright_LorriVik_g1216(ref string code)
 	{
 	if (_g2208._g2224(code, 0, "Assert.AreEqual(", true, true)) {
 
@@ -200,7 +200,7 @@ internal static partial class Copyright_LorriVik_g1136
 	if (arguments.Length > 0) {
 	List<string> argumentList = _g2208._g2244(arguments, ',', false);
 	if (argumentList.Count == 1) {
-	code = _g2208._g2219(code) + "assert ! " + argumentList[0].Trim() + ";";
+	code = _g2208._g2219(code) + "assert !(" + argumentList[0].Trim() + ");";
 	}
 	}
 	}

@@ -413,7 +413,7 @@ internal static partial class Copyright_LorriVik_g1136
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "System.Environment.NewLine", "System.lineSeparator()", true, true);
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "Environment.NewLine", "System.lineSeparator()", true, true);
     }
-    private static void ConvertArray(ref string convertedLine)
+    internal static void ConvertArray(ref string convertedLine)
     {
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "System.Array.CreateInstance", "java.lang.reflect.Array.newInstance", true, true);
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "Array.CreateInstance", "java.lang.reflect.Array.newInstance", true, true);

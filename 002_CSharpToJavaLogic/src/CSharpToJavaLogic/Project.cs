@@ -1443,11 +1443,15 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.ConvertThreadStart(ref code, lines, idx);
 		Copyright_LorriVik_g1136.ConvertLinqQuery(ref code);
 		Copyright_LorriVik_g1136._g1214(ref code, _context);
+		// A statement that is only a Debug.Assert or a unit-test Assert call becomes an assert.
+		Copyright_LorriVik_g1136._g1215(ref code);
+		Copyright_LorriVik_g1136.Copyright_LorriVik_g1216(ref code);
 		Copyright_LorriVik_g1136._g1233(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
+		Copyright_LorriVik_g1136.ConvertArray(ref code);
 		Copyright_LorriVik_g1136.ConvertParenthesizedLambdas(ref code);
 		Copyright_LorriVik_g1136.ConvertCreateStringCalls(ref code);
 
