@@ -108,110 +108,13 @@ internal static class InterfaceManager
 }
 
 /// <summary>
-/// Enum operands used as numbers (JavaConversionRules).
+/// Enum operands used as numbers (JavaConversionRules): forwards to Functions.InsertGetValueCalls,
+/// which unwraps the enum operands of '|' and '&' with ".getValue()" and wraps a whole assigned
+/// result in the type's forValue.
 /// </summary>
 internal static class EnumConversion
 {
-	/// <summary>
-	/// An enum operand at [start, end) of line that is used as a number gets ".getValue()",
-	/// since a Java enum is not a number: an operand of an arithmetic, shift or bitwise operator
-	/// ("e | 4", "~e", "n * e"), or one compared with == or != to an integer literal ("e == 0").
-	/// Comparisons with other enum values and string concatenation ("text" + e) are left as they
-	/// are, and so is an operand that already has ".getValue()". enumName and enumTypeName are
-	/// the operand and its enum type.
-	/// </summary>
-	public static void ConvertEnumOperand(ref string line, string enumName, string enumTypeName, int start, int end)
-	{
-		if (start < 0 || end > line.Length || start > end)
-		{
-			return;
-		}
-		if (_g2208._g2224(line, end, ".getValue()", true, false))
-		{
-			return;
-		}
-		if (IsNumericUseAfter(line.Substring(end).TrimStart()) || IsNumericUseBefore(line.Substring(0, start).TrimEnd()))
-		{
-			line = line.Insert(end, ".getValue()");
-		}
-	}
-
-	private static bool IsNumericUseAfter(string after)
-	{
-		if (after.Length == 0)
-		{
-			return false;
-		}
-		if (after.StartsWith("==") || after.StartsWith("!="))
-		{
-			return NumberUtility.IsIntegerLiteral(LeadingToken(after.Substring(2).TrimStart()));
-		}
-		if (after.StartsWith("<<") || after.StartsWith(">>"))
-		{
-			return !after.StartsWith("<<=") && !after.StartsWith(">>=");
-		}
-		char op = after[0];
-		if ("*/%|&^+-".IndexOf(op) == -1)
-		{
-			return false;
-		}
-		// Compound assignments, "&&", "||", "++", "--", "->" and comment starts are no numeric use.
-		if (after.Length > 1 && (after[1] == '=' || after[1] == op || (op == '-' && after[1] == '>') || (op == '/' && after[1] == '*')))
-		{
-			return false;
-		}
-		return !(op == '+' && _g2208._g2263(after, 1) == '"');
-	}
-
-	private static bool IsNumericUseBefore(string before)
-	{
-		if (before.Length == 0)
-		{
-			return false;
-		}
-		if (before.EndsWith("==") || before.EndsWith("!="))
-		{
-			return NumberUtility.IsIntegerLiteral(TrailingToken(before.Substring(0, before.Length - 2).TrimEnd()));
-		}
-		char op = before[before.Length - 1];
-		if (op == '~')
-		{
-			return true;
-		}
-		if ("*/%|&^+-".IndexOf(op) == -1)
-		{
-			return false;
-		}
-		if (before.Length > 1 && before[before.Length - 2] == op)
-		{
-			// "&&", "||", "++", "--"; a shift "<<" or ">>" ends in '<' or '>', not in op.
-			return false;
-		}
-		// The operator is binary only when an operand stands before it; "x = -e" is unary minus,
-		// which C# does not allow on an enum anyway, and "\"a\" + e" is string concatenation.
-		char previous = _g2208._g2265(before, before.Length - 2);
-		return char.IsLetterOrDigit(previous) || previous == '_' || previous == ')' || previous == ']';
-	}
-
-	private static string LeadingToken(string text)
-	{
-		int end = 0;
-		while (end < text.Length && (char.IsLetterOrDigit(text[end]) || text[end] == '_'))
-		{
-			end++;
-		}
-		return text.Substring(0, end);
-	}
-
-	private static string TrailingToken(string text)
-	{
-		int start = text.Length;
-		while (start > 0 && (char.IsLetterOrDigit(text[start - 1]) || text[start - 1] == '_'))
-		{
-			start--;
-		}
-		return text.Substring(start);
-	}
+	public static void ConvertEnumOperand(ref string line, string enumName, string enumTypeName, int start, int end) => Functions.InsertGetValueCalls(ref line, enumName, enumTypeName, start, end);
 }
 
 /// <summary>
