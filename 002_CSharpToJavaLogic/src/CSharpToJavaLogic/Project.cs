@@ -567,7 +567,16 @@ internal sealed class Project
 	private void OpenBlock(string indent, string comment, List<string> lines, int idx, StringBuilder output)
 	{
 		BlockKind kind = _pendingBlockKind;
-		_context.LevelStarts.Push(new CodeBlock(kind, _pendingBlockHeader));
+		string closingText = "";
+		if (kind == BlockKind.StructBlock)
+		{
+			// A struct is copied by value: its copies (".clone()") call the clone method written
+			// before its closing brace (the declaration scan has registered its fields).
+			StringBuilder cloneMethod = new StringBuilder();
+			JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), cloneMethod, indent);
+			closingText = cloneMethod.ToString();
+		}
+		_context.LevelStarts.Push(new CodeBlock(kind, _pendingBlockHeader, closingText));
 		if (kind == BlockKind.SwitchBlock)
 		{
 			// The block of a switch over an enum records that type (from the type of the switch
@@ -625,11 +634,6 @@ internal sealed class Project
 			case BlockKind.ClassBlock:
 			case BlockKind.StructBlock:
 			case BlockKind.InterfaceBlock:
-				if (block.Kind == BlockKind.StructBlock)
-				{
-					// A struct is copied by value: the copies (".clone()") call its clone method.
-					JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), output, indent);
-				}
 				ClassContextTracker.Instance.PopClass();
 				ClassNode.Leave();
 				break;
