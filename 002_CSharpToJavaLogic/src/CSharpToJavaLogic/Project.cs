@@ -1261,10 +1261,6 @@ internal sealed class Project
 		masked = CodeText.Mask(statement);
 
 		string keyword = CodeText.Words(masked).Count > 0 ? CodeText.Words(masked)[0].Word : "";
-		if (keyword == "case" && TopKind == BlockKind.SwitchBlock)
-		{
-			_context.LevelStarts.Peek().ConvertCaseLabel(ref statement, output, out _);
-		}
 		BlockKind controlKind = BlockKindOfControlHeader(keyword, masked);
 		bool isControlHeader = controlKind != BlockKind.UnknownBlock && !masked.TrimEnd().EndsWith(';') && !(keyword == "using" && masked.IndexOf('(') == -1);
 		if (isControlHeader)
@@ -1290,6 +1286,11 @@ internal sealed class Project
 		if (statement == "ignore")
 		{
 			return;
+		}
+		if (keyword == "case" && TopKind == BlockKind.SwitchBlock)
+		{
+			// After the expressions: a label left without its enum type is no type name to map.
+			_context.LevelStarts.Peek().ConvertCaseLabel(ref statement, output, out _);
 		}
 		if (ExpressionBodiedMembers.ConvertBackToExpressionBodyMembersIfTemporaryMethodsRemain(ref statement, output, this))
 		{
