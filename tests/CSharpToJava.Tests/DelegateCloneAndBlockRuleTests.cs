@@ -39,11 +39,12 @@ public class DelegateCloneAndBlockRuleTests
     [Fact]
     public void EnumSwitchAndFlagOperandsUseTheJavaEnum()
     {
-        string java = Convert("public enum Opts { None = 0, A = 1, B = 2 }\npublic class P\n{\n    public int Run(Opts o, Opts p)\n    {\n        Opts both = o | p;\n        o |= Opts.B;\n        switch (o)\n        {\n            case Opts.A:\n                return 1;\n        }\n        return 0;\n    }\n}\n");
+        string java = Convert("using System;\npublic enum Opts { None = 0, A = 1, B = 2, Predicate = 4 }\npublic class P\n{\n    public int Run(Opts o, Opts p)\n    {\n        Opts both = o | p;\n        o |= Opts.B;\n        switch (o)\n        {\n            case Opts.A:\n                return 1;\n            case Opts.Predicate:\n                return 2;\n        }\n        return 0;\n    }\n}\n");
 
         Assert.Contains("        Opts both = Opts.forValue(o.getValue() | p.getValue());\r\n", java);
         Assert.Contains("        o = Opts.forValue(o.getValue() | Opts.B.getValue());\r\n", java);
         Assert.Contains("            case A:\r\n", java);
+        Assert.Contains("            case Predicate:\r\n", java);
     }
 
     [Fact]
