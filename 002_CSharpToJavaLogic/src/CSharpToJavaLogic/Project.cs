@@ -1431,9 +1431,8 @@ internal sealed class Project
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
 		}
 		Functions.ReplaceBaseReferences(ref code);
-		// Delegate creations and multi-dimensional indexes are read in their C# form, before
-		// the replacement tables and the user members see "new D(...)" and "a[i][j]".
-		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
+		// Multi-dimensional indexes are read in their C# form, before the replacement tables and
+		// the user members see "a[i][j]".
 		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref code);
 		// The stream constructors are converted while the .NET stream type names are still
 		// written; the declarations before them have given the stream variables their types.
@@ -1471,6 +1470,9 @@ internal sealed class Project
 		{
 			return;
 		}
+		// After the event wire-ups, which take "+= new D(m)" whole: the other creations of user
+		// delegates become method references or lambdas.
+		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
 		int position = -1;
 		symbols.ConvertConstructorCalls(ref code, output, lines, ref idx, isDeclaration, _context);
 		symbols.ConvertMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);
