@@ -1445,11 +1445,11 @@ internal sealed class VariableMapping
                     {
                         if (instanceTarget.Length > 0)
                         {
-                            line = line.Substring(0, equalsIndex + 1) + instanceTarget + "::" + methodName + ";";
+                            line = line.Substring(0, equalsIndex + 1) + " " + instanceTarget + "::" + methodName + ";";
                         }
                         else
                         {
-                            line = line.Substring(0, equalsIndex + 1) + "this::" + methodName + ";";
+                            line = line.Substring(0, equalsIndex + 1) + " this::" + methodName + ";";
                         }
                     }
                     // An unqualified static method name leaves the line unchanged but still
