@@ -28,10 +28,11 @@ public class DelegateCloneAndBlockRuleTests
     [Fact]
     public void MultiDimensionalArraysAndStructCopies()
     {
-        string java = Convert("public struct Pt\n{\n    public int X;\n}\npublic class P\n{\n    private int[,] grid = new int[3, 4];\n    public Pt Run(Pt p)\n    {\n        grid[0, 1] = grid[1, 2];\n        return p;\n    }\n}\n");
+        string java = Convert("public struct Pt\n{\n    public int X;\n}\npublic class G\n{\n    public int this[int a, int b] { get { return a; } }\n}\npublic class P\n{\n    private int[,] grid = new int[3, 4];\n    public Pt Run(Pt p, int[,] m, G g)\n    {\n        grid[0, 1] = g[1, 2];\n        return p;\n    }\n}\n");
 
         Assert.Contains("    private int[][] grid = new int[3][4];\r\n", java);
-        Assert.Contains("        grid[0][1] = grid[1][2];\r\n", java);
+        Assert.Contains("    public Pt Run(Pt p, int[][] m, G g)\r\n", java);
+        Assert.Contains("        grid[0][1] = g.get(1, 2);\r\n", java);
         Assert.Contains("        return p.clone();\r\n", java);
         Assert.Contains("    public Pt clone()\r\n    {\r\n        Pt varCopy = new Pt();\r\n\r\n        varCopy.X = this.X;\r\n", java);
     }

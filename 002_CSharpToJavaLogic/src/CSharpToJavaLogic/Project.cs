@@ -1149,6 +1149,8 @@ internal sealed class Project
 			return;
 		}
 
+		// The parameter and return types keep their C# rank ("int[,]"): one bracket pair each.
+		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref header);
 		ImportTracker.RemoveNamespaceQualifiers(ref header);
 		if (implementations != null)
 		{
@@ -1431,9 +1433,6 @@ internal sealed class Project
 			UseWrappedValue(ref code, name, HelperClasses.OutArgValueFieldName);
 		}
 		Functions.ReplaceBaseReferences(ref code);
-		// Multi-dimensional indexes are read in their C# form, before the replacement tables and
-		// the user members see "a[i][j]".
-		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref code);
 		// The stream constructors are converted while the .NET stream type names are still
 		// written; the declarations before them have given the stream variables their types.
 		JavaStreamConversion.ConvertStreamConstructors(ref code);
@@ -1487,6 +1486,9 @@ internal sealed class Project
 		symbols.ConvertGlobalVariableReferences(ref code, false, qualifier, output, lines, idx, ref position, isDeclaration, out _, _context);
 		symbols.ConvertQualifiedFieldReferences(ref code, false, qualifier, output, lines, ref idx, isDeclaration, out _, _context);
 
+		// After the user members, whose indexers with two parameters ("g[1, 2]") become get and
+		// set calls: the indexes left are those of multi-dimensional arrays ("a[i][j]").
+		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref code);
 		int literalCount = 0;
 		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
 		// After the user members: their rule for a primitive's ToString() reads the C# name.
