@@ -567,7 +567,28 @@ internal sealed class Project
 	private void OpenBlock(string indent, string comment, List<string> lines, int idx, StringBuilder output)
 	{
 		BlockKind kind = _pendingBlockKind;
-		_context.LevelStarts.Push(new CodeBlock(kind, _pendingBlockHeader));
+		string closingText = "";
+		if (kind == BlockKind.StructBlock)
+		{
+			// A struct is copied by value: its copies (".clone()") call the clone method written
+			// before its closing brace (the declaration scan has registered its fields).
+			StringBuilder cloneMethod = new StringBuilder();
+			JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), cloneMethod, indent);
+			closingText = cloneMethod.ToString();
+		}
+		_context.LevelStarts.Push(new CodeBlock(kind, _pendingBlockHeader, closingText));
+		if (kind == BlockKind.SwitchBlock)
+		{
+			// The block of a switch over an enum records that type (from the type of the switch
+			// expression); its case labels lose the type qualifier (ConvertCaseLabel).
+			string header = _pendingBlockHeader;
+			int open = header.IndexOf('(');
+			if (open > -1 && Copyright_LorriVik_g2286._g133(_g305._g307(header, open), out string switchType, out _, out _))
+			{
+				int nextIndex = idx;
+				_context.LevelStarts.Peek().DetectSwitchType(ref header, switchType, lines, idx, ref nextIndex, out _);
+			}
+		}
 		_pendingBlockKind = BlockKind.UnknownBlock;
 		_pendingBlockHeader = "";
 		if (kind != BlockKind.NamespaceBlock)
@@ -608,11 +629,6 @@ internal sealed class Project
 		}
 		int depth = _context.LevelStarts.Count;
 		CodeBlock block = _context.LevelStarts.Pop();
-		if (block.Kind == BlockKind.StructBlock)
-		{
-			// A struct is a value: its copies call clone() (JavaConversionHelper.InsertCloneCall).
-			JavaConversionHelper.AppendCloneMethod(ClassContextTracker.Instance.GetClassName(), output, indent);
-		}
 		switch (block.Kind)
 		{
 			case BlockKind.ClassBlock:
@@ -1141,6 +1157,8 @@ internal sealed class Project
 			return;
 		}
 
+		// The parameter and return types keep their C# rank ("int[,]"): one bracket pair each.
+		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref header);
 		ImportTracker.RemoveNamespaceQualifiers(ref header);
 		if (implementations != null)
 		{
@@ -1278,6 +1296,11 @@ internal sealed class Project
 		if (statement == "ignore")
 		{
 			return;
+		}
+		if (keyword == "case" && TopKind == BlockKind.SwitchBlock)
+		{
+			// After the expressions: a label left without its enum type is no type name to map.
+			_context.LevelStarts.Peek().ConvertCaseLabel(ref statement, output, out _);
 		}
 		if (ExpressionBodiedMembers.ConvertBackToExpressionBodyMembersIfTemporaryMethodsRemain(ref statement, output, this))
 		{
@@ -1431,11 +1454,15 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.ConvertThreadStart(ref code, lines, idx);
 		Copyright_LorriVik_g1136.ConvertLinqQuery(ref code);
 		Copyright_LorriVik_g1136._g1214(ref code, _context);
+		// A statement that is only a Debug.Assert or a unit-test Assert call becomes an assert.
+		Copyright_LorriVik_g1136._g1215(ref code);
+		Copyright_LorriVik_g1136.Copyright_LorriVik_g1216(ref code);
 		Copyright_LorriVik_g1136._g1233(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
+		Copyright_LorriVik_g1136.ConvertArray(ref code);
 		Copyright_LorriVik_g1136.ConvertParenthesizedLambdas(ref code);
 		Copyright_LorriVik_g1136.ConvertCreateStringCalls(ref code);
 
@@ -1450,8 +1477,8 @@ internal sealed class Project
 		{
 			return;
 		}
-		// "new D(M)" of a delegate type D; after the events, which read "+= new EventHandler(M)"
-		// themselves.
+		// After the event wire-ups, which take "+= new D(m)" whole: the other creations of user
+		// delegates become method references or lambdas.
 		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
 		int position = -1;
 		symbols.ConvertConstructorCalls(ref code, output, lines, ref idx, isDeclaration, _context);
@@ -1467,6 +1494,9 @@ internal sealed class Project
 		symbols.ConvertGlobalVariableReferences(ref code, false, qualifier, output, lines, idx, ref position, isDeclaration, out _, _context);
 		symbols.ConvertQualifiedFieldReferences(ref code, false, qualifier, output, lines, ref idx, isDeclaration, out _, _context);
 
+		// After the user members, whose indexers with two parameters ("g[1, 2]") become get and
+		// set calls: the indexes left are those of multi-dimensional arrays ("a[i][j]").
+		JavaConversionHelper.ConvertMultiDimensionalIndexers(ref code);
 		int literalCount = 0;
 		CSharpToJavaConverter.ConvertOperators(ref code, new List<string>(), ref literalCount);
 		// While the unsigned C# type keywords are still written.
