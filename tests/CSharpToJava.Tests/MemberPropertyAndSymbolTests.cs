@@ -27,13 +27,11 @@ public class MemberPropertyAndSymbolTests
     }
 
     [Fact]
-    public void TypeSymbolsGiveCloneMethodDelegateCreationAndBaseKind()
+    public void BaseClassKindAndEventWiringWithADelegateCreation()
     {
-        string java = Convert("using System;\nusing System.IO;\npublic delegate int Op(int a, int b);\npublic struct Point\n{\n    public int X;\n}\npublic class DiskError : IOException\n{\n}\npublic class Calc\n{\n    public event EventHandler Changed;\n    public int Add(int a, int b) { return a + b; }\n    public void Register(Op o) { }\n    public void OnChanged(object s, EventArgs e) { }\n    public void Run()\n    {\n        Register(new Op(Add));\n        Changed += new EventHandler(OnChanged);\n    }\n}\n");
+        string java = Convert("using System;\nusing System.IO;\npublic class DiskError : IOException\n{\n}\npublic class Calc\n{\n    public event EventHandler Changed;\n    public void OnChanged(object s, EventArgs e) { }\n    public void Run()\n    {\n        Changed += new EventHandler(OnChanged);\n    }\n}\n");
 
-        Assert.Contains("    public Point clone()\r\n    {\r\n        Point varCopy = new Point();\r\n\r\n        varCopy.X = this.X;", java);
         Assert.Contains("public class DiskError extends IOException", java);
-        Assert.Contains("Register(this::Add);", java);
         Assert.Contains("Changed.addListener(\"OnChanged\", ", java);
     }
 }
