@@ -657,7 +657,7 @@ internal static partial class Copyright_LorriVik_g1136
     }
     // This method converts C# enum method calls to Java,
     // like Enum.GetValues(), Enum.GetNames(), Enum.GetName(), and Enum.Parse().
-    private static void ConvertEnumMethods(ref string convertedLine)
+    internal static void ConvertEnumMethods(ref string convertedLine)
     {
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "System.Enum.GetValues", "Enum.GetValues", true, true);
         int currentIndex = -1;

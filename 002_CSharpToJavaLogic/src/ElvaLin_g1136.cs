@@ -343,9 +343,9 @@ internal static partial class Copyright_LorriVik_g1136
 											{
 												_g2568._g2578(_g2567.FloatingPointToIntegerHelper);
 												if (argumentType == _g350.Decimal)
-													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassName + "." + helperMethod + "(" + argument + ".doubleValue())");
+													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ".doubleValue())");
 												else
-													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassName + "." + helperMethod + "(" + argument + ")");
+													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ")");
 											}
 											continue;
 										}

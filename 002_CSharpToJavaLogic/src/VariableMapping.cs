@@ -1078,6 +1078,7 @@ internal sealed class VariableMapping
                 if (mapping._isString)
                 {
                     Copyright_LorriVik_g1136.Convert(ref line, expression, ref start, ref end);
+                    CSharpToJavaLogic.JavaConversionRules.ConvertStringIndexerToCharAt(ref line, end);
                 }
                 else if (mapping._isObject)
                 {

@@ -1419,7 +1419,11 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.ConvertLinqQuery(ref code);
 		Copyright_LorriVik_g1136._g1214(ref code, _context);
 		Copyright_LorriVik_g1136._g1233(ref code);
+		Copyright_LorriVik_g1136.ConvertEnumMethods(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
+		JavaConversionRules.ConvertCastsToEnum(ref code);
+		JavaConversionRules.ConvertCastsFromEnum(ref code);
+		JavaConversionRules.ConvertGenericArrayCreation(ref code);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
