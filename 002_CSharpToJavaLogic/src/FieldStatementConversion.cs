@@ -278,6 +278,11 @@ internal static class FieldStatementConversion
                 {
                     statement = ReplacementHelperClass.ReplaceAt(statement, indexInitializer, initializerLength, initializerValue);
                 }
+                // A var local keeps var, so its type arguments are only those of the creation.
+                if (!isVar)
+                {
+                    CSharpToJavaLogic.JavaConversionRules.ApplyDiamondOperator(ref statement, typeArguments);
+                }
                 // Array initializers in braces are converted again as Java array literals; the
                 // brace search starts after '=' so braces before it are ignored.
                 if (arrayBrackets.Length > 0 && initializerValue.StartsWith('{'))
@@ -452,6 +457,7 @@ internal static class FieldStatementConversion
                 {
                     line = ReplacementHelperClass.ReplaceAt(line, indexInitializer, initializerLength, initializerValue);
                 }
+                CSharpToJavaLogic.JavaConversionRules.ApplyDiamondOperator(ref line, typeArguments);
                 if (arrayBrackets.Length > 0 && initializerValue.StartsWith('{'))
                 {
                     int indexCurly = line.IndexOf('{', 1 + indexEquals);
