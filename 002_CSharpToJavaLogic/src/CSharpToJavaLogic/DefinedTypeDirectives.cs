@@ -312,6 +312,10 @@ internal sealed class DefinedTypeDirectives
 		// else, because the steps below rely on the indices this updates.
 		if (scope == ReferenceScope.ClassLevel && !Info.IsProperty)
 			MemberRewriter.QualifyReference(ref code, name, Info.IsNested, DirectiveLine, ref lcb_definitionNameSplit, ref lcbIndex, ref nameIndex, ref rcbIndex);
+		// An unqualified call with type arguments is qualified, since Java takes them only after a
+		// dot; the static flag of a method symbol is AppliesGlobally and its class TargetName.
+		if (scope == ReferenceScope.ClassLevel && !Info.IsProperty)
+			JavaConversionRules.QualifyGenericMethodCall(ref code, name, AppliesGlobally, TargetName, ref lcb_definitionNameSplit, ref nameIndex, ref lcbIndex, ref rcbIndex);
 
 		// Method Overload.
 		if (Parameters != null && nameIndex < code.Length && TextSearch.IsIdentifierAt(code, nameIndex, name, false, true))
