@@ -118,6 +118,11 @@ internal sealed class OptionalArgumentCallConverter
           endPosition = endPosition + defaultValues.Length;
         }
       }
+      // C# passes the literal 0 for an enum parameter; a Java enum needs its forValue.
+      if (Parameters.Count == 1 && SymbolTable.IsEnumType(Parameters[0].TypeName))
+      {
+        CSharpToJavaLogic.JavaConversionRules.ConvertEnumZeroConstruction(ref code, callName, Parameters[0].TypeName);
+      }
     }
     return true;
   }
