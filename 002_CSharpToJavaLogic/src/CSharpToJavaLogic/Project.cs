@@ -43,6 +43,7 @@ internal sealed class Project
 	private bool _topLevelStatementReported;
 	private bool _packageClosed;
 	private int _skippedBlockDepth;
+	private HashSet<string> _loadedLibraries = new HashSet<string>();
 
 	public Project()
 	{
@@ -808,6 +809,7 @@ internal sealed class Project
 	private void EnterType(string name, List<string> typeParameters, TypeKind typeKind, List<string> baseTypes, bool isTopLevel)
 	{
 		ClassContextTracker.Instance.PushClass(name, typeParameters, new Dictionary<string, List<string>>(), typeKind, typeParameters.Count, false, false, false, baseTypes, StaticUsings);
+		_loadedLibraries.Clear();
 		if (isTopLevel && _namespaces.Count > 0)
 		{
 			ClassContextTracker.Instance.Copyright_LorriVik_g706(name, _namespaces.Peek());
@@ -1081,6 +1083,11 @@ internal sealed class Project
 		}
 		bool isStatic = _g938.IsStatic(header);
 
+		// The library of a [DllImport] method is loaded by a static block of its class.
+		if (attributes.DllImportLibrary.Length > 0)
+		{
+			JavaConversionRules.AppendStaticLibraryLoader(indent, "\"" + attributes.DllImportLibrary + "\"", _loadedLibraries, output);
+		}
 		if (kind != LineKind.PropertyMethodHeader)
 		{
 			FlushDocumentation(output);
