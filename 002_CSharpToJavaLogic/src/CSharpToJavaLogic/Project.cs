@@ -44,6 +44,9 @@ internal sealed class Project
 	private bool _packageClosed;
 	private int _skippedBlockDepth;
 	private HashSet<string> _loadedLibraries = new HashSet<string>();
+	// The struct being converted declares constructors, and one of them has no parameters.
+	private bool _structHasConstructor;
+	private bool _structHasParameterlessConstructor;
 
 	public Project()
 	{
@@ -609,6 +612,12 @@ internal sealed class Project
 		}
 		int depth = _context.LevelStarts.Count;
 		CodeBlock block = _context.LevelStarts.Pop();
+		if (block.Kind == BlockKind.StructBlock && _structHasConstructor && !_structHasParameterlessConstructor)
+		{
+			// A C# struct always has its parameterless constructor; a Java class declaring
+			// others has not.
+			JavaConversionRules.AppendDefaultConstructor(output, indent + Formatting.Indent);
+		}
 		switch (block.Kind)
 		{
 			case BlockKind.ClassBlock:
@@ -765,6 +774,8 @@ internal sealed class Project
 		{
 			case LineKind.StructureHeader:
 				TypeDeclarationConverter.ConvertStructDeclaration(name, genericCount, ref declaration, out _, out _);
+				_structHasConstructor = false;
+				_structHasParameterlessConstructor = false;
 				typeKind = TypeKind.DotNetStructType;
 				blockKind = BlockKind.StructBlock;
 				break;
@@ -1083,6 +1094,13 @@ internal sealed class Project
 		}
 		bool isStatic = _g938.IsStatic(header);
 
+		if (isConstructor && !isStatic && TopKind == BlockKind.StructBlock)
+		{
+			int open = masked.IndexOf('(');
+			int close = open > -1 ? _g305._g310(masked, open) : -1;
+			_structHasConstructor = true;
+			_structHasParameterlessConstructor |= close > -1 && masked.Substring(open + 1, close - open - 1).Trim().Length == 0;
+		}
 		// The library of a [DllImport] method is loaded by a static block of its class.
 		if (attributes.DllImportLibrary.Length > 0)
 		{
