@@ -1446,8 +1446,9 @@ internal sealed class Project
 		Copyright_LorriVik_g1136._g1233(ref code);
 		Copyright_LorriVik_g1136.ConvertEnumMethods(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
-		JavaConversionRules.ConvertCastsToEnum(ref code);
+		// A cast from an enum reads the enum casts inside it, "(int)((E)x)", before they convert.
 		JavaConversionRules.ConvertCastsFromEnum(ref code);
+		JavaConversionRules.ConvertCastsToEnum(ref code);
 		JavaConversionRules.ConvertGenericArrayCreation(ref code);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
