@@ -1,0 +1,67 @@
+using CSharpToJavaLogic;
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class EnumStringAndGenericRuleTests
+{
+    public EnumStringAndGenericRuleTests()
+    {
+        SettingsFile.Use();
+    }
+
+    private static string Convert(string csharp)
+    {
+        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
+    }
+
+    [Fact]
+    public void StringIndexerBecomesCharAt()
+    {
+        string java = Convert("public class P\n{\n    private string name = \"ab\";\n    public void Run(string text)\n    {\n        char second = text[1];\n        char first = name[0];\n    }\n}\n");
+
+        Assert.Contains("char second = text.charAt(1);", java);
+        Assert.Contains("char first = name.charAt(0);", java);
+    }
+
+    [Fact]
+    public void EnumCastsAndZeroArgumentsUseEnumValues()
+    {
+        string java = Convert("public enum Color { Red, Green, Blue }\npublic class Widget\n{\n    public Widget(Color c) { }\n    public void Run(int code)\n    {\n        int g = (int)Color.Blue;\n        Color d = (Color)code;\n        int n = (int)((Color)code);\n        Color p = (Color)System.Enum.Parse(typeof(Color), \"Red\");\n        Widget w = new Widget(0);\n    }\n}\n");
+
+        Assert.Contains("int g = Color.Blue.getValue();", java);
+        Assert.Contains("Color d = Color.forValue(code);", java);
+        Assert.Contains("int n = (Color.forValue(code)).getValue();", java);
+        Assert.Contains("Color p = Color.valueOf(\"Red\");", java);
+        Assert.Contains("Widget w = new Widget(Color.forValue(0));", java);
+    }
+
+    [Fact]
+    public void GenericCallsAndCreationsTakeJavaForms()
+    {
+        Options.SharedConversionOptions.GenericTypeInference = true;
+        try
+        {
+            string java = Convert("using System.Collections.Generic;\npublic class Util<T>\n{\n    public U Make<U>() { return default(U); }\n    public static U Pick<U>(U a) { return a; }\n    public void Run(int n)\n    {\n        object o = Make<object>();\n        int m = Pick<int>(3);\n        T[] items = new T[n];\n        List<int> list = new List<int>();\n    }\n}\n");
+
+            Assert.Contains("Object o = this.<Object>Make();", java);
+            Assert.Contains("int m = Util.<Integer>Pick(3);", java);
+            Assert.Contains("T[] items = (T[])new Object[n];", java);
+            Assert.Contains("ArrayList<Integer> list = new ArrayList<>();", java);
+        }
+        finally
+        {
+            Options.SharedConversionOptions.GenericTypeInference = false;
+        }
+    }
+
+    [Fact]
+    public void MembersJavaNeedsAreAdded()
+    {
+        string java = Convert("using System;\nusing System.Runtime.InteropServices;\npublic struct Point\n{\n    public int X;\n    public Point(int x) { X = x; }\n}\npublic class Native\n{\n    [DllImport(\"user32.dll\")]\n    public static extern int GetDC(int h);\n    public int Round(double d) { return Convert.ToInt32(d); }\n}\n");
+
+        Assert.Contains("    public Point()\r\n    {\r\n    }\r\n", java);
+        Assert.Contains("    static\r\n    {\r\n        System.loadLibrary(\"user32.dll\");\r\n    }\r\n", java);
+        Assert.Contains("return helperclasses.FloatingPointToInteger.toInt32(d);", java);
+    }
+}
