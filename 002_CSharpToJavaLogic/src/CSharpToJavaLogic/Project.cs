@@ -43,6 +43,10 @@ internal sealed class Project
 	private bool _topLevelStatementReported;
 	private bool _packageClosed;
 	private int _skippedBlockDepth;
+	private HashSet<string> _loadedLibraries = new HashSet<string>();
+	// The struct being converted declares constructors, and one of them has no parameters.
+	private bool _structHasConstructor;
+	private bool _structHasParameterlessConstructor;
 
 	public Project()
 	{
@@ -629,6 +633,12 @@ internal sealed class Project
 		}
 		int depth = _context.LevelStarts.Count;
 		CodeBlock block = _context.LevelStarts.Pop();
+		if (block.Kind == BlockKind.StructBlock && _structHasConstructor && !_structHasParameterlessConstructor)
+		{
+			// A C# struct always has its parameterless constructor; a Java class declaring
+			// others has not.
+			JavaConversionRules.AppendDefaultConstructor(output, indent + Formatting.Indent);
+		}
 		switch (block.Kind)
 		{
 			case BlockKind.ClassBlock:
@@ -786,6 +796,8 @@ internal sealed class Project
 		{
 			case LineKind.StructureHeader:
 				TypeDeclarationConverter.ConvertStructDeclaration(name, genericCount, ref declaration, out _, out _);
+				_structHasConstructor = false;
+				_structHasParameterlessConstructor = false;
 				typeKind = TypeKind.DotNetStructType;
 				blockKind = BlockKind.StructBlock;
 				break;
@@ -833,6 +845,7 @@ internal sealed class Project
 	private void EnterType(string name, List<string> typeParameters, TypeKind typeKind, List<string> baseTypes, bool isTopLevel)
 	{
 		ClassContextTracker.Instance.PushClass(name, typeParameters, new Dictionary<string, List<string>>(), typeKind, typeParameters.Count, false, false, false, baseTypes, StaticUsings);
+		_loadedLibraries.Clear();
 		if (isTopLevel && _namespaces.Count > 0)
 		{
 			ClassContextTracker.Instance.Copyright_LorriVik_g706(name, _namespaces.Peek());
@@ -1108,6 +1121,18 @@ internal sealed class Project
 		}
 		bool isStatic = _g938.IsStatic(header);
 
+		if (isConstructor && !isStatic && TopKind == BlockKind.StructBlock)
+		{
+			int open = masked.IndexOf('(');
+			int close = open > -1 ? _g305._g310(masked, open) : -1;
+			_structHasConstructor = true;
+			_structHasParameterlessConstructor |= close > -1 && masked.Substring(open + 1, close - open - 1).Trim().Length == 0;
+		}
+		// The library of a [DllImport] method is loaded by a static block of its class.
+		if (attributes.DllImportLibrary.Length > 0)
+		{
+			JavaConversionRules.AppendStaticLibraryLoader(indent, "\"" + attributes.DllImportLibrary + "\"", _loadedLibraries, output);
+		}
 		if (kind != LineKind.PropertyMethodHeader)
 		{
 			FlushDocumentation(output);
@@ -1458,7 +1483,12 @@ internal sealed class Project
 		Copyright_LorriVik_g1136._g1215(ref code);
 		Copyright_LorriVik_g1136.Copyright_LorriVik_g1216(ref code);
 		Copyright_LorriVik_g1136._g1233(ref code);
+		Copyright_LorriVik_g1136.ConvertEnumMethods(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
+		// A cast from an enum reads the enum casts inside it, "(int)((E)x)", before they convert.
+		JavaConversionRules.ConvertCastsFromEnum(ref code);
+		JavaConversionRules.ConvertCastsToEnum(ref code);
+		JavaConversionRules.ConvertGenericArrayCreation(ref code);
 		Copyright_LorriVik_g1136.ConvertPropertiesToMethods(ref code);
 		Copyright_LorriVik_g1136.ConvertCSharpNullableTypes(ref code);
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
