@@ -35,6 +35,9 @@ public abstract class _g88
 
 	private protected ReplacementSetGroup _g89 => primarySets;
 
+	/// <summary>The indexes of the converted project's reference assemblies (the primary sets).</summary>
+	internal static IReadOnlyList<_g2502> ProjectReferences => primarySets._g230;
+
 	private protected ReplacementSetGroup _g90
 	{
 		get

@@ -25,6 +25,12 @@ internal sealed class MethodReplacementRule : Converter_Statement
 		_suffix = replacementSuffix;
 	}
 
+	/// <summary>
+	/// The member's type as the index read it (.NET name, Java type arguments, array suffix),
+	/// also while the declaration pre-pass runs, when the replacement is not built yet.
+	/// </summary>
+	public TypeReference MemberType => new TypeReference(_prefix, _body, _suffix);
+
 	public override MethodReplacement? Replacement
 	{
 		get

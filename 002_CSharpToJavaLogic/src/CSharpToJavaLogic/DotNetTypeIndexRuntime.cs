@@ -420,6 +420,27 @@ namespace CSharpToJavaLogic
             }
         }
 
+        /// <summary>
+        /// The rules of the properties (indexers left out), non-abstract methods and fields of a
+        /// type of this assembly, inherited and protected ones included, from the tables by type.
+        /// </summary>
+        internal IEnumerable<RecipesIndex> FindMembers(TypeInfo type)
+        {
+            foreach (DictionaryWithKeyList<RecipesIndex> table in new[] { _propertiesByType, _methodsByType, _fieldsByType })
+            {
+                if (table.TryGetValue(type.Name, out List<RecipesIndex> rules))
+                {
+                    foreach (RecipesIndex rule in rules)
+                    {
+                        if (rule.ReturnTypeName == type.FullName && !rule.IsIndexer)
+                        {
+                            yield return rule;
+                        }
+                    }
+                }
+            }
+        }
+
         /// <summary>All public top-level types read.</summary>
         internal IEnumerable<TypeInfo> Types => _typesBySimpleName.Items;
 

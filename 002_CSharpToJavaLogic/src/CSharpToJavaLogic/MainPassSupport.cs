@@ -524,7 +524,54 @@ internal static class LineScanner
 		arity = typeParameters.Count;
 		ClassNode.Enter(name);
 		SymbolTable.Instance.AddTypeDeclaration(head, ClassContextTracker.Instance.QualifiedClassName, name, typeKind, baseList, typeParameters);
+		if (typeKind == TypeKind.ClassType && SymbolTable.Instance.CurrentMemberTypes?.BaseType != null)
+		{
+			AddReferencedBaseMembers(SymbolTable.Instance.CurrentMemberTypes.BaseType);
+		}
 		return name;
+	}
+
+	/// <summary>
+	/// A base class read from an assembly the project references: its members are recorded on
+	/// the class entered as inherited ones, so its code uses them as its own (a property used
+	/// by its bare name becomes getter and setter calls).
+	/// </summary>
+	private static void AddReferencedBaseMembers(TypeReference baseType)
+	{
+		foreach (DotNetTypeIndex set in _g88.ProjectReferences)
+		{
+			foreach (TypeInfo type in set.FindTypes(baseType.Name, baseType.GenericArgCount))
+			{
+				if (type.TypeKind != TypeKind.ClassType)
+				{
+					continue;
+				}
+				foreach (RecipesIndex rule in set.FindMembers(type))
+				{
+					bool isMethod = rule.Kind == RecipeType.Methods;
+					MemberDeclaration declaration = new MemberDeclaration(rule.JavaName, !isMethod || rule.IsExtension, false, rule.Kind == RecipeType.Properties, rule.ArgumentCount.ParameterCount, rule.ArgumentCount.Minimum, rule.ArgumentCount.HasParamsArray, rule.IsStatic, false);
+					ExternalMember member = new ExternalMember(rule.JavaName, rule.MemberType, declaration, true);
+					if (isMethod)
+					{
+						SymbolTable.Instance.AddExternalMethod(member, type.Name, true);
+					}
+					else if (rule.Kind == RecipeType.Properties)
+					{
+						// As for the uses of the assembly's properties elsewhere, only where they
+						// are to become getter and setter calls.
+						if (Options.Conversion.ConvertPropertiesToMethods)
+						{
+							SymbolTable.Instance.AddExternalProperty(member, type.Name, true);
+						}
+					}
+					else
+					{
+						SymbolTable.Instance.AddExternalField(member, type.Name, true);
+					}
+				}
+				return;
+			}
+		}
 	}
 
 	/// <summary>
