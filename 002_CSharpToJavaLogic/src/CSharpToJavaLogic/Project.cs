@@ -1510,10 +1510,10 @@ internal sealed class Project
 		// After the event wire-ups, which take "+= new D(m)" whole: the other creations of user
 		// delegates become method references or lambdas.
 		JavaConversionHelper.ConvertDelegateCreations(ref code, lines, idx);
-		int position = -1;
+		int position = idx;
 		symbols.ConvertConstructorCalls(ref code, output, lines, ref idx, isDeclaration, _context);
 		symbols.ConvertMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);
-		position = -1;
+		position = idx;
 		symbols.ConvertOuterClassMethodCalls(ref code, output, qualifier, _inStaticMember, lines, idx, ref position, isDeclaration, out _, _context);
 		symbols.ConvertQualifiedMethodCalls(ref code, output, qualifier, lines, ref idx, isDeclaration, out _, _context);
 		position = -1;
