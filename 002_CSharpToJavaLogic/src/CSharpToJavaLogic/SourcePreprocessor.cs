@@ -485,8 +485,10 @@ internal static class SourcePreprocessor
 			string statement = trimmedMasked.Substring(headerEnd).TrimStart();
 			if (statement.Length > 0 && statement[0] != '{' && statement[0] != ';')
 			{
-				string header = indent + trimmedCode.Substring(0, headerEnd).TrimEnd();
-				string body = trimmedCode.Substring(trimmedCode.Length - statement.Length);
+				// Where the statement starts in trimmedCode (a block comment is blanks in the mask).
+				int start = trimmedMasked.Length - statement.Length + maskedCode.Length - maskedCode.TrimStart().Length - (code.Length - code.TrimStart().Length);
+				string header = indent + trimmedCode.Substring(0, start).TrimEnd();
+				string body = trimmedCode.Substring(start);
 				int end = CodeText.TopLevelIndexOf(statement, ";");
 				if (end == -1 || ControlHeaderEnd(statement) > -1)
 				{
