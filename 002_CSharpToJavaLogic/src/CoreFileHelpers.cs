@@ -108,13 +108,44 @@ internal static class InterfaceManager
 }
 
 /// <summary>
-/// Enum operands used as numbers (JavaConversionRules): forwards to Functions.InsertGetValueCalls,
-/// which unwraps the enum operands of '|' and '&' with ".getValue()" and wraps a whole assigned
-/// result in the type's forValue.
+/// Enum operands used as numbers (JavaConversionRules): an enum compared with == or != to an
+/// integer literal ("e == 0") gets ".getValue()"; any other operand goes to
+/// Functions.InsertGetValueCalls, which unwraps the enum operands of '|' and '&' with
+/// ".getValue()" and wraps a whole assigned result in the type's forValue.
 /// </summary>
 internal static class EnumConversion
 {
-	public static void ConvertEnumOperand(ref string line, string enumName, string enumTypeName, int start, int end) => Functions.InsertGetValueCalls(ref line, enumName, enumTypeName, start, end);
+	public static void ConvertEnumOperand(ref string line, string enumName, string enumTypeName, int start, int end)
+	{
+		string after = line.Substring(end).TrimStart();
+		string before = line.Substring(0, start).TrimEnd();
+		if (!after.StartsWith(".getValue()") && (((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(LeadingToken(after.Substring(2).TrimStart()))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(TrailingToken(before.Substring(0, before.Length - 2).TrimEnd())))))
+		{
+			line = line.Insert(end, ".getValue()");
+			return;
+		}
+		Functions.InsertGetValueCalls(ref line, enumName, enumTypeName, start, end);
+	}
+
+	private static string LeadingToken(string text)
+	{
+		int end = 0;
+		while (end < text.Length && (char.IsLetterOrDigit(text[end]) || text[end] == '_'))
+		{
+			end++;
+		}
+		return text.Substring(0, end);
+	}
+
+	private static string TrailingToken(string text)
+	{
+		int start = text.Length;
+		while (start > 0 && (char.IsLetterOrDigit(text[start - 1]) || text[start - 1] == '_'))
+		{
+			start--;
+		}
+		return text.Substring(start);
+	}
 }
 
 /// <summary>
