@@ -119,32 +119,12 @@ internal static class EnumConversion
 	{
 		string after = line.Substring(end).TrimStart();
 		string before = line.Substring(0, start).TrimEnd();
-		if (!after.StartsWith(".getValue()") && (((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(LeadingToken(after.Substring(2).TrimStart()))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(TrailingToken(before.Substring(0, before.Length - 2).TrimEnd())))))
+		if (!after.StartsWith(".getValue()") && (((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1397(after.Substring(2), 0))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1393(before.Substring(0, before.Length - 2), -1)))))
 		{
 			line = line.Insert(end, ".getValue()");
 			return;
 		}
 		Functions.InsertGetValueCalls(ref line, enumName, enumTypeName, start, end);
-	}
-
-	private static string LeadingToken(string text)
-	{
-		int end = 0;
-		while (end < text.Length && (char.IsLetterOrDigit(text[end]) || text[end] == '_'))
-		{
-			end++;
-		}
-		return text.Substring(0, end);
-	}
-
-	private static string TrailingToken(string text)
-	{
-		int start = text.Length;
-		while (start > 0 && (char.IsLetterOrDigit(text[start - 1]) || text[start - 1] == '_'))
-		{
-			start--;
-		}
-		return text.Substring(start);
 	}
 }
 
