@@ -2,17 +2,12 @@ using Xunit;
 
 namespace CSharpToJava.Tests;
 
-public class CatchShiftAndCastRuleTests
+public class CatchShiftAndCastRuleTests : SingleFileTest
 {
-    public CatchShiftAndCastRuleTests()
-    {
-        SettingsFile.Use();
-    }
-
     private static string Java(params string[] statements)
     {
         string csharp = "using System;\nusing System.Collections.Generic;\n\nclass A\n{\n    uint u;\n    void M(int i, long l, ref int r)\n    {\n        " + string.Join("\n        ", statements) + "\n    }\n}\n";
-        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
+        return Convert(csharp);
     }
 
     [Fact]

@@ -3,18 +3,8 @@ using Xunit;
 
 namespace CSharpToJava.Tests;
 
-public class MemberPropertyAndSymbolTests
+public class MemberPropertyAndSymbolTests : SingleFileTest
 {
-    public MemberPropertyAndSymbolTests()
-    {
-        SettingsFile.Use();
-    }
-
-    private static string Convert(string csharp)
-    {
-        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
-    }
-
     [Fact]
     public void PropertyOfAnotherObjectBecomesGetterAndSetterCall()
     {

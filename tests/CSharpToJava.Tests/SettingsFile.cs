@@ -19,3 +19,20 @@ internal static class SettingsFile
         Environment.SetEnvironmentVariable(OptionStore.SettingsFileVariable, Path);
     }
 }
+
+/// <summary>
+/// A test through the single-file command: it uses the settings file of the test run and
+/// converts a C# text written with "\n" line breaks.
+/// </summary>
+public abstract class SingleFileTest
+{
+    protected SingleFileTest()
+    {
+        SettingsFile.Use();
+    }
+
+    protected static string Convert(string csharp)
+    {
+        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
+    }
+}

@@ -7,18 +7,8 @@ using Xunit;
 
 namespace CSharpToJava.Tests;
 
-public class SingleFileConversionTests
+public class SingleFileConversionTests : SingleFileTest
 {
-    public SingleFileConversionTests()
-    {
-        SettingsFile.Use();
-    }
-
-    private static string Convert(string csharp)
-    {
-        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
-    }
-
     [Fact]
     public void SmallFileConvertsToJava()
     {

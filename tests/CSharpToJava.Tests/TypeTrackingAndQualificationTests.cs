@@ -2,18 +2,8 @@ using Xunit;
 
 namespace CSharpToJava.Tests;
 
-public class TypeTrackingAndQualificationTests
+public class TypeTrackingAndQualificationTests : SingleFileTest
 {
-    public TypeTrackingAndQualificationTests()
-    {
-        SettingsFile.Use();
-    }
-
-    private static string Convert(string csharp)
-    {
-        return CSharpToJavaConversion.ConvertFile(csharp.Replace("\n", "\r\n"), "Program.cs");
-    }
-
     [Fact]
     public void ValueAssignedToALongOrSmallIntegerVariableFitsItsType()
     {
