@@ -108,8 +108,8 @@ internal static class InterfaceManager
 }
 
 /// <summary>
-/// Enum operands used as numbers (JavaConversionRules): an enum compared with == or != to an
-/// integer literal ("e == 0") gets ".getValue()"; any other operand goes to
+/// Enum operands used as numbers (JavaConversionRules): an enum cast to a number ("(int)e") or
+/// compared with == or != to an integer literal ("e == 0") gets ".getValue()"; any other operand goes to
 /// Functions.InsertGetValueCalls, which unwraps the enum operands of '|' and '&' with
 /// ".getValue()" and wraps a whole assigned result in the type's forValue.
 /// </summary>
@@ -119,7 +119,9 @@ internal static class EnumConversion
 	{
 		string after = line.Substring(end).TrimStart();
 		string before = line.Substring(0, start).TrimEnd();
-		if (!after.StartsWith(".getValue()") && (((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1397(after.Substring(2), 0))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1393(before.Substring(0, before.Length - 2), -1)))))
+		int castOpen = before.EndsWith(')') ? before.LastIndexOf('(') : -1;
+		bool numericCast = castOpen > -1 && Copyright_LorriVik_g2286.IsNumeric(Copyright_LorriVik_g2286._g2349(before.Substring(castOpen + 1, before.Length - castOpen - 2).Trim()));
+		if (!after.StartsWith(".getValue()") && (numericCast || ((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1397(after.Substring(2), 0))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1393(before.Substring(0, before.Length - 2), -1)))))
 		{
 			line = line.Insert(end, ".getValue()");
 			return;

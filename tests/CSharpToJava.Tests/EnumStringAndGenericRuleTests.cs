@@ -17,9 +17,10 @@ public class EnumStringAndGenericRuleTests : SingleFileTest
     [Fact]
     public void EnumCastsAndZeroArgumentsUseEnumValues()
     {
-        string java = Convert("public enum Color { Red, Green, Blue }\npublic class Widget\n{\n    public Widget(Color c) { }\n    public void Run(int code)\n    {\n        int g = (int)Color.Blue;\n        Color d = (Color)code;\n        int n = (int)((Color)code);\n        Color p = (Color)System.Enum.Parse(typeof(Color), \"Red\");\n        Widget w = new Widget(0);\n    }\n}\n");
+        string java = Convert("public enum Color { Red, Green, Blue }\npublic class Widget\n{\n    public Widget(Color c) { }\n    public void Run(int code, Color e)\n    {\n        int g = (int)Color.Blue;\n        int k = (int)e;\n        Color d = (Color)code;\n        int n = (int)((Color)code);\n        Color p = (Color)System.Enum.Parse(typeof(Color), \"Red\");\n        Widget w = new Widget(0);\n    }\n}\n");
 
         Assert.Contains("int g = Color.Blue.getValue();", java);
+        Assert.Contains("int k = (int)e.getValue();", java);
         Assert.Contains("Color d = Color.forValue(code);", java);
         Assert.Contains("int n = (Color.forValue(code)).getValue();", java);
         Assert.Contains("Color p = Color.valueOf(\"Red\");", java);
