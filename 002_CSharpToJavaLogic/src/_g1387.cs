@@ -210,7 +210,7 @@ static partial class Identifiers
 {
 	public static bool IsIdentifier(string text) => _g1387.IsIdentifier(text);
 	public static bool IsValid(string text) => _g1387.IsIdentifier(text);
-	public static string ReadIdentifierAt(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
+	public static string ReadIdentifierAt(string text, int idx) => _g1387._g1397(text, idx);
 	public static string ReadQualifiedNameAt(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
 	public static string GetLastWord(string text, int idx) => _g1387._g1393(text, idx);
 	public static string GetLastIdentifier(string text, int idx) => _g1387._g1393(text, idx);
