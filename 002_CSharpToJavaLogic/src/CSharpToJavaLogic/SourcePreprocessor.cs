@@ -369,6 +369,13 @@ internal static class SourcePreprocessor
 		{
 			return true;
 		}
+		// A control header holding an out argument takes its one-line body on the next line, so the
+		// body becomes the header's block (SplitLine) and the out argument's write-back stays in it.
+		string header = maskedCode.Trim();
+		if (enclosing == CodeBody && ControlHeaderEnd(header) == header.Length && nextMasked.EndsWith(';') && ControlHeaderEnd(nextMasked) == -1 && CodeText.Words(header).Exists(w => w.Word == "out"))
+		{
+			return true;
+		}
 		if (enclosing != TypeBody || maskedCode.Trim().Length == 0)
 		{
 			return false;

@@ -1,0 +1,26 @@
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class OutArgumentAndArrayLengthTests : SingleFileTest
+{
+    [Fact]
+    public void OutArgumentOfAHeaderWithItsBodyOnTheNextLineIsWrittenBackInTheBody()
+    {
+        string java = Convert("class C\n{\n    int[] Parse(out int a) { a = 1; return new int[0]; }\n    int Add(string s, int n)\n    {\n        if (int.TryParse(s, out int a))\n            n += a;\n        while (int.TryParse(s, out int b))\n            n += b;\n        foreach (int x in Parse(out int c))\n            n += c;\n        if (n > 0)\n            n--;\n        return n;\n    }\n}\n");
+
+        Assert.Contains("        if (helperclasses.TryParseHelper.tryParseInt(s, tempOut_a))\r\n        {\r\n            a = tempOut_a.outArgValue;\r\n            n += a;\r\n        }\r\n", java);
+        Assert.Contains("        while (helperclasses.TryParseHelper.tryParseInt(s, tempOut_b))\r\n        {\r\n            b = tempOut_b.outArgValue;\r\n            n += b;\r\n        }\r\n", java);
+        Assert.Contains("        for (int x : Parse(tempOut_c))\r\n        {\r\n            c = tempOut_c.outArgValue;\r\n            n += c;\r\n        }\r\n", java);
+        Assert.Contains("        if (n > 0)\r\n            n--;\r\n", java);
+    }
+
+    [Fact]
+    public void ArrayLengthInAClassWithItsOwnLengthPropertyIsTheArrayField()
+    {
+        string java = Convert("class Words\n{\n    private string[] data;\n    private Words next;\n    public int Length => data.Length;\n    public int Both() { return this.data.Length + next.Length; }\n}\n");
+
+        Assert.Contains("        return data.length;\r\n", java);
+        Assert.Contains("        return this.data.length + next.getLength();\r\n", java);
+    }
+}
