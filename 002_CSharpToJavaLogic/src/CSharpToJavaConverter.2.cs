@@ -173,6 +173,9 @@ static partial class CSharpToJavaConverter
                     startIndex++;
                     continue;
                 }
+                // A string on either side (the left one read as the whole chain before it) makes "+" a concatenation.
+                if (KnownMembers.IsStringType(GetLeftOperand(code, startIndex, JavaPrecedence.Additive)) || KnownMembers.IsStringType(GetRightOperand(code, startIndex, precedenceLevelToConvert)))
+                    continue;
             }
             else if (op == "-" && startIndex + 1 < code.Length && code[startIndex + 1] == '-')
             {

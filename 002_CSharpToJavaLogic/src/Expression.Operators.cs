@@ -14,9 +14,10 @@ static partial class CSharpToJavaConverter
     {
         IReadOnlyList<Operator>? overloads = null;
 
-        if (typeName == "java.math.BigDecimal")
+        string javaType = TypeNames.ToJava(typeName);
+        if (javaType == "java.math.BigDecimal")
             overloads = _bigDecimal;
-        else if (typeName == "java.math.BigInteger")
+        else if (javaType == "java.math.BigInteger")
             overloads = _bigInteger;
         else if (!cSharpNetLibraries)
             overloads = ClassOverloadLookup.GetOperatorOverloads(typeName, startIndex);

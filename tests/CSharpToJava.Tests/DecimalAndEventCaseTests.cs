@@ -1,0 +1,18 @@
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class DecimalAndEventCaseTests : SingleFileTest
+{
+    [Fact]
+    public void DecimalArithmeticBecomesBigDecimalCallsAndStringConcatenationStays()
+    {
+        string java = Convert("namespace Shop\n{\n    public class Money\n    {\n        private decimal total;\n        public string Sum(decimal a, decimal b, decimal c)\n        {\n            decimal x = a + b;\n            decimal y = total + c;\n            decimal z = a * b - c;\n            decimal n = -a;\n            string s = \"Total: \" + a + \" and \" + b;\n            return s;\n        }\n    }\n}\n");
+
+        Assert.Contains("            BigDecimal x = a.add(b);\r\n", java);
+        Assert.Contains("            BigDecimal y = total.add(c);\r\n", java);
+        Assert.Contains("            BigDecimal z = a.multiply(b).subtract(c);\r\n", java);
+        Assert.Contains("            BigDecimal n = a.negate();\r\n", java);
+        Assert.Contains("            String s = \"Total: \" + a + \" and \" + b;\r\n", java);
+    }
+}
