@@ -370,13 +370,13 @@ internal static class Functions
 	public static void RemoveNewModifier(ref string text)
 	{
 		int index = StringHelper.IndexOfWord(text, Keywords.New, 0, true);
-		// "new" after ":" or before "(" is a constructor call or constraint, not the hiding
+		// "new" after ":" or "=" or before "(" is a constructor call, initializer or constraint, not the hiding
 		// modifier, and stays.
-		if (index > -1 && StringHelper.PreviousNonWhitespaceChar(text, index - 1) != ':' && StringHelper.NextNonWhitespaceChar(text, index + Keywords.New.Length) != '(')
+		if (index > -1 && StringHelper.PreviousNonWhitespaceChar(text, index - 1) != ':' && StringHelper.PreviousNonWhitespaceChar(text, index - 1) != '=' && StringHelper.NextNonWhitespaceChar(text, index + Keywords.New.Length) != '(')
 		{
 			ErrorReporter.Report(ConversionErrorMessages.NoEquivalentToShadows);
 
-			text = StringHelper.ReplaceWord(text, Keywords.New + ' ', "", false, true); // delete the "new" modifier keyword
+			text = text.Remove(index, Keywords.New.Length + 1); // delete the "new" modifier keyword, not the "new" of an initializer
 		}
 	}
 

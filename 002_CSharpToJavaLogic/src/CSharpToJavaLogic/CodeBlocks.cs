@@ -192,7 +192,7 @@ internal static class CodeBlocks
                                 blockHeader = blockHeader.Substring(0, indexOfGenericStart) + blockHeader.Substring(indexOfGenericEnd + 1);
                             }
                         }
-                        else if (symbol != '[')
+                        else if (symbol != '[' && symbol != '(')
                         {
                             // A '>' glued to the next word is split off so word-based parsing can
                             // separate the type from the member name.

@@ -818,8 +818,9 @@ internal sealed class Project
 				break;
 		}
 		// The .NET base types get their Java names (IComparable<T> gives java.lang.Comparable<T>)
-		// after the converter has told interfaces by their C# names.
+		// after the converter has told interfaces by their C# names, and so do type arguments (IRepo<string>).
 		Copyright_LorriVik_g1136.ReplaceTypeNames(ref declaration);
+		StatementConversion.ConvertKeywords(ref declaration);
 
 		if (attributes.IsSerializable && kind != LineKind.InterfaceHeader)
 		{

@@ -1,0 +1,18 @@
+using Xunit;
+
+namespace CSharpToJava.Tests;
+
+public class DeclarationCaseTests : SingleFileTest
+{
+    [Fact]
+    public void PropertyInitializerOwnTypeNamedLikeALibraryTypeAndBaseListTypeArgumentsConvert()
+    {
+        string java = Convert("using System.Collections.Generic;\nnamespace Shop\n{\n    public class Bag\n    {\n        public List<string> Items { get; } = new List<string>();\n    }\n    public class Stack<T>\n    {\n        private List<T> items = new List<T>();\n        public void Push(T item) { items.Add(item); }\n    }\n    public class User\n    {\n        public void Run()\n        {\n            Stack<int> s = new Stack<int>();\n            s.Push(1);\n        }\n    }\n    public interface IRepo<T> { T Get(); }\n    public class Repo : IRepo<string>\n    {\n        public string Get() { return \"\"; }\n    }\n}\n");
+
+        Assert.Contains("        private final ArrayList<String> Items = new ArrayList<String>();\r\n", java);
+        Assert.DoesNotContain("'new' keyword", java);
+        Assert.Contains("    public class Stack<T>\r\n", java);
+        Assert.Contains("            Stack<Integer> s = new Stack<Integer>();\r\n            s.Push(1);\r\n", java);
+        Assert.Contains("    public class Repo implements IRepo<String>\r\n", java);
+    }
+}
