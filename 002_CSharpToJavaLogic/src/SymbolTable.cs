@@ -699,6 +699,11 @@ internal sealed class SymbolTable : SymbolTableBase
 							}
 						}
 					}
+					// A plain EventHandler's listener takes the EventArgs of the helper package, as when the event is raised.
+					if (eventSymbol.DelegateType == "EventHandler" || eventSymbol.DelegateType == "System.EventHandler")
+					{
+						lambdaParameters = lambdaParameters.Replace("System.EventArgs", AppCore.HelperClassPackageName + ".EventArgs");
+					}
 					// The handler is the text after the '=' of "+=" or "-=", with a trailing ';'
 					// removed.
 					valueStart = line.IndexOf('=', end) + 1;

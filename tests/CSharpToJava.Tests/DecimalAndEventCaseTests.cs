@@ -15,4 +15,12 @@ public class DecimalAndEventCaseTests : SingleFileTest
         Assert.Contains("            BigDecimal n = a.negate();\r\n", java);
         Assert.Contains("            String s = \"Total: \" + a + \" and \" + b;\r\n", java);
     }
+
+    [Fact]
+    public void AnEventHandlerSubscriptionTakesTheHelperEventArgs()
+    {
+        string java = Convert("using System;\nclass Model\n{\n    public event EventHandler Changed;\n    public Model() { Changed += OnChanged; }\n    void OnChanged(object sender, EventArgs e) { }\n}\n");
+
+        Assert.Contains("Changed.addListener(\"OnChanged\", (Object sender, helperclasses.EventArgs e) -> OnChanged(sender, e));\r\n", java);
+    }
 }
