@@ -17,10 +17,10 @@ public class DecimalAndEventCaseTests : SingleFileTest
     }
 
     [Fact]
-    public void AnEventHandlerSubscriptionTakesTheHelperEventArgs()
+    public void AnEventHandlerSubscriptionTakesTheHelperEventArgsAndKeepsTheStatementBesideIt()
     {
-        string java = Convert("using System;\nclass Model\n{\n    public event EventHandler Changed;\n    public Model() { Changed += OnChanged; }\n    void OnChanged(object sender, EventArgs e) { }\n}\n");
+        string java = Convert("using System;\nclass Model\n{\n    public event EventHandler Changed;\n    public Model() { int n = 1; Changed += OnChanged; }\n    void OnChanged(object sender, EventArgs e) { }\n}\n");
 
-        Assert.Contains("Changed.addListener(\"OnChanged\", (Object sender, helperclasses.EventArgs e) -> OnChanged(sender, e));\r\n", java);
+        Assert.Contains("        int n = 1;\r\n        Changed.addListener(\"OnChanged\", (Object sender, helperclasses.EventArgs e) -> OnChanged(sender, e));\r\n", java);
     }
 }

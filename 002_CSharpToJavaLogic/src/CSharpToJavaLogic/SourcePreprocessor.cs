@@ -511,6 +511,13 @@ internal static class SourcePreprocessor
 			}
 		}
 
+		// Several statements on one line ("a += F; b += G;"): each goes on its own line.
+		int statementEnd = enclosing == CodeBody ? CodeText.TopLevelIndexOf(trimmedMasked, ";") : -1;
+		if (statementEnd > 0 && trimmedMasked.Substring(statementEnd + 1).Trim().Length > 0)
+		{
+			return new List<string> { indent + trimmedCode.Substring(0, statementEnd + 1), WithComment(indent + trimmedCode.Substring(statementEnd + 1).Trim(), comment) };
+		}
+
 		// A type, a member or a code block written on one line ("enum Color { Red, Green }",
 		// "void F() { x++; }", "try { F(); }"): the body goes on its own lines. Auto-properties
 		// stay as they are.
