@@ -16,11 +16,11 @@ public class OutArgumentAndArrayLengthTests : SingleFileTest
     }
 
     [Fact]
-    public void ArrayLengthInAClassWithItsOwnLengthPropertyIsTheArrayField()
+    public void ArrayAndStringLengthInAClassWithItsOwnLengthPropertyAreTheFieldsOwn()
     {
-        string java = Convert("class Words\n{\n    private string[] data;\n    private Words next;\n    public int Length => data.Length;\n    public int Both() { return this.data.Length + next.Length; }\n}\n");
+        string java = Convert("class Words\n{\n    private string[] data;\n    private Words next;\n    private string title;\n    public int Length => data.Length;\n    public int Both() { return this.data.Length + next.Length + title.Length; }\n}\n");
 
         Assert.Contains("        return data.length;\r\n", java);
-        Assert.Contains("        return this.data.length + next.getLength();\r\n", java);
+        Assert.Contains("        return this.data.length + next.getLength() + title.length();\r\n", java);
     }
 }

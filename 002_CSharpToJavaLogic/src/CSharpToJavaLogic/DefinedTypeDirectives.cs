@@ -214,9 +214,9 @@ internal sealed class DefinedTypeDirectives
 		{
 			if (AppCore._g32)
 				return;
-			// A property is no member of an array qualifier ("data.Length" of a string[] field).
+			// A property is no member of an array or string qualifier ("data.Length" of a string[] field).
 			if (ReferenceMatcher.TryMatch(code, name, nextIndex, scope, DirectiveLine, DirectiveLineNumber, SourceLines, out var LCB_DEF, out var LCB_REF, out var RCB_REF, out var RCB_DEF, false, qualifier, Info, allowPartial, CodeOrigin.UserCode, Parameters, StripTypeArguments, KeepTypeArguments, false, false)
-				&& !(Info.IsProperty && References.ResolveType(LCB_DEF, out _, false)?.TypeName.EndsWith(']') == true))
+				&& !(Info.IsProperty && (References.ResolveType(LCB_DEF, out _, false)?.TypeName.EndsWith(']') == true || KnownMembers.IsStringType(LCB_DEF))))
 			{
 				ApplyToReference(ref code, name, LCB_DEF, RCB_DEF, scope, output, lines, ref position, ref LCB_REF, ref nextIndex, ref RCB_REF, isDelegate, out handled, context);
 				if (handled)
