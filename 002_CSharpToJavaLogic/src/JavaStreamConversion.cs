@@ -354,10 +354,8 @@ internal static class JavaStreamConversion {
 									else if (bool_isWriteLine) {
 										// Java writers have no WriteLine, so WriteLine(s) becomes
 										// write(s + System.lineSeparator()). The replaced span
-										// runs from position through the opening parenthesis, so
-										// the original argument stays in place behind the new
-										// text.
-										line = _g730._g735(line, position, 1 + int_parenPosition - position, ".write(" + string_argument + " + System.lineSeparator())");
+										// runs from position through the closing parenthesis.
+										line = _g730._g735(line, position, 1 + int_closingParenPosition - position, ".write(" + string_argument + " + System.lineSeparator())");
 										return;
 									}
 								}
@@ -366,11 +364,11 @@ internal static class JavaStreamConversion {
 										// Non-string values are wrapped in String.valueOf so that
 										// write receives text and not a char code. For example,
 										// Write(5) becomes write(String.valueOf(5)).
-										line = _g730._g735(line, position, 1 + int_parenPosition - position, ".write(String.valueOf(" + string_argument + "))");
+										line = _g730._g735(line, position, 1 + int_closingParenPosition - position, ".write(String.valueOf(" + string_argument + "))");
 										return;
 									}
 									else if (bool_isWriteLine) {
-										line = _g730._g735(line, position, 1 + int_parenPosition - position, ".write(String.valueOf(" + string_argument + ") + System.lineSeparator())");
+										line = _g730._g735(line, position, 1 + int_closingParenPosition - position, ".write(String.valueOf(" + string_argument + ") + System.lineSeparator())");
 										return;
 									}
 								}
