@@ -1379,6 +1379,11 @@ internal sealed class Project
 				break;
 			case "using":
 				statement = indent + "try" + statement.TrimStart().Substring("using".Length);
+				string resource = CodeText.Mask(statement);
+				if (LineClassifier.IsLocalDeclaration(resource.Substring(resource.IndexOf('(') + 1)))
+				{
+					ConvertCatchHeader(ref statement, lines, idx);
+				}
 				break;
 			case "checked":
 				_g1661._g1683(_g382.NoCheckedBlocks);
@@ -1425,8 +1430,8 @@ internal sealed class Project
 	}
 
 	/// <summary>
-	/// The exception variable of "catch (T e)" is converted and registered like a local of the
-	/// catch block.
+	/// The exception variable of "catch (T e)", and the resource declared in "using (T x = e)",
+	/// is converted and registered like a local of the block.
 	/// </summary>
 	private void ConvertCatchHeader(ref string statement, List<string> lines, int idx)
 	{
