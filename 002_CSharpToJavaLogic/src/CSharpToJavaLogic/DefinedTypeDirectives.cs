@@ -395,7 +395,7 @@ internal sealed class DefinedTypeDirectives
 		// Auto Convert Extension.
 		if (Extension != null)
 		{
-			if (Info.IsMethod || Info.IsProperty && AutoConvertSetter)
+			if (Info.IsMethod || Info.IsProperty && AutoConvertGetter)
 			{
 				if (nameIndex < code.Length && TextSearch.IsIdentifierAt(code, nameIndex, name, false, true))
 				{
