@@ -587,7 +587,17 @@ internal sealed class Project
 			// expression); its case labels lose the type qualifier (ConvertCaseLabel).
 			string header = _pendingBlockHeader;
 			int open = header.IndexOf('(');
-			if (open > -1 && Copyright_LorriVik_g2286._g133(_g305._g307(header, open), out string switchType, out _, out _))
+			string switchType = "";
+			if (open > -1 && !Copyright_LorriVik_g2286._g133(_g305._g307(header, open), out switchType, out _, out _))
+			{
+				// A property of the class is no variable: the type is the qualifier of the first
+				// case label ("case Status.Open:") when the property is declared with that type.
+				int labelIndex = lines.FindIndex(idx + 1, line => _g2208._g2224(line, 0, "case", true, true));
+				string label = labelIndex > -1 ? lines[labelIndex].Trim().Substring(4).Split(':')[0].Trim() : "";
+				string qualifier = label.Substring(0, Math.Max(0, label.LastIndexOf('.')));
+				switchType = SymbolTable.Instance.IsPropertyOfType(_g305._g307(header, open), qualifier) ? qualifier : "";
+			}
+			if (switchType.Length > 0)
 			{
 				int nextIndex = idx;
 				_context.LevelStarts.Peek().DetectSwitchType(ref header, switchType, lines, idx, ref nextIndex, out _);
