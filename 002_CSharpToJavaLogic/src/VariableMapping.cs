@@ -478,6 +478,12 @@ internal sealed class VariableMapping
         if (StreamKind == StreamType.FileReader && LineSearch.TryFind(lines, variableName + ".ReadLine()", lineIndex + 1, false, false, out foundIndex, "", false))
         {
             _bufferedReaderName = variableName + "BufferedReader";
+            // A reader declared in a block header (using, now try) gets it first in the block.
+            if (lines.Count > lineIndex + 2 && lines[lineIndex + 1].Trim() == "{")
+            {
+                lineIndex++;
+                line = lines[lineIndex + 1];
+            }
             lines.Insert(lineIndex + 1, TextHelper.GetIndentation(line) + "java.io.BufferedReader " + _bufferedReaderName + " = new java.io.BufferedReader(" + variableName + ");");
         }
     }
