@@ -805,7 +805,20 @@ internal static class Functions
 						temp = target + " = " + refObjectClassName + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName + ';';
 					else
 						temp = target + " = " + refObjectClassName + '.' + HelperClasses.OutArgValueFieldName + ';';
-					ConversionHelper.InsertStatementAfter(ref statement, usageTracker, lines, lineIndex, temp, ref followingStatementAdded, true);
+					// The body of a negated if runs when the call fails: the condition is taken into a
+					// boolean temporary before the if, so the value is written back whichever way it goes.
+					int ifIndex = usageTracker == UsageTracker.IfBlock ? StringHelper.IndexOfWord(statement, "if", 0, true) : -1;
+					int conditionStart = ifIndex > -1 ? statement.IndexOf('(', ifIndex) : -1;
+					int conditionEnd = BracketHelper.FindClosingParenthesis(statement, conditionStart);
+					if (conditionEnd > -1 && statement.Substring(conditionStart + 1).TrimStart().StartsWith('!'))
+					{
+						string indentation = StringHelper.GetIndentation(statement.Substring(statement.LastIndexOf('\n', ifIndex) + 1));
+						string conditionName = refObjectClassName + "Condition";
+						statement = statement.Substring(0, ifIndex) + "boolean " + conditionName + " = " + statement.Substring(conditionStart + 1, conditionEnd - conditionStart - 1).Trim() + ";\r\n" + indentation + temp + "\r\n" + indentation + statement.Substring(ifIndex, conditionStart + 1 - ifIndex) + conditionName + statement.Substring(conditionEnd);
+						followingStatementAdded = true;
+					}
+					else
+						ConversionHelper.InsertStatementAfter(ref statement, usageTracker, lines, lineIndex, temp, ref followingStatementAdded, true);
 				}
 
 				argument = exprResult;
