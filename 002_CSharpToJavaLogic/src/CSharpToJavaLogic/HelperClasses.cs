@@ -76,9 +76,9 @@ namespace CSharpToJavaLogic
 		{
 			get
 			{
-				// Every method returns false and leaves the out value unset when parsing throws
-				// NumberFormatException; parseBoolean never throws, so tryParseBoolean always
-				// returns true and yields false for any text other than "true" ignoring case.
+				// Every method returns false and sets the out value to zero, as C# TryParse does, when
+				// parsing throws NumberFormatException; parseBoolean never throws, so tryParseBoolean
+				// always returns true and yields false for any text other than "true" ignoring case.
 				return "package " + AppCore.HelperClassPackageName + ";\r\n" +
 					"\r\n// ----------------------------------------------------------------------------------------" +
 					"\r\n// Copyright © " + CopyrightInfo.CopyrightYearRange(AppCore._currentProductEnum) + " Example Company" +
@@ -97,6 +97,7 @@ namespace CSharpToJavaLogic
 					"\r\n\t\t}" +
 					"\r\n\t\t" + "catch (NumberFormatException e)" +
 					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = 0;" +
 					"\r\n\t\t\t" + "return false;" +
 					"\r\n\t\t}" +
 					"\r\n\t}" +
@@ -110,6 +111,7 @@ namespace CSharpToJavaLogic
 					"\r\n\t\t}" +
 					"\r\n\t\t" + "catch (NumberFormatException e)" +
 					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = (short)0;" +
 					"\r\n\t\t\t" + "return false;" +
 					"\r\n\t\t}" +
 					"\r\n\t}" +
@@ -123,6 +125,7 @@ namespace CSharpToJavaLogic
 					"\r\n\t\t}" +
 					"\r\n\t\t" + "catch (NumberFormatException e)" +
 					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = 0L;" +
 					"\r\n\t\t\t" + "return false;" +
 					"\r\n\t\t}" +
 					"\r\n\t}" +
@@ -136,6 +139,7 @@ namespace CSharpToJavaLogic
 					"\r\n\t\t}" +
 					"\r\n\t\t" + "catch (NumberFormatException e)" +
 					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = (byte)0;" +
 					"\r\n\t\t\t" + "return false;" +
 					"\r\n\t\t}" +
 					"\r\n\t}" +
@@ -149,6 +153,7 @@ namespace CSharpToJavaLogic
 					"\r\n\t\t}" +
 					"\r\n\t\t" + "catch (NumberFormatException e)" +
 					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = 0.0;" +
 					"\r\n\t\t\t" + "return false;" +
 					"\r\n\t\t}" +
 					"\r\n\t}" +
@@ -162,6 +167,7 @@ namespace CSharpToJavaLogic
 					"\r\n\t\t}" +
 					"\r\n\t\t" + "catch (NumberFormatException e)" +
 					"\r\n\t\t{" +
+					"\r\n\t\t\t" + "result.outArgValue = 0.0f;" +
 					"\r\n\t\t\t" + "return false;" +
 					"\r\n\t\t}" +
 					"\r\n\t}" +
