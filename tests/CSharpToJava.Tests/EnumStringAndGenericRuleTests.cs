@@ -55,4 +55,12 @@ public class EnumStringAndGenericRuleTests : SingleFileTest
         Assert.Contains("    static\r\n    {\r\n        System.loadLibrary(\"user32.dll\");\r\n    }\r\n", java);
         Assert.Contains("return helperclasses.FloatingPointToInteger.toInt32(d);", java);
     }
+
+    [Fact]
+    public void CaseLabelsOfASwitchOverAnEnumPropertyLoseTheTypeQualifier()
+    {
+        string java = Convert("public enum Status { Open, Closed }\npublic class Order\n{\n    public Status State { get; set; }\n    public int Code()\n    {\n        switch (State)\n        {\n            case Status.Open:\n                return 1;\n        }\n        return 0;\n    }\n}\n");
+
+        Assert.Contains("        switch (getState())\r\n        {\r\n            case Open:\r\n", java);
+    }
 }

@@ -142,4 +142,14 @@ public class LibraryRewriteTests
     {
         Assert.Contains("String t = String.valueOf((a + 1));", Java("string t = (a + 1).ToString();"));
     }
+
+    [Fact]
+    public void StreamWriterWritesTakeTheWholeArgumentAndAUsingHeaderStreamIsConvertedAsAStatementIs()
+    {
+        string java = Java("StreamWriter w = File.CreateText(s);", "w.WriteLine(s);", "w.Write(a);", "using (StreamWriter log = new StreamWriter(\"log.txt\"))", "{", "    log.WriteLine(\"checked\");", "}", "using (StreamReader r = File.OpenText(s))", "{", "    s = r.ReadLine();", "}");
+
+        Assert.Contains("        w.write(s + System.lineSeparator());\r\n        w.write(String.valueOf(a));\r\n", java);
+        Assert.Contains("        try (OutputStreamWriter log = new OutputStreamWriter(\"log.txt\"))\r\n        {\r\n            log.write(\"checked\" + System.lineSeparator());\r\n", java);
+        Assert.Contains("        try (FileReader r = new FileReader(s))\r\n        {\r\n            BufferedReader rBufferedReader = new BufferedReader(r);\r\n            s = rBufferedReader.readLine();\r\n", java);
+    }
 }

@@ -23,4 +23,13 @@ public class OutArgumentAndArrayLengthTests : SingleFileTest
         Assert.Contains("        return data.length;\r\n", java);
         Assert.Contains("        return this.data.length + next.getLength() + title.length();\r\n", java);
     }
+
+    [Fact]
+    public void OutArgumentOfANegatedIfIsWrittenBackBeforeTheIf()
+    {
+        string java = Convert("class C\n{\n    int Parse(string s)\n    {\n        int value;\n        if (!int.TryParse(s, out value))\n        {\n            value = -1;\n        }\n        return value;\n    }\n}\n");
+
+        Assert.Contains("        boolean tempOut_valueCondition = !helperclasses.TryParseHelper.tryParseInt(s, tempOut_value);\r\n        value = tempOut_value.outArgValue;\r\n        if (tempOut_valueCondition)\r\n        {\r\n            value = -1;\r\n", java);
+        Assert.Contains("\t\t\tresult.outArgValue = 0;\r\n\t\t\treturn false;\r\n", java);
+    }
 }
