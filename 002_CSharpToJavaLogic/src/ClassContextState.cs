@@ -151,6 +151,22 @@ internal abstract class _g694
     public bool IsTypeParameter(string name) => IsClassTypeParameter(name);
 
     /// <summary>
+    /// The constraints of the type parameter of the current class or of a class enclosing it
+    /// ("where T : A, B" gives "A", "B"); null when it has none.
+    /// </summary>
+    public List<string> TypeParameterConstraints(string name)
+    {
+        foreach (Copyright_LorriVik_g696 context in _g1819)
+        {
+            if (context.TypeParameterConstraints.TryGetValue(name, out List<string> constraints))
+            {
+                return constraints;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
     /// True when the name is a type parameter of the method being converted.
     /// </summary>
     public bool IsMethodTypeParameter(string name)

@@ -322,6 +322,13 @@ internal sealed class VariableMapping
                     if (!_isDelegate)
                     {
                         SetLibraryFlags(JavaType, _genericArgCount);
+                        // A constrained type parameter of the class gets the flags of its constraints
+                        // (T with "where T : IComparable<T>" is comparable); its type text stays T.
+                        foreach (string constraint in CurrentScope.Instance.TypeParameterConstraints(CSharpType) ?? new List<string>())
+                        {
+                            TypeNames.SplitTypeArguments(constraint, out string constraintName, out string constraintArguments);
+                            SetLibraryFlags(TypeNames.ToJava(constraintName), GenericArgumentParser.Count(constraintArguments));
+                        }
                         // Inherited and interface flags are collected only for types outside the
                         // java. namespace that have no framework name.
                         if (dotNetTypeName.Length == 0 && !TextUtil.StartsWith(JavaType, "java."))

@@ -516,7 +516,7 @@ internal static class LineScanner
 			_ => TypeKind.ClassType,
 		};
 		bool isTopLevel = ClassContextTracker.Instance.GetClassName().Length == 0;
-		ClassContextTracker.Instance.PushClass(name, typeParameters, new Dictionary<string, List<string>>(), typeKind, typeParameters.Count, false, false, false, baseTypes, new HashSet<Copyright_LorriVik_g376>());
+		ClassContextTracker.Instance.PushClass(name, typeParameters, Project.TypeParameterConstraints(typeParameters, constraints), typeKind, typeParameters.Count, false, false, false, baseTypes, new HashSet<Copyright_LorriVik_g376>());
 		if (isTopLevel && namespaces.Count > 0)
 		{
 			ClassContextTracker.Instance.Copyright_LorriVik_g706(name, namespaces.Peek());

@@ -833,7 +833,7 @@ internal sealed class Project
 		ImportTracker.RemoveNamespaceQualifiers(ref declaration);
 		Write(output, WithComment(indent + declaration.TrimStart(), comment));
 
-		EnterType(name, typeParameters, typeKind, baseTypes, isTopLevel);
+		EnterType(name, typeParameters, TypeParameterConstraints(typeParameters, constraints), typeKind, baseTypes, isTopLevel);
 		if (declaration.TrimEnd().EndsWith(';'))
 		{
 			LeaveType();
@@ -843,9 +843,9 @@ internal sealed class Project
 		_pendingBlockHeader = declaration;
 	}
 
-	private void EnterType(string name, List<string> typeParameters, TypeKind typeKind, List<string> baseTypes, bool isTopLevel)
+	private void EnterType(string name, List<string> typeParameters, Dictionary<string, List<string>> constraints, TypeKind typeKind, List<string> baseTypes, bool isTopLevel)
 	{
-		ClassContextTracker.Instance.PushClass(name, typeParameters, new Dictionary<string, List<string>>(), typeKind, typeParameters.Count, false, false, false, baseTypes, StaticUsings);
+		ClassContextTracker.Instance.PushClass(name, typeParameters, constraints, typeKind, typeParameters.Count, false, false, false, baseTypes, StaticUsings);
 		_loadedLibraries.Clear();
 		if (isTopLevel && _namespaces.Count > 0)
 		{
@@ -879,6 +879,26 @@ internal sealed class Project
 			}
 		}
 		return names;
+	}
+
+	/// <summary>
+	/// The constraints of each type parameter in "where T : A, B where U : C" ("T" gives "A", "B"),
+	/// each clause found as Functions.ConvertGenericConstraints finds it.
+	/// </summary>
+	internal static Dictionary<string, List<string>> TypeParameterConstraints(List<string> typeParameters, string constraints)
+	{
+		Dictionary<string, List<string>> result = new Dictionary<string, List<string>>();
+		foreach (string typeParameter in typeParameters)
+		{
+			int start = _g2208._g2250(constraints, "where " + typeParameter, 0, true);
+			int colon = start > -1 ? constraints.IndexOf(':', start) : -1;
+			if (colon > -1)
+			{
+				int next = _g2208._g2250(constraints, "where", colon, true);
+				result[typeParameter] = _g2208._g2244(next > -1 ? constraints.Substring(colon + 1, next - colon - 1) : constraints.Substring(colon + 1), ',', true);
+			}
+		}
+		return result;
 	}
 
 	/// <summary>
