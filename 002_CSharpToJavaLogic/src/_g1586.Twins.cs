@@ -40,9 +40,9 @@ internal static class SearchHelper
 
 /// <summary>
 /// Replacement-rule matcher (MethodReplacementRule): forwards to Copyright_LorriVik_g1586. Its
-/// callers pass the rule's declaring type as the owner; the return type, argument count,
-/// statement flag and extension flag of the rule are not part of the match, and the match kind
-/// gives the static-ness of a reference.
+/// callers pass the rule's declaring type as the owner; a call matches only when its argument
+/// count fits the rule's ArgumentCount; the return type, statement flag and extension flag of the
+/// rule are not part of the match, and the match kind gives the static-ness of a reference.
 /// </summary>
 internal static class RegularExpressionsHelper
 {

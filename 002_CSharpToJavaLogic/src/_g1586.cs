@@ -116,9 +116,10 @@ internal static class Copyright_LorriVik_g1586
 	/// list written before it ("&lt;int&gt;", else ""); otherwise end is after the name. False when the
 	/// argument list is not closed on the line or the qualifier does not fit (see the class
 	/// summary). owner is the (qualified) class declaring the member; resolveQualifier resolves
-	/// other qualifiers through _g1597. The scope index and scope list, member info, origin,
-	/// parameter records and the four trailing flags are carried by the callers' shape; the match
-	/// does not read them.
+	/// other qualifiers through _g1597. When memberInfo is a replacement rule's ArgumentCount, an
+	/// argument list whose top-level argument count falls outside its minimum and maximum does not
+	/// match. The scope index and scope list, origin, parameter records and the four trailing
+	/// flags are carried by the callers' shape; the match does not read them.
 	/// </summary>
 	public static bool _g1598(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21)
 	{
@@ -139,6 +140,15 @@ internal static class Copyright_LorriVik_g1586
 			int close = _g305._g310(line, open);
 			if (close == -1)
 				return false;
+			// A replacement rule hands its argument count: a call whose arguments it cannot take
+			// is another overload's.
+			if (memberInfo is ArgumentCount count)
+			{
+				string arguments = _g305.Copyright_LorriVik_g306(line, open, close);
+				int given = arguments.Length > 0 ? _g2208._g2244(arguments, ',', false).Count : 0;
+				if (given > count.Maximum || given < count.Minimum)
+					return false;
+			}
 			callEnd = close + 1;
 			foundTypeArguments = written;
 		}
