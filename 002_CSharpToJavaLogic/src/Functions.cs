@@ -380,6 +380,27 @@ internal static class Functions
 		}
 	}
 
+	/// <summary>
+	/// The bounds of one type parameter, from its own "where" clause to the next "where" or to the
+	/// end; null when it has no clause or the clause is empty.
+	/// </summary>
+	public static List<string> GetGenericConstraints(string constraintsText, string genericArgType)
+	{
+		int genericArgTypeConstraintsStart = StringHelper.IndexOfWord(constraintsText, "where " + genericArgType, 0, true);
+		if (genericArgTypeConstraintsStart > -1 && constraintsText.IndexOf(':', genericArgTypeConstraintsStart) > -1)
+		{
+			string genericArgTypeConstraints;
+			int temp = StringHelper.IndexOfWord(constraintsText, "where", constraintsText.IndexOf(':', genericArgTypeConstraintsStart), true);
+			if (temp > -1)
+				genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1, temp - (constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1)).Trim();
+			else
+				genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1).Trim();
+			if (genericArgTypeConstraints.Length > 0)
+				return StringHelper.SplitTopLevel(genericArgTypeConstraints, ',', false);
+		}
+		return null;
+	}
+
 	public static void ConvertGenericConstraints(ref string resultText, string constraintsText)
 	{
 		if (CodeString.StartsWith(constraintsText, "where")) // there are constraints
@@ -392,42 +413,30 @@ internal static class Functions
 				if (i > 0)
 					newGenericArgTypes += ", ";
 				newGenericArgTypes += genericArgType;
-				// Each type parameter is matched by name to its own "where" clause; the bounds run
-				// to the next "where" or to the end.
-				int genericArgTypeConstraintsStart = StringHelper.IndexOfWord(constraintsText, "where " + genericArgType, 0, true);
-				if (genericArgTypeConstraintsStart > -1 && constraintsText.IndexOf(':', genericArgTypeConstraintsStart) > -1)
+				List<string> genericArgTypePlusConstraints = GetGenericConstraints(constraintsText, genericArgType);
+				if (genericArgTypePlusConstraints != null)
 				{
-					string genericArgTypeConstraints;
-					int temp = StringHelper.IndexOfWord(constraintsText, "where", constraintsText.IndexOf(':', genericArgTypeConstraintsStart), true);
-					if (temp > -1)
-						genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1, temp - (constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1)).Trim();
-					else
-						genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1).Trim();
-					if (genericArgTypeConstraints.Length > 0)
+					string newGenericArgTypeConstraints = "";
+					int counter = 0;
+					for (int j = 0; j < genericArgTypePlusConstraints.Count; j++)
 					{
-						string newGenericArgTypeConstraints = "";
-						List<string> genericArgTypePlusConstraints = StringHelper.SplitTopLevel(genericArgTypeConstraints, ',', false);
-						int counter = 0;
-						for (int j = 0; j < genericArgTypePlusConstraints.Count; j++)
+						string constraint = genericArgTypePlusConstraints[j].Trim();
+						// "class" is skipped because Java type parameters are always reference
+						// types.
+						if (constraint == "class") // handled by default because Java doesn't accept 'class' as a constraint
+							continue;
+						else if (constraint == "new()" || constraint == "struct" || constraint == "allows ref struct")
+							ErrorReporter.Report(ConversionErrorMessages.GenericConstraint, constraint);
+						else
 						{
-							string constraint = genericArgTypePlusConstraints[j].Trim();
-							// "class" is skipped because Java type parameters are always reference
-							// types.
-							if (constraint == "class") // handled by default because Java doesn't accept 'class' as a constraint
-								continue;
-							else if (constraint == "new()" || constraint == "struct" || constraint == "allows ref struct")
-								ErrorReporter.Report(ConversionErrorMessages.GenericConstraint, constraint);
-							else
-							{
-								counter++;
-								if (counter > 1)
-									newGenericArgTypeConstraints += " & "; // Java joins multiple bounds with '&'
-								newGenericArgTypeConstraints += constraint;
-							}
+							counter++;
+							if (counter > 1)
+								newGenericArgTypeConstraints += " & "; // Java joins multiple bounds with '&'
+							newGenericArgTypeConstraints += constraint;
 						}
-						if (newGenericArgTypeConstraints.Length > 0)
-							newGenericArgTypes += " " + Keywords.Extends + ' ' + newGenericArgTypeConstraints;
 					}
+					if (newGenericArgTypeConstraints.Length > 0)
+						newGenericArgTypes += " " + Keywords.Extends + ' ' + newGenericArgTypeConstraints;
 				}
 			}
 			newGenericArgTypes += '>';

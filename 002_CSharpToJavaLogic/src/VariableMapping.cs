@@ -326,7 +326,7 @@ internal sealed class VariableMapping
                         // (T with "where T : IComparable<T>" is comparable); its type text stays T.
                         foreach (string constraint in CurrentScope.Instance.TypeParameterConstraints(CSharpType) ?? new List<string>())
                         {
-                            TypeNames.SplitTypeArguments(constraint, out string constraintName, out string constraintArguments);
+                            TypeNames.SplitTypeArguments(constraint.Trim(), out string constraintName, out string constraintArguments);
                             SetLibraryFlags(TypeNames.ToJava(constraintName), GenericArgumentParser.Count(constraintArguments));
                         }
                         // Inherited and interface flags are collected only for types outside the

@@ -892,20 +892,17 @@ internal sealed class Project
 	}
 
 	/// <summary>
-	/// The constraints of each type parameter in "where T : A, B where U : C" ("T" gives "A", "B"),
-	/// each clause found as Functions.ConvertGenericConstraints finds it.
+	/// The constraints of each type parameter in "where T : A, B where U : C" ("T" gives "A", "B").
 	/// </summary>
 	internal static Dictionary<string, List<string>> TypeParameterConstraints(List<string> typeParameters, string constraints)
 	{
 		Dictionary<string, List<string>> result = new Dictionary<string, List<string>>();
 		foreach (string typeParameter in typeParameters)
 		{
-			int start = _g2208._g2250(constraints, "where " + typeParameter, 0, true);
-			int colon = start > -1 ? constraints.IndexOf(':', start) : -1;
-			if (colon > -1)
+			List<string> bounds = Functions.GetGenericConstraints(constraints, typeParameter);
+			if (bounds != null)
 			{
-				int next = _g2208._g2250(constraints, "where", colon, true);
-				result[typeParameter] = _g2208._g2244(next > -1 ? constraints.Substring(colon + 1, next - colon - 1) : constraints.Substring(colon + 1), ',', true);
+				result[typeParameter] = bounds;
 			}
 		}
 		return result;
