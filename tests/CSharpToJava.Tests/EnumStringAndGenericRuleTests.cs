@@ -63,4 +63,12 @@ public class EnumStringAndGenericRuleTests : SingleFileTest
 
         Assert.Contains("        switch (getState())\r\n        {\r\n            case Open:\r\n", java);
     }
+
+    [Fact]
+    public void AVariableOfAConstrainedTypeParameterTakesItsConstraintsMembers()
+    {
+        string java = Convert("using System;\npublic class Box<T> where T : class, IComparable<T>\n{\n    private T best;\n    public bool Better(T item)\n    {\n        return item.CompareTo(best) > 0 && best.CompareTo(item) < 0;\n    }\n}\n");
+
+        Assert.Contains("        return item.compareTo(best) > 0 && best.compareTo(item) < 0;\r\n", java);
+    }
 }

@@ -152,4 +152,13 @@ public class LibraryRewriteTests
         Assert.Contains("        try (OutputStreamWriter log = new OutputStreamWriter(\"log.txt\"))\r\n        {\r\n            log.write(\"checked\" + System.lineSeparator());\r\n", java);
         Assert.Contains("        try (FileReader r = new FileReader(s))\r\n        {\r\n            BufferedReader rBufferedReader = new BufferedReader(r);\r\n            s = rBufferedReader.readLine();\r\n", java);
     }
+
+    [Fact]
+    public void ACallWithMoreArgumentsThanAnOverloadTakesTheRuleOfItsOwnOverload()
+    {
+        string java = Java("System.Diagnostics.Debug.Assert(a > 0, \"a must be positive\");", "string n = Enum.GetName(typeof(DayOfWeek), 1);");
+
+        Assert.DoesNotContain("could not be converted", java);
+        Assert.Contains("        Debug.Assert(a > 0, \"a must be positive\");\r\n        String n = ", java);
+    }
 }
