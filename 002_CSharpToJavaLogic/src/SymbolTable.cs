@@ -337,6 +337,25 @@ internal sealed class SymbolTable : SymbolTableBase
 							}
 						}
 					}
+					// The instance form of an extension method (s.Ext(n)) is a call of the static
+					// method on its owner class (Owner.Ext(s, n)) when the qualifier has the extended
+					// type and its own type has no method of that name.
+					List<MethodSymbol> extensions;
+					if (qualifierType != null && !isStaticAccess && _extensionMethodsByName.TryGetValue(memberName, out extensions) && !(MethodsByClass.TryGetValue(qualifierType.TypeName, out methods) && methods.Exists(method => method.Info.Name == memberName)))
+					{
+						foreach (MethodSymbol extension in extensions)
+						{
+							int open = CodeNavigator.FindArgumentListStart(line, nameStart, memberName);
+							if (open > -1 && GenericTypes.GetSimpleName(extension.TargetName) == GenericTypes.GetSimpleName(JavaTypes.Convert(qualifierType.TypeName)))
+							{
+								int start = dot - qualifier.Length;
+								string call = GenericTypes.GetSimpleName(extension.DirectiveLine) + "." + memberName + "(" + qualifier.Trim();
+								line = TextUtil.Replace(line, start, open + 1 - start, Brackets.GetInner(line, open, Brackets.FindClosing(line, open)).Length > 0 ? call + ", " : call);
+								dot = start + call.Length - 1;
+								break;
+							}
+						}
+					}
 				}
 			}
 		}

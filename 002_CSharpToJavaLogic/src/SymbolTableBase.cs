@@ -13,7 +13,7 @@ using System.Collections.Generic;
 internal abstract class SymbolTableBase
 {
 	private readonly Dictionary<string, List<TypeSymbol>> _typesByQualifiedName = new Dictionary<string, List<TypeSymbol>>();
-	private readonly Dictionary<string, List<MethodSymbol>> _extensionMethodsByName = new Dictionary<string, List<MethodSymbol>>();
+	protected readonly Dictionary<string, List<MethodSymbol>> _extensionMethodsByName = new Dictionary<string, List<MethodSymbol>>();
 	private readonly Dictionary<VariableSymbol, FieldUsage> _usageByVariable = new Dictionary<VariableSymbol, FieldUsage>();
 
 	/// <summary>Methods, properties and indexers by qualified class name.</summary>
