@@ -15,4 +15,12 @@ public class DeclarationCaseTests : SingleFileTest
         Assert.Contains("            Stack<Integer> s = new Stack<Integer>();\r\n            s.Push(1);\r\n", java);
         Assert.Contains("    public class Repo implements IRepo<String>\r\n", java);
     }
+
+    [Fact]
+    public void AnExtensionMethodCallIsACallOfTheStaticMethodOnItsClass()
+    {
+        string java = Convert("namespace Shop\n{\n    public static class TextTools\n    {\n        public static string Twice(this string s) { return s + s; }\n        public static string Repeat(this string s, int n) { return s; }\n    }\n    public class User\n    {\n        public string Twice() { return \"\"; }\n        public string Run(string name, User other)\n        {\n            return name.Twice() + name.Repeat(3) + other.Twice();\n        }\n    }\n}\n");
+
+        Assert.Contains("            return TextTools.Twice(name) + TextTools.Repeat(name, 3) + other.Twice();\r\n", java);
+    }
 }
