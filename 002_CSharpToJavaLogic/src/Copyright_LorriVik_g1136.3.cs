@@ -122,6 +122,9 @@ internal static partial class Copyright_LorriVik_g1136
 				{
 					if (AppCore._g32)
 						return;
+					// ".ToLower" also starts ".ToLowerInvariant"; only the whole name is renamed here.
+					if (!_g2208._g2224(_p0, position, "." + key, false, true))
+						continue;
 					int nameStart = position + 1;
 					string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
 					if (caller.Length > 0)
