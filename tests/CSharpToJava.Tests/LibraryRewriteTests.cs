@@ -23,9 +23,10 @@ public class LibraryRewriteTests
     [Fact]
     public void StringMethodsTakeTheirJavaNamesAndSubstringItsEndIndex()
     {
-        string java = Java("string u = s.ToUpper();", "string t = s.Substring(a + 1, b);");
+        string java = Java("string u = s.ToUpper();", "string t = s.Substring(a + 1, b);", "string l = s.ToLowerInvariant() + u.ToUpperInvariant();");
 
         Assert.Contains("String u = s.toUpperCase();", java);
+        Assert.Contains("String l = s.toLowerCase(Locale.ROOT) + u.toUpperCase(Locale.ROOT);", java);
         Assert.Contains("String t = s.substring(a + 1, a + 1 + b);", java);
     }
 
