@@ -557,7 +557,7 @@ internal sealed class SymbolTable : SymbolTableBase
 	}
 
 	/// <summary>
-	/// Registers an event under the current class. The delegate type is looked up in the local
+	/// Registers an event under its owner class. The delegate type is looked up in the local
 	/// delegate table first and then among external types; if neither knows it, the event is not
 	/// recorded at all.
 	/// </summary>
@@ -597,7 +597,7 @@ internal sealed class SymbolTable : SymbolTableBase
 			}
 		}
 		symbol = new EventSymbol(name, delegateType, ownerName, isStatic, isPrivate, isAbstract, typeParameters, parameterList, signature, returnsValue, declaration);
-		currentClass = CurrentScope.Instance.QualifiedClassName;
+		currentClass = ownerName;
 		_eventsByClass.TryAdd(currentClass, new List<EventSymbol>());
 		_eventsByClass[currentClass].Add(symbol);
 	}

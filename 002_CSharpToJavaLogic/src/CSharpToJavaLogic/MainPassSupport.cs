@@ -183,6 +183,12 @@ internal static class LineScanner
 	private static readonly Dictionary<string, List<InterfaceMethodDispatcher>> ExplicitImplementations = new Dictionary<string, List<InterfaceMethodDispatcher>>();
 
 	/// <summary>
+	/// The field-like events the scan reads, registered when it ends: the symbol table finds their
+	/// delegate types only outside the scan, and a delegate may be declared after its event.
+	/// </summary>
+	private static readonly List<Action> PendingEvents = new List<Action>();
+
+	/// <summary>
 	/// The explicit implementations of methodName in the class qualifiedClassName, one per
 	/// interface; null when there are none.
 	/// </summary>
@@ -237,6 +243,7 @@ internal static class LineScanner
 	public static void Scan(List<string> lines)
 	{
 		ExplicitImplementations.Clear();
+		PendingEvents.Clear();
 		bool wasPreprocessing = Session.IsPreprocessing;
 		Session.IsPreprocessing = true;
 		try
@@ -251,6 +258,7 @@ internal static class LineScanner
 			// Issues found while scanning belong to no output line.
 			_g1661._g1675();
 		}
+		PendingEvents.ForEach(register => register());
 	}
 
 	private static void ScanLines(List<string> lines)
@@ -632,7 +640,8 @@ internal static class LineScanner
 			bool isStatic = _g2208._g2250(modifiers, "static", 0, true) > -1;
 			bool isPrivate = _g2208._g2250(modifiers, "public", 0, true) == -1 && _g2208._g2250(modifiers, "protected", 0, true) == -1 && _g2208._g2250(modifiers, "internal", 0, true) == -1;
 			bool isAbstract = _g2208._g2250(modifiers, "abstract", 0, true) > -1;
-			SymbolTable.Instance.AddEvent(name, delegateType, CurrentScope.Instance.QualifiedClassName, isStatic, isPrivate, isAbstract);
+			string owner = CurrentScope.Instance.QualifiedClassName;
+			PendingEvents.Add(() => SymbolTable.Instance.AddEvent(name, delegateType, owner, isStatic, isPrivate, isAbstract));
 		}
 	}
 
