@@ -23,4 +23,15 @@ public class DecimalAndEventCaseTests : SingleFileTest
 
         Assert.Contains("        int n = 1;\r\n        Changed.addListener(\"OnChanged\", (Object sender, helperclasses.EventArgs e) -> OnChanged(sender, e));\r\n", java);
     }
+
+    [Fact]
+    public void AnEventOfADelegateDeclaredAfterItIsRaisedAndSubscribedThroughTheHelperEvent()
+    {
+        string java = Convert("class Sensor\n{\n    public event Notify Changed;\n    public void Set(int v) { Changed(\"level \" + v); }\n    public void Init() { Changed += Print; }\n    void Print(string m) { }\n}\nclass User\n{\n    void Hook(Sensor s) { s.Changed -= Write; }\n    void Write(string m) { }\n}\npublic delegate void Notify(string message);\n");
+
+        Assert.Contains("for (Notify listener : Changed.listeners())", java);
+        Assert.Contains("listener.invoke(\"level \" + v);", java);
+        Assert.Contains("Changed.addListener(\"Print\", (String message) -> Print(message));", java);
+        Assert.Contains("s.Changed.removeListener(\"Write\");", java);
+    }
 }
