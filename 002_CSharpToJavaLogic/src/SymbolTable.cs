@@ -118,7 +118,8 @@ internal sealed class SymbolTable : SymbolTableBase
 	}
 
 	/// <summary>
-	/// Tries each non-abstract method of the current class in turn and stops at the first one that
+	/// Tries each non-abstract method and each property (an abstract one too, whose uses are
+	/// getter and setter calls) of the current class in turn and stops at the first one that
 	/// rewrites the line. List order therefore decides which overload wins when more than one could
 	/// match.
 	/// </summary>
@@ -135,7 +136,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			foreach (MethodSymbol method in methods)
 			{
-				if (!method.IsOverridden)
+				if (!method.IsOverridden || method.Info.IsProperty)
 				{
 					method.ApplyToClassLevel(ref line, output, currentMethod, inStaticContext, lines, lineIndex, ref nextLineIndex, isDeclaration, out converted, context);
 					if (converted)
