@@ -17,6 +17,19 @@ public class MemberPropertyAndSymbolTests : SingleFileTest
     }
 
     [Fact]
+    public void AnAbstractPropertyGivesAbstractAccessorsWithoutAFieldAndItsUsesCallThem()
+    {
+        string java = Convert("public abstract class Shape\n{\n    public abstract double Area { get; }\n    protected abstract int Sides { get; set; }\n    public string Describe() { Sides++; return \"area \" + Area; }\n}\n");
+
+        Assert.Contains("public abstract double getArea();", java);
+        Assert.Contains("protected abstract int getSides();", java);
+        Assert.Contains("protected abstract void setSides(int value);", java);
+        Assert.Contains("setSides(getSides() + 1);", java);
+        Assert.Contains("return \"area \" + getArea();", java);
+        Assert.DoesNotContain("private final double Area;", java);
+    }
+
+    [Fact]
     public void BaseClassKindAndEventWiringWithADelegateCreation()
     {
         string java = Convert("using System;\nusing System.IO;\npublic class DiskError : IOException\n{\n}\npublic class Calc\n{\n    public event EventHandler Changed;\n    public void OnChanged(object s, EventArgs e) { }\n    public void Run()\n    {\n        Changed += new EventHandler(OnChanged);\n    }\n}\n");
