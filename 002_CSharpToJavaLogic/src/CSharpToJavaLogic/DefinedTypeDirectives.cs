@@ -214,9 +214,11 @@ internal sealed class DefinedTypeDirectives
 		{
 			if (AppCore._g32)
 				return;
-			// A property is no member of an array or string qualifier ("data.Length" of a string[] field).
+			// A property is no member of an array or string qualifier ("data.Length" of a string[] field),
+			// and a property named as its type ("public Color Color") is not where the name stands for the type.
 			if (ReferenceMatcher.TryMatch(code, name, nextIndex, scope, DirectiveLine, DirectiveLineNumber, SourceLines, out var LCB_DEF, out var LCB_REF, out var RCB_REF, out var RCB_DEF, false, qualifier, Info, allowPartial, CodeOrigin.UserCode, Parameters, StripTypeArguments, KeepTypeArguments, false, false)
-				&& !(Info.IsProperty && (References.ResolveType(LCB_DEF, out _, false)?.TypeName.EndsWith(']') == true || KnownMembers.IsStringType(LCB_DEF))))
+				&& !(Info.IsProperty && (References.ResolveType(LCB_DEF, out _, false)?.TypeName.EndsWith(']') == true || KnownMembers.IsStringType(LCB_DEF)))
+				&& !(Info.IsProperty && Extension?.CSharpType == name && IsTypeUse(code, name, nextIndex)))
 			{
 				ApplyToReference(ref code, name, LCB_DEF, RCB_DEF, scope, output, lines, ref position, ref LCB_REF, ref nextIndex, ref RCB_REF, isDelegate, out handled, context);
 				if (handled)
@@ -237,6 +239,35 @@ internal sealed class DefinedTypeDirectives
 		{
 			ConvertStatements(ref code, name);
 		}
+	}
+
+	/// <summary>
+	/// The name at index stands for the type of that name, not for a value: before a declared
+	/// name or array brackets ("Color d", "Color[] all"), as a type argument ("List&lt;Color&gt;"),
+	/// as the operand of typeof or a cast ("typeof(Color)", "(Point)o"), or before a constant or
+	/// a static method of the enum of that name ("Color.Red", "Color.values()"). An instance call
+	/// ("Color.toString()") and the operand of is, as or switch are the value's.
+	/// </summary>
+	private static bool IsTypeUse(string code, string name, int index)
+	{
+		int end = index + name.Length;
+		char after = TextSearch.NextNonSpaceChar(code, end);
+		if (IdentifierUtility.IsIdentifierChar(after) && Identifiers.ReadIdentifierAt(code, end) is not ("is" or "as" or "instanceof" or "switch") || after == '[' && TextSearch.IsAt(code, code.IndexOf('[', end) + 1, ']', true))
+			return true;
+		int lt = Brackets.FindNext(code, index, BracketKind.Angle);
+		if ((after == '>' || after == ',') && lt > -1 && Brackets.FindClosingAngle(code, lt) > index)
+			return true;
+		if (after == ')' && global::StringHelper.PrecedingTextIs(code, index - 1, "(", true, false))
+		{
+			int open = code.LastIndexOf('(', index), close = code.IndexOf(')', end);
+			char operand = TextSearch.NextNonSpaceChar(code, close + 1);
+			return open > 0 && Identifiers.GetLastWord(code, open - 1) == "typeof" || IdentifierUtility.IsIdentifierChar(operand) || operand == '(';
+		}
+		if (after != '.' || !TypeRegistry.IsEnumType(name))
+			return false;
+		int member = code.IndexOf('.', end) + 1;
+		string memberName = Identifiers.ReadIdentifierAt(code, member);
+		return !TextSearch.IsAt(code, code.IndexOf(memberName, member) + memberName.Length, '(', true) || memberName is "values" or "valueOf" or "forValue";
 	}
 
 	private void ConvertStatements(ref string code, string name)
