@@ -71,4 +71,16 @@ public class EnumStringAndGenericRuleTests : SingleFileTest
 
         Assert.Contains("        return item.compareTo(best) > 0 && best.compareTo(item) < 0;\r\n", java);
     }
+
+    [Fact]
+    public void APropertyNamedAsItsEnumTypeBecomesAccessorCallsOnlyWhereItIsAValue()
+    {
+        string java = Convert("using System.Collections.Generic;\npublic enum Color { Red, Blue }\npublic class Pen\n{\n    private Color ink = Color.Red;\n    public Color Color { get; set; }\n    public bool Same(Color c)\n    {\n        Color[] all = new Color[] { (Color)1 };\n        List<Color> seen = new List<Color>();\n        Color = c;\n        return Color == c;\n    }\n}\n");
+
+        Assert.Contains("private Color ink = Color.Red;", java);
+        Assert.Contains("Color[] all = new Color[] { Color.forValue(1) };", java);
+        Assert.Contains("ArrayList<Color> seen = new ArrayList<Color>();", java);
+        Assert.Contains("setColor(c);", java);
+        Assert.Contains("return getColor() == c;", java);
+    }
 }
