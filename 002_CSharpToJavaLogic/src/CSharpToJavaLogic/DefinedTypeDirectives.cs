@@ -267,7 +267,7 @@ internal sealed class DefinedTypeDirectives
 			return false;
 		int member = code.IndexOf('.', end) + 1;
 		string memberName = Identifiers.ReadIdentifierAt(code, member);
-		return !TextSearch.IsAt(code, code.IndexOf(memberName, member) + memberName.Length, '(', true) || memberName is "values" or "valueOf" or "forValue";
+		return !TextSearch.IsAt(code, member + memberName.Length, '(', true) || memberName is "values" or "valueOf" or "forValue";
 	}
 
 	private void ConvertStatements(ref string code, string name)

@@ -1140,8 +1140,9 @@ internal sealed class Project
 		}
 
 		int brace = CodeText.TopLevelBrace(masked);
-		bool isAutoProperty = kind == LineKind.PropertyMethodHeader && brace > -1 && !isInterfaceMember && _g2208._g2250(masked, "abstract", 0, true) == -1 && IsAutoAccessorList(masked, brace);
-		bool isAbstract = _g2208._g2250(masked, "abstract", 0, true) > -1 && !hasBody;
+		bool isAbstractMember = _g2208._g2250(masked, "abstract", 0, true) > -1;
+		bool isAutoProperty = kind == LineKind.PropertyMethodHeader && brace > -1 && !isInterfaceMember && !isAbstractMember && IsAutoAccessorList(masked, brace);
+		bool isAbstract = isAbstractMember && !hasBody;
 		bool isDeclarationOnly = !hasBody && !isAbstract && !isInterfaceMember && !isAutoProperty && kind != LineKind.PropertyMethodHeader;
 		if (isDeclarationOnly && _g2208._g2250(masked, "partial", 0, true) > -1)
 		{
