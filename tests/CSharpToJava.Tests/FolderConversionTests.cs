@@ -64,14 +64,19 @@ public class FolderConversionTests
     }
 
     [Fact]
-    public void PropertyOfATypeFromAReferencedAssemblyBecomesItsGetterCall()
+    public void PropertyOfATypeFromAReferencedAssemblyBecomesItsGetterCallButNotOfTheProjectsTypeOfThatName()
     {
         Options.CSharpToJavaOptions.AdjustSyntaxOfAssemblyPropertyReferences = true;
         File.WriteAllText(Path.Combine(source, "App.csproj"), "<Project Sdk=\"Microsoft.NET.Sdk\">\r\n  <ItemGroup>\r\n    <Reference Include=\"System.Drawing.Primitives\" />\r\n  </ItemGroup>\r\n</Project>\r\n");
         File.WriteAllText(Path.Combine(source, "Shape.cs"), "using System.Drawing;\r\n\r\nnamespace Shapes\r\n{\r\n    public class Shape\r\n    {\r\n        public int Area()\r\n        {\r\n            Size size = new Size(3, 4);\r\n            int width = size.Width;\r\n            return width;\r\n        }\r\n    }\r\n}\r\n");
 
+        File.WriteAllText(Path.Combine(source, "Pen.cs"), "public enum Color { Red, Blue }\r\n\r\npublic class Pen\r\n{\r\n    private Color ink = Color.Red;\r\n}\r\n");
+
         Assert.Equal(0, FolderConversion.Convert(Path.Combine(source, "App.csproj"), output));
+        Options.CSharpToJavaOptions.AdjustSyntaxOfAssemblyPropertyReferences = false;
 
         Assert.Contains("int width = size.getWidth();", Java("shapes/Shape.java"));
+        // The project's own Color is not the assembly's.
+        Assert.Contains("private Color ink = Color.Red;", Java("Pen.java"));
     }
 }

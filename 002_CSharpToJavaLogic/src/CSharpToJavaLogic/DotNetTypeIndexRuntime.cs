@@ -1029,7 +1029,8 @@ internal static class QualifierTypeNames
         /// The qualified .NET name of the type: a C# keyword gives its .NET type ("string" gives
         /// "System.String"), a name without namespace the library type of that simple name when
         /// one namespace of the read assemblies has it ("StringBuilder" gives
-        /// "System.Text.StringBuilder"); any other name as written.
+        /// "System.Text.StringBuilder") and the converted code declares no type of that name; any
+        /// other name as written.
         /// </summary>
         public string QualifiedTypeName
         {
@@ -1045,7 +1046,7 @@ internal static class QualifierTypeNames
                 {
                     return name;
                 }
-                string resolved = _g2489._g2490.QualifiedName(name);
+                string resolved = SymbolTable.Instance.LookupType(name, -1) == null ? _g2489._g2490.QualifiedName(name) : "";
                 return resolved.Length > 0 ? resolved : name;
             }
         }
