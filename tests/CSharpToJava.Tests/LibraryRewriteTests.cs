@@ -162,4 +162,12 @@ public class LibraryRewriteTests
         Assert.DoesNotContain("could not be converted", java);
         Assert.Contains("        Debug.Assert(a > 0, \"a must be positive\");\r\n        String n = ", java);
     }
+
+    [Fact]
+    public void NewStringOfACharAndACountGivesRepeatCharInADeclarationAndInsideOtherStatements()
+    {
+        string java = Java("string t = new string('!', 3);", "s = s + new string('!', a);", "M(new string('-', 2), a, b, xs, stream);");
+
+        Assert.Contains("        String t = helperclasses.StringHelper.repeatChar('!', 3);\r\n        s = s + helperclasses.StringHelper.repeatChar('!', a);\r\n        M(helperclasses.StringHelper.repeatChar('-', 2), a, b, xs, stream);\r\n", java);
+    }
 }

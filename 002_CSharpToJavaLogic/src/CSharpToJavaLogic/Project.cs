@@ -1528,7 +1528,6 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.UpdateObjectMemberNames(ref code);
 		Copyright_LorriVik_g1136.ConvertArray(ref code);
 		Copyright_LorriVik_g1136.ConvertParenthesizedLambdas(ref code);
-		Copyright_LorriVik_g1136.ConvertCreateStringCalls(ref code);
 
 		ReplacementSetManager.Instance.ConvertObjectCreations(ref code, output, lines, ref idx, _context);
 		ReplacementSetManager.Instance.ConvertMethodCalls(ref code, output, lines, ref idx, !isDeclaration, qualifier, _context);
@@ -1569,6 +1568,9 @@ internal sealed class Project
 		// After the user members: their rule for a primitive's ToString() reads the C# name.
 		Copyright_LorriVik_g1136.Copyright_LorriVik_g1231(ref code, false);
 		StatementConversion.ConvertKeywords(ref code);
+		// After the type keywords: the rule looks for the Java "new String(", which a statement
+		// other than a declaration has only from here on.
+		Copyright_LorriVik_g1136.ConvertCreateStringCalls(ref code);
 		JavaConversionRules.ConvertPrimitiveTypeMembers(ref code);
 	}
 
