@@ -191,6 +191,17 @@ static partial class CSharpToJavaConverter
                 {
                     int startIndex1 = code.LastIndexOf(operand1, startIndex);
                     int endIndex1 = startIndex1 + operand1.Length;
+                    // A compound assignment "x += y" is written out as "x = x + y" (y in parentheses
+                    // when it holds a binary operator); the search goes on from here to its operator.
+                    if (startIndex + op.Length < code.Length && code[startIndex + op.Length] == '=')
+                    {
+                        int valueStart = startIndex + op.Length + 1;
+                        string value = code.Substring(valueStart, ElementAccessScanner.ExpressionEnd(code, valueStart) - valueStart).Trim();
+                        if (GetRightOperand(code, valueStart - 1, JavaPrecedence.UnaryOps).Trim() != value)
+                            code = _g730._g735(code, code.IndexOf(value, valueStart), value.Length, "(" + value + ")");
+                        if (ConversionHelper.ConvertCompoundOperator(ref code, operand1, op, endIndex1))
+                            continue;
+                    }
                     RemoveBalancingParentheses(ref code, ref operand1, startIndex1, ref endIndex1);
                     bool converted = false;
                     foreach (var overload in overloads)

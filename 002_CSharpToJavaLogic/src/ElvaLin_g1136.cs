@@ -67,7 +67,8 @@ internal static partial class Copyright_LorriVik_g1136
 				if (variableType == _g350.Decimal)
 				{
 					// Decimal values map to a type compared with compareTo, because equals would
-					// also compare scale.
+					// also compare scale; a number compared with one is a BigDecimal as well.
+					new ValueConverter("decimal", "", "").ConvertValue(ref rightOperand, "", false, false);
 					if (isNotEqual)
 						replacement = ".compareTo(" + rightOperand + ") != 0";
 					else
@@ -236,10 +237,14 @@ internal static partial class Copyright_LorriVik_g1136
 				if (variableType != _g350.String)
 				{
 					string rightOperand = _g1969._g2032(code, endIndex + comparisonOperator.Length + 1, _g1967.None);
+					string argument = rightOperand;
+					// A number compared with a decimal is a BigDecimal as well.
+					if (variableType == _g350.Decimal)
+						new ValueConverter("decimal", "", "").ConvertValue(ref argument, "", false, false);
 					// Comparisons against null are kept as plain operators. String operands are
 					// left unchanged apart from the spacing.
 					if (rightOperand.Trim() != "null")
-						code = _g730._g735(code, endIndex, comparisonOperator.Length + 2 + rightOperand.Length, ".compareTo(" + rightOperand + ") " + comparisonOperator + " 0");
+						code = _g730._g735(code, endIndex, comparisonOperator.Length + 2 + rightOperand.Length, ".compareTo(" + argument + ") " + comparisonOperator + " 0");
 				}
 				return true;
 			}

@@ -106,6 +106,10 @@ internal sealed class OperatorMethod
         }
         else
         {
+            // A number beside a decimal is a BigDecimal as well ("d + 1" gives "d.add(new java.math.BigDecimal(1))").
+            ValueConverter number = new ValueConverter(typeName, "", "");
+            number.ConvertValue(ref left, "", false, false);
+            number.ConvertValue(ref right, "", false, false);
             call = Receiver(left) + "." + JavaMethod + "(" + right + ")";
         }
         code = _g730._g735(code, spanStart, spanEnd - spanStart, call);

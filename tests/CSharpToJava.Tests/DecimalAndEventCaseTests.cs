@@ -17,6 +17,22 @@ public class DecimalAndEventCaseTests : SingleFileTest
     }
 
     [Fact]
+    public void ACompoundAssignmentOfADecimalOrADeclaredOperatorBecomesTheOperatorCallAndNumbersBesideADecimalAreBigDecimals()
+    {
+        string java = Convert("namespace Shop\n{\n    public class Coins\n    {\n        public int Cents;\n        public Coins(int c) { Cents = c; }\n        public static Coins operator +(Coins a, Coins b) { return new Coins(a.Cents + b.Cents); }\n    }\n    public class Till\n    {\n        private decimal total = 0m;\n        public void Add(decimal amount, Coins cash)\n        {\n            total += amount;\n            if (amount > 10)\n                total = total + 1;\n            total -= amount * 2;\n            total *= amount - 1.5m;\n            total = total + 2.5m;\n            if (amount == 4)\n                total = 2 * amount;\n            cash += new Coins(7);\n        }\n    }\n}\n");
+
+        Assert.Contains("            total = total.add(amount);\r\n", java);
+        Assert.Contains("            if (amount.compareTo(new BigDecimal(10)) > 0)\r\n", java);
+        Assert.Contains("                total = total.add(new BigDecimal(1));\r\n", java);
+        Assert.Contains("            total = total.subtract(amount.multiply(new BigDecimal(2)));\r\n", java);
+        Assert.Contains("            total = total.multiply((amount.subtract(new BigDecimal(\"1.5\"))));\r\n", java);
+        Assert.Contains("            total = total.add(new BigDecimal(\"2.5\"));\r\n", java);
+        Assert.Contains("            if (amount.compareTo(new BigDecimal(4)) == 0)\r\n", java);
+        Assert.Contains("                total = (new BigDecimal(2)).multiply(amount);\r\n", java);
+        Assert.Contains("            cash = Coins.opAdd(cash, new Coins(7));\r\n", java);
+    }
+
+    [Fact]
     public void AnEventHandlerSubscriptionTakesTheHelperEventArgsAndKeepsTheStatementBesideIt()
     {
         string java = Convert("using System;\nclass Model\n{\n    public event EventHandler Changed;\n    public Model() { int n = 1; Changed += OnChanged; }\n    void OnChanged(object sender, EventArgs e) { }\n}\n");
