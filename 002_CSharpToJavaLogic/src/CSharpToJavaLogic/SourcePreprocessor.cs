@@ -354,8 +354,9 @@ internal static class SourcePreprocessor
 
 	/// <summary>
 	/// True when the line after maskedCode continues it: parentheses or brackets are still open
-	/// (and no brace, so a lambda body is not joined), or, at type level, the next line starts
-	/// with "where", ':' or "=&gt;", or maskedCode ends with "=&gt;".
+	/// (and no brace, so a lambda body is not joined), an initializer "x = new T" has its braces
+	/// open or opening on the next line, or, at type level, the next line starts with "where", ':'
+	/// or "=&gt;", or maskedCode ends with "=&gt;".
 	/// </summary>
 	private static bool JoinsNextLine(string maskedCode, string nextLine, char enclosing)
 	{
@@ -366,6 +367,13 @@ internal static class SourcePreprocessor
 		}
 		int open = CodeText.Depth(maskedCode, '(', ')') + CodeText.Depth(maskedCode, '[', ']');
 		if (open > 0 && maskedCode.IndexOf('{') == -1 && maskedCode.IndexOf('}') == -1)
+		{
+			return true;
+		}
+		// "x = new T" with its initializer's braces on the following lines is joined up to the
+		// line closing them, so it reads as the one-line "x = new T { ... };".
+		int assignment = CodeText.TopLevelIndexOf(maskedCode, "=");
+		if (assignment > -1 && open == 0 && StartsWithWord(maskedCode.Substring(assignment + 1).TrimStart(), "new") && (CodeText.Depth(maskedCode, '{', '}') > 0 || (maskedCode.IndexOf('{', assignment) == -1 && !maskedCode.TrimEnd().EndsWith(';') && nextMasked.StartsWith('{'))))
 		{
 			return true;
 		}
