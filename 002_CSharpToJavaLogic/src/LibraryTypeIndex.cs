@@ -103,11 +103,14 @@ internal sealed class _g2489
         return type != null ? new LibraryType(type.FullName, type.TypeKind, type.NumOfTypeParams) : null;
     }
 
-    /// <summary>The library type with that Java name, named by its Java name; null when unknown.</summary>
+    /// <summary>
+    /// The library type with that Java name, named by its Java name; null when unknown. A .NET
+    /// name ("System.Nullable") is no Java name: it is null, and the type is found by its .NET name.
+    /// </summary>
     public LibraryType FindJavaType(string javaName, int arity)
     {
         TypeInfo type = FindTypeInfoByJavaName(javaName, arity);
-        return type != null ? new LibraryType(JavaNameOf(type), type.TypeKind, type.NumOfTypeParams) : null;
+        return type != null && type.FullName != javaName ? new LibraryType(JavaNameOf(type), type.TypeKind, type.NumOfTypeParams) : null;
     }
 
     /// <summary>

@@ -1070,7 +1070,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		{
 			ownerClass = "";
 		}
-		method = new MethodSymbol(name, className, ownerClass, returnType, returnArraySuffix, returnTypeArguments, isIndexer, isStatic, isProtected, isProperty, returnsValue, isExtension, hasGetter, hasSetter, parameterCount, requiredParameterCount, parameters, hasParamsArray, javaName, nameChange, mustRename, isVirtual, isAbstract, false, false, isLocalFunction);
+		method = new MethodSymbol(name, className, ownerClass, returnType, returnTypeArguments, returnArraySuffix, isIndexer, isStatic, isProtected, isProperty, returnsValue, isExtension, hasGetter, hasSetter, parameterCount, requiredParameterCount, parameters, hasParamsArray, javaName, nameChange, mustRename, isVirtual, isAbstract, false, false, isLocalFunction);
 		OverloadMarker.MarkMethod(method, MethodsByClass, "");
 		// The instance form drops the leading "this" parameter: Ext(this string s, int n) becomes
 		// s.Ext(n), with the counts reduced by one. Its extended type is taken from that first
@@ -1080,7 +1080,7 @@ internal sealed class SymbolTable : SymbolTableBase
 			List<ParameterSymbol> instanceParameters = new List<ParameterSymbol>();
 			instanceParameters.AddRange(parameters);
 			instanceParameters.RemoveAt(0);
-			MethodSymbol instanceForm = new MethodSymbol(name, parameters[0].TypeName, CurrentScope.Instance.QualifiedClassName, returnType, returnArraySuffix, returnTypeArguments, isIndexer, isStatic, isProtected, isProperty, returnsValue, false, hasGetter, hasSetter, parameterCount - 1, requiredParameterCount - 1, instanceParameters, false, javaName, nameChange, false, false, false, false, false, isLocalFunction);
+			MethodSymbol instanceForm = new MethodSymbol(name, parameters[0].TypeName, CurrentScope.Instance.QualifiedClassName, returnType, returnTypeArguments, returnArraySuffix, isIndexer, isStatic, isProtected, isProperty, returnsValue, false, hasGetter, hasSetter, parameterCount - 1, requiredParameterCount - 1, instanceParameters, false, javaName, nameChange, false, false, false, false, false, isLocalFunction);
 			instanceForm.SetExtendedType(parameters[0].TypeName, parameters[0].ArraySuffix, parameters[0].TypeArguments);
 			AddExtensionMethod(name, instanceForm);
 		}

@@ -115,4 +115,13 @@ public class SymbolAndVariableTests
         Assert.Contains("        Get(tempOut_r);\r\n        r.refArgValue = tempOut_r.outArgValue;\r\n", java);
         Assert.Contains("        Change(tempRef_o);\r\n        o.outArgValue = tempRef_o.refArgValue;\r\n", java);
     }
+
+    [Fact]
+    public void NullableParameterFieldLocalAndPropertyGetNullTestsAndUnboxing()
+    {
+        string java = Java("    private int? maybe;\r\n    public int? Age { get; set; }\r\n    public int Get(int? x)\r\n    {\r\n        long? y = 2;\r\n        if (x.HasValue && y.HasValue)\r\n            return x.Value;\r\n        if (!Age.HasValue)\r\n            maybe = 3;\r\n        return maybe.GetValueOrDefault(7);\r\n    }\r\n");
+
+        Assert.Contains("        Long y = 2L;\r\n        if (x != null && y != null)\r\n            return x.intValue();\r\n", java);
+        Assert.Contains("        if (getAge() == null)\r\n            maybe = 3;\r\n        return (maybe == null ? 7 : maybe.intValue());\r\n", java);
+    }
 }

@@ -326,6 +326,8 @@ internal static class SourcePreprocessor
 				continue;
 			}
 
+			// "int?" is read as System.Nullable<int> by the declaration scan and the line converters.
+			Copyright_LorriVik_g1136.ConvertNullableSpelling(ref code);
 			string full = comment.Length > 0 ? code + comment : code;
 			result.Add(full);
 

@@ -485,9 +485,7 @@ internal static partial class Copyright_LorriVik_g1136
 
     public static void ConvertCSharpNullableTypes(ref string text)
     {
-        // The "T?" spelling of a primitive value type is Nullable<T>.
-        foreach (string primitive in new[] { "bool", "boolean", "byte", "char", "short", "int", "long", "float", "double" })
-            text = ReplaceWholeWord(text, primitive + "?", "System.Nullable<" + primitive + ">", true, true);
+        ConvertNullableSpelling(ref text);
         int start = -1;
         while ((start = IndexOf(text, "System.Nullable<", start + 1, true)) > -1)
         {
@@ -512,6 +510,13 @@ internal static partial class Copyright_LorriVik_g1136
                     text = ReplaceAt(text, start, 1 + closeAngle - start, typeArgument);
             }
         }
+    }
+
+    public static void ConvertNullableSpelling(ref string text)
+    {
+        // The "T?" spelling of a primitive value type is Nullable<T>.
+        foreach (string primitive in new[] { "bool", "boolean", "byte", "char", "short", "int", "long", "float", "double" })
+            text = ReplaceWholeWord(text, primitive + "?", "System.Nullable<" + primitive + ">", true, true);
     }
 
     private static void _g1195(ref string text)
