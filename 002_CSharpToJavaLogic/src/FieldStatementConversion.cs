@@ -158,12 +158,14 @@ internal static class FieldStatementConversion
             if (isVar)
             {
                 // For var, the real type is taken from an object creation on the right, as in "var
-                // x = new Foo<T>()"; without one, the Java type stays "var".
+                // x = new Foo<T>()", or from an element access, as in "var x = list[0]"; without
+                // one, the Java type stays "var".
                 string declarationRest = declaration.Trim().Substring(name.Length);
                 if (StringHelperClass.StartsWithInstance(declarationRest, 0, '=', true))
                 {
                     int indexEquals = declarationRest.IndexOf('=');
-                    if (ExpressionsHelperClass.TryExtractObjectCreation(declarationRest.Substring(indexEquals + 1).TrimStart().TrimEnd(';'), out string type, out string typeArgs, out string arrayInit, false, true))
+                    string initializer = declarationRest.Substring(indexEquals + 1).TrimStart().TrimEnd(';');
+                    if (ExpressionsHelperClass.TryExtractObjectCreation(initializer, out string type, out string typeArgs, out string arrayInit, false, true) || VariableMapping.TryGetElementType(initializer, out type, out typeArgs, out arrayInit))
                     {
                         dataType = type;
                         javaType = TypeNames.ToJava(type, typeArgs);

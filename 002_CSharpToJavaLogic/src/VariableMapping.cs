@@ -774,6 +774,13 @@ internal sealed class VariableMapping
                 GenericTypes.Split(elementType, out string elementName, out string elementGenericArguments, out string elementArraySuffix);
                 _elementMapping = new VariableMapping(elementName, elementGenericArguments, elementArraySuffix, new DeclarationInfo(), isFrameworkType, StreamType.None);
             }
+            else if (IsMapType(this))
+            {
+                // A map's indexer gives its value, the second generic argument (as a KeyValuePair's
+                // Value), so the members after "map.get(key)" are converted for that type.
+                GenericTypes.Split(GenericArguments.GetArgument(genericArguments, 1), out string valueName, out string valueGenericArguments, out string valueArraySuffix);
+                _indexerMapping = new VariableMapping(valueName, valueGenericArguments, valueArraySuffix, new DeclarationInfo(), isFrameworkType, StreamType.None);
+            }
         }
         else if (HasIndexer && !_creatingIndexerMapping)
         {
@@ -800,6 +807,25 @@ internal sealed class VariableMapping
                 }
             }
         }
+    }
+    /// <summary>
+    /// The C# type of the element that expression, one index on a variable ("parts[0]"),
+    /// reaches: the mapping NextAccess takes for the access (a list's or an array's element).
+    /// False, with three "", for any other expression.
+    /// </summary>
+    public static bool TryGetElementType(string expression, out string typeName, out string genericArguments, out string arraySuffix)
+    {
+        typeName = genericArguments = arraySuffix = "";
+        int end = expression.IndexOf('[');
+        string variable = end > 0 ? expression.Substring(0, end) : "";
+        VariableMapping mapping = variable.Length > 0 ? SymbolTable.Instance.FindVariable(variable.Trim())?.MemberType : null;
+        VariableMapping element = mapping?.NextAccess(ref expression, ref variable, ref end, out _);
+        if (element is null || end != expression.Length)
+            return false;
+        typeName = element.CSharpType;
+        genericArguments = element.CSharpGenericArguments;
+        arraySuffix = element.ArraySuffix;
+        return true;
     }
     VariableMapping NextAccess(ref string line, ref string expression, ref int end, out AccessKind accessKind)
     {

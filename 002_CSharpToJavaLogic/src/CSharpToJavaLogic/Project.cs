@@ -1454,6 +1454,13 @@ internal sealed class Project
 			FieldStatementConversion.ConvertLocalVariableStatement(ref declaration, lines, idx, _context.LevelStarts.Count + 1);
 			variable = declaration.Trim().TrimEnd(';').TrimEnd();
 		}
+		else if (words.Count == 2)
+		{
+			// "var x" stays; x is registered as "var x = e[0];" would register it, with the type
+			// of the collection's element.
+			string declaration = variable + " = " + collection + "[0];";
+			FieldStatementConversion.ConvertLocalVariableStatement(ref declaration, lines, idx, _context.LevelStarts.Count + 1);
+		}
 		statement = indent + "for (" + variable + " : " + collection + ")" + after;
 	}
 
