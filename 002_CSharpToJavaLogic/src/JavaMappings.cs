@@ -165,6 +165,7 @@ internal static partial class Copyright_LorriVik_g1136
 		AddMapping("System.IO.FileInfo", "java.io.File", false);
 		AddMapping("System.IO.DirectoryInfo", "java.io.File", false);
 		AddMapping("System.Type", "java.lang.Class", false);
+		AddMapping("System.EventArgs", AppCore.HelperClassPackageName + ".EventArgs", false);
 		AddMapping("System.Reflection.FieldInfo", "java.lang.reflect.Field", false);
 		AddMapping("System.Reflection.MethodInfo", "java.lang.reflect.Method", false);
 		AddMapping("System.Reflection.ConstructorInfo", "java.lang.reflect.Constructor", false);

@@ -661,7 +661,7 @@ internal sealed class SymbolTable : SymbolTableBase
 						// emitted as EventHandler<EventArgs> of the helper package.
 						if (eventSymbol.DelegateType == "EventHandler" || eventSymbol.DelegateType == "System.EventHandler")
 						{
-							listenerType = eventSymbol.DelegateType + "<" + AppCore.HelperClassPackageName + ".EventArgs>";
+							listenerType = AppCore.HelperClassPackageName + ".EventHandler<" + AppCore.HelperClassPackageName + ".EventArgs>";
 						}
 						else
 						{
@@ -728,7 +728,7 @@ internal sealed class SymbolTable : SymbolTableBase
 					// removed.
 					valueStart = line.IndexOf('=', end) + 1;
 					handler = line.Substring(valueStart).Trim().TrimEnd(';');
-					if (Identifiers.IsIdentifier(handler))
+					if (IdentifierHelper.IsQualifiedIdentifier(handler))
 					{
 						line = TextSearch.GetIndentation(line) + (qualifier.Length > 0 ? qualifier + "." : "") + eventSymbol.Name + ".addListener(\"" + handler + "\", " + lambdaParameters + " -> " + (eventSymbol.ReturnsValue ? "return " : "") + handler + eventSymbol.ArgumentList + ");";
 					}
@@ -773,7 +773,7 @@ internal sealed class SymbolTable : SymbolTableBase
 				{
 					int valueStart = line.IndexOf('=', end) + 1;
 					string handler = line.Substring(valueStart).Trim().TrimEnd(';');
-					if (Identifiers.IsIdentifier(handler))
+					if (IdentifierHelper.IsQualifiedIdentifier(handler))
 					{
 						line = TextSearch.GetIndentation(line) + (qualifier.Length > 0 ? qualifier + "." : "") + eventSymbol.Name + ".removeListener(\"" + handler + "\");";
 					}

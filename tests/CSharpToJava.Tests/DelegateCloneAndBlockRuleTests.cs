@@ -49,4 +49,15 @@ public class DelegateCloneAndBlockRuleTests : SingleFileTest
         Assert.Contains("        System.arraycopy(a, 0, b, 0, 3);\r\n", java);
         Assert.Contains("        Arrays.sort(a);\r\n", java);
     }
+
+    [Fact]
+    public void AnEventHandlerRaiseAndHandlerUseTheHelperTypesAndAnotherObjectsMethodSubscribes()
+    {
+        string java = Convert("using System;\nnamespace Probe\n{\n    public class C\n    {\n        public event EventHandler Changed;\n        public void Touch()\n        {\n            if (Changed != null)\n                Changed(this, EventArgs.Empty);\n        }\n        public void Seen(object sender, EventArgs e) { }\n        public static void Hook(C c)\n        {\n            c.Changed += c.Seen;\n            c.Changed -= c.Seen;\n        }\n    }\n}\n");
+
+        Assert.Contains("                for (helperclasses.EventHandler<helperclasses.EventArgs> listener : Changed.listeners())\r\n", java);
+        Assert.Contains("        public void Seen(Object sender, helperclasses.EventArgs e)\r\n", java);
+        Assert.Contains("            c.Changed.addListener(\"c.Seen\", (Object sender, helperclasses.EventArgs e) -> c.Seen(sender, e));\r\n", java);
+        Assert.Contains("            c.Changed.removeListener(\"c.Seen\");\r\n", java);
+    }
 }
