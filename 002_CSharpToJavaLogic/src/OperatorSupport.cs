@@ -106,7 +106,7 @@ internal sealed class OperatorMethod
         }
         else
         {
-            // A number beside a decimal is a BigDecimal as well ("d + 1" gives "d.add(new java.math.BigDecimal(1))").
+            // A number beside a decimal is a BigDecimal as well ("d + 1" gives "d.add(new BigDecimal(1))").
             ValueConverter number = new ValueConverter(typeName, "", "");
             number.ConvertValue(ref left, "", false, false);
             number.ConvertValue(ref right, "", false, false);
