@@ -21,7 +21,7 @@ internal static class JavaFileSplitter {
         }
     }
     /// <summary>
-    /// Returns false on cancellation or an unmatched block, and otherwise whether any type
+    /// Returns false on cancellation, an unmatched block or a failed write, and otherwise whether any type
     /// declaration was seen. Each file path written is appended to createdFiles, which is also used
     /// to avoid name clashes.
     /// </summary>
@@ -185,7 +185,12 @@ internal static class JavaFileSplitter {
                                 }
                                 lastFileName = fileName;
                                 createdFiles.Add(fileName);
-                                _g3019._g3029(lastFileName, fileText.ToString(), encoding);
+                                try {
+                                    _g3019._g3029(lastFileName, fileText.ToString(), encoding);
+                                } catch (System.Exception) {
+                                    createdFiles.Remove(lastFileName);
+                                    return false;
+                                }
                                 lineIndex = blockEnd;
                                 continue;
                             }
