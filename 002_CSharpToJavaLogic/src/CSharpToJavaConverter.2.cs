@@ -69,6 +69,7 @@ static partial class CSharpToJavaConverter
                         // nearer copy of the same text is the one taken.
                         int startIndex1 = code.LastIndexOf(operand1, startIndex);
                         int endIndex1 = startIndex1 + operand1.Length;
+                        string codeBefore1 = code;
                         RemoveBalancingParentheses(ref code, ref operand1, startIndex1, ref endIndex1);
                         bool converted = false;
                         foreach (var overload in overloads)
@@ -80,6 +81,7 @@ static partial class CSharpToJavaConverter
                         // The code has changed once a conversion succeeds, so the search continues
                         // from startIndex + 1 in the new text.
                         if (converted) continue;
+                        code = codeBefore1;
                     }
                 }
             }
@@ -124,6 +126,7 @@ static partial class CSharpToJavaConverter
                         // operand.
                         int startIndex1 = code.IndexOf(operand, endIndex);
                         int endIndex1 = startIndex1 + operand.Length;
+                        string codeBefore = code;
                         RemoveBalancingParentheses(ref code, ref operand, startIndex1, ref endIndex1);
                         bool converted = false;
                         foreach (var overload in overloads)
@@ -133,6 +136,7 @@ static partial class CSharpToJavaConverter
                                 break;
                             }
                         if (converted) continue;
+                        code = codeBefore;
                     }
                 }
             }
@@ -202,6 +206,7 @@ static partial class CSharpToJavaConverter
                         if (ConversionHelper.ConvertCompoundOperator(ref code, operand1, op, endIndex1))
                             continue;
                     }
+                    string codeBefore2 = code;
                     RemoveBalancingParentheses(ref code, ref operand1, startIndex1, ref endIndex1);
                     bool converted = false;
                     foreach (var overload in overloads)
@@ -211,6 +216,7 @@ static partial class CSharpToJavaConverter
                             break;
                         }
                     if (converted) continue;
+                    code = codeBefore2;
                 }
             }
 
@@ -226,6 +232,7 @@ static partial class CSharpToJavaConverter
                     {
                         int startIndex1 = code.IndexOf(operand, endIndex);
                         int endIndex1 = startIndex1 + operand.Length;
+                        string codeBefore3 = code;
                         RemoveBalancingParentheses(ref code, ref operand, startIndex1, ref endIndex1);
                         bool converted1 = false;
                         foreach (var overload in overloads1)
@@ -235,6 +242,7 @@ static partial class CSharpToJavaConverter
                                 break;
                             }
                         if (converted1) continue;
+                        code = codeBefore3;
                     }
                 }
             }
