@@ -692,7 +692,7 @@ internal static class CodeBlocks
             }
             typeParameterList += ">";
             // The collected parameters are declared right after static, e.g. "public static <T, U>
-            // T Foo(...)". A type parameter used twice is listed twice.
+            // T Foo(...)". A type parameter used twice is listed once.
             blockHeader = CSharpProjectLogic.Replace(blockHeader, CSharpKeyword.STATIC, CSharpKeyword.STATIC + " " + typeParameterList, false, true);
         }
 
@@ -874,7 +874,7 @@ internal static class CodeBlocks
             {
                 dataType = "object";
             }
-            if (staticMethodTypeParameters != null && TypeContext.Current.IsTypeParameter(dataType))
+            if (staticMethodTypeParameters != null && TypeContext.Current.IsTypeParameter(dataType) && !staticMethodTypeParameters.Contains(dataType))
             {
                 staticMethodTypeParameters.Add(dataType);
             }
