@@ -478,7 +478,7 @@ internal sealed class DefinedTypeDirectives
 				ArgumentConverter.ConvertPropertyAccess(ref code, name, ref lcbIndex, ref nameIndex, ref rcbIndex, lcb_definitionNameSplit, !Extension.HasGetter, !Extension.HasSetter, lines, ref position, output, signatureName, context);
 			}
 
-			if (!Extension.SuppressSetter || Options.Properties.AllowSetterEscalation)
+			if (Extension != null && (!Extension.SuppressSetter || Options.Properties.AllowSetterEscalation))
 			{
 				// Read-Only Property.
 				if (!Extension.IsReadOnly || AssignmentDetector.IsRead(code, name, nameIndex))
