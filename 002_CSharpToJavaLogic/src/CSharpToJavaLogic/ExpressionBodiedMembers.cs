@@ -84,6 +84,12 @@ internal static class ExpressionBodiedMembers
 					{
 						bracesFoundOnFutureLine = true;
 					}
+					else if (!bracesFoundOnFutureLine && futureLine.Trim().Length > 0 && futureLine != "ignore" &&
+						futureLine.TrimStart()[0] != '/' && futureLine.TrimStart()[0] != '#')
+					{
+						// The body is a plain expression rather than a block, so nothing is collected.
+						break;
+					}
 					if (bracesFoundOnFutureLine)
 					{
 						if (futureLine.Length > 0 &&
