@@ -2096,6 +2096,7 @@ internal static class JavaConversionRules
 						if (className.Length > 0 && JavaLibraryModel.Instance.ContainsClass(ProjectModel.Instance.RootNamespace + "." + part + "." + className))
 						{
 							line = TextUtility.ReplaceAt(line, partPos, part.Length, ProjectModel.Instance.RootNamespace + "." + part);
+							partPos += ProjectModel.Instance.RootNamespace.Length + 1;
 						}
 					}
 				}
