@@ -40,10 +40,11 @@ internal static partial class Copyright_LorriVik_g1136
 											newValue += ", ";
 										newValue += list[i].Trim();
 									}
-									// After this rewrite, closeParen still refers to the text
-									// before the replacement; list keeps the original arguments
-									// for the checks that follow.
+									// After this rewrite, closeParen and list are updated to
+									// match the shortened argument text.
 									_p0 = _g730._g735(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+									closeParen = openParen + 1 + newValue.Length;
+									list.RemoveAt(list.Count - 1);
 								}
 							}
 							string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
@@ -78,6 +79,8 @@ internal static partial class Copyright_LorriVik_g1136
 											if (list.Count == 4)
 												newValue = newValue + ", " + list[3].Trim();
 											_p0 = _g730._g735(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+											closeParen = openParen + 1 + newValue.Length;
+											list[2] = list[1].Trim() + " + " + list[2].Trim();
 										}
 									}
 									else if (key == "LastIndexOf")
@@ -214,7 +217,7 @@ internal static partial class Copyright_LorriVik_g1136
 								break;
 							}
 							string literal = argument.Substring(1, argument.Length - 2);
-							charClass += literal.Replace("\\", "\\\\");
+							charClass += EscapeClassLiteral(literal);
 						}
 						if (allCharLiterals)
 						{
@@ -247,7 +250,7 @@ internal static partial class Copyright_LorriVik_g1136
 													break;
 												}
 												string elementLiteral = element.Substring(1, element.Length - 2);
-												newValue += elementLiteral.Replace("\\", "\\\\");
+												newValue += EscapeClassLiteral(elementLiteral);
 											}
 											if (!charArrayLiterals)
 												continue;
@@ -257,7 +260,10 @@ internal static partial class Copyright_LorriVik_g1136
 								}
 							}
 							else if (_g730._g739(separator, ".ToCharArray()"))
-								newValue = separator.Substring(0, separator.Length - ".ToCharArray()".Length);
+							{
+								newValue = "\"[\" + java.util.regex.Pattern.quote(" + separator.Substring(0, separator.Length - ".ToCharArray()".Length) + ") + \"]\"";
+								charArrayLiterals = true;
+							}
 							else if (_g730._g737(separator, "(char)"))
 								newValue = separator.Substring("(char)".Length);
 							else if (_g730._g737(separator, "Convert.ToChar(") || _g730._g737(separator, "System.Convert.ToChar("))
@@ -273,14 +279,14 @@ internal static partial class Copyright_LorriVik_g1136
 								newValue = separator;
 							else
 								newValue = "String.valueOf(" + separator + ")";
-							if (list.Count == 2)
+							if (list.Count == 2 && charArrayLiterals)
 								newValue = newValue + ", " + list[1].Trim();
 						}
 						if (newValue.Length > 0)
 						{
 							if (!allCharLiterals && !charArrayLiterals)
-								newValue = "java.util.regex.Pattern.quote(" + newValue + ")";
-							if (list.Count == 1)
+								newValue = "java.util.regex.Pattern.quote(" + newValue + ")" + (list.Count == 2 ? ", " + list[1].Trim() : "");
+							if (list.Count == 1 || allCharLiterals)
 							{
 								// A limit of -1 makes Java's split keep trailing empty strings, as
 								// .NET Split does; without a limit Java drops them.
@@ -426,5 +432,14 @@ internal static partial class Copyright_LorriVik_g1136
 		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "Signal", "countDown", 0))
 			return;
 		Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "CurrentCount", "getCount()");
+	}
+
+	private static string EscapeClassLiteral(string literal)
+	{
+		if (literal == "^" || literal == "-")
+			return "\\\\" + literal;
+		if (literal == "\"" || literal == "\\\"")
+			return "\\\"";
+		return literal.Replace("\\", "\\\\");
 	}
 }
