@@ -77,7 +77,7 @@ internal static partial class Copyright_LorriVik_g1136
 	string argument = _g305._g307(code, openParen, closeParen);
 	string typeExpression = _g1969.Copyright_LorriVik_g2031(code, assignableIndex, _g1967.None).Trim();
 	int typeStart = _g730.Copyright_LorriVik_g746(code, typeExpression, assignableIndex);
-	code = _g730._g735(code, typeStart, 1 + closeParen - typeStart, argument + ".isAssignableFrom(" + typeExpression + ")");
+	code = _g730._g735(code, typeStart, 1 + closeParen - typeStart, typeExpression + ".isAssignableFrom(" + argument + ")");
 	}
 
 	}
@@ -355,7 +355,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// before rootedIndex, so the replacement does not move it, and LastIndexOf still finds it.
 	if (rootedIndex > 0 && _g2208._g2265(code, rootedIndex - 1) == '!') {
 
-	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getParent() != null");
+	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() == null");
 	int bangIndex = code.LastIndexOf('!', rootedIndex - 1);
 	// A space after the '!' is removed along with it, so "! Path.IsPathRooted(p)" leaves no stray
 	// leading space.
@@ -373,7 +373,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	else {
 
-	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getParent() == null");
+	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() != null");
 
 	}
 
