@@ -922,7 +922,7 @@ internal static class DotNetToJavaHelperClasses
 	"{" + AppCore.endOfLine +
 	"\tpublic static <E extends Enum<E>> String[] getNames(java.lang.Class<E> enumClass)" + AppCore.endOfLine +
 	"\t{" + AppCore.endOfLine +
-	"\t\tE[] enumValues = enumClass.values();" + AppCore.endOfLine +
+	"\t\tE[] enumValues = enumClass.getEnumConstants();" + AppCore.endOfLine +
 	"\t\tString[] names = new String[enumValues.length];" + AppCore.endOfLine +
 	AppCore.endOfLine +
 	"\t\tfor (int i = 0; i < enumValues.length; i++)" + AppCore.endOfLine +
