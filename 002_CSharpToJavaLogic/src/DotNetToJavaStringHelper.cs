@@ -142,7 +142,7 @@ internal static partial class Copyright_LorriVik_g1136
         convertedLine = StringSearch.ReplaceWholeWord(convertedLine, "string.Equals", "String.Equals", true, true);
         int currentIndex = -1;
         // Loop through all occurences of String.Equals in the line.
-        while ((currentIndex = StringSearch.FindText(convertedLine, "String.Equals(", currentIndex + 1, true)) > -1)
+        while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "String.Equals(", currentIndex + 1, true)) > -1)
         {
             if (AppCore._g32)
                 return;
@@ -647,9 +647,9 @@ internal static partial class Copyright_LorriVik_g1136
                     // A subarray (e.g. "jaggedArray[0]") has its own length property in Java.
                     string bracketExpressionText = convertedLine.Substring(openBracketIndex, 1 + closeBracketIndex - openBracketIndex);
                     int numberOfCommasInExpression = BracketMatching.CountTopLevelCommas(bracketExpressionText, bracketKind);
-                    // Fewer top-level commas than the rank means fewer indexes than dimensions, so
+                    // Fewer top-level commas than the rank minus one means fewer indexes than dimensions, so
                     // the result is still an array, which has a length field in Java.
-                    if (numberOfCommasInExpression < rank)
+                    if (numberOfCommasInExpression < rank - 1)
                         convertedLine = TextEditing.ReplaceRange(convertedLine, closeBracketIndex + 1, ".Length".Length, ".length");
                 }
             }

@@ -844,6 +844,7 @@ internal sealed class VariableMapping
                     if (closeIndex > -1)
                     {
                         end = closeIndex + 1;
+                        dimensions += BracketMatching.CountTopLevelCommas(line.Substring(openIndex, end - openIndex), BracketKind.Square);
                         // Only an index that fills every dimension yields the element mapping. A
                         // partial index returns null.
                         if (dimensions == _arrayRank)
