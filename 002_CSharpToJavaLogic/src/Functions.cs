@@ -108,12 +108,12 @@ internal static class Functions
 							else
 								lastLevelStart = context.LevelStarts.Count;
 							LocalVariable temp = TypeRegistry.Instance.AddLocalVariable(varName, declSubType, declSuffix, false, declTypeName, false, lastLevelStart, VariableFlags.None);
-							// The argument uses the registry's renamed name when there is one,
-							// while the inserted declaration keeps the source name.
+							// The argument and the inserted declaration use the registry's
+							// renamed name when there is one.
 							string newArgName = temp.RenamedName.Length > 0 ? temp.RenamedName : varName;
 							arguments[i] = Keywords.Out + " " + newArgName;
 							UsageTracker temp2 = ConversionHelper.GetUsage(statement);
-							string declStatement = declType + " " + varName + ";";
+							string declStatement = declType + " " + newArgName + ";";
 							declStatement = Formatter.FormatStatement(declStatement, true, null, false);
 							ConversionHelper.InsertStatementBefore(ref statement, temp2, commentsBuilder, declStatement, lines, lineIndex, out bool declarationInserted, context, "", "");
 							if (declarationInserted)
