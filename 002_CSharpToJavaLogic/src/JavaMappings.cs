@@ -13,7 +13,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 	private static readonly System.Collections.Generic.List<OperatorMethod> _bigDecimalOperators = new System.Collections.Generic.List<OperatorMethod>(){new OperatorMethod(OperatorKind.OpUnaryNegation, "negate"), new OperatorMethod(OperatorKind.OpMultiply, "multiply"), new OperatorMethod(OperatorKind.OpDivision, "divide"), new OperatorMethod(OperatorKind.OpAddition, "add"), new OperatorMethod(OperatorKind.OpSubtraction, "subtract")};
 
-	private static readonly System.Collections.Generic.List<OperatorMethod> _bigIntegerOperators = new System.Collections.Generic.List<OperatorMethod>(){new OperatorMethod(OperatorKind.OpUnaryNegation, "negate"), new OperatorMethod(OperatorKind.OpOnesComplement, "not"), new OperatorMethod(OperatorKind.OpMultiply, "multiply"), new OperatorMethod(OperatorKind.OpDivision, "divide"), new OperatorMethod(OperatorKind.OpModulus, "mod"), new OperatorMethod(OperatorKind.OpAddition, "add"), new OperatorMethod(OperatorKind.OpSubtraction, "subtract"), new OperatorMethod(OperatorKind.OpLeftShift, "shiftLeft"), new OperatorMethod(OperatorKind.OpRightShift, "shiftRight"), new OperatorMethod(OperatorKind.OpBitwiseAnd, "and"), new OperatorMethod(OperatorKind.OpExclusiveOr, "xor"), new OperatorMethod(OperatorKind.OpBitwiseOr, "or")};
+	private static readonly System.Collections.Generic.List<OperatorMethod> _bigIntegerOperators = new System.Collections.Generic.List<OperatorMethod>(){new OperatorMethod(OperatorKind.OpUnaryNegation, "negate"), new OperatorMethod(OperatorKind.OpOnesComplement, "not"), new OperatorMethod(OperatorKind.OpMultiply, "multiply"), new OperatorMethod(OperatorKind.OpDivision, "divide"), new OperatorMethod(OperatorKind.OpModulus, "remainder"), new OperatorMethod(OperatorKind.OpAddition, "add"), new OperatorMethod(OperatorKind.OpSubtraction, "subtract"), new OperatorMethod(OperatorKind.OpLeftShift, "shiftLeft"), new OperatorMethod(OperatorKind.OpRightShift, "shiftRight"), new OperatorMethod(OperatorKind.OpBitwiseAnd, "and"), new OperatorMethod(OperatorKind.OpExclusiveOr, "xor"), new OperatorMethod(OperatorKind.OpBitwiseOr, "or")};
 
 	public static System.Collections.Generic.IReadOnlyList<OperatorMethod> BigDecimalOperators => _bigDecimalOperators;
 	public static System.Collections.Generic.IReadOnlyList<OperatorMethod> BigIntegerOperators => _bigIntegerOperators;
@@ -293,7 +293,8 @@ internal static partial class Copyright_LorriVik_g1136
 					// Only numeric kinds other than decimal, plus char, are rewritten, because
 					// these have Java wrapper classes with a SIZE constant. Anything else keeps
 					// the original call. Note that SIZE is a bit count, while SizeOf is a byte
-					// count.
+					// count, so the result is divided by Byte.SIZE. A char is marshalled as one
+					// byte.
 					if (CodeAnalysis.IsNumericType(kind) && kind != PrimitiveKind.Decimal || kind == PrimitiveKind.Char)
 					{
 						string wrapperClass = JavaTypes.GetWrapperClassName(kind);
@@ -303,7 +304,7 @@ internal static partial class Copyright_LorriVik_g1136
 							// closing parenthesis inclusive, which is 1 + closeParen - index
 							// characters. For example, with index 0 and closeParen 50, 51
 							// characters are replaced.
-							code = StringEdit.ReplaceAt(code, index, 1 + closeParen - index, wrapperClass + ".SIZE");
+							code = StringEdit.ReplaceAt(code, index, 1 + closeParen - index, kind == PrimitiveKind.Char ? "1" : "(" + wrapperClass + ".SIZE / Byte.SIZE)");
 						}
 					}
 				}
