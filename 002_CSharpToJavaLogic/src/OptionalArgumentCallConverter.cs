@@ -73,12 +73,12 @@ internal sealed class OptionalArgumentCallConverter
           return false;
         if (failed)
           return false;
-        // When the conversion reported a change, the call is located again from the start of code
-        // and its parentheses recomputed, since the earlier openParen and endPosition may no
-        // longer point at this call.
+        // When the conversion reported a change, the call is located again from its previous
+        // position and its parentheses recomputed, since the earlier openParen and endPosition may
+        // no longer point at this call.
         if (firstChange | secondChange)
         {
-          position = _g2208._g2247(code, callName, 0, true);
+          position = _g2208._g2247(code, callName, position, true);
           if (position == -1)
             return false;
           openParen = _g1969._g2008(code, position, callName, out prefix);
