@@ -1207,9 +1207,8 @@ internal sealed class VariableMapping
                                     else if (mapping._indexerMapping is not null)
                                     {
                                         // For the indexer mapping branch, the value converter
-                                        // receives the whole argument text, not just the second
-                                        // argument.
-                                        var value = arguments;
+                                        // receives only the second argument, as above.
+                                        var value = argumentList[1].Trim();
                                         if (value.Length > 0 && mapping._indexerMapping._valueConverter.ConvertValue(ref value, scope, isTarget, false))
                                         {
                                             line = TextUtil.Replace(line, openIndex + 1, closeIndex - openIndex - 1, argumentList[0].Trim() + ", " + value);
