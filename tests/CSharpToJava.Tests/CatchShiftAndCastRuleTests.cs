@@ -63,4 +63,29 @@ public class CatchShiftAndCastRuleTests : SingleFileTest
         Assert.Contains("long v = r.refArgValue.longValue();", java);
         Assert.Contains("ArrayList<Integer> li = new ArrayList<Integer>(Arrays.asList(new Integer[] { 1, 2 }));", java);
     }
+
+    [Fact]
+    public void MarshalSizeOfIsAByteCountAndOneForAChar()
+    {
+        string java = Java("char c = 'a';", "int n = System.Runtime.InteropServices.Marshal.SizeOf(l);", "int k = System.Runtime.InteropServices.Marshal.SizeOf(c);");
+
+        Assert.Contains("int n = (Long.SIZE / Byte.SIZE);", java);
+        Assert.Contains("int k = 1;", java);
+    }
+
+    [Fact]
+    public void BigIntegerModulusKeepsTheSignOfTheDividend()
+    {
+        string java = Java("System.Numerics.BigInteger x = 7;", "System.Numerics.BigInteger y = x % x;");
+
+        Assert.Contains("x.remainder(x)", java);
+    }
+
+    [Fact]
+    public void EnumGetNamesUsesAHelperThatCompiles()
+    {
+        string java = Java("string[] names = Enum.GetNames(typeof(DayOfWeek));");
+
+        Assert.Contains("E[] enumValues = enumClass.getEnumConstants();", java);
+    }
 }

@@ -26,4 +26,16 @@ public class JavaFileSplitterTests
         Assert.DoesNotContain("class Line", order);
         Assert.Contains("class Line\r\n{\r\n    // quantity\r\n}", line);
     }
+
+    [Fact]
+    public void AFileThatCannotBeWrittenFailsTheSplitAndIsNotListed()
+    {
+        SettingsFile.Use();
+        string folder = Path.Combine(Path.GetTempPath(), "csharptojava-split-" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(folder, "Order.java"));
+        List<string> created = new List<string>();
+
+        Assert.False(JavaFileSplitter.SplitIntoFiles("public class Order\r\n{\r\n}\r\n", folder, folder, created, System.Text.Encoding.UTF8));
+        Assert.Empty(created);
+    }
 }

@@ -170,4 +170,31 @@ public class LibraryRewriteTests
 
         Assert.Contains("        String t = helperclasses.StringHelper.repeatChar('!', 3);\r\n        s = s + helperclasses.StringHelper.repeatChar('!', a);\r\n        M(helperclasses.StringHelper.repeatChar('-', 2), a, b, xs, stream);\r\n", java);
     }
+
+    [Fact]
+    public void IsPathRootedTestsTheRootAndIsAssignableFromKeepsItsReceiver()
+    {
+        string java = Java("bool r = Path.IsPathRooted(s);", "bool n = !Path.IsPathRooted(s);", "bool ok = typeof(Stream).IsAssignableFrom(typeof(MemoryStream));");
+
+        Assert.Contains("boolean r = Paths.get(s).getRoot() != null;", java);
+        Assert.Contains("boolean n = Paths.get(s).getRoot() == null;", java);
+        Assert.Contains("(Stream).isAssignableFrom(", java);
+        Assert.Contains("(MemoryStream));", java);
+    }
+
+    [Fact]
+    public void SplitOnCharsEscapesThemInsideTheRegexClassAndKeepsTrailingEmptyStrings()
+    {
+        string java = Java("string[] p = s.Split('^', '-');", "string[] q = s.Split(new char[] { '^', '-' });", "string[] r = s.Split(s.ToCharArray());");
+
+        Assert.Contains("String[] p = s.split(\"[\\\\^\\\\-]\", -1);", java);
+        Assert.Contains("String[] q = s.split(\"[\\\\^\\\\-]\", -1);", java);
+        Assert.Contains("String[] r = s.split(\"[\" + java.util.regex.Pattern.quote(s) + \"]\", -1);", java);
+    }
+
+    [Fact]
+    public void IndexOfWithACountAndAnOrdinalComparisonGivesTheEndIndex()
+    {
+        Assert.Contains("int i = s.indexOf(\"a\", 2, 2 + 3);", Java("int i = s.IndexOf(\"a\", 2, 3, StringComparison.Ordinal);"));
+    }
 }

@@ -32,4 +32,12 @@ public class OutArgumentAndArrayLengthTests : SingleFileTest
         Assert.Contains("        boolean tempOut_valueCondition = !helperclasses.TryParseHelper.tryParseInt(s, tempOut_value);\r\n        value = tempOut_value.outArgValue;\r\n        if (tempOut_valueCondition)\r\n        {\r\n            value = -1;\r\n", java);
         Assert.Contains("\t\t\tresult.outArgValue = 0;\r\n\t\t\treturn false;\r\n", java);
     }
+
+    [Fact]
+    public void TheLengthOfAnElementOfARectangularArrayIsTheElementsOwnAndOfAPartialIndexTheSubarrays()
+    {
+        string java = Convert("class Grid\n{\n    private string[,] names = new string[2, 3];\n    private string[,,] cube = new string[2, 3, 4];\n    public int Sizes() { return names[0, 1].Length + cube[0, 1].Length; }\n}\n");
+
+        Assert.Contains("        return names[0][1].length() + cube[0][1].length;\r\n", java);
+    }
 }
