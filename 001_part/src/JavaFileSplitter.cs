@@ -207,7 +207,7 @@ internal static class JavaFileSplitter {
                     trailingComment = "";
                 }
             } catch {
-                _g1661._g1684(pendingText, default(_g382));
+                _g1661._g1684(pendingText, default(ConversionIssue));
                 pendingText.Append("\r\n" + _g387._g389);
             }
         }

@@ -1,7 +1,6 @@
 // The class-context state of the main pass: the stack of classes being converted (base of
 // CSharpToJavaLogic.ClassContextTracker) and the other names the callers use for it.
 global using Copyright_LorriVik_g351 = TypeKind;
-global using _g2517 = TypeDefinition;
 
 using System.Collections.Generic;
 using CSharpToJavaLogic;

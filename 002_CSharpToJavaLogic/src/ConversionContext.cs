@@ -1,10 +1,9 @@
 // The conversion context is spelled by number in some callers and ConversionScope in the main
 // pass (CSharpToJavaLogic.cs); all are this one class. Its block stack holds the existing
-// CodeBlock, which Finalize.cs creates as _g2528.
+// CodeBlock, which Finalize.cs creates as CodeBlock.
 global using Copyright_LorriVik_g2601 = ConversionContext;
 global using ElvaLin_g2601 = ConversionContext;
 global using ConversionScope = ConversionContext;
-global using _g2528 = CSharpToJavaLogic.CodeBlock;
 
 using System.Collections.Generic;
 

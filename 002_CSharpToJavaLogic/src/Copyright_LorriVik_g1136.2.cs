@@ -55,9 +55,9 @@ internal static partial class Copyright_LorriVik_g1136
 					string firstArgument = arguments[0].Trim();
 					string secondArgument = arguments[1].Trim();
 
-					_g350 datatypeEnum = Copyright_LorriVik_g2286._g2357(firstArgument);
+					PrimitiveKind datatypeEnum = Copyright_LorriVik_g2286._g2357(firstArgument);
 
-					if (datatypeEnum == _g350.Int)
+					if (datatypeEnum == PrimitiveKind.Int)
 					{
 						// The base is compared as literal text, so a constant or an expression for
 						// the base is not recognised.
@@ -68,7 +68,7 @@ internal static partial class Copyright_LorriVik_g1136
 						else if (secondArgument == "16")
 							line = _g730._g735(line, i, 1 + closeParen - i, "Integer.toHexString(" + firstArgument + ")");
 					}
-					else if (datatypeEnum == _g350.Long)
+					else if (datatypeEnum == PrimitiveKind.Long)
 					{
 						if (secondArgument == "2")
 							line = _g730._g735(line, i, 1 + closeParen - i, "Long.toBinaryString(" + firstArgument + ")");
@@ -659,8 +659,8 @@ internal static partial class Copyright_LorriVik_g1136
 									{
 										string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 										// The call is left as is when the qualifier in front of
-										// the dot passes _g2838._g2490._g1900.
-										if (!_g2838._g2490._g1900(staticUser))
+										// the dot passes SymbolTable._g2490._g1900.
+										if (!SymbolTable._g2490._g1900(staticUser))
 											line = _g730._g735(line, pos, temp1.Length, _g1229[temp1]);
 									}
 								}
@@ -688,7 +688,7 @@ internal static partial class Copyright_LorriVik_g1136
 							if (_g2208._g2263(line, posAfterMethodName) == '(')
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
-								if (!_g2838._g2490._g1900(staticUser))
+								if (!SymbolTable._g2490._g1900(staticUser))
 									line = _g730._g735(line, pos, temp1.Length, _g1229[temp1]);
 							}
 						}

@@ -54,9 +54,9 @@ internal static partial class Copyright_LorriVik_g1136
 								if (Copyright_LorriVik_g2286._g133(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
 								{
 									if (thirdPart.Length == 0 && secondPart.Length == 0)
-										isString = Copyright_LorriVik_g2286._g2349(typeName) == _g350.String;
+										isString = Copyright_LorriVik_g2286._g2349(typeName) == PrimitiveKind.String;
 								}
-								else if (!_g2838._g2490._g1900(caller))
+								else if (!SymbolTable._g2490._g1900(caller))
 								{
 									isString = true;
 								}
@@ -134,7 +134,7 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 						if (Copyright_LorriVik_g2286._g133(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
 						{
-							if (secondPart.Length == 0 && thirdPart.Length == 0 && Copyright_LorriVik_g2286._g2349(typeName) == _g350.String)
+							if (secondPart.Length == 0 && thirdPart.Length == 0 && Copyright_LorriVik_g2286._g2349(typeName) == PrimitiveKind.String)
 							{
 								// C# Trim becomes Java strip rather than trim, because strip
 								// removes Unicode whitespace as .NET does, while trim only removes
@@ -145,7 +145,7 @@ internal static partial class Copyright_LorriVik_g1136
 									_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
 							}
 						}
-						else if (!_g2838._g2490._g1900(caller))
+						else if (!SymbolTable._g2490._g1900(caller))
 						{
 							if (key == "Trim")
 								_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
@@ -304,9 +304,9 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		// The general conversions are tried first; the member-specific rewrites run only when
 		// neither of them handled the expression.
-		if (_g1272(ref _p0, Copyright_LorriVik_p1, _g350.Date, false, ref _p2, ref _p3))
+		if (_g1272(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, false, ref _p2, ref _p3))
 			return;
-		if (_g1273(ref _p0, Copyright_LorriVik_p1, _g350.Date, _p2, _p3))
+		if (_g1273(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, _p2, _p3))
 			return;
 		if (_p3 < _p0.Length)
 		{
@@ -420,9 +420,9 @@ internal static partial class Copyright_LorriVik_g1136
 		// of them reports success.
 		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "CompareTo", "compareTo", 1))
 			return;
-		if (_g1272(ref _p0, Copyright_LorriVik_p1, _g350.None, false, ref _p2, ref _p3))
+		if (_g1272(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, false, ref _p2, ref _p3))
 			return;
-		_g1273(ref _p0, Copyright_LorriVik_p1, _g350.None, _p2, _p3);
+		_g1273(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, _p2, _p3);
 	}
 
 	public static void _g1237(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)

@@ -4,8 +4,6 @@
 // and LorriVik/Copyright_LorriVik.cs. This file holds the other names its callers use.
 global using ElvaLin_g1136 = Copyright_LorriVik_g1136;
 // Enums that exist under another name (GAPS section 3), as the parts of g1136 spell them.
-global using _g1135 = ImplementedInterfaceKind;
-global using _g1458 = UnsignedKind;
 global using Copyright_LorriVik_g1316 = JavaStreamType;
 global using InitializerKind = CollectionKind;
 

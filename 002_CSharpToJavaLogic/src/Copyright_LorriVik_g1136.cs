@@ -45,15 +45,15 @@ internal static partial class Copyright_LorriVik_g1136
 	if (closeParen > -1) {
 	// A System.Type description is built for each match and handed to _g2782. _g2782 receives the
 	// qualifier-to-parenthesis span through startPos and endPos.
-	_g2698 typeInfo = new _g2698("System.Type", "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
-	string qualifier = _g1969.Copyright_LorriVik_g2031(code, getClassIndex, _g1967.None);
+	VariableMapping typeInfo = new VariableMapping("System.Type", "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
+	string qualifier = _g1969.Copyright_LorriVik_g2031(code, getClassIndex, OperatorPrecedence.None);
 	// If no qualifier is found in front of ".getClass()", the call is left as it is.
 	if (qualifier.Length > 0) {
 	int startPos = _g730.Copyright_LorriVik_g746(code, qualifier, getClassIndex);
 	int endPos = closeParen + 1;
 	int adjustment = 0;
 	bool changed;
-	_g2698._g2782(typeInfo, ref code, true, "", ref startPos, ref endPos, false, null, ref adjustment, null, out changed, context);
+	VariableMapping._g2782(typeInfo, ref code, true, "", ref startPos, ref endPos, false, null, ref adjustment, null, out changed, context);
 	}
 	}
 
@@ -75,7 +75,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1) {
 	string argument = _g305._g307(code, openParen, closeParen);
-	string typeExpression = _g1969.Copyright_LorriVik_g2031(code, assignableIndex, _g1967.None).Trim();
+	string typeExpression = _g1969.Copyright_LorriVik_g2031(code, assignableIndex, OperatorPrecedence.None).Trim();
 	int typeStart = _g730.Copyright_LorriVik_g746(code, typeExpression, assignableIndex);
 	code = _g730._g735(code, typeStart, 1 + closeParen - typeStart, typeExpression + ".isAssignableFrom(" + argument + ")");
 	}
@@ -101,7 +101,7 @@ internal static partial class Copyright_LorriVik_g1136
 	code = _g730._g735(code, attributesIndex, 1 + closeParen - attributesIndex, ".getDeclaredAnnotations()");
 	}
 	else {
-	string target = _g1969.Copyright_LorriVik_g2031(code, attributesIndex, _g1967.None).Trim();
+	string target = _g1969.Copyright_LorriVik_g2031(code, attributesIndex, OperatorPrecedence.None).Trim();
 	// If no target text comes before the call, the call is left unchanged.
 	if (target.Length > 0) {
 	int targetStart = _g730.Copyright_LorriVik_g746(code, target, attributesIndex);

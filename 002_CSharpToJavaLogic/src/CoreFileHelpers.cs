@@ -1,5 +1,4 @@
 // Block kinds are spelled by number where the enum converter pushes its block (Finalize).
-global using _g2527 = BlockKind;
 
 using System.Collections.Generic;
 

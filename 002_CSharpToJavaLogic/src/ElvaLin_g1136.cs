@@ -8,7 +8,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// startIndex..endIndex in code. Returns true only when code was changed; startIndex and
 	/// endIndex are updated only on paths that move the variable.
 	/// </summary>
-	public static bool _g1272(ref string code, string variableName, _g350 variableType, bool isNullable, ref int startIndex, ref int endIndex)
+	public static bool _g1272(ref string code, string variableName, PrimitiveKind variableType, bool isNullable, ref int startIndex, ref int endIndex)
 	{
 		bool isEqual, isNotEqual;
 		
@@ -39,7 +39,7 @@ internal static partial class Copyright_LorriVik_g1136
 					operatorIndex = _g730.Copyright_LorriVik_g741(code, "==", endIndex);
 				else
 					operatorIndex = _g730.Copyright_LorriVik_g741(code, "!=", endIndex);
-				string rightOperand = _g1969._g2032(code, operatorIndex + 1, _g1967.None).Trim();
+				string rightOperand = _g1969._g2032(code, operatorIndex + 1, OperatorPrecedence.None).Trim();
 				// The right operand is searched for again after the operator so rightEnd covers
 				// its full original text, including any surrounding spaces dropped by Trim.
 				int rightEnd = _g730.Copyright_LorriVik_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
@@ -64,7 +64,7 @@ internal static partial class Copyright_LorriVik_g1136
 						return false;
 				}
 				string replacement;
-				if (variableType == _g350.Decimal)
+				if (variableType == PrimitiveKind.Decimal)
 				{
 					// Decimal values map to a type compared with compareTo, because equals would
 					// also compare scale; a number compared with one is a BigDecimal as well.
@@ -75,7 +75,7 @@ internal static partial class Copyright_LorriVik_g1136
 						replacement = ".compareTo(" + rightOperand + ") == 0";
 					code = _g730._g735(code, endIndex, rightEnd - endIndex, replacement);
 				}
-				else if (variableType == _g350.String)
+				else if (variableType == PrimitiveKind.String)
 				{
 					// Objects.equals is used so a null on either side does not throw, unlike
 					// calling equals on the variable.
@@ -136,11 +136,11 @@ internal static partial class Copyright_LorriVik_g1136
 				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "==", startIndex);
 			else
 				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "!=", startIndex);
-			string leftOperand = _g1969.Copyright_LorriVik_g2031(code, leftOperatorIndex, _g1967.None).Trim();
+			string leftOperand = _g1969.Copyright_LorriVik_g2031(code, leftOperatorIndex, OperatorPrecedence.None).Trim();
 			if (leftOperand.Length > 0)
 			{
 				int leftStart = _g730.Copyright_LorriVik_g746(code, leftOperand, leftOperatorIndex);
-				if (variableType == _g350.String)
+				if (variableType == PrimitiveKind.String)
 				{
 					string stringComparison = "java.util.Objects.equals(" + leftOperand + ", " + variableName + ")";
 					// The span from the left operand through the variable is replaced by one call,
@@ -181,7 +181,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// operators, and a '&gt;' after '&lt;' or ',' that may close a generic argument list, are
 	/// skipped.
 	/// </summary>
-	public static bool _g1273(ref string code, string variableName, _g350 variableType, int startIndex, int endIndex)
+	public static bool _g1273(ref string code, string variableName, PrimitiveKind variableType, int startIndex, int endIndex)
 	{
 		if (endIndex < code.Length)
 		{
@@ -234,12 +234,12 @@ internal static partial class Copyright_LorriVik_g1136
 				int afterOperatorIndex = endIndex + 1 + comparisonOperator.Length;
 				if (code[afterOperatorIndex] != ' ')
 					code = code.Insert(afterOperatorIndex, " ");
-				if (variableType != _g350.String)
+				if (variableType != PrimitiveKind.String)
 				{
-					string rightOperand = _g1969._g2032(code, endIndex + comparisonOperator.Length + 1, _g1967.None);
+					string rightOperand = _g1969._g2032(code, endIndex + comparisonOperator.Length + 1, OperatorPrecedence.None);
 					string argument = rightOperand;
 					// A number compared with a decimal is a BigDecimal as well.
-					if (variableType == _g350.Decimal)
+					if (variableType == PrimitiveKind.Decimal)
 						new ValueConverter("decimal", "", "").ConvertValue(ref argument, "", false, false);
 					// Comparisons against null are kept as plain operators. String operands are
 					// left unchanged apart from the spacing.
@@ -318,8 +318,8 @@ internal static partial class Copyright_LorriVik_g1136
 									}
 									else
 									{
-										_g350 argumentType = Copyright_LorriVik_g2286._g2357(argument);
-										if (argumentType is _g350.Float or _g350.Double or _g350.Decimal)
+										PrimitiveKind argumentType = Copyright_LorriVik_g2286._g2357(argument);
+										if (argumentType is PrimitiveKind.Float or PrimitiveKind.Double or PrimitiveKind.Decimal)
 										{
 											string helperMethod = "";
 											switch (_sourceMethod)
@@ -346,8 +346,8 @@ internal static partial class Copyright_LorriVik_g1136
 											}
 											if (helperMethod.Length > 0)
 											{
-												_g2568._g2578(_g2567.FloatingPointToIntegerHelper);
-												if (argumentType == _g350.Decimal)
+												_g2568._g2578(HelperClassKind.FloatingPointToIntegerHelper);
+												if (argumentType == PrimitiveKind.Decimal)
 													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ".doubleValue())");
 												else
 													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ")");

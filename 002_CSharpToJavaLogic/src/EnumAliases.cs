@@ -2,7 +2,6 @@
 // expression). Each alias is the same enum, so values compare and convert freely.
 // PrimitiveKind has no NotAvailable member: CommonTypes.NotAvailable (JavaConversionRules) is
 // the "no basic type" value that PrimitiveKind spells None.
-global using _g350 = PrimitiveKind;
 global using CommonTypes = PrimitiveKind;
 global using BuiltInType = PrimitiveKind;
 global using BasicType = PrimitiveKind;

@@ -163,8 +163,8 @@ internal static class JavaStreamConversion {
 							// brackets. A call whose name ends in "Reader" or "Writer" marks the
 							// stream as input or output. Failing that, a ".Read" or ".Write"
 							// inside the bracketed text decides it.
-							if (!bool_isStreamReader && !bool_isStreamWriter && _g305._g317(string_line, int_matchPosition, _g303.Round)) {
-								int int_periodPosition = _g305._g309(string_line, int_matchPosition, _g303.Round);
+							if (!bool_isStreamReader && !bool_isStreamWriter && _g305._g317(string_line, int_matchPosition, BracketKind.Round)) {
+								int int_periodPosition = _g305._g309(string_line, int_matchPosition, BracketKind.Round);
 								if (int_periodPosition > -1) {
 									bool bool_isReader = false;
 									bool bool_isWriter = false;
@@ -337,16 +337,16 @@ internal static class JavaStreamConversion {
 							// An argument with a cast target is left untouched. An argument with
 							// only a cast type is renamed only when it is a char.
 							if (string_castTo.Length == 0) {
-								_g350 enum_type = Copyright_LorriVik_g2286._g2349(string_name);
+								PrimitiveKind enum_type = Copyright_LorriVik_g2286._g2349(string_name);
 								if (string_castType.Length > 0) {
-									if (enum_type == _g350.Char) {
+									if (enum_type == PrimitiveKind.Char) {
 										if (bool_isWrite) {
 											line = _g730._g735(line, position, ".Write".Length, ".write");
 											return;
 										}
 									}
 								}
-								else if (enum_type == _g350.String) {
+								else if (enum_type == PrimitiveKind.String) {
 									if (bool_isWrite) {
 										line = _g730._g735(line, position, ".Write".Length, ".write");
 										return;
@@ -396,33 +396,33 @@ internal static class JavaStreamConversion {
 		// Each type is flagged at most once. The fully qualified name always flags. The short name
 		// flags only when it resolves to System.IO and no type of that name is otherwise known.
 		if (_g2208._g2250(code, "System.IO.Stream", 0, true) > -1) {
-			_g1661._g1683(_g382.StreamAmbiguous);
+			_g1661._g1683(ConversionIssue.StreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "Stream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !_g2838._g2490.Copyright_LorriVik_g1916("Stream")) {
-				_g1661._g1683(_g382.StreamAmbiguous);
+			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !SymbolTable._g2490.Copyright_LorriVik_g1916("Stream")) {
+				_g1661._g1683(ConversionIssue.StreamAmbiguous);
 			}
 		}
 		if (_g2208._g2250(code, "System.IO.FileStream", 0, true) > -1) {
-			_g1661._g1683(_g382.FileStreamAmbiguous);
+			_g1661._g1683(ConversionIssue.FileStreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "FileStream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !_g2838._g2490.Copyright_LorriVik_g1916("FileStream")) {
-				_g1661._g1683(_g382.FileStreamAmbiguous);
+			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !SymbolTable._g2490.Copyright_LorriVik_g1916("FileStream")) {
+				_g1661._g1683(ConversionIssue.FileStreamAmbiguous);
 			}
 		}
 		if (_g2208._g2250(code, "System.IO.MemoryStream", 0, true) > -1) {
-			_g1661._g1683(_g382.MemoryStreamAmbiguous);
+			_g1661._g1683(ConversionIssue.MemoryStreamAmbiguous);
 			// This early return has no effect, since nothing follows in the method.
 			return;
 		}
 		else if (_g2208._g2250(code, "MemoryStream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !_g2838._g2490.Copyright_LorriVik_g1916("MemoryStream")) {
-				_g1661._g1683(_g382.MemoryStreamAmbiguous);
+			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !SymbolTable._g2490.Copyright_LorriVik_g1916("MemoryStream")) {
+				_g1661._g1683(ConversionIssue.MemoryStreamAmbiguous);
 			}
 		}
 	}
-	public static void ConvertStreamArrayCreation(ref string line, _g2698 variable, int position) {
+	public static void ConvertStreamArrayCreation(ref string line, VariableMapping variable, int position) {
 		if (position < line.Length && variable.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 			// Array creation such as "new Stream[n]" gets the Java class name. If the declared
 			// type is qualified, its simple name is tried as well.
@@ -475,13 +475,13 @@ internal static class JavaStreamConversion {
 									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 									code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 									if (list_arguments.Count > 2) {
-										_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
+										_g1661._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
 									}
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								_g1661._g1683(_g382.StreamReaderConstructorNotIdentical);
+								_g1661._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
 							}
 						}
 						// The class name is replaced last, after the argument rewrite, which does
@@ -525,12 +525,12 @@ internal static class JavaStreamConversion {
 								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 								if (list_arguments.Count > 2) {
-									_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
+									_g1661._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								_g1661._g1683(_g382.StreamWriterConstructorNotIdentical);
+								_g1661._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
 							}
 						}
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
@@ -556,7 +556,7 @@ internal static class JavaStreamConversion {
 				if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 					int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 					string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
-					_g2918 object_typeInformation = _g2838._g2490._g1965(string_identifier);
+					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable._g2490._g1965(string_identifier);
 					if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
 						string string_replaceClass = GetJavaStreamClassName(object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761);
@@ -593,7 +593,7 @@ internal static class JavaStreamConversion {
 							if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 								int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 								string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
-								_g2918 object_typeInformation = _g2838._g2490._g1965(string_identifier);
+								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable._g2490._g1965(string_identifier);
 								if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 									if (object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 == Copyright_LorriVik_g1316.FileInputStream) {
 										bool_isInput = true;
@@ -622,12 +622,12 @@ internal static class JavaStreamConversion {
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
 									}
 									else {
-										_g1661._g1683(_g382.FileModeAmbiguous);
+										_g1661._g1683(ConversionIssue.FileModeAmbiguous);
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 									}
 								}
 								else if (!string_argument2.Contains("FileMode")) {
-									_g1661._g1683(_g382.FileModeAmbiguous);
+									_g1661._g1683(ConversionIssue.FileModeAmbiguous);
 									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 								}
 								else {

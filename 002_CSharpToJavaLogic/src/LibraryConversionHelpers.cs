@@ -5,7 +5,6 @@
 global using DotNetClass = HelperClassKind;
 global using HelperClass = HelperClassKind;
 global using Conversion_Helper_Classes = HelperClassKind;
-global using _g2567 = HelperClassKind;
 global using EnumHelperClass = HelperClassKind;
 
 using System.Collections.Generic;

@@ -22,11 +22,11 @@ internal sealed class _g2489
 
     public static _g2489 _g2490 { get; } = new _g2489();
 
-    private static IEnumerable<_g2502> Indexes => ReplacementSetManager.Instance.Sets;
+    private static IEnumerable<DotNetTypeIndex> Indexes => ReplacementSetManager.Instance.Sets;
 
     private static IEnumerable<TypeInfo> Types(string name, int arity)
     {
-        foreach (_g2502 index in Indexes)
+        foreach (DotNetTypeIndex index in Indexes)
         {
             foreach (TypeInfo type in index.FindTypes(name, arity))
             {
@@ -49,7 +49,7 @@ internal sealed class _g2489
 
     private static TypeInfo FindTypeInfoByJavaName(string javaName, int arity)
     {
-        foreach (_g2502 index in Indexes)
+        foreach (DotNetTypeIndex index in Indexes)
         {
             foreach (TypeInfo type in index.Types)
             {
@@ -68,7 +68,7 @@ internal sealed class _g2489
     /// </summary>
     public string QualifiedName(string typeName)
     {
-        foreach (_g2502 index in Indexes)
+        foreach (DotNetTypeIndex index in Indexes)
         {
             string resolved = index.ResolveTypeName(typeName);
             if (resolved.Length > 0)
@@ -160,7 +160,7 @@ internal sealed class _g2489
 
     private static IReadOnlyList<IndexerInfo> IndexersOf(string name, int arity, bool byJavaName)
     {
-        foreach (_g2502 index in Indexes)
+        foreach (DotNetTypeIndex index in Indexes)
         {
             foreach (TypeInfo type in index.Types)
             {
@@ -176,7 +176,7 @@ internal sealed class _g2489
     /// <summary>True when a library type (of any arity) has that qualified name.</summary>
     public bool ContainsClass(string qualifiedName)
     {
-        foreach (_g2502 index in Indexes)
+        foreach (DotNetTypeIndex index in Indexes)
         {
             if (index.Copyright_LorriVik_g2506.ContainsKey(qualifiedName))
             {

@@ -1,4 +1,4 @@
-// The member symbols of the main pass (DefinedTypeDirectives = _g2878 = MethodSymbol, and
+// The member symbols of the main pass (DefinedTypeDirectives = DefinedTypeDirectives = MethodSymbol, and
 // MemberReference = VariableSymbol): the names their callers use for their members, and the
 // helpers the symbol rewrites call.
 using System.Collections.Generic;

@@ -56,12 +56,12 @@ internal sealed class NamespaceImportList
                 int startIndex = index + (namespaceName + ".").Length;
                 string refNamespaceMember = _g1387.Copyright_LorriVik_g1396(line, startIndex);
                 // The qualifier is kept when any helper check matches the referenced name.
-                if (!_g2838._g2490._g1900(refNamespaceMember, 0) &&
-                    !_g2838._g2490.Copyright_LorriVik_g1916(refNamespaceMember) && 
-                    !_g2838._g2490._g1934(refNamespaceMember) && 
-                    !_g2838._g2490._g1922(refNamespaceMember) && 
-                    !_g2838._g2490._g1938(refNamespaceMember) && 
-                    !_g2838._g2490.ElvaLin_g1926(refNamespaceMember))
+                if (!SymbolTable._g2490._g1900(refNamespaceMember, 0) &&
+                    !SymbolTable._g2490.Copyright_LorriVik_g1916(refNamespaceMember) && 
+                    !SymbolTable._g2490._g1934(refNamespaceMember) && 
+                    !SymbolTable._g2490._g1922(refNamespaceMember) && 
+                    !SymbolTable._g2490._g1938(refNamespaceMember) && 
+                    !SymbolTable._g2490.ElvaLin_g1926(refNamespaceMember))
                 {
                     // Removing text moves later characters left; the next search starts one past
                     // this match.

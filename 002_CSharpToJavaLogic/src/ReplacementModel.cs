@@ -1,9 +1,8 @@
-// The replacement sets behind ReplacementSetManager: a set (_g2502) is the type index of one
+// The replacement sets behind ReplacementSetManager: a set (DotNetTypeIndex) is the type index of one
 // .NET assembly (CSharpToJavaLogic.DotNetTypeIndex), and its numbered members are the index's
 // own members under their numbers: _g2486 GetEnumUnderlyingType, _g197 IsDotNetAccessor, _g131
 // IsDotNetProperty, _g1006 MethodHasNParams, and _g2512-_g2516 the five TryApply*Recipes
 // conversions, slot for slot.
-global using _g2502 = CSharpToJavaLogic.DotNetTypeIndex;
 
 using System.Collections.Generic;
 using System.Text;
@@ -25,10 +24,10 @@ public abstract class _g88
 	/// Makes the indexes of the converted project's reference assemblies the primary sets, in
 	/// place of those handed in before.
 	/// </summary>
-	internal static void UseProjectReferences(IEnumerable<_g2502> sets)
+	internal static void UseProjectReferences(IEnumerable<DotNetTypeIndex> sets)
 	{
 		ReplacementSetGroup group = new ReplacementSetGroup();
-		foreach (_g2502 set in sets)
+		foreach (DotNetTypeIndex set in sets)
 			group.Add(set);
 		primarySets = group;
 	}
@@ -36,7 +35,7 @@ public abstract class _g88
 	private protected ReplacementSetGroup _g89 => primarySets;
 
 	/// <summary>The indexes of the converted project's reference assemblies (the primary sets).</summary>
-	internal static IReadOnlyList<_g2502> ProjectReferences => primarySets._g230;
+	internal static IReadOnlyList<DotNetTypeIndex> ProjectReferences => primarySets._g230;
 
 	private protected ReplacementSetGroup _g90
 	{
@@ -85,13 +84,13 @@ public abstract class _g88
 	/// <summary>
 	/// Every set, the primary ones first: the library type index (_g2489) answers from them.
 	/// </summary>
-	internal IEnumerable<_g2502> Sets
+	internal IEnumerable<DotNetTypeIndex> Sets
 	{
 		get
 		{
-			foreach (_g2502 set in _g89._g230)
+			foreach (DotNetTypeIndex set in _g89._g230)
 				yield return set;
-			foreach (_g2502 set in _g90._g230)
+			foreach (DotNetTypeIndex set in _g90._g230)
 				yield return set;
 		}
 	}
@@ -102,11 +101,11 @@ public abstract class _g88
 /// </summary>
 internal sealed class ReplacementSetGroup
 {
-	private readonly List<_g2502> sets = new List<_g2502>();
+	private readonly List<DotNetTypeIndex> sets = new List<DotNetTypeIndex>();
 
-	public IReadOnlyList<_g2502> _g230 => sets;
+	public IReadOnlyList<DotNetTypeIndex> _g230 => sets;
 
-	public void Add(_g2502 set)
+	public void Add(DotNetTypeIndex set)
 	{
 		sets.Add(set);
 	}

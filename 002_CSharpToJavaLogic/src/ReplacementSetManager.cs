@@ -36,7 +36,7 @@ public sealed class ReplacementSetManager : _g88
 	{
 		string strippedName = _g1969._g2017(typeName);
 
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
 			if (set._g2492(typeName, strippedName))
 			{
@@ -44,7 +44,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
 			if (set._g2492(typeName, strippedName))
 			{
@@ -57,7 +57,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal bool MatchesSecondarySets(string text, int position)
 	{
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
 			if (set.Copyright_LorriVik_g1006(text, position))
 			{
@@ -70,7 +70,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal bool MatchesPrimarySets(string text, int position)
 	{
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
 			if (set.Copyright_LorriVik_g1006(text, position))
 			{
@@ -92,7 +92,7 @@ public sealed class ReplacementSetManager : _g88
 			return cached;
 		}
 
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
 			// Sets without a key dictionary are skipped, not treated as errors.
 			if (set.Copyright_LorriVik_g2506 != null)
@@ -110,7 +110,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
 			if (set.Copyright_LorriVik_g2506 != null)
 			{
@@ -130,11 +130,11 @@ public sealed class ReplacementSetManager : _g88
 		return false;
 	}
 
-	internal _g2692 FindReplacement(string text, int position)
+	internal DelegateSymbol FindReplacement(string text, int position)
 	{
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
-			_g2692 replacement = set._g200(text, position);
+			DelegateSymbol replacement = set._g200(text, position);
 
 			if (replacement != null)
 			{
@@ -142,24 +142,9 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
-			_g2692 replacement = set._g200(text, position);
-
-			if (replacement != null)
-			{
-				return replacement;
-			}
-		}
-
-		return null;
-	}
-
-	internal _g2692 FindSecondaryReplacement(string text, int position)
-	{
-		foreach (_g2502 set in _g90._g230)
-		{
-			_g2692 replacement = set._g200(text, position);
+			DelegateSymbol replacement = set._g200(text, position);
 
 			if (replacement != null)
 			{
@@ -170,11 +155,26 @@ public sealed class ReplacementSetManager : _g88
 		return null;
 	}
 
-	internal _g2692 FindPrimaryReplacement(string text, int position)
+	internal DelegateSymbol FindSecondaryReplacement(string text, int position)
 	{
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
-			_g2692 replacement = set._g200(text, position);
+			DelegateSymbol replacement = set._g200(text, position);
+
+			if (replacement != null)
+			{
+				return replacement;
+			}
+		}
+
+		return null;
+	}
+
+	internal DelegateSymbol FindPrimaryReplacement(string text, int position)
+	{
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		{
+			DelegateSymbol replacement = set._g200(text, position);
 
 			if (replacement != null)
 			{
@@ -187,7 +187,7 @@ public sealed class ReplacementSetManager : _g88
 
 	public bool HasReplacement(string text, int position)
 	{
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
 			if (set.Copyright_LorriVik_g201(text, position))
 			{
@@ -195,7 +195,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
 			if (set.Copyright_LorriVik_g201(text, position))
 			{
@@ -212,7 +212,7 @@ public sealed class ReplacementSetManager : _g88
 	/// </summary>
 	public bool TryGetReplacement(string text, int position, out string replacementText, out bool flag, out string firstExtra, out string secondExtra, out string thirdExtra)
 	{
-		_g2692 replacement = FindReplacement(text, position);
+		DelegateSymbol replacement = FindReplacement(text, position);
 
 		if (replacement != null)
 		{
@@ -236,29 +236,29 @@ public sealed class ReplacementSetManager : _g88
 		}
 	}
 
-	public _g350 GetKind(string name)
+	public PrimitiveKind GetKind(string name)
 	{
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
-			_g350 kind = set.Copyright_LorriVik_g2486(name);
+			PrimitiveKind kind = set.Copyright_LorriVik_g2486(name);
 
-			if (kind != _g350.None)
+			if (kind != PrimitiveKind.None)
 			{
 				return kind;
 			}
 		}
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
-			_g350 kind = set.Copyright_LorriVik_g2486(name);
+			PrimitiveKind kind = set.Copyright_LorriVik_g2486(name);
 
-			if (kind != _g350.None)
+			if (kind != PrimitiveKind.None)
 			{
 				return kind;
 			}
 		}
 
-		return _g350.None;
+		return PrimitiveKind.None;
 	}
 
 	/// <summary>
@@ -290,7 +290,7 @@ public sealed class ReplacementSetManager : _g88
 			return false;
 		}
 
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
 			if (set.Copyright_LorriVik_g131(line, qualifier, typeInfo, memberName, out handled, out result, isStaticReference))
 			{
@@ -298,7 +298,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
 			if (set.Copyright_LorriVik_g131(line, qualifier, typeInfo, memberName, out handled, out result, isStaticReference))
 			{
@@ -317,7 +317,7 @@ public sealed class ReplacementSetManager : _g88
 	{
 		string strippedName = _g1969._g2017(typeName);
 
-		foreach (_g2502 set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
 			if (set._g197(text, strippedName))
 			{
@@ -325,7 +325,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (_g2502 set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
 			if (set._g197(text, strippedName))
 			{
@@ -367,7 +367,7 @@ public sealed class ReplacementSetManager : _g88
 
 					bool converted = false;
 
-					foreach (_g2502 set in _g89._g230)
+					foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 					{
 						if (set._g2512(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
 						{
@@ -378,7 +378,7 @@ public sealed class ReplacementSetManager : _g88
 
 					if (!converted)
 					{
-						foreach (_g2502 set in _g90._g230)
+						foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 						{
 							if (set._g2512(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
 							{
@@ -414,7 +414,7 @@ public sealed class ReplacementSetManager : _g88
 
 				if (memberEnd != line.Length && _g2208._g2263(line, memberEnd) == '(')
 				{
-					string qualifier = _g1969.Copyright_LorriVik_g2031(line, dotIndex, _g1967.None);
+					string qualifier = _g1969.Copyright_LorriVik_g2031(line, dotIndex, OperatorPrecedence.None);
 
 					if (qualifier.Length != 0)
 					{
@@ -424,7 +424,7 @@ public sealed class ReplacementSetManager : _g88
 						{
 							bool converted = false;
 
-							foreach (_g2502 set in _g89._g230)
+							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 							{
 								if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context._g2612.Count, context, isStaticReference))
 								{
@@ -438,7 +438,7 @@ public sealed class ReplacementSetManager : _g88
 
 							if (!converted)
 							{
-								foreach (_g2502 set in _g90._g230)
+								foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 								{
 									if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context._g2612.Count, context, isStaticReference))
 									{
@@ -478,7 +478,7 @@ public sealed class ReplacementSetManager : _g88
 				// third one is meant for non-call accesses.
 				bool isCall = memberEnd < line.Length && _g2208._g2263(line, memberEnd) == '(';
 
-				string qualifier = _g1969.Copyright_LorriVik_g2031(line, dotIndex, _g1967.None);
+				string qualifier = _g1969.Copyright_LorriVik_g2031(line, dotIndex, OperatorPrecedence.None);
 
 				if (qualifier.Length != 0)
 				{
@@ -488,7 +488,7 @@ public sealed class ReplacementSetManager : _g88
 					{
 						bool converted = false;
 
-						foreach (_g2502 set in _g89._g230)
+						foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 						{
 							if (set._g2514(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 							{
@@ -537,7 +537,7 @@ public sealed class ReplacementSetManager : _g88
 
 						if (!converted)
 						{
-							foreach (_g2502 set in _g90._g230)
+							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 							{
 								if (set._g2514(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 								{

@@ -1,6 +1,5 @@
-// The user symbol registry is spelled _g2838._g2490 by numbered callers: the same class and
+// The user symbol registry is spelled SymbolTable._g2490 by numbered callers: the same class and
 // instance as SymbolTable.Instance.
-global using _g2838 = SymbolTable;
 
 using System.Collections.Generic;
 

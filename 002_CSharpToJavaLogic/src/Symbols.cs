@@ -6,9 +6,7 @@
 // symbol is the existing OptionalArgumentCallConverter (same 7-slot constructor; ProcessBaseCall
 // = this(...), ProcessThisCall = super(...), ProcessCall = new T(...)).
 global using MethodSymbol = CSharpToJavaLogic.DefinedTypeDirectives;
-global using _g2878 = CSharpToJavaLogic.DefinedTypeDirectives;
 global using VariableSymbol = CSharpToJavaLogic.MemberReference;
-global using _g2918 = CSharpToJavaLogic.MemberReference;
 global using LocalVariable = CSharpToJavaLogic.MemberReference;
 global using LocalVariableInfo = CSharpToJavaLogic.MemberReference;
 global using VariableDetails = CSharpToJavaLogic.MemberReference;
@@ -19,9 +17,7 @@ global using CalledMethodInfo = MemberDeclaration;
 global using Copyright_LorriVik_g2806 = ParameterSymbol;
 global using ParameterInfo = ParameterSymbol;
 global using MethodParameter = ParameterSymbol;
-global using _g2692 = DelegateSymbol;
 global using DelegateSignature = DelegateSymbol;
-global using _g2903 = TypeSymbol;
 global using KnownType = TypeSymbol;
 global using UserType = TypeSymbol;
 global using MemberTypeMap = TypeSymbol;
@@ -30,7 +26,6 @@ global using TypeParameter = System.String;
 // Enums the symbol records take under other names (GAPS §3).
 global using NameChange = NameConflictKind;
 global using MappingKind = NameConflictKind;
-global using _g2837 = NameConflictKind;
 global using NamingMode = NamingConvention;
 global using MemberSource = CodeOrigin;
 // The stream kind of a field or variable: last slot of the variable symbol and of every

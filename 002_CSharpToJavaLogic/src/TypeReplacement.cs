@@ -27,7 +27,7 @@ internal sealed class TypeReplacement
     {
         if (typeName.IndexOf('.') == -1)
         {
-            if (_g2838._g2490.Copyright_LorriVik_g1916(typeName))
+            if (SymbolTable._g2490.Copyright_LorriVik_g1916(typeName))
                 return ""; // return empty string to signal to caller not to replace
             else if (Copyright_LorriVik_g2286._g2389(typeName, typeName))
                 return _replacement;
@@ -92,7 +92,7 @@ internal sealed class TypeReplacement
                     int nextI = indexOfEndGenericArg + 1;
                     if (nextI >= line.Length || _g2208._g2263(line, nextI) != '.') // not a case where object created first then method called
                     {
-                        if (_g2838._g2490.Copyright_LorriVik_g1916(_shortName))
+                        if (SymbolTable._g2490.Copyright_LorriVik_g1916(_shortName))
                             return;
 
                         line = _g730._g735(line, index, _shortName.Length, replacement);
@@ -123,7 +123,7 @@ internal sealed class TypeReplacement
                 {
                     // Once the short name fails the helper check, the whole method stops, not just
                     // this match.
-                    if (_g2838._g2490.Copyright_LorriVik_g1916(_shortName))
+                    if (SymbolTable._g2490.Copyright_LorriVik_g1916(_shortName))
                         return;
 
                     if (!Copyright_LorriVik_g2286._g2403(line, index, _shortName, false))

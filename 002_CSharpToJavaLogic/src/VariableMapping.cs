@@ -1,6 +1,5 @@
-// The type mapping is spelled _g2698 by the numbered callers, ExtensionConverter by the defined-type
+// The type mapping is spelled VariableMapping by the numbered callers, ExtensionConverter by the defined-type
 // directives and MethodReplacement by the replacement rules (ReplacementRuleBase.cs).
-global using _g2698 = VariableMapping;
 global using ExtensionConverter = VariableMapping;
 // How NextAccess reached the mapping it returns: the existing enum IndexerSource, whose
 // GetTypeWithIndexerForIndexerDeclaration member is the element of a generic collection.

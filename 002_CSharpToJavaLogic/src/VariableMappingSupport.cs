@@ -330,10 +330,10 @@ internal sealed class FileConversionState
 /// </summary>
 internal sealed class MemberMapping
 {
-    private readonly _g2502 _set;
+    private readonly CSharpToJavaLogic.DotNetTypeIndex _set;
     private readonly _g374 _type;
 
-    public MemberMapping(_g2502 set, _g374 type)
+    public MemberMapping(CSharpToJavaLogic.DotNetTypeIndex set, _g374 type)
     {
         _set = set;
         _type = type;
@@ -369,7 +369,7 @@ internal static class MemberMappings
 {
     private sealed class RuleSets : _g88
     {
-        public IReadOnlyList<_g2502> Referenced => _g89._g230;
+        public IReadOnlyList<CSharpToJavaLogic.DotNetTypeIndex> Referenced => _g89._g230;
     }
 
     private static readonly RuleSets Sets = new RuleSets();
@@ -392,7 +392,7 @@ internal static class MemberMappings
             return null;
         string strippedName = _g1969._g2017(typeName);
         List<MemberMapping> mappings = null;
-        foreach (_g2502 set in Sets.Referenced)
+        foreach (CSharpToJavaLogic.DotNetTypeIndex set in Sets.Referenced)
         {
             if (set._g2492(typeName, strippedName))
             {

@@ -1,6 +1,5 @@
 // The naming style of Java identifiers is the existing enum NamingConvention, spelled by number
 // (Finalize) and RenamingStyle (VariableMapping).
-global using _g1399 = NamingConvention;
 global using RenamingStyle = NamingConvention;
 
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 // The matchers take the scope of a reference as the existing enum VariableScope and the origin
 // of a member as CodeOrigin; their callers spell those enums also as below (GAPS §3).
-global using _g349 = VariableScope;
 global using ReferenceScope = VariableScope;
 global using RegexOptionsFlags = VariableScope;
-global using _g347 = CodeOrigin;
 // References.ResolveType returns the same record as Copyright_LorriVik_g1586._g1597.
 global using ResolvedType = _g374;
 
@@ -317,7 +315,7 @@ internal static class Copyright_LorriVik_g1586
 		int receiverEnd = line[dot - 1] == '?' ? dot - 1 : dot;
 		if (receiverEnd < 1)
 			return;
-		string receiver = _g1969.Copyright_LorriVik_g2031(line, receiverEnd, _g1967.None).Trim();
+		string receiver = _g1969.Copyright_LorriVik_g2031(line, receiverEnd, OperatorPrecedence.None).Trim();
 		if (receiver.Length == 0)
 			return;
 		int receiverStart = line.LastIndexOf(receiver, receiverEnd - 1, StringComparison.Ordinal);

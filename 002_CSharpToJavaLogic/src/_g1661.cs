@@ -9,18 +9,18 @@ using System.Text;
 public static class _g1661
 {
 	// Filled on first use by JavaConversionMessages.AddJavaMessages.
-	private static Dictionary<_g382, _g383> _messages;
+	private static Dictionary<ConversionIssue, _g383> _messages;
 
 	// Issues recorded for the current line and not yet written, each with its detail text.
-	private static readonly List<(_g382 Issue, string Detail)> _pending = new List<(_g382 Issue, string Detail)>();
+	private static readonly List<(ConversionIssue Issue, string Detail)> _pending = new List<(ConversionIssue Issue, string Detail)>();
 
-	private static Dictionary<_g382, _g383> Messages
+	private static Dictionary<ConversionIssue, _g383> Messages
 	{
 		get
 		{
 			if(_messages == null)
 			{
-				Dictionary<_g382, _g383> messages = new Dictionary<_g382, _g383>();
+				Dictionary<ConversionIssue, _g383> messages = new Dictionary<ConversionIssue, _g383>();
 				JavaConversionMessages.AddJavaMessages(messages);
 				_messages = messages;
 			}
@@ -32,17 +32,17 @@ public static class _g1661
 	/// Registers the messages the collector writes itself: the note for a line that failed to
 	/// convert, and the one for invalid syntax.
 	/// </summary>
-	public static void _g1669(Dictionary<_g382, _g383> messages)
+	public static void _g1669(Dictionary<ConversionIssue, _g383> messages)
 	{
-		messages.Add(_g382.LineCouldNotBeConverted, new _g383("The following line could not be converted:", _g1660.Task, false));
-		messages.Add(_g382.InvalidSyntax, new _g383("The following line has invalid syntax:", _g1660.Task, false));
+		messages.Add(ConversionIssue.LineCouldNotBeConverted, new _g383("The following line could not be converted:", CommentKind.Task, false));
+		messages.Add(ConversionIssue.InvalidSyntax, new _g383("The following line has invalid syntax:", CommentKind.Task, false));
 	}
 
 	/// <summary>
 	/// Records an issue for the current line. The same issue with the same detail is recorded
 	/// only once until the line's comments are written.
 	/// </summary>
-	public static void _g1683(_g382 issue, string detail = "")
+	public static void _g1683(ConversionIssue issue, string detail = "")
 	{
 		if(_pending.Contains((issue, detail)) == false)
 		{
@@ -56,7 +56,7 @@ public static class _g1661
 	/// </summary>
 	public static void _g1676(StringBuilder output)
 	{
-		foreach((_g382 Issue, string Detail) pending in _pending)
+		foreach((ConversionIssue Issue, string Detail) pending in _pending)
 		{
 			_g1684(output, pending.Issue, pending.Detail);
 		}
@@ -76,7 +76,7 @@ public static class _g1661
 	/// (_g387._g389). The prefix follows the message kind; a "..." in the text is replaced by the
 	/// detail when one is given.
 	/// </summary>
-	public static void _g1684(StringBuilder text, _g382 issue, string detail = "")
+	public static void _g1684(StringBuilder text, ConversionIssue issue, string detail = "")
 	{
 		_g383 message = Messages[issue];
 
@@ -120,7 +120,7 @@ public static class _g1661
 	/// </summary>
 	public static void _g1693(StringBuilder output)
 	{
-		_g1684(output, _g382.LineCouldNotBeConverted);
+		_g1684(output, ConversionIssue.LineCouldNotBeConverted);
 		output.Append("\r\n" + _g387._g390);
 	}
 }

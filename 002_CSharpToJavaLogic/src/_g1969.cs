@@ -4,7 +4,6 @@
 // names below; all of them are the one enum.
 global using OperandKind = OperatorPrecedence;
 global using OperatorSet = OperatorPrecedence;
-global using _g1967 = OperatorPrecedence;
 global using OperandOptions = OperatorPrecedence;
 global using ExpressionOptions = OperatorPrecedence;
 global using IdentifierOptions = OperatorPrecedence;

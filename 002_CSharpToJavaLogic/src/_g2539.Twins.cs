@@ -1,7 +1,6 @@
 // The attributes of a declaration are the existing AttributeFlags (CSharpToJavaLogic.cs), spelled
 // AttributeSet (Functions) and by number (Finalize).
 global using AttributeSet = CSharpToJavaLogic.AttributeFlags;
-global using _g2539 = CSharpToJavaLogic.AttributeFlags;
 
 /// <summary>
 /// Other names the callers use for members of AttributeFlags (Functions, Finalize, CodeBlocks):

@@ -1,7 +1,6 @@
-// The callers spell the bracket kind of the existing enum BracketKind also as BracketType and _g303
+// The callers spell the bracket kind of the existing enum BracketKind also as BracketType and BracketKind
 // (only as enum values, e.g. BracketType.Round), so both names are aliases of it.
 global using BracketType = BracketKind;
-global using _g303 = BracketKind;
 
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 // Other names the code uses for the issue enum ConversionIssue and for CommentKind.
-global using _g382 = ConversionIssue;
 global using ErrorMessages = ConversionIssue;
 global using ConversionErrorMessages = ConversionIssue;
 global using WarningKind = ConversionIssue;
@@ -10,7 +9,6 @@ global using Concern = ConversionIssue;
 global using MessageText = ConversionIssue;
 global using WarningMessages = ConversionIssue;
 global using Warning = ConversionIssue;
-global using _g1660 = CommentKind;
 
 /// <summary>
 /// The message registered for one ConversionIssue: the comment text, the kind of comment it is

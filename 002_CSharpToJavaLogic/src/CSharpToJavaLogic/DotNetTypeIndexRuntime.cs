@@ -1,6 +1,6 @@
 // The machinery behind DotNetTypeIndex: reading the public types of a .NET assembly into member
 // rules (MethodReplacementRule, spelled RecipesIndex by DotNetTypeIndex) and answering type
-// questions about what was read. DotNetTypeIndex is the replacement set _g2502 of one assembly
+// questions about what was read. DotNetTypeIndex is the replacement set DotNetTypeIndex of one assembly
 // (ReplacementModel.cs), and its names for the records it reads are the classes below.
 global using TypeOf = ConversionCallKind;
 // The use whose member a set converts is the type its qualifier resolves to (_g374).

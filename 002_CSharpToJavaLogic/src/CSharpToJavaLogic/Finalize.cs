@@ -36,7 +36,7 @@ namespace CSharpToJavaLogic
 			_underlyingType = "";
 		}
 
-		public void BeginEnum(ref string line, ElvaLin_g2601 context, _g2539 attributes)
+		public void BeginEnum(ref string line, ElvaLin_g2601 context, AttributeFlags attributes)
 		{
 			_name = _g938.ElvaLin_g981(line);
 			_isFlags = attributes._g2547;
@@ -73,7 +73,7 @@ namespace CSharpToJavaLogic
 			
 			// The block is pushed with the leading whitespace of the declaration so the closing
 			// brace can be matched to this enum.
-			context._g2612.Push(new _g2528(_g2527.EnumBlock, _g2208._g2219(line)));
+			context._g2612.Push(new CodeBlock(BlockKind.EnumBlock, _g2208._g2219(line)));
 
 			// The rename is applied after the block is pushed, so the pushed entry takes its
 			// indentation from the line before the name is replaced.
@@ -90,7 +90,7 @@ namespace CSharpToJavaLogic
 		private Dictionary<string, string> _memberValues = new Dictionary<string, string>();
 		private string _lastValue = "";
 
-		public void ConvertMemberLine(ref string line, System.Text.StringBuilder output, List<string> lines, int lineIndex, _g2539 attributes, ref string trailingComment, out bool handled)
+		public void ConvertMemberLine(ref string line, System.Text.StringBuilder output, List<string> lines, int lineIndex, AttributeFlags attributes, ref string trailingComment, out bool handled)
 		{
 			handled = false;
 
@@ -165,7 +165,7 @@ namespace CSharpToJavaLogic
 					// the attributes notice.
 					if(singleDec.StartsWith('['))
 					{
-						_g2539 memberAttributes;
+						AttributeFlags memberAttributes;
 						string attribTag;
 						_g2663._g2675(ref singleDec, out memberAttributes, out attribTag);
 
@@ -176,7 +176,7 @@ namespace CSharpToJavaLogic
 
 						if(memberAttributes.ElvaLin_g2546.Length > 0)
 						{
-							_g1661._g1683(_g382.Attributes);
+							_g1661._g1683(ConversionIssue.Attributes);
 							_g1661._g1676(output);
 							_g1661._g1675();
 						}
@@ -259,11 +259,11 @@ namespace CSharpToJavaLogic
 					// not overwrite the earlier entry or throw.
 					_memberValues.TryAdd(displayMember, _lastValue);
 						
-					if(_g1400._g1434 != _g1399.None)
+					if(_g1400._g1434 != NamingConvention.None)
 					{
 						int parenIndex = -1;
-						_g2838._g2490._g2863(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
-						_g2838._g2490._g2858(ref memberEnum, _name);
+						SymbolTable._g2490._g2863(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
+						SymbolTable._g2490._g2858(ref memberEnum, _name);
 					}
 						
 					if(_isFlags)
@@ -544,7 +544,7 @@ namespace CSharpToJavaLogic
 
 										if((_g2208._g2224(currentLine, 0, "yield ", true, true)) && (_g2208._g2224(currentLine, 0, "yield =", true, true) == false))
 										{
-											_g1661._g1683(_g382.YieldKeyword);
+											_g1661._g1683(ConversionIssue.YieldKeyword);
 										}
 
 										// A label right before a closing brace gets an empty

@@ -15,20 +15,20 @@ namespace CSharpToJavaLogic
 		public bool IsInherited { get; }
 		public bool IsPublic { get; }
 		public bool IsInternal { get; }
-		private _g2878 delegateMember = null;
-		public _g2698 MemberType { get; private set; }
+		private DefinedTypeDirectives delegateMember = null;
+		public VariableMapping MemberType { get; private set; }
 		public string ClassName { get; private set; }
 		public string Namespace { get; private set; }
 		public int ScopeIndex { get; private set; }
 		public System.Collections.Generic.List<string> Scopes { get; private set; } = new System.Collections.Generic.List<string>();
-		public _g2837 ConversionKind { get; private set; }
+		public NameConflictKind ConversionKind { get; private set; }
 		public string ConvertedName { get; private set; }
 
 		/// <summary>
 		/// ScopeIndex and Scopes are taken from the current conversion state, not from the
 		/// arguments, so a member records where it was declared.
 		/// </summary>
-		public MemberReference(string name, bool qualifyWhenUnqualified, string className, string namespaceName, bool isPublic, string typeName, string genericArguments, string arraySuffix, bool isStatic, bool isInherited, bool isInternal, bool isSpecialMember, int rank, bool resolveType, string convertedName, _g2837 conversionKind, Copyright_LorriVik_g1316 typeFlags)
+		public MemberReference(string name, bool qualifyWhenUnqualified, string className, string namespaceName, bool isPublic, string typeName, string genericArguments, string arraySuffix, bool isStatic, bool isInherited, bool isInternal, bool isSpecialMember, int rank, bool resolveType, string convertedName, NameConflictKind conversionKind, Copyright_LorriVik_g1316 typeFlags)
 		{
 			_name = name;
 			IsStatic = isStatic;
@@ -44,13 +44,13 @@ namespace CSharpToJavaLogic
 			ConversionKind = conversionKind;
 			ConvertedName = convertedName;
 
-			MemberType = new _g2698(typeName, genericArguments, arraySuffix, new _g640(typeName, genericArguments), resolveType, typeFlags);
-			_g2692 DelegateInfo;
+			MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new _g640(typeName, genericArguments), resolveType, typeFlags);
+			DelegateSymbol DelegateInfo;
 			// Only delegate-typed members get a helper; every delegate path below is skipped when
 			// it stays null.
 			if (MemberType._g2773(out DelegateInfo))
 			{
-				delegateMember = new _g2878(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo._g362, false, false, false, DelegateInfo._g367, DelegateInfo._g368, DelegateInfo._g269, false, convertedName, _g2837.None, false, false, false, false, resolveType, DelegateInfo._g285 > 0);
+				delegateMember = new DefinedTypeDirectives(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo._g362, false, false, false, DelegateInfo._g367, DelegateInfo._g368, DelegateInfo._g269, false, convertedName, NameConflictKind.None, false, false, false, false, resolveType, DelegateInfo._g285 > 0);
 			}
 		}
 		/// <summary>
@@ -78,21 +78,21 @@ namespace CSharpToJavaLogic
 			clone.ScopeIndex = scopeIndex;
 			return clone;
 		}
-		public static MemberReference FromDeclaration(_g2517 declaration, string className, bool resolveType)
+		public static MemberReference FromDeclaration(TypeDefinition declaration, string className, bool resolveType)
 		{
 			declaration.Copyright_LorriVik_g276(out string typeName, out string genericArguments, out string arraySuffix, out bool HasAnonymousType);
 			// A type containing an anonymous type is never resolved, whatever the caller asked
 			// for.
 			if (HasAnonymousType)
 				resolveType = false;
-			return new MemberReference(declaration._g260, true, className, _g2813._g2490._g1859, false, typeName, genericArguments, arraySuffix, declaration.Copyright_LorriVik_g261, false, declaration._g265, false, 0, resolveType, "", _g2837.None, Copyright_LorriVik_g1316.None) { Scopes = { declaration._g263 } };
+			return new MemberReference(declaration._g260, true, className, _g2813._g2490._g1859, false, typeName, genericArguments, arraySuffix, declaration.Copyright_LorriVik_g261, false, declaration._g265, false, 0, resolveType, "", NameConflictKind.None, Copyright_LorriVik_g1316.None) { Scopes = { declaration._g263 } };
 		}
 		public void ClearConvertedName()
 		{
-			ConversionKind = _g2837.None;
+			ConversionKind = NameConflictKind.None;
 			ConvertedName = "";
 		}
-		public void SetConvertedName(_g2837 conversionKind, bool convertCase)
+		public void SetConvertedName(NameConflictKind conversionKind, bool convertCase)
 		{
 			ConversionKind = conversionKind;
 			ConvertedName = Options._g768._g799(_name, convertCase, _g352.None);
@@ -103,12 +103,12 @@ namespace CSharpToJavaLogic
 		/// match because the line can change length between matches. It stops early when
 		/// HasParenthesis is set or the global flag checked inside the loop is raised.
 		/// </summary>
-		private void ReplaceOccurrences(ref string line, _g349 scope, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, string currentType, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context, bool inSetter)
+		private void ReplaceOccurrences(ref string line, VariableScope scope, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, string currentType, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context, bool inSetter)
 		{
 			HasParenthesis = false;
 
 			int StartIndex = -1;
-			if (scope == _g349.Global)
+			if (scope == VariableScope.Global)
 			{
 				while ((StartIndex = _g2208._g2250(line, _name, StartIndex + 1, true)) > -1)
 				{
@@ -133,7 +133,7 @@ namespace CSharpToJavaLogic
 					if (AppCore._g32)
 						return;
 
-					if (Copyright_LorriVik_g1586._g1599(line, _name, StartIndex, scope, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, false, currentType, strict, _g347.UserCode, false))
+					if (Copyright_LorriVik_g1586._g1599(line, _name, StartIndex, scope, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, false, currentType, strict, CodeOrigin.UserCode, false))
 					{
 						ConvertOccurrence(ref line, qualifier, output, lines, ref offset, ref qualifierStart, ref StartIndex, ref EndIndex, out HasParenthesis, context);
 						if (HasParenthesis)
@@ -142,8 +142,8 @@ namespace CSharpToJavaLogic
 						// An unqualified class-level use that still reads as the original name
 						// after conversion is handed on for further rewriting, except for the two
 						// names compared here.
-						if (qualifier.Length == 0 && scope == _g349.ClassLevel && _name != _g1542.Copyright_LorriVik_g1581 && _name != _g1542._g1582 && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
-							_g2838._g2490._g2860(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
+						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != _g1542.Copyright_LorriVik_g1581 && _name != _g1542._g1582 && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
+							SymbolTable._g2490._g2860(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
 					}
 				}
 			}
@@ -153,7 +153,7 @@ namespace CSharpToJavaLogic
 			if (delegateMember != null)
 				ReplaceDelegateOccurrences(ref line, scope, currentType, strict, output, lines, lineNumber, ref offset, context);
 		}
-		private void ReplaceDelegateOccurrences(ref string line, _g349 scope, string currentType, bool strict, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, Copyright_LorriVik_g2601 context)
+		private void ReplaceDelegateOccurrences(ref string line, VariableScope scope, string currentType, bool strict, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, Copyright_LorriVik_g2601 context)
 		{
 			if (delegateMember != null)
 			{
@@ -204,16 +204,16 @@ namespace CSharpToJavaLogic
 			string typeName = MemberType._g2764;
 			string genericArguments = MemberType._g2765;
 			string arraySuffix = MemberType._g375;
-			_g2698 memberType;
+			VariableMapping memberType;
 			// When the qualifier changes the member type, a fresh unresolved type is used for this
 			// occurrence only; MemberType itself is left unchanged.
 			if (_g1369._g1373("", MemberType._g2762, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
-				memberType = new _g2698(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
+				memberType = new VariableMapping(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
 			else
 				memberType = MemberType;
 
 			int oldQualifierStart = qualifierStart;
-			_g2698._g2782(memberType, ref line, false, "", ref qualifierStart, ref endIndex, IsStatic, lines, ref offset, output, out HasParenthesis, context);
+			VariableMapping._g2782(memberType, ref line, false, "", ref qualifierStart, ref endIndex, IsStatic, lines, ref offset, output, out HasParenthesis, context);
 			if (HasParenthesis)
 				return;
 
@@ -226,7 +226,7 @@ namespace CSharpToJavaLogic
 			// An unqualified name that a local or parameter of the same name shadows is that
 			// variable, not this member, and is left alone; a local or parameter (no ClassName)
 			// is that variable itself.
-			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !_g2838._g2490._g1919(_name)))
+			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable._g2490._g1919(_name)))
 			{
 				int nameEnd = nameStart + _name.Length;
 				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType._g375).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
@@ -235,7 +235,7 @@ namespace CSharpToJavaLogic
 				{
 					// A prefix is needed only for unqualified uses. Static members take the class
 					// name, others take the keyword held in _g438._g484.
-					if (QualifyWhenUnqualified && qualifier.Length == 0 && (_g2838._g2490._g1918(ConvertedName) || _g2838._g2490._g1920(_name, ConvertedName)))
+					if (QualifyWhenUnqualified && qualifier.Length == 0 && (SymbolTable._g2490._g1918(ConvertedName) || SymbolTable._g2490._g1920(_name, ConvertedName)))
 					{
 						if (IsStatic)
 							prefix = ClassName;
@@ -245,7 +245,7 @@ namespace CSharpToJavaLogic
 
 					line = _g730._g735(line, nameStart, _name.Length, ConvertedName);
 				}
-				else if (QualifyWhenUnqualified && qualifier.Length == 0 && _g2838._g2490._g1918(_name))
+				else if (QualifyWhenUnqualified && qualifier.Length == 0 && SymbolTable._g2490._g1918(_name))
 				{
 					if (IsStatic)
 						prefix = ClassName;
@@ -272,32 +272,32 @@ namespace CSharpToJavaLogic
 			HasParenthesis = false;
 			if (ClassName.Length > 0)
 			{
-				if (Copyright_LorriVik_g1586._g1599(line, _name, index, _g349.Global, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, true, currentType, strict, _g347.UserCode, false))
+				if (Copyright_LorriVik_g1586._g1599(line, _name, index, VariableScope.Global, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, true, currentType, strict, CodeOrigin.UserCode, false))
 				{
 					ConvertOccurrence(ref line, qualifier, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, out HasParenthesis, context);
 					return true;
 				}
 
-				if (delegateMember != null && TryConvertDelegateAt(ref line, _g349.Global, currentType, strict, output, lines, ref offset, context, ref index))
+				if (delegateMember != null && TryConvertDelegateAt(ref line, VariableScope.Global, currentType, strict, output, lines, ref offset, context, ref index))
 					return true;
 			}
 
 			return false;
 		}
-		private bool TryConvertDelegateAt(ref string line, _g349 scope, string currentType, bool strict, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, ref int offset, Copyright_LorriVik_g2601 context, ref int index)
+		private bool TryConvertDelegateAt(ref string line, VariableScope scope, string currentType, bool strict, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, ref int offset, Copyright_LorriVik_g2601 context, ref int index)
 		{
 			if (delegateMember != null)
 			{
 				// The ".Invoke" form is checked at the index first; the bare name is tried only
 				// when that text is absent.
-				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586._g1598(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember._g268, strict, _g347.UserCode, null, false, false, false, false))
+				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586._g1598(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember._g268, strict, CodeOrigin.UserCode, null, false, false, false, false))
 				{
 					if (delegateMember.Copyright_LorriVik_g2836(ref line, _name + ".Invoke", qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
 				}
 				else
 				{
-					if (Copyright_LorriVik_g1586._g1598(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember._g268, strict, _g347.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
+					if (Copyright_LorriVik_g1586._g1598(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember._g268, strict, CodeOrigin.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
 				}
 			}
@@ -314,7 +314,7 @@ namespace CSharpToJavaLogic
 				if (inSetter && _name == _g438._g490)
 					return;
 
-				ReplaceOccurrences(ref line, _g349.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
+				ReplaceOccurrences(ref line, VariableScope.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
 			}
 		}
 		public void ConvertExternal(ref string line, bool inSetter, string currentType, string globalType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
@@ -330,7 +330,7 @@ namespace CSharpToJavaLogic
 					if (inSetter && _name == _g438._g490)
 						return;
 
-					ReplaceOccurrences(ref line, _g349.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
+					ReplaceOccurrences(ref line, VariableScope.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
 				}
 			}
 			else if (IsPublic || IsInternal)
@@ -340,7 +340,7 @@ namespace CSharpToJavaLogic
 					if (inSetter && _name == _g438._g490)
 						return;
 
-					ReplaceOccurrences(ref line, _g349.Global, output, lines, lineNumber, ref offset, globalType, strict, out HasParenthesis, context, inSetter);
+					ReplaceOccurrences(ref line, VariableScope.Global, output, lines, lineNumber, ref offset, globalType, strict, out HasParenthesis, context, inSetter);
 				}
 			}
 		}
@@ -349,7 +349,7 @@ namespace CSharpToJavaLogic
 			HasParenthesis = false;
 			if (_g2208._g2247(line, _name, 0, true) > -1)
 			{
-				ReplaceOccurrences(ref line, _g349.Local, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
+				ReplaceOccurrences(ref line, VariableScope.Local, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
 			}
 		}
 
@@ -365,7 +365,7 @@ namespace CSharpToJavaLogic
 				if (declaredType.Length > 0)
 				{
 					_g1969._g2010(declaredType, out string typeName, out string genericArguments, out string arraySuffix);
-					MemberType = new _g2698(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
+					MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
 				}
 			}
 		}

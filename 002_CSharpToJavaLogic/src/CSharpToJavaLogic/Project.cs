@@ -213,7 +213,7 @@ internal sealed class Project
 		{
 			// As in the final pass, a line a converter fails on is written as it came, after the
 			// "could not be converted" note.
-			_g1661._g1683(_g382.LineCouldNotBeConverted);
+			_g1661._g1683(ConversionIssue.LineCouldNotBeConverted);
 			Write(output, original);
 		}
 		finally
@@ -334,10 +334,10 @@ internal sealed class Project
 				ConvertEvent(code, masked, indent, comment, output);
 				break;
 			case LineKind.CustomEventHeader:
-				StartSkippedBlock(_g382.EventCannotBeConvertedToJava, line, output, ref waitMethodBlockEnd);
+				StartSkippedBlock(ConversionIssue.EventCannotBeConvertedToJava, line, output, ref waitMethodBlockEnd);
 				break;
 			case LineKind.ExtensionBlock:
-				StartSkippedBlock(_g382.ExtensionBlock, line, output, ref waitMethodBlockEnd);
+				StartSkippedBlock(ConversionIssue.ExtensionBlock, line, output, ref waitMethodBlockEnd);
 				break;
 			case LineKind.StandardMethodHeader:
 			case LineKind.ConstructorMethodHeader:
@@ -476,7 +476,7 @@ internal sealed class Project
 		Functions.ConvertUndefine(ref text);
 		if (JavaConversionRules.IsPreprocessorDirective(text))
 		{
-			_g1661._g1683(_g382.NoPreprocessor);
+			_g1661._g1683(ConversionIssue.NoPreprocessor);
 			Write(output, indent + text);
 		}
 		else
@@ -497,7 +497,7 @@ internal sealed class Project
 		{
 			if (!JavaConversionHelper.ConvertAssemblyAttribute(code, _g387.Copyright_LorriVik_g391 ?? "", AssemblyInfoFields))
 			{
-				_g1661._g1683(_g382.Attributes);
+				_g1661._g1683(ConversionIssue.Attributes);
 				Write(output, indent + _g331.CommentOut(WithComment(trimmed, comment)));
 			}
 			return true;
@@ -555,7 +555,7 @@ internal sealed class Project
 		}
 		if (unconverted.Length > 0)
 		{
-			_g1661._g1683(_g382.Attributes);
+			_g1661._g1683(ConversionIssue.Attributes);
 			Write(output, indent + _g331.CommentOut(unconverted));
 		}
 	}
@@ -727,7 +727,7 @@ internal sealed class Project
 		string package = Options.SharedConversionOptions.LowercasePackageNames ? name.ToLowerInvariant() : name;
 		if (_packageClosed)
 		{
-			_g1661._g1683(_g382.FollowingPackageShouldBeSavedToSeparateFile);
+			_g1661._g1683(ConversionIssue.FollowingPackageShouldBeSavedToSeparateFile);
 			Write(output, indent + _g331.CommentOut("package " + package + ";"));
 		}
 		else if (usePackage)
@@ -817,7 +817,7 @@ internal sealed class Project
 				blockKind = BlockKind.InterfaceBlock;
 				break;
 			case LineKind.RecordHeader:
-				_g1661._g1683(_g382.RecordsNotConverted);
+				_g1661._g1683(ConversionIssue.RecordsNotConverted);
 				typeKind = TypeKind.RecordType;
 				blockKind = BlockKind.ClassBlock;
 				break;
@@ -1073,7 +1073,7 @@ internal sealed class Project
 		bool isOperator = kind == LineKind.OperatorMethodHeader;
 		if (kind == LineKind.PartialConstructorDefinition)
 		{
-			_g1661._g1683(_g382.PartialConstructors);
+			_g1661._g1683(ConversionIssue.PartialConstructors);
 		}
 
 		// A constructor initializer ": base(x)" or ": this(x)" becomes the first statement.
@@ -1146,7 +1146,7 @@ internal sealed class Project
 		bool isDeclarationOnly = !hasBody && !isAbstract && !isInterfaceMember && !isAutoProperty && kind != LineKind.PropertyMethodHeader;
 		if (isDeclarationOnly && _g2208._g2250(masked, "partial", 0, true) > -1)
 		{
-			_g1661._g1683(_g382.PartialMethods);
+			_g1661._g1683(ConversionIssue.PartialMethods);
 		}
 		bool isStatic = _g938.IsStatic(header);
 
@@ -1187,7 +1187,7 @@ internal sealed class Project
 			_documentationWaitsForMethod = DocumentationComments.Count > 0;
 			if (unconverted.Length > 0)
 			{
-				_g1661._g1683(_g382.Attributes);
+				_g1661._g1683(ConversionIssue.Attributes);
 				Write(output, indent + _g331.CommentOut(unconverted));
 			}
 			return;
@@ -1314,7 +1314,7 @@ internal sealed class Project
 		bool namespaceLevel = _context.LevelStarts.Count == 0 || TopKind == BlockKind.NamespaceBlock;
 		if (namespaceLevel && !TreatAsSnippet && !_topLevelStatementReported)
 		{
-			_g1661._g1683(_g382.TopLevelStatements);
+			_g1661._g1683(ConversionIssue.TopLevelStatements);
 			_topLevelStatementReported = true;
 		}
 		_pendingAttributes = "";
@@ -1414,16 +1414,16 @@ internal sealed class Project
 				}
 				break;
 			case "checked":
-				_g1661._g1683(_g382.NoCheckedBlocks);
+				_g1661._g1683(ConversionIssue.NoCheckedBlocks);
 				return false;
 			case "unchecked":
-				_g1661._g1683(_g382.NoUncheckedBlocks);
+				_g1661._g1683(ConversionIssue.NoUncheckedBlocks);
 				return false;
 			case "unsafe":
-				_g1661._g1683(_g382.CSharpUnsafeCode);
+				_g1661._g1683(ConversionIssue.CSharpUnsafeCode);
 				return false;
 			case "fixed":
-				_g1661._g1683(_g382.NoEquivalentToFixedBlocks);
+				_g1661._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
 				break;
 		}
 		return true;

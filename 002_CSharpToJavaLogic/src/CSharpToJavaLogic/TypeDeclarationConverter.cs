@@ -22,12 +22,12 @@ namespace CSharpToJavaLogic
 			if (_g2208._g2250(declaration, _g438.Copyright_LorriVik_g476, 0, true) > -1)
 			{
 				declaration = _g2208._g2243(declaration, _g438.Copyright_LorriVik_g476 + " ", "", false, true);
-				_g1661._g1683(_g382.ReadOnlyStruct);
+				_g1661._g1683(ConversionIssue.ReadOnlyStruct);
 			}
 			if (_g2208._g2250(declaration, _g438._g477, 0, true) > -1)
 			{
 				declaration = _g2208._g2243(declaration, _g438._g477 + " ", "", false, true);
-				_g1661._g1683(_g382.RefStruct);
+				_g1661._g1683(ConversionIssue.RefStruct);
 			}
 
 			// The struct keyword becomes the two replacement words, so the struct is then handled
@@ -64,7 +64,7 @@ namespace CSharpToJavaLogic
 					else
 						FullName = typeName;
 
-					_g2903 partialInfo = _g2838._g2490._g1898(FullName, genericCount);
+					TypeSymbol partialInfo = SymbolTable._g2490._g1898(FullName, genericCount);
 					if (partialInfo != null && partialInfo._g2908.Length > 0)
 						declaration = _g2208._g2219(declaration) + partialInfo._g2908 + " " + declaration.TrimStart();
 				}
@@ -102,7 +102,7 @@ namespace CSharpToJavaLogic
 				// removal is recorded as a conversion note.
 				if (_g2208._g2250(genericParameters, "out ", 0, true) > -1 || _g2208._g2250(genericParameters, "in ", 0, true) > -1)
 				{
-					_g1661._g1683(_g382.GenericCovarianceContravariance);
+					_g1661._g1683(ConversionIssue.GenericCovarianceContravariance);
 					genericParameters = _g2208._g2243(genericParameters, "out ", "", true, true);
 					genericParameters = _g2208._g2243(genericParameters, "in ", "", true, true);
 				}

@@ -13,13 +13,13 @@ internal sealed class VariableTypeInfo
     private readonly bool _isSpan; // Span
     private readonly int _arrayDimensions; // arrayDimensions
     private readonly bool _isEnumType; // enumType
-    private readonly _g1458 _enumTypeRemappingStyle; // enumTypeRemappingStyle
-    private readonly _g2692 _externalType; // externalType
-    private readonly _g2692 _resolvedExternalType; // resolvedExternalType
+    private readonly UnsignedKind _enumTypeRemappingStyle; // enumTypeRemappingStyle
+    private readonly DelegateSymbol _externalType; // externalType
+    private readonly DelegateSymbol _resolvedExternalType; // resolvedExternalType
     private readonly bool _nullableHelper; // nullableHelper
     private readonly bool _isNullableType;
 
-    public _g350 BasicType { get; }
+    public PrimitiveKind BasicType { get; }
     public bool HasExternalType { get; }
 
     /// <summary>
@@ -36,7 +36,7 @@ internal sealed class VariableTypeInfo
         // basic-type path below never treats them as scalars.
         if (_arrayTrail.Length > 0 || _typeArguments.Length > 0 || _typeName.EndsWith('>') || _typeName.EndsWith(']'))
         {
-            BasicType = _g350.None; // not required
+            BasicType = PrimitiveKind.None; // not required
         }
         else
         {
@@ -45,7 +45,7 @@ internal sealed class VariableTypeInfo
 
         // Only a non-array generic with no basic type can be a nullable wrapper, such as a name
         // with a single type argument.
-        if (_arrayTrail.Length == 0 && BasicType == _g350.None && _typeArguments.Length > 0)
+        if (_arrayTrail.Length == 0 && BasicType == PrimitiveKind.None && _typeArguments.Length > 0)
         {
             _isNullableType = Copyright_LorriVik_g2286._g2395(_typeName);
         }
@@ -57,7 +57,7 @@ internal sealed class VariableTypeInfo
         {
             string t = _g1369._g1384(_typeArguments);
             BasicType = Copyright_LorriVik_g2286._g2349(t);
-            if (BasicType != _g350.None)
+            if (BasicType != PrimitiveKind.None)
             {
                 _typeName = t;
                 _typeArguments = "";
@@ -69,7 +69,7 @@ internal sealed class VariableTypeInfo
         // _arrayDimensions is set.
         if (_arrayTrail.Length == 0)
         {
-            if (BasicType == _g350.None)
+            if (BasicType == PrimitiveKind.None)
             {
                 // Each collection check also requires type arguments, so a bare
                 // "java.util.ArrayList" with no arguments falls through to the external-type
@@ -110,7 +110,7 @@ internal sealed class VariableTypeInfo
 
                     if (!_g1112._g1118)
                     {
-                        _externalType = _g2838._g2490._g2875(_typeName, numTypeArgs);
+                        _externalType = SymbolTable._g2490._g2875(_typeName, numTypeArgs);
                     }
 
                     // The first lookup takes precedence. The second is only tried when the first
@@ -289,7 +289,7 @@ internal sealed class VariableTypeInfo
         {
             // Wraps a qualifying expression in a constructor call of the external type. The
             // override type arguments take priority over the declared ones.
-            if (_g1387._g1392(expression) && _g2838._g2490._g1959(expression))
+            if (_g1387._g1392(expression) && SymbolTable._g2490._g1959(expression))
             {
                 string typeArgs;
 
@@ -482,11 +482,11 @@ internal sealed class VariableTypeInfo
         {
             // Small integer targets get a C#-style cast hint. byte and sbyte both use "sbyte", and
             // short and ushort both use "short".
-            if (BasicType == _g350.Byte || BasicType == _g350.SByte || BasicType == _g350.Short || BasicType == _g350.UnsignedShort)
+            if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte || BasicType == PrimitiveKind.Short || BasicType == PrimitiveKind.UnsignedShort)
             {
                 string p0Corrected = _g1969._g2042(expression.Trim());
                 string hintType;
-                if (BasicType == _g350.Byte || BasicType == _g350.SByte)
+                if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte)
                 {
                     hintType = "sbyte";
                 }
@@ -503,7 +503,7 @@ internal sealed class VariableTypeInfo
                 else
                 {
                     var exprType = Copyright_LorriVik_g2286._g2357(expression);
-                    if (exprType == _g350.Object)
+                    if (exprType == PrimitiveKind.Object)
                     {
                         // An expression of type Object is cast to the mapped Java type of the
                         // declared name. It gets parentheses when the helper reports that it needs
@@ -542,7 +542,7 @@ internal sealed class VariableTypeInfo
         // nullable wrapper also counts as having no type arguments.
         if (addCastHints && Options.SharedConversionOptions.BitMaskUnsignedReferences && _typeArguments.Length == 0)
         {
-            if (BasicType == _g350.Short || BasicType == _g350.Int || BasicType == _g350.Long)
+            if (BasicType == PrimitiveKind.Short || BasicType == PrimitiveKind.Int || BasicType == PrimitiveKind.Long)
             {
                 if (Copyright_LorriVik_g1136._g1269(BasicType, ref expression))
                 {
@@ -560,7 +560,7 @@ internal sealed class VariableTypeInfo
             }
         }
 
-        if (BasicType == _g350.Long || BasicType == _g350.UnsignedLong)
+        if (BasicType == PrimitiveKind.Long || BasicType == PrimitiveKind.UnsignedLong)
         {
             // A long target gets an L suffix on an integer literal that lacks one. For example,
             // "5" becomes "5L".
@@ -574,7 +574,7 @@ internal sealed class VariableTypeInfo
         // With smaller data-type conversions for integer literals (or masked integers), since integer literals are
         //    never declared as smaller types in Java, we want to add a hint that they're being stored in smaller-sized types.
 
-        if (BasicType == _g350.Byte || BasicType == _g350.SByte || BasicType == _g350.Short || BasicType == _g350.UnsignedShort)
+        if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte || BasicType == PrimitiveKind.Short || BasicType == PrimitiveKind.UnsignedShort)
         {
             if (!isConditionalContext)
             {
@@ -582,25 +582,25 @@ internal sealed class VariableTypeInfo
                 // skipped.
                 if (!expression.StartsWith('('))
                 {
-                    _g2918 fieldFromExpr = _g2838._g2490._g1965(expression);
+                    MemberReference fieldFromExpr = SymbolTable._g2490._g1965(expression);
                     if (fieldFromExpr != null)
                     {
                         if (fieldFromExpr.Copyright_LorriVik_g2921)
                         {
-                            _g350 fieldType = Copyright_LorriVik_g2286._g2349(fieldFromExpr.Copyright_LorriVik_g2886._g354);
-                            if (BasicType == _g350.Byte || BasicType == _g350.SByte)
+                            PrimitiveKind fieldType = Copyright_LorriVik_g2286._g2349(fieldFromExpr.Copyright_LorriVik_g2886._g354);
+                            if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte)
                             {
                                 // A field of int or uint type assigned to a byte or short target
                                 // gets a narrowing Java cast.
-                                if (fieldType == _g350.Int || fieldType == _g350.UnsignedInt)
+                                if (fieldType == PrimitiveKind.Int || fieldType == PrimitiveKind.UnsignedInt)
                                 {
                                     expression = "(byte)" + expression;
                                     modified2 = true;
                                 }
                             }
-                            else if (BasicType == _g350.Short || BasicType == _g350.UnsignedShort)
+                            else if (BasicType == PrimitiveKind.Short || BasicType == PrimitiveKind.UnsignedShort)
                             {
-                                if (fieldType == _g350.Int || fieldType == _g350.UnsignedInt)
+                                if (fieldType == PrimitiveKind.Int || fieldType == PrimitiveKind.UnsignedInt)
                                 {
                                     expression = "(short)" + expression;
                                     modified2 = true;
@@ -685,7 +685,7 @@ internal sealed class VariableTypeInfo
             if (typeWordBegins.Length > 0)
             {
                 int typeExprStart = _g730.Copyright_LorriVik_g741(line, typeWordBegins, nameEnd) + typeWordBegins.Length;
-                string typeExpr = _g1969._g2032(line, typeExprStart - 1, _g1967.None).Trim();
+                string typeExpr = _g1969._g2032(line, typeExprStart - 1, OperatorPrecedence.None).Trim();
                 int newTypeExprLength = typeExpr.Length;
 
                 if (newTypeExprLength == 0)
@@ -720,7 +720,7 @@ internal sealed class VariableTypeInfo
                 // A backward search from just before the name finds the expression to the left of
                 // it.
                 int exprEnd = _g730.Copyright_LorriVik_g746(line, exprWordEnds, nameStart - 1);
-                string expr = _g1969.Copyright_LorriVik_g2031(line, exprEnd, _g1967.None).Trim();
+                string expr = _g1969.Copyright_LorriVik_g2031(line, exprEnd, OperatorPrecedence.None).Trim();
                 int newExprLength = expr.Length;
 
                 if (newExprLength == 0)
@@ -761,7 +761,7 @@ internal sealed class TrackedVariable
     public string ArrayTrail { get; private set; }
 
     public VariableTypeInfo TypeInfo { get; private set; }
-    public System.Collections.Generic.HashSet<_g350> BasicTypes { get; private set; } = new();
+    public System.Collections.Generic.HashSet<PrimitiveKind> BasicTypes { get; private set; } = new();
 
     /// <summary>
     /// When the _g1112._g1118 guard is clear, the type name may be replaced by the name of a
@@ -784,7 +784,7 @@ internal sealed class TrackedVariable
             {
                 int numTypeArgs = typeArguments.Length > 0 ? _g1369._g1378(typeArguments) : 0;
 
-                if (_g2838._g2490._g1900(typeName, numTypeArgs, out _g2903 possibleImport))
+                if (SymbolTable._g2490._g1900(typeName, numTypeArgs, out TypeSymbol possibleImport))
                 {
                     TypeName = possibleImport.Copyright_LorriVik_g286;
                 }
@@ -936,7 +936,7 @@ internal sealed class ClassContextTracker : _g694
         }
     }
 
-    public System.Collections.Generic.HashSet<_g1135> CurrentStaticImports
+    public System.Collections.Generic.HashSet<ImplementedInterfaceKind> CurrentStaticImports
     {
         get
         {
@@ -1007,7 +1007,7 @@ internal sealed class ClassContextTracker : _g694
         public bool OptionB { get; }
         public bool OptionC { get; }
         public System.Collections.Generic.IReadOnlyList<_g592> Members { get; private set; }
-        public System.Collections.Generic.HashSet<_g1135> StaticImports { get; private set; } = new();
+        public System.Collections.Generic.HashSet<ImplementedInterfaceKind> StaticImports { get; private set; } = new();
         public System.Collections.Generic.List<_g1617> PendingItems { get; private set; } = new();
 
         public ClassContext(string className, System.Collections.Generic.IReadOnlyList<string> typeParameters,
@@ -1022,7 +1022,7 @@ internal sealed class ClassContextTracker : _g694
 
             // The class name is passed as both the first and second arguments of the member
             // lookup.
-            Members = _g2838._g2490._g120(_g650, _g650, typeParameterCount);
+            Members = SymbolTable._g2490._g120(_g650, _g650, typeParameterCount);
 
             foreach (var usingStatic in usingStatics)
             {

@@ -136,19 +136,19 @@ internal static partial class Copyright_LorriVik_g1136
 				return;
 
 			// This code only converts instances of ".ToString("x")".
-			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, _g1967.None);
-			_g350 type = Copyright_LorriVik_g2286._g2357(arg.Trim());
+			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
+			PrimitiveKind type = Copyright_LorriVik_g2286._g2357(arg.Trim());
 			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
 			int closeParen = csharpCode.IndexOf(')', searchPosition);
 			switch (type)
 				{
-				case _g350.Int:
+				case PrimitiveKind.Int:
 					// Replaces the operand through the closing parenthesis of ToString, e.g.
 					// 'n.ToString("x")' becomes 'Integer.toHexString(n)'. Only int and long
 					// operands are converted; others stay.
 					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ")");
 					break;
-				case _g350.Long:
+				case PrimitiveKind.Long:
 					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ")");
 					break;
 				}
@@ -161,17 +161,17 @@ internal static partial class Copyright_LorriVik_g1136
 				return;
 
 			// This code only converts instances of ".ToString("X")".
-			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, _g1967.None);
-			_g350 type = Copyright_LorriVik_g2286._g2357(arg.Trim());
+			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
+			PrimitiveKind type = Copyright_LorriVik_g2286._g2357(arg.Trim());
 			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
 			int closeParen = csharpCode.IndexOf(')', searchPosition);
 			switch (type)
 				{
-				case _g350.Int:
+				case PrimitiveKind.Int:
 					// Java hex output is lowercase, so uppercase format "X" adds toUpperCase().
 					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ").toUpperCase()");
 					break;
-				case _g350.Long:
+				case PrimitiveKind.Long:
 					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ").toUpperCase()");
 					break;
 				}
@@ -195,9 +195,9 @@ internal static partial class Copyright_LorriVik_g1136
 				string className, fieldName, fullyQualifiedExpression;
 				_g1969._g2010(methodBlock, out className, out fieldName, out fullyQualifiedExpression);
 				int oldStart = start;
-				_g2698 attributesObject = new _g2698(className, fieldName, fullyQualifiedExpression, new _g640(), false, Copyright_LorriVik_g1316.None);
+				VariableMapping attributesObject = new VariableMapping(className, fieldName, fullyQualifiedExpression, new _g640(), false, Copyright_LorriVik_g1316.None);
 				int possibleMethodStart = -1;
-				_g2698._g2782(attributesObject, ref javaCode, true, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
+				VariableMapping._g2782(attributesObject, ref javaCode, true, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
 				// The rewrite may insert or remove text before the call, so end is shifted by the
 				// same change in start to keep the pair consistent.
 				end = end + (start - oldStart);
@@ -214,70 +214,70 @@ internal static partial class Copyright_LorriVik_g1136
 			return;
 
 		int oldStart = start;
-		_g2698 attributesObject = new _g2698(className, "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
+		VariableMapping attributesObject = new VariableMapping(className, "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
 		int possibleMethodStart = -1;
-		_g2698._g2782(attributesObject, ref javaCode, false, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
+		VariableMapping._g2782(attributesObject, ref javaCode, false, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
 		// Same shift as start so end still marks the same token after the rewrite.
 		end = end + (start - oldStart);
 		}
 
-	public static void _g1259(string javaCode, int interfaceLevel, HashSet<_g1135> createdInterfaces)
+	public static void _g1259(string javaCode, int interfaceLevel, HashSet<ImplementedInterfaceKind> createdInterfaces)
 		{
 		// Unqualified generic and non-generic interface names are told apart only by
 		// interfaceLevel: above zero means generic, zero means non-generic.
 		if (javaCode == "System.IComparable" || javaCode == "IComparable")
-			createdInterfaces.Add(_g1135.Comparable);
+			createdInterfaces.Add(ImplementedInterfaceKind.Comparable);
 		#region Added Items
 		else if (javaCode == "System.IDisposable" || javaCode == "IDisposable")
-			createdInterfaces.Add(_g1135.Disposable);
+			createdInterfaces.Add(ImplementedInterfaceKind.Disposable);
 		else if (javaCode == "System.Collections.Generic.IEnumerable" || javaCode == "IEnumerable" && interfaceLevel > 0)
-			createdInterfaces.Add(_g1135.GenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericEnumerable);
 		else if (javaCode == "System.Collections.IEnumerable" || javaCode == "IEnumerable" && interfaceLevel == 0)
-			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericEnumerable);
 		else if (javaCode == "System.Collections.Generic.IComparer" || javaCode == "IComparer" && interfaceLevel > 0)
-			createdInterfaces.Add(_g1135.GenericComparer);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericComparer);
 		else if (javaCode == "System.Collections.IComparer" || javaCode == "IComparer" && interfaceLevel == 0)
-			createdInterfaces.Add(_g1135.NonGenericComparer);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericComparer);
 		else if (javaCode == "System.Collections.Generic.IDictionary" || javaCode == "IDictionary" && interfaceLevel > 0)
 			{
 			// A dictionary also implies its collection and enumerable interfaces, so each base is
 			// recorded too; the set ignores duplicates.
-			createdInterfaces.Add(_g1135.KeyValuePair);
-			createdInterfaces.Add(_g1135.GenericCollection);
-			createdInterfaces.Add(_g1135.GenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.KeyValuePair);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericEnumerable);
 			}
 		else if (javaCode == "System.Collections.IDictionary" || javaCode == "IDictionary" && interfaceLevel == 0)
 			{
-			createdInterfaces.Add(_g1135.NonGenericDictionary);
-			createdInterfaces.Add(_g1135.NonGenericCollection);
-			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericDictionary);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericEnumerable);
 			}
 		else if (javaCode == "System.Collections.Generic.IList" || javaCode == "IList" && interfaceLevel > 0)
 			{
-			createdInterfaces.Add(_g1135.GenericList);
-			createdInterfaces.Add(_g1135.GenericCollection);
-			createdInterfaces.Add(_g1135.GenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericList);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericEnumerable);
 			}
 		else if (javaCode == "System.Collections.IList" || javaCode == "IList" && interfaceLevel == 0)
 			{
-			createdInterfaces.Add(_g1135.NonGenericList);
-			createdInterfaces.Add(_g1135.NonGenericCollection);
-			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericList);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericEnumerable);
 			}
 		else if (javaCode == "System.Collections.Generic.ICollection" || javaCode == "ICollection" && interfaceLevel > 0)
 			{
-			createdInterfaces.Add(_g1135.GenericCollection);
-			createdInterfaces.Add(_g1135.GenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericEnumerable);
 			}
 		else if (javaCode == "System.Collections.ICollection" || javaCode == "ICollection" && interfaceLevel == 0)
 			{
-			createdInterfaces.Add(_g1135.NonGenericCollection);
-			createdInterfaces.Add(_g1135.NonGenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.NonGenericEnumerable);
 			}
 		else if (javaCode == "System.Collections.Generic.ISet" || javaCode == "ISet" && interfaceLevel > 0)
 			{
-			createdInterfaces.Add(_g1135.GenericCollection);
-			createdInterfaces.Add(_g1135.GenericEnumerable);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericCollection);
+			createdInterfaces.Add(ImplementedInterfaceKind.GenericEnumerable);
 			}
 		#endregion
 		}
@@ -412,7 +412,7 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 		if (IsLinqQuerySyntax(csharpCode))
 			{
-			_g1661._g1683(_g382.NoEquivalentToLINQQuerySyntax);
+			_g1661._g1683(ConversionIssue.NoEquivalentToLINQQuerySyntax);
 			return;
 			}
 
@@ -608,7 +608,7 @@ internal static partial class Copyright_LorriVik_g1136
 					default:
 						// A query is reported only if "from" does not match any of these other
 						// checks on the identifier.
-						if (!_g2838._g2490.Copyright_LorriVik_g1916("from") && !_g2838._g2490._g1922("from") && !_g2838._g2490._g589("from") && !_g2838._g2490._g1934("from"))
+						if (!SymbolTable._g2490.Copyright_LorriVik_g1916("from") && !SymbolTable._g2490._g1922("from") && !SymbolTable._g2490._g589("from") && !SymbolTable._g2490._g1934("from"))
 							return true;
 
 						break;
@@ -628,7 +628,7 @@ internal static partial class Copyright_LorriVik_g1136
 			if (AppCore._g32)
 				return;
 
-			if (_g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, _g1967.None) is { Length: > 0 } operatorExpression)
+			if (_g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None) is { Length: > 0 } operatorExpression)
 				{
 				string operand = _g1969._g2042(operatorExpression.Trim());
 				if (_g2208.Copyright_LorriVik_g2226(operand) || _g2208._g2229(operand) || _g1737._g1740(operand))
@@ -644,27 +644,27 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 
 	// Masks an unsigned source value that is assigned to a wider signed type.
-	public static bool _g1269(_g350 typeSyntaxKindOfRightType, ref string rightOperand)
+	public static bool _g1269(PrimitiveKind typeSyntaxKindOfRightType, ref string rightOperand)
 		{
 		if (!Options.SharedConversionOptions.BitMaskUnsignedReferences)
 			return false;
 
-		if (typeSyntaxKindOfRightType == _g350.Short || typeSyntaxKindOfRightType == _g350.Int || typeSyntaxKindOfRightType == _g350.Long)
+		if (typeSyntaxKindOfRightType == PrimitiveKind.Short || typeSyntaxKindOfRightType == PrimitiveKind.Int || typeSyntaxKindOfRightType == PrimitiveKind.Long)
 			{
 			// Operands already containing '&' are assumed masked and skipped so a mask is never
 			// applied twice; a conversion function or type argument also disables masking.
 			if (rightOperand.IndexOf('&') == -1 && !_g1737._g1740(rightOperand) && Copyright_LorriVik_g2286._g133(rightOperand, out string leftType, out string fullyQualifiedLeftTypeArgument, out string integerConversionFunction, false, false) && fullyQualifiedLeftTypeArgument.Length == 0 && integerConversionFunction.Length == 0)
 				{
-				_g350 sourceType = Copyright_LorriVik_g2286._g2349(leftType);
+				PrimitiveKind sourceType = Copyright_LorriVik_g2286._g2349(leftType);
 				string mask = "";
 				// A mask is needed only when the target type is wider than the unsigned source,
 				// e.g. ushort into int or long but not into short.
-				if (sourceType == _g350.Byte)
-					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(_g1458.UnsignedByte);
-				else if (sourceType == _g350.UnsignedShort && (typeSyntaxKindOfRightType == _g350.Int || typeSyntaxKindOfRightType == _g350.Long))
-					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(_g1458.UnsignedShort);
-				else if (sourceType == _g350.UnsignedInt && typeSyntaxKindOfRightType == _g350.Long)
-					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(_g1458.UnsignedInt);
+				if (sourceType == PrimitiveKind.Byte)
+					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(UnsignedKind.UnsignedByte);
+				else if (sourceType == PrimitiveKind.UnsignedShort && (typeSyntaxKindOfRightType == PrimitiveKind.Int || typeSyntaxKindOfRightType == PrimitiveKind.Long))
+					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(UnsignedKind.UnsignedShort);
+				else if (sourceType == PrimitiveKind.UnsignedInt && typeSyntaxKindOfRightType == PrimitiveKind.Long)
+					mask = CSharpToJavaLogic.JavaConversionRules.GetUnsignedMask(UnsignedKind.UnsignedInt);
 
 				const string castQualified = "(short)(";
 				const string cast = "(";
@@ -672,7 +672,7 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 					// Short targets need a (short) cast because in Java the result of '&' is at
 					// least int, e.g. "(short)(b & mask)".
-					rightOperand = (typeSyntaxKindOfRightType == _g350.Short ? castQualified : cast) + rightOperand + " & " + mask + ")";
+					rightOperand = (typeSyntaxKindOfRightType == PrimitiveKind.Short ? castQualified : cast) + rightOperand + " & " + mask + ")";
 					return true;
 					}
 				}
@@ -689,13 +689,13 @@ internal static partial class Copyright_LorriVik_g1136
 			// report it.
 			if (!csharpCode.Contains("Byte.SIZE"))
 				{
-				_g1661._g1683(_g382.Copyright_LorriVik_g1486);
+				_g1661._g1683(ConversionIssue.Copyright_LorriVik_g1486);
 				return;
 				}
 			}
 
 		if (_g2208._g2250(csharpCode, "System.Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt64", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt64", 0, true) > -1)
-			_g1661._g1683(_g382.Copyright_LorriVik_g1486);
+			_g1661._g1683(ConversionIssue.Copyright_LorriVik_g1486);
 		}
 
 	// Creates conversions for use with certain types.
