@@ -33,7 +33,7 @@ internal static class ConversionMessages {
     /// </summary>
     public static string InterruptedStatementsMessage {
         get {
-            System.Collections.Generic.IReadOnlyList<string> statements = AppCore._g35;
+            System.Collections.Generic.IReadOnlyList<string> statements = AppCore.InterruptedStatements;
             if (statements.Count > 0) {
                 string message;
                 if (statements.Count == 1) {
@@ -42,7 +42,7 @@ internal static class ConversionMessages {
                     message = "The conversion input contains statements interrupted by preprocessor statements.\r\nThese cannot be handled by " + AppCore.CurrentProductName + ".\r\nModify these statements so that they are not interrupted by preprocessor statements and try the conversion again.";
                 }
                 System.Collections.Generic.IReadOnlyList<string> files = AppCore.Copyright_LorriVik_g36;
-                System.Collections.Generic.IReadOnlyList<int> lineNumbers = AppCore._g37;
+                System.Collections.Generic.IReadOnlyList<int> lineNumbers = AppCore.InterruptedStatementLineNumbers;
                 for (int i = 0; i < statements.Count; i++) {
                     // File and line number are shown only when a file name was recorded, as with
                     // pasted snippets.

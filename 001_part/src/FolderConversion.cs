@@ -49,7 +49,7 @@ internal static class FolderConversion {
         string projectFolder = System.IO.Path.GetDirectoryName(projectFile);
         LastUsedSettings.LastSourceProjectFolder = projectFolder;
         System.Collections.Generic.List<CSharpToJavaLogic.DotNetTypeIndex> references = ReadReferences(project, projectFolder);
-        if (AppCore._g32) {
+        if (AppCore.IsCancelled) {
             System.Console.Error.WriteLine(ConversionMessages.CancelledMessage);
             return 1;
         }
@@ -158,7 +158,7 @@ internal static class FolderConversion {
             } else {
                 UnresolvedAssemblyReference.AddIfMissing(unresolved, name, "", true);
             }
-            if (AppCore._g32) {
+            if (AppCore.IsCancelled) {
                 break;
             }
         }
@@ -210,7 +210,7 @@ internal static class FolderConversion {
                 return 1;
             }
             string java = CSharpToJavaConversion.ConvertFile(csharp, System.IO.Path.GetFileName(file), false);
-            if (AppCore._g32) {
+            if (AppCore.IsCancelled) {
                 System.Console.Error.WriteLine(ConversionMessages.CancelledMessage);
                 return 1;
             }
@@ -219,7 +219,7 @@ internal static class FolderConversion {
                 helperClasses[helperClass.ExternalFileName] = helperClass.HelperCode;
             }
             if (!Options.SharedConversionOptions.FilePerType || !JavaFileSplitter.SplitIntoFiles(java, target, target, createdFiles, OutputEncoding)) {
-                if (AppCore._g32) {
+                if (AppCore.IsCancelled) {
                     System.Console.Error.WriteLine(ConversionMessages.CancelledMessage);
                     return 1;
                 }
@@ -231,7 +231,7 @@ internal static class FolderConversion {
             helperClassFolder = System.IO.Path.Combine(target, JavaFileSplitter.HelperClassFolder);
         }
         foreach (System.Collections.Generic.KeyValuePair<string, string> helperClass in helperClasses) {
-            _g3019._g3029(System.IO.Path.Combine(helperClassFolder, helperClass.Key), helperClass.Value, OutputEncoding);
+            OutputFileWriter.WriteFile(System.IO.Path.Combine(helperClassFolder, helperClass.Key), helperClass.Value, OutputEncoding);
         }
         System.Console.Error.WriteLine(ConversionMessages.GetCompletionMessage(startTickCount, lineCount));
         string interrupted = ConversionMessages.InterruptedStatementsMessage;
@@ -262,6 +262,6 @@ internal static class FolderConversion {
             path = System.IO.Path.Combine(folder, name + suffix.ToString() + _g42._g72);
         }
         createdFiles.Add(path);
-        _g3019._g3029(path, java, OutputEncoding);
+        OutputFileWriter.WriteFile(path, java, OutputEncoding);
     }
 }

@@ -42,7 +42,7 @@ internal static class JavaFileSplitter {
         // lineIndex starts at -1 and is pre-incremented, so a type block can move it to blockEnd
         // and the loop resumes after the block.
         while (lineIndex < lines.Count - 1) {
-            if (AppCore._g32) {
+            if (AppCore.IsCancelled) {
                 return false;
             }
             lineIndex++;
@@ -53,7 +53,7 @@ internal static class JavaFileSplitter {
                 // character bypass parsing and go straight into pendingText.
                 if (line.Trim().Length > 1 && !_g2208._g2224(line, 0, _g331._g333, true, true) && !_g2208._g2224(line, 0, '#', true)) {
                     _g331._g340(ref line, ref trailingComment);
-                    _g387._g389 = line;
+                    _g387.CurrentLine = line;
                     // A new package line resets the header, so types after it get only that
                     // package's imports. The java.* imports are not cleared and carry over.
                     if (_g2208._g2224(line, 0, "package ", true, true)) {
@@ -170,7 +170,7 @@ internal static class JavaFileSplitter {
                                 // Foo1.java, Foo2.java, checked only against createdFiles and not
                                 // against the disk.
                                 while (true) {
-                                    if (AppCore._g32) {
+                                    if (AppCore.IsCancelled) {
                                         return false;
                                     }
                                     if (suffix == 0) {
@@ -186,7 +186,7 @@ internal static class JavaFileSplitter {
                                 lastFileName = fileName;
                                 createdFiles.Add(fileName);
                                 try {
-                                    _g3019._g3029(lastFileName, fileText.ToString(), encoding);
+                                    OutputFileWriter.WriteFile(lastFileName, fileText.ToString(), encoding);
                                 } catch (System.Exception) {
                                     createdFiles.Remove(lastFileName);
                                     return false;
@@ -208,7 +208,7 @@ internal static class JavaFileSplitter {
                 }
             } catch {
                 _g1661._g1684(pendingText, default(ConversionIssue));
-                pendingText.Append("\r\n" + _g387._g389);
+                pendingText.Append("\r\n" + _g387.CurrentLine);
             }
         }
         // Text after the last type is appended to the last file written. If no file was written,
@@ -216,7 +216,7 @@ internal static class JavaFileSplitter {
         if (pendingText.Length > 0 && lastFileName.Length > 0) {
             string remainder = "\r\n" + pendingText.ToString();
             remainder += "\r\n";
-            _g3019._g3030(lastFileName, remainder, encoding);
+            OutputFileWriter.AppendFile(lastFileName, remainder, encoding);
         }
         return foundType;
     }

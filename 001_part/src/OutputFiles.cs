@@ -1,12 +1,12 @@
 /// <summary>
 /// Writes the converted files, creating their folders as needed.
 /// </summary>
-internal static class _g3019 {
-    public static void _g3029(string path, string text, System.Text.Encoding encoding) {
+internal static class OutputFileWriter {
+    public static void WriteFile(string path, string text, System.Text.Encoding encoding) {
         System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(path)));
         System.IO.File.WriteAllText(path, text, encoding);
     }
-    public static void _g3030(string path, string text, System.Text.Encoding encoding) {
+    public static void AppendFile(string path, string text, System.Text.Encoding encoding) {
         System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(path)));
         System.IO.File.AppendAllText(path, text, encoding);
     }

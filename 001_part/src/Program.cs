@@ -6,7 +6,7 @@ internal static class Program {
         System.Console.OutputEncoding = System.Text.Encoding.UTF8;
         System.Console.CancelKeyPress += (sender, e) => {
             e.Cancel = true;
-            AppCore._g32 = true;
+            AppCore.IsCancelled = true;
         };
         if (args.Length == 1 && args[0] == "--license") {
             System.Console.WriteLine(EUAText.LicenseText("C#", _g42._g70));
@@ -38,7 +38,7 @@ internal static class Program {
         System.Console.Error.WriteLine(ConversionMessages.ConvertingMessage);
         int startTickCount = System.Environment.TickCount;
         string java = CSharpToJavaConversion.ConvertFile(csharp, System.IO.Path.GetFileName(path));
-        if (AppCore._g32) {
+        if (AppCore.IsCancelled) {
             System.Console.Error.WriteLine(ConversionMessages.CancelledMessage);
             return 1;
         }

@@ -47,14 +47,14 @@ static partial class CSharpToJavaConverter
 
     /// <summary>
     /// Handles unary operators. "++" and "--" are checked as postfix on the left operand first and
-    /// then as prefix on the right operand. The loop ends early when AppCore._g32 is set.
+    /// then as prefix on the right operand. The loop ends early when AppCore.IsCancelled is set.
     /// </summary>
     private static void ConvertAnyOperator(ref string code, IReadOnlyList<string> operators, List<string> stringLiterals, ref int literalCount)
     {
         int startIndex = -1;
         while ((startIndex = IndexOfCodeOfAnyType(code, startIndex + 1, operators, out string op)) > -1)
         {
-            if (AppCore._g32) return;
+            if (AppCore.IsCancelled) return;
 
             if (op is "++" or "--")
             {

@@ -11,7 +11,7 @@ using CSharpToJavaLogic;
 /// index per pushed class, and the table of declared type texts that declarations refer to by
 /// index.
 /// </summary>
-internal abstract class _g694
+internal abstract class ClassContextTrackerBase
 {
     /// <summary>
     /// Scope indexes are given out once per pushed class and never reused, also across restored
@@ -22,11 +22,11 @@ internal abstract class _g694
     /// <summary>
     /// The classes being converted; the top is the current class.
     /// </summary>
-    protected Stack<Copyright_LorriVik_g696> _g1819 = new Stack<Copyright_LorriVik_g696>();
+    protected Stack<Copyright_LorriVik_g696> _classStack = new Stack<Copyright_LorriVik_g696>();
 
     /// <summary>
-    /// Declared type texts recorded by declarations (_g640), looked up by index with _g712.
-    /// Shared with the snapshots taken by _g644.
+    /// Declared type texts recorded by declarations (DeclaredTypeRecord), looked up by index with GetDeclaredType.
+    /// Shared with the snapshots taken by Copy.
     /// </summary>
     private List<string> _declaredTypes = new List<string>();
 
@@ -59,14 +59,14 @@ internal abstract class _g694
     /// <summary>
     /// Namespace-qualified name of the current class, e.g. "Ns.Outer.Inner"; "" with no class.
     /// </summary>
-    public string QualifiedClassName => _g1819.Count > 0 ? _g1819.Peek()._g379 : "";
-    public string _g1859 => QualifiedClassName;
+    public string QualifiedClassName => _classStack.Count > 0 ? _classStack.Peek().QualifiedName : "";
+    public string CurrentQualifiedClassName => QualifiedClassName;
     public string CurrentLine => QualifiedClassName;
 
     /// <summary>
     /// Simple name of the current class, e.g. "Inner"; "" with no class.
     /// </summary>
-    public string GetClassName() => _g1819.Count > 0 ? _g1819.Peek()._g650 : "";
+    public string GetClassName() => _classStack.Count > 0 ? _classStack.Peek().Name : "";
     public string GetCurrentClassName() => GetClassName();
     public string CurrentTypeName() => GetClassName();
     public string GetEnclosingTypeName() => GetClassName();
@@ -79,11 +79,11 @@ internal abstract class _g694
     {
         get
         {
-            Copyright_LorriVik_g696[] contexts = _g1819.ToArray();
+            Copyright_LorriVik_g696[] contexts = _classStack.ToArray();
             string nesting = "";
             for (int i = contexts.Length - 1; i >= 0; i--)
             {
-                nesting = nesting.Length == 0 ? contexts[i]._g650 : nesting + "." + contexts[i]._g650;
+                nesting = nesting.Length == 0 ? contexts[i].Name : nesting + "." + contexts[i].Name;
             }
             return nesting;
         }
@@ -97,11 +97,11 @@ internal abstract class _g694
     {
         get
         {
-            if (_g1819.Count == 0 || _g1819.Peek().BaseTypeNames.Count == 0)
+            if (_classStack.Count == 0 || _classStack.Peek().BaseTypeNames.Count == 0)
             {
                 return "";
             }
-            string baseType = _g1819.Peek().BaseTypeNames[0].Trim();
+            string baseType = _classStack.Peek().BaseTypeNames[0].Trim();
             int angle = baseType.IndexOf('<');
             return angle > -1 ? baseType.Substring(0, angle).TrimEnd() : baseType;
         }
@@ -116,28 +116,28 @@ internal abstract class _g694
     /// True when no class encloses the declaration being converted (top level), so a type gets
     /// no "static" and a member no default "private".
     /// </summary>
-    public bool _g1862 => _g1819.Count == 0;
+    public bool IsTopLevel => _classStack.Count == 0;
 
-    public bool HasTypeParameters => _g1819.Count > 0 && _g1819.Peek()._g699.Count > 0;
+    public bool HasTypeParameters => _classStack.Count > 0 && _classStack.Peek().TypeParameters.Count > 0;
 
     /// <summary>
     /// The number of type parameters of the current class (0 with no class).
     /// </summary>
-    public int ClassTypeParameterCount => _g1819.Count > 0 ? _g1819.Peek()._g699.Count : 0;
+    public int ClassTypeParameterCount => _classStack.Count > 0 ? _classStack.Peek().TypeParameters.Count : 0;
 
     /// <summary>
     /// True when the current class is an interface.
     /// </summary>
-    public bool IsInterface => _g1819.Count > 0 && _g1819.Peek().ClassKind == TypeKind.InterfaceType;
+    public bool IsInterface => _classStack.Count > 0 && _classStack.Peek().ClassKind == TypeKind.InterfaceType;
 
     /// <summary>
     /// True when the name is a type parameter of the current class or of a class enclosing it.
     /// </summary>
     public bool IsClassTypeParameter(string name)
     {
-        foreach (Copyright_LorriVik_g696 context in _g1819)
+        foreach (Copyright_LorriVik_g696 context in _classStack)
         {
-            foreach (string typeParameter in context._g699)
+            foreach (string typeParameter in context.TypeParameters)
             {
                 if (typeParameter == name)
                 {
@@ -155,7 +155,7 @@ internal abstract class _g694
     /// </summary>
     public List<string> TypeParameterConstraints(string name)
     {
-        foreach (Copyright_LorriVik_g696 context in _g1819)
+        foreach (Copyright_LorriVik_g696 context in _classStack)
         {
             if (context.TypeParameterConstraints.TryGetValue(name, out List<string> constraints))
             {
@@ -181,7 +181,7 @@ internal abstract class _g694
     }
 
     /// <summary>
-    /// Records a declared type text (e.g. "List&lt;int&gt;[]") and returns its index for _g712.
+    /// Records a declared type text (e.g. "List&lt;int&gt;[]") and returns its index for GetDeclaredType.
     /// </summary>
     public int AddDeclaredType(string typeText)
     {
@@ -192,7 +192,7 @@ internal abstract class _g694
     /// <summary>
     /// The declared type text recorded under the index; "" for an index not recorded.
     /// </summary>
-    public string _g712(int index)
+    public string GetDeclaredType(int index)
     {
         if (index < 0 || index >= _declaredTypes.Count)
         {
@@ -200,14 +200,14 @@ internal abstract class _g694
         }
         return _declaredTypes[index];
     }
-    public string GetSignaturelessName(int index) => _g712(index);
+    public string GetSignaturelessName(int index) => GetDeclaredType(index);
 
     /// <summary>
     /// Finds collectionType followed by two type arguments in code ("Dictionary&lt;K, V&gt;")
     /// and gives the index of the first character of each; false (both -1) when it is not there
     /// with exactly two.
     /// </summary>
-    public bool _g1838(string code, string collectionType, out int keyTypeIndex, out int valueTypeIndex)
+    public bool FindKeyValueTypeArguments(string code, string collectionType, out int keyTypeIndex, out int valueTypeIndex)
     {
         keyTypeIndex = -1;
         valueTypeIndex = -1;
@@ -304,21 +304,21 @@ internal abstract class _g694
     /// </summary>
     public virtual void Copyright_LorriVik_g706(string name, string qualifier)
     {
-        if (_g1819.Count > 0)
+        if (_classStack.Count > 0)
         {
-            _g1819.Peek()._g379 = qualifier.Length > 0 ? qualifier + "." + name : name;
+            _classStack.Peek().QualifiedName = qualifier.Length > 0 ? qualifier + "." + name : name;
         }
     }
 
     /// <summary>
     /// After a push: the new class is qualified by the class it is nested in.
     /// </summary>
-    protected void _g1854()
+    protected void QualifyByOuterClass()
     {
-        Copyright_LorriVik_g696 current = _g1819.Pop();
-        string outer = _g1819.Count > 0 ? _g1819.Peek()._g379 : "";
-        current._g379 = outer.Length > 0 ? outer + "." + current._g650 : current._g650;
-        _g1819.Push(current);
+        Copyright_LorriVik_g696 current = _classStack.Pop();
+        string outer = _classStack.Count > 0 ? _classStack.Peek().QualifiedName : "";
+        current.QualifiedName = outer.Length > 0 ? outer + "." + current.Name : current.Name;
+        _classStack.Push(current);
     }
 
     /// <summary>
@@ -328,7 +328,7 @@ internal abstract class _g694
     {
         _lastScopeIndex++;
         Copyright_LorriVik_g1841 = _lastScopeIndex;
-        _g1819.Peek().ScopeIndex = _lastScopeIndex;
+        _classStack.Peek().ScopeIndex = _lastScopeIndex;
     }
 
     /// <summary>
@@ -337,10 +337,10 @@ internal abstract class _g694
     /// </summary>
     public void PopClass()
     {
-        if (_g1819.Count > 0)
+        if (_classStack.Count > 0)
         {
-            _g1819.Pop();
-            Copyright_LorriVik_g1841 = _g1819.Count > 0 ? _g1819.Peek().ScopeIndex : 0;
+            _classStack.Pop();
+            Copyright_LorriVik_g1841 = _classStack.Count > 0 ? _classStack.Peek().ScopeIndex : 0;
         }
     }
 
@@ -351,12 +351,12 @@ internal abstract class _g694
     {
         if (name.Length == 0)
         {
-            _g1819.Clear();
+            _classStack.Clear();
             Copyright_LorriVik_g1841 = 0;
         }
-        else if (_g1819.Count > 0)
+        else if (_classStack.Count > 0)
         {
-            _g1819.Peek()._g650 = name;
+            _classStack.Peek().Name = name;
         }
     }
 
@@ -364,16 +364,16 @@ internal abstract class _g694
     /// A snapshot: its own stack of copied class contexts, so later pushes and pops do not
     /// change it.
     /// </summary>
-    public _g694 _g644
+    public ClassContextTrackerBase Copy
     {
         get
         {
-            _g694 clone = (_g694)MemberwiseClone();
-            Copyright_LorriVik_g696[] contexts = _g1819.ToArray();
-            clone._g1819 = new Stack<Copyright_LorriVik_g696>();
+            ClassContextTrackerBase clone = (ClassContextTrackerBase)MemberwiseClone();
+            Copyright_LorriVik_g696[] contexts = _classStack.ToArray();
+            clone._classStack = new Stack<Copyright_LorriVik_g696>();
             for (int i = contexts.Length - 1; i >= 0; i--)
             {
-                clone._g1819.Push(contexts[i]._g644);
+                clone._classStack.Push(contexts[i].Copy);
             }
             return clone;
         }
@@ -381,29 +381,29 @@ internal abstract class _g694
 }
 
 /// <summary>
-/// One class on the class-context stack: simple name (_g650), qualified name (_g379), type
-/// parameters (_g699), kind, base types and type-parameter constraints.
+/// One class on the class-context stack: simple name (Name), qualified name (QualifiedName), type
+/// parameters (TypeParameters), kind, base types and type-parameter constraints.
 /// </summary>
 internal class Copyright_LorriVik_g696
 {
     public Copyright_LorriVik_g696(string className, IReadOnlyList<string> typeParameters, Copyright_LorriVik_g351 classKind, IReadOnlyList<string> baseTypeNames, IReadOnlyDictionary<string, List<string>> typeParameterConstraints)
     {
-        _g650 = className;
-        _g379 = className;
-        _g699 = typeParameters ?? new List<string>();
+        Name = className;
+        QualifiedName = className;
+        TypeParameters = typeParameters ?? new List<string>();
         ClassKind = classKind;
         BaseTypeNames = baseTypeNames ?? new List<string>();
         TypeParameterConstraints = typeParameterConstraints ?? new Dictionary<string, List<string>>();
     }
 
     /// <summary>Simple name of the class.</summary>
-    public string _g650 { get; set; }
+    public string Name { get; set; }
 
     /// <summary>Qualified name of the class (namespace and enclosing classes).</summary>
-    public string _g379 { get; set; }
+    public string QualifiedName { get; set; }
 
     /// <summary>Type parameters of the class.</summary>
-    public IReadOnlyList<string> _g699 { get; }
+    public IReadOnlyList<string> TypeParameters { get; }
 
     public Copyright_LorriVik_g351 ClassKind { get; }
     public IReadOnlyList<string> BaseTypeNames { get; }
@@ -412,34 +412,34 @@ internal class Copyright_LorriVik_g696
     /// <summary>The scope index the class got when it was pushed.</summary>
     public int ScopeIndex { get; set; }
 
-    public Copyright_LorriVik_g696 _g644 => (Copyright_LorriVik_g696)MemberwiseClone();
+    public Copyright_LorriVik_g696 Copy => (Copyright_LorriVik_g696)MemberwiseClone();
 }
 
 /// <summary>
 /// A base type entry of a class (as the class context receives it): the name as written
-/// (_g378), its qualified name (_g379) and its number of type arguments (_g285). Equal entries
+/// (Name), its qualified name (QualifiedName) and its number of type arguments (TypeArgumentCount). Equal entries
 /// have the same three values.
 /// </summary>
 internal sealed class Copyright_LorriVik_g376
 {
     public Copyright_LorriVik_g376(string name, string qualifiedName, int arity)
     {
-        _g378 = name;
-        _g379 = qualifiedName;
-        _g285 = arity;
+        Name = name;
+        QualifiedName = qualifiedName;
+        TypeArgumentCount = arity;
     }
 
-    public string _g378 { get; }
-    public string _g379 { get; }
-    public int _g285 { get; }
+    public string Name { get; }
+    public string QualifiedName { get; }
+    public int TypeArgumentCount { get; }
 
     public override bool Equals(object obj)
     {
         Copyright_LorriVik_g376 other = obj as Copyright_LorriVik_g376;
-        return other != null && other._g378 == _g378 && other._g379 == _g379 && other._g285 == _g285;
+        return other != null && other.Name == Name && other.QualifiedName == QualifiedName && other.TypeArgumentCount == TypeArgumentCount;
     }
 
-    public override int GetHashCode() => System.HashCode.Combine(_g378, _g379, _g285);
+    public override int GetHashCode() => System.HashCode.Combine(Name, QualifiedName, TypeArgumentCount);
 }
 
 /// <summary>
@@ -466,7 +466,7 @@ internal sealed class TypeDefinition
     }
 
     public string Name { get; }
-    public string _g260 => Name;
+    public string DeclarationName => Name;
 
     /// <summary>The type as declared, e.g. "List&lt;int&gt;[]" or "global::Ns.T".</summary>
     public string DeclaredType { get; }
@@ -482,11 +482,11 @@ internal sealed class TypeDefinition
     public bool IsStaticClass { get; }
     public bool Copyright_LorriVik_g261 => IsStaticClass;
     public bool IsInternal { get; }
-    public bool _g265 => IsInternal;
+    public bool IsInternalDeclaration => IsInternal;
 
     /// <summary>The scope the declaration was made in.</summary>
     public string Scope { get; }
-    public string _g263 => Scope;
+    public string DeclarationScope => Scope;
     public string DirectiveLine { get; }
     public bool AppliesToNestedTypes { get; }
     public bool AutoConvertGetter { get; }
@@ -516,65 +516,65 @@ internal sealed class TypeDefinition
 /// An item queued on the current class context (ClassContextTracker.AddPendingItems); the
 /// code reads no member of it.
 /// </summary>
-internal sealed class _g1617
+internal sealed class PendingItem
 {
 }
 
 /// <summary>
 /// Base of TypeTrackingRegistry; the code uses no member of it.
 /// </summary>
-public abstract class _g563
+public abstract class TypeTrackingRegistryBase
 {
 }
 
 /// <summary>
-/// Where a variable's declared type is recorded: _g593 is its index in the class context's
-/// table of declared type texts (-1 when none is recorded, or after _g645).
+/// Where a variable's declared type is recorded: DeclaredTypeIndex is its index in the class context's
+/// table of declared type texts (-1 when none is recorded, or after ClearDeclaredType).
 /// </summary>
-internal class _g640
+internal class DeclaredTypeRecord
 {
-    public _g640()
+    public DeclaredTypeRecord()
     {
-        _g593 = -1;
+        DeclaredTypeIndex = -1;
     }
 
     /// <summary>
     /// Records typeName + genericArguments (e.g. "List" + "&lt;int&gt;") in the class context.
     /// </summary>
-    public _g640(string typeName, string genericArguments)
+    public DeclaredTypeRecord(string typeName, string genericArguments)
     {
-        _g593 = ClassContextTracker.Instance.AddDeclaredType(typeName + genericArguments);
+        DeclaredTypeIndex = ClassContextTracker.Instance.AddDeclaredType(typeName + genericArguments);
     }
 
-    public int _g593 { get; private set; }
-    public int SignaturelessIndex => _g593;
+    public int DeclaredTypeIndex { get; private set; }
+    public int SignaturelessIndex => DeclaredTypeIndex;
 
-    public _g640 _g644 => (_g640)MemberwiseClone();
+    public DeclaredTypeRecord Copy => (DeclaredTypeRecord)MemberwiseClone();
 
     /// <summary>
     /// Forgets the recorded type once it has been read back.
     /// </summary>
-    public void _g645()
+    public void ClearDeclaredType()
     {
-        _g593 = -1;
+        DeclaredTypeIndex = -1;
     }
 }
 
 /// <summary>
-/// _g1118: true while the declaration pre-pass runs (Session.IsPreprocessing), when imports and
+/// IsRunning: true while the declaration pre-pass runs (Session.IsPreprocessing), when imports and
 /// external types are not resolved yet.
 /// </summary>
-internal static class _g1112
+internal static class DeclarationPrePass
 {
-    public static bool _g1118 => Session.IsPreprocessing;
+    public static bool IsRunning => Session.IsPreprocessing;
 }
 
 /// <summary>
-/// _g2490 is the class-context tracker (ClassContextTracker.Instance).
+/// Current is the class-context tracker (ClassContextTracker.Instance).
 /// </summary>
-internal static class _g2813
+internal static class ActiveClassContext
 {
-    public static ClassContextTracker _g2490 => ClassContextTracker.Instance;
+    public static ClassContextTracker Current => ClassContextTracker.Instance;
 }
 
 /// <summary>
@@ -631,18 +631,18 @@ internal static class ClassNameTracker
 }
 
 /// <summary>
-/// _g644: copies of the collections a class context keeps, so a snapshot does not share them.
+/// Copy: copies of the collections a class context keeps, so a snapshot does not share them.
 /// </summary>
 internal static class CollectionCopies
 {
     /// <summary>A copy of the set, with the given comparer (null: the source's comparer).</summary>
-    public static HashSet<T> _g644<T>(this HashSet<T> source, IEqualityComparer<T> comparer)
+    public static HashSet<T> Copy<T>(this HashSet<T> source, IEqualityComparer<T> comparer)
     {
         return new HashSet<T>(source, comparer ?? source.Comparer);
     }
 
     /// <summary>A copy of the list, each item passed through copyItem (null: the same items).</summary>
-    public static IReadOnlyList<T> _g644<T>(this IReadOnlyList<T> source, System.Func<T, T> copyItem)
+    public static IReadOnlyList<T> Copy<T>(this IReadOnlyList<T> source, System.Func<T, T> copyItem)
     {
         if (source == null)
         {

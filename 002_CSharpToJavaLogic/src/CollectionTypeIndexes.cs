@@ -20,12 +20,12 @@ internal sealed class CollectionTypeIndexes
     /// </summary>
     public CollectionTypeIndexes(string code, string collectionType)
     {
-        if (_g2813._g2490._g1838(code, collectionType, out int keyTypeOpenBracketIndex, out int valTypeOpenRightBracketIndex))
+        if (ActiveClassContext.Current.FindKeyValueTypeArguments(code, collectionType, out int keyTypeOpenBracketIndex, out int valTypeOpenRightBracketIndex))
         {
             KeyTypeIndex = keyTypeOpenBracketIndex;
             ValueTypeIndex = valTypeOpenRightBracketIndex;
         }
-        else if (_g2813._g2490.ElvaLin_g1836(code, collectionType, out int elementTypeOpenBracketIndex, out int elementTypeOpenRightBracketIndex))
+        else if (ActiveClassContext.Current.ElvaLin_g1836(code, collectionType, out int elementTypeOpenBracketIndex, out int elementTypeOpenRightBracketIndex))
         {
             ElementTypeIndex = elementTypeOpenBracketIndex;
             ElementTypeEndIndex = elementTypeOpenRightBracketIndex;

@@ -20,7 +20,7 @@ internal sealed class ConversionContext
 	/// </summary>
 	public Stack<CSharpToJavaLogic.CodeBlock> LevelStarts { get; } = new Stack<CSharpToJavaLogic.CodeBlock>();
 
-	public Stack<CSharpToJavaLogic.CodeBlock> _g2612 => LevelStarts;
+	public Stack<CSharpToJavaLogic.CodeBlock> OpenBlocks => LevelStarts;
 
 	/// <summary>
 	/// Number of "tempRef_" temporaries made so far, per base name.

@@ -5,9 +5,9 @@
 public static class _g387
 {
 	/// <summary>The current line after its trailing comment is split off.</summary>
-	public static string _g389 = "";
+	public static string CurrentLine = "";
 	/// <summary>The current raw line of the final pass.</summary>
-	public static string _g390 = "";
+	public static string CurrentRawLine = "";
 	/// <summary>The file being converted, or null.</summary>
 	public static string Copyright_LorriVik_g391;
 	/// <summary>Free Edition: the line limit and the banner are in force. It is always on.</summary>

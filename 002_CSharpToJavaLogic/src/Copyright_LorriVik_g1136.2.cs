@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 internal static partial class Copyright_LorriVik_g1136
 {
-	public static void _g1219(ref string line)
+	public static void ConvertConvertClassCalls(ref string line)
 	{
 		if (line.IndexOf('.') == -1)
 			return;
@@ -32,9 +32,9 @@ internal static partial class Copyright_LorriVik_g1136
 		// contains the search pattern, so a rewritten call is not found again.
 		while ((i = _g2208._g2250(line, "Convert.ToString(", i + 1, true)) > -1)
 		{
-			// When AppCore._g32 is set, the method returns at once and the line may be left partly
+			// When AppCore.IsCancelled is set, the method returns at once and the line may be left partly
 			// converted.
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			int openParen = line.IndexOf('(', i);
@@ -86,7 +86,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int j = -1;
 		while ((j = _g2208._g2250(line, "Convert.ToDateTime(", j + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			int openParen = line.IndexOf('(', j);
@@ -183,7 +183,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int i = -1;
 			while ((i = _g2208._g2250(line, className + "(", i + 1, true)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 
 				int openParen = line.IndexOf('(', i);
@@ -231,7 +231,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int i = -1;
 			while ((i = _g2208._g2250(line, "DateTime.Parse(", i + 1, true)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 
 				int openParen = line.IndexOf('(', i);
@@ -276,7 +276,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// The System forms come first so that the short forms do not match inside them.
 	private static readonly Dictionary<string, string> _tryParseTypes = new Dictionary<string, string>() {{"System.Boolean", "Boolean"}, {"System.Byte", "Byte"}, {"System.Int16", "Short"}, {"System.Int32", "Int"}, {"System.Int64", "Long"}, {"System.Single", "Float"}, {"System.Double", "Double"}, {"bool", "Boolean"}, {"Boolean", "Boolean"}, {"byte", "Byte"}, {"Byte", "Byte"}, {"short", "Short"}, {"Int16", "Short"}, {"int", "Int"}, {"Int32", "Int"}, {"long", "Long"}, {"Int64", "Long"}, {"float", "Float"}, {"Single", "Float"}, {"double", "Double"}, {"Double", "Double"}};
 
-	private static void _g1228(ref string line)
+	private static void ConvertMathCalls(ref string line)
 	{
 		if (line.IndexOf('.') == -1)
 			return;
@@ -359,7 +359,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int i = -1;
 				while ((i = _g2208._g2250(line, className, i + 1, true)) > -1)
 				{
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 						return;
 
 					// Skip these methods if just the class name is present and the method is not used:
@@ -618,7 +618,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// This reports whether the name is one of the object methods in _g1229 that this class maps to
 	/// Java names.
 	/// </summary>
-	public static bool _g1230(string methodName) => _g1229.ContainsKey(methodName);
+	public static bool IsMappedObjectMethod(string methodName) => _g1229.ContainsKey(methodName);
 
 	public static void Copyright_LorriVik_g1231(ref string line, bool isMethodDeclaration)
 	{
@@ -644,7 +644,7 @@ internal static partial class Copyright_LorriVik_g1136
 							// is replaced.
 							while ((i = _g2208._g2247(line, "." + temp1 + "(", i + 1, true)) > -1)
 							{
-								if (AppCore._g32)
+								if (AppCore.IsCancelled)
 									return;
 
 								int pos = i + 1;
@@ -659,8 +659,8 @@ internal static partial class Copyright_LorriVik_g1136
 									{
 										string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 										// The call is left as is when the qualifier in front of
-										// the dot passes SymbolTable._g2490._g1900.
-										if (!SymbolTable._g2490._g1900(staticUser))
+										// the dot passes SymbolTable.Current._g1900.
+										if (!SymbolTable.Current._g1900(staticUser))
 											line = _g730._g735(line, pos, temp1.Length, _g1229[temp1]);
 									}
 								}
@@ -679,7 +679,7 @@ internal static partial class Copyright_LorriVik_g1136
 						int temp = -1;
 						while ((temp = _g2208._g2247(line, "." + temp1, temp + 1, true)) > -1)
 						{
-							if (AppCore._g32)
+							if (AppCore.IsCancelled)
 								return;
 
 							int pos = temp + 1;
@@ -688,7 +688,7 @@ internal static partial class Copyright_LorriVik_g1136
 							if (_g2208._g2263(line, posAfterMethodName) == '(')
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
-								if (!SymbolTable._g2490._g1900(staticUser))
+								if (!SymbolTable.Current._g1900(staticUser))
 									line = _g730._g735(line, pos, temp1.Length, _g1229[temp1]);
 							}
 						}

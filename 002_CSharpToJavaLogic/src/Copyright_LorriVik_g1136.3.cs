@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 internal static partial class Copyright_LorriVik_g1136
 {
-    public static void _g1233(ref string _p0)
+    public static void ConvertStringSearchCalls(ref string _p0)
 	{
 		ConvertSplitCalls(ref _p0);
 		foreach (string key in _g1232.Keys)
@@ -15,7 +15,7 @@ internal static partial class Copyright_LorriVik_g1136
 				// lengthens the text cannot match itself again.
 				while ((position = _g2208._g2247(_p0, "." + key + "(", position + 1, true)) > -1)
 				{
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 						return;
 					int nameStart = position + 1;
 					int openParen = _p0.IndexOf('(', nameStart);
@@ -56,7 +56,7 @@ internal static partial class Copyright_LorriVik_g1136
 									if (thirdPart.Length == 0 && secondPart.Length == 0)
 										isString = Copyright_LorriVik_g2286._g2349(typeName) == PrimitiveKind.String;
 								}
-								else if (!SymbolTable._g2490._g1900(caller))
+								else if (!SymbolTable.Current._g1900(caller))
 								{
 									isString = true;
 								}
@@ -123,7 +123,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int position = -1;
 				while ((position = _g2208._g2247(_p0, "." + key, position + 1, true)) > -1)
 				{
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 						return;
 					// ".ToLower" also starts ".ToLowerInvariant"; only the whole name is renamed here.
 					if (!_g2208._g2224(_p0, position, "." + key, false, true))
@@ -145,7 +145,7 @@ internal static partial class Copyright_LorriVik_g1136
 									_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
 							}
 						}
-						else if (!SymbolTable._g2490._g1900(caller))
+						else if (!SymbolTable.Current._g1900(caller))
 						{
 							if (key == "Trim")
 								_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
@@ -166,7 +166,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int position = -1;
 		while ((position = _g2208._g2247(code, ".Split(", position + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			int openParen = code.IndexOf('(', position);
 			int closeParen = _g305._g310(code, openParen);
@@ -300,7 +300,7 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 	}
 
-	public static void _g1235(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	public static void ConvertDateMember(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
 	{
 		// The general conversions are tried first; the member-specific rewrites run only when
 		// neither of them handled the expression.
@@ -425,7 +425,7 @@ internal static partial class Copyright_LorriVik_g1136
 		_g1273(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, _p2, _p3);
 	}
 
-	public static void _g1237(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	public static void ConvertCountDownLatchMember(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
 	{
 		// Signal maps to countDown; only when that does not apply is CurrentCount tried as
 		// getCount().

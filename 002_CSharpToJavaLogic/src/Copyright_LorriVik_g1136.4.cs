@@ -28,7 +28,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// The member conversion MemberCallConverter falls back on for a string value: a member
 	/// whose Java method differs only in name, called with the argument count of that Java method,
 	/// is renamed ("s.ToUpper()" gives "s.toUpperCase()", "s.Substring(1)" gives
-	/// "s.substring(1)"). Trim and Split are left for the string pass (_g1233), which turns Trim
+	/// "s.substring(1)"). Trim and Split are left for the string pass (ConvertStringSearchCalls), which turns Trim
 	/// into strip and quotes the Split separators; other argument counts keep their C# form
 	/// because the Java overloads mean something else (Substring(start, length)).
 	/// </summary>
@@ -106,7 +106,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 
 	/// <summary>
-	/// Math and MathF members that _g1228 does not rename and whose Java method does the same
+	/// Math and MathF members that ConvertMathCalls does not rename and whose Java method does the same
 	/// under another name: BitIncrement/BitDecrement give nextUp/nextDown, FusedMultiplyAdd gives
 	/// fma and ILogB gives getExponent.
 	/// </summary>
@@ -141,7 +141,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int start = -1;
 			while ((start = IndexOf(text, encoding, start + 1, true)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 				if (CharAt(text, start + encoding.Length) == '.')
 					continue;
@@ -188,7 +188,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int position = -1;
 		while ((position = IndexOfText(text, member, position + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			string value = PreviousWholeExpression(text, position, PatternOptions.None).Trim();
 			if (value.Length == 0)
@@ -231,7 +231,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int position = -1;
 		while ((position = IndexOfText(text, ".GetValueOrDefault(", position + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			Copyright_LorriVik_g1716._g1719(ref text, position, "GetValueOrDefault", "orElse", 1);
 		}

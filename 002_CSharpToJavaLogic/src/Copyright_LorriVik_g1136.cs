@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 internal static partial class Copyright_LorriVik_g1136
 {
-	public static void _g1214(ref string code, Copyright_LorriVik_g2601 context)
+	public static void ConvertReflectionCalls(ref string code, Copyright_LorriVik_g2601 context)
 	{
 	code = _g2208._g2243(code, "Activator.CreateInstance", "System.Activator.CreateInstance", true, true);
 	int activatorIndex = -1;
@@ -13,7 +13,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		// Cancellation returns straight away and leaves the line partly converted. The same check
 		// appears in every loop below.
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', activatorIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -38,14 +38,14 @@ internal static partial class Copyright_LorriVik_g1136
 	int getClassIndex = -1;
 	while ((getClassIndex = _g2208._g2247(code, ".getClass()", getClassIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', getClassIndex);
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1) {
 	// A System.Type description is built for each match and handed to _g2782. _g2782 receives the
 	// qualifier-to-parenthesis span through startPos and endPos.
-	VariableMapping typeInfo = new VariableMapping("System.Type", "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
+	VariableMapping typeInfo = new VariableMapping("System.Type", "", "", new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 	string qualifier = _g1969.Copyright_LorriVik_g2031(code, getClassIndex, OperatorPrecedence.None);
 	// If no qualifier is found in front of ".getClass()", the call is left as it is.
 	if (qualifier.Length > 0) {
@@ -69,7 +69,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int assignableIndex = -1;
 	while ((assignableIndex = _g2208._g2247(code, ".IsAssignableFrom(", assignableIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', assignableIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -85,7 +85,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int attributesIndex = -1;
 	while ((attributesIndex = _g2208._g2247(code, ".GetCustomAttributes(", attributesIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', attributesIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -117,7 +117,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 
 	}
-	internal static void _g1215(ref string code)
+	internal static void ConvertDebugAssert(ref string code)
 	{
 	// Fully qualified asserts are reduced to the short name first, so the single prefix check
 	// below covers both spellings.
@@ -241,7 +241,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// The expression and member indices are updated in place when a '!' is added or removed ahead
 	/// of them.
 	/// </summary>
-	public static void _g1217(ref string code, string typeName, ref int expressionStart, ref int memberIndex)
+	public static void ConvertFileMember(ref string code, string typeName, ref int expressionStart, ref int memberIndex)
 	{
 	// The first matching mapping returns, so order matters. "Parent.FullName" has to be tried
 	// before "Parent", or only the prefix would be rewritten.
@@ -320,7 +320,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 	}
-	private static void _g1218(ref string code)
+	private static void ConvertPathAndEnvironmentCalls(ref string code)
 	{
 	code = _g2208._g2243(code, "System.IO.Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
 	code = _g2208._g2243(code, "Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
@@ -336,7 +336,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int rootedIndex = -1;
 	while ((rootedIndex = _g2208._g2250(code, "Path.IsPathRooted(", rootedIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', rootedIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -385,7 +385,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int combineIndex = -1;
 	while ((combineIndex = _g2208._g2250(code, "Path.Combine(", combineIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', combineIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -424,7 +424,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int fullPathIndex = -1;
 	while ((fullPathIndex = _g2208._g2250(code, "Path.GetFullPath(", fullPathIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', fullPathIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -446,7 +446,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int fileNameIndex = -1;
 	while ((fileNameIndex = _g2208._g2250(code, "Path.GetFileName(", fileNameIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', fileNameIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -468,7 +468,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int directoryNameIndex = -1;
 	while ((directoryNameIndex = _g2208._g2250(code, "Path.GetDirectoryName(", directoryNameIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', directoryNameIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -490,7 +490,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int copyIndex = -1;
 	while ((copyIndex = _g2208._g2250(code, "File.Copy(", copyIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', copyIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -526,7 +526,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int moveIndex = -1;
 	while ((moveIndex = _g2208._g2250(code, "File.Move(", moveIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', moveIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -554,7 +554,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int readIndex = -1;
 	while ((readIndex = _g2208._g2250(code, "File.ReadAllText(", readIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', readIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -580,7 +580,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int writeIndex = -1;
 	while ((writeIndex = _g2208._g2250(code, "File.WriteAllText(", writeIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', writeIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -620,7 +620,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int directoryMoveIndex = -1;
 	while ((directoryMoveIndex = _g2208._g2250(code, "Directory.Move(", directoryMoveIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', directoryMoveIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -647,7 +647,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int parentIndex = -1;
 	while ((parentIndex = _g2208._g2250(code, "Directory.GetParent(", parentIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', parentIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -684,7 +684,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int directoryDeleteIndex = -1;
 	while ((directoryDeleteIndex = _g2208._g2250(code, "Directory.Delete(", directoryDeleteIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', directoryDeleteIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -712,7 +712,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int getFilesIndex = -1;
 	while ((getFilesIndex = _g2208._g2250(code, "Directory.GetFiles(", getFilesIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', getFilesIndex);
 	int closeParen = _g305._g310(code, openParen);
@@ -741,7 +741,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int getDirectoriesIndex = -1;
 	while ((getDirectoriesIndex = _g2208._g2250(code, "Directory.GetDirectories(", getDirectoriesIndex + 1, true)) > -1) {
 
-		if (AppCore._g32) return;
+		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', getDirectoriesIndex);
 	int closeParen = _g305._g310(code, openParen);

@@ -6,11 +6,11 @@ using System.Collections.Generic;
 /// Copies of the collections that cloned converter objects must not share (EnumConverter,
 /// MemberReference).
 /// </summary>
-internal static class _g767
+internal static class CollectionCopier
 {
-	public static Dictionary<TKey, TValue> _g644<TKey, TValue>(Dictionary<TKey, TValue> source) => new Dictionary<TKey, TValue>(source);
+	public static Dictionary<TKey, TValue> Copy<TKey, TValue>(Dictionary<TKey, TValue> source) => new Dictionary<TKey, TValue>(source);
 
-	public static List<T> _g644<T>(List<T> source) => new List<T>(source);
+	public static List<T> Copy<T>(List<T> source) => new List<T>(source);
 }
 
 /// <summary>

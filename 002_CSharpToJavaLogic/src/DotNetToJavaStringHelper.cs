@@ -13,7 +13,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurences of String.Concat in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "String.Concat(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -65,7 +65,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurences of String.Join in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "String.Join(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -95,7 +95,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurences of String.IsNullOrEmpty in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "String.IsNullOrEmpty(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -119,7 +119,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurences of String.IsNullOrWhiteSpace in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "String.IsNullOrWhiteSpace(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -144,7 +144,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurences of String.Equals in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "String.Equals(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -209,7 +209,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of BigInteger.ModPow in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "BigInteger.ModPow(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -232,7 +232,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of BigInteger.Max in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "BigInteger.Max(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -255,7 +255,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of BigInteger.Min in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "BigInteger.Min(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -280,7 +280,7 @@ internal static partial class Copyright_LorriVik_g1136
         // on the line are left unconverted.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "BigInteger.Parse(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             // Get arguments between parentheses "()"...
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
@@ -325,7 +325,7 @@ internal static partial class Copyright_LorriVik_g1136
             // Loop through all occurences of now() in the line.
             while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "java.time.LocalDateTime.now()", currentIndex + 1, true)) > -1)
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                     return;
                 // endOfIndex points just past "now", before "()", which is where
                 // ConvertMembersOfType begins looking for members chained on the result.
@@ -374,7 +374,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of "new java.util.Date(" in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "new java.util.Date(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -429,7 +429,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of arraycopy in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "System.arraycopy", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             // If it's actually a method that calls arraycopy, as opposed to a variable named arraycopy...
             if (StringSearch.NextNonSpaceChar(convertedLine, currentIndex + "System.arraycopy".Length) == '(')
@@ -664,7 +664,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of Enum.GetValues in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "Enum.GetValues(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -706,7 +706,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of Enum.GetName in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "Enum.GetName(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
@@ -747,7 +747,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Loop through all occurrences of Enum.Parse in the line.
         while ((currentIndex = StringSearch.FindWholeWord(convertedLine, "Enum.Parse(", currentIndex + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', currentIndex);
             string argumentsText = BracketMatching.TextInsideParens(convertedLine, argumentListOpenParenIndex);

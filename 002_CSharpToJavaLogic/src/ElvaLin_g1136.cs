@@ -276,7 +276,7 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 				// Stops early when the shared cancellation flag is set, leaving code partly
 				// converted.
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 				int openParenIndex = code.IndexOf('(', matchIndex);
 				int closeParenIndex = _g305._g310(code, openParenIndex);

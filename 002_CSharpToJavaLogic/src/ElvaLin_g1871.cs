@@ -27,7 +27,7 @@ internal sealed class ElvaLin_g1871
         string qualifier = typeName + typeSuffix + ".";
         for (int index = -1; (index = _g2208._g2250(line, _name, index + 1, true)) > -1; )
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             if (IsDeclaration(line, index))
                 continue;
@@ -47,7 +47,7 @@ internal sealed class ElvaLin_g1871
         string qualified = typeName + typeSuffix + "." + _name;
         for (int index = -1; (index = _g2208._g2250(line, qualified, index + 1, true)) > -1; )
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             line = _g730._g735(line, index, qualified.Length, _name);
         }

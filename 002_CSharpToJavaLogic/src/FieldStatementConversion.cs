@@ -28,7 +28,7 @@ internal static class FieldStatementConversion
         {
             while ((indexSpace = StringHelperClass.IndexOfOutsideLiterals(statement, ' ', 0)) > -1)
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                 {
                     return false;
                 }
@@ -57,7 +57,7 @@ internal static class FieldStatementConversion
         {
             while ((indexSpace = StringHelperClass.IndexOfOutsideLiterals(statement, ' ', 0)) > -1)
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                 {
                     return false;
                 }

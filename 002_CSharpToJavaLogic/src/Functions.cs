@@ -608,7 +608,7 @@ internal static class Functions
 			while ((testChar == '|' && !StringHelper.NextTextIs(resultText, index, "||", true, true))
 			 || (testChar == '&' && !StringHelper.NextTextIs(resultText, index, "&&", true, true)))
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 
 				int nextOperator = resultText.IndexOf(testChar, index);

@@ -1,5 +1,5 @@
 // Resolution of the generic type of a member at one of its uses (g1373 of _g1369): the member's
-// declared type, recorded in the class context (_g640), with its type parameters replaced by the
+// declared type, recorded in the class context (DeclaredTypeRecord), with its type parameters replaced by the
 // type arguments the use supplies. Spelled GenericTypeResolver (main pass, Functions) and
 // SignatureHelper (DefinedTypeDirectives) as well.
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ internal static class GenericTypeResolution
 	{
 		/// <summary>
 		/// The type of a member at a use, when the member's declared type (recorded at
-		/// declaration._g593 in the class context, e.g. "T" or "List&lt;T&gt;[]") uses type
+		/// declaration.DeclaredTypeIndex in the class context, e.g. "T" or "List&lt;T&gt;[]") uses type
 		/// parameters the use gives arguments for: with resolveQualifier, the type parameters of
 		/// the qualifier's type are taken from the qualifier ("box.Value" where box is a
 		/// Box&lt;string&gt; and Box&lt;T&gt; declares "T Value" gives "string"); otherwise, or when the
@@ -26,11 +26,11 @@ internal static class GenericTypeResolution
 		/// ("List", "&lt;string&gt;", "[]"), when a type parameter was replaced; false, with the parts
 		/// unchanged, otherwise.
 		/// </summary>
-		public static bool _g1373(string typeArguments, _g640 declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier)
+		public static bool _g1373(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier)
 		{
-			if (declaration == null || declaration._g593 < 0)
+			if (declaration == null || declaration.DeclaredTypeIndex < 0)
 				return false;
-			return Resolve(ClassContextTracker.Instance._g712(declaration._g593), typeArguments, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+			return Resolve(ClassContextTracker.Instance.GetDeclaredType(declaration.DeclaredTypeIndex), typeArguments, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 		}
 
 		/// <summary>
@@ -221,8 +221,8 @@ internal static class GenericTypeResolution
 /// </summary>
 internal static partial class GenericTypeResolver
 {
-	public static bool TryResolve(string typeArguments, _g640 declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
-	public static bool TryResolveArgumentType(string typeArguments, _g640 declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolve(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolveArgumentType(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 	public static string GetTypeArguments(string text, int position, int end, IReadOnlyList<ParameterSymbol> parameters) => _g1369.GetTypeArguments(text, position, end, parameters);
 }
 
@@ -233,5 +233,5 @@ internal static partial class GenericTypeResolver
 internal static partial class SignatureHelper
 {
 	public static string BuildParameterSignature(string code, int nameIndex, int endIndex, IReadOnlyList<ParameterSymbol> parameters) => _g1369.GetTypeArguments(code, nameIndex, endIndex, parameters);
-	public static bool TryResolveOverload(string typeArguments, _g640 declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolveOverload(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 }

@@ -96,7 +96,7 @@ internal static class JavaConversionHelper
          while ((index = StringUtility.IndexOfCode(line, "<" + tag, index + 1, true)) > -1)
          {
             // The scan can be cancelled partway, which leaves the line only partly converted.
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                return;
             int quoteStart = BracketHelper.FindCloser(line, index);
             if (quoteStart > -1)
@@ -175,7 +175,7 @@ internal static class JavaConversionHelper
       int index = -1;
       while ((index = StringUtility.IndexOfKeyword(line, "new", index + 1, true)) > -1)
       {
-         if (AppCore._g32)
+         if (AppCore.IsCancelled)
             return;
          int nameStart = index + "new".Length;
          string objectName = IdentifierHelper.ReadIdentifier(line, nameStart);

@@ -188,7 +188,7 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 				// Cancellation returns with code partly rewritten; the ref parameter already holds
 				// whatever edits were made.
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 				{
 					return;
 				}
@@ -205,7 +205,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 			while ((index = StringSearch.IndexOfWholeWord(code, "DayOfWeek", index + 1, true)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 				{
 					return;
 				}
@@ -222,7 +222,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 			while ((index = StringSearch.IndexOfWholeWord(code, "DateTime", index + 1, true)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 				{
 					return;
 				}
@@ -237,7 +237,7 @@ internal static partial class Copyright_LorriVik_g1136
 		// never-removed-from dictionary, so registration order also decides replacement order.
 		foreach (string typeName in _mappingsByQualifiedName.Keys)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -266,7 +266,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		while ((index = StringSearch.IndexOfWholeWord(code, "System.Runtime.InteropServices.Marshal.SizeOf(", index + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}

@@ -62,7 +62,7 @@ internal static class JavaStreamConversion {
 					while ((int_matchPosition = _g2208._g2250(string_line, identifier, int_matchPosition + 1, true)) > -1) {
 						// When this flag is set the whole scan is abandoned and None is returned,
 						// even if a type was already recognised.
-						if (AppCore._g32) {
+						if (AppCore.IsCancelled) {
 							return Copyright_LorriVik_g1316.None;
 						}
 						int int_pos = int_matchPosition + identifier.Length;
@@ -399,7 +399,7 @@ internal static class JavaStreamConversion {
 			_g1661._g1683(ConversionIssue.StreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "Stream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !SymbolTable._g2490.Copyright_LorriVik_g1916("Stream")) {
+			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !SymbolTable.Current.Copyright_LorriVik_g1916("Stream")) {
 				_g1661._g1683(ConversionIssue.StreamAmbiguous);
 			}
 		}
@@ -407,7 +407,7 @@ internal static class JavaStreamConversion {
 			_g1661._g1683(ConversionIssue.FileStreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "FileStream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !SymbolTable._g2490.Copyright_LorriVik_g1916("FileStream")) {
+			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("FileStream")) {
 				_g1661._g1683(ConversionIssue.FileStreamAmbiguous);
 			}
 		}
@@ -417,7 +417,7 @@ internal static class JavaStreamConversion {
 			return;
 		}
 		else if (_g2208._g2250(code, "MemoryStream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !SymbolTable._g2490.Copyright_LorriVik_g1916("MemoryStream")) {
+			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("MemoryStream")) {
 				_g1661._g1683(ConversionIssue.MemoryStreamAmbiguous);
 			}
 		}
@@ -455,7 +455,7 @@ internal static class JavaStreamConversion {
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
 			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
-				if (AppCore._g32) {
+				if (AppCore.IsCancelled) {
 					return;
 				}
 				int int_parenPosition = code.IndexOf('(', int_matchPosition);
@@ -500,7 +500,7 @@ internal static class JavaStreamConversion {
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
 			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
-				if (AppCore._g32) {
+				if (AppCore.IsCancelled) {
 					return;
 				}
 				int int_parenPosition = code.IndexOf('(', int_matchPosition);
@@ -547,7 +547,7 @@ internal static class JavaStreamConversion {
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
 			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
-				if (AppCore._g32) {
+				if (AppCore.IsCancelled) {
 					return;
 				}
 				// The target class comes from the type recorded for the assigned variable, so this
@@ -556,7 +556,7 @@ internal static class JavaStreamConversion {
 				if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 					int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 					string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
-					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable._g2490._g1965(string_identifier);
+					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current._g1965(string_identifier);
 					if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
 						string string_replaceClass = GetJavaStreamClassName(object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761);
@@ -575,7 +575,7 @@ internal static class JavaStreamConversion {
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
 			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
-				if (AppCore._g32) {
+				if (AppCore.IsCancelled) {
 					return;
 				}
 				int int_parenPosition = code.IndexOf('(', int_matchPosition);
@@ -593,7 +593,7 @@ internal static class JavaStreamConversion {
 							if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 								int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 								string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
-								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable._g2490._g1965(string_identifier);
+								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current._g1965(string_identifier);
 								if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 									if (object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 == Copyright_LorriVik_g1316.FileInputStream) {
 										bool_isInput = true;

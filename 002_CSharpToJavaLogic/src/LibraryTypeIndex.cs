@@ -20,7 +20,7 @@ internal sealed class _g2489
         "Boolean", "Byte", "Character", "Short", "Integer", "Long", "Float", "Double"
     };
 
-    public static _g2489 _g2490 { get; } = new _g2489();
+    public static _g2489 Current { get; } = new _g2489();
 
     private static IEnumerable<DotNetTypeIndex> Indexes => ReplacementSetManager.Instance.Sets;
 
@@ -83,14 +83,14 @@ internal sealed class _g2489
     /// The delegate type with that .NET name (qualified or simple) and arity as a functional
     /// shape, or null.
     /// </summary>
-    public DelegateSymbol _g200(string name, int arity) => ReplacementSetManager.Instance.FindReplacement(name, arity);
-    public DelegateSymbol FindDelegate(string name, int arity) => _g200(name, arity);
+    public DelegateSymbol FindDelegateShape(string name, int arity) => ReplacementSetManager.Instance.FindReplacement(name, arity);
+    public DelegateSymbol FindDelegate(string name, int arity) => FindDelegateShape(name, arity);
 
     /// <summary>The delegate type whose Java name is javaName, or null.</summary>
     public DelegateSymbol FindDelegateByJavaName(string javaName, int arity)
     {
         TypeInfo type = FindTypeInfoByJavaName(javaName, arity);
-        return type != null ? _g200(type.FullName, arity) : null;
+        return type != null ? FindDelegateShape(type.FullName, arity) : null;
     }
 
     /// <summary>
@@ -135,7 +135,7 @@ internal sealed class _g2489
 
     /// <summary>
     /// The interfaces of the library type with that qualified name, each with its qualified
-    /// name (_g286) and arity (_g285); null when the type is unknown.
+    /// name (_g286) and arity (TypeArgumentCount); null when the type is unknown.
     /// </summary>
     public IEnumerable<LibraryType> _g128(string qualifiedName, int arity)
     {
@@ -216,7 +216,7 @@ internal sealed class LibraryType
     public string Copyright_LorriVik_g286 => Name;
     public TypeKind Kind { get; }
     public int Arity { get; }
-    public int _g285 => Arity;
+    public int TypeArgumentCount => Arity;
 }
 
 /// <summary>
@@ -428,7 +428,7 @@ internal static class ElementAccessScanner
 /// </summary>
 internal static class LibraryTypes
 {
-    public static _g2489 Instance => _g2489._g2490;
+    public static _g2489 Instance => _g2489.Current;
 }
 
 /// <summary>
@@ -436,7 +436,7 @@ internal static class LibraryTypes
 /// </summary>
 internal static class JavaLibraryModel
 {
-    public static _g2489 Instance => _g2489._g2490;
+    public static _g2489 Instance => _g2489.Current;
 }
 
 /// <summary>
@@ -444,7 +444,7 @@ internal static class JavaLibraryModel
 /// </summary>
 internal static class ExternalTypes
 {
-    public static _g2489 Instance => _g2489._g2490;
+    public static _g2489 Instance => _g2489.Current;
 }
 
 /// <summary>
@@ -452,5 +452,5 @@ internal static class ExternalTypes
 /// </summary>
 internal static class ProjectTypeInfo
 {
-    public static _g2489 Instance => _g2489._g2490;
+    public static _g2489 Instance => _g2489.Current;
 }

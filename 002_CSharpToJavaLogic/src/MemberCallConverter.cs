@@ -342,7 +342,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int searchIndex = -1;
 			while ((searchIndex = StringUtil.PosOf(stm, item, searchIndex + 1, false)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 				{return;}
 				if (CharTests.IsWordStart(stm, searchIndex) && StringUtil.NextCharAt(stm, searchIndex + item.Length) == '(')
 				{
@@ -367,7 +367,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int searchIndex = -1;
 			while ((searchIndex = StringUtil.PosOf(stm, item, searchIndex + 1, false)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 				{return;}
 				if (CharTests.IsWordStart(stm, searchIndex) && StringUtil.NextCharAt(stm, searchIndex + item.Length) == '(')
 				{
@@ -421,7 +421,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int searchIndex = -1;
 				while ((searchIndex = StringUtil.WordPosOf(stm, methodName + "(", searchIndex + 1, true)) > -1)
 				{
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 					{return;}
 					int parenIndex = stm.IndexOf('(', searchIndex + methodName.Length);
 					int endParenIndex = Parentheses.GetEndParenthesesIndex(stm, parenIndex);
@@ -482,7 +482,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int nextQuote = -1;
 		while ((nextQuote = StringUtil.PosOf(stm, "\"", nextQuote + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{return;}
 			int closingQuote = StringUtil.ClosingDubQuoteIndex(stm, nextQuote);
 			if (closingQuote == -1)
@@ -562,7 +562,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int lengthIndex = -1;
 		while ((lengthIndex = StringUtil.PosOf(stm, ").Length", lengthIndex + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{return;}
 			int parenIndex = Parentheses.FindStartParenthesesIndex(stm, lengthIndex);
 			// Only a (String) cast makes the operand a string, so .Length on other parenthesized
@@ -579,7 +579,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int valueIndex = -1;
 		while ((valueIndex = StringUtil.PosOf(stm, ").Value", valueIndex + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{return;}
 			int parenIndex = Parentheses.FindStartParenthesesIndex(stm, valueIndex);
 			if (parenIndex > -1)

@@ -26,7 +26,7 @@ internal static class MemberSymbolTwins
 		/// <summary>The declaration facts the reference matcher checks a use against.</summary>
 		public MemberDeclaration _g268 => method.Info;
 
-		public DefinedTypeDirectives _g644 => method.Clone;
+		public DefinedTypeDirectives Copy => method.Clone;
 	}
 
 	extension(MemberDeclaration info)
@@ -49,12 +49,12 @@ internal static class MemberSymbolTwins
 	extension<T>(IReadOnlyList<T> source)
 	{
 		/// <summary>A copy of the list, each item passed through copyItem; null stays null.</summary>
-		public IReadOnlyList<T> Clone(System.Func<T, T> copyItem) => source._g644(copyItem);
+		public IReadOnlyList<T> Clone(System.Func<T, T> copyItem) => source.Copy(copyItem);
 	}
 
 	extension<T>(List<T> source)
 	{
-		public List<T> Clone() => _g767._g644(source);
+		public List<T> Clone() => CollectionCopier.Copy(source);
 	}
 }
 
@@ -214,9 +214,9 @@ internal static class MemberTypeFacts
 		public string AssignmentTarget => mapping.CSharpType;
 	}
 
-	extension(_g640 declaration)
+	extension(DeclaredTypeRecord declaration)
 	{
-		public int SignaturelessIndex => declaration._g593;
+		public int SignaturelessIndex => declaration.DeclaredTypeIndex;
 	}
 
 	private static bool HasAccessor(IReadOnlyList<IndexerInfo> indexers, bool getter)

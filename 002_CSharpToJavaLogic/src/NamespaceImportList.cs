@@ -45,7 +45,7 @@ internal sealed class NamespaceImportList
 
         for (int index = -1; (index = _g2208._g2250(line, namespaceName + ".", index + 1, true)) > -1; )
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return false;
 
             int nextI = index + namespaceName.Length + 1;
@@ -56,12 +56,12 @@ internal sealed class NamespaceImportList
                 int startIndex = index + (namespaceName + ".").Length;
                 string refNamespaceMember = _g1387.Copyright_LorriVik_g1396(line, startIndex);
                 // The qualifier is kept when any helper check matches the referenced name.
-                if (!SymbolTable._g2490._g1900(refNamespaceMember, 0) &&
-                    !SymbolTable._g2490.Copyright_LorriVik_g1916(refNamespaceMember) && 
-                    !SymbolTable._g2490._g1934(refNamespaceMember) && 
-                    !SymbolTable._g2490._g1922(refNamespaceMember) && 
-                    !SymbolTable._g2490._g1938(refNamespaceMember) && 
-                    !SymbolTable._g2490.ElvaLin_g1926(refNamespaceMember))
+                if (!SymbolTable.Current._g1900(refNamespaceMember, 0) &&
+                    !SymbolTable.Current.Copyright_LorriVik_g1916(refNamespaceMember) && 
+                    !SymbolTable.Current._g1934(refNamespaceMember) && 
+                    !SymbolTable.Current._g1922(refNamespaceMember) && 
+                    !SymbolTable.Current._g1938(refNamespaceMember) && 
+                    !SymbolTable.Current.ElvaLin_g1926(refNamespaceMember))
                 {
                     // Removing text moves later characters left; the next search starts one past
                     // this match.

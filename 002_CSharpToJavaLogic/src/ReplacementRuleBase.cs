@@ -5,9 +5,9 @@
 // - a rule parameter is the parameter symbol of the symbol records (ParameterSymbol);
 // - a rule's replacement is the type mapping of the member's type (VariableMapping), as a
 //   member directive's converter is (DefinedTypeDirectives spells it ExtensionConverter): both
-//   are made with (type name, type arguments, array suffix, declared-type record _g640, flag,
+//   are made with (type name, type arguments, array suffix, declared-type record DeclaredTypeRecord, flag,
 //   JavaStreamType.None) — MemberKind and ConverterFlags both stand for JavaStreamType, and the
-//   rule file writes the record _g640 as ConversionContext — and both are applied through the
+//   rule file writes the record DeclaredTypeRecord as ConversionContext — and both are applied through the
 //   12-slot VariableMapping.Convert, whose seventh slot is a flag (the rule passes TargetName,
 //   the directive Info.IsNested). The rule reads the mapping under the names below
 //   (MethodReplacementSpellings), which are the members DefinedTypeDirectives reads from its
@@ -88,7 +88,7 @@ internal abstract class Converter_Statement
 	/// <param name="returnsValue">A method: it returns a value (read as IsExtension).</param>
 	/// <param name="isDelegateValuedOrAbstract">A property: its value is a delegate; a method: it is abstract.</param>
 	/// <param name="isGenericMethod">A method: it has type parameters of its own.</param>
-	protected Converter_Statement(CSToJavaConverter kind, string sourceName, bool isIndexerOrProtected, bool isStatic, string declaringTypeName, string declaringTypeQualifiedName, int declaringTypeArity, bool hasGetter, bool hasSetter, IReadOnlyList<ParameterDefinition> parameters, int optionalCount, _g640 declaration, bool returnsValue, bool isDelegateValuedOrAbstract, bool isGenericMethod)
+	protected Converter_Statement(CSToJavaConverter kind, string sourceName, bool isIndexerOrProtected, bool isStatic, string declaringTypeName, string declaringTypeQualifiedName, int declaringTypeArity, bool hasGetter, bool hasSetter, IReadOnlyList<ParameterDefinition> parameters, int optionalCount, DeclaredTypeRecord declaration, bool returnsValue, bool isDelegateValuedOrAbstract, bool isGenericMethod)
 	{
 		Kind = kind;
 		SourceName = sourceName;
@@ -176,7 +176,7 @@ internal abstract class Converter_Statement
 	/// The declared-type record of the member's type; the derived rule hands it to the
 	/// replacement it builds, whose generic type the resolver reads from it.
 	/// </summary>
-	public _g640 Context { get; }
+	public DeclaredTypeRecord Context { get; }
 
 	/// <summary>
 	/// False while the declaration pre-pass runs (Session.IsPreprocessing): the replacement maps
@@ -250,7 +250,7 @@ internal static class MethodReplacementSpellings
 		public string QualifiedTypeName => mapping.CSharpType;
 
 		/// <summary>The declared-type record the generic resolver reads (Declaration).</summary>
-		public _g640 GenericParameters => mapping.Declaration;
+		public DeclaredTypeRecord GenericParameters => mapping.Declaration;
 
 		/// <summary>
 		/// The accessor flags of the property-argument rewrite: the rule passes !LacksGetter and

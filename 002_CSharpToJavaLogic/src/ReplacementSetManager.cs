@@ -38,7 +38,7 @@ public sealed class ReplacementSetManager : _g88
 
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
-			if (set._g2492(typeName, strippedName))
+			if (set.HasType(typeName, strippedName))
 			{
 				return true;
 			}
@@ -46,7 +46,7 @@ public sealed class ReplacementSetManager : _g88
 
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
-			if (set._g2492(typeName, strippedName))
+			if (set.HasType(typeName, strippedName))
 			{
 				return true;
 			}
@@ -134,7 +134,7 @@ public sealed class ReplacementSetManager : _g88
 	{
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
-			DelegateSymbol replacement = set._g200(text, position);
+			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
 			if (replacement != null)
 			{
@@ -144,7 +144,7 @@ public sealed class ReplacementSetManager : _g88
 
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
-			DelegateSymbol replacement = set._g200(text, position);
+			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
 			if (replacement != null)
 			{
@@ -159,7 +159,7 @@ public sealed class ReplacementSetManager : _g88
 	{
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 		{
-			DelegateSymbol replacement = set._g200(text, position);
+			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
 			if (replacement != null)
 			{
@@ -174,7 +174,7 @@ public sealed class ReplacementSetManager : _g88
 	{
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 		{
-			DelegateSymbol replacement = set._g200(text, position);
+			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
 			if (replacement != null)
 			{
@@ -339,7 +339,7 @@ public sealed class ReplacementSetManager : _g88
 	/// <summary>
 	/// Scans every '(' from left to right and converts only the ones preceded by a type name that
 	/// itself follows "new". At most one set converts each creation. Returns early whenever
-	/// AppCore._g32 is set.
+	/// AppCore.IsCancelled is set.
 	/// </summary>
 	internal void ConvertObjectCreations(ref string line, StringBuilder output, List<string> lines, ref int lineIndex, Copyright_LorriVik_g2601 context)
 	{
@@ -348,7 +348,7 @@ public sealed class ReplacementSetManager : _g88
 		// positions refer to the new text.
 		while ((parenIndex = _g2208._g2247(line, '(', parenIndex + 1)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -400,7 +400,7 @@ public sealed class ReplacementSetManager : _g88
 		int dotIndex = -1;
 		while ((dotIndex = _g2208._g2247(line, '.', dotIndex + 1)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -426,7 +426,7 @@ public sealed class ReplacementSetManager : _g88
 
 							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
 							{
-								if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context._g2612.Count, context, isStaticReference))
+								if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
 								{
 									// After a conversion the index moves one past the dot so the
 									// next search cannot stop on the same dot again.
@@ -440,7 +440,7 @@ public sealed class ReplacementSetManager : _g88
 							{
 								foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
 								{
-									if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context._g2612.Count, context, isStaticReference))
+									if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
 									{
 										dotIndex++;
 										break;
@@ -463,7 +463,7 @@ public sealed class ReplacementSetManager : _g88
 		int dotIndex = line.Length;
 		while ((dotIndex = _g2208._g2252(line, '.', dotIndex - 1)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}

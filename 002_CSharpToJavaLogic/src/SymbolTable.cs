@@ -229,7 +229,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		// match, so a line rewritten by ConvertCreation is searched again from that point on.
 		while ((position = TextSearch.IndexOfWord(line, CSharpKeywords.New, position + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -303,7 +303,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		int dot = -1;
 		while ((dot = TextSearch.IndexOfCode(line, '.', dot + 1)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -683,7 +683,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		position = -1;
 		while ((position = TextSearch.IndexOfCode(line, eventSymbol.Name, position + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -1254,7 +1254,7 @@ internal sealed class SymbolTable : SymbolTableBase
 		int dot = -1;
 		while ((dot = TextSearch.IndexOfCode(line, '.', dot + 1)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}

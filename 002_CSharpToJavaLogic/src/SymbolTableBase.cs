@@ -1,4 +1,4 @@
-// The user symbol registry is spelled SymbolTable._g2490 by numbered callers: the same class and
+// The user symbol registry is spelled SymbolTable.Current by numbered callers: the same class and
 // instance as SymbolTable.Instance.
 
 using System.Collections.Generic;
@@ -28,7 +28,7 @@ internal abstract class SymbolTableBase
 	protected List<VariableSymbol> GlobalVariables { get; } = new List<VariableSymbol>();
 
 	/// <summary>The registry as the numbered callers spell SymbolTable.Instance.</summary>
-	public static SymbolTable _g2490 => SymbolTable.Instance;
+	public static SymbolTable Current => SymbolTable.Instance;
 
 	/// <summary>
 	/// The user type being declared: the type recorded under the current class's qualified name

@@ -119,7 +119,7 @@ internal class ParameterSymbol
 	/// <summary>"ref", "out", "params" or "".</summary>
 	public string Modifier => IsRef ? "ref" : IsOut ? "out" : IsParams ? "params" : "";
 
-	private _g640 _declaredGenericType;
+	private DeclaredTypeRecord _declaredGenericType;
 
 	/// <summary>
 	/// The declared type ("T", "List&lt;T&gt;[]") recorded in the class context, as the generic
@@ -127,8 +127,8 @@ internal class ParameterSymbol
 	/// type parameters; recorded on first use. A parameter without a type (__arglist) records
 	/// nothing.
 	/// </summary>
-	public _g640 DeclaredGenericType => _declaredGenericType ??= Type == null || Type.Name.Length == 0 ? new _g640() : new _g640(Type.Name, Type.TypeArguments + Type.ArraySuffix);
-	public _g640 GenericParameters => DeclaredGenericType;
+	public DeclaredTypeRecord DeclaredGenericType => _declaredGenericType ??= Type == null || Type.Name.Length == 0 ? new DeclaredTypeRecord() : new DeclaredTypeRecord(Type.Name, Type.TypeArguments + Type.ArraySuffix);
+	public DeclaredTypeRecord GenericParameters => DeclaredGenericType;
 
 	// The parts of the parameter type as the replacement rules read them: "List", "<int>", "[]".
 	public string Prefix => TypeName;
@@ -210,7 +210,7 @@ internal class DelegateSymbol
 	public string QualifiedName { get; }
 	public string Copyright_LorriVik_g286 => QualifiedName;
 	public int Arity { get; }
-	public int _g285 => Arity;
+	public int TypeArgumentCount => Arity;
 	public bool ReturnsValue { get; }
 	public bool _g362 => ReturnsValue;
 	public string TypeParameters { get; }

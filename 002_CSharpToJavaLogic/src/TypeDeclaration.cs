@@ -40,7 +40,7 @@ internal sealed class TypeDeclaration
             {
                 for (int nextIndex = -1; (nextIndex = _g2208._g2250(line, _nestedTypeNames[index], nextIndex + 1, true)) > -1; )
                 {
-                    if (AppCore._g32)
+                    if (AppCore.IsCancelled)
                         return;
 
                     // This branch joins names with "::" instead of "." and does not trim a
@@ -101,7 +101,7 @@ internal sealed class TypeDeclaration
                         + _typeName + _typeSuffix + "." + _nestedTypeNames[otherClassIndex];
                 for (int nextIndex = -1; (nextIndex = _g2208._g2250(line, nestedClassName, nextIndex + 1, true)) > -1; )
                 {
-                    if (AppCore._g32)
+                    if (AppCore.IsCancelled)
                         return;
 
                     if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, nestedClassName, false))

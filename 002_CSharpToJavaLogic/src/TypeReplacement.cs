@@ -27,7 +27,7 @@ internal sealed class TypeReplacement
     {
         if (typeName.IndexOf('.') == -1)
         {
-            if (SymbolTable._g2490.Copyright_LorriVik_g1916(typeName))
+            if (SymbolTable.Current.Copyright_LorriVik_g1916(typeName))
                 return ""; // return empty string to signal to caller not to replace
             else if (Copyright_LorriVik_g2286._g2389(typeName, typeName))
                 return _replacement;
@@ -62,7 +62,7 @@ internal sealed class TypeReplacement
             {
                 // The loop ends as soon as the AppCore flag is set, leaving the line partly
                 // rewritten.
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                     return;
 
                 int indexOfGenericArg = line.IndexOf('<', index);
@@ -82,7 +82,7 @@ internal sealed class TypeReplacement
             line = _g2208._g2243(line, _shortName + " <", _shortName + "<", true, true);
             for (int index = -1; (index = _g2208._g2250(line, _shortName + "<", index + 1, true)) > -1; )
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                     return;
 
                 int indexOfGenericArg = line.IndexOf('<', index);
@@ -92,7 +92,7 @@ internal sealed class TypeReplacement
                     int nextI = indexOfEndGenericArg + 1;
                     if (nextI >= line.Length || _g2208._g2263(line, nextI) != '.') // not a case where object created first then method called
                     {
-                        if (SymbolTable._g2490.Copyright_LorriVik_g1916(_shortName))
+                        if (SymbolTable.Current.Copyright_LorriVik_g1916(_shortName))
                             return;
 
                         line = _g730._g735(line, index, _shortName.Length, replacement);
@@ -104,7 +104,7 @@ internal sealed class TypeReplacement
         {
             for (int index = -1; (index = _g2208._g2250(line, _fullName, index + 1, true)) > -1; )
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                     return;
 
                 int nextI = index + _fullName.Length;
@@ -115,7 +115,7 @@ internal sealed class TypeReplacement
 
             for (int index = -1; (index = _g2208._g2250(line, _shortName, index + 1, true)) > -1; )
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                     return;
 
                 int nextI = index + _shortName.Length;
@@ -123,7 +123,7 @@ internal sealed class TypeReplacement
                 {
                     // Once the short name fails the helper check, the whole method stops, not just
                     // this match.
-                    if (SymbolTable._g2490.Copyright_LorriVik_g1916(_shortName))
+                    if (SymbolTable.Current.Copyright_LorriVik_g1916(_shortName))
                         return;
 
                     if (!Copyright_LorriVik_g2286._g2403(line, index, _shortName, false))

@@ -542,7 +542,7 @@ internal sealed class VariableMapping
                         SetLibraryFlags(ancestorJavaType, ancestor.GenericArgCount);
                     }
                     // Cancellation stops the recursive walk up the base chain.
-                    if (AppCore._g32) return;
+                    if (AppCore.IsCancelled) return;
                     CollectTypeFlags(baseUserType.BaseType, baseUserType.Name, baseUserType.GenericArgCount, true);
                 }
                 else
@@ -926,7 +926,7 @@ internal sealed class VariableMapping
         try
         {
             var expression = line.Substring(start, end - start);
-            if (AppCore._g32) return;
+            if (AppCore.IsCancelled) return;
             // Nested inner expressions are converted first, because that rewrite changes the
             // line's length and content.
             if (NestedExpressions.TryFind(line, start, end, out int innerStart, out int innerEnd))
@@ -1143,7 +1143,7 @@ internal sealed class VariableMapping
                 }
                 else if (mapping._isDate)
                 {
-                    Copyright_LorriVik_g1136._g1235(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertDateMember(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isUuid)
                 {
@@ -1151,7 +1151,7 @@ internal sealed class VariableMapping
                 }
                 else if (mapping._isCountDownLatch)
                 {
-                    Copyright_LorriVik_g1136._g1237(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertCountDownLatchMember(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isRandom)
                 {
@@ -1296,7 +1296,7 @@ internal sealed class VariableMapping
                 }
                 else if (mapping._isFile)
                 {
-                    Copyright_LorriVik_g1136._g1217(ref line, expression, ref start, ref end);
+                    Copyright_LorriVik_g1136.ConvertFileMember(ref line, expression, ref start, ref end);
                 }
                 else if (mapping._isComparator)
                 {

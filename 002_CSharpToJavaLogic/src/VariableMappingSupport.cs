@@ -355,7 +355,7 @@ internal sealed class MemberMapping
         position = memberStart;
         if (!isCall && _set.Copyright_LorriVik_g2516(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
             return true;
-        int level = context != null ? context._g2612.Count : 0;
+        int level = context != null ? context.OpenBlocks.Count : 0;
         return isCall && _set._g2513(ref line, _type, output, lines, ref lineIndex, isStatement, qualifier, memberName, memberStart, level, context, false);
     }
 }
@@ -394,7 +394,7 @@ internal static class MemberMappings
         List<MemberMapping> mappings = null;
         foreach (CSharpToJavaLogic.DotNetTypeIndex set in Sets.Referenced)
         {
-            if (set._g2492(typeName, strippedName))
+            if (set.HasType(typeName, strippedName))
             {
                 mappings ??= new List<MemberMapping>();
                 mappings.Add(new MemberMapping(set, new _g374(typeName)));
@@ -436,7 +436,7 @@ internal static class MemberConversions
         bool isStatement = line.Substring(0, start).Trim().Length == 0;
         foreach (MemberMapping mapping in mappings)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return false;
             if (mapping.TryConvert(ref line, expression, memberName, memberStart, isCall, isStatement, lines, ref lineIndex, output, context))
             {

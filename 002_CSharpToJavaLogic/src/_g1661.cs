@@ -73,7 +73,7 @@ public static class _g1661
 
 	/// <summary>
 	/// Appends the comment registered for the issue as a new line, indented like the current line
-	/// (_g387._g389). The prefix follows the message kind; a "..." in the text is replaced by the
+	/// (_g387.CurrentLine). The prefix follows the message kind; a "..." in the text is replaced by the
 	/// detail when one is given.
 	/// </summary>
 	public static void _g1684(StringBuilder text, ConversionIssue issue, string detail = "")
@@ -100,7 +100,7 @@ public static class _g1661
 			messageText = messageText.Replace("...", detail);
 		}
 
-		string currentLine = _g387._g389;
+		string currentLine = _g387.CurrentLine;
 		int indentLength = 0;
 		while((indentLength < currentLine.Length) && char.IsWhiteSpace(currentLine[indentLength]))
 		{
@@ -116,11 +116,11 @@ public static class _g1661
 
 	/// <summary>
 	/// Used when converting the current final-pass line threw: writes the "could not be
-	/// converted" comment followed by the line as it came into the final pass (_g387._g390).
+	/// converted" comment followed by the line as it came into the final pass (_g387.CurrentRawLine).
 	/// </summary>
 	public static void _g1693(StringBuilder output)
 	{
 		_g1684(output, ConversionIssue.LineCouldNotBeConverted);
-		output.Append("\r\n" + _g387._g390);
+		output.Append("\r\n" + _g387.CurrentRawLine);
 	}
 }

@@ -71,7 +71,7 @@ internal static class Copyright_LorriVik_g1716
 		int dotIndex = -1;
 		while ((dotIndex = _g2208._g2247(line, pattern, dotIndex + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			int nameStart = dotIndex + 1;
 			if (!IsMemberAt(line, dotIndex, propertyName) || IsCalled(line, nameStart + propertyName.Length))
@@ -93,7 +93,7 @@ internal static class Copyright_LorriVik_g1716
 		int index = -1;
 		while ((index = _g2208._g2250(line, conversionCall, index + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			int open = NextNonBlank(line, index + conversionCall.Length);
 			if (open >= line.Length || line[open] != '(')
@@ -121,7 +121,7 @@ internal static class Copyright_LorriVik_g1716
 		int index = -1;
 		while ((index = _g2208._g2250(line, staticCall, index + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			int open = NextNonBlank(line, index + staticCall.Length);
 			if (open >= line.Length || line[open] != '(')

@@ -270,7 +270,7 @@ internal static class _g938
 		int depth = 0;
 		for (int index = lineIndex; index < lines.Count; index++)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			string line = lines[index];
 			int from = 0;

@@ -15,7 +15,7 @@ public class ConversionRuleTests
     public void RecordedIssueIsWrittenAsItsRegisteredComment()
     {
         _g1661._g1675();
-        _g387._g389 = "        event Handler Changed;";
+        _g387.CurrentLine = "        event Handler Changed;";
         _g1661._g1683(ConversionIssue.PartialEvents);
         _g1661._g1683(ConversionIssue.PartialEvents);
         StringBuilder output = new StringBuilder();

@@ -76,14 +76,14 @@ public class SingleFileConversionTests : SingleFileTest
     public void CancelledConversionGivesNothingAndConvertsAgainOnceReset()
     {
         const string csharp = "class A\n{\n}\n";
-        AppCore._g32 = true;
+        AppCore.IsCancelled = true;
         try
         {
             Assert.Equal("", Convert(csharp));
         }
         finally
         {
-            AppCore._g32 = false;
+            AppCore.IsCancelled = false;
         }
 
         Assert.Contains("class A\r\n{\r\n}", Convert(csharp));

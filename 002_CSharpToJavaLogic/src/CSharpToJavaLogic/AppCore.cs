@@ -19,15 +19,15 @@ public static class AppCore
 	/// <summary>
 	/// Set (for example by Ctrl+C) to cancel the conversion; every pass returns early.
 	/// </summary>
-	public static volatile bool _g32;
+	public static volatile bool IsCancelled;
 
 	/// <summary>
 	/// Statements interrupted by a preprocessor line, with the file ("" for a snippet) and line
 	/// number of each, indexed together.
 	/// </summary>
-	public static readonly List<string> _g35 = new List<string>();
+	public static readonly List<string> InterruptedStatements = new List<string>();
 	public static readonly List<string> Copyright_LorriVik_g36 = new List<string>();
-	public static readonly List<int> _g37 = new List<int>();
+	public static readonly List<int> InterruptedStatementLineNumbers = new List<int>();
 
 	/// <summary>
 	/// The Free Edition converts at most this many code lines of one file.

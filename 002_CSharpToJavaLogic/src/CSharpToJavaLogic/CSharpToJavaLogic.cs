@@ -5,7 +5,7 @@ using System.Text;
 #nullable enable
 namespace CSharpToJavaLogic;
 using TypeConverter = _g2785;
-using ConversionContext = _g640;
+using ConversionContext = DeclaredTypeRecord;
 
 internal sealed class MethodReplacementRule : Converter_Statement
 {
@@ -568,7 +568,7 @@ internal sealed class CodeBlock
 			// "B.C." and "C." are also removed.
 			while ((dotIndex = _switchTypeName.IndexOf('.', dotIndex + 1)) > -1)
 			{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 				string partialName = _switchTypeName.Substring(dotIndex + 1);
 				line = TextSearch.ReplaceIdentifier(line, partialName + ".", "", true, true);

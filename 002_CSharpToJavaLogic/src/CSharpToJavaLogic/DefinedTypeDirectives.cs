@@ -212,7 +212,7 @@ internal sealed class DefinedTypeDirectives
 		// than the original offsets.
 		while ((nextIndex = TextSearch.IndexOfIdentifier(code, name, nextIndex + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 			// A property is no member of an array or string qualifier ("data.Length" of a string[] field),
 			// and a property named as its type ("public Color Color") is not where the name stands for the type.

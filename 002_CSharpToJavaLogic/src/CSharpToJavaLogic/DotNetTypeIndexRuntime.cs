@@ -119,7 +119,7 @@ namespace CSharpToJavaLogic
             }
             foreach (TypeInfo info in types)
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                 {
                     return;
                 }
@@ -368,7 +368,7 @@ namespace CSharpToJavaLogic
         /// True when the assembly has a public type named typeName, or else one named
         /// strippedName (simple or qualified, type arguments ignored).
         /// </summary>
-        public bool _g2492(string typeName, string strippedName)
+        public bool HasType(string typeName, string strippedName)
         {
             return ResolveTypeName(typeName).Length > 0 || ResolveTypeName(strippedName).Length > 0;
         }
@@ -377,7 +377,7 @@ namespace CSharpToJavaLogic
         /// The Java functional shape of the delegate type with that name (qualified, or simple when
         /// one namespace has it) and number of type parameters; null when there is none.
         /// </summary>
-        public RecipeData _g200(string name, int arity)
+        public RecipeData FindDelegateShape(string name, int arity)
         {
             foreach (TypeInfo type in FindTypes(name, arity))
             {
@@ -390,7 +390,7 @@ namespace CSharpToJavaLogic
         }
 
         /// <summary>True when name with that number of type parameters is a delegate type here.</summary>
-        public bool Copyright_LorriVik_g201(string name, int arity) => _g200(name, arity) != null;
+        public bool Copyright_LorriVik_g201(string name, int arity) => FindDelegateShape(name, arity) != null;
 
         /// <summary>
         /// The public types with that qualified name (or, for a name without a dot, that simple
@@ -706,13 +706,13 @@ namespace CSharpToJavaLogic
     }
 
     /// <summary>
-    /// The declared-type record (_g640) of a reflected member type that may be a type parameter:
+    /// The declared-type record (DeclaredTypeRecord) of a reflected member type that may be a type parameter:
     /// its position among the declaring type's type parameters and among the method's (-1 when
     /// it is not one). The type parameters of a library type are not declared in the converted
     /// code, so nothing is recorded in the class context: the generic resolver leaves such a
     /// member type as it was read.
     /// </summary>
-    internal sealed class GenericParams : _g640
+    internal sealed class GenericParams : DeclaredTypeRecord
     {
         public GenericParams() : this(-1, -1)
         {
@@ -1046,7 +1046,7 @@ internal static class QualifierTypeNames
                 {
                     return name;
                 }
-                string resolved = SymbolTable.Instance.LookupType(name, -1) == null ? _g2489._g2490.QualifiedName(name) : "";
+                string resolved = SymbolTable.Instance.LookupType(name, -1) == null ? _g2489.Current.QualifiedName(name) : "";
                 return resolved.Length > 0 ? resolved : name;
             }
         }

@@ -33,7 +33,7 @@ internal static class ExpressionBodiedMembers
 		int methodBodyExpressionTokenIdx = -1;
 		while ((methodBodyExpressionTokenIdx = StringUtils.IndexOfOutsideQuotes(mainPassLineOfCode, methodBodyExpressionToken, methodBodyExpressionTokenIdx + 1, true)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -99,7 +99,7 @@ internal static class ExpressionBodiedMembers
 						{
 							string lineComment;
 							Common.PossiblyRemoveComment(ref futureLine, out lineComment);
-							if (AppCore._g32)
+							if (AppCore.IsCancelled)
 							{
 								return;
 							}
@@ -147,7 +147,7 @@ internal static class ExpressionBodiedMembers
 											futureLine2 != "ignore")
 										{
 											Common.PossiblyRemoveComment(ref futureLine2, out lineComment2);
-											if (AppCore._g32)
+											if (AppCore.IsCancelled)
 											{
 												return;
 											}
@@ -226,7 +226,7 @@ internal static class ExpressionBodiedMembers
 		int tokenIdx;
 		while ((tokenIdx = TextHelper.LastIndexOf(mainPassLineOfCode, javaTemporaryLineToken, mainPassLineOfCode.Length - 1)) > -1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return false;
 			}

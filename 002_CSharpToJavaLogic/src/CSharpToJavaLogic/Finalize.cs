@@ -15,7 +15,7 @@ namespace CSharpToJavaLogic
 				// The member-value map is copied so the clone and the original can record members
 				// independently; the other fields are strings and bools, which MemberwiseClone
 				// already separates.
-				clone._memberValues = _g767._g644<string, string>(_memberValues);
+				clone._memberValues = CollectionCopier.Copy<string, string>(_memberValues);
 				return clone;
 			}
 		}
@@ -44,7 +44,7 @@ namespace CSharpToJavaLogic
 			_lastValue = "";
 			_g1459._g1469(_name);
 			
-			_g2663._g2668(ref line, _g2813._g2490._g1862, true);
+			_g2663._g2668(ref line, ActiveClassContext.Current.IsTopLevel, true);
 
 			// Everything after the first colon is taken as the underlying type, e.g. "enum Color :
 			// byte" gives "byte" and leaves "enum Color " on the line.
@@ -54,7 +54,7 @@ namespace CSharpToJavaLogic
 			{
 				int openBrace = line.IndexOf('{', nextOpenParen);
 				_underlyingType = (openBrace > -1 ? line.Substring(nextOpenParen + 1, openBrace - nextOpenParen - 1) : line.Substring(nextOpenParen + 1)).Trim();
-				ElvaLin_g1136._g1270(_underlyingType);
+				ElvaLin_g1136.WarnUnsignedTypes(_underlyingType);
 				line = line.Substring(0, nextOpenParen) + (openBrace > -1 ? line.Substring(openBrace) : "");
 			}
 			else
@@ -73,7 +73,7 @@ namespace CSharpToJavaLogic
 			
 			// The block is pushed with the leading whitespace of the declaration so the closing
 			// brace can be matched to this enum.
-			context._g2612.Push(new CodeBlock(BlockKind.EnumBlock, _g2208._g2219(line)));
+			context.OpenBlocks.Push(new CodeBlock(BlockKind.EnumBlock, _g2208._g2219(line)));
 
 			// The rename is applied after the block is pushed, so the pushed entry takes its
 			// indentation from the line before the name is replaced.
@@ -99,7 +99,7 @@ namespace CSharpToJavaLogic
 			{
 				string leadingWhitespace = _g2208._g2219(line);
 
-				ElvaLin_g1136._g1270(line);
+				ElvaLin_g1136.WarnUnsignedTypes(line);
 
 				_g1661._g1676(output);
 
@@ -262,8 +262,8 @@ namespace CSharpToJavaLogic
 					if(_g1400._g1434 != NamingConvention.None)
 					{
 						int parenIndex = -1;
-						SymbolTable._g2490._g2863(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
-						SymbolTable._g2490._g2858(ref memberEnum, _name);
+						SymbolTable.Current._g2863(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
+						SymbolTable.Current._g2858(ref memberEnum, _name);
 					}
 						
 					if(_isFlags)
@@ -409,7 +409,7 @@ namespace CSharpToJavaLogic
 			while(lineIndex < lines.Count - 1)
 			{
 				// A cancellation request abandons the whole file and returns an empty result.
-				if(AppCore._g32)
+				if(AppCore.IsCancelled)
 				{
 					return "";
 				}
@@ -443,7 +443,7 @@ namespace CSharpToJavaLogic
 															
 					if(String.IsNullOrWhiteSpace(currentLine) == false)
 					{
-						_g387._g390 = currentLine;
+						_g387.CurrentRawLine = currentLine;
 						if(currentLine.Trim().Length > 1)
 						{
 							// When the previous line left a comment open, this line is appended
@@ -499,7 +499,7 @@ namespace CSharpToJavaLogic
 														
 									_g331._g340(ref currentLine, ref leadingComment);
 																
-									_g387._g389 = currentLine;
+									_g387.CurrentLine = currentLine;
 										
 									_g1400._g1410(ref currentLine);
 									// The readonly collection placeholders become the List and Map
@@ -537,7 +537,7 @@ namespace CSharpToJavaLogic
 										_g1274.ElvaLin_g1286(ref currentLine);
 										_g1459.ElvaLin_g1481(ref currentLine);
 										_g1459._g1480(ref currentLine);
-										ElvaLin_g1136._g1268(ref currentLine);
+										ElvaLin_g1136.ConvertLiteralToString(ref currentLine);
 										_g1459._g1505(ref currentLine);
 										_g1737._g1770(ref currentLine);
 										_g1969._g2002(ref currentLine);
@@ -660,7 +660,7 @@ namespace CSharpToJavaLogic
 			output.Replace("DorbevoTempFlag_", "");
 			output.Replace(TempPrivatePrefix, "");
 			output.Replace("tempPrivateFieldPrefix", "");
-			_g387._g390 = "";
+			_g387.CurrentRawLine = "";
 
 			if(isLogToFile)
 			{
@@ -717,7 +717,7 @@ namespace CSharpToJavaLogic
 
 			while((verbatimOpenTagIndex = _g730.Copyright_LorriVik_g741(line, "\"" + "DorbevoTempVerbatimOpenTag", verbatimOpenTagIndex + 1)) > -1)
 			{
-				if(AppCore._g32)
+				if(AppCore.IsCancelled)
 				{
 					return;
 				}

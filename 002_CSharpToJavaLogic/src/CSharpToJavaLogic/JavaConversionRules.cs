@@ -28,7 +28,7 @@ internal static class JavaConversionRules
 		// Each pass may lengthen the line, and pos is moved forward to skip the inserted text.
 		while ((pos = StringUtility.FindText(line, ">>", pos + 1, true)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			// In C# source an existing ">>>" is left alone; skipping two characters moves past it
 			// so the inner ">>" is not matched again.
@@ -117,7 +117,7 @@ internal static class JavaConversionRules
 		int pos = -1;
 		while ((pos = StringUtility.FindText(line, "Arrays.asList(", pos + 1, true)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			// The match guarantees that a '(' exists at or after pos, so openParen is always
 			// valid.
@@ -507,7 +507,7 @@ internal static class JavaConversionRules
 		int pos = -1;
 		while ((pos = StringUtility.FindText(line, ".substring(", pos + 1, true)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			int openParen = line.IndexOf('(', pos);
 			int closeParen = BracketUtility.IndexOfMatchingClose(line, openParen);
@@ -559,7 +559,7 @@ internal static class JavaConversionRules
 				int pos = -1;
 				while ((pos = StringUtility.FindWord(line, typeName, pos + 1, true)) > -1)
 				{
-					if (AppCore._g32) { return; }
+					if (AppCore.IsCancelled) { return; }
 
 					bool isTypeArgument = false;
 					// A type name counts as a type argument only when its nearest non-space
@@ -602,7 +602,7 @@ internal static class JavaConversionRules
 		// '{' that does not.
 		while ((bracePos = StringUtility.FindText(line, "{", bracePos + 1, true)) > -1 && StringUtility.LastNonSpaceCharFrom(line, bracePos - 1) == ']')
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			int closeBracket = line.LastIndexOf(']', bracePos);
 			int openBracket = BracketUtility.IndexOfMatchingOpenSquare(line, closeBracket);
@@ -1192,7 +1192,7 @@ internal static class JavaConversionRules
 			int castPos = -1;
 			while ((castPos = StringUtility.FindText(line, cast, castPos + 1, true)) > -1)
 			{
-				if (AppCore._g32) { return; }
+				if (AppCore.IsCancelled) { return; }
 
 				int afterCast = castPos + cast.Length;
 				string operand = OperandUtility.GetOperandAfter(line, afterCast - 1, OperandKind.UnaryOps);
@@ -1247,7 +1247,7 @@ internal static class JavaConversionRules
 		int pos = -1;
 		while ((pos = StringUtility.FindText(line, "." + fieldName, pos + 1, true)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			string variableName = IdentifierUtility.IdentifierEndingAt(line, pos - 1);
 			if (variableName.Length > 0)
@@ -1479,7 +1479,7 @@ internal static class JavaConversionRules
 			int pos = -1;
 			while (pos + 1 < line.Length && (pos = TextUtility.IndexOfOrdinal(line, @"\" + escapeLetters[letterIndex], pos + 1)) > 0)
 			{
-				if (AppCore._g32) { return; }
+				if (AppCore.IsCancelled) { return; }
 
 				if (line.Length < pos + 2)
 				{
@@ -1545,7 +1545,7 @@ internal static class JavaConversionRules
 		int closeAngle = -1;
 		while ((closeAngle = StringUtility.FindText(line, '>', closeAngle + 1)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			if (StringUtility.FirstNonSpaceCharFrom(line, closeAngle + 1) == '(')
 			{
@@ -1582,7 +1582,7 @@ internal static class JavaConversionRules
 		int quotePos = -1;
 		while ((quotePos = TextUtility.IndexOfOrdinal(line, @"""", quotePos + 1)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			bool isEquals = StringUtility.EndsWithAt(line, quotePos - 1, "==", true, true);
 			bool isNotEquals;
@@ -1798,7 +1798,7 @@ internal static class JavaConversionRules
 		int openParen = -1;
 		while ((openParen = StringUtility.FindText(line, "(", openParen + 1, true)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			int closeParen = BracketUtility.IndexOfMatchingClose(line, openParen);
 			if (closeParen > -1)
@@ -1910,7 +1910,7 @@ internal static class JavaConversionRules
 			int castPos = -1;
 			while ((castPos = StringUtility.FindText(line, castPrefix, castPos + 1, true)) > -1)
 			{
-				if (AppCore._g32) { return; }
+				if (AppCore.IsCancelled) { return; }
 
 				int afterCast = castPos + castPrefix.Length;
 				char nextChar = StringUtility.FirstNonSpaceCharFrom(line, afterCast);
@@ -2087,7 +2087,7 @@ internal static class JavaConversionRules
 					int partPos = -1;
 					while ((partPos = StringUtility.FindWord(line, part + ".", partPos + 1, true)) > -1)
 					{
-						if (AppCore._g32) { return; }
+						if (AppCore.IsCancelled) { return; }
 
 						int dotPos = line.IndexOf('.', partPos + part.Length);
 						string className = IdentifierUtility.IdentifierAt(line, dotPos + 1);
@@ -2109,7 +2109,7 @@ internal static class JavaConversionRules
 		int newPos = -1;
 		while ((newPos = StringUtility.FindWord(line, "new", newPos + 1, true)) > -1)
 		{
-			if (AppCore._g32) { return; }
+			if (AppCore.IsCancelled) { return; }
 
 			int typeStart = newPos + "new".Length;
 			string typeName = IdentifierUtility.IdentifierAt(line, typeStart);
@@ -2138,7 +2138,7 @@ internal static class JavaConversionRules
 						// becomes "[,]".
 						dimensions = dimensions + "[" + StringUtility.Repeat(sizes.Count - 1, ",") + "]";
 					}
-					if (AppCore._g32) { return; }
+					if (AppCore.IsCancelled) { return; }
 				}
 				while (closeBracket + 1 < line.Length && StringUtility.FirstNonSpaceCharFrom(line, closeBracket + 1) == '[');
 				// Java cannot create arrays of a type parameter, so an Object array is created and

@@ -271,7 +271,7 @@ internal static class LineScanner
 		bool inBlockComment = false;
 		for (int idx = 0; idx < lines.Count; idx++)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return;
 			}
@@ -335,7 +335,7 @@ internal static class LineScanner
 			{
 				pending = RegisterDeclaration(declaration, maskedDeclaration, lines, idx, top, namespaces, typeArities, ref enumName);
 			}
-			catch (Exception) when (!AppCore._g32)
+			catch (Exception) when (!AppCore.IsCancelled)
 			{
 				// A declaration the symbol table cannot read is left unregistered; the main pass
 				// notes the line when it cannot convert it either.
@@ -697,7 +697,7 @@ static partial class CommentAndRegionTrackers
 			case "#if":
 				projectStack.Push(project.Clone);
 				nodeStack.Push(ClassNode.Current);
-				ClassContexts.Push(ClassContextTracker.Instance._g644);
+				ClassContexts.Push(ClassContextTracker.Instance.Copy);
 				break;
 			case "#elif":
 			case "#else":
@@ -769,9 +769,9 @@ static partial class CommentAndRegionTrackers
 		int lineNumber = OriginalLineNumber(lines, lineIndex, start);
 		if (RecordedInterruptions.Add((file, lineNumber)))
 		{
-			AppCore._g35.Add(lines[start].Trim());
+			AppCore.InterruptedStatements.Add(lines[start].Trim());
 			AppCore.Copyright_LorriVik_g36.Add(file);
-			AppCore._g37.Add(lineNumber);
+			AppCore.InterruptedStatementLineNumbers.Add(lineNumber);
 		}
 	}
 
@@ -856,7 +856,7 @@ internal static class CSharpToJavaConversion
 
 		string code = SourcePreprocessor.Process(csharpText);
 		string mainPassText = CSharpToJavaLogic.StringHelper.ConvertAndOrReplaceMethods(code, false, true, _g387.ElvaLin_g396, "");
-		if (AppCore._g32)
+		if (AppCore.IsCancelled)
 		{
 			return "";
 		}
@@ -867,7 +867,7 @@ internal static class CSharpToJavaConversion
 			mainPassText = assemblyInfo.ToString();
 		}
 		string java = FinalPass.Execute(mainPassText, fileName);
-		if (AppCore._g32)
+		if (AppCore.IsCancelled)
 		{
 			return "";
 		}

@@ -37,20 +37,20 @@ namespace CSharpToJavaLogic
 			QualifyWhenUnqualified = qualifyWhenUnqualified;
 			IsPublic = isPublic;
 			IsInternal = isInternal;
-			ScopeIndex = _g2813._g2490.Copyright_LorriVik_g1841;
+			ScopeIndex = ActiveClassContext.Current.Copyright_LorriVik_g1841;
 			ClassName = className;
 			Namespace = namespaceName;
 			IsInherited = isInherited;
 			ConversionKind = conversionKind;
 			ConvertedName = convertedName;
 
-			MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new _g640(typeName, genericArguments), resolveType, typeFlags);
+			MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new DeclaredTypeRecord(typeName, genericArguments), resolveType, typeFlags);
 			DelegateSymbol DelegateInfo;
 			// Only delegate-typed members get a helper; every delegate path below is skipped when
 			// it stays null.
 			if (MemberType._g2773(out DelegateInfo))
 			{
-				delegateMember = new DefinedTypeDirectives(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo._g362, false, false, false, DelegateInfo._g367, DelegateInfo._g368, DelegateInfo._g269, false, convertedName, NameConflictKind.None, false, false, false, false, resolveType, DelegateInfo._g285 > 0);
+				delegateMember = new DefinedTypeDirectives(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo._g362, false, false, false, DelegateInfo._g367, DelegateInfo._g368, DelegateInfo._g269, false, convertedName, NameConflictKind.None, false, false, false, false, resolveType, DelegateInfo.TypeArgumentCount > 0);
 			}
 		}
 		/// <summary>
@@ -60,8 +60,8 @@ namespace CSharpToJavaLogic
 		public MemberReference Clone { get {
 			MemberReference clone = (MemberReference)MemberwiseClone();
 			if (delegateMember != null)
-				clone.delegateMember = delegateMember._g644;
-			clone.Scopes = _g767._g644(Scopes);
+				clone.delegateMember = delegateMember.Copy;
+			clone.Scopes = CollectionCopier.Copy(Scopes);
 			return clone;
 		} }
 
@@ -85,7 +85,7 @@ namespace CSharpToJavaLogic
 			// for.
 			if (HasAnonymousType)
 				resolveType = false;
-			return new MemberReference(declaration._g260, true, className, _g2813._g2490._g1859, false, typeName, genericArguments, arraySuffix, declaration.Copyright_LorriVik_g261, false, declaration._g265, false, 0, resolveType, "", NameConflictKind.None, Copyright_LorriVik_g1316.None) { Scopes = { declaration._g263 } };
+			return new MemberReference(declaration.DeclarationName, true, className, ActiveClassContext.Current.CurrentQualifiedClassName, false, typeName, genericArguments, arraySuffix, declaration.Copyright_LorriVik_g261, false, declaration.IsInternalDeclaration, false, 0, resolveType, "", NameConflictKind.None, Copyright_LorriVik_g1316.None) { Scopes = { declaration.DeclarationScope } };
 		}
 		public void ClearConvertedName()
 		{
@@ -112,7 +112,7 @@ namespace CSharpToJavaLogic
 			{
 				while ((StartIndex = _g2208._g2250(line, _name, StartIndex + 1, true)) > -1)
 				{
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 						return;
 
 					int qualifierStart = StartIndex;
@@ -130,7 +130,7 @@ namespace CSharpToJavaLogic
 			{
 				while ((StartIndex = _g2208._g2247(line, _name, StartIndex + 1, true)) > -1)
 				{
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 						return;
 
 					if (Copyright_LorriVik_g1586._g1599(line, _name, StartIndex, scope, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, false, currentType, strict, CodeOrigin.UserCode, false))
@@ -143,7 +143,7 @@ namespace CSharpToJavaLogic
 						// after conversion is handed on for further rewriting, except for the two
 						// names compared here.
 						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != _g1542.Copyright_LorriVik_g1581 && _name != _g1542._g1582 && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
-							SymbolTable._g2490._g2860(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
+							SymbolTable.Current._g2860(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
 					}
 				}
 			}
@@ -208,7 +208,7 @@ namespace CSharpToJavaLogic
 			// When the qualifier changes the member type, a fresh unresolved type is used for this
 			// occurrence only; MemberType itself is left unchanged.
 			if (_g1369._g1373("", MemberType._g2762, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
-				memberType = new VariableMapping(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
+				memberType = new VariableMapping(typeName, genericArguments, arraySuffix, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 			else
 				memberType = MemberType;
 
@@ -226,7 +226,7 @@ namespace CSharpToJavaLogic
 			// An unqualified name that a local or parameter of the same name shadows is that
 			// variable, not this member, and is left alone; a local or parameter (no ClassName)
 			// is that variable itself.
-			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable._g2490._g1919(_name)))
+			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable.Current._g1919(_name)))
 			{
 				int nameEnd = nameStart + _name.Length;
 				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType._g375).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
@@ -235,7 +235,7 @@ namespace CSharpToJavaLogic
 				{
 					// A prefix is needed only for unqualified uses. Static members take the class
 					// name, others take the keyword held in _g438._g484.
-					if (QualifyWhenUnqualified && qualifier.Length == 0 && (SymbolTable._g2490._g1918(ConvertedName) || SymbolTable._g2490._g1920(_name, ConvertedName)))
+					if (QualifyWhenUnqualified && qualifier.Length == 0 && (SymbolTable.Current._g1918(ConvertedName) || SymbolTable.Current._g1920(_name, ConvertedName)))
 					{
 						if (IsStatic)
 							prefix = ClassName;
@@ -245,7 +245,7 @@ namespace CSharpToJavaLogic
 
 					line = _g730._g735(line, nameStart, _name.Length, ConvertedName);
 				}
-				else if (QualifyWhenUnqualified && qualifier.Length == 0 && SymbolTable._g2490._g1918(_name))
+				else if (QualifyWhenUnqualified && qualifier.Length == 0 && SymbolTable.Current._g1918(_name))
 				{
 					if (IsStatic)
 						prefix = ClassName;
@@ -359,13 +359,13 @@ namespace CSharpToJavaLogic
 		/// </summary>
 		public void RefreshMemberType()
 		{
-			if (MemberType._g2762._g593 > -1)
+			if (MemberType._g2762.DeclaredTypeIndex > -1)
 			{
-				string declaredType = _g2813._g2490._g712(MemberType._g2762._g593);
+				string declaredType = ActiveClassContext.Current.GetDeclaredType(MemberType._g2762.DeclaredTypeIndex);
 				if (declaredType.Length > 0)
 				{
 					_g1969._g2010(declaredType, out string typeName, out string genericArguments, out string arraySuffix);
-					MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new _g640(), false, Copyright_LorriVik_g1316.None);
+					MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 				}
 			}
 		}

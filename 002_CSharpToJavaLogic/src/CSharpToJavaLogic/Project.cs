@@ -205,11 +205,11 @@ internal sealed class Project
 		string original = line;
 		try
 		{
-			_g387._g389 = line;
+			_g387.CurrentLine = line;
 			StringUtils.Indent = _g2208._g2219(line);
 			ProcessLineCore(ref line, lines, ref idx, output, usePackage && !removeHelperClasses, ref waitMethodBlockEnd);
 		}
-		catch (Exception) when (!AppCore._g32)
+		catch (Exception) when (!AppCore.IsCancelled)
 		{
 			// As in the final pass, a line a converter fails on is written as it came, after the
 			// "could not be converted" note.
@@ -1519,11 +1519,11 @@ internal sealed class Project
 		Copyright_LorriVik_g1136.ConvertGuidCreation(ref code);
 		Copyright_LorriVik_g1136.ConvertThreadStart(ref code, lines, idx);
 		Copyright_LorriVik_g1136.ConvertLinqQuery(ref code);
-		Copyright_LorriVik_g1136._g1214(ref code, _context);
+		Copyright_LorriVik_g1136.ConvertReflectionCalls(ref code, _context);
 		// A statement that is only a Debug.Assert or a unit-test Assert call becomes an assert.
-		Copyright_LorriVik_g1136._g1215(ref code);
+		Copyright_LorriVik_g1136.ConvertDebugAssert(ref code);
 		Copyright_LorriVik_g1136.Copyright_LorriVik_g1216(ref code);
-		Copyright_LorriVik_g1136._g1233(ref code);
+		Copyright_LorriVik_g1136.ConvertStringSearchCalls(ref code);
 		Copyright_LorriVik_g1136.ConvertEnumMethods(ref code);
 		JavaConversionRules.ConvertSubstringCalls(ref code);
 		// A cast from an enum reads the enum casts inside it, "(int)((E)x)", before they convert.

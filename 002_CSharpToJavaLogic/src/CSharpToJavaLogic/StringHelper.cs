@@ -89,7 +89,7 @@ public static class StringHelper
 		// The index is read again each pass because ProcessLine can change it and the list.
 		while (fileContentsListIdx < fileContentsList.Count - 1)
 		{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 			{
 				return "";
 			}

@@ -12,7 +12,7 @@ namespace CSharpToJavaLogic
 
 			// Adds the modifier _g438._g365 before _g438._g445 when the option flag is off and the
 			// modifier is absent.
-			if (!_g2813._g2490._g1862 && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
+			if (!ActiveClassContext.Current.IsTopLevel && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
 				declaration = _g2208._g2243(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
 		}
 		public static void ConvertStructDeclaration(string typeName, int genericCount, ref string declaration, out bool hasInterfaces, out System.Collections.Generic.List<string> interfaces)
@@ -36,7 +36,7 @@ namespace CSharpToJavaLogic
 
 			ConvertTypeDeclaration(typeName, genericCount, ref declaration, false, false, out string baseClassName, out int baseClassGenericCount, out hasInterfaces, out bool isFinal, out interfaces);
 
-			if (!_g2813._g2490._g1862 && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
+			if (!ActiveClassContext.Current.IsTopLevel && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
 				declaration = _g2208._g2243(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
 		}
 		public static void ConvertInterfaceDeclaration(string typeName, int genericCount, ref string declaration, out System.Collections.Generic.List<string> interfaces)
@@ -59,26 +59,26 @@ namespace CSharpToJavaLogic
 				if (_g938._g973(declaration).Length == 0)
 				{
 					string FullName;
-					if (_g2813._g2490._g1859.Length > 0)
-						FullName = _g2813._g2490._g1859 + "." + typeName;
+					if (ActiveClassContext.Current.CurrentQualifiedClassName.Length > 0)
+						FullName = ActiveClassContext.Current.CurrentQualifiedClassName + "." + typeName;
 					else
 						FullName = typeName;
 
-					TypeSymbol partialInfo = SymbolTable._g2490._g1898(FullName, genericCount);
+					TypeSymbol partialInfo = SymbolTable.Current._g1898(FullName, genericCount);
 					if (partialInfo != null && partialInfo._g2908.Length > 0)
 						declaration = _g2208._g2219(declaration) + partialInfo._g2908 + " " + declaration.TrimStart();
 				}
 				declaration = _g2208._g2243(declaration, "partial ", "", false, true);
 			}
 
-			_g2663._g2668(ref declaration, _g2813._g2490._g1862, true);
+			_g2663._g2668(ref declaration, ActiveClassContext.Current.IsTopLevel, true);
 			_g2663._g2673(ref declaration);
 
 			if (isClass)
 			{
 				// Because of the enclosing check, !isClass is always false here, so only the
 				// option flag decides this branch.
-				if (!isClass || _g2813._g2490._g1862)
+				if (!isClass || ActiveClassContext.Current.IsTopLevel)
 				{
 					if (_g2208._g2250(declaration, _g438._g365, 0, true) > -1)
 					{

@@ -108,20 +108,20 @@ internal sealed class VariableTypeInfo
                     // non-generic types with the same name resolve separately.
                     int numTypeArgs = _typeArguments.Length > 0 ? _g1369._g1378(_typeArguments) : 0;
 
-                    if (!_g1112._g1118)
+                    if (!DeclarationPrePass.IsRunning)
                     {
-                        _externalType = SymbolTable._g2490._g2875(_typeName, numTypeArgs);
+                        _externalType = SymbolTable.Current._g2875(_typeName, numTypeArgs);
                     }
 
                     // The first lookup takes precedence. The second is only tried when the first
-                    // returns null or is skipped by the _g1112._g1118 guard.
+                    // returns null or is skipped by the DeclarationPrePass.IsRunning guard.
                     if (_externalType != null)
                     {
                         HasExternalType = true;
                     }
                     else
                     {
-                        _resolvedExternalType = _g2489._g2490._g200(_typeName, numTypeArgs);
+                        _resolvedExternalType = _g2489.Current.FindDelegateShape(_typeName, numTypeArgs);
                         HasExternalType = _resolvedExternalType != null;
                     }
                 }
@@ -289,7 +289,7 @@ internal sealed class VariableTypeInfo
         {
             // Wraps a qualifying expression in a constructor call of the external type. The
             // override type arguments take priority over the declared ones.
-            if (_g1387._g1392(expression) && SymbolTable._g2490._g1959(expression))
+            if (_g1387._g1392(expression) && SymbolTable.Current._g1959(expression))
             {
                 string typeArgs;
 
@@ -306,7 +306,7 @@ internal sealed class VariableTypeInfo
                 {
                     // When the external type's name begins with the current class name followed by
                     // '.', the short declared name is used instead of the full name.
-                    if (_g730._g737(_externalType.Copyright_LorriVik_g286, ClassContextTracker.Instance._g1859 + "."))
+                    if (_g730._g737(_externalType.Copyright_LorriVik_g286, ClassContextTracker.Instance.CurrentQualifiedClassName + "."))
                     {
                         expression = "new " + _typeName + typeArgs + "(" + expression + ")";
                     }
@@ -544,7 +544,7 @@ internal sealed class VariableTypeInfo
         {
             if (BasicType == PrimitiveKind.Short || BasicType == PrimitiveKind.Int || BasicType == PrimitiveKind.Long)
             {
-                if (Copyright_LorriVik_g1136._g1269(BasicType, ref expression))
+                if (Copyright_LorriVik_g1136.MaskUnsignedOperand(BasicType, ref expression))
                 {
                     modified2 = true;
                 }
@@ -582,7 +582,7 @@ internal sealed class VariableTypeInfo
                 // skipped.
                 if (!expression.StartsWith('('))
                 {
-                    MemberReference fieldFromExpr = SymbolTable._g2490._g1965(expression);
+                    MemberReference fieldFromExpr = SymbolTable.Current._g1965(expression);
                     if (fieldFromExpr != null)
                     {
                         if (fieldFromExpr.Copyright_LorriVik_g2921)
@@ -755,7 +755,7 @@ internal sealed class TrackedVariable
     public bool IsForEachKeyValuePair { get; } // foreachKeyValuePair
     public bool ExtraFlag { get; }
 
-    public _g640 Declaration { get; private set; }
+    public DeclaredTypeRecord Declaration { get; private set; }
     public string TypeName { get; private set; }
     public string TypeArguments { get; private set; }
     public string ArrayTrail { get; private set; }
@@ -764,13 +764,13 @@ internal sealed class TrackedVariable
     public System.Collections.Generic.HashSet<PrimitiveKind> BasicTypes { get; private set; } = new();
 
     /// <summary>
-    /// When the _g1112._g1118 guard is clear, the type name may be replaced by the name of a
+    /// When the DeclarationPrePass.IsRunning guard is clear, the type name may be replaced by the name of a
     /// matched import. The lookup uses the number of type arguments.
     /// </summary>
     public TrackedVariable(string name, string typeName, string arrayTrail,
-        string typeArguments, string varArgsArrayCreation, bool isForEach, bool isForEachKeyValuePair, _g640 declaration, bool extraFlag)
+        string typeArguments, string varArgsArrayCreation, bool isForEach, bool isForEachKeyValuePair, DeclaredTypeRecord declaration, bool extraFlag)
     {
-        if (_g1112._g1118)
+        if (DeclarationPrePass.IsRunning)
         {
             TypeName = typeName;
         }
@@ -784,7 +784,7 @@ internal sealed class TrackedVariable
             {
                 int numTypeArgs = typeArguments.Length > 0 ? _g1369._g1378(typeArguments) : 0;
 
-                if (SymbolTable._g2490._g1900(typeName, numTypeArgs, out TypeSymbol possibleImport))
+                if (SymbolTable.Current._g1900(typeName, numTypeArgs, out TypeSymbol possibleImport))
                 {
                     TypeName = possibleImport.Copyright_LorriVik_g286;
                 }
@@ -822,12 +822,12 @@ internal sealed class TrackedVariable
 
             if (BasicTypes != null)
             {
-                clone.BasicTypes = BasicTypes._g644(null);
+                clone.BasicTypes = BasicTypes.Copy(null);
             }
 
             if (Declaration != null)
             {
-                clone.Declaration = Declaration._g644;
+                clone.Declaration = Declaration.Copy;
             }
 
             return clone;
@@ -840,12 +840,12 @@ internal sealed class TrackedVariable
     /// </summary>
     public void RefreshTypeFromInitializer()
     {
-        if (Declaration._g593 > -1) // not implicitly typed
+        if (Declaration.DeclaredTypeIndex > -1) // not implicitly typed
         {
-            string varInitExprOrg = ClassContextTracker.Instance._g712(Declaration._g593);
+            string varInitExprOrg = ClassContextTracker.Instance.GetDeclaredType(Declaration.DeclaredTypeIndex);
             if (varInitExprOrg.Length > 0)
             {
-                Declaration._g645();
+                Declaration.ClearDeclaredType();
                 _g1969._g2010(varInitExprOrg, out string newType, out string newTypeArgs, out string newRemainingArrayTrail);
                 TypeName = newType;
                 TypeArguments = newTypeArgs;
@@ -861,7 +861,7 @@ internal sealed class TrackedVariable
     }
 }
 
-internal sealed class ClassContextTracker : _g694
+internal sealed class ClassContextTracker : ClassContextTrackerBase
 {
     private ClassContextTracker()
     {
@@ -874,14 +874,14 @@ internal sealed class ClassContextTracker : _g694
     /// </summary>
     public static void Restore(System.Collections.Generic.Stack<ClassContextTracker> savedStates)
     {
-        Instance = savedStates.Peek()._g644;
+        Instance = savedStates.Peek().Copy;
     }
 
-    public new ClassContextTracker _g644
+    public new ClassContextTracker Copy
     {
         get
         {
-            return (ClassContextTracker)base._g644;
+            return (ClassContextTracker)base.Copy;
         }
     }
 
@@ -892,7 +892,7 @@ internal sealed class ClassContextTracker : _g694
     {
         // The same class pushed twice in a row, once for the class and once for its constructor,
         // produces only one context.
-        if (_g1819.Count > 0 && _g1819.Peek()._g650 == className) // if class is already added, like class and constructor
+        if (_classStack.Count > 0 && _classStack.Peek().Name == className) // if class is already added, like class and constructor
         {
             return;
         }
@@ -900,9 +900,9 @@ internal sealed class ClassContextTracker : _g694
         var classContext = new ClassContext(className, typeParameters, classKind, typeParameterCount, optionA,
             optionB, optionC, baseTypeNames, usingStatics, typeParameterConstraints);
 
-        _g1819.Push(classContext);
+        _classStack.Push(classContext);
 
-        _g1854();
+        QualifyByOuterClass();
         Copyright_LorriVik_g1861();
     }
 
@@ -910,7 +910,7 @@ internal sealed class ClassContextTracker : _g694
     {
         get
         {
-            return _g1819.Count > 0 && ((ClassContext)_g1819.Peek()).OptionC;
+            return _classStack.Count > 0 && ((ClassContext)_classStack.Peek()).OptionC;
         }
     }
 
@@ -918,20 +918,20 @@ internal sealed class ClassContextTracker : _g694
     {
         get
         {
-            return _g1819.Count > 0 && ((ClassContext)_g1819.Peek()).OptionA;
+            return _classStack.Count > 0 && ((ClassContext)_classStack.Peek()).OptionA;
         }
     }
 
     public override void Copyright_LorriVik_g706(string name, string qualifier)
     {
         // With no class on the stack the call is ignored.
-        if (_g1819.Count > 0)
+        if (_classStack.Count > 0)
         {
             base.Copyright_LorriVik_g706(name, qualifier);
 
             if (!Copyright_LorriVik_g1821)
             {
-                ((ClassContext)_g1819.Peek()).AddNamespaceImports();
+                ((ClassContext)_classStack.Peek()).AddNamespaceImports();
             }
         }
     }
@@ -940,9 +940,9 @@ internal sealed class ClassContextTracker : _g694
     {
         get
         {
-            if (_g1819.Count > 0)
+            if (_classStack.Count > 0)
             {
-                return ((ClassContext)_g1819.Peek()).StaticImports;
+                return ((ClassContext)_classStack.Peek()).StaticImports;
             }
             return null;
         }
@@ -952,15 +952,15 @@ internal sealed class ClassContextTracker : _g694
     {
         get
         {
-            return _g1819.Count > 0 && ((ClassContext)_g1819.Peek()).Marked;
+            return _classStack.Count > 0 && ((ClassContext)_classStack.Peek()).Marked;
         }
     }
 
     public void MarkCurrent()
     {
-        if (_g1819.Count > 0)
+        if (_classStack.Count > 0)
         {
-            ((ClassContext)_g1819.Peek()).Marked = true;
+            ((ClassContext)_classStack.Peek()).Marked = true;
         }
     }
 
@@ -968,21 +968,21 @@ internal sealed class ClassContextTracker : _g694
     {
         get
         {
-            if (_g1819.Count > 0)
+            if (_classStack.Count > 0)
             {
-                return ((ClassContext)_g1819.Peek()).Members;
+                return ((ClassContext)_classStack.Peek()).Members;
             }
             return null;
         }
     }
 
-    public System.Collections.Generic.IReadOnlyList<_g1617> CurrentPendingItems
+    public System.Collections.Generic.IReadOnlyList<PendingItem> CurrentPendingItems
     {
         get
         {
-            if (_g1819.Count > 0)
+            if (_classStack.Count > 0)
             {
-                return ((ClassContext)_g1819.Peek()).PendingItems;
+                return ((ClassContext)_classStack.Peek()).PendingItems;
             }
             return null;
         }
@@ -992,9 +992,9 @@ internal sealed class ClassContextTracker : _g694
     /// There is no empty check here, so calling this with no class pushed makes Peek throw
     /// InvalidOperationException.
     /// </summary>
-    public void AddPendingItems(System.Collections.Generic.IReadOnlyList<_g1617> items)
+    public void AddPendingItems(System.Collections.Generic.IReadOnlyList<PendingItem> items)
     {
-        ((ClassContext)_g1819.Peek()).PendingItems.AddRange(items);
+        ((ClassContext)_classStack.Peek()).PendingItems.AddRange(items);
     }
 
     public static ClassContextTracker Instance { get; private set; } = new();
@@ -1008,7 +1008,7 @@ internal sealed class ClassContextTracker : _g694
         public bool OptionC { get; }
         public System.Collections.Generic.IReadOnlyList<_g592> Members { get; private set; }
         public System.Collections.Generic.HashSet<ImplementedInterfaceKind> StaticImports { get; private set; } = new();
-        public System.Collections.Generic.List<_g1617> PendingItems { get; private set; } = new();
+        public System.Collections.Generic.List<PendingItem> PendingItems { get; private set; } = new();
 
         public ClassContext(string className, System.Collections.Generic.IReadOnlyList<string> typeParameters,
             Copyright_LorriVik_g351 classKind, int typeParameterCount, bool optionA, bool optionB, bool optionC,
@@ -1022,18 +1022,18 @@ internal sealed class ClassContextTracker : _g694
 
             // The class name is passed as both the first and second arguments of the member
             // lookup.
-            Members = SymbolTable._g2490._g120(_g650, _g650, typeParameterCount);
+            Members = SymbolTable.Current._g120(Name, Name, typeParameterCount);
 
             foreach (var usingStatic in usingStatics)
             {
-                Copyright_LorriVik_g1136._g1259(usingStatic._g378, usingStatic._g285, StaticImports);
+                Copyright_LorriVik_g1136.AddImplementedInterfaceKinds(usingStatic.Name, usingStatic.TypeArgumentCount, StaticImports);
 
-                var usingNsImports = _g2489._g2490._g128(usingStatic._g379, usingStatic._g285);
+                var usingNsImports = _g2489.Current._g128(usingStatic.QualifiedName, usingStatic.TypeArgumentCount);
                 if (usingNsImports != null)
                 {
                     foreach (var importInfo in usingNsImports)
                     {
-                        Copyright_LorriVik_g1136._g1259(importInfo.Copyright_LorriVik_g286, importInfo._g285, StaticImports);
+                        Copyright_LorriVik_g1136.AddImplementedInterfaceKinds(importInfo.Copyright_LorriVik_g286, importInfo.TypeArgumentCount, StaticImports);
                     }
                 }
             }
@@ -1043,29 +1043,29 @@ internal sealed class ClassContextTracker : _g694
         /// Members and StaticImports are copied so that changes made after a restore stay separate
         /// from the saved snapshot.
         /// </summary>
-        public new ClassContext _g644
+        public new ClassContext Copy
         {
             get
             {
-                ClassContext clone = (ClassContext)base._g644;
-                clone.Members = Members._g644(null);
-                clone.StaticImports = StaticImports._g644(null);
+                ClassContext clone = (ClassContext)base.Copy;
+                clone.Members = Members.Copy(null);
+                clone.StaticImports = StaticImports.Copy(null);
                 return clone;
             }
         }
 
         public void AddNamespaceImports()
         {
-            if (_g379.Length > 0) // namespace
+            if (QualifiedName.Length > 0) // namespace
             {
                 // A null generic list counts as zero type parameters.
-                int currentGenericTypeClassCount = _g699 != null ? _g699.Count : 0;
-                var usingNsImports = _g2489._g2490._g128(_g379, currentGenericTypeClassCount);
+                int currentGenericTypeClassCount = TypeParameters != null ? TypeParameters.Count : 0;
+                var usingNsImports = _g2489.Current._g128(QualifiedName, currentGenericTypeClassCount);
                 if (usingNsImports != null)
                 {
                     foreach (var importInfo in usingNsImports)
                     {
-                        Copyright_LorriVik_g1136._g1259(importInfo.Copyright_LorriVik_g286, importInfo._g285, StaticImports);
+                        Copyright_LorriVik_g1136.AddImplementedInterfaceKinds(importInfo.Copyright_LorriVik_g286, importInfo.TypeArgumentCount, StaticImports);
                     }
                 }
             }
@@ -1073,7 +1073,7 @@ internal sealed class ClassContextTracker : _g694
     }
 }
 
-public sealed class TypeTrackingRegistry : _g563
+public sealed class TypeTrackingRegistry : TypeTrackingRegistryBase
 {
 
     private TypeTrackingRegistry()

@@ -159,7 +159,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOf(text, "String.Compare", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
 
             // 14 is the length of "String.Compare"; the next character must be '(', which also
@@ -221,7 +221,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOf(text, "String.CompareOrdinal", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             
             // 21 is the length of "String.CompareOrdinal", so this checks for the opening
@@ -255,7 +255,7 @@ internal static partial class Copyright_LorriVik_g1136
         // the second pass converts its pattern together with the explicit String.Format calls.
         while ((start = IndexOfText(text, ".ToString(", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
 
             int startParen = text.IndexOf('(', start);
@@ -299,7 +299,7 @@ internal static partial class Copyright_LorriVik_g1136
         start = -1;
         while ((start = IndexOf(text, "String.Format", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             
             if (CharAt(text, start + 13) != '(')
@@ -370,7 +370,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = newIfStatement.IndexOf('{', start + 1)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return "";
             
             // A doubled brace "{{" is an escaped literal brace: drop one copy and move on, so the
@@ -489,7 +489,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOf(text, "System.Nullable<", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             
             int startAngle = text.IndexOf('<', start);
@@ -553,7 +553,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOf(text, "char.GetUnicodeCategory(", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int startParen = text.IndexOf('(', start);
             int closeParen = CloseParen(text, startParen);
@@ -573,7 +573,7 @@ internal static partial class Copyright_LorriVik_g1136
         start = -1;
         while ((start = IndexOf(text, "char.ConvertToUtf32(", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             int startParen = text.IndexOf('(', start);
             int closeParen = CloseParen(text, startParen);
@@ -600,7 +600,7 @@ internal static partial class Copyright_LorriVik_g1136
             int startInitializer = -1;
             while ((startInitializer = IndexOf(text, newType, startInitializer + 1, true)) > -1)
             {
-                if (AppCore._g32)
+                if (AppCore.IsCancelled)
                     return;
                 
                 int endNew;
@@ -743,7 +743,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOfText(text, "((", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             
             int endParen1 = CloseParen(text, start);
@@ -787,7 +787,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOf(text, "new String(", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
             
             int startParen = text.IndexOf('(', start);
@@ -878,7 +878,7 @@ internal static partial class Copyright_LorriVik_g1136
         int start = -1;
         while ((start = IndexOfText(text, "ReferenceEquals(", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
 
             int startParen = text.IndexOf('(', start);
@@ -938,7 +938,7 @@ internal static partial class Copyright_LorriVik_g1136
         start = -1;
         while ((start = IndexOfText(text, "Equals(", start + 1, true)) > -1)
         {
-            if (AppCore._g32)
+            if (AppCore.IsCancelled)
                 return;
 
             int startParen = text.IndexOf('(', start);

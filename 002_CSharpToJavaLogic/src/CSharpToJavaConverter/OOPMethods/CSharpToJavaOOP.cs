@@ -115,10 +115,10 @@ internal static partial class Copyright_LorriVik_g1136
 		Copyright_LorriVik_g1221(ref csharpCode);
 		_g1195(ref csharpCode);
 		ConvertHexToString(ref csharpCode);
-		_g1228(ref csharpCode);
-		_g1219(ref csharpCode);
+		ConvertMathCalls(ref csharpCode);
+		ConvertConvertClassCalls(ref csharpCode);
 		Copyright_LorriVik_g1186(ref csharpCode);
-		_g1218(ref csharpCode);
+		ConvertPathAndEnvironmentCalls(ref csharpCode);
 		}
 
 
@@ -132,7 +132,7 @@ internal static partial class Copyright_LorriVik_g1136
 		while ((searchPosition = _g2208._g2247(csharpCode, ".ToString(\"x\")", searchPosition + 1, true)) > -1)
 			{
 			// Each loop checks this flag and stops early, leaving the text partly converted.
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			// This code only converts instances of ".ToString("x")".
@@ -157,7 +157,7 @@ internal static partial class Copyright_LorriVik_g1136
 		searchPosition = -1;
 		while ((searchPosition = _g2208._g2247(csharpCode, ".ToString(\"X\")", searchPosition + 1, true)) > -1)
 			{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			// This code only converts instances of ".ToString("X")".
@@ -195,7 +195,7 @@ internal static partial class Copyright_LorriVik_g1136
 				string className, fieldName, fullyQualifiedExpression;
 				_g1969._g2010(methodBlock, out className, out fieldName, out fullyQualifiedExpression);
 				int oldStart = start;
-				VariableMapping attributesObject = new VariableMapping(className, fieldName, fullyQualifiedExpression, new _g640(), false, Copyright_LorriVik_g1316.None);
+				VariableMapping attributesObject = new VariableMapping(className, fieldName, fullyQualifiedExpression, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 				int possibleMethodStart = -1;
 				VariableMapping._g2782(attributesObject, ref javaCode, true, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
 				// The rewrite may insert or remove text before the call, so end is shifted by the
@@ -214,14 +214,14 @@ internal static partial class Copyright_LorriVik_g1136
 			return;
 
 		int oldStart = start;
-		VariableMapping attributesObject = new VariableMapping(className, "", "", new _g640(), false, Copyright_LorriVik_g1316.None);
+		VariableMapping attributesObject = new VariableMapping(className, "", "", new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 		int possibleMethodStart = -1;
 		VariableMapping._g2782(attributesObject, ref javaCode, false, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
 		// Same shift as start so end still marks the same token after the rewrite.
 		end = end + (start - oldStart);
 		}
 
-	public static void _g1259(string javaCode, int interfaceLevel, HashSet<ImplementedInterfaceKind> createdInterfaces)
+	public static void AddImplementedInterfaceKinds(string javaCode, int interfaceLevel, HashSet<ImplementedInterfaceKind> createdInterfaces)
 		{
 		// Unqualified generic and non-generic interface names are told apart only by
 		// interfaceLevel: above zero means generic, zero means non-generic.
@@ -292,7 +292,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int guidCreationPosition = -1;
 		while ((guidCreationPosition = _g2208._g2250(csharpCode, "new System.Guid(", guidCreationPosition + 1, true)) > -1)
 			{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			int openParen = csharpCode.IndexOf('(', guidCreationPosition);
@@ -324,7 +324,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int threadStartPosition = -1;
 		while ((threadStartPosition = _g2208._g2250(csharpCode, "new System.Threading.ThreadStart(", threadStartPosition + 1, true)) > -1)
 			{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			int openParen = csharpCode.IndexOf('(', threadStartPosition);
@@ -428,7 +428,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int methodStart = -1;
 			while ((methodStart = _g2208._g2247(csharpCode, "." + methodSyntax + "(", methodStart + 1, true)) > -1)
 				{
-				if (AppCore._g32)
+				if (AppCore.IsCancelled)
 					return;
 
 				// Matches that the check reports as empty are skipped and left unconverted.
@@ -576,7 +576,7 @@ internal static partial class Copyright_LorriVik_g1136
 					else
 						hasMethodChain = false;
 
-					if (AppCore._g32)
+					if (AppCore.IsCancelled)
 						return;
 					}
 				while (hasMethodChain);
@@ -608,7 +608,7 @@ internal static partial class Copyright_LorriVik_g1136
 					default:
 						// A query is reported only if "from" does not match any of these other
 						// checks on the identifier.
-						if (!SymbolTable._g2490.Copyright_LorriVik_g1916("from") && !SymbolTable._g2490._g1922("from") && !SymbolTable._g2490._g589("from") && !SymbolTable._g2490._g1934("from"))
+						if (!SymbolTable.Current.Copyright_LorriVik_g1916("from") && !SymbolTable.Current._g1922("from") && !SymbolTable.Current._g589("from") && !SymbolTable.Current._g1934("from"))
 							return true;
 
 						break;
@@ -620,12 +620,12 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 
 	// Converts Guid to string in C# to Java.
-	public static void _g1268(ref string csharpCode)
+	public static void ConvertLiteralToString(ref string csharpCode)
 		{
 		int searchPosition = -1;
 		while ((searchPosition = _g2208._g2247(csharpCode, ".toString()", searchPosition + 1, true)) > -1)
 			{
-			if (AppCore._g32)
+			if (AppCore.IsCancelled)
 				return;
 
 			if (_g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None) is { Length: > 0 } operatorExpression)
@@ -644,7 +644,7 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 
 	// Masks an unsigned source value that is assigned to a wider signed type.
-	public static bool _g1269(PrimitiveKind typeSyntaxKindOfRightType, ref string rightOperand)
+	public static bool MaskUnsignedOperand(PrimitiveKind typeSyntaxKindOfRightType, ref string rightOperand)
 		{
 		if (!Options.SharedConversionOptions.BitMaskUnsignedReferences)
 			return false;
@@ -681,7 +681,7 @@ internal static partial class Copyright_LorriVik_g1136
 		return false;
 		}
 
-	public static void _g1270(string csharpCode)
+	public static void WarnUnsignedTypes(string csharpCode)
 		{
 		if (_g2208._g2250(csharpCode, "byte", 0, true) > -1 || _g2208._g2250(csharpCode, "ushort", 0, true) > -1 || _g2208._g2250(csharpCode, "uint", 0, true) > -1 || _g2208._g2250(csharpCode, "ulong", 0, true) > -1 || _g2208._g2250(csharpCode, "Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "UShort", 0, true) > -1 || _g2208._g2250(csharpCode, "UInteger", 0, true) > -1 || _g2208._g2250(csharpCode, "ULong", 0, true) > -1)
 			{
