@@ -13,7 +13,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (_g2208._g2250(line, "System.", 0, true) > -1)
 		{
 			// Converting "System" namespace methods:
-			foreach (_g1147 fs in _g1153)
+			foreach (ConvertMethodMapping fs in _convertMethods)
 				fs.Copyright_LorriVik_g1151(ref line);
 
 			line = _g2208._g2243(line, "System.Convert.ToString", "Convert.ToString", true, true);
@@ -121,8 +121,8 @@ internal static partial class Copyright_LorriVik_g1136
 		if (_g2208._g2250(line, "Convert.", 0, true) > -1)
 		{
 			// The Convert calls below catch methods just using the "Convert" class name and not the full "System" namespace.
-			foreach (_g1147 fs in _g1153)
-				fs._g1152(ref line);
+			foreach (ConvertMethodMapping fs in _convertMethods)
+				fs.ConvertCalls(ref line);
 		}
 	}
 
@@ -178,7 +178,7 @@ internal static partial class Copyright_LorriVik_g1136
 		line = _g2208._g2243(line, "Double.Parse", "Double.parseDouble", true, true);
 		line = _g2208._g2243(line, "System.Double.Parse", "Double.parseDouble", true, true);
 
-		foreach (string className in _g1220)
+		foreach (string className in _parseMethodNames)
 		{
 			int i = -1;
 			while ((i = _g2208._g2250(line, className + "(", i + 1, true)) > -1)
@@ -354,7 +354,7 @@ internal static partial class Copyright_LorriVik_g1136
 		// are.
 		if (line.Contains(".Round("))
 		{
-			foreach (string className in _g1227)
+			foreach (string className in _roundMethodNames)
 			{
 				int i = -1;
 				while ((i = _g2208._g2250(line, className, i + 1, true)) > -1)
@@ -456,7 +456,7 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		foreach (string className in _g1223)
+		foreach (string className in _floatTypeNames)
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
@@ -490,7 +490,7 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		foreach (string className in _g1222)
+		foreach (string className in _doubleTypeNames)
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
@@ -524,7 +524,7 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		foreach (string className in _g1224)
+		foreach (string className in _decimalTypeNames)
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
@@ -589,7 +589,7 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		foreach (string className in _g1225)
+		foreach (string className in _signedIntegerTypeNames)
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
@@ -615,21 +615,21 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 
 	/// <summary>
-	/// This reports whether the name is one of the object methods in _g1229 that this class maps to
+	/// This reports whether the name is one of the object methods in _objectMethodNames that this class maps to
 	/// Java names.
 	/// </summary>
-	public static bool IsMappedObjectMethod(string methodName) => _g1229.ContainsKey(methodName);
+	public static bool IsMappedObjectMethod(string methodName) => _objectMethodNames.ContainsKey(methodName);
 
 	public static void Copyright_LorriVik_g1231(ref string line, bool isMethodDeclaration)
 	{
-		foreach (string temp1 in _g1229.Keys)
+		foreach (string temp1 in _objectMethodNames.Keys)
 		{
 			if (isMethodDeclaration)
 			{
 				// In a declaration only non-static methods are renamed, so a static method with
 				// the same name keeps its own name.
 				if (_g2208._g2250(line, "static", 0, true) == -1)
-					line = _g2208._g2243(line, temp1 + "(", _g1229[temp1] + "(", false, true);
+					line = _g2208._g2243(line, temp1 + "(", _objectMethodNames[temp1] + "(", false, true);
 			}
 			else
 			{
@@ -661,7 +661,7 @@ internal static partial class Copyright_LorriVik_g1136
 										// The call is left as is when the qualifier in front of
 										// the dot passes SymbolTable.Current._g1900.
 										if (!SymbolTable.Current._g1900(staticUser))
-											line = _g730._g735(line, pos, temp1.Length, _g1229[temp1]);
+											line = _g730._g735(line, pos, temp1.Length, _objectMethodNames[temp1]);
 									}
 								}
 							}
@@ -673,7 +673,7 @@ internal static partial class Copyright_LorriVik_g1136
 						// Unqualified calls inside a class are renamed first. The dotted loop then
 						// handles qualified calls and only renames names that are followed
 						// directly by "(".
-						line = _g2208._g2243(line, temp1 + "(", _g1229[temp1] + "(", true, true);
+						line = _g2208._g2243(line, temp1 + "(", _objectMethodNames[temp1] + "(", true, true);
 
 						// else check: "." before method name
 						int temp = -1;
@@ -689,7 +689,7 @@ internal static partial class Copyright_LorriVik_g1136
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 								if (!SymbolTable.Current._g1900(staticUser))
-									line = _g730._g735(line, pos, temp1.Length, _g1229[temp1]);
+									line = _g730._g735(line, pos, temp1.Length, _objectMethodNames[temp1]);
 							}
 						}
 						break;

@@ -6,7 +6,7 @@ internal static partial class Copyright_LorriVik_g1136
     public static void ConvertStringSearchCalls(ref string _p0)
 	{
 		ConvertSplitCalls(ref _p0);
-		foreach (string key in _g1232.Keys)
+		foreach (string key in _stringMethodNames.Keys)
 		{
 			if (key == "IndexOf" || key == "LastIndexOf" || key == "StartsWith" || key == "EndsWith" || key == "Equals")
 			{
@@ -106,11 +106,11 @@ internal static partial class Copyright_LorriVik_g1136
 										// This replaces everything from the method name to the
 										// closing parenthesis, so the trailing comparison argument
 										// is removed along with it.
-										_p0 = _g730._g735(_p0, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _g1232[key] + "(" + upperArguments + ")");
+										_p0 = _g730._g735(_p0, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _stringMethodNames[key] + "(" + upperArguments + ")");
 									}
 									else
 									{
-										_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
+										_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
 									}
 								}
 							}
@@ -142,7 +142,7 @@ internal static partial class Copyright_LorriVik_g1136
 								if (key == "Trim")
 									_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
 								else
-									_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
+									_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
 							}
 						}
 						else if (!SymbolTable.Current._g1900(caller))
@@ -150,7 +150,7 @@ internal static partial class Copyright_LorriVik_g1136
 							if (key == "Trim")
 								_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
 							else
-								_p0 = _g730._g735(_p0, nameStart, key.Length, _g1232[key]);
+								_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
 						}
 					}
 				}
@@ -304,9 +304,9 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		// The general conversions are tried first; the member-specific rewrites run only when
 		// neither of them handled the expression.
-		if (_g1272(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, false, ref _p2, ref _p3))
+		if (ConvertEqualityComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, false, ref _p2, ref _p3))
 			return;
-		if (_g1273(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, _p2, _p3))
+		if (ConvertRelationalComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, _p2, _p3))
 			return;
 		if (_p3 < _p0.Length)
 		{
@@ -420,9 +420,9 @@ internal static partial class Copyright_LorriVik_g1136
 		// of them reports success.
 		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "CompareTo", "compareTo", 1))
 			return;
-		if (_g1272(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, false, ref _p2, ref _p3))
+		if (ConvertEqualityComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, false, ref _p2, ref _p3))
 			return;
-		_g1273(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, _p2, _p3);
+		ConvertRelationalComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, _p2, _p3);
 	}
 
 	public static void ConvertCountDownLatchMember(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)

@@ -11,14 +11,14 @@ internal static partial class Copyright_LorriVik_g1136
 {
 	/// <summary>
 	/// Object members any value has, at the '.' at variableNameIndex: Equals(x), GetHashCode()
-	/// and ToString() take their Java names from _g1229 ("list.GetHashCode()" gives
+	/// and ToString() take their Java names from _objectMethodNames ("list.GetHashCode()" gives
 	/// "list.hashCode()"). True when one was rewritten; the receiver is not moved.
 	/// </summary>
 	private static bool ConvertObjectMethods(ref string stm, string typeString, ref int startIndexOfTypeString, ref int variableNameIndex)
 	{
-		foreach (string member in _g1229.Keys)
+		foreach (string member in _objectMethodNames.Keys)
 		{
-			if (Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, _g1229[member], member == "Equals" ? 1 : 0))
+			if (Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, _objectMethodNames[member], member == "Equals" ? 1 : 0))
 				return true;
 		}
 		return false;
@@ -40,14 +40,14 @@ internal static partial class Copyright_LorriVik_g1136
 				return;
 
 			string member = _g1387.Copyright_LorriVik_g1396(stm, variableNameIndex + 1);
-			if (_g1232.TryGetValue(member, out string javaName))
+			if (_stringMethodNames.TryGetValue(member, out string javaName))
 			{
 				if (member == "Trim" || member == "Split")
 					return;
 				int argumentCount = member is "ToUpper" or "ToLower" or "ToCharArray" ? 0 : 1;
 				Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, javaName, argumentCount);
 			}
-			else if (_g1229.TryGetValue(member, out javaName))
+			else if (_objectMethodNames.TryGetValue(member, out javaName))
 			{
 				Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, javaName, member == "Equals" ? 1 : 0);
 			}

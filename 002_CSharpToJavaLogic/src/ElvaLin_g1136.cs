@@ -8,7 +8,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// startIndex..endIndex in code. Returns true only when code was changed; startIndex and
 	/// endIndex are updated only on paths that move the variable.
 	/// </summary>
-	public static bool _g1272(ref string code, string variableName, PrimitiveKind variableType, bool isNullable, ref int startIndex, ref int endIndex)
+	public static bool ConvertEqualityComparison(ref string code, string variableName, PrimitiveKind variableType, bool isNullable, ref int startIndex, ref int endIndex)
 	{
 		bool isEqual, isNotEqual;
 		
@@ -30,7 +30,7 @@ internal static partial class Copyright_LorriVik_g1136
 					// A listed character just before the variable means it is part of a larger
 					// operand, so rewriting it alone would change the expression's meaning.
 					char previousChar = _g2208._g2265(code, startIndex - 1);
-					if (_g1139.Contains(previousChar))
+					if (_operatorChars.Contains(previousChar))
 						return false;
 				}
 				
@@ -181,7 +181,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// operators, and a '&gt;' after '&lt;' or ',' that may close a generic argument list, are
 	/// skipped.
 	/// </summary>
-	public static bool _g1273(ref string code, string variableName, PrimitiveKind variableType, int startIndex, int endIndex)
+	public static bool ConvertRelationalComparison(ref string code, string variableName, PrimitiveKind variableType, int startIndex, int endIndex)
 	{
 		if (endIndex < code.Length)
 		{
@@ -225,7 +225,7 @@ internal static partial class Copyright_LorriVik_g1136
 				if (startIndex > 0)
 				{
 					char precedingChar = _g2208._g2265(code, startIndex - 1);
-					if (_g1140.Contains(precedingChar))
+					if (_nonBracketOperatorChars.Contains(precedingChar))
 						return false;
 				}
 				
@@ -256,7 +256,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// Describes one Convert-style conversion method, its target Java type and the replacement
 	/// method name used when the argument is parsed as text.
 	/// </summary>
-	private sealed class _g1147(string sourceMethod, string javaType, string replacementMethod)
+	private sealed class ConvertMethodMapping(string sourceMethod, string javaType, string replacementMethod)
 	{
 		private readonly string _sourceMethod = sourceMethod;
 		private readonly string _javaType = javaType;
@@ -267,7 +267,7 @@ internal static partial class Copyright_LorriVik_g1136
 			code = _g2208._g2243(code, "System." + _sourceMethod, _sourceMethod, true, true);
 		}
 
-		public void _g1152(ref string code)
+		public void ConvertCalls(ref string code)
 		{
 			int matchIndex = -1;
 			// matchIndex + 1 continues the scan after each match. Replacements start at
@@ -346,7 +346,7 @@ internal static partial class Copyright_LorriVik_g1136
 											}
 											if (helperMethod.Length > 0)
 											{
-												_g2568._g2578(HelperClassKind.FloatingPointToIntegerHelper);
+												HelperImports.AddHelpersImport(HelperClassKind.FloatingPointToIntegerHelper);
 												if (argumentType == PrimitiveKind.Decimal)
 													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ".doubleValue())");
 												else

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// A static member of a type declaration (TypeDeclaration): code outside the type refers to it
-/// through the type name ("Type.Member"), code inside it by the bare name. _g1877 qualifies the
-/// bare uses of the member in a line, _g1878 strips the qualification again.
+/// through the type name ("Type.Member"), code inside it by the bare name. QualifyReferences qualifies the
+/// bare uses of the member in a line, UnqualifyReferences strips the qualification again.
 /// </summary>
 internal sealed class ElvaLin_g1871
 {
@@ -20,7 +20,7 @@ internal sealed class ElvaLin_g1871
     /// line is left alone. A member declared on the line ("int Member;", "Member(int x) {") is not
     /// a use.
     /// </summary>
-    public void _g1877(ref string line, string typeName, string typeSuffix, bool isDeclaringType)
+    public void QualifyReferences(ref string line, string typeName, string typeSuffix, bool isDeclaringType)
     {
         if (isDeclaringType || _name.Length == 0)
             return;
@@ -40,7 +40,7 @@ internal sealed class ElvaLin_g1871
     /// Every "typeName + typeSuffix + '.' + name" (whole words, outside literals) becomes the bare
     /// name.
     /// </summary>
-    public void _g1878(ref string line, string typeName, string typeSuffix)
+    public void UnqualifyReferences(ref string line, string typeName, string typeSuffix)
     {
         if (_name.Length == 0)
             return;

@@ -5,14 +5,14 @@ using System.Text;
 /// <summary>
 /// Enum member lines of the enum converter (FinalPass' EnumConverter).
 /// </summary>
-internal static class _g909
+internal static class EnumMemberLines
 {
 	/// <summary>
 	/// Tidies an enum member line before its members are split off: trailing whitespace is
 	/// removed. isSingleMember is true when the line declares at most one member (a trailing
 	/// comma separating it from the next line does not count), e.g. "Red = 1," but not "A, B".
 	/// </summary>
-	public static void _g928(ref string line, out bool isSingleMember)
+	public static void TidyMemberLine(ref string line, out bool isSingleMember)
 	{
 		line = _g2208._g2272(line);
 		int members = 0;
@@ -30,7 +30,7 @@ internal static class _g909
 /// <summary>
 /// Indentation of the final-pass lines.
 /// </summary>
-internal static class _g2192
+internal static class LineIndentation
 {
 	/// <summary>
 	/// Writes the indentation of a line with the indentation unit: each tab of the leading
@@ -38,7 +38,7 @@ internal static class _g2192
 	/// lines the converter generates ("\tint x;" gives "    int x;"). The rest of the line is
 	/// left as it is.
 	/// </summary>
-	public static void _g2195(ref string line)
+	public static void ExpandTabIndentation(ref string line)
 	{
 		int indentLength = 0;
 		while (indentLength < line.Length && (line[indentLength] == ' ' || line[indentLength] == '\t'))
@@ -55,7 +55,7 @@ internal static class _g2192
 /// <summary>
 /// Layout of the Javadoc comments of the final pass.
 /// </summary>
-internal static class _g1865
+internal static class DocCommentLayout
 {
 	// Between a "/**" line and its "*/" line; the indentation is that of the "/**" line.
 	private static bool _inDocComment;
@@ -69,7 +69,7 @@ internal static class _g1865
 	/// "     */". Comment lines outside a doc comment are left as they are. The trailing comment
 	/// of the line is not changed.
 	/// </summary>
-	public static void _g1870(ref string line, ref string trailingComment)
+	public static void LayoutDocCommentLine(ref string line, ref string trailingComment)
 	{
 		string indentation = _g2208._g2219(line);
 		string text = line.Substring(indentation.Length);
@@ -101,7 +101,7 @@ internal static class _g1865
 /// <summary>
 /// Modifier rewrites of the final pass.
 /// </summary>
-internal static class _g1274
+internal static class ModifierRewrites
 {
 	/// <summary>
 	/// The C# modifier "sealed" (left on class headers and property accessors) becomes Java's
@@ -117,7 +117,7 @@ internal static class _g1274
 /// <summary>
 /// Conversion issues found on a final-pass line.
 /// </summary>
-internal static class _g1645
+internal static class UnsupportedKeywordIssues
 {
 	/// <summary>
 	/// Records an issue for each C# keyword left on the code line that Java has no equivalent
@@ -126,7 +126,7 @@ internal static class _g1645
 	/// a '.' (such as "lock.await()") do not count. The issue comments are written before the
 	/// line; the line itself is not changed.
 	/// </summary>
-	public static void _g1648(ref string line)
+	public static void ReportUnsupportedKeywords(ref string line)
 	{
 		if (HasWord(line, "goto"))
 		{
@@ -183,14 +183,14 @@ internal static class _g1645
 /// <summary>
 /// Whole-text clean-up at the end of the final pass.
 /// </summary>
-internal static class _g2119
+internal static class FinalTextCleanup
 {
 	/// <summary>
 	/// Runs of blank lines (left where converted lines were dropped or merged) become a single
 	/// blank line. Lines inside a Java text block ("""...""") are kept as they are, since they
 	/// are string content. The text keeps its "\r\n" line breaks and its final line break.
 	/// </summary>
-	public static void _g2200(ref string text)
+	public static void CollapseBlankLines(ref string text)
 	{
 		string[] lines = text.Split("\r\n");
 		StringBuilder result = new StringBuilder(text.Length);
@@ -223,7 +223,7 @@ internal static class _g2119
 /// <summary>
 /// Block comments ("/* ... */") and doc-comment lines of the final pass.
 /// </summary>
-internal static class _g1018
+internal static class BlockComments
 {
 	// True while the final pass is inside a block comment that an earlier line opened.
 	private static bool _inBlockComment;
@@ -232,14 +232,14 @@ internal static class _g1018
 	/// Keeps block comments away from the code rewrites of the final pass. A line inside a block
 	/// comment opened on an earlier line is a comment line (isCommentLine); it is returned with a
 	/// leading "\r\n", since the final pass writes such a line straight after the line before it.
-	/// The indentation of a comment line is written with the indentation unit (_g2192._g2195).
+	/// The indentation of a comment line is written with the indentation unit (LineIndentation.ExpandTabIndentation).
 	/// A line starting a block comment is a comment line when nothing but the comment is on it.
 	/// A block comment after code is split off into trailingComment, to be written after the
 	/// converted code ("int x; /* one */" gives "int x;" and "/* one */"); a comment between
 	/// pieces of code stays in the line. awaitingClose is true when the comment is still open at
 	/// the end of the line. "/*" inside a literal or after "//" does not open a comment.
 	/// </summary>
-	public static void _g1040(ref string line, out string trailingComment, out bool isCommentLine, out bool awaitingClose)
+	public static void SplitBlockComment(ref string line, out string trailingComment, out bool isCommentLine, out bool awaitingClose)
 	{
 		trailingComment = "";
 		isCommentLine = false;
@@ -256,7 +256,7 @@ internal static class _g1018
 			{
 				_inBlockComment = false;
 			}
-			_g2192._g2195(ref line);
+			LineIndentation.ExpandTabIndentation(ref line);
 			line = "\r\n" + line;
 			return;
 		}
@@ -284,7 +284,7 @@ internal static class _g1018
 			}
 			if (isCommentLine)
 			{
-				_g2192._g2195(ref line);
+				LineIndentation.ExpandTabIndentation(ref line);
 			}
 			return;
 		}
@@ -309,7 +309,7 @@ internal static class _g1018
 	/// &lt;/summary&gt;, &lt;remarks&gt;, &lt;/remarks&gt;), and the end and start lines where one doc
 	/// comment directly follows another, which makes the two one Javadoc comment.
 	/// </summary>
-	public static bool _g1037(List<string> lines, string line, int lineIndex)
+	public static bool IsMergedDocCommentLine(List<string> lines, string line, int lineIndex)
 	{
 		string text = line.Trim();
 		string bodyMarker = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentBodyTag;

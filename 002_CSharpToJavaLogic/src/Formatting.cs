@@ -15,9 +15,9 @@ static class Formatting
 /// <summary>
 /// Indentation step of the final pass (interface dispatch methods).
 /// </summary>
-static class _g2412
+static class FinalPassIndentation
 {
-	public static string _g2427 => Formatting.Indent;
+	public static string Step => Formatting.Indent;
 }
 
 /// <summary>

@@ -9,14 +9,14 @@ using System.Text;
 /// Functions spelled by number (Finalize, TypeDeclarationConverter, OptionalArgumentCallConverter):
 /// forwards to Functions.
 /// </summary>
-internal static class _g2663
+internal static class FunctionsForwarder
 {
 	public static string Copyright_LorriVik_g2666(ref string statement, CalledMethodInfo methodInfo, IReadOnlyList<MethodParameter> parameters, string argumentsText, StringBuilder commentsBuilder, List<string> lines, ref int lineIndex, string enclosingTypeName, string enclosingMethodName, out bool statementInserted, out bool followingStatementAdded, out bool noConversion, ConversionContext context) => Functions.ConvertArguments(ref statement, methodInfo, parameters, argumentsText, commentsBuilder, lines, ref lineIndex, enclosingTypeName, enclosingMethodName, out statementInserted, out followingStatementAdded, out noConversion, context);
-	public static void _g2668(ref string resultText, bool isInterface, bool addDefaultModifier) => Functions.ConvertAccessModifiers(ref resultText, isInterface, addDefaultModifier);
-	public static void _g2673(ref string text) => Functions.RemoveNewModifier(ref text);
-	public static void _g2674(ref string resultText, string constraintsText) => Functions.ConvertGenericConstraints(ref resultText, constraintsText);
-	public static void _g2675(ref string resultText, out AttributeSet attributes, out string commentsText) => Functions.ConvertAttributes(ref resultText, out attributes, out commentsText);
-	public static void _g2679(ref string text) => Functions.ConvertAttributeArgument(ref text);
+	public static void ConvertAccessModifiers(ref string resultText, bool isInterface, bool addDefaultModifier) => Functions.ConvertAccessModifiers(ref resultText, isInterface, addDefaultModifier);
+	public static void RemoveNewModifier(ref string text) => Functions.RemoveNewModifier(ref text);
+	public static void ConvertGenericConstraints(ref string resultText, string constraintsText) => Functions.ConvertGenericConstraints(ref resultText, constraintsText);
+	public static void ConvertAttributes(ref string resultText, out AttributeSet attributes, out string commentsText) => Functions.ConvertAttributes(ref resultText, out attributes, out commentsText);
+	public static void ConvertAttributeArgument(ref string text) => Functions.ConvertAttributeArgument(ref text);
 }
 
 /// <summary>

@@ -26,7 +26,7 @@ internal static class GenericTypeResolution
 		/// ("List", "&lt;string&gt;", "[]"), when a type parameter was replaced; false, with the parts
 		/// unchanged, otherwise.
 		/// </summary>
-		public static bool _g1373(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier)
+		public static bool TryResolveMemberType(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier)
 		{
 			if (declaration == null || declaration.DeclaredTypeIndex < 0)
 				return false;
@@ -221,8 +221,8 @@ internal static class GenericTypeResolution
 /// </summary>
 internal static partial class GenericTypeResolver
 {
-	public static bool TryResolve(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
-	public static bool TryResolveArgumentType(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolve(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolveArgumentType(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 	public static string GetTypeArguments(string text, int position, int end, IReadOnlyList<ParameterSymbol> parameters) => _g1369.GetTypeArguments(text, position, end, parameters);
 }
 
@@ -233,5 +233,5 @@ internal static partial class GenericTypeResolver
 internal static partial class SignatureHelper
 {
 	public static string BuildParameterSignature(string code, int nameIndex, int endIndex, IReadOnlyList<ParameterSymbol> parameters) => _g1369.GetTypeArguments(code, nameIndex, endIndex, parameters);
-	public static bool TryResolveOverload(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369._g1373(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolveOverload(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 }

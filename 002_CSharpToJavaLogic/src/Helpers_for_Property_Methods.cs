@@ -446,12 +446,12 @@ internal static partial class Copyright_LorriVik_g1136
         // Each branch above returns once it has rewritten the text. What falls through is handled
         // as a general type usage, and then by equality-operator conversion for plain properties.
         if (setter_method == false 
-        && _g1272(ref file_contents, property_name, Known_Types.None, true, ref property_name_index, ref name_end_index)) return;
+        && ConvertEqualityComparison(ref file_contents, property_name, Known_Types.None, true, ref property_name_index, ref name_end_index)) return;
 
         if (is_auto_property == false 
         && setter_method == false)
         {
-            _g1273(ref file_contents, property_name, Known_Types.None, property_name_index, name_end_index);
+            ConvertRelationalComparison(ref file_contents, property_name, Known_Types.None, property_name_index, name_end_index);
             return;
         }
     }

@@ -9,7 +9,7 @@ internal static partial class Copyright_LorriVik_g1136
 	private static readonly System.Collections.Generic.Dictionary<string, TypeReplacement> _mappingsByQualifiedName = new System.Collections.Generic.Dictionary<string, TypeReplacement>();
 	private static readonly System.Collections.Generic.Dictionary<string, string> _qualifiedNamesByUnqualifiedName = new System.Collections.Generic.Dictionary<string, string>(); // Given an unqualified type name, returns the qualified type name associated with that type that exists in the dictionary.
 
-	private static readonly System.Collections.Generic.HashSet<string> _g1144 = new System.Collections.Generic.HashSet<string> {"Aggregate", "All", "Any", "AsParallel", "Average", "Concat", "Count", "Distinct", "First", "ForEach", "Max", "Min", "OrderBy", "Select", "Sum", "Take", "ToArray", "ToDictionary", "ToList", "Where"};
+	private static readonly System.Collections.Generic.HashSet<string> _linqChainedMethods = new System.Collections.Generic.HashSet<string> {"Aggregate", "All", "Any", "AsParallel", "Average", "Concat", "Count", "Distinct", "First", "ForEach", "Max", "Min", "OrderBy", "Select", "Sum", "Take", "ToArray", "ToDictionary", "ToList", "Where"};
 
 	private static readonly System.Collections.Generic.List<OperatorMethod> _bigDecimalOperators = new System.Collections.Generic.List<OperatorMethod>(){new OperatorMethod(OperatorKind.OpUnaryNegation, "negate"), new OperatorMethod(OperatorKind.OpMultiply, "multiply"), new OperatorMethod(OperatorKind.OpDivision, "divide"), new OperatorMethod(OperatorKind.OpAddition, "add"), new OperatorMethod(OperatorKind.OpSubtraction, "subtract")};
 
@@ -18,7 +18,7 @@ internal static partial class Copyright_LorriVik_g1136
 	public static System.Collections.Generic.IReadOnlyList<OperatorMethod> BigDecimalOperators => _bigDecimalOperators;
 	public static System.Collections.Generic.IReadOnlyList<OperatorMethod> BigIntegerOperators => _bigIntegerOperators;
 
-	private static readonly System.Collections.Generic.IReadOnlyList<_g1147> _g1153 = new _g1147[] {new _g1147("Convert.ToBoolean", "boolean", "Boolean.parseBoolean"), new _g1147("Convert.ToByte", "byte", "Byte.parseByte"), new _g1147("Convert.ToSByte", "sbyte", "SByte.parseSByte"), new _g1147("Convert.ToDouble", "double", "Double.parseDouble"), new _g1147("Convert.ToInt32", "int", "Integer.parseInt"), new _g1147("Convert.ToInt64", "long", "Long.parseLong"), new _g1147("Convert.ToInt16", "short", "Short.parseShort"), new _g1147("Convert.ToUInt32", "uint", "UInteger.parseUInt"), new _g1147("Convert.ToUInt64", "ulong", "ULong.parseULong"), new _g1147("Convert.ToUInt16", "ushort", "UShort.parseUShort"), new _g1147("Convert.ToSingle", "float", "Float.parseFloat")};
+	private static readonly System.Collections.Generic.IReadOnlyList<ConvertMethodMapping> _convertMethods = new ConvertMethodMapping[] {new ConvertMethodMapping("Convert.ToBoolean", "boolean", "Boolean.parseBoolean"), new ConvertMethodMapping("Convert.ToByte", "byte", "Byte.parseByte"), new ConvertMethodMapping("Convert.ToSByte", "sbyte", "SByte.parseSByte"), new ConvertMethodMapping("Convert.ToDouble", "double", "Double.parseDouble"), new ConvertMethodMapping("Convert.ToInt32", "int", "Integer.parseInt"), new ConvertMethodMapping("Convert.ToInt64", "long", "Long.parseLong"), new ConvertMethodMapping("Convert.ToInt16", "short", "Short.parseShort"), new ConvertMethodMapping("Convert.ToUInt32", "uint", "UInteger.parseUInt"), new ConvertMethodMapping("Convert.ToUInt64", "ulong", "ULong.parseULong"), new ConvertMethodMapping("Convert.ToUInt16", "ushort", "UShort.parseUShort"), new ConvertMethodMapping("Convert.ToSingle", "float", "Float.parseFloat")};
 
 	static Copyright_LorriVik_g1136()
 	{
@@ -137,7 +137,7 @@ internal static partial class Copyright_LorriVik_g1136
 		AddMapping("System.Collections.Generic.IList", "java.util.List", true, true);
 		AddMapping("System.Collections.IList", "java.util.List", false);
 		// UnicodeCategory maps to a numeric type rather than an enum; its members are spelled
-		// through the _g1194 names.
+		// through the _unicodeCategoryNames names.
 		AddMapping("System.Globalization.UnicodeCategory", "sbyte", false);
 		AddMapping("System.Predicate", "java.util.function.Predicate", false);
 		AddMapping("System.Threading.ThreadStart", "java.lang.Runnable", false);
@@ -365,37 +365,37 @@ internal static partial class Copyright_LorriVik_g1136
 	/// <summary>
 	/// Also lists the .NET DateTime.Parse alongside the Java parse calls.
 	/// </summary>
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1220 = new string[] {"Byte.parseByte", "Double.parseDouble", "Integer.parseInt", "Long.parseLong", "Short.parseShort", "Float.parseFloat", "DateTime.Parse"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _parseMethodNames = new string[] {"Byte.parseByte", "Double.parseDouble", "Integer.parseInt", "Long.parseLong", "Short.parseShort", "Float.parseFloat", "DateTime.Parse"};
 
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1222 = new string[] {"double", "System.Double", "Double"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1223 = new string[] {"float", "System.Single", "Single"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1224 = new string[] {"decimal", "System.Decimal", "Decimal"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1225 = new string[] {"sbyte", "System.SByte", "SByte", "short", "System.Int16", "Int16", "int", "System.Int32", "Int32", "long", "System.Int64", "Int64"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _doubleTypeNames = new string[] {"double", "System.Double", "Double"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _floatTypeNames = new string[] {"float", "System.Single", "Single"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _decimalTypeNames = new string[] {"decimal", "System.Decimal", "Decimal"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _signedIntegerTypeNames = new string[] {"sbyte", "System.SByte", "SByte", "short", "System.Int16", "Int16", "int", "System.Int32", "Int32", "long", "System.Int64", "Int64"};
 	private static readonly System.Collections.Generic.IReadOnlyList<string> Copyright_LorriVik_g1226 = new string[] {"byte", "System.Byte", "Byte", "ushort", "System.UInt16", "UInt16", "uint", "System.UInt32", "UInt32", "ulong", "System.UInt64", "UInt64"};
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1227 = new string[] {"Math.Round", "MathF.Round", "double.Round", "System.Double.Round", "Double.Round", "float.Round", "System.Single.Round", "Single.Round", "decimal.Round", "System.Decimal.Round", "Decimal.Round"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _roundMethodNames = new string[] {"Math.Round", "MathF.Round", "double.Round", "System.Double.Round", "Double.Round", "float.Round", "System.Single.Round", "Single.Round", "decimal.Round", "System.Decimal.Round", "Decimal.Round"};
 
 	/// <summary>
 	/// Keys are .NET UnicodeCategory member names; values are the matching java.lang.Character
 	/// constant names, which differ for some members, for example OpenPunctuation becomes
 	/// START_PUNCTUATION.
 	/// </summary>
-	private static readonly System.Collections.Generic.Dictionary<string, string> _g1194 = new System.Collections.Generic.Dictionary<string, string>() {{"SpacingCombiningMark", "COMBINING_SPACING_MARK"}, {"ConnectorPunctuation", "CONNECTOR_PUNCTUATION"}, {"Control", "CONTROL"}, {"CurrencySymbol", "CURRENCY_SYMBOL"}, {"DashPunctuation", "DASH_PUNCTUATION"}, {"DecimalDigitNumber", "DECIMAL_DIGIT_NUMBER"}, {"EnclosingMark", "ENCLOSING_MARK"}, {"ClosePunctuation", "END_PUNCTUATION"}, {"FinalQuotePunctuation", "FINAL_QUOTE_PUNCTUATION"}, {"Format", "FORMAT"}, {"InitialQuotePunctuation", "INITIAL_QUOTE_PUNCTUATION"}, {"LetterNumber", "LETTER_NUMBER"}, {"LineSeparator", "LINE_SEPARATOR"}, {"LowercaseLetter", "LOWERCASE_LETTER"}, {"MathSymbol", "MATH_SYMBOL"}, {"ModifierLetter", "MODIFIER_LETTER"}, {"ModifierSymbol", "MODIFIER_SYMBOL"}, {"NonSpacingMark", "NON_SPACING_MARK"}, {"OtherLetter", "OTHER_LETTER"}, {"OtherNumber", "OTHER_NUMBER"}, {"OtherPunctuation", "OTHER_PUNCTUATION"}, {"OtherSymbol", "OTHER_SYMBOL"}, {"ParagraphSeparator", "PARAGRAPH_SEPARATOR"}, {"PrivateUse", "PRIVATE_USE"}, {"SpaceSeparator", "SPACE_SEPARATOR"}, {"OpenPunctuation", "START_PUNCTUATION"}, {"Surrogate", "SURROGATE"}, {"TitlecaseLetter", "TITLECASE_LETTER"}, {"OtherNotAssigned", "UNASSIGNED"}, {"UppercaseLetter", "UPPERCASE_LETTER"}};
+	private static readonly System.Collections.Generic.Dictionary<string, string> _unicodeCategoryNames = new System.Collections.Generic.Dictionary<string, string>() {{"SpacingCombiningMark", "COMBINING_SPACING_MARK"}, {"ConnectorPunctuation", "CONNECTOR_PUNCTUATION"}, {"Control", "CONTROL"}, {"CurrencySymbol", "CURRENCY_SYMBOL"}, {"DashPunctuation", "DASH_PUNCTUATION"}, {"DecimalDigitNumber", "DECIMAL_DIGIT_NUMBER"}, {"EnclosingMark", "ENCLOSING_MARK"}, {"ClosePunctuation", "END_PUNCTUATION"}, {"FinalQuotePunctuation", "FINAL_QUOTE_PUNCTUATION"}, {"Format", "FORMAT"}, {"InitialQuotePunctuation", "INITIAL_QUOTE_PUNCTUATION"}, {"LetterNumber", "LETTER_NUMBER"}, {"LineSeparator", "LINE_SEPARATOR"}, {"LowercaseLetter", "LOWERCASE_LETTER"}, {"MathSymbol", "MATH_SYMBOL"}, {"ModifierLetter", "MODIFIER_LETTER"}, {"ModifierSymbol", "MODIFIER_SYMBOL"}, {"NonSpacingMark", "NON_SPACING_MARK"}, {"OtherLetter", "OTHER_LETTER"}, {"OtherNumber", "OTHER_NUMBER"}, {"OtherPunctuation", "OTHER_PUNCTUATION"}, {"OtherSymbol", "OTHER_SYMBOL"}, {"ParagraphSeparator", "PARAGRAPH_SEPARATOR"}, {"PrivateUse", "PRIVATE_USE"}, {"SpaceSeparator", "SPACE_SEPARATOR"}, {"OpenPunctuation", "START_PUNCTUATION"}, {"Surrogate", "SURROGATE"}, {"TitlecaseLetter", "TITLECASE_LETTER"}, {"OtherNotAssigned", "UNASSIGNED"}, {"UppercaseLetter", "UPPERCASE_LETTER"}};
 
-	private static readonly System.Collections.Generic.Dictionary<string, string> _g1229 = new System.Collections.Generic.Dictionary<string, string>() {{"ToString", "toString"}, {"Equals", "equals"}, {"GetHashCode", "hashCode"}};
-	private static readonly System.Collections.Generic.Dictionary<string, string> _g1232 = new System.Collections.Generic.Dictionary<string, string>() {{"EndsWith", "endsWith"}, {"IndexOf", "indexOf"}, {"LastIndexOf", "lastIndexOf"}, {"Split", "split"}, {"StartsWith", "startsWith"}, {"Substring", "substring"}, {"ToCharArray", "toCharArray"}, {"ToLower", "toLowerCase"}, {"ToUpper", "toUpperCase"}, {"Trim", "trim"}};
+	private static readonly System.Collections.Generic.Dictionary<string, string> _objectMethodNames = new System.Collections.Generic.Dictionary<string, string>() {{"ToString", "toString"}, {"Equals", "equals"}, {"GetHashCode", "hashCode"}};
+	private static readonly System.Collections.Generic.Dictionary<string, string> _stringMethodNames = new System.Collections.Generic.Dictionary<string, string>() {{"EndsWith", "endsWith"}, {"IndexOf", "indexOf"}, {"LastIndexOf", "lastIndexOf"}, {"Split", "split"}, {"StartsWith", "startsWith"}, {"Substring", "substring"}, {"ToCharArray", "toCharArray"}, {"ToLower", "toLowerCase"}, {"ToUpper", "toUpperCase"}, {"Trim", "trim"}};
 
 	/// <summary>
 	/// The call spellings are matched as literal text, so each accepted spelling of an encoder must
 	/// be listed, including the parenthesized new-instance forms.
 	/// </summary>
-	private static readonly System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> _g1242 = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>() {{"java.nio.charset.StandardCharsets.US_ASCII", new System.Collections.Generic.List<string>{"System.Text.Encoding.ASCII.GetBytes", "Encoding.ASCII.GetBytes", "System.Text.ASCIIEncoding.ASCII.GetBytes", "ASCIIEncoding.ASCII.GetBytes", "(new ASCIIEncoding()).GetBytes", "(new System.Text.ASCIIEncoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_8", new System.Collections.Generic.List<string>{"System.Text.Encoding.UTF8.GetBytes", "Encoding.UTF8.GetBytes", "System.Text.UTF8Encoding.UTF8.GetBytes", "UTF8Encoding.UTF8.GetBytes", "(new UTF8Encoding()).GetBytes", "(new System.Text.UTF8Encoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16BE", new System.Collections.Generic.List<string>{"System.Text.Encoding.BigEndianUnicode.GetBytes", "Encoding.BigEndianUnicode.GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16LE", new System.Collections.Generic.List<string>{"System.Text.Encoding.Unicode.GetBytes", "Encoding.Unicode.GetBytes", "System.Text.UnicodeEncoding.Unicode.GetBytes", "UnicodeEncoding.Unicode.GetBytes", "(new UnicodeEncoding()).GetBytes", "(new System.Text.UnicodeEncoding()).GetBytes"}}};
+	private static readonly System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>> _getBytesCallsByCharset = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>() {{"java.nio.charset.StandardCharsets.US_ASCII", new System.Collections.Generic.List<string>{"System.Text.Encoding.ASCII.GetBytes", "Encoding.ASCII.GetBytes", "System.Text.ASCIIEncoding.ASCII.GetBytes", "ASCIIEncoding.ASCII.GetBytes", "(new ASCIIEncoding()).GetBytes", "(new System.Text.ASCIIEncoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_8", new System.Collections.Generic.List<string>{"System.Text.Encoding.UTF8.GetBytes", "Encoding.UTF8.GetBytes", "System.Text.UTF8Encoding.UTF8.GetBytes", "UTF8Encoding.UTF8.GetBytes", "(new UTF8Encoding()).GetBytes", "(new System.Text.UTF8Encoding()).GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16BE", new System.Collections.Generic.List<string>{"System.Text.Encoding.BigEndianUnicode.GetBytes", "Encoding.BigEndianUnicode.GetBytes"}}, {"java.nio.charset.StandardCharsets.UTF_16LE", new System.Collections.Generic.List<string>{"System.Text.Encoding.Unicode.GetBytes", "Encoding.Unicode.GetBytes", "System.Text.UnicodeEncoding.Unicode.GetBytes", "UnicodeEncoding.Unicode.GetBytes", "(new UnicodeEncoding()).GetBytes", "(new System.Text.UnicodeEncoding()).GetBytes"}}};
 
-	private static readonly System.Collections.Generic.IReadOnlyList<string> _g1264 = new string[] {"Where", "OrderBy"};
+	private static readonly System.Collections.Generic.IReadOnlyList<string> _linqChainStartMethods = new string[] {"Where", "OrderBy"};
 
-	private static readonly char[] _g1139 = new char[] {'+', '-', '!', '~', '*', '/', '%', '<', '>'};
+	private static readonly char[] _operatorChars = new char[] {'+', '-', '!', '~', '*', '/', '%', '<', '>'};
 	/// <summary>
-	/// This is the same set as _g1139 without '&lt;' and '&gt;', for contexts where those
+	/// This is the same set as _operatorChars without '&lt;' and '&gt;', for contexts where those
 	/// characters would be generic brackets rather than shift or comparison operators.
 	/// </summary>
-	private static readonly char[] _g1140 = new char[] {'+', '-', '!', '~', '*', '/', '%'};
+	private static readonly char[] _nonBracketOperatorChars = new char[] {'+', '-', '!', '~', '*', '/', '%'};
 }

@@ -1,7 +1,7 @@
 // Small helpers that only the .NET-library rewrites of class g1136 call (GAPS 4.17
 // ConverterOptions.FunctionSynonyms, 4.63 StatementParser (assignment part), 4.84
 // ConversionTables, 4.105 CommonConversions, 4.139 VariableTypes, 4.157 ProjectSettings, 4.159
-// _g398), and the helper-class registry under the names those rewrites use (GAPS 4.22).
+// ImportedNamespaces), and the helper-class registry under the names those rewrites use (GAPS 4.22).
 global using DotNetClass = HelperClassKind;
 global using HelperClass = HelperClassKind;
 global using Conversion_Helper_Classes = HelperClassKind;
@@ -49,9 +49,9 @@ static class ImportManager
 /// <summary>
 /// Marks a helper class for output (ElvaLin part of g1136): forwards to HelperClassRegistry.
 /// </summary>
-static class _g2568
+static class HelperImports
 {
-	public static void _g2578(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
+	public static void AddHelpersImport(HelperClassKind helperClass) => CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(helperClass);
 }
 
 /// <summary>
@@ -59,12 +59,12 @@ static class _g2568
 /// "Guid" can stand for System.Guid. The using-directive handling adds each imported namespace
 /// and clears the set for the next file.
 /// </summary>
-static class _g398
+static class ImportedNamespaces
 {
 	private static readonly HashSet<string> _importedNamespaces = new HashSet<string>();
 
 	/// <summary>True when a using directive of the current file imports namespaceName.</summary>
-	public static bool _g415(string namespaceName) => _importedNamespaces.Contains(namespaceName);
+	public static bool IsImported(string namespaceName) => _importedNamespaces.Contains(namespaceName);
 
 	public static void Add(string namespaceName) => _importedNamespaces.Add(namespaceName.Trim());
 

@@ -13,14 +13,14 @@ using static ElementAccessScanner;
 /// indexer look-ups by qualified .NET name (or simple name), by Java name, and tells the Java
 /// wrapper classes.
 /// </summary>
-internal sealed class _g2489
+internal sealed class LibraryTypeIndex
 {
     private static readonly HashSet<string> WrapperClasses = new HashSet<string>
     {
         "Boolean", "Byte", "Character", "Short", "Integer", "Long", "Float", "Double"
     };
 
-    public static _g2489 Current { get; } = new _g2489();
+    public static LibraryTypeIndex Current { get; } = new LibraryTypeIndex();
 
     private static IEnumerable<DotNetTypeIndex> Indexes => ReplacementSetManager.Instance.Sets;
 
@@ -137,7 +137,7 @@ internal sealed class _g2489
     /// The interfaces of the library type with that qualified name, each with its qualified
     /// name (_g286) and arity (TypeArgumentCount); null when the type is unknown.
     /// </summary>
-    public IEnumerable<LibraryType> _g128(string qualifiedName, int arity)
+    public IEnumerable<LibraryType> FindInterfaceTypes(string qualifiedName, int arity)
     {
         TypeInfo type = FindTypeInfo(qualifiedName, arity);
         if (type == null)
@@ -428,7 +428,7 @@ internal static class ElementAccessScanner
 /// </summary>
 internal static class LibraryTypes
 {
-    public static _g2489 Instance => _g2489.Current;
+    public static LibraryTypeIndex Instance => LibraryTypeIndex.Current;
 }
 
 /// <summary>
@@ -436,7 +436,7 @@ internal static class LibraryTypes
 /// </summary>
 internal static class JavaLibraryModel
 {
-    public static _g2489 Instance => _g2489.Current;
+    public static LibraryTypeIndex Instance => LibraryTypeIndex.Current;
 }
 
 /// <summary>
@@ -444,7 +444,7 @@ internal static class JavaLibraryModel
 /// </summary>
 internal static class ExternalTypes
 {
-    public static _g2489 Instance => _g2489.Current;
+    public static LibraryTypeIndex Instance => LibraryTypeIndex.Current;
 }
 
 /// <summary>
@@ -452,5 +452,5 @@ internal static class ExternalTypes
 /// </summary>
 internal static class ProjectTypeInfo
 {
-    public static _g2489 Instance => _g2489.Current;
+    public static LibraryTypeIndex Instance => LibraryTypeIndex.Current;
 }

@@ -322,7 +322,7 @@ internal static partial class Copyright_LorriVik_g1136
 			MemberRenamer.ConvertPropertiesToMethods(ref stm, "Length", "setLength", "length", variableNameIndex + 1);
 			return;
 		}
-		else if (_g1272(ref stm, typeString, PrimitiveKind.String, false, ref startIndexOfTypeString, ref variableNameIndex))
+		else if (ConvertEqualityComparison(ref stm, typeString, PrimitiveKind.String, false, ref startIndexOfTypeString, ref variableNameIndex))
 		{
 			return;
 		}
@@ -335,7 +335,7 @@ internal static partial class Copyright_LorriVik_g1136
 			stm = TextEdit.ReplacePhrase(stm, variableNameIndex, ".Dispose".Length, ".close");
 		}
 	}
-	private static void _g1240(ref string stm)
+	private static void ConvertStringMethodCalls(ref string stm)
 	{
 		foreach (string item in KnownMembers.SpecialStringArrayMethods)
 		{
@@ -414,9 +414,9 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		// Each encoding maps to a set of method names; a single-argument call whose argument is a
 		// string is rewritten as argument.getBytes(charset).
-		foreach (string encodingType in _g1242.Keys)
+		foreach (string encodingType in _getBytesCallsByCharset.Keys)
 		{
-			foreach (string methodName in _g1242[encodingType])
+			foreach (string methodName in _getBytesCallsByCharset[encodingType])
 			{
 				int searchIndex = -1;
 				while ((searchIndex = StringUtil.WordPosOf(stm, methodName + "(", searchIndex + 1, true)) > -1)

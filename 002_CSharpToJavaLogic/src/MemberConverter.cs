@@ -774,11 +774,11 @@ internal static partial class Copyright_LorriVik_g1136
         // decimal are converted instead.
         if (!settingValue)
         {
-            if (_g1272(ref line, variableName, PrimitiveKind.Decimal, false, ref startPosition, ref memberPosition))
+            if (ConvertEqualityComparison(ref line, variableName, PrimitiveKind.Decimal, false, ref startPosition, ref memberPosition))
             {
                 return;
             }
-            _g1273(ref line, variableName, PrimitiveKind.Decimal, startPosition, memberPosition);
+            ConvertRelationalComparison(ref line, variableName, PrimitiveKind.Decimal, startPosition, memberPosition);
         }
     }
 
@@ -834,11 +834,11 @@ internal static partial class Copyright_LorriVik_g1136
 
         if (!settingValue)
         {
-            if (_g1272(ref line, variableName, PrimitiveKind.None, false, ref startPosition, ref memberPosition))
+            if (ConvertEqualityComparison(ref line, variableName, PrimitiveKind.None, false, ref startPosition, ref memberPosition))
             {
                 return;
             }
-            _g1273(ref line, variableName, PrimitiveKind.None, startPosition, memberPosition);
+            ConvertRelationalComparison(ref line, variableName, PrimitiveKind.None, startPosition, memberPosition);
         }
     }
 }

@@ -243,8 +243,8 @@ internal static class CallConverter
 	public static void ConvertCall(ref string code, string getterName, bool isCall, ref int start, ref int end)
 	{
 		string expression = code.Substring(start, end - start);
-		if (!Copyright_LorriVik_g1136._g1272(ref code, expression, PrimitiveKind.Decimal, false, ref start, ref end))
-			Copyright_LorriVik_g1136._g1273(ref code, expression, PrimitiveKind.Decimal, start, end);
+		if (!Copyright_LorriVik_g1136.ConvertEqualityComparison(ref code, expression, PrimitiveKind.Decimal, false, ref start, ref end))
+			Copyright_LorriVik_g1136.ConvertRelationalComparison(ref code, expression, PrimitiveKind.Decimal, start, end);
 	}
 
 	/// <summary>
@@ -254,7 +254,7 @@ internal static class CallConverter
 	public static void ConvertAlternateCall(ref string code, string getterName, bool isCall, ref int start, ref int end)
 	{
 		string expression = code.Substring(start, end - start);
-		Copyright_LorriVik_g1136._g1272(ref code, expression, PrimitiveKind.String, false, ref start, ref end);
+		Copyright_LorriVik_g1136.ConvertEqualityComparison(ref code, expression, PrimitiveKind.String, false, ref start, ref end);
 	}
 }
 

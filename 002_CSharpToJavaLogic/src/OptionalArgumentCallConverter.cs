@@ -66,7 +66,7 @@ internal sealed class OptionalArgumentCallConverter
         bool firstChange = false;
         bool secondChange = false;
         bool failed = false;
-        convertedArguments = _g2663.Copyright_LorriVik_g2666(ref code, Method, Parameters, argumentText, output, messages, ref counter, arguments, prefix, out firstChange, out secondChange, out failed, context);
+        convertedArguments = FunctionsForwarder.Copyright_LorriVik_g2666(ref code, Method, Parameters, argumentText, output, messages, ref counter, arguments, prefix, out firstChange, out secondChange, out failed, context);
         // An empty conversion result is a failure, so code stays unchanged for a non-empty
         // argument list.
         if (convertedArguments.Length == 0)

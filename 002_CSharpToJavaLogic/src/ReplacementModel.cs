@@ -82,7 +82,7 @@ public abstract class _g88
 	}
 
 	/// <summary>
-	/// Every set, the primary ones first: the library type index (_g2489) answers from them.
+	/// Every set, the primary ones first: the library type index (LibraryTypeIndex) answers from them.
 	/// </summary>
 	internal IEnumerable<DotNetTypeIndex> Sets
 	{

@@ -101,7 +101,7 @@ internal static class SymbolTableTwins
 
 	/// <summary>
 	/// The functional shape of a user delegate in the slot order of the delegate creation
-	/// (JavaConversionHelper, like _g2489.TryGetDelegate): type parameters, whether invoke
+	/// (JavaConversionHelper, like LibraryTypeIndex.TryGetDelegate): type parameters, whether invoke
 	/// returns a value, parameter list, invoke signature, argument list.
 	/// </summary>
 	public static bool TryGetDelegate(this SymbolTable table, string name, int arity, out string typeParameters, out bool returnsValue, out string parameterList, out string signature, out string argumentList) => table.TryGetDelegateInfo(name, arity, out typeParameters, out returnsValue, out parameterList, out argumentList, out signature);

@@ -79,7 +79,7 @@ internal sealed class TypeDeclaration
         if (_members != null)
         {
             for (int index = 0; index < _members.Count; index++)
-                _members[index]._g1877(ref line, _typeName, _typeSuffix, isDeclaringType);
+                _members[index].QualifyReferences(ref line, _typeName, _typeSuffix, isDeclaringType);
         }
     }
     public void UnqualifyReferences(ref string line)
@@ -121,7 +121,7 @@ internal sealed class TypeDeclaration
         if (_members != null)
         {
             for (int index = 0; index < _members.Count; index++)
-                _members[index]._g1878(ref line, _typeName, _typeSuffix);
+                _members[index].UnqualifyReferences(ref line, _typeName, _typeSuffix);
         }
     }
 }

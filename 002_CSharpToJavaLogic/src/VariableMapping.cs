@@ -973,11 +973,11 @@ internal sealed class VariableMapping
                         // Element reads and writes on generic collections are handled as a whole
                         // by these helpers. When either one rewrites the line, the remaining
                         // conversions in this pass must not run on the old positions.
-                        if (Copyright_LorriVik_g1136._g1272(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), mapping._isNullable, ref start, ref end))
+                        if (Copyright_LorriVik_g1136.ConvertEqualityComparison(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), mapping._isNullable, ref start, ref end))
                         {
                             return;
                         }
-                        if (Copyright_LorriVik_g1136._g1273(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), start, end))
+                        if (Copyright_LorriVik_g1136.ConvertRelationalComparison(ref line, expression, BasicTypes.FromJavaName(mapping.JavaType), start, end))
                         {
                             return;
                         }

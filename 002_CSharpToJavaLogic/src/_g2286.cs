@@ -102,7 +102,7 @@ internal static class Copyright_LorriVik_g2286
 	/// name spelled exactly as the qualified name refers to it ("System.IO.Stream" or a type of
 	/// the global namespace). Whether a short name such as "Stream" resolves to
 	/// "System.IO.Stream" depends on the using directives of the file, which are not recorded
-	/// anywhere yet (the using registry _g398._g415 is missing), so such a short name gives false.
+	/// anywhere yet (the using registry ImportedNamespaces.IsImported is missing), so such a short name gives false.
 	/// </summary>
 	public static bool _g2389(string shortName, string qualifiedName)
 	{

@@ -1046,7 +1046,7 @@ internal static class QualifierTypeNames
                 {
                     return name;
                 }
-                string resolved = SymbolTable.Instance.LookupType(name, -1) == null ? _g2489.Current.QualifiedName(name) : "";
+                string resolved = SymbolTable.Instance.LookupType(name, -1) == null ? LibraryTypeIndex.Current.QualifiedName(name) : "";
                 return resolved.Length > 0 ? resolved : name;
             }
         }

@@ -44,7 +44,7 @@ namespace CSharpToJavaLogic
 			_lastValue = "";
 			_g1459._g1469(_name);
 			
-			_g2663._g2668(ref line, ActiveClassContext.Current.IsTopLevel, true);
+			FunctionsForwarder.ConvertAccessModifiers(ref line, ActiveClassContext.Current.IsTopLevel, true);
 
 			// Everything after the first colon is taken as the underlying type, e.g. "enum Color :
 			// byte" gives "byte" and leaves "enum Color " on the line.
@@ -62,7 +62,7 @@ namespace CSharpToJavaLogic
 				_underlyingType = "";
 			}
 
-			_g2663._g2673(ref line);
+			FunctionsForwarder.RemoveNewModifier(ref line);
 			
 			// A flags enum has a rewrite applied to its declaration line here, and its members are
 			// later emitted as static final instances rather than enum constants.
@@ -140,7 +140,7 @@ namespace CSharpToJavaLogic
 				}
 				
 				bool isSingleMember;
-				_g909._g928(ref line, out isSingleMember);
+				EnumMemberLines.TidyMemberLine(ref line, out isSingleMember);
 				
 				if(attributes._g2540)
 				{
@@ -167,7 +167,7 @@ namespace CSharpToJavaLogic
 					{
 						AttributeFlags memberAttributes;
 						string attribTag;
-						_g2663._g2675(ref singleDec, out memberAttributes, out attribTag);
+						FunctionsForwarder.ConvertAttributes(ref singleDec, out memberAttributes, out attribTag);
 
 						if(memberAttributes._g2540)
 						{
@@ -216,7 +216,7 @@ namespace CSharpToJavaLogic
 							}
 						}
 
-						_g2663._g2679(ref _lastValue);
+						FunctionsForwarder.ConvertAttributeArgument(ref _lastValue);
 
 						if(_isFlags)
 						{
@@ -356,20 +356,20 @@ namespace CSharpToJavaLogic
 					{
 						// Each branch calls a method named interface plus underscore plus method,
 						// e.g. "IFoo_Run(a, b)".
-						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + "if (this instanceof " + implementations[i]._interfaceName + ")");
+						output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + "if (this instanceof " + implementations[i]._interfaceName + ")");
 					}
 					else
 					{
-						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + "else if (this instanceof " + implementations[i]._interfaceName + ")");
+						output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + "else if (this instanceof " + implementations[i]._interfaceName + ")");
 					}
 
 					if(isVoid == true)
 					{
-						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + _g2412._g2427 + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
+						output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + FinalPassIndentation.Step + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
 					}
 					else
 					{
-						output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + _g2412._g2427 + _g438._g478 + " " + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
+						output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + FinalPassIndentation.Step + _g438._g478 + " " + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
 					}
 
 					implementations[i]._isWritten = true;
@@ -377,8 +377,8 @@ namespace CSharpToJavaLogic
 
 				// A type that matches none of the interfaces gets an UnsupportedOperationException
 				// instead of falling through.
-				output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + "else");
-				output.Append("\r\n" + leadingWhitespace + _g2412._g2427 + _g2412._g2427 + "throw new UnsupportedOperationException(\"No interface found.\");");
+				output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + "else");
+				output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + FinalPassIndentation.Step + "throw new UnsupportedOperationException(\"No interface found.\");");
 				output.Append("\r\n" + leadingWhitespace + "}");
 				output.Append("\r\n");
 			}
@@ -455,7 +455,7 @@ namespace CSharpToJavaLogic
 							}
 
 							bool isMultiLineCommentLine;
-							_g1018._g1040(ref currentLine, out originalWhitespace, out isMultiLineCommentLine, out awaitingClose);
+							BlockComments.SplitBlockComment(ref currentLine, out originalWhitespace, out isMultiLineCommentLine, out awaitingClose);
 
 							if(isMultiLineCommentLine)
 							{
@@ -463,13 +463,13 @@ namespace CSharpToJavaLogic
 							}
 							else
 							{
-								_g2192._g2195(ref currentLine);
+								LineIndentation.ExpandTabIndentation(ref currentLine);
 
 								if(_g2208._g2224(currentLine, 0, _g331._g333, true, true))
 								{
 									// A doc comment line that is to be merged into neighbouring
 									// lines is skipped here.
-									if(_g1018._g1037(lines, currentLine, lineIndex))
+									if(BlockComments.IsMergedDocCommentLine(lines, currentLine, lineIndex))
 									{
 										continue;
 									}
@@ -481,7 +481,7 @@ namespace CSharpToJavaLogic
 									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_body", "");
 									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_end", "*/");
 
-									_g1865._g1870(ref currentLine, ref leadingComment);
+									DocCommentLayout.LayoutDocCommentLine(ref currentLine, ref leadingComment);
 								}
 								else
 								{
@@ -534,7 +534,7 @@ namespace CSharpToJavaLogic
 											}
 										}
 
-										_g1274.ElvaLin_g1286(ref currentLine);
+										ModifierRewrites.ElvaLin_g1286(ref currentLine);
 										_g1459.ElvaLin_g1481(ref currentLine);
 										_g1459._g1480(ref currentLine);
 										ElvaLin_g1136.ConvertLiteralToString(ref currentLine);
@@ -562,7 +562,7 @@ namespace CSharpToJavaLogic
 										_g1542._g1577(ref currentLine);
 										_g1459.ElvaLin_g1506(ref currentLine);
 										_g1459._g1485(ref currentLine);
-										_g1645._g1648(ref currentLine);
+										UnsupportedKeywordIssues.ReportUnsupportedKeywords(ref currentLine);
 
 										// This call may merge the line with later ones, in which
 										// case nothing is written for it now.
@@ -669,7 +669,7 @@ namespace CSharpToJavaLogic
 
 			string final = output.ToString();
 
-			_g2119._g2200(ref final);
+			FinalTextCleanup.CollapseBlankLines(ref final);
 
 			if((fileName.Length > 0) && (Options._g768._g777.Length > 0))
 			{

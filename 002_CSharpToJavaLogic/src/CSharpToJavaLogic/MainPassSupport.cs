@@ -114,7 +114,7 @@ internal sealed class ConversionState
 		ClassOverloadLookup.Clear();
 		ClassContextTracker.Instance.SetClassName("");
 		ClassNode.Reset();
-		_g398.Clear();
+		ImportedNamespaces.Clear();
 	}
 
 	public static void ResetTokens()

@@ -207,7 +207,7 @@ namespace CSharpToJavaLogic
 			VariableMapping memberType;
 			// When the qualifier changes the member type, a fresh unresolved type is used for this
 			// occurrence only; MemberType itself is left unchanged.
-			if (_g1369._g1373("", MemberType._g2762, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
+			if (_g1369.TryResolveMemberType("", MemberType._g2762, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
 				memberType = new VariableMapping(typeName, genericArguments, arraySuffix, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 			else
 				memberType = MemberType;

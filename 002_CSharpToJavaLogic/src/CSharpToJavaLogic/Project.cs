@@ -764,7 +764,7 @@ internal sealed class Project
 		Functions.ConvertUsingDirective(ref statement, out bool noConversion, out string target, out string alias, out bool importedDirectly);
 		if (alias.Length == 0 && target.Length > 0)
 		{
-			_g398.Add(target);
+			ImportedNamespaces.Add(target);
 			if (isStatic)
 			{
 				string name = target;

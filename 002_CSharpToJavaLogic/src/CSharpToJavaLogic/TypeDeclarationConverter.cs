@@ -71,8 +71,8 @@ namespace CSharpToJavaLogic
 				declaration = _g2208._g2243(declaration, "partial ", "", false, true);
 			}
 
-			_g2663._g2668(ref declaration, ActiveClassContext.Current.IsTopLevel, true);
-			_g2663._g2673(ref declaration);
+			FunctionsForwarder.ConvertAccessModifiers(ref declaration, ActiveClassContext.Current.IsTopLevel, true);
+			FunctionsForwarder.RemoveNewModifier(ref declaration);
 
 			if (isClass)
 			{
@@ -107,7 +107,7 @@ namespace CSharpToJavaLogic
 					genericParameters = _g2208._g2243(genericParameters, "in ", "", true, true);
 				}
 				if (constraints.Length > 0)
-					_g2663._g2674(ref genericParameters, constraints);
+					FunctionsForwarder.ConvertGenericConstraints(ref genericParameters, constraints);
 			}
 
 			string inheritance = "";

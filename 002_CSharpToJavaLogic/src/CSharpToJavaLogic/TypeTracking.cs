@@ -121,7 +121,7 @@ internal sealed class VariableTypeInfo
                     }
                     else
                     {
-                        _resolvedExternalType = _g2489.Current.FindDelegateShape(_typeName, numTypeArgs);
+                        _resolvedExternalType = LibraryTypeIndex.Current.FindDelegateShape(_typeName, numTypeArgs);
                         HasExternalType = _resolvedExternalType != null;
                     }
                 }
@@ -1028,7 +1028,7 @@ internal sealed class ClassContextTracker : ClassContextTrackerBase
             {
                 Copyright_LorriVik_g1136.AddImplementedInterfaceKinds(usingStatic.Name, usingStatic.TypeArgumentCount, StaticImports);
 
-                var usingNsImports = _g2489.Current._g128(usingStatic.QualifiedName, usingStatic.TypeArgumentCount);
+                var usingNsImports = LibraryTypeIndex.Current.FindInterfaceTypes(usingStatic.QualifiedName, usingStatic.TypeArgumentCount);
                 if (usingNsImports != null)
                 {
                     foreach (var importInfo in usingNsImports)
@@ -1060,7 +1060,7 @@ internal sealed class ClassContextTracker : ClassContextTrackerBase
             {
                 // A null generic list counts as zero type parameters.
                 int currentGenericTypeClassCount = TypeParameters != null ? TypeParameters.Count : 0;
-                var usingNsImports = _g2489.Current._g128(QualifiedName, currentGenericTypeClassCount);
+                var usingNsImports = LibraryTypeIndex.Current.FindInterfaceTypes(QualifiedName, currentGenericTypeClassCount);
                 if (usingNsImports != null)
                 {
                     foreach (var importInfo in usingNsImports)

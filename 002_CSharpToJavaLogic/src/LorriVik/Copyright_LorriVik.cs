@@ -519,7 +519,7 @@ internal static partial class Copyright_LorriVik_g1136
             text = ReplaceWholeWord(text, primitive + "?", "System.Nullable<" + primitive + ">", true, true);
     }
 
-    private static void _g1195(ref string text)
+    private static void ConvertCharMethods(ref string text)
     {
         if (text.IndexOf('.') == -1)
             return;
@@ -544,10 +544,10 @@ internal static partial class Copyright_LorriVik_g1136
         text = ReplaceWholeWord(text, "char.ToUpper", "Character.toUpperCase", true, true);
         // Both the fully qualified and the short UnicodeCategory forms are mapped through the same
         // table.
-        foreach (string key in _g1194.Keys)
+        foreach (string key in _unicodeCategoryNames.Keys)
         {
-            text = ReplaceWholeWord(text, "System.Globalization.UnicodeCategory." + key, "Character." + _g1194[key], true, true);
-            text = ReplaceWholeWord(text, "UnicodeCategory." + key, "Character." + _g1194[key], true, true);
+            text = ReplaceWholeWord(text, "System.Globalization.UnicodeCategory." + key, "Character." + _unicodeCategoryNames[key], true, true);
+            text = ReplaceWholeWord(text, "UnicodeCategory." + key, "Character." + _unicodeCategoryNames[key], true, true);
         }
         
         int start = -1;

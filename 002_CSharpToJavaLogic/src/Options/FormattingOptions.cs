@@ -71,14 +71,14 @@ namespace Options
 
 		/// <summary>
 		/// Final pass, for a line that is not a doc comment: its indentation is written with the
-		/// indentation unit (see _g2192._g2195), and with _g1062 a block-opening brace standing
+		/// indentation unit (see LineIndentation.ExpandTabIndentation), and with _g1062 a block-opening brace standing
 		/// alone on the next line is moved to the end of this line ("if (x)" and "{" give
 		/// "if (x) {"; the brace line becomes "ignore"). Nothing is moved for a comment line, a
 		/// line ending a statement or a block (';', '{', '}'), an annotation or a preprocessor line.
 		/// </summary>
 		public static void ElvaLin_g1071(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, bool isCommentLine)
 		{
-			_g2192._g2195(ref line);
+			LineIndentation.ExpandTabIndentation(ref line);
 			if (isCommentLine || !_g1062)
 			{
 				return;

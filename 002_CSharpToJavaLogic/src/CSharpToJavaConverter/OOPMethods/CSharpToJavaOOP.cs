@@ -111,9 +111,9 @@ internal static partial class Copyright_LorriVik_g1136
 	public static void ConvertMiscellaneous(ref string csharpCode)
 		{
 		// The order of these conversions is fixed; each works on the text left by the one before.
-		_g1240(ref csharpCode);
+		ConvertStringMethodCalls(ref csharpCode);
 		Copyright_LorriVik_g1221(ref csharpCode);
-		_g1195(ref csharpCode);
+		ConvertCharMethods(ref csharpCode);
 		ConvertHexToString(ref csharpCode);
 		ConvertMathCalls(ref csharpCode);
 		ConvertConvertClassCalls(ref csharpCode);
@@ -286,7 +286,7 @@ internal static partial class Copyright_LorriVik_g1136
 	public static void ConvertGuidCreation(ref string csharpCode)
 		{
 		// Unqualified "Guid" is qualified first so a single search pattern covers both spellings.
-		if (_g398._g415("System") || _g387.ElvaLin_g396)
+		if (ImportedNamespaces.IsImported("System") || _g387.ElvaLin_g396)
 			csharpCode = _g2208._g2243(csharpCode, "Guid", "System.Guid", true, true);
 
 		int guidCreationPosition = -1;
@@ -423,7 +423,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// Converts the C# method syntaxes to Java.
 	private static void ConvertLinqQueryMethodSyntax(ref string csharpCode)
 		{
-		foreach (string methodSyntax in _g1264)
+		foreach (string methodSyntax in _linqChainStartMethods)
 			{
 			int methodStart = -1;
 			while ((methodStart = _g2208._g2247(csharpCode, "." + methodSyntax + "(", methodStart + 1, true)) > -1)
@@ -444,7 +444,7 @@ internal static partial class Copyright_LorriVik_g1136
 				if (closeParen + 1 >= csharpCode.Length || _g2208._g2263(csharpCode, closeParen + 1) != '.')
 					continue;
 				string chainCall = _g1387._g1397(csharpCode, closeParen + 2);
-				if (chainCall.Length <= 0 || !_g1144.Contains(chainCall))
+				if (chainCall.Length <= 0 || !_linqChainedMethods.Contains(chainCall))
 					continue;
 
 				int methodInvocationFirstChar = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 2);
