@@ -21,9 +21,9 @@ internal static class ConversionMessages {
         if (lineCount > 0) {
             int seconds = (System.Environment.TickCount - startTickCount) / 1000;
             if (seconds == 0) {
-                return "The conversion to " + _g42._g70 + " is complete. " + AppCore.CurrentProductName + " converted " + lineCount.ToString() + " lines of code.";
+                return "The conversion to " + TargetLanguage.LanguageName + " is complete. " + AppCore.CurrentProductName + " converted " + lineCount.ToString() + " lines of code.";
             }
-            return "The conversion to " + _g42._g70 + " is complete. " + AppCore.CurrentProductName + " converted " + lineCount.ToString() + " lines of code in " + seconds.ToString() + (seconds > 1 ? " seconds" : " second") + ".";
+            return "The conversion to " + TargetLanguage.LanguageName + " is complete. " + AppCore.CurrentProductName + " converted " + lineCount.ToString() + " lines of code in " + seconds.ToString() + (seconds > 1 ? " seconds" : " second") + ".";
         }
         return "No lines of code were converted.";
     }

@@ -53,9 +53,9 @@ internal static class FolderConversion {
             System.Console.Error.WriteLine(ConversionMessages.CancelledMessage);
             return 1;
         }
-        _g88.UseProjectReferences(references);
+        ReplacementSetManagerBase.UseProjectReferences(references);
         // The manager's look-up cache was filled against the sets before.
-        ReplacementSetManager.Instance._g102();
+        ReplacementSetManager.Instance.Reset();
         return ConvertFiles(ProjectFiles(project, projectFolder), projectFolder, outputFolder);
     }
 
@@ -257,9 +257,9 @@ internal static class FolderConversion {
                 }
             }
         }
-        string path = System.IO.Path.Combine(folder, name + _g42._g72);
+        string path = System.IO.Path.Combine(folder, name + TargetLanguage._g72);
         for (int suffix = 1; createdFiles.Contains(path); suffix++) {
-            path = System.IO.Path.Combine(folder, name + suffix.ToString() + _g42._g72);
+            path = System.IO.Path.Combine(folder, name + suffix.ToString() + TargetLanguage._g72);
         }
         createdFiles.Add(path);
         OutputFileWriter.WriteFile(path, java, OutputEncoding);

@@ -174,9 +174,9 @@ internal static class JavaFileSplitter {
                                         return false;
                                     }
                                     if (suffix == 0) {
-                                        fileName = basePath + _g42._g72;
+                                        fileName = basePath + TargetLanguage._g72;
                                     } else {
-                                        fileName = basePath + suffix.ToString() + _g42._g72;
+                                        fileName = basePath + suffix.ToString() + TargetLanguage._g72;
                                     }
                                     if (!createdFiles.Contains(fileName)) {
                                         break;

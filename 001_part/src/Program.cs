@@ -9,7 +9,7 @@ internal static class Program {
             AppCore.IsCancelled = true;
         };
         if (args.Length == 1 && args[0] == "--license") {
-            System.Console.WriteLine(EUAText.LicenseText("C#", _g42._g70));
+            System.Console.WriteLine(EUAText.LicenseText("C#", TargetLanguage.LanguageName));
             return 0;
         }
         if (args.Length == 1 && !args[0].StartsWith("-", System.StringComparison.Ordinal)) {

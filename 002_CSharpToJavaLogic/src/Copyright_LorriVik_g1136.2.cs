@@ -659,8 +659,8 @@ internal static partial class Copyright_LorriVik_g1136
 									{
 										string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 										// The call is left as is when the qualifier in front of
-										// the dot passes SymbolTable.Current._g1900.
-										if (!SymbolTable.Current._g1900(staticUser))
+										// the dot passes SymbolTable.Current.IsUserType.
+										if (!SymbolTable.Current.IsUserType(staticUser))
 											line = _g730._g735(line, pos, temp1.Length, _objectMethodNames[temp1]);
 									}
 								}
@@ -688,7 +688,7 @@ internal static partial class Copyright_LorriVik_g1136
 							if (_g2208._g2263(line, posAfterMethodName) == '(')
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
-								if (!SymbolTable.Current._g1900(staticUser))
+								if (!SymbolTable.Current.IsUserType(staticUser))
 									line = _g730._g735(line, pos, temp1.Length, _objectMethodNames[temp1]);
 							}
 						}

@@ -56,7 +56,7 @@ internal static partial class Copyright_LorriVik_g1136
 									if (thirdPart.Length == 0 && secondPart.Length == 0)
 										isString = Copyright_LorriVik_g2286._g2349(typeName) == PrimitiveKind.String;
 								}
-								else if (!SymbolTable.Current._g1900(caller))
+								else if (!SymbolTable.Current.IsUserType(caller))
 								{
 									isString = true;
 								}
@@ -145,7 +145,7 @@ internal static partial class Copyright_LorriVik_g1136
 									_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
 							}
 						}
-						else if (!SymbolTable.Current._g1900(caller))
+						else if (!SymbolTable.Current.IsUserType(caller))
 						{
 							if (key == "Trim")
 								_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");

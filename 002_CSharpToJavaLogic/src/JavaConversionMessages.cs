@@ -12,9 +12,9 @@ internal static class JavaConversionMessages
 		// These shared registrations run first, so a key they already add cannot be added again
 		// below without an exception.
 		_g1661._g1669(messages);
-		_g1015.Copyright_LorriVik_g1016(messages);
+		SyntaxMessages.Copyright_LorriVik_g1016(messages);
 		Copyright_LorriVik_g1541.Copyright_LorriVik_g1016(messages);
-		_g1134.Copyright_LorriVik_g1016(messages);
+		LibraryMemberMessages.Copyright_LorriVik_g1016(messages);
 
 		// Texts built from AppCore.CurrentProductName take the name as it is when this runs, so a
 		// later change of product name does not reach messages already registered.

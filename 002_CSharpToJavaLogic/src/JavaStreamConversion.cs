@@ -556,7 +556,7 @@ internal static class JavaStreamConversion {
 				if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 					int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 					string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
-					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current._g1965(string_identifier);
+					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
 					if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
 						string string_replaceClass = GetJavaStreamClassName(object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761);
@@ -593,7 +593,7 @@ internal static class JavaStreamConversion {
 							if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 								int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 								string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
-								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current._g1965(string_identifier);
+								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
 								if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 									if (object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 == Copyright_LorriVik_g1316.FileInputStream) {
 										bool_isInput = true;

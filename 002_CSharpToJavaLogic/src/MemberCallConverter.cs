@@ -607,7 +607,7 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		MemberRenamer.ConvertPhrases(ref stm, startIndexOfType, "CompareTo", "compareTo", 1);
 	}
-	private static bool _g1247(string str)
+	private static bool IsNumericFormatSpecifier(string str)
 	{
 		// The second character is the format letter; these are the specifiers counted as numeric
 		// ones.
@@ -631,7 +631,7 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 		return false;
 	}
-	public static void _g1248(ref string stm)
+	public static void ReplaceNewMapEntry(ref string stm)
 	{
 		stm = StringUtil.PosReplace(stm, "new java.util.Map.Entry", "new KeyValuePair", true, true);
 	}

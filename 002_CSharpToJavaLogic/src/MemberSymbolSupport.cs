@@ -19,12 +19,12 @@ internal static class MemberSymbolTwins
 
 	extension(DefinedTypeDirectives method)
 	{
-		public void _g2898(ref string code, string name, VariableScope scope, string qualifier, bool isStaticContext, bool allowPartial, StringBuilder output, List<string> lines, int lineIndex, ref int position, out bool handled, bool isDelegate, ConversionContext context) => method.ApplyDirectives(ref code, name, scope, qualifier, isStaticContext, allowPartial, output, lines, lineIndex, ref position, out handled, isDelegate, context);
+		public void ApplyDirectives(ref string code, string name, VariableScope scope, string qualifier, bool isStaticContext, bool allowPartial, StringBuilder output, List<string> lines, int lineIndex, ref int position, out bool handled, bool isDelegate, ConversionContext context) => method.ApplyDirectives(ref code, name, scope, qualifier, isStaticContext, allowPartial, output, lines, lineIndex, ref position, out handled, isDelegate, context);
 
 		public bool Copyright_LorriVik_g2836(ref string code, string name, string qualifier, string typeArguments, VariableScope scope, StringBuilder output, List<string> lines, ref int position, ref int qualifierStart, ref int nameIndex, ref int endIndex, bool isDelegate, out bool handled, ConversionContext context) => method.ApplyToReference(ref code, name, qualifier, typeArguments, scope, output, lines, ref position, ref qualifierStart, ref nameIndex, ref endIndex, isDelegate, out handled, context);
 
 		/// <summary>The declaration facts the reference matcher checks a use against.</summary>
-		public MemberDeclaration _g268 => method.Info;
+		public MemberDeclaration Info => method.Info;
 
 		public DefinedTypeDirectives Copy => method.Clone;
 	}

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Shared registrations of messages for C# syntax: operators, expressions, patterns and newer
 /// language features. Run by JavaConversionMessages.AddJavaMessages before its own entries.
 /// </summary>
-internal static class _g1015
+internal static class SyntaxMessages
 {
 	public static void Copyright_LorriVik_g1016(Dictionary<ConversionIssue, _g383> messages)
 	{
@@ -78,7 +78,7 @@ internal static class Copyright_LorriVik_g1541
 /// Shared registrations of messages for .NET library members that have no exact Java
 /// counterpart. Run by JavaConversionMessages.AddJavaMessages before its own entries.
 /// </summary>
-internal static class _g1134
+internal static class LibraryMemberMessages
 {
 	public static void Copyright_LorriVik_g1016(Dictionary<ConversionIssue, _g383> messages)
 	{

@@ -56,11 +56,11 @@ internal sealed class NamespaceImportList
                 int startIndex = index + (namespaceName + ".").Length;
                 string refNamespaceMember = _g1387.Copyright_LorriVik_g1396(line, startIndex);
                 // The qualifier is kept when any helper check matches the referenced name.
-                if (!SymbolTable.Current._g1900(refNamespaceMember, 0) &&
+                if (!SymbolTable.Current.IsUserType(refNamespaceMember, 0) &&
                     !SymbolTable.Current.Copyright_LorriVik_g1916(refNamespaceMember) && 
-                    !SymbolTable.Current._g1934(refNamespaceMember) && 
-                    !SymbolTable.Current._g1922(refNamespaceMember) && 
-                    !SymbolTable.Current._g1938(refNamespaceMember) && 
+                    !SymbolTable.Current.IsCurrentClassProperty(refNamespaceMember) && 
+                    !SymbolTable.Current.IsCurrentClassField(refNamespaceMember) && 
+                    !SymbolTable.Current.IsUserDelegate(refNamespaceMember) && 
                     !SymbolTable.Current.ElvaLin_g1926(refNamespaceMember))
                 {
                     // Removing text moves later characters left; the next search starts one past

@@ -97,14 +97,14 @@ internal sealed class OptionalArgumentCallConverter
         string remainingArguments = _g305._g307(code, openParen, closeParen);
         // An empty argument list counts as zero, not as one empty item from the split.
         int argumentCount = remainingArguments.Length == 0 ? 0 : _g2208._g2244(remainingArguments, ',', false).Count;
-        // When fewer arguments were written than Method._g367, the missing trailing ones are
+        // When fewer arguments were written than Method.MaxArgumentCount, the missing trailing ones are
         // appended from Parameters in order, because Java has no optional parameters. Example: two
-        // arguments written and _g367 of four adds Parameters[2] and Parameters[3] before the
+        // arguments written and MaxArgumentCount of four adds Parameters[2] and Parameters[3] before the
         // closing parenthesis.
-        if (argumentCount < Method._g367)
+        if (argumentCount < Method.MaxArgumentCount)
         {
           string defaultValues = "";
-          for (int index = argumentCount; index < Method._g367; index++)
+          for (int index = argumentCount; index < Method.MaxArgumentCount; index++)
           {
             // A separator is added only when something precedes the value, so a call with no
             // written arguments gets no leading comma.
@@ -112,7 +112,7 @@ internal sealed class OptionalArgumentCallConverter
             {
               defaultValues += ", ";
             }
-            defaultValues += Parameters[index]._g2808;
+            defaultValues += Parameters[index].DefaultArgument;
           }
           code = code.Insert(closeParen, defaultValues);
           endPosition = endPosition + defaultValues.Length;

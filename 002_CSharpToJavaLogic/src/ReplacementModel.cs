@@ -1,7 +1,7 @@
 // The replacement sets behind ReplacementSetManager: a set (DotNetTypeIndex) is the type index of one
 // .NET assembly (CSharpToJavaLogic.DotNetTypeIndex), and its numbered members are the index's
-// own members under their numbers: _g2486 GetEnumUnderlyingType, _g197 IsDotNetAccessor, _g131
-// IsDotNetProperty, _g1006 MethodHasNParams, and _g2512-_g2516 the five TryApply*Recipes
+// own members under their numbers: _g2486 GetEnumUnderlyingType, IsDotNetAccessor IsDotNetAccessor, _g131
+// IsDotNetProperty, _g1006 MethodHasNParams, and TryApplyMethodRecipes-_g2516 the five TryApply*Recipes
 // conversions, slot for slot.
 
 using System.Collections.Generic;
@@ -9,13 +9,13 @@ using System.Text;
 using CSharpToJavaLogic;
 
 /// <summary>
-/// Base of ReplacementSetManager: the replacement sets in two groups. The primary group (_g89)
+/// Base of ReplacementSetManager: the replacement sets in two groups. The primary group (PrimarySets)
 /// holds the indexes of the reference assemblies of the converted project, which the project
 /// conversion hands in (UseProjectReferences); until it does, the group is empty. It is one
 /// group for every owner of sets. The secondary group (_g90) holds the indexes of the .NET core
-/// library, read on first use. _g102 drops the sets read, so the next use reads them again.
+/// library, read on first use. Reset drops the sets read, so the next use reads them again.
 /// </summary>
-public abstract class _g88
+public abstract class ReplacementSetManagerBase
 {
 	private static ReplacementSetGroup primarySets = new ReplacementSetGroup();
 	private ReplacementSetGroup secondarySets;
@@ -32,10 +32,10 @@ public abstract class _g88
 		primarySets = group;
 	}
 
-	private protected ReplacementSetGroup _g89 => primarySets;
+	private protected ReplacementSetGroup PrimarySets => primarySets;
 
 	/// <summary>The indexes of the converted project's reference assemblies (the primary sets).</summary>
-	internal static IReadOnlyList<DotNetTypeIndex> ProjectReferences => primarySets._g230;
+	internal static IReadOnlyList<DotNetTypeIndex> ProjectReferences => primarySets.Sets;
 
 	private protected ReplacementSetGroup _g90
 	{
@@ -76,7 +76,7 @@ public abstract class _g88
 		return assemblies;
 	}
 
-	public virtual void _g102()
+	public virtual void Reset()
 	{
 		secondarySets = null;
 	}
@@ -88,22 +88,22 @@ public abstract class _g88
 	{
 		get
 		{
-			foreach (DotNetTypeIndex set in _g89._g230)
+			foreach (DotNetTypeIndex set in PrimarySets.Sets)
 				yield return set;
-			foreach (DotNetTypeIndex set in _g90._g230)
+			foreach (DotNetTypeIndex set in _g90.Sets)
 				yield return set;
 		}
 	}
 }
 
 /// <summary>
-/// One group of replacement sets, in the order they were added; _g230 lists them.
+/// One group of replacement sets, in the order they were added; Sets lists them.
 /// </summary>
 internal sealed class ReplacementSetGroup
 {
 	private readonly List<DotNetTypeIndex> sets = new List<DotNetTypeIndex>();
 
-	public IReadOnlyList<DotNetTypeIndex> _g230 => sets;
+	public IReadOnlyList<DotNetTypeIndex> Sets => sets;
 
 	public void Add(DotNetTypeIndex set)
 	{
@@ -123,12 +123,12 @@ internal static class ReplacementSetSpellings
 	{
 		public bool Copyright_LorriVik_g1006(string name, int arity) => set.MethodHasNParams(name, arity);
 		public PrimitiveKind Copyright_LorriVik_g2486(string name) => set.GetEnumUnderlyingType(name);
-		public bool _g197(string name, string typeName) => set.IsDotNetAccessor(name, typeName);
+		public bool IsDotNetAccessor(string name, string typeName) => set.IsDotNetAccessor(name, typeName);
 		public bool Copyright_LorriVik_g131(string name, string callType, _g374 variable, string refName, out bool isStatic, out string typeName, bool isCall) => set.IsDotNetProperty(name, callType, variable, refName, out isStatic, out typeName, isCall);
-		public bool _g2512(ref string line, StringBuilder output, List<string> lines, ref int lineIndex, ConversionContext context, string strippedName, string typeName, int parenIndex) => set.TryApplyMethodRecipes(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex);
-		public bool _g2513(ref string line, _g374 typeInfo, StringBuilder output, List<string> lines, ref int lineIndex, bool flag, string text, string memberName, int memberStart, int level, ConversionContext context, bool isStatic) => set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, level, context, isStatic);
-		public bool _g2514(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
-		public bool _g2515(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetPropertyRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
+		public bool TryApplyMethodRecipes(ref string line, StringBuilder output, List<string> lines, ref int lineIndex, ConversionContext context, string strippedName, string typeName, int parenIndex) => set.TryApplyMethodRecipes(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex);
+		public bool TryApplyMethodRecipesWithParams(ref string line, _g374 typeInfo, StringBuilder output, List<string> lines, ref int lineIndex, bool flag, string text, string memberName, int memberStart, int level, ConversionContext context, bool isStatic) => set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, level, context, isStatic);
+		public bool TryApplyDotNetMethodRecipes(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
+		public bool TryApplyDotNetPropertyRecipes(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetPropertyRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
 		public bool Copyright_LorriVik_g2516(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetFieldRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
 	}
 }

@@ -2,16 +2,16 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// Routes every lookup through two groups of replacement sets: those in _g89._g230, then those in
-/// _g90._g230. Most lookups try _g89 first and return the first match, so a set there shadows an
+/// Routes every lookup through two groups of replacement sets: those in PrimarySets.Sets, then those in
+/// _g90.Sets. Most lookups try PrimarySets first and return the first match, so a set there shadows an
 /// equal match in _g90. IsMatchingType and the MatchesPrimarySets/MatchesSecondarySets pair are the
 /// exceptions.
 /// </summary>
-public sealed class ReplacementSetManager : _g88
+public sealed class ReplacementSetManager : ReplacementSetManagerBase
 {
 	/// <summary>
 	/// Remembers both hits and misses from IsReplacementKey. It becomes stale if the sets change,
-	/// which is why _g102 clears it.
+	/// which is why Reset clears it.
 	/// </summary>
 	private readonly Dictionary<string, bool> replacementKeyCache = new Dictionary<string, bool>();
 
@@ -22,11 +22,11 @@ public sealed class ReplacementSetManager : _g88
 	/// <summary>
 	/// Clears the cache before the base reset so no answer computed against the old sets survives.
 	/// </summary>
-	public override void _g102()
+	public override void Reset()
 	{
 		replacementKeyCache.Clear();
 
-		base._g102();
+		base.Reset();
 	}
 
 	/// <summary>
@@ -36,7 +36,7 @@ public sealed class ReplacementSetManager : _g88
 	{
 		string strippedName = _g1969._g2017(typeName);
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			if (set.HasType(typeName, strippedName))
 			{
@@ -44,7 +44,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			if (set.HasType(typeName, strippedName))
 			{
@@ -57,7 +57,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal bool MatchesSecondarySets(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			if (set.Copyright_LorriVik_g1006(text, position))
 			{
@@ -70,7 +70,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal bool MatchesPrimarySets(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g1006(text, position))
 			{
@@ -83,7 +83,7 @@ public sealed class ReplacementSetManager : _g88
 
 	/// <summary>
 	/// The answer is cached per exact name, and a negative result is cached as well. Any change to
-	/// the sets' keys therefore needs a _g102 call, or a missing key keeps returning false.
+	/// the sets' keys therefore needs a Reset call, or a missing key keeps returning false.
 	/// </summary>
 	public bool IsReplacementKey(string name)
 	{
@@ -92,7 +92,7 @@ public sealed class ReplacementSetManager : _g88
 			return cached;
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			// Sets without a key dictionary are skipped, not treated as errors.
 			if (set.Copyright_LorriVik_g2506 != null)
@@ -110,7 +110,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			if (set.Copyright_LorriVik_g2506 != null)
 			{
@@ -132,7 +132,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal DelegateSymbol FindReplacement(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
@@ -142,7 +142,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
@@ -157,7 +157,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal DelegateSymbol FindSecondaryReplacement(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
@@ -172,7 +172,7 @@ public sealed class ReplacementSetManager : _g88
 
 	internal DelegateSymbol FindPrimaryReplacement(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
@@ -187,7 +187,7 @@ public sealed class ReplacementSetManager : _g88
 
 	public bool HasReplacement(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g201(text, position))
 			{
@@ -195,7 +195,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			if (set.Copyright_LorriVik_g201(text, position))
 			{
@@ -216,11 +216,11 @@ public sealed class ReplacementSetManager : _g88
 
 		if (replacement != null)
 		{
-			replacementText = replacement._g2693;
-			flag = replacement._g362;
-			firstExtra = replacement._g2694;
+			replacementText = replacement.JavaTypeParameters;
+			flag = replacement.HasReturnValue;
+			firstExtra = replacement.JavaParameterList;
 			secondExtra = replacement.Copyright_LorriVik_g2696;
-			thirdExtra = replacement._g2695;
+			thirdExtra = replacement.JavaArgumentList;
 
 			return true;
 		}
@@ -238,7 +238,7 @@ public sealed class ReplacementSetManager : _g88
 
 	public PrimitiveKind GetKind(string name)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			PrimitiveKind kind = set.Copyright_LorriVik_g2486(name);
 
@@ -248,7 +248,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			PrimitiveKind kind = set.Copyright_LorriVik_g2486(name);
 
@@ -290,7 +290,7 @@ public sealed class ReplacementSetManager : _g88
 			return false;
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g131(line, qualifier, typeInfo, memberName, out handled, out result, isStaticReference))
 			{
@@ -298,7 +298,7 @@ public sealed class ReplacementSetManager : _g88
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
 			if (set.Copyright_LorriVik_g131(line, qualifier, typeInfo, memberName, out handled, out result, isStaticReference))
 			{
@@ -310,24 +310,24 @@ public sealed class ReplacementSetManager : _g88
 	}
 
 	/// <summary>
-	/// Checks _g90 before _g89, unlike the other lookups. Reordering the loops changes nothing for
+	/// Checks _g90 before PrimarySets, unlike the other lookups. Reordering the loops changes nothing for
 	/// a boolean, but do not copy this order into the methods that return a replacement.
 	/// </summary>
 	public bool IsMatchingType(string text, string typeName)
 	{
 		string strippedName = _g1969._g2017(typeName);
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
-			if (set._g197(text, strippedName))
+			if (set.IsDotNetAccessor(text, strippedName))
 			{
 				return true;
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
-			if (set._g197(text, strippedName))
+			if (set.IsDotNetAccessor(text, strippedName))
 			{
 				return true;
 			}
@@ -367,9 +367,9 @@ public sealed class ReplacementSetManager : _g88
 
 					bool converted = false;
 
-					foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+					foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 					{
-						if (set._g2512(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
+						if (set.TryApplyMethodRecipes(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
 						{
 							converted = true;
 							break;
@@ -378,9 +378,9 @@ public sealed class ReplacementSetManager : _g88
 
 					if (!converted)
 					{
-						foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+						foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 						{
-							if (set._g2512(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
+							if (set.TryApplyMethodRecipes(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
 							{
 								break;
 							}
@@ -424,9 +424,9 @@ public sealed class ReplacementSetManager : _g88
 						{
 							bool converted = false;
 
-							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+							foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 							{
-								if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
+								if (set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
 								{
 									// After a conversion the index moves one past the dot so the
 									// next search cannot stop on the same dot again.
@@ -438,9 +438,9 @@ public sealed class ReplacementSetManager : _g88
 
 							if (!converted)
 							{
-								foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+								foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 								{
-									if (set._g2513(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
+									if (set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
 									{
 										dotIndex++;
 										break;
@@ -488,9 +488,9 @@ public sealed class ReplacementSetManager : _g88
 					{
 						bool converted = false;
 
-						foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g89._g230)
+						foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 						{
-							if (set._g2514(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
+							if (set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 							{
 								// If a handler moved memberStart past the dot, the scan resumes
 								// just before it. Otherwise it restarts from the end of the
@@ -507,7 +507,7 @@ public sealed class ReplacementSetManager : _g88
 								converted = true;
 								break;
 							}
-							else if (set._g2515(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
+							else if (set.TryApplyDotNetPropertyRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 							{
 								if (memberStart > dotIndex)
 								{
@@ -537,9 +537,9 @@ public sealed class ReplacementSetManager : _g88
 
 						if (!converted)
 						{
-							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90._g230)
+							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 							{
-								if (set._g2514(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
+								if (set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 								{
 									if (memberStart > dotIndex)
 									{
@@ -552,7 +552,7 @@ public sealed class ReplacementSetManager : _g88
 										break;
 									}
 								}
-								else if (set._g2515(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
+								else if (set.TryApplyDotNetPropertyRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 								{
 									if (memberStart > dotIndex)
 									{

@@ -106,7 +106,7 @@ internal abstract class SymbolTableBase
 	/// The members recorded for the user type qualifiedName (else name, looked up as LookupType
 	/// does) with that arity; null when the type is not recorded.
 	/// </summary>
-	public IReadOnlyList<_g592> _g120(string name, string qualifiedName, int arity)
+	public IReadOnlyList<TypeMember> GetTypeMembers(string name, string qualifiedName, int arity)
 	{
 		TypeSymbol type = LookupType(qualifiedName, arity) ?? LookupType(name, arity);
 		return type?.Members;
@@ -185,7 +185,7 @@ internal abstract class SymbolTableBase
 
 	public TypeSymbol FindType(string name, int arity) => LookupType(name, arity);
 
-	public TypeSymbol _g1898(string name, int arity) => LookupType(name, arity);
+	public TypeSymbol FindUserType(string name, int arity) => LookupType(name, arity);
 
 	public bool TryGetType(string name, int arity, out TypeSymbol type)
 	{
@@ -193,11 +193,11 @@ internal abstract class SymbolTableBase
 		return type != null;
 	}
 
-	public bool _g1900(string name, int arity, out TypeSymbol type) => TryGetType(name, arity, out type);
+	public bool IsUserType(string name, int arity, out TypeSymbol type) => TryGetType(name, arity, out type);
 
-	public bool _g1900(string name, int arity) => TryGetType(name, arity, out _);
+	public bool IsUserType(string name, int arity) => TryGetType(name, arity, out _);
 
-	public bool _g1900(string name) => TryGetType(name, 0, out _);
+	public bool IsUserType(string name) => TryGetType(name, 0, out _);
 
 	public bool TryFindType(string name, int arity, out TypeSymbol type) => TryGetType(name, arity, out type);
 
@@ -226,15 +226,15 @@ internal abstract class SymbolTableBase
 		return false;
 	}
 
-	public bool _g1919(string name) => IsGlobalVariable(name);
+	public bool IsLocalInScope(string name) => IsGlobalVariable(name);
 
-	public bool _g589(string name) => IsGlobalVariable(name);
+	public bool IsLocalOrParameter(string name) => IsGlobalVariable(name);
 
 	/// <summary>
 	/// A local variable or parameter in scope will carry this name in Java (its converted name,
 	/// or its own name when it is not renamed). A member renamed to that name must be qualified.
 	/// </summary>
-	public bool _g1918(string javaName)
+	public bool IsJavaNameOfLocal(string javaName)
 	{
 		foreach (VariableSymbol variable in GlobalVariables)
 		{
@@ -246,12 +246,12 @@ internal abstract class SymbolTableBase
 		return false;
 	}
 
-	public bool IsUndefinedType(string javaName) => _g1918(javaName);
+	public bool IsUndefinedType(string javaName) => IsJavaNameOfLocal(javaName);
 
 	/// <summary>
 	/// Another field of the current class (not the one named name) carries javaName in Java.
 	/// </summary>
-	public bool _g1920(string name, string javaName)
+	public bool IsJavaNameOfOtherField(string name, string javaName)
 	{
 		List<VariableSymbol> fields;
 		if (FieldsByClass.TryGetValue(CurrentScope.Instance.QualifiedClassName, out fields))
@@ -267,7 +267,7 @@ internal abstract class SymbolTableBase
 		return false;
 	}
 
-	public bool IsOutsideType(string name, string javaName) => _g1920(name, javaName);
+	public bool IsOutsideType(string name, string javaName) => IsJavaNameOfOtherField(name, javaName);
 
 	private static string JavaNameOf(VariableSymbol variable)
 	{
@@ -277,7 +277,7 @@ internal abstract class SymbolTableBase
 	/// <summary>
 	/// A field of the current class has that name.
 	/// </summary>
-	public bool _g1922(string name) => FindCurrentClassField(name) != null;
+	public bool IsCurrentClassField(string name) => FindCurrentClassField(name) != null;
 
 	/// <summary>
 	/// A generic type parameter of the current type has that name.
@@ -301,13 +301,13 @@ internal abstract class SymbolTableBase
 	/// <summary>
 	/// A property (or indexer) of the current class has that name.
 	/// </summary>
-	public bool _g1934(string name) => HasMethodNamed(name, true);
+	public bool IsCurrentClassProperty(string name) => HasMethodNamed(name, true);
 
 	/// <summary>
 	/// A method (not a property) of the current class has that name, so the name used as a value
 	/// is a method group.
 	/// </summary>
-	public bool _g1959(string name) => HasMethodNamed(name, false);
+	public bool IsCurrentClassMethod(string name) => HasMethodNamed(name, false);
 
 	private bool HasMethodNamed(string name, bool isProperty)
 	{
@@ -393,7 +393,7 @@ internal abstract class SymbolTableBase
 		return FindVariable(name, out _, out _);
 	}
 
-	public VariableSymbol _g1965(string expression) => FindVariable(expression);
+	public VariableSymbol LookupVariable(string expression) => FindVariable(expression);
 
 	/// <summary>
 	/// The declared type of the variable behind an expression (a name or "this.name": the

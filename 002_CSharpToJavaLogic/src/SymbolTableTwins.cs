@@ -86,18 +86,18 @@ internal static class SymbolTableTwins
 
 	public static VariableSymbol RegisterField(this SymbolTable table, string name, string modifiers, string accessModifier, string typeName, bool isReadOnly, bool isVolatile, string arraySuffix, bool isConstant, string initialValue, bool isStatic, PropertyAccessors accessors) => table.AddField(name, modifiers, accessModifier, typeName, isReadOnly, isVolatile, arraySuffix, isConstant, initialValue, isStatic, accessors);
 
-	public static void _g2858(this SymbolTable table, ref string line, string nestedClassName) => table.ConvertNestedClassFieldReferences(ref line, nestedClassName);
+	public static void ConvertNestedFieldReferences(this SymbolTable table, ref string line, string nestedClassName) => table.ConvertNestedClassFieldReferences(ref line, nestedClassName);
 
-	public static void _g2860(this SymbolTable table, ref string line, int position, string currentMethod, bool isLeftHandSide, StringBuilder output, List<string> lines, int lineIndex, ref int nextLineIndex, bool isDeclaration, ConversionContext context) => table.ConvertIndexerReference(ref line, position, currentMethod, isLeftHandSide, output, lines, lineIndex, ref nextLineIndex, isDeclaration, context);
+	public static void ConvertIndexerAccess(this SymbolTable table, ref string line, int position, string currentMethod, bool isLeftHandSide, StringBuilder output, List<string> lines, int lineIndex, ref int nextLineIndex, bool isDeclaration, ConversionContext context) => table.ConvertIndexerReference(ref line, position, currentMethod, isLeftHandSide, output, lines, lineIndex, ref nextLineIndex, isDeclaration, context);
 
 	public static void ConvertNestedReference(this SymbolTable table, ref string line, int position, string currentMethod, bool isLeftHandSide, StringBuilder output, List<string> lines, int lineIndex, ref int nextLineIndex, bool isDeclaration, ConversionContext context) => table.ConvertIndexerReference(ref line, position, currentMethod, isLeftHandSide, output, lines, lineIndex, ref nextLineIndex, isDeclaration, context);
 
-	public static void _g2863(this SymbolTable table, ref string line, bool isLeftHandSide, string currentMethod, StringBuilder output, List<string> lines, ref int lineIndex, bool isDeclaration, out bool converted, ConversionContext context) => table.ConvertQualifiedFieldReferences(ref line, isLeftHandSide, currentMethod, output, lines, ref lineIndex, isDeclaration, out converted, context);
+	public static void ConvertQualifiedFieldAccess(this SymbolTable table, ref string line, bool isLeftHandSide, string currentMethod, StringBuilder output, List<string> lines, ref int lineIndex, bool isDeclaration, out bool converted, ConversionContext context) => table.ConvertQualifiedFieldReferences(ref line, isLeftHandSide, currentMethod, output, lines, ref lineIndex, isDeclaration, out converted, context);
 
-	public static DelegateSymbol _g2875(this SymbolTable table, string name, int arity) => table.FindDelegate(name, arity);
+	public static DelegateSymbol LookupDelegate(this SymbolTable table, string name, int arity) => table.FindDelegate(name, arity);
 
 	/// <summary>A user delegate of that name (no type arguments) exists.</summary>
-	public static bool _g1938(this SymbolTable table, string name) => table.IsDelegate(name, 0);
+	public static bool IsUserDelegate(this SymbolTable table, string name) => table.IsDelegate(name, 0);
 
 	/// <summary>
 	/// The functional shape of a user delegate in the slot order of the delegate creation

@@ -66,7 +66,7 @@ internal sealed class MemberDeclaration
 	public bool IsNested { get; }
 	public bool IsProperty { get; }
 	public int ParameterCount { get; }
-	public int _g367 => ParameterCount;
+	public int MaxArgumentCount => ParameterCount;
 	public int RequiredParameterCount { get; }
 	public int OptionalParameterCount => RequiredParameterCount;
 	public bool HasParamsArray { get; }
@@ -107,7 +107,7 @@ internal class ParameterSymbol
 	public string TypeArguments { get; }
 	public string GenericPart => TypeArguments;
 	public string DefaultValue { get; }
-	public string _g2808 => DefaultValue;
+	public string DefaultArgument => DefaultValue;
 
 	/// <summary>A parameter with a default value may be left out of a call.</summary>
 	public bool IsOptional => DefaultValue.Length > 0;
@@ -212,21 +212,21 @@ internal class DelegateSymbol
 	public int Arity { get; }
 	public int TypeArgumentCount => Arity;
 	public bool ReturnsValue { get; }
-	public bool _g362 => ReturnsValue;
+	public bool HasReturnValue => ReturnsValue;
 	public string TypeParameters { get; }
-	public string _g2693 => TypeParameters;
+	public string JavaTypeParameters => TypeParameters;
 	public string ParameterList { get; }
-	public string _g2694 => ParameterList;
+	public string JavaParameterList => ParameterList;
 	public string ArgumentList { get; }
-	public string _g2695 => ArgumentList;
+	public string JavaArgumentList => ArgumentList;
 	public string Signature { get; }
 	public string Copyright_LorriVik_g2696 => Signature;
 	public int ParameterCount { get; }
-	public int _g367 => ParameterCount;
+	public int MaxArgumentCount => ParameterCount;
 	public int RequiredParameterCount { get; }
-	public int _g368 => RequiredParameterCount;
+	public int MinArgumentCount => RequiredParameterCount;
 	public List<ParameterSymbol> Parameters { get; }
-	public List<ParameterSymbol> _g269 => Parameters;
+	public List<ParameterSymbol> DeclaredParameters => Parameters;
 
 	// The functional-interface slots as VariableMapping reads them (passed on in the order
 	// JavaConversionHelper.FormatLambda takes them).
@@ -402,7 +402,7 @@ internal sealed class ExternalMember
 internal sealed class TypeSymbol
 {
 	private readonly List<string> _baseTypes = new List<string>();
-	private readonly List<_g592> _members = new List<_g592>();
+	private readonly List<TypeMember> _members = new List<TypeMember>();
 	private readonly List<IndexerInfo> _indexers = new List<IndexerInfo>();
 	private readonly List<GenericMethod> _genericMethods = new List<GenericMethod>();
 	private readonly Dictionary<string, string> _enumConstantValues = new Dictionary<string, string>();
@@ -428,10 +428,10 @@ internal sealed class TypeSymbol
 	/// internal"), "" while none had any. A part of a partial type written without them takes
 	/// these (TypeDeclarationConverter).
 	/// </summary>
-	public string _g2908 { get; private set; } = "";
+	public string AccessModifiers { get; private set; } = "";
 
 	/// <summary>The members recorded for the type, in the order they were recorded.</summary>
-	public IReadOnlyList<_g592> Members => _members;
+	public IReadOnlyList<TypeMember> Members => _members;
 
 	/// <summary>The indexers declared in the type, in declaration order.</summary>
 	public IReadOnlyList<IndexerInfo> Indexers => _indexers;
@@ -442,9 +442,9 @@ internal sealed class TypeSymbol
 	/// </summary>
 	public void AddAccessModifiers(string accessModifiers)
 	{
-		if (_g2908.Length == 0)
+		if (AccessModifiers.Length == 0)
 		{
-			_g2908 = accessModifiers.Trim();
+			AccessModifiers = accessModifiers.Trim();
 		}
 	}
 
@@ -507,19 +507,19 @@ internal sealed class TypeSymbol
 
 	public void AddField(string name, bool isArray, CodeOrigin origin, bool isPrivate)
 	{
-		_members.Add(new _g592(name, MemberCategory.Fields, isArray, origin, isPrivate, false, 0, 0, false));
+		_members.Add(new TypeMember(name, MemberCategory.Fields, isArray, origin, isPrivate, false, 0, 0, false));
 	}
 
 	public void SetMemberTypeOfName(string name, bool isArray, CodeOrigin origin, bool isPrivate) => AddField(name, isArray, origin, isPrivate);
 
 	public void AddProperty(string name, bool isArray, CodeOrigin origin, bool isPrivate)
 	{
-		_members.Add(new _g592(name, MemberCategory.Properties, isArray, origin, isPrivate, true, 0, 0, false));
+		_members.Add(new TypeMember(name, MemberCategory.Properties, isArray, origin, isPrivate, true, 0, 0, false));
 	}
 
 	public void AddMethod(string name, bool returnsValue, int parameterCount, int requiredParameterCount, bool isArray, CodeOrigin origin, bool isPrivate, bool isVirtual)
 	{
-		_members.Add(new _g592(name, MemberCategory.Methods, isArray, origin, isPrivate, returnsValue, parameterCount, requiredParameterCount, isVirtual));
+		_members.Add(new TypeMember(name, MemberCategory.Methods, isArray, origin, isPrivate, returnsValue, parameterCount, requiredParameterCount, isVirtual));
 	}
 
 	public void AddGenericMethod(string name, List<ParameterSymbol> parameters, string typeParameters)
@@ -586,7 +586,7 @@ internal sealed class TypeSymbol
 /// property or method), whether its type is an array, where it comes from, and for a method
 /// whether it returns a value, its parameter counts and whether it is virtual.
 /// </summary>
-internal sealed record _g592(string Name, MemberCategory Category, bool IsArray, CodeOrigin Origin, bool IsPrivate, bool ReturnsValue, int ParameterCount, int RequiredParameterCount, bool IsVirtual);
+internal sealed record TypeMember(string Name, MemberCategory Category, bool IsArray, CodeOrigin Origin, bool IsPrivate, bool ReturnsValue, int ParameterCount, int RequiredParameterCount, bool IsVirtual);
 
 /// <summary>
 /// How a variable or field is used by the statements converted so far: written at all, and

@@ -45,7 +45,7 @@ internal sealed class TypeDeclaration
 
                     // This branch joins names with "::" instead of "." and does not trim a
                     // trailing '?' as the other branch does.
-                    if (_g42.ElvaLin_g51)
+                    if (TargetLanguage.ElvaLin_g51)
                     {
                         string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "::" : "") 
                                 + _typeName + _typeSuffix + "::" + _nestedTypeNames[index];
@@ -91,9 +91,9 @@ internal sealed class TypeDeclaration
         if (_isExcluded)
             return;
 
-        // Nested names are stripped only when the _g42._g43 flag is set; member references are
+        // Nested names are stripped only when the TargetLanguage.ShortenNestedTypeNames flag is set; member references are
         // always processed.
-        if (_g42._g43 && _nestedTypeNames != null)
+        if (TargetLanguage.ShortenNestedTypeNames && _nestedTypeNames != null)
         {
             for (int otherClassIndex = 0; otherClassIndex < _nestedTypeNames.Count; otherClassIndex++)
             {

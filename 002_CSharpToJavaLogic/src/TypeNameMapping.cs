@@ -31,7 +31,7 @@ static partial class TypeNames
 	public static string ToJava(string typeName, string typeArguments)
 	{
 		int arity = _g1369._g1378(typeArguments);
-		bool isSystemType = typeName.StartsWith("System.", System.StringComparison.Ordinal) || !SymbolTable.Instance._g1900(typeName, arity);
+		bool isSystemType = typeName.StartsWith("System.", System.StringComparison.Ordinal) || !SymbolTable.Instance.IsUserType(typeName, arity);
 		if ((typeName == "Action" || typeName == "System.Action") && isSystemType)
 		{
 			FunctionalInterfaces.AddAction(arity);

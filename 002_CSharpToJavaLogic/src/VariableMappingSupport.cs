@@ -347,29 +347,29 @@ internal sealed class MemberMapping
     public bool TryConvert(ref string line, string qualifier, string memberName, int memberStart, bool isCall, bool isStatement, List<string> lines, ref int lineIndex, System.Text.StringBuilder output, ConversionContext context)
     {
         int position = memberStart;
-        if (_set._g2514(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
+        if (_set.TryApplyDotNetMethodRecipes(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
             return true;
         position = memberStart;
-        if (_set._g2515(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
+        if (_set.TryApplyDotNetPropertyRecipes(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
             return true;
         position = memberStart;
         if (!isCall && _set.Copyright_LorriVik_g2516(ref line, _type, isStatement, qualifier, output, lines, ref lineIndex, memberName, ref position, context, false))
             return true;
         int level = context != null ? context.OpenBlocks.Count : 0;
-        return isCall && _set._g2513(ref line, _type, output, lines, ref lineIndex, isStatement, qualifier, memberName, memberStart, level, context, false);
+        return isCall && _set.TryApplyMethodRecipesWithParams(ref line, _type, output, lines, ref lineIndex, isStatement, qualifier, memberName, memberStart, level, context, false);
     }
 }
 
 /// <summary>
 /// The member rules of a type held by the replacement sets of the referenced assemblies (the
-/// libraries the converted code uses, read as ReplacementSetManager reads them, _g88). The .NET
+/// libraries the converted code uses, read as ReplacementSetManager reads them, ReplacementSetManagerBase). The .NET
 /// core library is left out: its types have the type-specific conversions of VariableMapping.
 /// </summary>
 internal static class MemberMappings
 {
-    private sealed class RuleSets : _g88
+    private sealed class RuleSets : ReplacementSetManagerBase
     {
-        public IReadOnlyList<CSharpToJavaLogic.DotNetTypeIndex> Referenced => _g89._g230;
+        public IReadOnlyList<CSharpToJavaLogic.DotNetTypeIndex> Referenced => PrimarySets.Sets;
     }
 
     private static readonly RuleSets Sets = new RuleSets();

@@ -343,7 +343,7 @@ internal static class NameConflicts
 	public static void CheckVariable(string name, string convertedName, out NameConflictKind nameChange, out bool conflicts)
 	{
 		nameChange = NameConflictKind.None;
-		conflicts = convertedName != name && convertedName.Length > 0 && SymbolTable.Instance._g1919(convertedName);
+		conflicts = convertedName != name && convertedName.Length > 0 && SymbolTable.Instance.IsLocalInScope(convertedName);
 	}
 
 	/// <summary>
@@ -353,7 +353,7 @@ internal static class NameConflicts
 	public static void CheckField(string name, string convertedName, bool isPrivate, out NameConflictKind nameChange, out bool conflicts)
 	{
 		nameChange = NameConflictKind.None;
-		conflicts = convertedName != name && convertedName.Length > 0 && SymbolTable.Instance._g1922(convertedName);
+		conflicts = convertedName != name && convertedName.Length > 0 && SymbolTable.Instance.IsCurrentClassField(convertedName);
 	}
 
 	/// <summary>
@@ -372,7 +372,7 @@ internal static class NameConflicts
 			conflicts = convertedName != name;
 			return;
 		}
-		if (convertedName != name && convertedName.Length > 0 && SymbolTable.Instance._g1959(convertedName))
+		if (convertedName != name && convertedName.Length > 0 && SymbolTable.Instance.IsCurrentClassMethod(convertedName))
 		{
 			nameChange = NameConflictKind.MethodSameNameAsChangedMethodName;
 			conflicts = true;

@@ -262,8 +262,8 @@ namespace CSharpToJavaLogic
 					if(_g1400._g1434 != NamingConvention.None)
 					{
 						int parenIndex = -1;
-						SymbolTable.Current._g2863(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
-						SymbolTable.Current._g2858(ref memberEnum, _name);
+						SymbolTable.Current.ConvertQualifiedFieldAccess(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
+						SymbolTable.Current.ConvertNestedFieldReferences(ref memberEnum, _name);
 					}
 						
 					if(_isFlags)
@@ -558,7 +558,7 @@ namespace CSharpToJavaLogic
 											}
 										}
 
-										ElvaLin_g1136._g1248(ref currentLine);
+										ElvaLin_g1136.ReplaceNewMapEntry(ref currentLine);
 										_g1542._g1577(ref currentLine);
 										_g1459.ElvaLin_g1506(ref currentLine);
 										_g1459._g1485(ref currentLine);
@@ -571,7 +571,7 @@ namespace CSharpToJavaLogic
 											continue;
 										}
 
-										Options.ElvaLin_g1056._g1089(ref currentLine);
+										Options.ElvaLin_g1056.CommentOutPreprocessorLine(ref currentLine);
 										_g1661._g1676(output);
 									}
 								}
@@ -603,24 +603,24 @@ namespace CSharpToJavaLogic
 
 					if(isDocCommentComplete == true)
 					{
-						currentLine = Options.ElvaLin_g1056._g1088(currentLine);
+						currentLine = Options.ElvaLin_g1056.FormatComment(currentLine);
 					}
 					else
 					{
 						if(Options.ElvaLin_g1056._g1064)
 						{
-							Options.ElvaLin_g1056._g1065(currentLine, lines, lineIndex);
+							Options.ElvaLin_g1056.TrimBlankLinesAfterOpeningBrace(currentLine, lines, lineIndex);
 						}
 
 						// When the line is held to be joined with a following one, it is not
 						// written yet.
-						Options.ElvaLin_g1056._g1072(ref currentLine, lines, ref lineIndex, out bool append);
+						Options.ElvaLin_g1056.JoinClosingBraceWithNextLine(ref currentLine, lines, ref lineIndex, out bool append);
 						if(append)
 						{
 							continue;
 						}
 						
-						Options._g768._g860(ref currentLine, lines, lineIndex);
+						Options.UserCustomizationOptions.ApplyReplacements(ref currentLine, lines, lineIndex);
 					}
 
 					// The first line has no leading break, and a line continuing an open comment
@@ -636,7 +636,7 @@ namespace CSharpToJavaLogic
 
 					if(leadingComment.Length > 0)
 					{
-						output.Append(" " + Options.ElvaLin_g1056._g1088(_g331._g333 + leadingComment));
+						output.Append(" " + Options.ElvaLin_g1056.FormatComment(_g331._g333 + leadingComment));
 					}
 					else if(originalWhitespace.Length > 0)
 					{
@@ -671,7 +671,7 @@ namespace CSharpToJavaLogic
 
 			FinalTextCleanup.CollapseBlankLines(ref final);
 
-			if((fileName.Length > 0) && (Options._g768._g777.Length > 0))
+			if((fileName.Length > 0) && (Options.UserCustomizationOptions._g777.Length > 0))
 			{
 				// Header text is placed after the package declaration when there is one, since
 				// Java requires the package line first.
@@ -684,21 +684,21 @@ namespace CSharpToJavaLogic
 
 						if(firstSemicolon + 1 < final.Length)
 						{
-							final = packageDeclaration + "\r\n\r\n" + Options._g768._g777 + final.Substring(firstSemicolon + 1).TrimStart();
+							final = packageDeclaration + "\r\n\r\n" + Options.UserCustomizationOptions._g777 + final.Substring(firstSemicolon + 1).TrimStart();
 						}
 						else
 						{
-							final = packageDeclaration + "\r\n\r\n" + Options._g768._g777;
+							final = packageDeclaration + "\r\n\r\n" + Options.UserCustomizationOptions._g777;
 						}
 					}
 					else
 					{
-						final = Options._g768._g777 + final;
+						final = Options.UserCustomizationOptions._g777 + final;
 					}
 				}
 				else
 				{
-					final = Options._g768._g777 + final;
+					final = Options.UserCustomizationOptions._g777 + final;
 				}
 			}
 

@@ -546,7 +546,7 @@ internal static class LineScanner
 	/// </summary>
 	private static void AddReferencedBaseMembers(TypeReference baseType)
 	{
-		foreach (DotNetTypeIndex set in _g88.ProjectReferences)
+		foreach (DotNetTypeIndex set in ReplacementSetManagerBase.ProjectReferences)
 		{
 			foreach (TypeInfo type in set.FindTypes(baseType.Name, baseType.GenericArgCount))
 			{

@@ -50,7 +50,7 @@ namespace CSharpToJavaLogic
 			// it stays null.
 			if (MemberType._g2773(out DelegateInfo))
 			{
-				delegateMember = new DefinedTypeDirectives(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo._g362, false, false, false, DelegateInfo._g367, DelegateInfo._g368, DelegateInfo._g269, false, convertedName, NameConflictKind.None, false, false, false, false, resolveType, DelegateInfo.TypeArgumentCount > 0);
+				delegateMember = new DefinedTypeDirectives(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo.HasReturnValue, false, false, false, DelegateInfo.MaxArgumentCount, DelegateInfo.MinArgumentCount, DelegateInfo.DeclaredParameters, false, convertedName, NameConflictKind.None, false, false, false, false, resolveType, DelegateInfo.TypeArgumentCount > 0);
 			}
 		}
 		/// <summary>
@@ -95,7 +95,7 @@ namespace CSharpToJavaLogic
 		public void SetConvertedName(NameConflictKind conversionKind, bool convertCase)
 		{
 			ConversionKind = conversionKind;
-			ConvertedName = Options._g768._g799(_name, convertCase, _g352.None);
+			ConvertedName = Options.UserCustomizationOptions.GetMappedName(_name, convertCase, NameMappingFlags.None);
 		}
 
 		/// <summary>
@@ -143,7 +143,7 @@ namespace CSharpToJavaLogic
 						// after conversion is handed on for further rewriting, except for the two
 						// names compared here.
 						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != _g1542.Copyright_LorriVik_g1581 && _name != _g1542._g1582 && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
-							SymbolTable.Current._g2860(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
+							SymbolTable.Current.ConvertIndexerAccess(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
 					}
 				}
 			}
@@ -185,9 +185,9 @@ namespace CSharpToJavaLogic
 
 					// The ".Invoke" form is tried first. If the bare name went first, it would
 					// match the prefix of "name.Invoke".
-					delegateMember._g2898(ref line, target + ".Invoke", scope, currentType, false, strict, output, lines, lineNumber, ref offset, out bool HasParenthesis, true, context);
+					delegateMember.ApplyDirectives(ref line, target + ".Invoke", scope, currentType, false, strict, output, lines, lineNumber, ref offset, out bool HasParenthesis, true, context);
 					if (HasParenthesis) return;
-					delegateMember._g2898(ref line, target, scope, currentType, false, strict, output, lines, lineNumber, ref offset, out HasParenthesis, true, context);
+					delegateMember.ApplyDirectives(ref line, target, scope, currentType, false, strict, output, lines, lineNumber, ref offset, out HasParenthesis, true, context);
 				}
 				finally
 				{
@@ -226,7 +226,7 @@ namespace CSharpToJavaLogic
 			// An unqualified name that a local or parameter of the same name shadows is that
 			// variable, not this member, and is left alone; a local or parameter (no ClassName)
 			// is that variable itself.
-			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable.Current._g1919(_name)))
+			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable.Current.IsLocalInScope(_name)))
 			{
 				int nameEnd = nameStart + _name.Length;
 				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType._g375).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
@@ -235,7 +235,7 @@ namespace CSharpToJavaLogic
 				{
 					// A prefix is needed only for unqualified uses. Static members take the class
 					// name, others take the keyword held in _g438._g484.
-					if (QualifyWhenUnqualified && qualifier.Length == 0 && (SymbolTable.Current._g1918(ConvertedName) || SymbolTable.Current._g1920(_name, ConvertedName)))
+					if (QualifyWhenUnqualified && qualifier.Length == 0 && (SymbolTable.Current.IsJavaNameOfLocal(ConvertedName) || SymbolTable.Current.IsJavaNameOfOtherField(_name, ConvertedName)))
 					{
 						if (IsStatic)
 							prefix = ClassName;
@@ -245,7 +245,7 @@ namespace CSharpToJavaLogic
 
 					line = _g730._g735(line, nameStart, _name.Length, ConvertedName);
 				}
-				else if (QualifyWhenUnqualified && qualifier.Length == 0 && SymbolTable.Current._g1918(_name))
+				else if (QualifyWhenUnqualified && qualifier.Length == 0 && SymbolTable.Current.IsJavaNameOfLocal(_name))
 				{
 					if (IsStatic)
 						prefix = ClassName;
@@ -290,14 +290,14 @@ namespace CSharpToJavaLogic
 			{
 				// The ".Invoke" form is checked at the index first; the bare name is tried only
 				// when that text is absent.
-				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586._g1598(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember._g268, strict, CodeOrigin.UserCode, null, false, false, false, false))
+				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586._g1598(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false))
 				{
 					if (delegateMember.Copyright_LorriVik_g2836(ref line, _name + ".Invoke", qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
 				}
 				else
 				{
-					if (Copyright_LorriVik_g1586._g1598(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember._g268, strict, CodeOrigin.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
+					if (Copyright_LorriVik_g1586._g1598(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
 				}
 			}

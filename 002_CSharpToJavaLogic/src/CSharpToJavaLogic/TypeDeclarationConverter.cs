@@ -64,9 +64,9 @@ namespace CSharpToJavaLogic
 					else
 						FullName = typeName;
 
-					TypeSymbol partialInfo = SymbolTable.Current._g1898(FullName, genericCount);
-					if (partialInfo != null && partialInfo._g2908.Length > 0)
-						declaration = _g2208._g2219(declaration) + partialInfo._g2908 + " " + declaration.TrimStart();
+					TypeSymbol partialInfo = SymbolTable.Current.FindUserType(FullName, genericCount);
+					if (partialInfo != null && partialInfo.AccessModifiers.Length > 0)
+						declaration = _g2208._g2219(declaration) + partialInfo.AccessModifiers + " " + declaration.TrimStart();
 				}
 				declaration = _g2208._g2243(declaration, "partial ", "", false, true);
 			}

@@ -110,7 +110,7 @@ internal sealed class VariableTypeInfo
 
                     if (!DeclarationPrePass.IsRunning)
                     {
-                        _externalType = SymbolTable.Current._g2875(_typeName, numTypeArgs);
+                        _externalType = SymbolTable.Current.LookupDelegate(_typeName, numTypeArgs);
                     }
 
                     // The first lookup takes precedence. The second is only tried when the first
@@ -289,7 +289,7 @@ internal sealed class VariableTypeInfo
         {
             // Wraps a qualifying expression in a constructor call of the external type. The
             // override type arguments take priority over the declared ones.
-            if (_g1387._g1392(expression) && SymbolTable.Current._g1959(expression))
+            if (_g1387._g1392(expression) && SymbolTable.Current.IsCurrentClassMethod(expression))
             {
                 string typeArgs;
 
@@ -582,7 +582,7 @@ internal sealed class VariableTypeInfo
                 // skipped.
                 if (!expression.StartsWith('('))
                 {
-                    MemberReference fieldFromExpr = SymbolTable.Current._g1965(expression);
+                    MemberReference fieldFromExpr = SymbolTable.Current.LookupVariable(expression);
                     if (fieldFromExpr != null)
                     {
                         if (fieldFromExpr.Copyright_LorriVik_g2921)
@@ -784,7 +784,7 @@ internal sealed class TrackedVariable
             {
                 int numTypeArgs = typeArguments.Length > 0 ? _g1369._g1378(typeArguments) : 0;
 
-                if (SymbolTable.Current._g1900(typeName, numTypeArgs, out TypeSymbol possibleImport))
+                if (SymbolTable.Current.IsUserType(typeName, numTypeArgs, out TypeSymbol possibleImport))
                 {
                     TypeName = possibleImport.Copyright_LorriVik_g286;
                 }
@@ -964,7 +964,7 @@ internal sealed class ClassContextTracker : ClassContextTrackerBase
         }
     }
 
-    public System.Collections.Generic.IReadOnlyList<_g592> CurrentMembers
+    public System.Collections.Generic.IReadOnlyList<TypeMember> CurrentMembers
     {
         get
         {
@@ -1006,7 +1006,7 @@ internal sealed class ClassContextTracker : ClassContextTrackerBase
         public bool OptionA { get; }
         public bool OptionB { get; }
         public bool OptionC { get; }
-        public System.Collections.Generic.IReadOnlyList<_g592> Members { get; private set; }
+        public System.Collections.Generic.IReadOnlyList<TypeMember> Members { get; private set; }
         public System.Collections.Generic.HashSet<ImplementedInterfaceKind> StaticImports { get; private set; } = new();
         public System.Collections.Generic.List<PendingItem> PendingItems { get; private set; } = new();
 
@@ -1022,7 +1022,7 @@ internal sealed class ClassContextTracker : ClassContextTrackerBase
 
             // The class name is passed as both the first and second arguments of the member
             // lookup.
-            Members = SymbolTable.Current._g120(Name, Name, typeParameterCount);
+            Members = SymbolTable.Current.GetTypeMembers(Name, Name, typeParameterCount);
 
             foreach (var usingStatic in usingStatics)
             {

@@ -276,7 +276,7 @@ internal static partial class Copyright_LorriVik_g1136
                         string format = "";
                         List<string> parameterList = Split(parameters, ',');
                         string formatSpecifier = parameterList[0].Trim();
-                        if (parameterList.Count < 3 && _g1247(formatSpecifier))
+                        if (parameterList.Count < 3 && IsNumericFormatSpecifier(formatSpecifier))
                         {
                             // A specifier "N2" (quoted) becomes the pattern "{0:N2}"; [1..^1]
                             // drops the surrounding quotes.

@@ -45,7 +45,7 @@ namespace Options
 		/// brace, the blank lines after it are removed from lines ("ignore" lines between them are
 		/// passed over).
 		/// </summary>
-		public static void _g1065(string line, System.Collections.Generic.List<string> lines, int lineIndex)
+		public static void TrimBlankLinesAfterOpeningBrace(string line, System.Collections.Generic.List<string> lines, int lineIndex)
 		{
 			if (!line.TrimEnd().EndsWith('{'))
 			{
@@ -103,7 +103,7 @@ namespace Options
 		/// moves to just before it (blank lines between are dropped) and append is true, so this
 		/// line is not written now. A brace line with a comment is left as it is.
 		/// </summary>
-		public static void _g1072(ref string line, System.Collections.Generic.List<string> lines, ref int lineIndex, out bool append)
+		public static void JoinClosingBraceWithNextLine(ref string line, System.Collections.Generic.List<string> lines, ref int lineIndex, out bool append)
 		{
 			append = false;
 			if (!_g1062 || line.Trim() != "}" || lines[lineIndex].Trim() != "}")
@@ -134,7 +134,7 @@ namespace Options
 		/// A comment as written into the Java output (a doc-comment line, or "//" and the trailing
 		/// comment of a code line): without trailing whitespace.
 		/// </summary>
-		public static string _g1088(string comment)
+		public static string FormatComment(string comment)
 		{
 			return comment.TrimEnd();
 		}
@@ -143,7 +143,7 @@ namespace Options
 		/// Final pass, for a code line: a C# preprocessor line ("#if DEBUG", "#region Setup", ...)
 		/// has no Java form and is written as a line comment after its indentation ("//#if DEBUG").
 		/// </summary>
-		public static void _g1089(ref string line)
+		public static void CommentOutPreprocessorLine(ref string line)
 		{
 			string indentation = _g2208._g2219(line);
 			if (indentation.Length < line.Length && line[indentation.Length] == '#')

@@ -1,12 +1,12 @@
 // The flags argument of the name mapping is spelled NameFlags in DefinedTypeDirectives.
-global using NameFlags = _g352;
+global using NameFlags = NameMappingFlags;
 
 using System.Collections.Generic;
 
 /// <summary>
-/// Flags of a name mapping request (Options._g768._g799). None: the plain mapping.
+/// Flags of a name mapping request (Options.UserCustomizationOptions.GetMappedName). None: the plain mapping.
 /// </summary>
-public enum _g352
+public enum NameMappingFlags
 {
 	None
 }
@@ -18,7 +18,7 @@ namespace Options
 	/// converted file, the Java names of renamed members and types, and text replacements applied
 	/// to every output line.
 	/// </summary>
-	public static class _g768
+	public static class UserCustomizationOptions
 	{
 		private const string FileHeaderKey = "file_header";
 
@@ -45,7 +45,7 @@ namespace Options
 		/// renames first, then type renames); otherwise, with convertCase, the name as a Java data
 		/// name ("@native" gives "native_"); otherwise the name itself.
 		/// </summary>
-		public static string _g799(string name, bool convertCase, _g352 flags)
+		public static string GetMappedName(string name, bool convertCase, NameMappingFlags flags)
 		{
 			if (_g1400.TryRenameMember(name, true, out string memberName))
 			{
@@ -67,7 +67,7 @@ namespace Options
 		/// <summary>
 		/// Applies the user's text replacements to one output line of the final pass.
 		/// </summary>
-		public static void _g860(ref string line, List<string> lines, int lineIndex)
+		public static void ApplyReplacements(ref string line, List<string> lines, int lineIndex)
 		{
 			foreach (KeyValuePair<string, string> replacement in Replacements)
 			{
@@ -80,10 +80,10 @@ namespace Options
 	}
 
 	/// <summary>
-	/// The Java name of a type (DefinedTypeDirectives): forwards to _g768.
+	/// The Java name of a type (DefinedTypeDirectives): forwards to UserCustomizationOptions.
 	/// </summary>
 	public static class TypeNames
 	{
-		public static string GetMappedName(string name, bool convertCase, _g352 flags) => _g768._g799(name, convertCase, flags);
+		public static string GetMappedName(string name, bool convertCase, NameMappingFlags flags) => UserCustomizationOptions.GetMappedName(name, convertCase, flags);
 	}
 }

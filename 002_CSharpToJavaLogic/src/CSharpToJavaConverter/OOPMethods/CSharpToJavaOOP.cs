@@ -608,7 +608,7 @@ internal static partial class Copyright_LorriVik_g1136
 					default:
 						// A query is reported only if "from" does not match any of these other
 						// checks on the identifier.
-						if (!SymbolTable.Current.Copyright_LorriVik_g1916("from") && !SymbolTable.Current._g1922("from") && !SymbolTable.Current._g589("from") && !SymbolTable.Current._g1934("from"))
+						if (!SymbolTable.Current.Copyright_LorriVik_g1916("from") && !SymbolTable.Current.IsCurrentClassField("from") && !SymbolTable.Current.IsLocalOrParameter("from") && !SymbolTable.Current.IsCurrentClassProperty("from"))
 							return true;
 
 						break;
@@ -797,7 +797,7 @@ internal static partial class Copyright_LorriVik_g1136
 					// A ToString call whose first argument passes the format check is left for
 					// other handling; note argumentList is never empty here because arguments is
 					// non-empty.
-					if (argumentList.Count < 3 && _g1247(argumentList[0].Trim()))
+					if (argumentList.Count < 3 && IsNumericFormatSpecifier(argumentList[0].Trim()))
 						return;
 					}
 				else
