@@ -257,9 +257,9 @@ internal static class FolderConversion {
                 }
             }
         }
-        string path = System.IO.Path.Combine(folder, name + TargetLanguage._g72);
+        string path = System.IO.Path.Combine(folder, name + TargetLanguage.FileExtension);
         for (int suffix = 1; createdFiles.Contains(path); suffix++) {
-            path = System.IO.Path.Combine(folder, name + suffix.ToString() + TargetLanguage._g72);
+            path = System.IO.Path.Combine(folder, name + suffix.ToString() + TargetLanguage.FileExtension);
         }
         createdFiles.Add(path);
         OutputFileWriter.WriteFile(path, java, OutputEncoding);

@@ -174,9 +174,9 @@ internal static class JavaFileSplitter {
                                         return false;
                                     }
                                     if (suffix == 0) {
-                                        fileName = basePath + TargetLanguage._g72;
+                                        fileName = basePath + TargetLanguage.FileExtension;
                                     } else {
-                                        fileName = basePath + suffix.ToString() + TargetLanguage._g72;
+                                        fileName = basePath + suffix.ToString() + TargetLanguage.FileExtension;
                                     }
                                     if (!createdFiles.Contains(fileName)) {
                                         break;
@@ -207,7 +207,7 @@ internal static class JavaFileSplitter {
                     trailingComment = "";
                 }
             } catch {
-                _g1661._g1684(pendingText, default(ConversionIssue));
+                ConversionIssueCollector._g1684(pendingText, default(ConversionIssue));
                 pendingText.Append("\r\n" + _g387.CurrentLine);
             }
         }
@@ -247,14 +247,14 @@ internal static class JavaFileSplitter {
             // The name starts one character past the keyword, e.g. "public class Foo {" gives a
             // start index pointing at 'F'.
             int start = _g2208._g2250(line, "class ", 0, true) + "class".Length + 1;
-            return _g1387.Copyright_LorriVik_g1396(line, start);
+            return IdentifierReader.Copyright_LorriVik_g1396(line, start);
         }
         return "";
     }
     private static string GetInterfaceName(string line) {
         if (_g2208._g2250(line, "interface ", 0, true) > -1) {
             int start = _g2208._g2250(line, "interface ", 0, true) + "interface".Length + 1;
-            return _g1387.Copyright_LorriVik_g1396(line, start);
+            return IdentifierReader.Copyright_LorriVik_g1396(line, start);
         }
         return "";
     }
@@ -265,8 +265,8 @@ internal static class JavaFileSplitter {
     private static string GetEnumName(string line) {
         int colon = _g2208._g2247(line, ':', 0);
         if (colon > -1) {
-            return _g1387._g1393(line, colon - 1);
+            return IdentifierReader.ReadWordEndingAt(line, colon - 1);
         }
-        return _g1387._g1393(line.TrimEnd('{'), -1);
+        return IdentifierReader.ReadWordEndingAt(line.TrimEnd('{'), -1);
     }
 }

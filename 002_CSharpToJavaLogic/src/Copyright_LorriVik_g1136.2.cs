@@ -550,9 +550,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 						// Decimal maps to java.math.BigDecimal, as the Convert.ToDecimal rewrite
 						// shows, so Floor, Ceiling and Truncate become setScale(0, ...) with
-						// FLOOR, CEILING and DOWN. A call is rewritten only when _g1387._g1392
+						// FLOOR, CEILING and DOWN. A call is rewritten only when IdentifierReader.IsQualifiedName
 						// accepts the argument; otherwise the search moves past it.
-						if (_g1387._g1392(argument))
+						if (IdentifierReader.IsQualifiedName(argument))
 							line = _g730._g735(line, i, 1 + closeParen - i, argument + ".setScale(0, RoundingMode.FLOOR)");
 					}
 				}
@@ -567,7 +567,7 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 						string argument = _g305._g307(line, openParen, closeParen);
 
-						if (_g1387._g1392(argument))
+						if (IdentifierReader.IsQualifiedName(argument))
 							line = _g730._g735(line, j, 1 + closeParen - j, argument + ".setScale(0, RoundingMode.CEILING)");
 					}
 				}
@@ -582,7 +582,7 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 						string argument = _g305._g307(line, openParen, closeParen);
 
-						if (_g1387._g1392(argument))
+						if (IdentifierReader.IsQualifiedName(argument))
 							line = _g730._g735(line, k, 1 + closeParen - k, argument + ".setScale(0, RoundingMode.DOWN)");
 					}
 				}

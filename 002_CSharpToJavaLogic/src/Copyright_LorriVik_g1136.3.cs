@@ -175,7 +175,7 @@ internal static partial class Copyright_LorriVik_g1136
 				string arguments = _g305._g307(code, openParen, closeParen);
 				if (arguments.Length > 0)
 				{
-					string caller = _g1387._g1394(code, position - 1);
+					string caller = IdentifierReader.ReadQualifiedNameEndingAt(code, position - 1);
 					if (caller.Length > 0)
 					{
 						string typeName = Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(caller, false);

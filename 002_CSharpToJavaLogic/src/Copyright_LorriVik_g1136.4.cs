@@ -39,7 +39,7 @@ internal static partial class Copyright_LorriVik_g1136
 			if (variableNameIndex >= stm.Length || stm[variableNameIndex] != '.')
 				return;
 
-			string member = _g1387.Copyright_LorriVik_g1396(stm, variableNameIndex + 1);
+			string member = IdentifierReader.Copyright_LorriVik_g1396(stm, variableNameIndex + 1);
 			if (_stringMethodNames.TryGetValue(member, out string javaName))
 			{
 				if (member == "Trim" || member == "Split")
@@ -561,7 +561,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int arity = _g2208._g2244(name.Substring(lessThan + 1, name.Length - lessThan - 2), ',', false).Count;
 				typeName = name.Substring(0, lessThan) + "`" + arity;
 			}
-			if (!_g1387._g1392(typeName.Replace("`", "")))
+			if (!IdentifierReader.IsQualifiedName(typeName.Replace("`", "")))
 				return null;
 
 			foreach (string namespaceName in _namespaces)

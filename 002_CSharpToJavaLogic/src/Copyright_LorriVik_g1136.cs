@@ -43,7 +43,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int openParen = code.IndexOf('(', getClassIndex);
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1) {
-	// A System.Type description is built for each match and handed to _g2782. _g2782 receives the
+	// A System.Type description is built for each match and handed to ConvertVariableUsage. ConvertVariableUsage receives the
 	// qualifier-to-parenthesis span through startPos and endPos.
 	VariableMapping typeInfo = new VariableMapping("System.Type", "", "", new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 	string qualifier = _g1969.Copyright_LorriVik_g2031(code, getClassIndex, OperatorPrecedence.None);
@@ -53,7 +53,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int endPos = closeParen + 1;
 	int adjustment = 0;
 	bool changed;
-	VariableMapping._g2782(typeInfo, ref code, true, "", ref startPos, ref endPos, false, null, ref adjustment, null, out changed, context);
+	VariableMapping.ConvertVariableUsage(typeInfo, ref code, true, "", ref startPos, ref endPos, false, null, ref adjustment, null, out changed, context);
 	}
 	}
 
@@ -275,9 +275,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 
 	string leftSide, rightSide;
-	// Only when _g1594 returns false is IsReadOnly treated as a read and negated. Otherwise the
+	// Only when TryParseAssignment returns false is IsReadOnly treated as a read and negated. Otherwise the
 	// code is left for other handling.
-	if (!Copyright_LorriVik_g1586._g1594(code, "IsReadOnly", expressionStart, out leftSide, out rightSide)) {
+	if (!Copyright_LorriVik_g1586.TryParseAssignment(code, "IsReadOnly", expressionStart, out leftSide, out rightSide)) {
 
 	Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "IsReadOnly", "canWrite()");
 

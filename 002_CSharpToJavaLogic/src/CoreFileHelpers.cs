@@ -120,7 +120,7 @@ internal static class EnumConversion
 		string before = line.Substring(0, start).TrimEnd();
 		int castOpen = before.EndsWith(')') ? before.LastIndexOf('(') : -1;
 		bool numericCast = castOpen > -1 && Copyright_LorriVik_g2286.IsNumeric(Copyright_LorriVik_g2286._g2349(before.Substring(castOpen + 1, before.Length - castOpen - 2).Trim()));
-		if (!after.StartsWith(".getValue()") && (numericCast || ((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1397(after.Substring(2), 0))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(_g1387._g1393(before.Substring(0, before.Length - 2), -1)))))
+		if (!after.StartsWith(".getValue()") && (numericCast || ((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(IdentifierReader.ReadIdentifierAt(after.Substring(2), 0))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(IdentifierReader.ReadWordEndingAt(before.Substring(0, before.Length - 2), -1)))))
 		{
 			line = line.Insert(end, ".getValue()");
 			return;

@@ -60,11 +60,11 @@ internal sealed class ElvaLin_g1871
     private bool IsDeclaration(string line, int index)
     {
         char before = _g2208._g2265(line, index - 1);
-        if (!(_g1387._g1389(before) || before == '>' || before == ']' || before == '?'))
+        if (!(IdentifierReader.IsIdentifierChar(before) || before == '>' || before == ']' || before == '?'))
             return false;
-        if (_g1387._g1389(before))
+        if (IdentifierReader.IsIdentifierChar(before))
         {
-            string wordBefore = _g1387._g1393(line, index - 1);
+            string wordBefore = IdentifierReader.ReadWordEndingAt(line, index - 1);
             if (wordBefore == "return" || wordBefore == "new" || wordBefore == "case" || wordBefore == "in" || wordBefore == "throw" || wordBefore == "yield" || wordBefore == "await")
                 return false;
         }

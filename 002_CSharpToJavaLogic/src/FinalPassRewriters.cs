@@ -130,47 +130,47 @@ internal static class UnsupportedKeywordIssues
 	{
 		if (HasWord(line, "goto"))
 		{
-			_g1661._g1683(ConversionIssue.NoGoto);
+			ConversionIssueCollector._g1683(ConversionIssue.NoGoto);
 		}
 		if (HasWord(line, "await"))
 		{
-			_g1661._g1683(ConversionIssue.NoEquivalentToAwait);
+			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToAwait);
 		}
 		if (HasWord(line, "async"))
 		{
-			_g1661._g1683(ConversionIssue.NoEquivalentToAsync);
+			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToAsync);
 		}
 		if (HasWord(line, "stackalloc"))
 		{
-			_g1661._g1683(ConversionIssue.StackAlloc);
+			ConversionIssueCollector._g1683(ConversionIssue.StackAlloc);
 		}
 		int fixedIndex = _g2208._g2250(line, "fixed", 0, true);
 		if (fixedIndex > -1)
 		{
 			if (_g2208._g2263(line, fixedIndex + "fixed".Length) == '(')
 			{
-				_g1661._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
+				ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
 			}
 			else
 			{
-				_g1661._g1683(ConversionIssue.FixedSizeBuffers);
+				ConversionIssueCollector._g1683(ConversionIssue.FixedSizeBuffers);
 			}
 		}
 		if (HasWord(line, "checked"))
 		{
-			_g1661._g1683(ConversionIssue.NoCheckedBlocks);
+			ConversionIssueCollector._g1683(ConversionIssue.NoCheckedBlocks);
 		}
 		if (HasWord(line, "unchecked"))
 		{
-			_g1661._g1683(ConversionIssue.NoUncheckedBlocks);
+			ConversionIssueCollector._g1683(ConversionIssue.NoUncheckedBlocks);
 		}
 		if (HasWord(line, "sizeof"))
 		{
-			_g1661._g1683(ConversionIssue.NoEquivalentToSizeOf);
+			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToSizeOf);
 		}
 		if (_g2208._g2224(line, 0, "extern", true, true) && HasWord(line, "alias"))
 		{
-			_g1661._g1683(ConversionIssue.NoEquivalentToExternAlias);
+			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToExternAlias);
 		}
 	}
 

@@ -160,7 +160,7 @@ internal static class ArgumentHelper
 		value = "";
 		int start = argument.StartsWith('@') ? 1 : 0;
 		int end = start;
-		while (end < argument.Length && _g1387._g1389(argument[end]))
+		while (end < argument.Length && IdentifierReader.IsIdentifierChar(argument[end]))
 			end++;
 		if (end == start || char.IsDigit(argument[start]))
 			return false;

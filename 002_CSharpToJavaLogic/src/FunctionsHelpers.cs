@@ -154,7 +154,7 @@ internal static class ModifierHelper
 			bool annotation = i < declaration.Length && declaration[i] == '@';
 			int start = annotation ? i + 1 : i;
 			int end = start;
-			while (end < declaration.Length && _g1387._g1389(declaration[end]))
+			while (end < declaration.Length && IdentifierReader.IsIdentifierChar(declaration[end]))
 				end++;
 			if (end == start)
 				return last;

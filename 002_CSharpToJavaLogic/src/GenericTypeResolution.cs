@@ -1,4 +1,4 @@
-// Resolution of the generic type of a member at one of its uses (g1373 of _g1369): the member's
+// Resolution of the generic type of a member at one of its uses (g1373 of GenericArgumentText): the member's
 // declared type, recorded in the class context (DeclaredTypeRecord), with its type parameters replaced by the
 // type arguments the use supplies. Spelled GenericTypeResolver (main pass, Functions) and
 // SignatureHelper (DefinedTypeDirectives) as well.
@@ -7,12 +7,12 @@ using System.Text;
 using CSharpToJavaLogic;
 
 /// <summary>
-/// The generic-argument helpers _g1369 resolving a member type: g1373 and the inference of a
+/// The generic-argument helpers GenericArgumentText resolving a member type: g1373 and the inference of a
 /// call's type arguments from its arguments.
 /// </summary>
 internal static class GenericTypeResolution
 {
-	extension(_g1369)
+	extension(GenericArgumentText)
 	{
 		/// <summary>
 		/// The type of a member at a use, when the member's declared type (recorded at
@@ -160,9 +160,9 @@ internal static class GenericTypeResolution
 		int i = 0;
 		while (i < typeText.Length)
 		{
-			if (_g1387._g1389(typeText[i]) && (i == 0 || (!_g1387._g1389(typeText[i - 1]) && typeText[i - 1] != '.')))
+			if (IdentifierReader.IsIdentifierChar(typeText[i]) && (i == 0 || (!IdentifierReader.IsIdentifierChar(typeText[i - 1]) && typeText[i - 1] != '.')))
 			{
-				string word = _g1387._g1397(typeText, i);
+				string word = IdentifierReader.ReadIdentifierAt(typeText, i);
 				if (word.Length == 0)
 				{
 					i++;
@@ -184,7 +184,7 @@ internal static class GenericTypeResolution
 	/// </summary>
 	private static bool IsTypeParameterName(string name)
 	{
-		return name.Length > 0 && _g1387.IsIdentifier(name) && name.IndexOf('.') == -1 && Copyright_LorriVik_g2286._g2349(name) == PrimitiveKind.None && Copyright_LorriVik_g1136.GetJavaTypeName(name).Length == 0 && SymbolTable.Instance.LookupType(name, -1) == null;
+		return name.Length > 0 && IdentifierReader.IsIdentifier(name) && name.IndexOf('.') == -1 && Copyright_LorriVik_g2286._g2349(name) == PrimitiveKind.None && Copyright_LorriVik_g1136.GetJavaTypeName(name).Length == 0 && SymbolTable.Instance.LookupType(name, -1) == null;
 	}
 
 	/// <summary>
@@ -197,9 +197,9 @@ internal static class GenericTypeResolution
 		int i = 0;
 		while (i < typeText.Length)
 		{
-			if (_g1387._g1389(typeText[i]) && (i == 0 || (!_g1387._g1389(typeText[i - 1]) && typeText[i - 1] != '.')))
+			if (IdentifierReader.IsIdentifierChar(typeText[i]) && (i == 0 || (!IdentifierReader.IsIdentifierChar(typeText[i - 1]) && typeText[i - 1] != '.')))
 			{
-				string word = _g1387._g1397(typeText, i);
+				string word = IdentifierReader.ReadIdentifierAt(typeText, i);
 				if (word.Length > 0)
 				{
 					bool qualified = i + word.Length < typeText.Length && typeText[i + word.Length] == '.';
@@ -217,21 +217,21 @@ internal static class GenericTypeResolution
 
 /// <summary>
 /// The type resolution of a generic member as the main pass and Functions name it: forwards to
-/// _g1369.
+/// GenericArgumentText.
 /// </summary>
 internal static partial class GenericTypeResolver
 {
-	public static bool TryResolve(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
-	public static bool TryResolveArgumentType(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
-	public static string GetTypeArguments(string text, int position, int end, IReadOnlyList<ParameterSymbol> parameters) => _g1369.GetTypeArguments(text, position, end, parameters);
+	public static bool TryResolve(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => GenericArgumentText.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static bool TryResolveArgumentType(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => GenericArgumentText.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static string GetTypeArguments(string text, int position, int end, IReadOnlyList<ParameterSymbol> parameters) => GenericArgumentText.GetTypeArguments(text, position, end, parameters);
 }
 
 /// <summary>
-/// The type resolution of a generic member as DefinedTypeDirectives names it: forwards to _g1369.
+/// The type resolution of a generic member as DefinedTypeDirectives names it: forwards to GenericArgumentText.
 /// Partial: ParseNumber is in TypeConversionSupport.
 /// </summary>
 internal static partial class SignatureHelper
 {
-	public static string BuildParameterSignature(string code, int nameIndex, int endIndex, IReadOnlyList<ParameterSymbol> parameters) => _g1369.GetTypeArguments(code, nameIndex, endIndex, parameters);
-	public static bool TryResolveOverload(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => _g1369.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
+	public static string BuildParameterSignature(string code, int nameIndex, int endIndex, IReadOnlyList<ParameterSymbol> parameters) => GenericArgumentText.GetTypeArguments(code, nameIndex, endIndex, parameters);
+	public static bool TryResolveOverload(string typeArguments, DeclaredTypeRecord declaration, string qualifier, ref string typeName, ref string genericArguments, ref string arraySuffix, bool resolveQualifier) => GenericArgumentText.TryResolveMemberType(typeArguments, declaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, resolveQualifier);
 }

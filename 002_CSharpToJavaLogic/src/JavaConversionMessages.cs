@@ -11,7 +11,7 @@ internal static class JavaConversionMessages
 	{
 		// These shared registrations run first, so a key they already add cannot be added again
 		// below without an exception.
-		_g1661._g1669(messages);
+		ConversionIssueCollector.AddCollectorMessages(messages);
 		SyntaxMessages.Copyright_LorriVik_g1016(messages);
 		Copyright_LorriVik_g1541.Copyright_LorriVik_g1016(messages);
 		LibraryMemberMessages.Copyright_LorriVik_g1016(messages);

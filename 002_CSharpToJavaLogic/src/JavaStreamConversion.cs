@@ -396,29 +396,29 @@ internal static class JavaStreamConversion {
 		// Each type is flagged at most once. The fully qualified name always flags. The short name
 		// flags only when it resolves to System.IO and no type of that name is otherwise known.
 		if (_g2208._g2250(code, "System.IO.Stream", 0, true) > -1) {
-			_g1661._g1683(ConversionIssue.StreamAmbiguous);
+			ConversionIssueCollector._g1683(ConversionIssue.StreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "Stream", 0, true) > -1) {
 			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !SymbolTable.Current.Copyright_LorriVik_g1916("Stream")) {
-				_g1661._g1683(ConversionIssue.StreamAmbiguous);
+				ConversionIssueCollector._g1683(ConversionIssue.StreamAmbiguous);
 			}
 		}
 		if (_g2208._g2250(code, "System.IO.FileStream", 0, true) > -1) {
-			_g1661._g1683(ConversionIssue.FileStreamAmbiguous);
+			ConversionIssueCollector._g1683(ConversionIssue.FileStreamAmbiguous);
 		}
 		else if (_g2208._g2250(code, "FileStream", 0, true) > -1) {
 			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("FileStream")) {
-				_g1661._g1683(ConversionIssue.FileStreamAmbiguous);
+				ConversionIssueCollector._g1683(ConversionIssue.FileStreamAmbiguous);
 			}
 		}
 		if (_g2208._g2250(code, "System.IO.MemoryStream", 0, true) > -1) {
-			_g1661._g1683(ConversionIssue.MemoryStreamAmbiguous);
+			ConversionIssueCollector._g1683(ConversionIssue.MemoryStreamAmbiguous);
 			// This early return has no effect, since nothing follows in the method.
 			return;
 		}
 		else if (_g2208._g2250(code, "MemoryStream", 0, true) > -1) {
 			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("MemoryStream")) {
-				_g1661._g1683(ConversionIssue.MemoryStreamAmbiguous);
+				ConversionIssueCollector._g1683(ConversionIssue.MemoryStreamAmbiguous);
 			}
 		}
 	}
@@ -426,12 +426,12 @@ internal static class JavaStreamConversion {
 		if (position < line.Length && variable.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 			// Array creation such as "new Stream[n]" gets the Java class name. If the declared
 			// type is qualified, its simple name is tried as well.
-			if (_g730._g738(line.Substring(position).TrimStart(), "= new " + variable._g2764 + "[")) {
-				int int_startPosition = _g730._g742(line, variable._g2764, position);
-				line = _g730._g735(line, int_startPosition, variable._g2764.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
+			if (_g730._g738(line.Substring(position).TrimStart(), "= new " + variable.CSharpTypeName + "[")) {
+				int int_startPosition = _g730._g742(line, variable.CSharpTypeName, position);
+				line = _g730._g735(line, int_startPosition, variable.CSharpTypeName.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
 			}
-			else if (variable._g2764.IndexOf('.') > -1) {
-				string string_type = _g1969._g2017(variable._g2764);
+			else if (variable.CSharpTypeName.IndexOf('.') > -1) {
+				string string_type = _g1969._g2017(variable.CSharpTypeName);
 				if (_g730._g738(line.Substring(position).TrimStart(), "= new " + string_type + "[")) {
 					int int_startPosition = _g730._g742(line, string_type, position);
 					line = _g730._g735(line, int_startPosition, string_type.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
@@ -475,13 +475,13 @@ internal static class JavaStreamConversion {
 									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 									code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 									if (list_arguments.Count > 2) {
-										_g1661._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
+										ConversionIssueCollector._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
 									}
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								_g1661._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
+								ConversionIssueCollector._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
 							}
 						}
 						// The class name is replaced last, after the argument rewrite, which does
@@ -525,12 +525,12 @@ internal static class JavaStreamConversion {
 								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 								if (list_arguments.Count > 2) {
-									_g1661._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
+									ConversionIssueCollector._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								_g1661._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
+								ConversionIssueCollector._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
 							}
 						}
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
@@ -555,7 +555,7 @@ internal static class JavaStreamConversion {
 				// name.
 				if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 					int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
-					string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
+					string string_identifier = IdentifierReader.ReadQualifiedNameEndingAt(code, int_equalPosition - 1);
 					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
 					if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
@@ -592,7 +592,7 @@ internal static class JavaStreamConversion {
 						if (!bool_isInput && !bool_isOutput) {
 							if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
 								int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
-								string string_identifier = _g1387._g1394(code, int_equalPosition - 1);
+								string string_identifier = IdentifierReader.ReadQualifiedNameEndingAt(code, int_equalPosition - 1);
 								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
 								if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 									if (object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 == Copyright_LorriVik_g1316.FileInputStream) {
@@ -622,12 +622,12 @@ internal static class JavaStreamConversion {
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
 									}
 									else {
-										_g1661._g1683(ConversionIssue.FileModeAmbiguous);
+										ConversionIssueCollector._g1683(ConversionIssue.FileModeAmbiguous);
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 									}
 								}
 								else if (!string_argument2.Contains("FileMode")) {
-									_g1661._g1683(ConversionIssue.FileModeAmbiguous);
+									ConversionIssueCollector._g1683(ConversionIssue.FileModeAmbiguous);
 									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 								}
 								else {

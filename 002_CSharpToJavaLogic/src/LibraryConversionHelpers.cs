@@ -127,7 +127,7 @@ static class VariableTypes
 	/// The element type of a collection, its first type argument: "&lt;int&gt;" and "List&lt;int&gt;" give
 	/// "int"; "" when there is none.
 	/// </summary>
-	public static string GetArrayTypeOfVariableType(string typeArguments) => _g1369._g1384(typeArguments);
+	public static string GetArrayTypeOfVariableType(string typeArguments) => GenericArgumentText.GetFirstArgument(typeArguments);
 }
 
 /// <summary>

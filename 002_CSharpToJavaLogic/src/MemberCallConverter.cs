@@ -38,7 +38,7 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 			if (StringUtil.PosIsAt(stm, variableNameIndex, ".CompareTo", false, true))
 			{
-				_g1661._g1683(WarningMessages.StringCompareNotConverted);
+				ConversionIssueCollector._g1683(WarningMessages.StringCompareNotConverted);
 				return;
 			}
 			if (StringUtil.PosIsAt(stm, variableNameIndex, ".Equals(", false, true))

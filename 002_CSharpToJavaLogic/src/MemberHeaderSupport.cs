@@ -205,13 +205,13 @@ namespace Options
 {
 	/// <summary>
 	/// The Java names of declared names (SymbolTable, CodeBlocks). A declared name keeps its
-	/// source name unless its converted form (the naming convention of _g1400) differs from it;
+	/// source name unless its converted form (the naming convention of JavaNameRules) differs from it;
 	/// the Get*Name members give that converted name, or "" when the name stays as written, which
 	/// is also the case when a conflict made the caller clear the converted name.
 	/// </summary>
 	internal static class Naming
 	{
-		public static string Capitalize(string name) => _g1400.GetGetterName(name).Substring("get".Length);
+		public static string Capitalize(string name) => JavaNameRules.GetGetterName(name).Substring("get".Length);
 
 		public static string GetVariableName(string name, string convertedName, bool nameChanged) => JavaNameOf(name, convertedName);
 

@@ -130,7 +130,7 @@ internal static class PropertyRewriter
 			{
 				if (getterName.Length == 0)
 					return;
-				if (!_g1387._g1392(value) && !_g1737.TryGetLiteralType(value, out _))
+				if (!IdentifierReader.IsQualifiedName(value) && !_g1737.TryGetLiteralType(value, out _))
 					value = "(" + value + ")";
 				value = oldValue + " " + assignmentOperator.Substring(0, assignmentOperator.Length - 1) + " " + value;
 			}
@@ -377,7 +377,7 @@ internal static class PropertyElementAccess
 			if (close == -1)
 				return;
 			string index = code.Substring(open + 1, close - open - 1).Trim();
-			string getterCall = _g1400.GetGetterName(name) + "()";
+			string getterCall = JavaNameRules.GetGetterName(name) + "()";
 			bool isMap = typeText.Contains("Map") || typeText.Contains("Hashtable") || typeText.Contains("Dictionary");
 			int after = close + 1;
 			while (after < code.Length && char.IsWhiteSpace(code[after]))

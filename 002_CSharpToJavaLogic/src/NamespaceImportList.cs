@@ -54,7 +54,7 @@ internal sealed class NamespaceImportList
             if (nextI < line.Length && char.IsUpper(line[nextI])) // any class name begins with an uppercase letter
             {
                 int startIndex = index + (namespaceName + ".").Length;
-                string refNamespaceMember = _g1387.Copyright_LorriVik_g1396(line, startIndex);
+                string refNamespaceMember = IdentifierReader.Copyright_LorriVik_g1396(line, startIndex);
                 // The qualifier is kept when any helper check matches the referenced name.
                 if (!SymbolTable.Current.IsUserType(refNamespaceMember, 0) &&
                     !SymbolTable.Current.Copyright_LorriVik_g1916(refNamespaceMember) && 

@@ -194,7 +194,7 @@ internal sealed class OperatorMethod
     /// </summary>
     private static string Receiver(string operand)
     {
-        return _g1387.ContainsOperator(operand) ? _g1387.SurroundWithParens(operand) : operand;
+        return IdentifierReader.ContainsOperator(operand) ? IdentifierReader.SurroundWithParens(operand) : operand;
     }
 
     /// <summary>
@@ -266,12 +266,12 @@ internal static class ClassOverloadLookup
         int parenthesis = header.IndexOf('(');
         if (parenthesis == -1 || header.Contains("operator"))
             return;
-        string methodName = _g1387._g1393(header, parenthesis - 1);
+        string methodName = IdentifierReader.ReadWordEndingAt(header, parenthesis - 1);
         string castType = "";
         if (kind == OperatorKind.OpExplicitCast)
         {
             int nameStart = header.LastIndexOf(methodName, parenthesis, StringComparison.Ordinal);
-            castType = _g1387._g1394(header, nameStart - 1);
+            castType = IdentifierReader.ReadQualifiedNameEndingAt(header, nameStart - 1);
         }
 
         string key = Key(typeName, genericArgumentCount);

@@ -25,7 +25,7 @@ internal sealed class OptionalArgumentCallConverter
     string arguments;
     int startPosition;
     int endPosition;
-    if (!Copyright_LorriVik_g1586._g1593(code, _g438._g484, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false))
+    if (!Copyright_LorriVik_g1586.TryMatchCall(code, _g438._g484, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false))
       return false;
     return FillArguments(ref code, _g438._g484, arguments, output, messages, ref counter, ref position, ref endPosition, context);
   }
@@ -35,7 +35,7 @@ internal sealed class OptionalArgumentCallConverter
     int startPosition;
     int endPosition;
     // A this-call is handled only when it sits in the class this converter was built for.
-    return _className == className && (Copyright_LorriVik_g1586._g1593(code, _g438._g482, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false) && FillArguments(ref code, _g438._g482, arguments, output, messages, ref counter, ref position, ref endPosition, context));
+    return _className == className && (Copyright_LorriVik_g1586.TryMatchCall(code, _g438._g482, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false) && FillArguments(ref code, _g438._g482, arguments, output, messages, ref counter, ref position, ref endPosition, context));
   }
   public bool ProcessCall(ref string code, string callName, int startIndex, System.Text.StringBuilder output, System.Collections.Generic.List<string> messages, ref int counter, bool option, Copyright_LorriVik_g2601 context)
   {
@@ -43,7 +43,7 @@ internal sealed class OptionalArgumentCallConverter
     string arguments;
     int startPosition;
     int endPosition;
-    if (!Copyright_LorriVik_g1586._g1593(code, callName, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false))
+    if (!Copyright_LorriVik_g1586.TryMatchCall(code, callName, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false))
       return false;
     return FillArguments(ref code, callName, arguments, output, messages, ref counter, ref position, ref endPosition, context);
   }

@@ -113,7 +113,7 @@ internal sealed class ReplacementSetGroup
 
 /// <summary>
 /// The numbered spellings ReplacementSetManager calls a set (DotNetTypeIndex) by: forwards to
-/// the index's members. The qualifier's type (_g374) is the index's Variable and the conversion
+/// the index's members. The qualifier's type (QualifierType) is the index's Variable and the conversion
 /// context its ParameterListInfo; the static flag of the use is the one the rules are filtered
 /// by (TraceOnly).
 /// </summary>
@@ -124,11 +124,11 @@ internal static class ReplacementSetSpellings
 		public bool Copyright_LorriVik_g1006(string name, int arity) => set.MethodHasNParams(name, arity);
 		public PrimitiveKind Copyright_LorriVik_g2486(string name) => set.GetEnumUnderlyingType(name);
 		public bool IsDotNetAccessor(string name, string typeName) => set.IsDotNetAccessor(name, typeName);
-		public bool Copyright_LorriVik_g131(string name, string callType, _g374 variable, string refName, out bool isStatic, out string typeName, bool isCall) => set.IsDotNetProperty(name, callType, variable, refName, out isStatic, out typeName, isCall);
+		public bool Copyright_LorriVik_g131(string name, string callType, QualifierType variable, string refName, out bool isStatic, out string typeName, bool isCall) => set.IsDotNetProperty(name, callType, variable, refName, out isStatic, out typeName, isCall);
 		public bool TryApplyMethodRecipes(ref string line, StringBuilder output, List<string> lines, ref int lineIndex, ConversionContext context, string strippedName, string typeName, int parenIndex) => set.TryApplyMethodRecipes(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex);
-		public bool TryApplyMethodRecipesWithParams(ref string line, _g374 typeInfo, StringBuilder output, List<string> lines, ref int lineIndex, bool flag, string text, string memberName, int memberStart, int level, ConversionContext context, bool isStatic) => set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, level, context, isStatic);
-		public bool TryApplyDotNetMethodRecipes(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
-		public bool TryApplyDotNetPropertyRecipes(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetPropertyRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
-		public bool Copyright_LorriVik_g2516(ref string line, _g374 typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetFieldRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
+		public bool TryApplyMethodRecipesWithParams(ref string line, QualifierType typeInfo, StringBuilder output, List<string> lines, ref int lineIndex, bool flag, string text, string memberName, int memberStart, int level, ConversionContext context, bool isStatic) => set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, level, context, isStatic);
+		public bool TryApplyDotNetMethodRecipes(ref string line, QualifierType typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
+		public bool TryApplyDotNetPropertyRecipes(ref string line, QualifierType typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetPropertyRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
+		public bool Copyright_LorriVik_g2516(ref string line, QualifierType typeInfo, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, string memberName, ref int memberStart, ConversionContext context, bool isStatic) => set.TryApplyDotNetFieldRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStatic);
 	}
 }

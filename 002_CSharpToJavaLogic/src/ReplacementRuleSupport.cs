@@ -25,9 +25,9 @@ static partial class StatementParser
 		body = "";
 		tail = "";
 		string text = statement.Trim();
-		if (text.Length == 0 || !_g1387._g1389(text[0]) || char.IsDigit(text[0]))
+		if (text.Length == 0 || !IdentifierReader.IsIdentifierChar(text[0]) || char.IsDigit(text[0]))
 			return false;
-		head = _g1387._g1397(text, 0);
+		head = IdentifierReader.ReadIdentifierAt(text, 0);
 		int i = head.Length;
 		while (i < text.Length && char.IsWhiteSpace(text[i]))
 			i++;
@@ -42,7 +42,7 @@ static partial class StatementParser
 			while (i < text.Length)
 			{
 				char c = text[i];
-				if (_g1387._g1389(c) || c == '.')
+				if (IdentifierReader.IsIdentifierChar(c) || c == '.')
 				{
 					i++;
 				}
@@ -89,7 +89,7 @@ static partial class StatementParser
 		string text = qualifier.Trim();
 		if (text.Length == 0 || SameType(text, declaringTypeName))
 			return true;
-		_g374 type = Copyright_LorriVik_g1586._g1597(text, out _, false);
+		QualifierType type = Copyright_LorriVik_g1586.ResolveQualifierType(text, out _, false);
 		return type != null && SameType(type.TypeName, declaringTypeName);
 	}
 
@@ -160,7 +160,7 @@ internal static class PropertyArgumentTemporaries
 				return;
 			string original = text.Substring(keywordStart, end - keywordStart);
 			string argument = text.Substring(start, end - start);
-			string argumentType = _g1369._g1385("<" + typeText + ">");
+			string argumentType = GenericArgumentText.GetBoxedArguments("<" + typeText + ">");
 			string propertyUse = argument;
 			bool followingStatementAdded = false;
 			Functions.ConvertRefOrOutArgument(ref argument, original, argumentType, ref text, insertions, addedLines, ref lineIndex, isRef, isOut, out bool inserted, ref followingStatementAdded, context);
@@ -210,7 +210,7 @@ internal static class GetterRenamer
 		int index = -1;
 		while ((index = _g2208._g2247(text, getterName, index + 1, true)) > -1)
 		{
-			if (_g2208._g2224(text, index, getterName, false, true) && (index == 0 || !_g1387._g1389(text[index - 1])) && _g2208._g2224(text, index + getterName.Length, '(', true))
+			if (_g2208._g2224(text, index, getterName, false, true) && (index == 0 || !IdentifierReader.IsIdentifierChar(text[index - 1])) && _g2208._g2224(text, index + getterName.Length, '(', true))
 			{
 				text = _g730._g735(text, index, getterName.Length, newName);
 				index += newName.Length - 1;

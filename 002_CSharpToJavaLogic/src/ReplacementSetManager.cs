@@ -271,7 +271,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 		handled = false;
 		result = "";
 
-		Copyright_LorriVik_g1586._g1608(ref line, out string memberName, out string qualifier, out bool found, out bool excluded);
+		Copyright_LorriVik_g1586.FindLastMemberAccess(ref line, out string memberName, out string qualifier, out bool found, out bool excluded);
 
 		if ((!found) || memberName.Length == 0)
 		{
@@ -283,7 +283,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			return false;
 		}
 
-		_g374 typeInfo = Copyright_LorriVik_g1586._g1597(qualifier, out bool isStaticReference, false);
+		QualifierType typeInfo = Copyright_LorriVik_g1586.ResolveQualifierType(qualifier, out bool isStaticReference, false);
 
 		if (typeInfo == null)
 		{
@@ -353,7 +353,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 				return;
 			}
 
-			string typeName = _g1387._g1394(line, parenIndex - 1);
+			string typeName = IdentifierReader.ReadQualifiedNameEndingAt(line, parenIndex - 1);
 
 			if (typeName.Length != 0)
 			{
@@ -406,7 +406,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 
 			int memberStart = dotIndex + 1;
-			string memberName = _g1387.Copyright_LorriVik_g1396(line, memberStart);
+			string memberName = IdentifierReader.Copyright_LorriVik_g1396(line, memberStart);
 
 			if (memberName.Length != 0)
 			{
@@ -418,7 +418,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 					if (qualifier.Length != 0)
 					{
-						_g374 typeInfo = Copyright_LorriVik_g1586._g1597(qualifier, out bool isStaticReference, false);
+						QualifierType typeInfo = Copyright_LorriVik_g1586.ResolveQualifierType(qualifier, out bool isStaticReference, false);
 
 						if (typeInfo != null)
 						{
@@ -469,7 +469,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 
 			int memberStart = dotIndex + 1;
-			string memberName = _g1387.Copyright_LorriVik_g1396(line, memberStart);
+			string memberName = IdentifierReader.Copyright_LorriVik_g1396(line, memberStart);
 
 			if (memberName.Length != 0)
 			{
@@ -482,7 +482,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 				if (qualifier.Length != 0)
 				{
-					_g374 typeInfo = Copyright_LorriVik_g1586._g1597(qualifier, out bool isStaticReference, false);
+					QualifierType typeInfo = Copyright_LorriVik_g1586.ResolveQualifierType(qualifier, out bool isStaticReference, false);
 
 					if (typeInfo != null)
 					{

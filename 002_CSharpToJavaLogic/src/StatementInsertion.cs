@@ -40,7 +40,7 @@ static partial class ConversionHelper
 		bool closesBlock = code.StartsWith('}');
 		if (closesBlock)
 			code = code.Substring(1).TrimStart();
-		string word = _g1387._g1397(code, 0);
+		string word = IdentifierReader.ReadIdentifierAt(code, 0);
 		switch (word)
 		{
 			case "if":
@@ -272,7 +272,7 @@ static class StatementAnalyzer
 				i = close + 1;
 				continue;
 			}
-			string word = _g1387._g1397(text, i);
+			string word = IdentifierReader.ReadIdentifierAt(text, i);
 			if (word.Length == 0)
 				break;
 			if (AccessModifiers.Contains(word))
@@ -328,7 +328,7 @@ static class StatementAnalyzer
 				i = close;
 				continue;
 			}
-			if (c == '(' || c == '{' || c == ';' || c == '=' || (c == '[' && i > 0 && _g1387._g1393(text, i - 1) == "this"))
+			if (c == '(' || c == '{' || c == ';' || c == '=' || (c == '[' && i > 0 && IdentifierReader.ReadWordEndingAt(text, i - 1) == "this"))
 			{
 				headEnd = i;
 				break;
@@ -347,7 +347,7 @@ static class StatementAnalyzer
 		}
 		if (last < 0)
 			return -1;
-		string name = _g1387._g1393(text, last);
+		string name = IdentifierReader.ReadWordEndingAt(text, last);
 		return name.Length == 0 ? -1 : last - name.Length + 1;
 	}
 
@@ -418,12 +418,12 @@ static class StatementAnalyzer
 			{
 				foreach (char c in constant)
 				{
-					if (!(_g1387._g1389(c) || c == '.'))
+					if (!(IdentifierReader.IsIdentifierChar(c) || c == '.'))
 						return false;
 				}
 				continue;
 			}
-			if (!_g1387._g1392(constant) || constant == "when" || constant == "var" || constant == "not" || constant == "and")
+			if (!IdentifierReader.IsQualifiedName(constant) || constant == "when" || constant == "var" || constant == "not" || constant == "and")
 				return false;
 		}
 		return true;

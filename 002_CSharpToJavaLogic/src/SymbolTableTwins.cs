@@ -214,7 +214,7 @@ internal static class Declarations
 			}
 		}
 		int start = index;
-		while (start >= 0 && (_g1387._g1389(text[start]) || text[start] == '.' || text[start] == '?' || text[start] == '*' || text[start] == ':'))
+		while (start >= 0 && (IdentifierReader.IsIdentifierChar(text[start]) || text[start] == '.' || text[start] == '?' || text[start] == '*' || text[start] == ':'))
 		{
 			start--;
 		}
@@ -296,7 +296,7 @@ internal static class EnumModel
 	public static bool IsEnumConstant(string text)
 	{
 		int dot = text.LastIndexOf('.');
-		return dot > 0 && _g1387._g1392(text) && SymbolTable.IsEnumType(text.Substring(0, dot));
+		return dot > 0 && IdentifierReader.IsQualifiedName(text) && SymbolTable.IsEnumType(text.Substring(0, dot));
 	}
 
 	/// <summary>

@@ -175,7 +175,7 @@ internal sealed class TypeReference
 	public string Name { get; }
 	public string TypeArguments { get; }
 	public string ArraySuffix { get; }
-	public int GenericArgCount => TypeArguments.Length > 0 ? _g1369._g1378(TypeArguments) : 0;
+	public int GenericArgCount => TypeArguments.Length > 0 ? GenericArgumentText.CountTypeArguments(TypeArguments) : 0;
 
 	public override bool Equals(object obj)
 	{
@@ -293,7 +293,7 @@ internal sealed class EventSymbol
 				{
 					arguments += ", ";
 				}
-				arguments += _g1387._g1393(items[i].Trim(), -1);
+				arguments += IdentifierReader.ReadWordEndingAt(items[i].Trim(), -1);
 			}
 		}
 		return "(" + arguments + ")";
@@ -316,7 +316,7 @@ internal sealed class EventSymbol
 		int angle = declaration.DelegateType.IndexOf('<');
 		string delegateName = angle > -1 ? declaration.DelegateType.Substring(0, angle).Trim() : declaration.DelegateType;
 		string typeArguments = angle > -1 ? declaration.DelegateType.Substring(angle) : "";
-		int arity = typeArguments.Length > 0 ? _g1369._g1378(typeArguments) : 0;
+		int arity = typeArguments.Length > 0 ? GenericArgumentText.CountTypeArguments(typeArguments) : 0;
 		DelegateSymbol delegateSymbol = SymbolTable.Instance.GetDelegate(delegateName, arity) ?? ExternalTypes.Instance.FindDelegate(delegateName, arity);
 		if (delegateSymbol == null)
 		{
@@ -553,7 +553,7 @@ internal sealed class TypeSymbol
 				labels.Add(constant);
 			}
 		}
-		if (labelValue != label && _enumConstantValues.ContainsKey(label) && !_enumConstantValues.ContainsKey(labelValue) && labelValue.Length > 0 && _g1387.IsIdentifier(labelValue))
+		if (labelValue != label && _enumConstantValues.ContainsKey(label) && !_enumConstantValues.ContainsKey(labelValue) && labelValue.Length > 0 && IdentifierReader.IsIdentifier(labelValue))
 		{
 			labels ??= new List<string>();
 			labels.Add(labelValue);

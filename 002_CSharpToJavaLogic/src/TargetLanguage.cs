@@ -4,7 +4,7 @@
 public static class TargetLanguage
 {
 	public const string LanguageName = "Java";
-	public const string _g72 = ".java";
+	public const string FileExtension = ".java";
 	/// <summary>Java joins nested type names with '.', not '::'.</summary>
 	public const bool ElvaLin_g51 = false;
 	/// <summary>Qualified nested type names may be shortened.</summary>
@@ -13,5 +13,5 @@ public static class TargetLanguage
 
 public static class FileNameHelper
 {
-	public const string JavaExtension = TargetLanguage._g72;
+	public const string JavaExtension = TargetLanguage.FileExtension;
 }

@@ -30,7 +30,7 @@ static partial class TypeNames
 	/// </summary>
 	public static string ToJava(string typeName, string typeArguments)
 	{
-		int arity = _g1369._g1378(typeArguments);
+		int arity = GenericArgumentText.CountTypeArguments(typeArguments);
 		bool isSystemType = typeName.StartsWith("System.", System.StringComparison.Ordinal) || !SymbolTable.Instance.IsUserType(typeName, arity);
 		if ((typeName == "Action" || typeName == "System.Action") && isSystemType)
 		{

@@ -385,23 +385,23 @@ internal sealed class VariableMapping
     public bool IsIndexable => _isString || ArraySuffix.Length > 0 || HasIndexer;
     // Other spellings of the members above, as the numbered callers and the defined-type
     // directives (ExtensionConverter) read them.
-    public string _g2764 => CSharpType;
+    public string CSharpTypeName => CSharpType;
     public string SignatureName => CSharpType;
-    public string _g2765 => CSharpGenericArguments;
+    public string CSharpTypeArguments => CSharpGenericArguments;
     public string ReturnType => CSharpGenericArguments;
-    public string _g375 => ArraySuffix;
-    public string _g354 => JavaType;
+    public string ArraySuffixText => ArraySuffix;
+    public string JavaTypeName => JavaType;
     public string AccessThenMethodness => ArraySuffix;
-    public DeclarationInfo _g2762 => Declaration;
+    public DeclarationInfo SourceDeclaration => Declaration;
     public DeclarationInfo Signature => Declaration;
     public StreamType Copyright_LorriVik_g2761 => StreamKind;
-    public bool _g2773(out DelegateSignature signature) => TryGetDelegate(out signature);
+    public bool TryGetDelegateSignature(out DelegateSignature signature) => TryGetDelegate(out signature);
     /// <summary>
     /// The clone method of a struct (JavaConversionHelper.AppendCloneMethod) clones a field when
     /// its type is itself copied by value.
     /// </summary>
     public bool IsClass => IsValueType;
-    public static void _g2782(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
+    public static void ConvertVariableUsage(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
     public static void Apply(VariableMapping mapping, ref string line, bool isTarget, string scope, ref int start, ref int end, bool copyStruct, List<string> lines, ref int lineIndex, StringBuilder output, out bool linesInserted, ConversionContext context) => Convert(mapping, ref line, isTarget, scope, ref start, ref end, copyStruct, lines, ref lineIndex, output, out linesInserted, context);
     void ResolveTypes(bool isFrameworkType, out UserType userType, out LibraryType libraryType, out string dotNetTypeName, out string javaTypeName)
     {

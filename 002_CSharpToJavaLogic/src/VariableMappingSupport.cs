@@ -33,7 +33,7 @@ internal static class StructTypes
 }
 
 /// <summary>
-/// The user's own type mappings (the type renames of _g1400): a mapped type takes the Java name
+/// The user's own type mappings (the type renames of JavaNameRules): a mapped type takes the Java name
 /// the user gave it instead of the standard resolution.
 /// </summary>
 internal static class CustomTypeMappings
@@ -45,7 +45,7 @@ internal static class CustomTypeMappings
     public static bool TryMap(string typeName, string genericArguments, out string javaType, out string javaGenericArguments)
     {
         javaGenericArguments = "";
-        return _g1400._g1440(typeName, out javaType);
+        return JavaNameRules.TryRenameType(typeName, out javaType);
     }
 }
 
@@ -119,7 +119,7 @@ internal static class NestedExpressions
         if (open < line.Length && line[open] == '.')
         {
             int memberStart = SkipBlanks(line, open + 1);
-            string member = _g1387.Copyright_LorriVik_g1396(line, memberStart);
+            string member = IdentifierReader.Copyright_LorriVik_g1396(line, memberStart);
             if (member.Length == 0)
                 return false;
             open = SkipBlanks(line, memberStart + member.Length);
@@ -175,7 +175,7 @@ internal static class ObjectCreations
         int typeStart = newIndex + "new".Length;
         while (typeStart < line.Length && char.IsWhiteSpace(line[typeStart]))
             typeStart++;
-        string typeName = _g1387.Copyright_LorriVik_g1396(line, typeStart);
+        string typeName = IdentifierReader.Copyright_LorriVik_g1396(line, typeStart);
         if (typeName.Length == 0)
             return;
         int open = typeStart + typeName.Length;
@@ -200,7 +200,7 @@ internal static class ObjectCreations
             isLambda = true;
             return;
         }
-        if (argumentEnd == -1 || !_g1387._g1392(argument))
+        if (argumentEnd == -1 || !IdentifierReader.IsQualifiedName(argument))
             return;
         if (argument.StartsWith("this.", System.StringComparison.Ordinal) || argument.StartsWith("base.", System.StringComparison.Ordinal))
         {
@@ -331,9 +331,9 @@ internal sealed class FileConversionState
 internal sealed class MemberMapping
 {
     private readonly CSharpToJavaLogic.DotNetTypeIndex _set;
-    private readonly _g374 _type;
+    private readonly QualifierType _type;
 
-    public MemberMapping(CSharpToJavaLogic.DotNetTypeIndex set, _g374 type)
+    public MemberMapping(CSharpToJavaLogic.DotNetTypeIndex set, QualifierType type)
     {
         _set = set;
         _type = type;
@@ -397,7 +397,7 @@ internal static class MemberMappings
             if (set.HasType(typeName, strippedName))
             {
                 mappings ??= new List<MemberMapping>();
-                mappings.Add(new MemberMapping(set, new _g374(typeName)));
+                mappings.Add(new MemberMapping(set, new QualifierType(typeName)));
             }
         }
         return mappings;
@@ -426,7 +426,7 @@ internal static class MemberConversions
         int memberStart = dot + 1;
         while (memberStart < line.Length && char.IsWhiteSpace(line[memberStart]))
             memberStart++;
-        string memberName = _g1387._g1397(line, memberStart);
+        string memberName = IdentifierReader.ReadIdentifierAt(line, memberStart);
         if (memberName.Length == 0)
             return false;
         int memberEnd = memberStart + memberName.Length;

@@ -8,9 +8,9 @@ using System.Collections.Generic;
 /// </summary>
 internal static class References
 {
-	public static bool FindInvocation(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21) => Copyright_LorriVik_g1586._g1598(line, name, index, scope, owner, scopeIndex, scopes, out qualifier, out start, out end, out typeArguments, resolveQualifier, currentType, memberInfo, strict, origin, parameters, stripTypeArguments, keepTypeArguments, option20, option21);
-	public static bool FindReference(string line, string name, int index, VariableScope scope, bool isStatic, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, bool resolveQualifier, string currentType, bool strict, CodeOrigin origin, bool last) => Copyright_LorriVik_g1586._g1599(line, name, index, scope, isStatic, owner, scopeIndex, scopes, out qualifier, out start, out end, resolveQualifier, currentType, strict, origin, last);
-	public static ResolvedType ResolveType(string qualifier, out bool isStatic, bool third) => Copyright_LorriVik_g1586._g1597(qualifier, out isStatic, third);
+	public static bool FindInvocation(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21) => Copyright_LorriVik_g1586.TryMatchInvocation(line, name, index, scope, owner, scopeIndex, scopes, out qualifier, out start, out end, out typeArguments, resolveQualifier, currentType, memberInfo, strict, origin, parameters, stripTypeArguments, keepTypeArguments, option20, option21);
+	public static bool FindReference(string line, string name, int index, VariableScope scope, bool isStatic, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, bool resolveQualifier, string currentType, bool strict, CodeOrigin origin, bool last) => Copyright_LorriVik_g1586.TryMatchReference(line, name, index, scope, isStatic, owner, scopeIndex, scopes, out qualifier, out start, out end, resolveQualifier, currentType, strict, origin, last);
+	public static ResolvedType ResolveType(string qualifier, out bool isStatic, bool third) => Copyright_LorriVik_g1586.ResolveQualifierType(qualifier, out isStatic, third);
 }
 
 /// <summary>
@@ -18,24 +18,24 @@ internal static class References
 /// </summary>
 internal static class ReferenceMatcher
 {
-	public static bool TryMatch(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21) => Copyright_LorriVik_g1586._g1598(line, name, index, scope, owner, scopeIndex, scopes, out qualifier, out start, out end, out typeArguments, resolveQualifier, currentType, memberInfo, strict, origin, parameters, stripTypeArguments, keepTypeArguments, option20, option21);
+	public static bool TryMatch(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21) => Copyright_LorriVik_g1586.TryMatchInvocation(line, name, index, scope, owner, scopeIndex, scopes, out qualifier, out start, out end, out typeArguments, resolveQualifier, currentType, memberInfo, strict, origin, parameters, stripTypeArguments, keepTypeArguments, option20, option21);
 }
 
 /// <summary>
-/// Assignment finder (MemberConverter): forwards to Copyright_LorriVik_g1586._g1594. The first
+/// Assignment finder (MemberConverter): forwards to Copyright_LorriVik_g1586.TryParseAssignment. The first
 /// out is the operator, the second the value (the caller's names are swapped).
 /// </summary>
 internal static class SetterParser
 {
-	public static bool TryParseAssignment(string line, string name, int index, out string assignmentOperator, out string value) => Copyright_LorriVik_g1586._g1594(line, name, index, out assignmentOperator, out value);
+	public static bool TryParseAssignment(string line, string name, int index, out string assignmentOperator, out string value) => Copyright_LorriVik_g1586.TryParseAssignment(line, name, index, out assignmentOperator, out value);
 }
 
 /// <summary>
-/// Assignment finder (Helpers_for_Property_Methods): forwards to Copyright_LorriVik_g1586._g1594.
+/// Assignment finder (Helpers_for_Property_Methods): forwards to Copyright_LorriVik_g1586.TryParseAssignment.
 /// </summary>
 internal static class SearchHelper
 {
-	public static bool Extract_Prefix_Operator(string line, string name, int index, out string assignmentOperator, out string value) => Copyright_LorriVik_g1586._g1594(line, name, index, out assignmentOperator, out value);
+	public static bool Extract_Prefix_Operator(string line, string name, int index, out string assignmentOperator, out string value) => Copyright_LorriVik_g1586.TryParseAssignment(line, name, index, out assignmentOperator, out value);
 }
 
 /// <summary>
@@ -46,8 +46,8 @@ internal static class SearchHelper
 /// </summary>
 internal static class RegularExpressionsHelper
 {
-	public static bool TryFindCall(string text, string name, int index, VariableScope scope, string declaringType, string returnType, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object argumentCount, bool isStatement, MatchKind kind, object parameters, bool isExtension, bool option19, bool option20, bool option21) => Copyright_LorriVik_g1586._g1598(text, name, index, scope, declaringType, 0, scopes, out qualifier, out start, out end, out typeArguments, resolveQualifier, currentType, argumentCount, false, CodeOrigin.UserCode, parameters, false, false, option20, option21);
-	public static bool TryFindReference(string text, string name, int index, VariableScope scope, bool targetName, string declaringType, string returnType, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, bool resolveQualifier, string currentType, bool isStatement, MatchKind kind, bool last) => Copyright_LorriVik_g1586._g1599(text, name, index, scope, kind == MatchKind.Static, declaringType, 0, scopes, out qualifier, out start, out end, resolveQualifier, currentType, false, CodeOrigin.UserCode, last);
+	public static bool TryFindCall(string text, string name, int index, VariableScope scope, string declaringType, string returnType, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object argumentCount, bool isStatement, MatchKind kind, object parameters, bool isExtension, bool option19, bool option20, bool option21) => Copyright_LorriVik_g1586.TryMatchInvocation(text, name, index, scope, declaringType, 0, scopes, out qualifier, out start, out end, out typeArguments, resolveQualifier, currentType, argumentCount, false, CodeOrigin.UserCode, parameters, false, false, option20, option21);
+	public static bool TryFindReference(string text, string name, int index, VariableScope scope, bool targetName, string declaringType, string returnType, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, bool resolveQualifier, string currentType, bool isStatement, MatchKind kind, bool last) => Copyright_LorriVik_g1586.TryMatchReference(text, name, index, scope, kind == MatchKind.Static, declaringType, 0, scopes, out qualifier, out start, out end, resolveQualifier, currentType, false, CodeOrigin.UserCode, last);
 }
 
 /// <summary>

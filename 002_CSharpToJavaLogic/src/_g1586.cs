@@ -2,8 +2,8 @@
 // of a member as CodeOrigin; their callers spell those enums also as below (GAPS §3).
 global using ReferenceScope = VariableScope;
 global using RegexOptionsFlags = VariableScope;
-// References.ResolveType returns the same record as Copyright_LorriVik_g1586._g1597.
-global using ResolvedType = _g374;
+// References.ResolveType returns the same record as Copyright_LorriVik_g1586.ResolveQualifierType.
+global using ResolvedType = QualifierType;
 
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,7 @@ using System.Collections.Generic;
 /// (after the name, or after the ')' of an invocation). A name only matches as a whole word
 /// outside string and char literals. Qualifiers are checked against the scope of the member:
 /// a local is never qualified; a class-level or global member may be qualified by this/base, by
-/// its class name, or by an expression whose type resolves (_g1597) to that class; any other
+/// its class name, or by an expression whose type resolves (ResolveQualifierType) to that class; any other
 /// qualifier is accepted only when the match is not strict.
 /// </summary>
 internal static class Copyright_LorriVik_g1586
@@ -28,7 +28,7 @@ internal static class Copyright_LorriVik_g1586
 	/// option flags and the method and parameter records are carried by the callers' shape; the
 	/// match does not read them.
 	/// </summary>
-	public static bool _g1593(string code, string name, int index, out string qualifier, out int start, out int end, bool option, object method, object parameters, bool extraFlag, bool last)
+	public static bool TryMatchCall(string code, string name, int index, out string qualifier, out int start, out int end, bool option, object method, object parameters, bool extraFlag, bool last)
 	{
 		qualifier = "";
 		start = index;
@@ -51,7 +51,7 @@ internal static class Copyright_LorriVik_g1586
 	/// and value the assigned text up to the end of the statement, trimmed. "==" and "=&gt;" are
 	/// not assignments.
 	/// </summary>
-	public static bool _g1594(string line, string name, int index, out string assignmentOperator, out string value)
+	public static bool TryParseAssignment(string line, string name, int index, out string assignmentOperator, out string value)
 	{
 		value = "";
 		if (!FindAssignment(line, name, index, out _, out assignmentOperator, out int valueStart, out int valueEnd))
@@ -81,7 +81,7 @@ internal static class Copyright_LorriVik_g1586
 	/// the key of the symbol table's member lists ("Person" in namespace Demo gives "Demo.Person").
 	/// The last argument is carried by the callers' shape and does not change the result.
 	/// </summary>
-	public static _g374 _g1597(string qualifier, out bool isStatic, bool third)
+	public static QualifierType ResolveQualifierType(string qualifier, out bool isStatic, bool third)
 	{
 		isStatic = false;
 		string expression = qualifier.Trim();
@@ -89,37 +89,37 @@ internal static class Copyright_LorriVik_g1586
 			return null;
 		VariableSymbol variable = SymbolTable.Instance.FindVariable(expression);
 		if (variable != null && variable.MemberType.CSharpType.Length > 0)
-			return QualifiedUserType(new _g374(variable.MemberType.CSharpType + variable.MemberType.ArraySuffix));
+			return QualifiedUserType(new QualifierType(variable.MemberType.CSharpType + variable.MemberType.ArraySuffix));
 		string typeName = Copyright_LorriVik_g2286.Copyright_LorriVik_g1911(expression, false);
 		if (typeName.Length > 0)
-			return QualifiedUserType(new _g374(typeName));
-		if (!_g1387._g1392(expression))
+			return QualifiedUserType(new QualifierType(typeName));
+		if (!IdentifierReader.IsQualifiedName(expression))
 			return null;
 		int dot = expression.IndexOf('.');
 		if (dot > -1 && SymbolTable.Instance.FindVariable(expression.Substring(0, dot)) != null)
 			return null;
 		isStatic = true;
-		return QualifiedUserType(new _g374(expression));
+		return QualifiedUserType(new QualifierType(expression));
 	}
 
-	private static _g374 QualifiedUserType(_g374 type)
+	private static QualifierType QualifiedUserType(QualifierType type)
 	{
 		TypeSymbol userType = SymbolTable.Instance.LookupType(type.TypeName, -1);
-		return userType != null ? new _g374(userType.QualifiedName) : type;
+		return userType != null ? new QualifierType(userType.QualifiedName) : type;
 	}
 
 	/// <summary>
-	/// A use of the member name at index, invoked or not: qualifier/start as for _g1599; when an
+	/// A use of the member name at index, invoked or not: qualifier/start as for TryMatchReference; when an
 	/// argument list follows, end is after its ')' and typeArguments the explicit type argument
 	/// list written before it ("&lt;int&gt;", else ""); otherwise end is after the name. False when the
 	/// argument list is not closed on the line or the qualifier does not fit (see the class
 	/// summary). owner is the (qualified) class declaring the member; resolveQualifier resolves
-	/// other qualifiers through _g1597. When memberInfo is a replacement rule's ArgumentCount, an
+	/// other qualifiers through ResolveQualifierType. When memberInfo is a replacement rule's ArgumentCount, an
 	/// argument list whose top-level argument count falls outside its minimum and maximum does not
 	/// match. The scope index and scope list, origin, parameter records and the four trailing
 	/// flags are carried by the callers' shape; the match does not read them.
 	/// </summary>
-	public static bool _g1598(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21)
+	public static bool TryMatchInvocation(string line, string name, int index, VariableScope scope, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, out string typeArguments, bool resolveQualifier, string currentType, object memberInfo, bool strict, CodeOrigin origin, object parameters, bool stripTypeArguments, bool keepTypeArguments, bool option20, bool option21)
 	{
 		qualifier = "";
 		start = index;
@@ -159,14 +159,14 @@ internal static class Copyright_LorriVik_g1586
 
 	/// <summary>
 	/// A (non-call) reference to the member name at index: false when the name is invoked
-	/// (followed by '(' — delegate calls are matched by _g1598) or its qualifier does not fit
+	/// (followed by '(' — delegate calls are matched by TryMatchInvocation) or its qualifier does not fit
 	/// (see the class summary; isStatic tells which self qualifier fits: the class name for a
 	/// static member, this/base for an instance member). qualifier is the expression before the
 	/// '.', start where it begins (index when unqualified), end the index after the name. The
 	/// scope index and scope list, origin and last flag are carried by the callers' shape; the
 	/// match does not read them.
 	/// </summary>
-	public static bool _g1599(string line, string name, int index, VariableScope scope, bool isStatic, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, bool resolveQualifier, string currentType, bool strict, CodeOrigin origin, bool last)
+	public static bool TryMatchReference(string line, string name, int index, VariableScope scope, bool isStatic, string owner, int scopeIndex, IReadOnlyList<string> scopes, out string qualifier, out int start, out int end, bool resolveQualifier, string currentType, bool strict, CodeOrigin origin, bool last)
 	{
 		qualifier = "";
 		start = index;
@@ -190,7 +190,7 @@ internal static class Copyright_LorriVik_g1586
 	/// literals, not a member of another expression: no '.' in front). The two flags are carried
 	/// by the caller's shape and do not change the result.
 	/// </summary>
-	public static bool _g1600(string line, string name, int index, bool strict, bool last)
+	public static bool IsUnqualifiedNameAt(string line, string name, int index, bool strict, bool last)
 	{
 		return IsNameAt(line, name, index) && _g2208._g2265(line, index - 1) != '.';
 	}
@@ -201,7 +201,7 @@ internal static class Copyright_LorriVik_g1586
 	/// when there is no such access; excluded is true when the member belongs to the current
 	/// object (qualifier this/base), which no library member mapping can describe.
 	/// </summary>
-	public static void _g1608(ref string line, out string memberName, out string qualifier, out bool found, out bool excluded)
+	public static void FindLastMemberAccess(ref string line, out string memberName, out string qualifier, out bool found, out bool excluded)
 	{
 		memberName = "";
 		qualifier = "";
@@ -212,8 +212,8 @@ internal static class Copyright_LorriVik_g1586
 			dot = dot > 0 ? _g2208._g2252(line, '.', dot - 1) : -1;
 		if (dot == -1)
 			return;
-		string name = _g1387._g1397(line, dot + 1);
-		if (!_g1387.IsIdentifier(name))
+		string name = IdentifierReader.ReadIdentifierAt(line, dot + 1);
+		if (!IdentifierReader.IsIdentifier(name))
 			return;
 		memberName = name;
 		qualifier = Copyright_LorriVik_g1596(line, dot + 1);
@@ -225,7 +225,7 @@ internal static class Copyright_LorriVik_g1586
 	/// Finds the assignment whose target is the first whole-word name at or after index:
 	/// nameStart is that name, assignmentOperator the operator after it, [valueStart, valueEnd)
 	/// the assigned value (up to ';', an unmatched ')' or the end of the line, trailing blanks
-	/// excluded). Shared by _g1594 and the member renamer's setter rewrite.
+	/// excluded). Shared by TryParseAssignment and the member renamer's setter rewrite.
 	/// </summary>
 	internal static bool FindAssignment(string line, string name, int index, out int nameStart, out string assignmentOperator, out int valueStart, out int valueEnd)
 	{
@@ -291,10 +291,10 @@ internal static class Copyright_LorriVik_g1586
 			return false;
 		if (string.CompareOrdinal(line, index, name, 0, name.Length) != 0)
 			return false;
-		if (_g1387._g1389(name[0]) && index > 0 && _g1387._g1389(line[index - 1]))
+		if (IdentifierReader.IsIdentifierChar(name[0]) && index > 0 && IdentifierReader.IsIdentifierChar(line[index - 1]))
 			return false;
 		int end = index + name.Length;
-		if (_g1387._g1389(name[name.Length - 1]) && end < line.Length && _g1387._g1389(line[end]))
+		if (IdentifierReader.IsIdentifierChar(name[name.Length - 1]) && end < line.Length && IdentifierReader.IsIdentifierChar(line[end]))
 			return false;
 		return _g2208._g2247(line, name, index, true) == index;
 	}
@@ -373,7 +373,7 @@ internal static class Copyright_LorriVik_g1586
 			return isStatic != false;
 		if (resolveQualifier)
 		{
-			_g374 type = _g1597(qualifier, out bool isStaticAccess, false);
+			QualifierType type = ResolveQualifierType(qualifier, out bool isStaticAccess, false);
 			if (type != null && NamesType(type.TypeName, owner))
 				return isStatic == null || isStatic == isStaticAccess;
 		}
@@ -400,15 +400,15 @@ internal static class Copyright_LorriVik_g1586
 }
 
 /// <summary>
-/// The type a qualifier expression resolves to (Copyright_LorriVik_g1586._g1597). TypeName is
+/// The type a qualifier expression resolves to (Copyright_LorriVik_g1586.ResolveQualifierType). TypeName is
 /// the type without its generic argument list; an array type keeps its full text, so it never
 /// names its element class.
 /// </summary>
-public sealed class _g374
+public sealed class QualifierType
 {
 	public string TypeName { get; }
 
-	public _g374(string typeText)
+	public QualifierType(string typeText)
 	{
 		string type = typeText.Trim().TrimEnd('?');
 		int lt = type.IndexOf('<');

@@ -147,7 +147,7 @@ internal static class Copyright_LorriVik_g1716
 	/// "setLength") gives "sb.setLength(0);"; a compound operator reads the old value through the
 	/// Java getter (the property name with a lower-case first letter): "sb.Length -= 2;" gives
 	/// "sb.setLength(sb.length() - 2);". value and assignmentOperator are the parts found by
-	/// Copyright_LorriVik_g1586._g1594; nothing changes when the assignment is not found again.
+	/// Copyright_LorriVik_g1586.TryParseAssignment; nothing changes when the assignment is not found again.
 	/// </summary>
 	public static void ReplaceSetter(ref string line, string propertyName, int index, string value, string assignmentOperator, string setterName)
 	{
@@ -200,7 +200,7 @@ internal static class Copyright_LorriVik_g1716
 			string binaryOperator = assignmentOperator.Substring(0, assignmentOperator.Length - 1);
 			string receiver = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, nameStart);
 			string oldValue = receiver.Length > 0 ? receiver + "." + getterCall : getterCall;
-			if (!_g1387._g1392(newValue) && !IsNumber(newValue))
+			if (!IdentifierReader.IsQualifiedName(newValue) && !IsNumber(newValue))
 				newValue = "(" + newValue + ")";
 			newValue = oldValue + " " + binaryOperator + " " + newValue;
 		}
@@ -219,7 +219,7 @@ internal static class Copyright_LorriVik_g1716
 		if (start + member.Length > line.Length || string.CompareOrdinal(line, start, member, 0, member.Length) != 0)
 			return false;
 		int end = start + member.Length;
-		return end == line.Length || !_g1387._g1389(member[member.Length - 1]) || !_g1387._g1389(line[end]);
+		return end == line.Length || !IdentifierReader.IsIdentifierChar(member[member.Length - 1]) || !IdentifierReader.IsIdentifierChar(line[end]);
 	}
 
 	/// <summary>
@@ -242,7 +242,7 @@ internal static class Copyright_LorriVik_g1716
 			return false;
 		if (SameTypeName(receiver, typeName))
 			return true;
-		_g374 type = Copyright_LorriVik_g1586._g1597(receiver, out _, false);
+		QualifierType type = Copyright_LorriVik_g1586.ResolveQualifierType(receiver, out _, false);
 		return type != null && SameTypeName(type.TypeName, typeName);
 	}
 

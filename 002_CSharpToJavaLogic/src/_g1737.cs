@@ -191,7 +191,7 @@ internal static class _g1737
 				return trimmed.Substring(0, 2) + next.ToString("X") + token.Suffix;
 			return next.ToString(CultureInfo.InvariantCulture) + token.Suffix;
 		}
-		if (_g1387.ContainsOperator(trimmed))
+		if (IdentifierReader.ContainsOperator(trimmed))
 			return "(" + trimmed + ") + 1";
 		return trimmed + " + 1";
 	}
@@ -220,7 +220,7 @@ internal static class _g1737
 				continue;
 			}
 			bool startsNumber = char.IsAsciiDigit(c) || (c == '.' && i + 1 < line.Length && char.IsAsciiDigit(line[i + 1]));
-			if (startsNumber && (i == 0 || (!_g1387._g1389(line[i - 1]) && line[i - 1] != '.')))
+			if (startsNumber && (i == 0 || (!IdentifierReader.IsIdentifierChar(line[i - 1]) && line[i - 1] != '.')))
 			{
 				int end = Scan(line, i, out NumericToken token);
 				if (end > i)
@@ -374,7 +374,7 @@ internal static class _g1737
 				i = ReadIntegerSuffix(text, i, out token.Suffix);
 			}
 		}
-		if (i < n && _g1387._g1389(text[i]))
+		if (i < n && IdentifierReader.IsIdentifierChar(text[i]))
 			return start;
 		return i;
 	}

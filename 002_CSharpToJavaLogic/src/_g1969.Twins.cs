@@ -85,7 +85,7 @@ static class CodeHelper
 
 /// <summary>
 /// Preceding-operand reader (MemberCallConverter): forwards to _g1969. Partial: the identifier
-/// members of this name belong to _g1387.
+/// members of this name belong to IdentifierReader.
 /// </summary>
 static partial class Identifiers
 {

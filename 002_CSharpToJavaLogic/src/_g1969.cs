@@ -519,9 +519,9 @@ internal static class _g1969
 		if (before < 0)
 			return true;
 		char c = line[before];
-		if (_g1387._g1389(c))
+		if (IdentifierReader.IsIdentifierChar(c))
 		{
-			string word = _g1387._g1393(line, before);
+			string word = IdentifierReader.ReadWordEndingAt(line, before);
 			return word == "return" || word == "throw" || word == "case" || word == "in" || word == "await" || word == "yield";
 		}
 		return c != ')' && c != ']' && c != '>';
@@ -544,7 +544,7 @@ internal static class _g1969
 			int equals = _g2208._g2247(parameter, '=', 0);
 			if (equals > -1)
 				parameter = parameter.Substring(0, equals).TrimEnd();
-			string name = _g1387._g1393(parameter, -1);
+			string name = IdentifierReader.ReadWordEndingAt(parameter, -1);
 			if (name.Length == 0)
 				continue;
 			if (names.Length > 0)
@@ -739,10 +739,10 @@ internal static class _g1969
 				int before = SkipBack(text, open - 1);
 				if (before >= 0 && (text[before] == ')' || text[before] == ']' || literals[before] >= 0))
 					break;
-				if (before >= 0 && _g1387._g1389(text[before]))
+				if (before >= 0 && IdentifierReader.IsIdentifierChar(text[before]))
 				{
 					// A call "f(T) x" or a control statement "if (x) y" has no cast.
-					string word = _g1387._g1393(text, before);
+					string word = IdentifierReader.ReadWordEndingAt(text, before);
 					if (!IsKeywordBeforeOperand(word) || IsControlKeyword(word))
 						break;
 				}
@@ -784,7 +784,7 @@ internal static class _g1969
 			start = previous;
 		}
 		int w = SkipBack(text, start - 1);
-		if (w >= 0 && literals[w] < 0 && _g1387._g1389(text[w]) && _g1387._g1393(text, w) == "new")
+		if (w >= 0 && literals[w] < 0 && IdentifierReader.IsIdentifierChar(text[w]) && IdentifierReader.ReadWordEndingAt(text, w) == "new")
 			start = w - 2;
 		return start;
 	}
@@ -821,7 +821,7 @@ internal static class _g1969
 				if (c == '>')
 				{
 					// Generic arguments belong to the name right before them ("List<int>.Empty").
-					if (open == 0 || !_g1387._g1389(text[open - 1]) || !IsTypeText(text.Substring(open + 1, p - open - 1), true))
+					if (open == 0 || !IdentifierReader.IsIdentifierChar(text[open - 1]) || !IsTypeText(text.Substring(open + 1, p - open - 1), true))
 						return start;
 					p = open - 1;
 					continue;
@@ -831,7 +831,7 @@ internal static class _g1969
 				{
 					// An initializer of "new T { ... }", "new T() { ... }" or "new[] { ... }".
 					before = SkipBack(text, open - 1);
-					if (before < 0 || !(_g1387._g1389(text[before]) || text[before] == ')' || text[before] == ']' || text[before] == '>'))
+					if (before < 0 || !(IdentifierReader.IsIdentifierChar(text[before]) || text[before] == ')' || text[before] == ']' || text[before] == '>'))
 						return start;
 					start = open;
 					p = before;
@@ -850,19 +850,19 @@ internal static class _g1969
 					p = before;
 					continue;
 				}
-				if (_g1387._g1389(b))
+				if (IdentifierReader.IsIdentifierChar(b))
 				{
-					if (c == ')' && IsKeywordBeforeOperand(_g1387._g1393(text, before)))
+					if (c == ')' && IsKeywordBeforeOperand(IdentifierReader.ReadWordEndingAt(text, before)))
 						return start;
 					p = before;
 					continue;
 				}
 				return start;
 			}
-			if (_g1387._g1389(c))
+			if (IdentifierReader.IsIdentifierChar(c))
 			{
 				int i = p;
-				while (i >= 0 && _g1387._g1389(text[i]))
+				while (i >= 0 && IdentifierReader.IsIdentifierChar(text[i]))
 					i--;
 				if (i >= 0 && text[i] == '@')
 					i--;
@@ -939,8 +939,8 @@ internal static class _g1969
 		if (literals[i] >= 0)
 			return true;
 		char c = text[i];
-		if (_g1387._g1389(c))
-			return !IsKeywordBeforeOperand(_g1387._g1393(text, i));
+		if (IdentifierReader.IsIdentifierChar(c))
+			return !IsKeywordBeforeOperand(IdentifierReader.ReadWordEndingAt(text, i));
 		if (c == ')' || c == ']' || c == '}')
 			return true;
 		if (c == '!' && i > 0)
@@ -958,8 +958,8 @@ internal static class _g1969
 		if (i < 0)
 			return false;
 		char c = text[i];
-		if (_g1387._g1389(c))
-			return !IsKeywordBeforeOperand(_g1387._g1393(text, i));
+		if (IdentifierReader.IsIdentifierChar(c))
+			return !IsKeywordBeforeOperand(IdentifierReader.ReadWordEndingAt(text, i));
 		return c == ')' || c == ']' || c == '"' || c == '\'';
 	}
 
@@ -1060,7 +1060,7 @@ internal static class _g1969
 				end = close + 1;
 				continue;
 			}
-			if (c == '<' && _g1387._g1389(text[end - 1]))
+			if (c == '<' && IdentifierReader.IsIdentifierChar(text[end - 1]))
 			{
 				// Type arguments of a generic method call ("x.Cast<int>()").
 				int close = GenericArgumentsEnd(text, end);
@@ -1464,7 +1464,7 @@ internal static class _g1969
 		int square = 0;
 		foreach (char c in type)
 		{
-			if (_g1387._g1389(c) || c == '.' || c == ':' || c == '?' || c == '@' || char.IsWhiteSpace(c))
+			if (IdentifierReader.IsIdentifierChar(c) || c == '.' || c == ':' || c == '?' || c == '@' || char.IsWhiteSpace(c))
 				continue;
 			if (c == '<')
 				angle++;
@@ -1510,7 +1510,7 @@ internal static class _g1969
 	private static int NameEnd(string text, int p)
 	{
 		int i = text[p] == '@' ? p + 1 : p;
-		while (i < text.Length && _g1387._g1389(text[i]))
+		while (i < text.Length && IdentifierReader.IsIdentifierChar(text[i]))
 			i++;
 		return i;
 	}
@@ -1525,7 +1525,7 @@ internal static class _g1969
 		while (i < text.Length)
 		{
 			char c = text[i];
-			if (_g1387._g1389(c))
+			if (IdentifierReader.IsIdentifierChar(c))
 			{
 				i++;
 			}

@@ -218,7 +218,7 @@ internal static class Copyright_LorriVik_g2286
 			return true;
 		if (after == ':' && (before == '(' || before == ','))
 			return true;
-		string wordBefore = _g1387._g1389(before) ? _g1387._g1393(line, index - 1) : "";
+		string wordBefore = IdentifierReader.IsIdentifierChar(before) ? IdentifierReader.ReadWordEndingAt(line, index - 1) : "";
 		if (after == '(' && wordBefore != "new")
 			return true;
 		if (_typeDeclarationKeywords.Contains(wordBefore))
@@ -505,7 +505,7 @@ internal static class Copyright_LorriVik_g2286
 		int pos = SkipBlanks(expr, 3);
 		if (pos >= expr.Length || !(char.IsLetter(expr[pos]) || expr[pos] == '_' || expr[pos] == '@'))
 			return false;
-		string name = _g1387.Copyright_LorriVik_g1396(expr, expr[pos] == '@' ? pos + 1 : pos);
+		string name = IdentifierReader.Copyright_LorriVik_g1396(expr, expr[pos] == '@' ? pos + 1 : pos);
 		if (name.Length == 0)
 			return false;
 		pos = SkipBlanks(expr, expr.IndexOf(name, pos, StringComparison.Ordinal) + name.Length);
@@ -593,7 +593,7 @@ internal static class Copyright_LorriVik_g2286
 		if (next == '\0')
 			return false;
 		bool predefined = _predefinedTypeNames.Contains(inside.TrimEnd('?', '[', ']'));
-		if (!predefined && !(_g1387._g1389(next) || next == '(' || next == '"' || next == '\'' || next == '!' || next == '~' || next == '@' || next == '$'))
+		if (!predefined && !(IdentifierReader.IsIdentifierChar(next) || next == '(' || next == '"' || next == '\'' || next == '!' || next == '~' || next == '@' || next == '$'))
 			return false;
 		return UnaryEnd(expr, close + 1) != -1;
 	}
@@ -613,7 +613,7 @@ internal static class Copyright_LorriVik_g2286
 				depth++;
 			else if (c == '>' || c == ']')
 				depth--;
-			else if (!(_g1387._g1389(c) || c == '.' || c == '?' || (depth > 0 && (c == ',' || c == ' '))))
+			else if (!(IdentifierReader.IsIdentifierChar(c) || c == '.' || c == '?' || (depth > 0 && (c == ',' || c == ' '))))
 				return false;
 			if (depth < 0)
 				return false;
@@ -661,9 +661,9 @@ internal static class Copyright_LorriVik_g2286
 				return -1;
 			i = end;
 		}
-		else if (_g1387._g1389(c) || c == '@')
+		else if (IdentifierReader.IsIdentifierChar(c) || c == '@')
 		{
-			string word = _g1387._g1397(expr, c == '@' ? i + 1 : i);
+			string word = IdentifierReader.ReadIdentifierAt(expr, c == '@' ? i + 1 : i);
 			if (word.Length == 0 || word == "new")
 				return -1;
 			i = (c == '@' ? i + 1 : i) + word.Length;
@@ -678,10 +678,10 @@ internal static class Copyright_LorriVik_g2286
 			if (j >= expr.Length)
 				return i;
 			char p = expr[j];
-			if (p == '.' && _g1387._g1389(_g2208._g2263(expr, j + 1)))
+			if (p == '.' && IdentifierReader.IsIdentifierChar(_g2208._g2263(expr, j + 1)))
 			{
 				int k = SkipBlanks(expr, j + 1);
-				i = k + _g1387._g1397(expr, k).Length;
+				i = k + IdentifierReader.ReadIdentifierAt(expr, k).Length;
 			}
 			else if (p == '(' || p == '[')
 			{
@@ -734,7 +734,7 @@ internal static class Copyright_LorriVik_g2286
 		if (!expr.EndsWith(')') || HasTopLevelChar(expr, "+-*/%=<>!?:&|^"))
 			return false;
 		int open = _g305.Copyright_LorriVik_g311(expr, expr.Length - 1);
-		if (open < 1 || _g1387._g1393(expr, open - 1) != "ToString")
+		if (open < 1 || IdentifierReader.ReadWordEndingAt(expr, open - 1) != "ToString")
 			return false;
 		int nameEnd = open - 1;
 		while (nameEnd > 0 && char.IsWhiteSpace(expr[nameEnd]))

@@ -132,10 +132,10 @@ internal class _g2785
 	private PrimitiveKind TargetKind(string typeArguments, out bool boxed)
 	{
 		PrimitiveKind kind = KindOf(_typeName, out boxed);
-		if (kind == PrimitiveKind.None && _genericArguments.Length == 0 && _g1387.IsIdentifier(_typeName) && !string.IsNullOrEmpty(typeArguments) && _g1369._g1378(typeArguments) == 1)
+		if (kind == PrimitiveKind.None && _genericArguments.Length == 0 && IdentifierReader.IsIdentifier(_typeName) && !string.IsNullOrEmpty(typeArguments) && GenericArgumentText.CountTypeArguments(typeArguments) == 1)
 		{
 			// The type argument stands in for a type parameter, so a value for it is boxed.
-			kind = KindOf(_g1369._g1384(typeArguments), out _);
+			kind = KindOf(GenericArgumentText.GetFirstArgument(typeArguments), out _);
 			boxed = kind != PrimitiveKind.None;
 		}
 		return kind;
@@ -263,7 +263,7 @@ internal sealed class DefaultValueConverter : _g2785
 				i = close;
 				continue;
 			}
-			if (c != 'd' || !_g1387.IsWordStart(text, i) || string.CompareOrdinal(text, i, "default", 0, "default".Length) != 0)
+			if (c != 'd' || !IdentifierReader.IsWordStart(text, i) || string.CompareOrdinal(text, i, "default", 0, "default".Length) != 0)
 				continue;
 			int open = i + "default".Length;
 			while (open < text.Length && char.IsWhiteSpace(text[open]))

@@ -272,7 +272,7 @@ internal static class _g305
 	/// <summary>
 	/// Index of the last character of the string or char literal whose opening quote is at
 	/// quoteIdx (the literal rules are _g2208's); an unclosed literal runs to the end of the text.
-	/// Also used by the block search (_g422) and the identifier tests (_g1387).
+	/// Also used by the block search (_g422) and the identifier tests (IdentifierReader).
 	/// </summary>
 	internal static int LiteralEnd(string text, int quoteIdx)
 	{

@@ -112,7 +112,7 @@ internal static class _g938
 				i = close + 1;
 				continue;
 			}
-			string word = _g1387._g1397(declaration, i);
+			string word = IdentifierReader.ReadIdentifierAt(declaration, i);
 			if (word.Length == 0 || !Keywords.Contains(word) || Array.IndexOf(TypeKeywords, word) > -1)
 				break;
 			if (Array.IndexOf(AccessModifiers, word) > -1)
@@ -191,7 +191,7 @@ internal static class _g938
 				break;
 			}
 		}
-		while (i >= 0 && (_g1387._g1389(t[i]) || t[i] == '.' || t[i] == ':'))
+		while (i >= 0 && (IdentifierReader.IsIdentifierChar(t[i]) || t[i] == '.' || t[i] == ':'))
 			i--;
 		int start = i + 1;
 		if (start >= end)
@@ -199,7 +199,7 @@ internal static class _g938
 		string type = t.Substring(start, end - start);
 		if (!char.IsLetter(type[0]) && type[0] != '_')
 			return "";
-		string firstWord = _g1387._g1397(type, 0);
+		string firstWord = IdentifierReader.ReadIdentifierAt(type, 0);
 		return Keywords.Contains(firstWord) && firstWord.Length == TypeLength(type) ? "" : type;
 	}
 
@@ -237,9 +237,9 @@ internal static class _g938
 				int semicolon = _g2208._g2247(inner, ';', i);
 				i = semicolon == -1 ? inner.Length : semicolon + 1;
 			}
-			else if (_g1387._g1389(c) && (i == 0 || !_g1387._g1389(inner[i - 1])))
+			else if (IdentifierReader.IsIdentifierChar(c) && (i == 0 || !IdentifierReader.IsIdentifierChar(inner[i - 1])))
 			{
-				string word = _g1387._g1397(inner, i);
+				string word = IdentifierReader.ReadIdentifierAt(inner, i);
 				if (word == _g438.Get)
 					hasGet = true;
 				else if (word == _g438.Set || word == "init")
@@ -408,7 +408,7 @@ internal static class _g938
 				i = close + 1;
 				continue;
 			}
-			string word = _g1387._g1397(text, i);
+			string word = IdentifierReader.ReadIdentifierAt(text, i);
 			if (word == _g438._g477 || word == _g438.Out || word == "params")
 				kept.Add(word);
 			else if (word == "in" || word == _g438.Copyright_LorriVik_g476)
@@ -422,7 +422,7 @@ internal static class _g938
 
 		// The name is the last identifier; what stands before it is the type.
 		int nameStart = declaration.Length - 1;
-		while (nameStart >= 0 && _g1387._g1389(declaration[nameStart]))
+		while (nameStart >= 0 && IdentifierReader.IsIdentifierChar(declaration[nameStart]))
 			nameStart--;
 		nameStart++;
 		if (nameStart > 0 && declaration[nameStart - 1] == '@')
@@ -586,12 +586,12 @@ internal static class _g938
 			int after = keyword + typeKeyword.Length;
 			if (typeKeyword == "record")
 			{
-				string next = _g1387._g1397(header, after);
+				string next = IdentifierReader.ReadIdentifierAt(header, after);
 				if (next == "struct" || next == "class")
 					after = header.IndexOf(next, after, StringComparison.Ordinal) + next.Length;
 			}
 			int start = NextNonBlank(header, after);
-			string typeName = _g1387._g1397(header, start);
+			string typeName = IdentifierReader.ReadIdentifierAt(header, start);
 			if (typeName.Length == 0)
 				return false;
 			nameStart = start;
@@ -628,13 +628,13 @@ internal static class _g938
 		}
 		if (i < 0)
 			return false;
-		string name = _g1387._g1394(header, i);
+		string name = IdentifierReader.ReadQualifiedNameEndingAt(header, i);
 		if (name.Length == 0 || Keywords.Contains(name))
 			return false;
 		nameEnd = i + 1;
 		nameStart = nameEnd - name.Length;
 		// A conversion operator ("implicit operator int(") is named from "operator" on.
-		if (_g1387._g1393(header, nameStart - 1) == "operator")
+		if (IdentifierReader.ReadWordEndingAt(header, nameStart - 1) == "operator")
 			nameStart = header.LastIndexOf("operator", nameStart - 1, StringComparison.Ordinal);
 		return true;
 	}
@@ -731,8 +731,8 @@ internal static class _g938
 		char c = header[previous];
 		if (c == '>' && !IsInOperatorSymbol(header, previous))
 			return true;
-		if (_g1387._g1389(c))
-			return !Keywords.Contains(_g1387._g1393(header, previous));
+		if (IdentifierReader.IsIdentifierChar(c))
+			return !Keywords.Contains(IdentifierReader.ReadWordEndingAt(header, previous));
 		return IsOperatorChar(c) && OperatorKeywordBefore(header, previous) > -1;
 	}
 
@@ -754,7 +754,7 @@ internal static class _g938
 		int i = index;
 		while (i >= 0 && (IsOperatorChar(header[i]) || char.IsWhiteSpace(header[i])))
 			i--;
-		if (i < 0 || !_g1387._g1389(header[i]) || _g1387._g1393(header, i) != "operator")
+		if (i < 0 || !IdentifierReader.IsIdentifierChar(header[i]) || IdentifierReader.ReadWordEndingAt(header, i) != "operator")
 			return -1;
 		return i - "operator".Length + 1;
 	}

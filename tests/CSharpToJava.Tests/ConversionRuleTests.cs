@@ -14,13 +14,13 @@ public class ConversionRuleTests
     [Fact]
     public void RecordedIssueIsWrittenAsItsRegisteredComment()
     {
-        _g1661._g1675();
+        ConversionIssueCollector.ClearPendingIssues();
         _g387.CurrentLine = "        event Handler Changed;";
-        _g1661._g1683(ConversionIssue.PartialEvents);
-        _g1661._g1683(ConversionIssue.PartialEvents);
+        ConversionIssueCollector._g1683(ConversionIssue.PartialEvents);
+        ConversionIssueCollector._g1683(ConversionIssue.PartialEvents);
         StringBuilder output = new StringBuilder();
 
-        _g1661._g1676(output);
+        ConversionIssueCollector._g1676(output);
 
         Assert.Equal("        // TODO: Partial events are not converted by " + CSharpToJavaLogic.AppCore.CurrentProductName + ":", output.ToString());
     }

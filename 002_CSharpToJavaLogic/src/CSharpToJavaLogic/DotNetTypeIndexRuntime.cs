@@ -3,8 +3,8 @@
 // questions about what was read. DotNetTypeIndex is the replacement set DotNetTypeIndex of one assembly
 // (ReplacementModel.cs), and its names for the records it reads are the classes below.
 global using TypeOf = ConversionCallKind;
-// The use whose member a set converts is the type its qualifier resolves to (_g374).
-global using Variable = _g374;
+// The use whose member a set converts is the type its qualifier resolves to (QualifierType).
+global using Variable = QualifierType;
 // The fourth argument of a set's conversions is the conversion context; the index reads the
 // depth of its block stack (Arguments.Count) as the level new local variables are registered at.
 global using ParameterListInfo = ConversionContext;
@@ -1018,12 +1018,12 @@ namespace CSharpToJavaLogic
 }
 
 /// <summary>
-/// The type of a qualifier as the replacement sets read it (DotNetTypeIndex spells _g374
+/// The type of a qualifier as the replacement sets read it (DotNetTypeIndex spells QualifierType
 /// Variable): its qualified .NET name.
 /// </summary>
 internal static class QualifierTypeNames
 {
-    extension(_g374 variable)
+    extension(QualifierType variable)
     {
         /// <summary>
         /// The qualified .NET name of the type: a C# keyword gives its .NET type ("string" gives

@@ -24,7 +24,7 @@ namespace CSharpToJavaLogic
 		{
 			// The closing text is written before the per-enum state is reset, because the writer
 			// reads the name, underlying type and flags values that are cleared below.
-			_g1459._g1475(output, line, _name, _underlyingType, _hasAssignedValue, _isFlags);
+			ConversionRules.AppendEnumValueMembers(output, line, _name, _underlyingType, _hasAssignedValue, _isFlags);
 			
 			// Resetting every field here means the next BeginEnum starts from an empty member map
 			// and no previous value, so values never leak from one enum into the next.
@@ -42,7 +42,7 @@ namespace CSharpToJavaLogic
 			_isFlags = attributes._g2547;
 			_hasAssignedValue = false;
 			_lastValue = "";
-			_g1459._g1469(_name);
+			ConversionRules.WarnIfKeywordName(_name);
 			
 			FunctionsForwarder.ConvertAccessModifiers(ref line, ActiveClassContext.Current.IsTopLevel, true);
 
@@ -77,7 +77,7 @@ namespace CSharpToJavaLogic
 
 			// The rename is applied after the block is pushed, so the pushed entry takes its
 			// indentation from the line before the name is replaced.
-			if(_g1400._g1440(_name, out string replacementName))
+			if(JavaNameRules.TryRenameType(_name, out string replacementName))
 			{
 				line = _g2208._g2243(line, _name, replacementName, false, true);
 			}
@@ -101,7 +101,7 @@ namespace CSharpToJavaLogic
 
 				ElvaLin_g1136.WarnUnsignedTypes(line);
 
-				_g1661._g1676(output);
+				ConversionIssueCollector._g1676(output);
 
 				bool hasAssignment = (line.IndexOf('=') > -1);
 
@@ -176,18 +176,18 @@ namespace CSharpToJavaLogic
 
 						if(memberAttributes.ElvaLin_g2546.Length > 0)
 						{
-							_g1661._g1683(ConversionIssue.Attributes);
-							_g1661._g1676(output);
-							_g1661._g1675();
+							ConversionIssueCollector._g1683(ConversionIssue.Attributes);
+							ConversionIssueCollector._g1676(output);
+							ConversionIssueCollector.ClearPendingIssues();
 						}
 					}
 						
-					string member = _g1387.Copyright_LorriVik_g1396(singleDec, 0);
+					string member = IdentifierReader.Copyright_LorriVik_g1396(singleDec, 0);
 					
 					// The original member name is kept as the map key so later value expressions
 					// that refer to it by its source name still resolve after a rename.
 					string displayMember = member;
-					if(_g1400._g1450(member, out string renamedMember))
+					if(JavaNameRules.TryRenameDataMember(member, out string renamedMember))
 					{
 						member = renamedMember;
 					}
@@ -259,7 +259,7 @@ namespace CSharpToJavaLogic
 					// not overwrite the earlier entry or throw.
 					_memberValues.TryAdd(displayMember, _lastValue);
 						
-					if(_g1400._g1434 != NamingConvention.None)
+					if(JavaNameRules._g1434 != NamingConvention.None)
 					{
 						int parenIndex = -1;
 						SymbolTable.Current.ConvertQualifiedFieldAccess(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
@@ -400,7 +400,7 @@ namespace CSharpToJavaLogic
 			bool awaitingClose = false;
 			int foreachAssignedVarCount = 0;
 			
-			bool isLogToFile = _g1092._g1103;
+			bool isLogToFile = StopwatchDiagnostics._g1103;
 
 			int lineIndex = -1;
 
@@ -428,10 +428,10 @@ namespace CSharpToJavaLogic
 							
 				if(isLogToFile)
 				{
-					_g1092._g1107(currentLine, "FinalPass.Execute", fileName, false);
+					StopwatchDiagnostics.StartLineTimer(currentLine, "FinalPass.Execute", fileName, false);
 				}
 
-				_g1661._g1675();
+				ConversionIssueCollector.ClearPendingIssues();
 
 				bool lineStartsWithAwaitingClose = false;
 				string leadingComment = "";
@@ -475,7 +475,7 @@ namespace CSharpToJavaLogic
 									}
 																
 									isDocCommentComplete = true;
-									_g1459._g1484(ref currentLine);
+									ConversionRules.ConvertDocumentationComment(ref currentLine);
 																			
 									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_start", "/**");
 									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_body", "");
@@ -501,7 +501,7 @@ namespace CSharpToJavaLogic
 																
 									_g387.CurrentLine = currentLine;
 										
-									_g1400._g1410(ref currentLine);
+									JavaNameRules.ApplyRenames(ref currentLine);
 									// The readonly collection placeholders become the List and Map
 									// interfaces.
 									currentLine = _g2208._g2243(currentLine, "java.util.ArrayList_readonly".Replace("java.util.", ""), "List", true, true);
@@ -518,7 +518,7 @@ namespace CSharpToJavaLogic
 									else
 									{
 										currentLine = _g2208.Copyright_LorriVik_g2241(currentLine, "=>", "->", true, true);
-										_g1459._g1503(ref currentLine);
+										ConversionRules.ConvertHexEscapeSequences(ref currentLine);
 										currentLine = _g2208._g2243(currentLine, _g438._g492 + " ", "", false, true);
 
 										if(_g2208._g2250(currentLine, _g438._g472, 0, true) > -1)
@@ -535,16 +535,16 @@ namespace CSharpToJavaLogic
 										}
 
 										ModifierRewrites.ElvaLin_g1286(ref currentLine);
-										_g1459.ElvaLin_g1481(ref currentLine);
-										_g1459._g1480(ref currentLine);
+										ConversionRules.ElvaLin_g1481(ref currentLine);
+										ConversionRules.BoxPrimitiveTypeArguments(ref currentLine);
 										ElvaLin_g1136.ConvertLiteralToString(ref currentLine);
-										_g1459._g1505(ref currentLine);
+										ConversionRules.MoveGenericMethodTypeArguments(ref currentLine);
 										_g1737._g1770(ref currentLine);
 										_g1969._g2002(ref currentLine);
 
 										if((_g2208._g2224(currentLine, 0, "yield ", true, true)) && (_g2208._g2224(currentLine, 0, "yield =", true, true) == false))
 										{
-											_g1661._g1683(ConversionIssue.YieldKeyword);
+											ConversionIssueCollector._g1683(ConversionIssue.YieldKeyword);
 										}
 
 										// A label right before a closing brace gets an empty
@@ -559,9 +559,9 @@ namespace CSharpToJavaLogic
 										}
 
 										ElvaLin_g1136.ReplaceNewMapEntry(ref currentLine);
-										_g1542._g1577(ref currentLine);
-										_g1459.ElvaLin_g1506(ref currentLine);
-										_g1459._g1485(ref currentLine);
+										NullPatternSyntax.ConvertNullPatterns(ref currentLine);
+										ConversionRules.ElvaLin_g1506(ref currentLine);
+										ConversionRules.ReplaceUnsignedTypes(ref currentLine);
 										UnsupportedKeywordIssues.ReportUnsupportedKeywords(ref currentLine);
 
 										// This call may merge the line with later ones, in which
@@ -572,7 +572,7 @@ namespace CSharpToJavaLogic
 										}
 
 										Options.ElvaLin_g1056.CommentOutPreprocessorLine(ref currentLine);
-										_g1661._g1676(output);
+										ConversionIssueCollector._g1676(output);
 									}
 								}
 							}
@@ -646,7 +646,7 @@ namespace CSharpToJavaLogic
 				}
 				catch
 				{
-					_g1661._g1693(output);
+					ConversionIssueCollector._g1693(output);
 				}
 			}
 
@@ -664,7 +664,7 @@ namespace CSharpToJavaLogic
 
 			if(isLogToFile)
 			{
-				_g1092.ElvaLin_g1106(fileName, Environment.TickCount - statementStart, "FP");
+				StopwatchDiagnostics.ElvaLin_g1106(fileName, Environment.TickCount - statementStart, "FP");
 			}
 
 			string final = output.ToString();

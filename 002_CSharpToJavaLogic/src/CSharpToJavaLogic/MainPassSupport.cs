@@ -237,7 +237,7 @@ internal static class LineScanner
 		{
 			interfaceName = interfaceName.Substring(0, angle);
 		}
-		return _g1387._g1393(interfaceName, interfaceName.Length - 1);
+		return IdentifierReader.ReadWordEndingAt(interfaceName, interfaceName.Length - 1);
 	}
 
 	public static void Scan(List<string> lines)
@@ -256,7 +256,7 @@ internal static class LineScanner
 			ClassNode.Reset();
 			Session.IsPreprocessing = wasPreprocessing;
 			// Issues found while scanning belong to no output line.
-			_g1661._g1675();
+			ConversionIssueCollector.ClearPendingIssues();
 		}
 		PendingEvents.ForEach(register => register());
 	}
@@ -512,7 +512,7 @@ internal static class LineScanner
 	private static string EnterType(string declaration, LineKind kind, Stack<string> namespaces, out int arity)
 	{
 		_g938._g995(declaration, out string head, out string genericParameters, out string baseList, out string constraints);
-		string name = _g1387._g1393(head, head.Length - 1);
+		string name = IdentifierReader.ReadWordEndingAt(head, head.Length - 1);
 		List<string> typeParameters = Project.TypeParameterNames(genericParameters);
 		List<string> baseTypes = baseList.Length > 0 ? _g2208._g2244(baseList, ',', true) : new List<string>();
 		TypeKind typeKind = kind switch
@@ -603,7 +603,7 @@ internal static class LineScanner
 			int equals = member.IndexOf('=');
 			string name = (equals > -1 ? member.Substring(0, equals) : member).Trim();
 			string value = equals > -1 ? member.Substring(equals + 1).Trim() : null;
-			if (_g1387.IsIdentifier(name))
+			if (IdentifierReader.IsIdentifier(name))
 			{
 				SymbolTable.Instance.AddEnumConstant(name, value, "", enumName);
 			}
@@ -631,7 +631,7 @@ internal static class LineScanner
 			{
 				item = item.Substring(0, equals).TrimEnd();
 			}
-			string name = _g1387._g1393(item, item.Length - 1);
+			string name = IdentifierReader.ReadWordEndingAt(item, item.Length - 1);
 			string delegateType = item.Substring(0, item.Length - name.Length).Trim();
 			if (delegateType.Length == 0)
 			{

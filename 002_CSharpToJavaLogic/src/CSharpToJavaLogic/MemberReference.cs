@@ -48,7 +48,7 @@ namespace CSharpToJavaLogic
 			DelegateSymbol DelegateInfo;
 			// Only delegate-typed members get a helper; every delegate path below is skipped when
 			// it stays null.
-			if (MemberType._g2773(out DelegateInfo))
+			if (MemberType.TryGetDelegateSignature(out DelegateInfo))
 			{
 				delegateMember = new DefinedTypeDirectives(_name, className, namespaceName, typeName, genericArguments, arraySuffix, false, isPublic, isInternal, false, DelegateInfo.HasReturnValue, false, false, false, DelegateInfo.MaxArgumentCount, DelegateInfo.MinArgumentCount, DelegateInfo.DeclaredParameters, false, convertedName, NameConflictKind.None, false, false, false, false, resolveType, DelegateInfo.TypeArgumentCount > 0);
 			}
@@ -118,7 +118,7 @@ namespace CSharpToJavaLogic
 					int qualifierStart = StartIndex;
 					int EndIndex = StartIndex + _name.Length;
 					// Global scope matches carry no qualifier, so an empty string is passed on.
-					if (Copyright_LorriVik_g1586._g1600(line, _name, StartIndex, strict, false))
+					if (Copyright_LorriVik_g1586.IsUnqualifiedNameAt(line, _name, StartIndex, strict, false))
 					{
 						ConvertOccurrence(ref line, "", output, lines, ref offset, ref qualifierStart, ref StartIndex, ref EndIndex, out HasParenthesis, context);
 						if (HasParenthesis)
@@ -133,7 +133,7 @@ namespace CSharpToJavaLogic
 					if (AppCore.IsCancelled)
 						return;
 
-					if (Copyright_LorriVik_g1586._g1599(line, _name, StartIndex, scope, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, false, currentType, strict, CodeOrigin.UserCode, false))
+					if (Copyright_LorriVik_g1586.TryMatchReference(line, _name, StartIndex, scope, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, false, currentType, strict, CodeOrigin.UserCode, false))
 					{
 						ConvertOccurrence(ref line, qualifier, output, lines, ref offset, ref qualifierStart, ref StartIndex, ref EndIndex, out HasParenthesis, context);
 						if (HasParenthesis)
@@ -142,7 +142,7 @@ namespace CSharpToJavaLogic
 						// An unqualified class-level use that still reads as the original name
 						// after conversion is handed on for further rewriting, except for the two
 						// names compared here.
-						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != _g1542.Copyright_LorriVik_g1581 && _name != _g1542._g1582 && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
+						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != NullPatternSyntax.Copyright_LorriVik_g1581 && _name != NullPatternSyntax.NotNullKeyword && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
 							SymbolTable.Current.ConvertIndexerAccess(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
 					}
 				}
@@ -165,7 +165,7 @@ namespace CSharpToJavaLogic
 					// For an array-of-delegates member, the first indexed use such as "name[i]" is
 					// swapped for a temporary identifier. This lets the delegate rewrite match a
 					// plain name, and the finally block puts the original index expression back.
-					if (MemberType._g375.Length > 0)
+					if (MemberType.ArraySuffixText.Length > 0)
 					{
 						int IndexFrom = _g2208._g2247(line, _name + "[", 0, true);
 						if (IndexFrom > -1)
@@ -201,19 +201,19 @@ namespace CSharpToJavaLogic
 
 		private void ConvertOccurrence(ref string line, string qualifier, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, ref int offset, ref int qualifierStart, ref int nameStart, ref int endIndex, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
 		{
-			string typeName = MemberType._g2764;
-			string genericArguments = MemberType._g2765;
-			string arraySuffix = MemberType._g375;
+			string typeName = MemberType.CSharpTypeName;
+			string genericArguments = MemberType.CSharpTypeArguments;
+			string arraySuffix = MemberType.ArraySuffixText;
 			VariableMapping memberType;
 			// When the qualifier changes the member type, a fresh unresolved type is used for this
 			// occurrence only; MemberType itself is left unchanged.
-			if (_g1369.TryResolveMemberType("", MemberType._g2762, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
+			if (GenericArgumentText.TryResolveMemberType("", MemberType.SourceDeclaration, qualifier, ref typeName, ref genericArguments, ref arraySuffix, true))
 				memberType = new VariableMapping(typeName, genericArguments, arraySuffix, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 			else
 				memberType = MemberType;
 
 			int oldQualifierStart = qualifierStart;
-			VariableMapping._g2782(memberType, ref line, false, "", ref qualifierStart, ref endIndex, IsStatic, lines, ref offset, output, out HasParenthesis, context);
+			VariableMapping.ConvertVariableUsage(memberType, ref line, false, "", ref qualifierStart, ref endIndex, IsStatic, lines, ref offset, output, out HasParenthesis, context);
 			if (HasParenthesis)
 				return;
 
@@ -229,7 +229,7 @@ namespace CSharpToJavaLogic
 			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable.Current.IsLocalInScope(_name)))
 			{
 				int nameEnd = nameStart + _name.Length;
-				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType._g375).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
+				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType.ArraySuffixText).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
 				string prefix = "";
 				if (ConvertedName.Length > 0)
 				{
@@ -272,7 +272,7 @@ namespace CSharpToJavaLogic
 			HasParenthesis = false;
 			if (ClassName.Length > 0)
 			{
-				if (Copyright_LorriVik_g1586._g1599(line, _name, index, VariableScope.Global, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, true, currentType, strict, CodeOrigin.UserCode, false))
+				if (Copyright_LorriVik_g1586.TryMatchReference(line, _name, index, VariableScope.Global, IsStatic, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, true, currentType, strict, CodeOrigin.UserCode, false))
 				{
 					ConvertOccurrence(ref line, qualifier, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, out HasParenthesis, context);
 					return true;
@@ -290,14 +290,14 @@ namespace CSharpToJavaLogic
 			{
 				// The ".Invoke" form is checked at the index first; the bare name is tried only
 				// when that text is absent.
-				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586._g1598(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false))
+				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586.TryMatchInvocation(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false))
 				{
 					if (delegateMember.Copyright_LorriVik_g2836(ref line, _name + ".Invoke", qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
 				}
 				else
 				{
-					if (Copyright_LorriVik_g1586._g1598(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
+					if (Copyright_LorriVik_g1586.TryMatchInvocation(line, _name, index, scope, Namespace, ScopeIndex, Scopes, out qualifier, out qualifierStart, out EndIndex, out arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false) && delegateMember.Copyright_LorriVik_g2836(ref line, _name, qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
 				}
 			}
@@ -359,9 +359,9 @@ namespace CSharpToJavaLogic
 		/// </summary>
 		public void RefreshMemberType()
 		{
-			if (MemberType._g2762.DeclaredTypeIndex > -1)
+			if (MemberType.SourceDeclaration.DeclaredTypeIndex > -1)
 			{
-				string declaredType = ActiveClassContext.Current.GetDeclaredType(MemberType._g2762.DeclaredTypeIndex);
+				string declaredType = ActiveClassContext.Current.GetDeclaredType(MemberType.SourceDeclaration.DeclaredTypeIndex);
 				if (declaredType.Length > 0)
 				{
 					_g1969._g2010(declaredType, out string typeName, out string genericArguments, out string arraySuffix);

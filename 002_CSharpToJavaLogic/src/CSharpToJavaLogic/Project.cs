@@ -74,12 +74,12 @@ internal sealed class Project
 	/// <summary>
 	/// The user's type renames (source name to Java name).
 	/// </summary>
-	public IReadOnlyDictionary<string, string> TypeNameMappings => _g1400.TypeRenames;
+	public IReadOnlyDictionary<string, string> TypeNameMappings => JavaNameRules.TypeRenames;
 
 	/// <summary>
 	/// The user's member renames (source name to Java name).
 	/// </summary>
-	public IReadOnlyDictionary<string, string> MemberNameMappings => _g1400.MemberRenames;
+	public IReadOnlyDictionary<string, string> MemberNameMappings => JavaNameRules.MemberRenames;
 
 	/// <summary>
 	/// The fields made of the [assembly: ...] attributes of an AssemblyInfo file, written as the
@@ -213,7 +213,7 @@ internal sealed class Project
 		{
 			// As in the final pass, a line a converter fails on is written as it came, after the
 			// "could not be converted" note.
-			_g1661._g1683(ConversionIssue.LineCouldNotBeConverted);
+			ConversionIssueCollector._g1683(ConversionIssue.LineCouldNotBeConverted);
 			Write(output, original);
 		}
 		finally
@@ -397,7 +397,7 @@ internal sealed class Project
 		{
 			FlushDocumentation(output);
 		}
-		_g1661._g1676(output);
+		ConversionIssueCollector._g1676(output);
 		output.Append("\r\n" + text);
 	}
 
@@ -431,7 +431,7 @@ internal sealed class Project
 	/// </summary>
 	private void StartSkippedBlock(ConversionIssue issue, string line, StringBuilder output, ref bool waitMethodBlockEnd)
 	{
-		_g1661._g1683(issue);
+		ConversionIssueCollector._g1683(issue);
 		_skippedBlockDepth = 0;
 		waitMethodBlockEnd = true;
 		Write(output, _g331.CommentOut(line));
@@ -476,7 +476,7 @@ internal sealed class Project
 		Functions.ConvertUndefine(ref text);
 		if (JavaConversionRules.IsPreprocessorDirective(text))
 		{
-			_g1661._g1683(ConversionIssue.NoPreprocessor);
+			ConversionIssueCollector._g1683(ConversionIssue.NoPreprocessor);
 			Write(output, indent + text);
 		}
 		else
@@ -497,7 +497,7 @@ internal sealed class Project
 		{
 			if (!JavaConversionHelper.ConvertAssemblyAttribute(code, _g387.Copyright_LorriVik_g391 ?? "", AssemblyInfoFields))
 			{
-				_g1661._g1683(ConversionIssue.Attributes);
+				ConversionIssueCollector._g1683(ConversionIssue.Attributes);
 				Write(output, indent + _g331.CommentOut(WithComment(trimmed, comment)));
 			}
 			return true;
@@ -555,7 +555,7 @@ internal sealed class Project
 		}
 		if (unconverted.Length > 0)
 		{
-			_g1661._g1683(ConversionIssue.Attributes);
+			ConversionIssueCollector._g1683(ConversionIssue.Attributes);
 			Write(output, indent + _g331.CommentOut(unconverted));
 		}
 	}
@@ -683,7 +683,7 @@ internal sealed class Project
 		if (block.Kind != BlockKind.NamespaceBlock)
 		{
 			FlushDocumentation(output);
-			_g1661._g1676(output);
+			ConversionIssueCollector._g1676(output);
 		}
 		block.AppendClosing(code, output, ref comment);
 	}
@@ -727,7 +727,7 @@ internal sealed class Project
 		string package = Options.SharedConversionOptions.LowercasePackageNames ? name.ToLowerInvariant() : name;
 		if (_packageClosed)
 		{
-			_g1661._g1683(ConversionIssue.FollowingPackageShouldBeSavedToSeparateFile);
+			ConversionIssueCollector._g1683(ConversionIssue.FollowingPackageShouldBeSavedToSeparateFile);
 			Write(output, indent + _g331.CommentOut("package " + package + ";"));
 		}
 		else if (usePackage)
@@ -772,7 +772,7 @@ internal sealed class Project
 				int angle = name.IndexOf('<');
 				if (angle > -1)
 				{
-					arity = _g1369._g1378(name.Substring(angle));
+					arity = GenericArgumentText.CountTypeArguments(name.Substring(angle));
 					name = name.Substring(0, angle).Trim();
 				}
 				StaticUsings.Add(new Copyright_LorriVik_g376(name, name, arity));
@@ -795,7 +795,7 @@ internal sealed class Project
 		AttributeFlags attributes = TakeAttributes(out string unconverted);
 		string declaration = code.TrimEnd();
 		_g938._g995(declaration.Trim(), out string head, out string genericParameters, out string baseList, out string constraints);
-		string name = _g1387._g1393(head, head.Length - 1);
+		string name = IdentifierReader.ReadWordEndingAt(head, head.Length - 1);
 		List<string> typeParameters = TypeParameterNames(genericParameters);
 		int genericCount = typeParameters.Count;
 		List<string> baseTypes = baseList.Length > 0 ? _g2208._g2244(baseList, ',', true) : new List<string>();
@@ -817,7 +817,7 @@ internal sealed class Project
 				blockKind = BlockKind.InterfaceBlock;
 				break;
 			case LineKind.RecordHeader:
-				_g1661._g1683(ConversionIssue.RecordsNotConverted);
+				ConversionIssueCollector._g1683(ConversionIssue.RecordsNotConverted);
 				typeKind = TypeKind.RecordType;
 				blockKind = BlockKind.ClassBlock;
 				break;
@@ -937,7 +937,7 @@ internal sealed class Project
 		if (trimmed.StartsWith('}'))
 		{
 			FlushDocumentation(output);
-			_g1661._g1676(output);
+			ConversionIssueCollector._g1676(output);
 			_enumConverter.EndEnum(code, output);
 			_context.LevelStarts.Pop();
 			output.Append("\r\n" + WithComment(code.TrimEnd(), comment));
@@ -988,7 +988,7 @@ internal sealed class Project
 		}
 		WriteAnnotations(attributes, unconverted, indent, output);
 		FlushDocumentation(output);
-		_g1661._g1676(output);
+		ConversionIssueCollector._g1676(output);
 		if (symbol == null)
 		{
 			Write(output, WithComment(indent + declaration, comment));
@@ -1012,7 +1012,7 @@ internal sealed class Project
 		int keyword = _g2208._g2250(declaration, "event", 0, true);
 		string modifiers = declaration.Substring(0, keyword).Trim();
 		string rest = declaration.Substring(keyword + "event".Length).Trim();
-		string name = _g1387._g1393(rest, rest.Length - 1);
+		string name = IdentifierReader.ReadWordEndingAt(rest, rest.Length - 1);
 		string delegateType = rest.Substring(0, rest.Length - name.Length).Trim();
 		string package = AppCore.HelperClassPackageName;
 		string listenerType;
@@ -1073,7 +1073,7 @@ internal sealed class Project
 		bool isOperator = kind == LineKind.OperatorMethodHeader;
 		if (kind == LineKind.PartialConstructorDefinition)
 		{
-			_g1661._g1683(ConversionIssue.PartialConstructors);
+			ConversionIssueCollector._g1683(ConversionIssue.PartialConstructors);
 		}
 
 		// A constructor initializer ": base(x)" or ": this(x)" becomes the first statement.
@@ -1146,7 +1146,7 @@ internal sealed class Project
 		bool isDeclarationOnly = !hasBody && !isAbstract && !isInterfaceMember && !isAutoProperty && kind != LineKind.PropertyMethodHeader;
 		if (isDeclarationOnly && _g2208._g2250(masked, "partial", 0, true) > -1)
 		{
-			_g1661._g1683(ConversionIssue.PartialMethods);
+			ConversionIssueCollector._g1683(ConversionIssue.PartialMethods);
 		}
 		bool isStatic = _g938.IsStatic(header);
 
@@ -1187,7 +1187,7 @@ internal sealed class Project
 			_documentationWaitsForMethod = DocumentationComments.Count > 0;
 			if (unconverted.Length > 0)
 			{
-				_g1661._g1683(ConversionIssue.Attributes);
+				ConversionIssueCollector._g1683(ConversionIssue.Attributes);
 				Write(output, indent + _g331.CommentOut(unconverted));
 			}
 			return;
@@ -1218,7 +1218,7 @@ internal sealed class Project
 		{
 			SymbolTable.Instance.ParseParameters(code.Trim(), false, out _, out _, out _, out List<ParameterSymbol> parameters);
 			string dispatcher = _g2208._g2243(header.Trim().TrimEnd(';'), basicName, dispatchedName, false, true);
-			_g1661._g1676(output);
+			ConversionIssueCollector._g1676(output);
 			InterfaceMethodDispatcher.WriteDispatchMethod(indent + dispatcher, parameters, output, implementations);
 		}
 		WriteAnnotations(attributes, unconverted, indent, output);
@@ -1257,7 +1257,7 @@ internal sealed class Project
 			return "this";
 		}
 		text = text.TrimEnd();
-		return _g1387._g1393(text, text.Length - 1);
+		return IdentifierReader.ReadWordEndingAt(text, text.Length - 1);
 	}
 
 	/// <summary>
@@ -1314,7 +1314,7 @@ internal sealed class Project
 		bool namespaceLevel = _context.LevelStarts.Count == 0 || TopKind == BlockKind.NamespaceBlock;
 		if (namespaceLevel && !TreatAsSnippet && !_topLevelStatementReported)
 		{
-			_g1661._g1683(ConversionIssue.TopLevelStatements);
+			ConversionIssueCollector._g1683(ConversionIssue.TopLevelStatements);
 			_topLevelStatementReported = true;
 		}
 		_pendingAttributes = "";
@@ -1414,16 +1414,16 @@ internal sealed class Project
 				}
 				break;
 			case "checked":
-				_g1661._g1683(ConversionIssue.NoCheckedBlocks);
+				ConversionIssueCollector._g1683(ConversionIssue.NoCheckedBlocks);
 				return false;
 			case "unchecked":
-				_g1661._g1683(ConversionIssue.NoUncheckedBlocks);
+				ConversionIssueCollector._g1683(ConversionIssue.NoUncheckedBlocks);
 				return false;
 			case "unsafe":
-				_g1661._g1683(ConversionIssue.CSharpUnsafeCode);
+				ConversionIssueCollector._g1683(ConversionIssue.CSharpUnsafeCode);
 				return false;
 			case "fixed":
-				_g1661._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
+				ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
 				break;
 		}
 		return true;

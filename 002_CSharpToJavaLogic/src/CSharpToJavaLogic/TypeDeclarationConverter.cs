@@ -22,12 +22,12 @@ namespace CSharpToJavaLogic
 			if (_g2208._g2250(declaration, _g438.Copyright_LorriVik_g476, 0, true) > -1)
 			{
 				declaration = _g2208._g2243(declaration, _g438.Copyright_LorriVik_g476 + " ", "", false, true);
-				_g1661._g1683(ConversionIssue.ReadOnlyStruct);
+				ConversionIssueCollector._g1683(ConversionIssue.ReadOnlyStruct);
 			}
 			if (_g2208._g2250(declaration, _g438._g477, 0, true) > -1)
 			{
 				declaration = _g2208._g2243(declaration, _g438._g477 + " ", "", false, true);
-				_g1661._g1683(ConversionIssue.RefStruct);
+				ConversionIssueCollector._g1683(ConversionIssue.RefStruct);
 			}
 
 			// The struct keyword becomes the two replacement words, so the struct is then handled
@@ -102,7 +102,7 @@ namespace CSharpToJavaLogic
 				// removal is recorded as a conversion note.
 				if (_g2208._g2250(genericParameters, "out ", 0, true) > -1 || _g2208._g2250(genericParameters, "in ", 0, true) > -1)
 				{
-					_g1661._g1683(ConversionIssue.GenericCovarianceContravariance);
+					ConversionIssueCollector._g1683(ConversionIssue.GenericCovarianceContravariance);
 					genericParameters = _g2208._g2243(genericParameters, "out ", "", true, true);
 					genericParameters = _g2208._g2243(genericParameters, "in ", "", true, true);
 				}
@@ -129,7 +129,7 @@ namespace CSharpToJavaLogic
 						int genericStart = _g305.Copyright_LorriVik_g311(fullBase1, fullBase1.Length - 1);
 						if (genericStart > -1)
 						{
-							baseGenericCount = _g1369._g1378(fullBase1.Substring(genericStart));
+							baseGenericCount = GenericArgumentText.CountTypeArguments(fullBase1.Substring(genericStart));
 							baseName = fullBase1.Substring(0, genericStart).TrimEnd();
 						}
 						else

@@ -55,13 +55,13 @@ internal sealed class VariableTypeInfo
         // to be empty then apply to it.
         if (_isNullableType)
         {
-            string t = _g1369._g1384(_typeArguments);
+            string t = GenericArgumentText.GetFirstArgument(_typeArguments);
             BasicType = Copyright_LorriVik_g2286._g2349(t);
             if (BasicType != PrimitiveKind.None)
             {
                 _typeName = t;
                 _typeArguments = "";
-                _nullableHelper = _g1459._g1495(BasicType);
+                _nullableHelper = ConversionRules.IsPrimitiveType(BasicType);
             }
         }
 
@@ -106,7 +106,7 @@ internal sealed class VariableTypeInfo
                 {
                     // The number of type arguments is part of the lookup key, so generic and
                     // non-generic types with the same name resolve separately.
-                    int numTypeArgs = _typeArguments.Length > 0 ? _g1369._g1378(_typeArguments) : 0;
+                    int numTypeArgs = _typeArguments.Length > 0 ? GenericArgumentText.CountTypeArguments(_typeArguments) : 0;
 
                     if (!DeclarationPrePass.IsRunning)
                     {
@@ -128,7 +128,7 @@ internal sealed class VariableTypeInfo
             }
             else
             {
-                _isEnumType = _g1459.Copyright_LorriVik_g1486(BasicType, out _enumTypeRemappingStyle);
+                _isEnumType = ConversionRules.Copyright_LorriVik_g1486(BasicType, out _enumTypeRemappingStyle);
             }
         }
         else
@@ -152,9 +152,9 @@ internal sealed class VariableTypeInfo
 
         // Writes the type into a bare target-typed call, so the Java code names the type
         // explicitly.
-        if (expression == _g1542._g1579 + "()")
+        if (expression == NullPatternSyntax.NewKeyword + "()")
         {
-            expression = _g1542._g1579 + " " + _typeName + _typeArguments + _arrayTrail + "()";
+            expression = NullPatternSyntax.NewKeyword + " " + _typeName + _typeArguments + _arrayTrail + "()";
             return true;
         }
 
@@ -164,7 +164,7 @@ internal sealed class VariableTypeInfo
         {
             if (_isArrayList) // ArrayList or ArrayList_readonly
             {
-                string typeArgs = _g1369._g1385(_typeArguments);
+                string typeArgs = GenericArgumentText.GetBoxedArguments(_typeArguments);
 
                 if (expression == "[]")
                 {
@@ -196,7 +196,7 @@ internal sealed class VariableTypeInfo
             }
             else if (_isIterable || _isSpan) // Iterable or Span
             {
-                string typeArgs = _g1369._g1385(_typeArguments);
+                string typeArgs = GenericArgumentText.GetBoxedArguments(_typeArguments);
                 // Iterable and Span targets both become a Java array of the element type.
                 expression = "new " + typeArgs + "[] { " + _g305._g307(expression, 0) + " }";
                 return true;
@@ -271,11 +271,11 @@ internal sealed class VariableTypeInfo
             // default. If the default is empty, the expression is left unchanged.
             if (_isNullableType)
             {
-                defaultValue = _g1542._g1585;
+                defaultValue = NullPatternSyntax.NullKeyword;
             }
             else
             {
-                defaultValue = _g1459._g1508(BasicType);
+                defaultValue = ConversionRules.GetDefaultValue(BasicType);
             }
 
             if (defaultValue.Length > 0)
@@ -289,7 +289,7 @@ internal sealed class VariableTypeInfo
         {
             // Wraps a qualifying expression in a constructor call of the external type. The
             // override type arguments take priority over the declared ones.
-            if (_g1387._g1392(expression) && SymbolTable.Current.IsCurrentClassMethod(expression))
+            if (IdentifierReader.IsQualifiedName(expression) && SymbolTable.Current.IsCurrentClassMethod(expression))
             {
                 string typeArgs;
 
@@ -508,7 +508,7 @@ internal sealed class VariableTypeInfo
                         // An expression of type Object is cast to the mapped Java type of the
                         // declared name. It gets parentheses when the helper reports that it needs
                         // them.
-                        var castType = _g1459._g1493(_typeName);
+                        var castType = ConversionRules.GetWrapperClassName(_typeName);
                         if (castType.Length > 0)
                         {
                             if (_g1969._g2043(expression))
@@ -554,7 +554,7 @@ internal sealed class VariableTypeInfo
         // Enum remapping is skipped in conditional contexts, matching the Optional handling above.
         if (_isEnumType && !isConditionalContext)
         {
-            if (_g1459._g1487(ref expression, _enumTypeRemappingStyle))
+            if (ConversionRules.CastLargeUnsignedLiteral(ref expression, _enumTypeRemappingStyle))
             {
                 modified2 = true;
             }
@@ -587,7 +587,7 @@ internal sealed class VariableTypeInfo
                     {
                         if (fieldFromExpr.Copyright_LorriVik_g2921)
                         {
-                            PrimitiveKind fieldType = Copyright_LorriVik_g2286._g2349(fieldFromExpr.Copyright_LorriVik_g2886._g354);
+                            PrimitiveKind fieldType = Copyright_LorriVik_g2286._g2349(fieldFromExpr.Copyright_LorriVik_g2886.JavaTypeName);
                             if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte)
                             {
                                 // A field of int or uint type assigned to a byte or short target
@@ -782,7 +782,7 @@ internal sealed class TrackedVariable
             }
             else
             {
-                int numTypeArgs = typeArguments.Length > 0 ? _g1369._g1378(typeArguments) : 0;
+                int numTypeArgs = typeArguments.Length > 0 ? GenericArgumentText.CountTypeArguments(typeArguments) : 0;
 
                 if (SymbolTable.Current.IsUserType(typeName, numTypeArgs, out TypeSymbol possibleImport))
                 {

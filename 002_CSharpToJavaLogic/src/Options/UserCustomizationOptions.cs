@@ -47,15 +47,15 @@ namespace Options
 		/// </summary>
 		public static string GetMappedName(string name, bool convertCase, NameMappingFlags flags)
 		{
-			if (_g1400.TryRenameMember(name, true, out string memberName))
+			if (JavaNameRules.TryRenameMember(name, true, out string memberName))
 			{
 				return memberName;
 			}
-			if (_g1400._g1440(name, out string typeName))
+			if (JavaNameRules.TryRenameType(name, out string typeName))
 			{
 				return typeName;
 			}
-			return convertCase ? _g1400.ConvertDataName(name) : name;
+			return convertCase ? JavaNameRules.ConvertDataName(name) : name;
 		}
 
 		/// <summary>

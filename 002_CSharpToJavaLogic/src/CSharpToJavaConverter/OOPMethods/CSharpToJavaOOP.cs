@@ -197,7 +197,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int oldStart = start;
 				VariableMapping attributesObject = new VariableMapping(className, fieldName, fullyQualifiedExpression, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 				int possibleMethodStart = -1;
-				VariableMapping._g2782(attributesObject, ref javaCode, true, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
+				VariableMapping.ConvertVariableUsage(attributesObject, ref javaCode, true, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
 				// The rewrite may insert or remove text before the call, so end is shifted by the
 				// same change in start to keep the pair consistent.
 				end = end + (start - oldStart);
@@ -216,7 +216,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int oldStart = start;
 		VariableMapping attributesObject = new VariableMapping(className, "", "", new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 		int possibleMethodStart = -1;
-		VariableMapping._g2782(attributesObject, ref javaCode, false, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
+		VariableMapping.ConvertVariableUsage(attributesObject, ref javaCode, false, "", ref start, ref firstCharInCall, false, null, ref possibleMethodStart, null, out _, null);
 		// Same shift as start so end still marks the same token after the rewrite.
 		end = end + (start - oldStart);
 		}
@@ -412,7 +412,7 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 		if (IsLinqQuerySyntax(csharpCode))
 			{
-			_g1661._g1683(ConversionIssue.NoEquivalentToLINQQuerySyntax);
+			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToLINQQuerySyntax);
 			return;
 			}
 
@@ -443,7 +443,7 @@ internal static partial class Copyright_LorriVik_g1136
 				// method that is itself invoked.
 				if (closeParen + 1 >= csharpCode.Length || _g2208._g2263(csharpCode, closeParen + 1) != '.')
 					continue;
-				string chainCall = _g1387._g1397(csharpCode, closeParen + 2);
+				string chainCall = IdentifierReader.ReadIdentifierAt(csharpCode, closeParen + 2);
 				if (chainCall.Length <= 0 || !_linqChainedMethods.Contains(chainCall))
 					continue;
 
@@ -564,7 +564,7 @@ internal static partial class Copyright_LorriVik_g1136
 					// chain left to right after each replacement.
 					if (closeParenPosition + 1 < csharpCode.Length && _g2208._g2263(csharpCode, closeParenPosition + 1) == '.')
 						{
-						chainCall = _g1387._g1397(csharpCode, closeParenPosition + 2);
+						chainCall = IdentifierReader.ReadIdentifierAt(csharpCode, closeParenPosition + 2);
 						if (chainCall.Length == 0)
 							hasMethodChain = false;
 
@@ -689,13 +689,13 @@ internal static partial class Copyright_LorriVik_g1136
 			// report it.
 			if (!csharpCode.Contains("Byte.SIZE"))
 				{
-				_g1661._g1683(ConversionIssue.Copyright_LorriVik_g1486);
+				ConversionIssueCollector._g1683(ConversionIssue.Copyright_LorriVik_g1486);
 				return;
 				}
 			}
 
 		if (_g2208._g2250(csharpCode, "System.Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt64", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt64", 0, true) > -1)
-			_g1661._g1683(ConversionIssue.Copyright_LorriVik_g1486);
+			ConversionIssueCollector._g1683(ConversionIssue.Copyright_LorriVik_g1486);
 		}
 
 	// Creates conversions for use with certain types.
@@ -731,11 +731,11 @@ internal static partial class Copyright_LorriVik_g1136
 						{
 						int closeParenPos = operandEnd - 1;
 						if (_g305.Copyright_LorriVik_g311(javaCode, closeParenPos) > -1)
-							methodName = _g1387.Copyright_LorriVik_g1396(javaCode, closeParenPos + 2);
+							methodName = IdentifierReader.Copyright_LorriVik_g1396(javaCode, closeParenPos + 2);
 						}
 					}
 				else
-					methodName = _g1387.Copyright_LorriVik_g1396(javaCode, operandStart + operand.Length + 1);
+					methodName = IdentifierReader.Copyright_LorriVik_g1396(javaCode, operandStart + operand.Length + 1);
 
 				methodNameStart = operandEnd + 1;
 				operandPosition = operandStart;
@@ -747,7 +747,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int openParenPosition = javaCode.LastIndexOf('(', operandStart - 1);
 				// A parenthesis preceded by an identifier character is a method call, not a cast
 				// or grouping, and is skipped.
-				if (openParenPosition <= 0 || !_g1387._g1389(_g2208._g2265(javaCode, openParenPosition - 1)))
+				if (openParenPosition <= 0 || !IdentifierReader.IsIdentifierChar(_g2208._g2265(javaCode, openParenPosition - 1)))
 					{
 					int matchingParen = _g305._g310(javaCode, openParenPosition);
 					if (matchingParen > -1 && matchingParen < javaCode.Length - 1 && javaCode[matchingParen + 1] == '.')
@@ -763,7 +763,7 @@ internal static partial class Copyright_LorriVik_g1136
 								// parenthesized expression is treated as the operand.
 								if (_g1737._g1742(javaCode.Substring(operatorCharPosition + 1, matchingParen - operatorCharPosition - 1).Trim()))
 									{
-									methodName = _g1387.Copyright_LorriVik_g1396(javaCode, matchingParen + 2);
+									methodName = IdentifierReader.Copyright_LorriVik_g1396(javaCode, matchingParen + 2);
 									methodNameStart = matchingParen + 2;
 									operandPosition = openParenPosition;
 									operandLength = 1 + matchingParen - openParenPosition;

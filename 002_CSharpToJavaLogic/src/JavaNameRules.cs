@@ -13,7 +13,7 @@ using System.Text;
 /// source type and member names to the names wanted in Java; they are applied to the output lines
 /// in the final pass and take precedence over the naming style.
 /// </summary>
-internal static class _g1400
+internal static class JavaNameRules
 {
 	private const string NamingStyleKey = "naming_style";
 	private static readonly IReadOnlyDictionary<string, NamingConvention> NamingStyleValues = new Dictionary<string, NamingConvention>
@@ -56,7 +56,7 @@ internal static class _g1400
 	/// Applies the user's type and member renames to a line of output: every whole-word
 	/// occurrence outside string and char literals.
 	/// </summary>
-	public static void _g1410(ref string line)
+	public static void ApplyRenames(ref string line)
 	{
 		ReplaceNames(ref line, TypeRenames);
 		ReplaceNames(ref line, MemberRenames);
@@ -65,7 +65,7 @@ internal static class _g1400
 	/// <summary>
 	/// The user's Java name for a type; false when the type is not renamed.
 	/// </summary>
-	public static bool _g1440(string typeName, out string newName)
+	public static bool TryRenameType(string typeName, out string newName)
 	{
 		return TryGetRename(TypeRenames, typeName, out newName);
 	}
@@ -75,7 +75,7 @@ internal static class _g1400
 	/// one, otherwise the name kept clear of the Java reserved words (see ConvertDataName). False,
 	/// with newName equal to name, when neither changes it.
 	/// </summary>
-	public static bool _g1450(string name, out string newName)
+	public static bool TryRenameDataMember(string name, out string newName)
 	{
 		if (TryGetRename(MemberRenames, name, out newName))
 			return true;
@@ -133,7 +133,7 @@ internal static class _g1400
 			int end = i + word.Length;
 			if (end > line.Length || string.CompareOrdinal(line, i, word, 0, word.Length) != 0)
 				continue;
-			if ((i > 0 && _g1387._g1389(line[i - 1])) || (end < line.Length && _g1387._g1389(line[end])))
+			if ((i > 0 && IdentifierReader.IsIdentifierChar(line[i - 1])) || (end < line.Length && IdentifierReader.IsIdentifierChar(line[end])))
 				continue;
 			result ??= new StringBuilder(line.Length);
 			result.Append(line, copied, i - copied).Append(replacement);
@@ -279,54 +279,54 @@ internal static class _g1400
 }
 
 /// <summary>
-/// Naming of declared names (SymbolTable, CSharpToJavaLogic): forwards to _g1400.
+/// Naming of declared names (SymbolTable, CSharpToJavaLogic): forwards to JavaNameRules.
 /// </summary>
 internal static class NameConverter
 {
-	public static NamingConvention Mode => _g1400._g1434;
-	public static string GetGetterName(string propertyName) => _g1400.GetGetterName(propertyName);
-	public static string GetSetterName(string propertyName) => _g1400.GetSetterName(propertyName);
-	public static bool TryConvertName(string name, out string newName) => _g1400._g1450(name, out newName);
-	public static string ConvertMethodName(string name, bool isStatic) => _g1400.ConvertMethodName(name, isStatic);
-	public static string ConvertVariableName(string name, bool isStatic) => _g1400.ConvertDataName(name);
-	public static string ConvertFieldName(string name, bool isStatic, bool isPrivate) => _g1400.ConvertDataName(name);
-	public static void ConvertEnumConstantName(string name, out string javaName) => _g1400.ConvertEnumConstantName(name, out javaName);
+	public static NamingConvention Mode => JavaNameRules._g1434;
+	public static string GetGetterName(string propertyName) => JavaNameRules.GetGetterName(propertyName);
+	public static string GetSetterName(string propertyName) => JavaNameRules.GetSetterName(propertyName);
+	public static bool TryConvertName(string name, out string newName) => JavaNameRules.TryRenameDataMember(name, out newName);
+	public static string ConvertMethodName(string name, bool isStatic) => JavaNameRules.ConvertMethodName(name, isStatic);
+	public static string ConvertVariableName(string name, bool isStatic) => JavaNameRules.ConvertDataName(name);
+	public static string ConvertFieldName(string name, bool isStatic, bool isPrivate) => JavaNameRules.ConvertDataName(name);
+	public static void ConvertEnumConstantName(string name, out string javaName) => JavaNameRules.ConvertEnumConstantName(name, out javaName);
 }
 
 /// <summary>
-/// Accessor names and the user's member renames (CodeBlocks): forwards to _g1400.
+/// Accessor names and the user's member renames (CodeBlocks): forwards to JavaNameRules.
 /// </summary>
 internal static class JavaNaming
 {
-	public static string GetGetterName(string propertyName) => _g1400.GetGetterName(propertyName);
-	public static string GetSetterName(string propertyName) => _g1400.GetSetterName(propertyName);
-	public static bool TryGetMappedName(string name, bool mapOnly, out string newName) => _g1400.TryRenameMember(name, mapOnly, out newName);
+	public static string GetGetterName(string propertyName) => JavaNameRules.GetGetterName(propertyName);
+	public static string GetSetterName(string propertyName) => JavaNameRules.GetSetterName(propertyName);
+	public static bool TryGetMappedName(string name, bool mapOnly, out string newName) => JavaNameRules.TryRenameMember(name, mapOnly, out newName);
 }
 
 /// <summary>
-/// Accessor names (DefinedTypeDirectives): forwards to _g1400.
+/// Accessor names (DefinedTypeDirectives): forwards to JavaNameRules.
 /// </summary>
 internal static class PropertyNames
 {
-	public static string GetterName(string propertyName) => _g1400.GetGetterName(propertyName);
-	public static string SetterName(string propertyName) => _g1400.GetSetterName(propertyName);
+	public static string GetterName(string propertyName) => JavaNameRules.GetGetterName(propertyName);
+	public static string SetterName(string propertyName) => JavaNameRules.GetSetterName(propertyName);
 }
 
 /// <summary>
-/// Method renames of method references (VariableMapping): forwards to _g1400.
+/// Method renames of method references (VariableMapping): forwards to JavaNameRules.
 /// </summary>
 internal static class MethodRenaming
 {
-	public static NamingConvention Style => _g1400._g1434;
-	public static bool TryRename(string name, bool mapOnly, out string newName) => _g1400.TryRenameMember(name, mapOnly, out newName);
+	public static NamingConvention Style => JavaNameRules._g1434;
+	public static bool TryRename(string name, bool mapOnly, out string newName) => JavaNameRules.TryRenameMember(name, mapOnly, out newName);
 }
 
 /// <summary>
-/// Name mappings of a project applied to a line (ExpressionBodiedMembers): forwards to _g1400.
+/// Name mappings of a project applied to a line (ExpressionBodiedMembers): forwards to JavaNameRules.
 /// </summary>
 internal static class NameReplacer
 {
-	public static void ReplaceNames(ref string line, IReadOnlyDictionary<string, string> mappings) => _g1400.ReplaceNames(ref line, mappings);
+	public static void ReplaceNames(ref string line, IReadOnlyDictionary<string, string> mappings) => JavaNameRules.ReplaceNames(ref line, mappings);
 }
 
 /// <summary>

@@ -3,12 +3,12 @@
 /// patterns: "x is null" becomes "x == null" and "x is not null" becomes "x != null", since Java
 /// has no "is" patterns.
 /// </summary>
-public static class _g1542
+public static class NullPatternSyntax
 {
 	/// <summary>
 	/// "new": a target-typed "new()" is this text followed by "()".
 	/// </summary>
-	public const string _g1579 = "new";
+	public const string NewKeyword = "new";
 
 	/// <summary>
 	/// "not": the negation pattern keyword ("is not null"). As a member name it is not rewritten
@@ -20,20 +20,20 @@ public static class _g1542
 	/// "notnull": the generic constraint keyword ("where T : notnull"). As a member name it is
 	/// not rewritten further at class level, since the word is read as the constraint keyword.
 	/// </summary>
-	public const string _g1582 = "notnull";
+	public const string NotNullKeyword = "notnull";
 
 	/// <summary>
 	/// "null": the default of a nullable target and the null-pattern operand.
 	/// </summary>
-	public const string _g1585 = "null";
+	public const string NullKeyword = "null";
 
 	/// <summary>
 	/// Rewrites the null patterns of a line outside literals: "is not null" becomes "!= null"
 	/// and "is null" becomes "== null", e.g. "if (name is not null)" gives "if (name != null)".
 	/// </summary>
-	public static void _g1577(ref string line)
+	public static void ConvertNullPatterns(ref string line)
 	{
-		line = _g2208._g2243(line, "is " + Copyright_LorriVik_g1581 + " " + _g1585, "!= " + _g1585, true, true);
-		line = _g2208._g2243(line, "is " + _g1585, "== " + _g1585, true, true);
+		line = _g2208._g2243(line, "is " + Copyright_LorriVik_g1581 + " " + NullKeyword, "!= " + NullKeyword, true, true);
+		line = _g2208._g2243(line, "is " + NullKeyword, "== " + NullKeyword, true, true);
 	}
 }

@@ -6,7 +6,7 @@ using System.Text;
 /// given as a whole type "Map&lt;K, V&gt;", a bare list "K, V" or VB's "(Of K, V)"). Arguments are
 /// split at top-level commas, so "&lt;String, List&lt;Integer&gt;&gt;" has two.
 /// </summary>
-internal static class _g1369
+internal static class GenericArgumentText
 {
 	private static readonly Dictionary<string, string> _boxedNames = new Dictionary<string, string>()
 	{
@@ -19,7 +19,7 @@ internal static class _g1369
 	/// The number of type arguments: "&lt;A, B&gt;" gives 2, "&lt;Dictionary&lt;K, V&gt;&gt;" gives 1, the
 	/// unbound "&lt;&gt;" gives 1 and "&lt;,&gt;" 2, "" gives 0.
 	/// </summary>
-	public static int _g1378(string typeArguments)
+	public static int CountTypeArguments(string typeArguments)
 	{
 		return Arguments(typeArguments).Count;
 	}
@@ -28,7 +28,7 @@ internal static class _g1369
 	/// The first type argument, trimmed: "&lt;int&gt;" gives "int", "&lt;K, V&gt;" gives "K"; "" when
 	/// there is none.
 	/// </summary>
-	public static string _g1384(string typeArguments)
+	public static string GetFirstArgument(string typeArguments)
 	{
 		return GetArgument(typeArguments, 0);
 	}
@@ -38,16 +38,16 @@ internal static class _g1369
 	/// Java type arguments: "&lt;int&gt;" gives "Integer", "&lt;string, bool&gt;" gives "string,
 	/// Boolean". An array element type stays primitive ("&lt;int[]&gt;" gives "int[]").
 	/// </summary>
-	public static string _g1385(string typeArguments)
+	public static string GetBoxedArguments(string typeArguments)
 	{
 		string inner = InnerText(typeArguments).Trim();
 		StringBuilder result = new StringBuilder(inner.Length);
 		int i = 0;
 		while (i < inner.Length)
 		{
-			if (_g1387._g1389(inner[i]) && (i == 0 || (!_g1387._g1389(inner[i - 1]) && inner[i - 1] != '.')))
+			if (IdentifierReader.IsIdentifierChar(inner[i]) && (i == 0 || (!IdentifierReader.IsIdentifierChar(inner[i - 1]) && inner[i - 1] != '.')))
 			{
-				string word = _g1387._g1397(inner, i);
+				string word = IdentifierReader.ReadIdentifierAt(inner, i);
 				if (word.Length > 0)
 				{
 					int end = i + word.Length;

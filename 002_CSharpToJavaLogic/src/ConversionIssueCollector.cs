@@ -6,7 +6,7 @@ using System.Text;
 /// the output as a comment line ("// TODO:", "// NOTE:" or "// WARNING:" followed by the text
 /// registered for it) just before the line itself is written.
 /// </summary>
-public static class _g1661
+public static class ConversionIssueCollector
 {
 	// Filled on first use by JavaConversionMessages.AddJavaMessages.
 	private static Dictionary<ConversionIssue, _g383> _messages;
@@ -32,7 +32,7 @@ public static class _g1661
 	/// Registers the messages the collector writes itself: the note for a line that failed to
 	/// convert, and the one for invalid syntax.
 	/// </summary>
-	public static void _g1669(Dictionary<ConversionIssue, _g383> messages)
+	public static void AddCollectorMessages(Dictionary<ConversionIssue, _g383> messages)
 	{
 		messages.Add(ConversionIssue.LineCouldNotBeConverted, new _g383("The following line could not be converted:", CommentKind.Task, false));
 		messages.Add(ConversionIssue.InvalidSyntax, new _g383("The following line has invalid syntax:", CommentKind.Task, false));
@@ -66,7 +66,7 @@ public static class _g1661
 	/// <summary>
 	/// Forgets the issues recorded but not written; called at the start of each line.
 	/// </summary>
-	public static void _g1675()
+	public static void ClearPendingIssues()
 	{
 		_pending.Clear();
 	}

@@ -3,12 +3,12 @@
 /// identifier characters. An identifier character is a letter, a digit or '_'; a qualified name
 /// is identifiers joined by '.' without blanks ("System.IO.File").
 /// </summary>
-internal static class _g1387
+internal static class IdentifierReader
 {
 	/// <summary>
 	/// True for a letter, a digit or '_'.
 	/// </summary>
-	public static bool _g1389(char c)
+	public static bool IsIdentifierChar(char c)
 	{
 		return char.IsLetterOrDigit(c) || c == '_';
 	}
@@ -21,7 +21,7 @@ internal static class _g1387
 	{
 		int start = SkipBlanksForward(text, idx);
 		int end = IdentifierEnd(text, start);
-		while (end > start && end + 1 < text.Length && text[end] == '.' && _g1389(text[end + 1]))
+		while (end > start && end + 1 < text.Length && text[end] == '.' && IsIdentifierChar(text[end + 1]))
 			end = IdentifierEnd(text, end + 1);
 		return text.Substring(start, end - start);
 	}
@@ -30,7 +30,7 @@ internal static class _g1387
 	/// The simple name (no dots) starting at idx, blanks before it skipped: (").Append(x)", 2)
 	/// gives "Append".
 	/// </summary>
-	public static string _g1397(string text, int idx)
+	public static string ReadIdentifierAt(string text, int idx)
 	{
 		int start = SkipBlanksForward(text, idx);
 		return text.Substring(start, IdentifierEnd(text, start) - start);
@@ -41,7 +41,7 @@ internal static class _g1387
 	/// the end of the text: ("enum Color : int", 10) and ("enum Color ", -1) give "Color",
 	/// ("A.B.Name", -1) gives "Name".
 	/// </summary>
-	public static string _g1393(string text, int idx)
+	public static string ReadWordEndingAt(string text, int idx)
 	{
 		int last = SkipBlanksBackward(text, idx);
 		int start = IdentifierStart(text, last);
@@ -52,11 +52,11 @@ internal static class _g1387
 	/// The qualified name ending at idx, blanks at idx skipped backward; -1 means the end of the
 	/// text: ("x = this.list.Add(", 16) gives "this.list.Add".
 	/// </summary>
-	public static string _g1394(string text, int idx)
+	public static string ReadQualifiedNameEndingAt(string text, int idx)
 	{
 		int last = SkipBlanksBackward(text, idx);
 		int start = IdentifierStart(text, last);
-		while (start <= last && start > 1 && text[start - 1] == '.' && _g1389(text[start - 2]))
+		while (start <= last && start > 1 && text[start - 1] == '.' && IsIdentifierChar(text[start - 2]))
 			start = IdentifierStart(text, start - 2);
 		return text.Substring(start, last + 1 - start);
 	}
@@ -65,7 +65,7 @@ internal static class _g1387
 	/// True when expr is exactly a qualified name ("a", "this.b.c"): no blanks, operators, calls
 	/// or indexes.
 	/// </summary>
-	public static bool _g1392(string expr)
+	public static bool IsQualifiedName(string expr)
 	{
 		if (string.IsNullOrEmpty(expr))
 			return false;
@@ -86,7 +86,7 @@ internal static class _g1387
 			return false;
 		foreach (char c in text)
 		{
-			if (!_g1389(c))
+			if (!IsIdentifierChar(c))
 				return false;
 		}
 		return true;
@@ -98,7 +98,7 @@ internal static class _g1387
 	/// </summary>
 	public static bool IsWordStart(string text, int idx)
 	{
-		return idx >= 0 && idx < text.Length && (idx == 0 || !_g1389(text[idx - 1]));
+		return idx >= 0 && idx < text.Length && (idx == 0 || !IsIdentifierChar(text[idx - 1]));
 	}
 
 	/// <summary>
@@ -184,7 +184,7 @@ internal static class _g1387
 	private static int IdentifierEnd(string text, int start)
 	{
 		int i = start;
-		while (i < text.Length && _g1389(text[i]))
+		while (i < text.Length && IsIdentifierChar(text[i]))
 			i++;
 		return i;
 	}
@@ -196,116 +196,116 @@ internal static class _g1387
 	private static int IdentifierStart(string text, int last)
 	{
 		int i = last;
-		while (i >= 0 && _g1389(text[i]))
+		while (i >= 0 && IsIdentifierChar(text[i]))
 			i--;
 		return i + 1;
 	}
 }
 
 /// <summary>
-/// Identifier reading (SymbolTable, MemberConverter, MemberCallConverter): forwards to _g1387.
+/// Identifier reading (SymbolTable, MemberConverter, MemberCallConverter): forwards to IdentifierReader.
 /// Partial: the preceding-operand reader of this name belongs to _g1969.
 /// </summary>
 static partial class Identifiers
 {
-	public static bool IsIdentifier(string text) => _g1387.IsIdentifier(text);
-	public static bool IsValid(string text) => _g1387.IsIdentifier(text);
-	public static string ReadIdentifierAt(string text, int idx) => _g1387._g1397(text, idx);
-	public static string ReadQualifiedNameAt(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string GetLastWord(string text, int idx) => _g1387._g1393(text, idx);
-	public static string GetLastIdentifier(string text, int idx) => _g1387._g1393(text, idx);
-	public static bool NeedsParentheses(string text) => _g1387.ContainsOperator(text);
-	public static bool ContainsOperator(string text) => _g1387.ContainsOperator(text);
-	public static string SurroundWithParens(string text) => _g1387.SurroundWithParens(text);
+	public static bool IsIdentifier(string text) => IdentifierReader.IsIdentifier(text);
+	public static bool IsValid(string text) => IdentifierReader.IsIdentifier(text);
+	public static string ReadIdentifierAt(string text, int idx) => IdentifierReader.ReadIdentifierAt(text, idx);
+	public static string ReadQualifiedNameAt(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string GetLastWord(string text, int idx) => IdentifierReader.ReadWordEndingAt(text, idx);
+	public static string GetLastIdentifier(string text, int idx) => IdentifierReader.ReadWordEndingAt(text, idx);
+	public static bool NeedsParentheses(string text) => IdentifierReader.ContainsOperator(text);
+	public static bool ContainsOperator(string text) => IdentifierReader.ContainsOperator(text);
+	public static string SurroundWithParens(string text) => IdentifierReader.SurroundWithParens(text);
 }
 
 /// <summary>
-/// Identifier reading (JavaConversionRules): forwards to _g1387.
+/// Identifier reading (JavaConversionRules): forwards to IdentifierReader.
 /// </summary>
 internal static class IdentifierUtility
 {
-	public static string IdentifierAt(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string IdentifierEndingAt(string text, int idx) => _g1387._g1394(text, idx);
-	public static string WordAtIndex(string text, int idx) => _g1387._g1393(text, idx);
-	public static bool IsIdentifierChar(char c) => _g1387._g1389(c);
-	public static bool IsQualifiedName(string expr) => _g1387._g1392(expr);
+	public static string IdentifierAt(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string IdentifierEndingAt(string text, int idx) => IdentifierReader.ReadQualifiedNameEndingAt(text, idx);
+	public static string WordAtIndex(string text, int idx) => IdentifierReader.ReadWordEndingAt(text, idx);
+	public static bool IsIdentifierChar(char c) => IdentifierReader.IsIdentifierChar(c);
+	public static bool IsQualifiedName(string expr) => IdentifierReader.IsQualifiedName(expr);
 }
 
 /// <summary>
-/// Identifier reading (JavaConversionHelper, CSharpToJavaLogic): forwards to _g1387.
+/// Identifier reading (JavaConversionHelper, CSharpToJavaLogic): forwards to IdentifierReader.
 /// </summary>
 internal static class IdentifierHelper
 {
-	public static string ReadIdentifier(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string GetLeadingName(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string ReadQualifiedIdentifier(string text, int idx) => _g1387._g1394(text, idx);
-	public static bool IsQualifiedIdentifier(string expr) => _g1387._g1392(expr);
-	public static bool IsIdentifierCharacter(char c) => _g1387._g1389(c);
-	public static bool IsStandaloneAt(string text, int idx) => _g1387.IsWordStart(text, idx);
+	public static string ReadIdentifier(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string GetLeadingName(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string ReadQualifiedIdentifier(string text, int idx) => IdentifierReader.ReadQualifiedNameEndingAt(text, idx);
+	public static bool IsQualifiedIdentifier(string expr) => IdentifierReader.IsQualifiedName(expr);
+	public static bool IsIdentifierCharacter(char c) => IdentifierReader.IsIdentifierChar(c);
+	public static bool IsStandaloneAt(string text, int idx) => IdentifierReader.IsWordStart(text, idx);
 }
 
 /// <summary>
-/// Identifier reading (CodeBlocks): forwards to _g1387. GetWordBefore reads a qualified name
+/// Identifier reading (CodeBlocks): forwards to IdentifierReader. GetWordBefore reads a qualified name
 /// (CodeBlocks needs "IFoo.Bar" whole), GetLastIdentifierPart its last part.
 /// </summary>
 internal static class CodeWords
 {
-	public static string GetWordAt(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string GetWordBefore(string text, int idx) => _g1387._g1394(text, idx);
-	public static string GetLastIdentifierPart(string text, int idx) => _g1387._g1393(text, idx);
+	public static string GetWordAt(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string GetWordBefore(string text, int idx) => IdentifierReader.ReadQualifiedNameEndingAt(text, idx);
+	public static string GetLastIdentifierPart(string text, int idx) => IdentifierReader.ReadWordEndingAt(text, idx);
 }
 
 /// <summary>
 /// Identifier reading (EnumeratorHelpers, HelperClassRegistry, ExpressionBodiedMembers,
-/// Functions): forwards to _g1387.
+/// Functions): forwards to IdentifierReader.
 /// </summary>
 internal static class NameHelper
 {
-	public static string ExtractQualifiedName(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string ExtractQualifiedNameBackwards(string text, int idx) => _g1387._g1394(text, idx);
-	public static string GetSimpleName(string name, int idx) => _g1387._g1393(name, idx);
-	public static bool IsMemberAccess(string argument) => _g1387.IsMemberAccess(argument);
+	public static string ExtractQualifiedName(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string ExtractQualifiedNameBackwards(string text, int idx) => IdentifierReader.ReadQualifiedNameEndingAt(text, idx);
+	public static string GetSimpleName(string name, int idx) => IdentifierReader.ReadWordEndingAt(name, idx);
+	public static bool IsMemberAccess(string argument) => IdentifierReader.IsMemberAccess(argument);
 }
 
 /// <summary>
-/// Identifier character tests (MemberCallConverter): forwards to _g1387.
+/// Identifier character tests (MemberCallConverter): forwards to IdentifierReader.
 /// </summary>
 internal static class CharTests
 {
-	public static bool IsIdentifierChar(char c) => _g1387._g1389(c);
-	public static bool IsWordStart(string text, int idx) => _g1387.IsWordStart(text, idx);
+	public static bool IsIdentifierChar(char c) => IdentifierReader.IsIdentifierChar(c);
+	public static bool IsWordStart(string text, int idx) => IdentifierReader.IsWordStart(text, idx);
 }
 
 /// <summary>
-/// Identifier reading (FieldStatementConversion): forwards to _g1387.
+/// Identifier reading (FieldStatementConversion): forwards to IdentifierReader.
 /// </summary>
 internal static class IdentifierHelperClass
 {
-	public static string ExtractDataType(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string ExtractIdentifier(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
+	public static string ExtractDataType(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string ExtractIdentifier(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
 }
 
 /// <summary>
-/// Identifier reading (VariableMapping): forwards to _g1387.
+/// Identifier reading (VariableMapping): forwards to IdentifierReader.
 /// </summary>
 internal static class Tokens
 {
-	public static string GetWordAt(string text, int idx) => _g1387.Copyright_LorriVik_g1396(text, idx);
-	public static string GetSegment(string name, int idx) => _g1387._g1393(name, idx);
+	public static string GetWordAt(string text, int idx) => IdentifierReader.Copyright_LorriVik_g1396(text, idx);
+	public static string GetSegment(string name, int idx) => IdentifierReader.ReadWordEndingAt(name, idx);
 }
 
 /// <summary>
-/// Identifier reading (Helpers_for_Property_Methods): forwards to _g1387.
+/// Identifier reading (Helpers_for_Property_Methods): forwards to IdentifierReader.
 /// </summary>
 internal static class IdentifierParser
 {
-	public static string Get_Name_At(string text, int idx) => _g1387._g1397(text, idx);
+	public static string Get_Name_At(string text, int idx) => IdentifierReader.ReadIdentifierAt(text, idx);
 }
 
 /// <summary>
-/// Identifier tests (DotNetToJavaStringHelper): forwards to _g1387.
+/// Identifier tests (DotNetToJavaStringHelper): forwards to IdentifierReader.
 /// </summary>
 internal static class IdentifierChecks
 {
-	public static bool IsQualifiedName(string expr) => _g1387._g1392(expr);
+	public static bool IsQualifiedName(string expr) => IdentifierReader.IsQualifiedName(expr);
 }

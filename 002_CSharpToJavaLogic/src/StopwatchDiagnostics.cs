@@ -6,7 +6,7 @@ using System.Diagnostics;
 /// with the converted text: how long each line took and how long each file took. Both passes
 /// report only while the setting "show_stop_watches" is true (default false).
 /// </summary>
-public static class _g1092
+public static class StopwatchDiagnostics
 {
 	private const string ShowStopWatchesKey = "show_stop_watches";
 
@@ -33,7 +33,7 @@ public static class _g1092
 	/// ("MainPass.Execute", "FinalPass.Execute"), file the file or top-level class, and nested
 	/// marks a nested conversion (a lambda body or snippet converted inside another line).
 	/// </summary>
-	public static void _g1107(string line, string label, string file, bool nested)
+	public static void StartLineTimer(string line, string label, string file, bool nested)
 	{
 		ReportPendingLine();
 		_pendingLine = line;
@@ -66,11 +66,11 @@ public static class _g1092
 }
 
 /// <summary>
-/// Stopwatch diagnostics of the main pass (StringHelper): forwards to _g1092.
+/// Stopwatch diagnostics of the main pass (StringHelper): forwards to StopwatchDiagnostics.
 /// </summary>
 public static class WatchHelper
 {
-	public static bool ShowStopWatches => _g1092._g1103;
-	public static void ReportWatchTime(string line, string label, string file, bool nested) => _g1092._g1107(line, label, file, nested);
-	public static void ReportElapsedTime(string file, int milliseconds, string pass) => _g1092.ElvaLin_g1106(file, milliseconds, pass);
+	public static bool ShowStopWatches => StopwatchDiagnostics._g1103;
+	public static void ReportWatchTime(string line, string label, string file, bool nested) => StopwatchDiagnostics.StartLineTimer(line, label, file, nested);
+	public static void ReportElapsedTime(string file, int milliseconds, string pass) => StopwatchDiagnostics.ElvaLin_g1106(file, milliseconds, pass);
 }
