@@ -214,7 +214,7 @@ internal static class FolderConversion {
                 System.Console.Error.WriteLine(ConversionMessages.CancelledMessage);
                 return 1;
             }
-            lineCount += _g2208._g2223(csharp).Count;
+            lineCount += CodeTextSearch.SplitLines(csharp).Count;
             foreach (CSharpToJavaLogic.HelperClassRegistry.HelperClass helperClass in CSharpToJavaLogic.HelperClassRegistry.InterfacesAndHelperClasses) {
                 helperClasses[helperClass.ExternalFileName] = helperClass.HelperCode;
             }
@@ -249,7 +249,7 @@ internal static class FolderConversion {
     private static void WriteOneFile(string java, string name, string outputFolder, System.Collections.Generic.List<string> createdFiles) {
         string folder = outputFolder;
         if (Options.SharedConversionOptions.BaseOutputFolderStructureOnPackageStructure) {
-            foreach (string line in _g2208._g2223(java)) {
+            foreach (string line in CodeTextSearch.SplitLines(java)) {
                 string text = line.Trim();
                 if (text.StartsWith("package ", System.StringComparison.Ordinal)) {
                     folder = System.IO.Path.Combine(outputFolder, text.Substring("package ".Length).TrimEnd(';').Trim().Replace('.', System.IO.Path.DirectorySeparatorChar));

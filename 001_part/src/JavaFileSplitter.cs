@@ -30,7 +30,7 @@ internal static class JavaFileSplitter {
         string trailingComment = "";
         string line = "";
         int lineIndex = -1;
-        System.Collections.Generic.List<string> lines = _g2208._g2223(code);
+        System.Collections.Generic.List<string> lines = CodeTextSearch.SplitLines(code);
         bool typeWritten = false;
         bool hasPackage = false;
         string packageName = "";
@@ -51,12 +51,12 @@ internal static class JavaFileSplitter {
                 trailingComment = "";
                 // Comment-only lines, preprocessor lines and lines of at most one non-blank
                 // character bypass parsing and go straight into pendingText.
-                if (line.Trim().Length > 1 && !_g2208._g2224(line, 0, _g331._g333, true, true) && !_g2208._g2224(line, 0, '#', true)) {
+                if (line.Trim().Length > 1 && !CodeTextSearch.MatchesAt(line, 0, _g331._g333, true, true) && !CodeTextSearch.MatchesAt(line, 0, '#', true)) {
                     _g331._g340(ref line, ref trailingComment);
                     _g387.CurrentLine = line;
                     // A new package line resets the header, so types after it get only that
                     // package's imports. The java.* imports are not cleared and carry over.
-                    if (_g2208._g2224(line, 0, "package ", true, true)) {
+                    if (CodeTextSearch.MatchesAt(line, 0, "package ", true, true)) {
                         typeWritten = false;
                         headerLines.Clear();
                         hasImports = false;
@@ -70,12 +70,12 @@ internal static class JavaFileSplitter {
                         }
                         continue;
                     }
-                    if (!typeWritten && _g2208._g2224(line, 0, "import ", true, true)) {
+                    if (!typeWritten && CodeTextSearch.MatchesAt(line, 0, "import ", true, true)) {
                         // Puts a blank line between the package line and the first import.
                         if (hasPackage && !hasImports) {
                             headerLines.Add("");
                         }
-                        if (_g2208._g2224(line, 0, "import java.", true, true)) {
+                        if (CodeTextSearch.MatchesAt(line, 0, "import java.", true, true)) {
                             javaImports.Add(line);
                         } else {
                             headerLines.Add(line);
@@ -105,7 +105,7 @@ internal static class JavaFileSplitter {
                             if (!opensBlock && Options.ElvaLin_g1056._g1062) {
                                 // With this option, a '{' at the end of the line counts as opening
                                 // the block.
-                                opensBlock = _g2208._g2225(line, line.Length - 1, '{', true);
+                                opensBlock = CodeTextSearch.EndsWithAt(line, line.Length - 1, '{', true);
                             }
                             if (opensBlock) {
                                 int blockEnd = _g422._g428(lines, lineIndex);
@@ -207,7 +207,7 @@ internal static class JavaFileSplitter {
                     trailingComment = "";
                 }
             } catch {
-                ConversionIssueCollector._g1684(pendingText, default(ConversionIssue));
+                ConversionIssueCollector.AppendIssueComment(pendingText, default(ConversionIssue));
                 pendingText.Append("\r\n" + _g387.CurrentLine);
             }
         }
@@ -221,39 +221,39 @@ internal static class JavaFileSplitter {
         return foundType;
     }
     private static bool IsClassDeclaration(string line) {
-        int position = _g2208._g2250(line, "class ", 0, true);
+        int position = CodeTextSearch.IndexOfWholeWord(line, "class ", 0, true);
         if (position > -1) {
             // A "class " preceded by ':' is not treated as a declaration.
-            if (position == 0 || _g2208._g2265(line, position - 1) != ':') {
+            if (position == 0 || CodeTextSearch.PreviousNonWhitespaceChar(line, position - 1) != ':') {
                 return true;
             }
         }
         return false;
     }
     private static bool IsInterfaceDeclaration(string line) {
-        if (_g2208._g2250(line, "interface ", 0, true) > -1) {
+        if (CodeTextSearch.IndexOfWholeWord(line, "interface ", 0, true) > -1) {
             return true;
         }
         return false;
     }
     private static bool IsEnumDeclaration(string line) {
-        if (_g2208._g2250(line, "enum ", 0, true) > -1) {
+        if (CodeTextSearch.IndexOfWholeWord(line, "enum ", 0, true) > -1) {
             return true;
         }
         return false;
     }
     private static string GetClassName(string line) {
-        if (_g2208._g2250(line, "class ", 0, true) > -1) {
+        if (CodeTextSearch.IndexOfWholeWord(line, "class ", 0, true) > -1) {
             // The name starts one character past the keyword, e.g. "public class Foo {" gives a
             // start index pointing at 'F'.
-            int start = _g2208._g2250(line, "class ", 0, true) + "class".Length + 1;
+            int start = CodeTextSearch.IndexOfWholeWord(line, "class ", 0, true) + "class".Length + 1;
             return IdentifierReader.Copyright_LorriVik_g1396(line, start);
         }
         return "";
     }
     private static string GetInterfaceName(string line) {
-        if (_g2208._g2250(line, "interface ", 0, true) > -1) {
-            int start = _g2208._g2250(line, "interface ", 0, true) + "interface".Length + 1;
+        if (CodeTextSearch.IndexOfWholeWord(line, "interface ", 0, true) > -1) {
+            int start = CodeTextSearch.IndexOfWholeWord(line, "interface ", 0, true) + "interface".Length + 1;
             return IdentifierReader.Copyright_LorriVik_g1396(line, start);
         }
         return "";
@@ -263,7 +263,7 @@ internal static class JavaFileSplitter {
     /// any trailing '{' is removed.
     /// </summary>
     private static string GetEnumName(string line) {
-        int colon = _g2208._g2247(line, ':', 0);
+        int colon = CodeTextSearch.IndexOfCode(line, ':', 0);
         if (colon > -1) {
             return IdentifierReader.ReadWordEndingAt(line, colon - 1);
         }

@@ -43,7 +43,7 @@ internal static class Program {
             return 1;
         }
         System.Console.Write(java);
-        System.Console.Error.WriteLine(ConversionMessages.GetCompletionMessage(startTickCount, _g2208._g2223(csharp).Count));
+        System.Console.Error.WriteLine(ConversionMessages.GetCompletionMessage(startTickCount, CodeTextSearch.SplitLines(csharp).Count));
         string interrupted = ConversionMessages.InterruptedStatementsMessage;
         if (interrupted.Length > 0) {
             System.Console.Error.WriteLine(interrupted);

@@ -27,10 +27,10 @@ internal static class BasicTypes
     };
 
     /// <summary>The basic type kind of a .NET name ("System.Int32", "Int32", "int").</summary>
-    public static PrimitiveKind FromDotNetName(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
+    public static PrimitiveKind FromDotNetName(string typeName) => Copyright_LorriVik_g2286.GetTypeKind(typeName);
 
     /// <summary>The basic type kind of a Java name ("int", "java.lang.String").</summary>
-    public static PrimitiveKind FromJavaName(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
+    public static PrimitiveKind FromJavaName(string typeName) => Copyright_LorriVik_g2286.GetTypeKind(typeName);
 
     /// <summary>True for the kinds written as Java primitive types (int, char, boolean, ...).</summary>
     public static bool IsPrimitive(PrimitiveKind kind) => JavaConversionRules.IsPrimitiveType(kind);
@@ -76,7 +76,7 @@ internal static class BasicTypes
         {
             owner = owner.Substring(0, owner.Length - 2).TrimEnd();
         }
-        _g1969._g2010(owner, out ownerType, out ownerGenericArguments, out ownerArraySuffix);
+        ExpressionNavigator.SplitTypeName(owner, out ownerType, out ownerGenericArguments, out ownerArraySuffix);
         return ownerGenericArguments.Length > 0;
     }
 
@@ -119,7 +119,7 @@ internal static partial class PrimitiveTypes
         {
             return;
         }
-        List<string> arguments = _g2208._g2244(inner.Substring(1, inner.Length - 2), ',', true);
+        List<string> arguments = CodeTextSearch.SplitTopLevel(inner.Substring(1, inner.Length - 2), ',', true);
         for (int i = 0; i < arguments.Count; i++)
         {
             string name = arguments[i].StartsWith("java.lang.", System.StringComparison.Ordinal) ? arguments[i].Substring("java.lang.".Length) : arguments[i];
@@ -132,5 +132,5 @@ internal static partial class PrimitiveTypes
     }
 
     /// <summary>The default value of a Java type ("0" for int, "false" for boolean, else "null").</summary>
-    public static string GetDefaultValue(string javaType) => JavaConversionRules.GetDefaultValue(Copyright_LorriVik_g2286._g2349(javaType));
+    public static string GetDefaultValue(string javaType) => JavaConversionRules.GetDefaultValue(Copyright_LorriVik_g2286.GetTypeKind(javaType));
 }

@@ -246,7 +246,7 @@ internal abstract class ClassContextTrackerBase
     {
         starts = new List<int>();
         ends = new List<int>();
-        int nameIndex = _g2208._g2250(code, typeName, 0, true);
+        int nameIndex = CodeTextSearch.IndexOfWholeWord(code, typeName, 0, true);
         if (nameIndex < 0)
         {
             return false;
@@ -506,7 +506,7 @@ internal sealed class TypeDefinition
         {
             type = type.Substring("global::".Length);
         }
-        _g1969._g2010(type, out typeName, out genericArguments, out arraySuffix);
+        ExpressionNavigator.SplitTypeName(type, out typeName, out genericArguments, out arraySuffix);
         unresolvable = globalAlias || HasAnonymousType;
     }
     public void Copyright_LorriVik_g276(out string typeName, out string genericArguments, out string arraySuffix, out bool unresolvable) => GetSignatureParts(out typeName, out genericArguments, out arraySuffix, out unresolvable);

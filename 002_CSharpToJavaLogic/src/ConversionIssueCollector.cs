@@ -42,7 +42,7 @@ public static class ConversionIssueCollector
 	/// Records an issue for the current line. The same issue with the same detail is recorded
 	/// only once until the line's comments are written.
 	/// </summary>
-	public static void _g1683(ConversionIssue issue, string detail = "")
+	public static void RecordIssue(ConversionIssue issue, string detail = "")
 	{
 		if(_pending.Contains((issue, detail)) == false)
 		{
@@ -54,11 +54,11 @@ public static class ConversionIssueCollector
 	/// Writes the comments of all issues recorded since the last write, in the order recorded,
 	/// and forgets them.
 	/// </summary>
-	public static void _g1676(StringBuilder output)
+	public static void WritePendingIssues(StringBuilder output)
 	{
 		foreach((ConversionIssue Issue, string Detail) pending in _pending)
 		{
-			_g1684(output, pending.Issue, pending.Detail);
+			AppendIssueComment(output, pending.Issue, pending.Detail);
 		}
 		_pending.Clear();
 	}
@@ -76,7 +76,7 @@ public static class ConversionIssueCollector
 	/// (_g387.CurrentLine). The prefix follows the message kind; a "..." in the text is replaced by the
 	/// detail when one is given.
 	/// </summary>
-	public static void _g1684(StringBuilder text, ConversionIssue issue, string detail = "")
+	public static void AppendIssueComment(StringBuilder text, ConversionIssue issue, string detail = "")
 	{
 		_g383 message = Messages[issue];
 
@@ -118,9 +118,9 @@ public static class ConversionIssueCollector
 	/// Used when converting the current final-pass line threw: writes the "could not be
 	/// converted" comment followed by the line as it came into the final pass (_g387.CurrentRawLine).
 	/// </summary>
-	public static void _g1693(StringBuilder output)
+	public static void WriteUnconvertedLine(StringBuilder output)
 	{
-		_g1684(output, ConversionIssue.LineCouldNotBeConverted);
+		AppendIssueComment(output, ConversionIssue.LineCouldNotBeConverted);
 		output.Append("\r\n" + _g387.CurrentRawLine);
 	}
 }

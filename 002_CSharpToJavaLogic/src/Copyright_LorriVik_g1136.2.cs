@@ -10,27 +10,27 @@ internal static partial class Copyright_LorriVik_g1136
 
 		// Stripping the "System." prefix first lets every later pattern match only the short
 		// "Convert." form. The extra step runs only when the line contains "System.".
-		if (_g2208._g2250(line, "System.", 0, true) > -1)
+		if (CodeTextSearch.IndexOfWholeWord(line, "System.", 0, true) > -1)
 		{
 			// Converting "System" namespace methods:
 			foreach (ConvertMethodMapping fs in _convertMethods)
 				fs.Copyright_LorriVik_g1151(ref line);
 
-			line = _g2208._g2243(line, "System.Convert.ToString", "Convert.ToString", true, true);
-			line = _g2208._g2243(line, "System.Convert.ToChar", "Convert.ToChar", true, true);
-			line = _g2208._g2243(line, "System.Convert.ToDateTime", "Convert.ToDateTime", true, true);
-			line = _g2208._g2243(line, "System.Convert.ToDecimal", "Convert.ToDecimal", true, true);
-			line = _g2208._g2243(line, "System.Convert.ToBase64String", "Convert.ToBase64String", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "System.Convert.ToString", "Convert.ToString", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "System.Convert.ToChar", "Convert.ToChar", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "System.Convert.ToDateTime", "Convert.ToDateTime", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "System.Convert.ToDecimal", "Convert.ToDecimal", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "System.Convert.ToBase64String", "Convert.ToBase64String", true, true);
 		}
 
 		// The Base64 call is renamed before the ToString loop. The name only is swapped, so the
 		// original argument list is kept.
-		line = _g2208._g2243(line, "Convert.ToBase64String", "java.util.Base64.getEncoder().encodeToString", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Convert.ToBase64String", "java.util.Base64.getEncoder().encodeToString", true, true);
 
 		int i = -1;
 		// Each search resumes one character past the last match. The replacement text never
 		// contains the search pattern, so a rewritten call is not found again.
-		while ((i = _g2208._g2250(line, "Convert.ToString(", i + 1, true)) > -1)
+		while ((i = CodeTextSearch.IndexOfWholeWord(line, "Convert.ToString(", i + 1, true)) > -1)
 		{
 			// When AppCore.IsCancelled is set, the method returns at once and the line may be left partly
 			// converted.
@@ -44,7 +44,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int closeParen = _g305._g310(line, openParen);
 			if (closeParen > -1)
 			{
-				List<string> arguments = _g2208._g2244(_g305._g307(line, openParen, closeParen), ',', false);
+				List<string> arguments = CodeTextSearch.SplitTopLevel(_g305._g307(line, openParen, closeParen), ',', false);
 				// One argument maps to String.valueOf. A radix form is rewritten only for int or
 				// long values with a base of 2, 8 or 16; any other base or type is kept as
 				// written.
@@ -55,7 +55,7 @@ internal static partial class Copyright_LorriVik_g1136
 					string firstArgument = arguments[0].Trim();
 					string secondArgument = arguments[1].Trim();
 
-					PrimitiveKind datatypeEnum = Copyright_LorriVik_g2286._g2357(firstArgument);
+					PrimitiveKind datatypeEnum = Copyright_LorriVik_g2286.GetExpressionKind(firstArgument);
 
 					if (datatypeEnum == PrimitiveKind.Int)
 					{
@@ -81,10 +81,10 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		Copyright_LorriVik_g1716._g1734(ref line, "Convert.ToChar", "char", true);
+		Copyright_LorriVik_g1716.ConvertCallToCast(ref line, "Convert.ToChar", "char", true);
 
 		int j = -1;
-		while ((j = _g2208._g2250(line, "Convert.ToDateTime(", j + 1, true)) > -1)
+		while ((j = CodeTextSearch.IndexOfWholeWord(line, "Convert.ToDateTime(", j + 1, true)) > -1)
 		{
 			if (AppCore.IsCancelled)
 				return;
@@ -116,9 +116,9 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 		}
 
-		Copyright_LorriVik_g1716._g1734(ref line, "Convert.ToDecimal", "java.math.BigDecimal", true);
+		Copyright_LorriVik_g1716.ConvertCallToCast(ref line, "Convert.ToDecimal", "java.math.BigDecimal", true);
 
-		if (_g2208._g2250(line, "Convert.", 0, true) > -1)
+		if (CodeTextSearch.IndexOfWholeWord(line, "Convert.", 0, true) > -1)
 		{
 			// The Convert calls below catch methods just using the "Convert" class name and not the full "System" namespace.
 			foreach (ConvertMethodMapping fs in _convertMethods)
@@ -133,55 +133,55 @@ internal static partial class Copyright_LorriVik_g1136
 
 		// The short keyword forms are rewritten before the System-qualified ones. The System forms
 		// are still listed so that any text the earlier patterns did not consume gets caught.
-		line = _g2208._g2243(line, "bool.Parse", "Boolean.parseBoolean", true, true);
-		line = _g2208._g2243(line, "boolean.Parse", "Boolean.parseBoolean", true, true);
-		line = _g2208._g2243(line, "Boolean.Parse", "Boolean.parseBoolean", true, true);
-		line = _g2208._g2243(line, "System.Boolean.Parse", "Boolean.parseBoolean", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "bool.Parse", "Boolean.parseBoolean", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "boolean.Parse", "Boolean.parseBoolean", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Boolean.Parse", "Boolean.parseBoolean", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Boolean.Parse", "Boolean.parseBoolean", true, true);
 
-		line = _g2208._g2243(line, "byte.Parse", "Byte.parseByte", true, true);
-		line = _g2208._g2243(line, "Byte.Parse", "Byte.parseByte", true, true);
-		line = _g2208._g2243(line, "System.Byte.Parse", "Byte.parseByte", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "byte.Parse", "Byte.parseByte", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Byte.Parse", "Byte.parseByte", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Byte.Parse", "Byte.parseByte", true, true);
 
-		line = _g2208._g2243(line, "sbyte.Parse", "SByte.parseSByte", true, true);
-		line = _g2208._g2243(line, "SByte.Parse", "SByte.parseSByte", true, true);
-		line = _g2208._g2243(line, "System.SByte.Parse", "SByte.parseSByte", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "sbyte.Parse", "SByte.parseSByte", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "SByte.Parse", "SByte.parseSByte", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.SByte.Parse", "SByte.parseSByte", true, true);
 
-		line = _g2208._g2243(line, "int.Parse", "Integer.parseInt", true, true);
-		line = _g2208._g2243(line, "Int32.Parse", "Integer.parseInt", true, true);
-		line = _g2208._g2243(line, "System.Int32.Parse", "Integer.parseInt", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "int.Parse", "Integer.parseInt", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Int32.Parse", "Integer.parseInt", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Int32.Parse", "Integer.parseInt", true, true);
 
-		line = _g2208._g2243(line, "uint.Parse", "UInteger.parseUInt", true, true);
-		line = _g2208._g2243(line, "UInt32.Parse", "UInteger.parseUInt", true, true);
-		line = _g2208._g2243(line, "System.UInt32.Parse", "UInteger.parseUInt", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "uint.Parse", "UInteger.parseUInt", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "UInt32.Parse", "UInteger.parseUInt", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.UInt32.Parse", "UInteger.parseUInt", true, true);
 
-		line = _g2208._g2243(line, "long.Parse", "Long.parseLong", true, true);
-		line = _g2208._g2243(line, "Int64.Parse", "Long.parseLong", true, true);
-		line = _g2208._g2243(line, "System.Int64.Parse", "Long.parseLong", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "long.Parse", "Long.parseLong", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Int64.Parse", "Long.parseLong", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Int64.Parse", "Long.parseLong", true, true);
 
-		line = _g2208._g2243(line, "ulong.Parse", "ULong.parseULong", true, true);
-		line = _g2208._g2243(line, "UInt64.Parse", "ULong.parseULong", true, true);
-		line = _g2208._g2243(line, "System.UInt64.Parse", "ULong.parseULong", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "ulong.Parse", "ULong.parseULong", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "UInt64.Parse", "ULong.parseULong", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.UInt64.Parse", "ULong.parseULong", true, true);
 
-		line = _g2208._g2243(line, "short.Parse", "Short.parseShort", true, true);
-		line = _g2208._g2243(line, "Int16.Parse", "Short.parseShort", true, true);
-		line = _g2208._g2243(line, "System.Int16.Parse", "Short.parseShort", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "short.Parse", "Short.parseShort", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Int16.Parse", "Short.parseShort", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Int16.Parse", "Short.parseShort", true, true);
 
-		line = _g2208._g2243(line, "ushort.Parse", "UShort.parseUShort", true, true);
-		line = _g2208._g2243(line, "UInt16.Parse", "UShort.parseUShort", true, true);
-		line = _g2208._g2243(line, "System.UInt16.Parse", "UShort.parseUShort", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "ushort.Parse", "UShort.parseUShort", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "UInt16.Parse", "UShort.parseUShort", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.UInt16.Parse", "UShort.parseUShort", true, true);
 
-		line = _g2208._g2243(line, "float.Parse", "Float.parseFloat", true, true);
-		line = _g2208._g2243(line, "Single.Parse", "Float.parseFloat", true, true);
-		line = _g2208._g2243(line, "System.Single.Parse", "Float.parseFloat", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "float.Parse", "Float.parseFloat", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Single.Parse", "Float.parseFloat", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Single.Parse", "Float.parseFloat", true, true);
 
-		line = _g2208._g2243(line, "double.Parse", "Double.parseDouble", true, true);
-		line = _g2208._g2243(line, "Double.Parse", "Double.parseDouble", true, true);
-		line = _g2208._g2243(line, "System.Double.Parse", "Double.parseDouble", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "double.Parse", "Double.parseDouble", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "Double.Parse", "Double.parseDouble", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Double.Parse", "Double.parseDouble", true, true);
 
 		foreach (string className in _parseMethodNames)
 		{
 			int i = -1;
-			while ((i = _g2208._g2250(line, className + "(", i + 1, true)) > -1)
+			while ((i = CodeTextSearch.IndexOfWholeWord(line, className + "(", i + 1, true)) > -1)
 			{
 				if (AppCore.IsCancelled)
 					return;
@@ -193,7 +193,7 @@ internal static partial class Copyright_LorriVik_g1136
 					string argument = _g305._g307(line, openParen, closeParen);
 					if (argument.Length > 0)
 					{
-						List<string> args = _g2208._g2244(argument, ',', false);
+						List<string> args = CodeTextSearch.SplitTopLevel(argument, ',', false);
 						if (args.Count == 2)
 						{
 							// A NumberStyles.HexNumber argument becomes a radix of 16, because
@@ -224,12 +224,12 @@ internal static partial class Copyright_LorriVik_g1136
 			// Earlier Java-style names are turned back into DateTime.Parse, so the single loop
 			// below produces one consistent output for both spellings.
 			if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-				line = _g2208._g2243(line, "java.time.LocalDateTime.Parse", "DateTime.Parse", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, "java.time.LocalDateTime.Parse", "DateTime.Parse", true, true);
 			else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-				line = _g2208._g2243(line, "java.util.Date.Parse", "DateTime.Parse", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, "java.util.Date.Parse", "DateTime.Parse", true, true);
 
 			int i = -1;
-			while ((i = _g2208._g2250(line, "DateTime.Parse(", i + 1, true)) > -1)
+			while ((i = CodeTextSearch.IndexOfWholeWord(line, "DateTime.Parse(", i + 1, true)) > -1)
 			{
 				if (AppCore.IsCancelled)
 					return;
@@ -243,7 +243,7 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 						// Only single-argument Parse calls are rewritten; calls that pass a format
 						// provider or styles keep their C# form.
-						if (_g2208._g2244(argument, ',', false).Count == 1)
+						if (CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1)
 						{
 							if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 								line = _g730._g735(line, i, 1 + closeParen - i, "java.time.LocalDateTime.parse(" + argument + ")");
@@ -266,7 +266,7 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		foreach (KeyValuePair<string, string> type in _tryParseTypes)
 		{
-			string converted = _g2208._g2243(line, type.Key + ".TryParse(", AppCore.HelperClassPackageName + "." + CSharpToJavaLogic.HelperClasses.TryParseHelperClassName + ".tryParse" + type.Value + "(", true, true);
+			string converted = CodeTextSearch.ReplaceWholeWord(line, type.Key + ".TryParse(", AppCore.HelperClassPackageName + "." + CSharpToJavaLogic.HelperClasses.TryParseHelperClassName + ".tryParse" + type.Value + "(", true, true);
 			if (converted != line)
 				CSharpToJavaLogic.HelperClassRegistry.SetWasUsed(HelperClassKind.TryParseHelper);
 			line = converted;
@@ -281,38 +281,38 @@ internal static partial class Copyright_LorriVik_g1136
 		if (line.IndexOf('.') == -1)
 			return;
 
-		line = _g2208._g2243(line, "System.Math.", "Math.", true, true);
-		line = _g2208._g2243(line, "System.MathF.", "MathF.", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.Math.", "Math.", true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "System.MathF.", "MathF.", true, true);
 
 		if (_g730.Copyright_LorriVik_g741(line, "Math.") > -1)
 		{
-			line = _g2208._g2243(line, "Math.Abs", "Math.abs", true, true);
-			line = _g2208._g2243(line, "Math.Acos", "Math.acos", true, true);
-			line = _g2208._g2243(line, "Math.Asin", "Math.asin", true, true);
-			line = _g2208._g2243(line, "Math.Atan", "Math.atan", true, true);
-			line = _g2208._g2243(line, "Math.Atan2", "Math.atan2", true, true);
-			line = _g2208._g2243(line, "Math.Cbrt", "Math.cbrt", true, true);
-			line = _g2208._g2243(line, "Math.Ceiling", "Math.ceil", true, true);
-			line = _g2208._g2243(line, "Math.CopySign", "Math.copySign", true, true);
-			line = _g2208._g2243(line, "Math.Cos", "Math.cos", true, true);
-			line = _g2208._g2243(line, "Math.Cosh", "Math.cosh", true, true);
-			line = _g2208._g2243(line, "Math.Exp", "Math.exp", true, true);
-			line = _g2208._g2243(line, "Math.Floor", "Math.floor", true, true);
-			line = _g2208._g2243(line, "Math.IEEERemainder", "Math.IEEEremainder", true, true);
-			line = _g2208._g2243(line, "Math.Log", "Math.log", true, true);
-			line = _g2208._g2243(line, "Math.Log10", "Math.log10", true, true);
-			line = _g2208._g2243(line, "Math.Max", "Math.max", true, true);
-			line = _g2208._g2243(line, "Math.Min", "Math.min", true, true);
-			line = _g2208._g2243(line, "Math.Pow", "Math.pow", true, true);
-			line = _g2208._g2243(line, "Math.ScaleB", "Math.scalb", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Abs", "Math.abs", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Acos", "Math.acos", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Asin", "Math.asin", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Atan", "Math.atan", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Atan2", "Math.atan2", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Cbrt", "Math.cbrt", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Ceiling", "Math.ceil", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.CopySign", "Math.copySign", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Cos", "Math.cos", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Cosh", "Math.cosh", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Exp", "Math.exp", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Floor", "Math.floor", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.IEEERemainder", "Math.IEEEremainder", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Log", "Math.log", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Log10", "Math.log10", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Max", "Math.max", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Min", "Math.min", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Pow", "Math.pow", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.ScaleB", "Math.scalb", true, true);
 			// Java's Math.signum returns a floating value and the C# Sign returns int, so the cast
 			// keeps the result type an integer.
-			line = _g2208._g2243(line, "Math.Sign", "(int)Math.signum", true, true);
-			line = _g2208._g2243(line, "Math.Sin", "Math.sin", true, true);
-			line = _g2208._g2243(line, "Math.Sinh", "Math.sinh", true, true);
-			line = _g2208._g2243(line, "Math.Sqrt", "Math.sqrt", true, true);
-			line = _g2208._g2243(line, "Math.Tan", "Math.tan", true, true);
-			line = _g2208._g2243(line, "Math.Tanh", "Math.tanh", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Sign", "(int)Math.signum", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Sin", "Math.sin", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Sinh", "Math.sinh", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Sqrt", "Math.sqrt", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Tan", "Math.tan", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Tanh", "Math.tanh", true, true);
 		}
 
 		if (_g730.Copyright_LorriVik_g741(line, "MathF.") > -1)
@@ -320,33 +320,33 @@ internal static partial class Copyright_LorriVik_g1136
 			// MathF works on float while Java's Math returns double, so results are cast back to
 			// float. Abs, Max, Min, CopySign and ScaleB have float overloads in Java and need no
 			// cast.
-			line = _g2208._g2243(line, "MathF.E", "(float)Math.E", true, true);
-			line = _g2208._g2243(line, "MathF.PI", "(float)Math.PI", true, true);
-			line = _g2208._g2243(line, "MathF.Abs", "Math.abs", true, true);
-			line = _g2208._g2243(line, "MathF.Acos", "(float)Math.acos", true, true);
-			line = _g2208._g2243(line, "MathF.Asin", "(float)Math.asin", true, true);
-			line = _g2208._g2243(line, "MathF.Atan", "(float)Math.atan", true, true);
-			line = _g2208._g2243(line, "MathF.Atan2", "(float)Math.atan2", true, true);
-			line = _g2208._g2243(line, "MathF.Cbrt", "(float)Math.cbrt", true, true);
-			line = _g2208._g2243(line, "MathF.Ceiling", "(float)Math.ceil", true, true);
-			line = _g2208._g2243(line, "MathF.CopySign", "Math.copySign", true, true);
-			line = _g2208._g2243(line, "MathF.Cos", "(float)Math.cos", true, true);
-			line = _g2208._g2243(line, "MathF.Cosh", "(float)Math.cosh", true, true);
-			line = _g2208._g2243(line, "MathF.Exp", "(float)Math.exp", true, true);
-			line = _g2208._g2243(line, "MathF.Floor", "(float)Math.floor", true, true);
-			line = _g2208._g2243(line, "MathF.IEEERemainder", "(float)Math.IEEEremainder", true, true);
-			line = _g2208._g2243(line, "MathF.Log", "(float)Math.log", true, true);
-			line = _g2208._g2243(line, "MathF.Log10", "(float)Math.log10", true, true);
-			line = _g2208._g2243(line, "MathF.Max", "Math.max", true, true);
-			line = _g2208._g2243(line, "MathF.Min", "Math.min", true, true);
-			line = _g2208._g2243(line, "MathF.Pow", "(float)Math.pow", true, true);
-			line = _g2208._g2243(line, "MathF.ScaleB", "Math.scalb", true, true);
-			line = _g2208._g2243(line, "MathF.Sign", "(int)Math.signum", true, true);
-			line = _g2208._g2243(line, "MathF.Sin", "(float)Math.sin", true, true);
-			line = _g2208._g2243(line, "MathF.Sinh", "(float)Math.sinh", true, true);
-			line = _g2208._g2243(line, "MathF.Sqrt", "(float)Math.sqrt", true, true);
-			line = _g2208._g2243(line, "MathF.Tan", "(float)Math.tan", true, true);
-			line = _g2208._g2243(line, "MathF.Tanh", "(float)Math.tanh", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.E", "(float)Math.E", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.PI", "(float)Math.PI", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Abs", "Math.abs", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Acos", "(float)Math.acos", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Asin", "(float)Math.asin", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Atan", "(float)Math.atan", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Atan2", "(float)Math.atan2", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Cbrt", "(float)Math.cbrt", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Ceiling", "(float)Math.ceil", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.CopySign", "Math.copySign", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Cos", "(float)Math.cos", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Cosh", "(float)Math.cosh", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Exp", "(float)Math.exp", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Floor", "(float)Math.floor", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.IEEERemainder", "(float)Math.IEEEremainder", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Log", "(float)Math.log", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Log10", "(float)Math.log10", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Max", "Math.max", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Min", "Math.min", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Pow", "(float)Math.pow", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.ScaleB", "Math.scalb", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Sign", "(int)Math.signum", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Sin", "(float)Math.sin", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Sinh", "(float)Math.sinh", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Sqrt", "(float)Math.sqrt", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Tan", "(float)Math.tan", true, true);
+			line = CodeTextSearch.ReplaceWholeWord(line, "MathF.Tanh", "(float)Math.tanh", true, true);
 		}
 
 		// Math.Round, MathF.Round and the like are each rewritten according to their argument
@@ -357,13 +357,13 @@ internal static partial class Copyright_LorriVik_g1136
 			foreach (string className in _roundMethodNames)
 			{
 				int i = -1;
-				while ((i = _g2208._g2250(line, className, i + 1, true)) > -1)
+				while ((i = CodeTextSearch.IndexOfWholeWord(line, className, i + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
 
 					// Skip these methods if just the class name is present and the method is not used:
-					if (_g2208._g2263(line, i + className.Length) == '(')
+					if (CodeTextSearch.NextNonWhitespaceChar(line, i + className.Length) == '(')
 					{
 						int openParen = line.IndexOf('(', i);
 						int closeParen = _g305._g310(line, openParen);
@@ -375,7 +375,7 @@ internal static partial class Copyright_LorriVik_g1136
 								bool isFloatOrSingle = className == "MathF.Round" || className == "float.Round"
 									|| className == "System.Single.Round" || className == "Single.Round";
 
-								List<string> args = _g2208._g2244(argument, ',', false);
+								List<string> args = CodeTextSearch.SplitTopLevel(argument, ',', false);
 
 								// value only
 								if (args.Count == 1)
@@ -417,7 +417,7 @@ internal static partial class Copyright_LorriVik_g1136
 										// compound expression; otherwise "a + b" would become "a +
 										// b * 10^d" and only b would be scaled.
 										bool containsOperator = false;
-										if (_g2208._g2224(args[0], 0, '(', true))
+										if (CodeTextSearch.MatchesAt(args[0], 0, '(', true))
 										{
 											// An argument that starts with "(" counts as one
 											// operand only when that parenthesis closes at the end
@@ -460,33 +460,33 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
-				line = _g2208._g2243(line, className + ".E", "(float)Math.E", true, true);
-				line = _g2208._g2243(line, className + ".Pi", "(float)Math.PI", true, true);
-				line = _g2208._g2243(line, className + ".Abs", "Math.abs", true, true);
-				line = _g2208._g2243(line, className + ".Acos", "(float)Math.acos", true, true);
-				line = _g2208._g2243(line, className + ".Asin", "(float)Math.asin", true, true);
-				line = _g2208._g2243(line, className + ".Atan", "(float)Math.atan", true, true);
-				line = _g2208._g2243(line, className + ".Atan2", "(float)Math.atan2", true, true);
-				line = _g2208._g2243(line, className + ".Cbrt", "(float)Math.cbrt", true, true);
-				line = _g2208._g2243(line, className + ".Ceiling", "(float)Math.ceil", true, true);
-				line = _g2208._g2243(line, className + ".CopySign", "Math.copySign", true, true);
-				line = _g2208._g2243(line, className + ".Cos", "(float)Math.cos", true, true);
-				line = _g2208._g2243(line, className + ".Cosh", "(float)Math.cosh", true, true);
-				line = _g2208._g2243(line, className + ".Exp", "(float)Math.exp", true, true);
-				line = _g2208._g2243(line, className + ".ExpM1", "(float)Math.expm1", true, true);
-				line = _g2208._g2243(line, className + ".Floor", "(float)Math.floor", true, true);
-				line = _g2208._g2243(line, className + ".Log", "(float)Math.log", true, true);
-				line = _g2208._g2243(line, className + ".Log10", "(float)Math.log10", true, true);
-				line = _g2208._g2243(line, className + ".Max", "Math.max", true, true);
-				line = _g2208._g2243(line, className + ".Min", "Math.min", true, true);
-				line = _g2208._g2243(line, className + ".Pow", "(float)Math.pow", true, true);
-				line = _g2208._g2243(line, className + ".ScaleB", "Math.scalb", true, true);
-				line = _g2208._g2243(line, className + ".Sign", "(int)Math.signum", true, true);
-				line = _g2208._g2243(line, className + ".Sin", "(float)Math.sin", true, true);
-				line = _g2208._g2243(line, className + ".Sinh", "(float)Math.sinh", true, true);
-				line = _g2208._g2243(line, className + ".Sqrt", "(float)Math.sqrt", true, true);
-				line = _g2208._g2243(line, className + ".Tan", "(float)Math.tan", true, true);
-				line = _g2208._g2243(line, className + ".Tanh", "(float)Math.tanh", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".E", "(float)Math.E", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Pi", "(float)Math.PI", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Abs", "Math.abs", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Acos", "(float)Math.acos", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Asin", "(float)Math.asin", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Atan", "(float)Math.atan", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Atan2", "(float)Math.atan2", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Cbrt", "(float)Math.cbrt", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Ceiling", "(float)Math.ceil", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".CopySign", "Math.copySign", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Cos", "(float)Math.cos", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Cosh", "(float)Math.cosh", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Exp", "(float)Math.exp", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".ExpM1", "(float)Math.expm1", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Floor", "(float)Math.floor", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Log", "(float)Math.log", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Log10", "(float)Math.log10", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Max", "Math.max", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Min", "Math.min", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Pow", "(float)Math.pow", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".ScaleB", "Math.scalb", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sign", "(int)Math.signum", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sin", "(float)Math.sin", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sinh", "(float)Math.sinh", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sqrt", "(float)Math.sqrt", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Tan", "(float)Math.tan", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Tanh", "(float)Math.tanh", true, true);
 			}
 		}
 
@@ -494,33 +494,33 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
-				line = _g2208._g2243(line, className + ".E", "Math.E", true, true);
-				line = _g2208._g2243(line, className + ".Pi", "Math.PI", true, true);
-				line = _g2208._g2243(line, className + ".Abs", "Math.abs", true, true);
-				line = _g2208._g2243(line, className + ".Acos", "Math.acos", true, true);
-				line = _g2208._g2243(line, className + ".Asin", "Math.asin", true, true);
-				line = _g2208._g2243(line, className + ".Atan", "Math.atan", true, true);
-				line = _g2208._g2243(line, className + ".Atan2", "Math.atan2", true, true);
-				line = _g2208._g2243(line, className + ".Cbrt", "Math.cbrt", true, true);
-				line = _g2208._g2243(line, className + ".Ceiling", "Math.ceil", true, true);
-				line = _g2208._g2243(line, className + ".CopySign", "Math.copySign", true, true);
-				line = _g2208._g2243(line, className + ".Cos", "Math.cos", true, true);
-				line = _g2208._g2243(line, className + ".Cosh", "Math.cosh", true, true);
-				line = _g2208._g2243(line, className + ".Exp", "Math.exp", true, true);
-				line = _g2208._g2243(line, className + ".ExpM1", "Math.expm1", true, true);
-				line = _g2208._g2243(line, className + ".Floor", "Math.floor", true, true);
-				line = _g2208._g2243(line, className + ".Log", "Math.log", true, true);
-				line = _g2208._g2243(line, className + ".Log10", "Math.log10", true, true);
-				line = _g2208._g2243(line, className + ".Max", "Math.max", true, true);
-				line = _g2208._g2243(line, className + ".Min", "Math.min", true, true);
-				line = _g2208._g2243(line, className + ".Pow", "Math.pow", true, true);
-				line = _g2208._g2243(line, className + ".ScaleB", "Math.scalb", true, true);
-				line = _g2208._g2243(line, className + ".Sign", "(int)Math.signum", true, true);
-				line = _g2208._g2243(line, className + ".Sin", "Math.sin", true, true);
-				line = _g2208._g2243(line, className + ".Sinh", "Math.sinh", true, true);
-				line = _g2208._g2243(line, className + ".Sqrt", "Math.sqrt", true, true);
-				line = _g2208._g2243(line, className + ".Tan", "Math.tan", true, true);
-				line = _g2208._g2243(line, className + ".Tanh", "Math.tanh", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".E", "Math.E", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Pi", "Math.PI", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Abs", "Math.abs", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Acos", "Math.acos", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Asin", "Math.asin", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Atan", "Math.atan", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Atan2", "Math.atan2", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Cbrt", "Math.cbrt", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Ceiling", "Math.ceil", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".CopySign", "Math.copySign", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Cos", "Math.cos", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Cosh", "Math.cosh", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Exp", "Math.exp", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".ExpM1", "Math.expm1", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Floor", "Math.floor", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Log", "Math.log", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Log10", "Math.log10", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Max", "Math.max", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Min", "Math.min", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Pow", "Math.pow", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".ScaleB", "Math.scalb", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sign", "(int)Math.signum", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sin", "Math.sin", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sinh", "Math.sinh", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sqrt", "Math.sqrt", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Tan", "Math.tan", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Tanh", "Math.tanh", true, true);
 			}
 		}
 
@@ -528,18 +528,18 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
-				line = _g2208._g2243(line, className + ".Abs", "Math.abs", true, true);
-				line = _g2208._g2243(line, className + ".CopySign", "Math.copySign", true, true);
-				line = _g2208._g2243(line, className + ".Max", "Math.max", true, true);
-				line = _g2208._g2243(line, className + ".Min", "Math.min", true, true);
-				line = _g2208._g2243(line, className + ".Sign", "(int)Math.signum", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Abs", "Math.abs", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".CopySign", "Math.copySign", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Max", "Math.max", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Min", "Math.min", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sign", "(int)Math.signum", true, true);
 
 				int i;
 				int j;
 				int k;
 
 				i = -1;
-				while ((i = _g2208._g2250(line, className + ".Floor(", i + 1, true)) > -1)
+				while ((i = CodeTextSearch.IndexOfWholeWord(line, className + ".Floor(", i + 1, true)) > -1)
 				{
 					int openParen = line.IndexOf('(', i);
 					int closeParen = _g305._g310(line, openParen);
@@ -558,7 +558,7 @@ internal static partial class Copyright_LorriVik_g1136
 				}
 
 				j = -1;
-				while ((j = _g2208._g2250(line, className + ".Ceiling(", j + 1, true)) > -1)
+				while ((j = CodeTextSearch.IndexOfWholeWord(line, className + ".Ceiling(", j + 1, true)) > -1)
 				{
 					int openParen = line.IndexOf('(', j);
 					int closeParen = _g305._g310(line, openParen);
@@ -573,7 +573,7 @@ internal static partial class Copyright_LorriVik_g1136
 				}
 
 				k = -1;
-				while ((k = _g2208._g2250(line, className + ".Truncate(", k + 1, true)) > -1)
+				while ((k = CodeTextSearch.IndexOfWholeWord(line, className + ".Truncate(", k + 1, true)) > -1)
 				{
 					int openParen = line.IndexOf('(', k);
 					int closeParen = _g305._g310(line, openParen);
@@ -593,13 +593,13 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
-				line = _g2208._g2243(line, className + ".Abs", "Math.abs", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Abs", "Math.abs", true, true);
 				// Java's Math.copySign takes floating arguments, so the integer result is cast
 				// back to int.
-				line = _g2208._g2243(line, className + ".CopySign", "(int)Math.copySign", true, true);
-				line = _g2208._g2243(line, className + ".Max", "Math.max", true, true);
-				line = _g2208._g2243(line, className + ".Min", "Math.min", true, true);
-				line = _g2208._g2243(line, className + ".Sign", "(int)Math.signum", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".CopySign", "(int)Math.copySign", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Max", "Math.max", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Min", "Math.min", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sign", "(int)Math.signum", true, true);
 			}
 		}
 
@@ -607,9 +607,9 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
-				line = _g2208._g2243(line, className + ".Max", "Math.max", true, true);
-				line = _g2208._g2243(line, className + ".Min", "Math.min", true, true);
-				line = _g2208._g2243(line, className + ".Sign", "(int)Math.signum", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Max", "Math.max", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Min", "Math.min", true, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Sign", "(int)Math.signum", true, true);
 			}
 		}
 	}
@@ -628,8 +628,8 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 				// In a declaration only non-static methods are renamed, so a static method with
 				// the same name keeps its own name.
-				if (_g2208._g2250(line, "static", 0, true) == -1)
-					line = _g2208._g2243(line, temp1 + "(", _objectMethodNames[temp1] + "(", false, true);
+				if (CodeTextSearch.IndexOfWholeWord(line, "static", 0, true) == -1)
+					line = CodeTextSearch.ReplaceWholeWord(line, temp1 + "(", _objectMethodNames[temp1] + "(", false, true);
 			}
 			else
 			{
@@ -642,7 +642,7 @@ internal static partial class Copyright_LorriVik_g1136
 							// Only instance-style calls with a leading dot and exactly one
 							// argument are renamed. pos skips the dot so that just the method name
 							// is replaced.
-							while ((i = _g2208._g2247(line, "." + temp1 + "(", i + 1, true)) > -1)
+							while ((i = CodeTextSearch.IndexOfCode(line, "." + temp1 + "(", i + 1, true)) > -1)
 							{
 								if (AppCore.IsCancelled)
 									return;
@@ -655,7 +655,7 @@ internal static partial class Copyright_LorriVik_g1136
 								if (closeParen > -1)
 								{
 									string argument = _g305._g307(line, openParen, closeParen);
-									if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1)
+									if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1)
 									{
 										string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 										// The call is left as is when the qualifier in front of
@@ -673,11 +673,11 @@ internal static partial class Copyright_LorriVik_g1136
 						// Unqualified calls inside a class are renamed first. The dotted loop then
 						// handles qualified calls and only renames names that are followed
 						// directly by "(".
-						line = _g2208._g2243(line, temp1 + "(", _objectMethodNames[temp1] + "(", true, true);
+						line = CodeTextSearch.ReplaceWholeWord(line, temp1 + "(", _objectMethodNames[temp1] + "(", true, true);
 
 						// else check: "." before method name
 						int temp = -1;
-						while ((temp = _g2208._g2247(line, "." + temp1, temp + 1, true)) > -1)
+						while ((temp = CodeTextSearch.IndexOfCode(line, "." + temp1, temp + 1, true)) > -1)
 						{
 							if (AppCore.IsCancelled)
 								return;
@@ -685,7 +685,7 @@ internal static partial class Copyright_LorriVik_g1136
 							int pos = temp + 1;
 							int posAfterMethodName = pos + temp1.Length;
 
-							if (_g2208._g2263(line, posAfterMethodName) == '(')
+							if (CodeTextSearch.NextNonWhitespaceChar(line, posAfterMethodName) == '(')
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 								if (!SymbolTable.Current.IsUserType(staticUser))

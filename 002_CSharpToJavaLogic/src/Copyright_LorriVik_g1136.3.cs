@@ -13,7 +13,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int position = -1;
 				// Each search resumes one character past the previous hit, so a rewrite that
 				// lengthens the text cannot match itself again.
-				while ((position = _g2208._g2247(_p0, "." + key + "(", position + 1, true)) > -1)
+				while ((position = CodeTextSearch.IndexOfCode(_p0, "." + key + "(", position + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
@@ -25,7 +25,7 @@ internal static partial class Copyright_LorriVik_g1136
 						string arguments = _g305._g307(_p0, openParen, closeParen);
 						if (arguments.Length > 0)
 						{
-							List<string> list = _g2208._g2244(arguments, ',', false);
+							List<string> list = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 							if (list.Count > 1)
 							{
 								// Ordinal comparison is the default in Java, so a trailing
@@ -51,10 +51,10 @@ internal static partial class Copyright_LorriVik_g1136
 							if (caller.Length > 0)
 							{
 								bool isString = false;
-								if (Copyright_LorriVik_g2286._g133(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
+								if (Copyright_LorriVik_g2286.TryGetExpressionType(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
 								{
 									if (thirdPart.Length == 0 && secondPart.Length == 0)
-										isString = Copyright_LorriVik_g2286._g2349(typeName) == PrimitiveKind.String;
+										isString = Copyright_LorriVik_g2286.GetTypeKind(typeName) == PrimitiveKind.String;
 								}
 								else if (!SymbolTable.Current.IsUserType(caller))
 								{
@@ -67,9 +67,9 @@ internal static partial class Copyright_LorriVik_g1136
 										if (list.Count == 3 || list.Count == 4)
 										{
 											// The count is only rewritten when the third argument
-											// passes _g2334; otherwise the call is skipped
+											// passes IsIntegralExpression; otherwise the call is skipped
 											// entirely.
-											if (!Copyright_LorriVik_g2286._g2334(list[2].Trim()))
+											if (!Copyright_LorriVik_g2286.IsIntegralExpression(list[2].Trim()))
 												continue;
 											// Java's three-argument indexOf takes a start and an
 											// end index, while .NET takes a start and a count, so
@@ -85,10 +85,10 @@ internal static partial class Copyright_LorriVik_g1136
 									}
 									else if (key == "LastIndexOf")
 									{
-										// A LastIndexOf with a start and count that passes _g2334
+										// A LastIndexOf with a start and count that passes IsIntegralExpression
 										// is left untouched, because the start-and-count form has
 										// no direct counterpart.
-										if ((list.Count == 3 || list.Count == 4) && Copyright_LorriVik_g2286._g2334(list[2].Trim()))
+										if ((list.Count == 3 || list.Count == 4) && Copyright_LorriVik_g2286.IsIntegralExpression(list[2].Trim()))
 											continue;
 									}
 									// Case-insensitive ordinal comparison is emulated by
@@ -121,20 +121,20 @@ internal static partial class Copyright_LorriVik_g1136
 			else
 			{
 				int position = -1;
-				while ((position = _g2208._g2247(_p0, "." + key, position + 1, true)) > -1)
+				while ((position = CodeTextSearch.IndexOfCode(_p0, "." + key, position + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
 					// ".ToLower" also starts ".ToLowerInvariant"; only the whole name is renamed here.
-					if (!_g2208._g2224(_p0, position, "." + key, false, true))
+					if (!CodeTextSearch.MatchesAt(_p0, position, "." + key, false, true))
 						continue;
 					int nameStart = position + 1;
 					string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
 					if (caller.Length > 0)
 					{
-						if (Copyright_LorriVik_g2286._g133(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
+						if (Copyright_LorriVik_g2286.TryGetExpressionType(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
 						{
-							if (secondPart.Length == 0 && thirdPart.Length == 0 && Copyright_LorriVik_g2286._g2349(typeName) == PrimitiveKind.String)
+							if (secondPart.Length == 0 && thirdPart.Length == 0 && Copyright_LorriVik_g2286.GetTypeKind(typeName) == PrimitiveKind.String)
 							{
 								// C# Trim becomes Java strip rather than trim, because strip
 								// removes Unicode whitespace as .NET does, while trim only removes
@@ -162,9 +162,9 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		// The fully qualified form is shortened first, so the "Regex" prefix test further down
 		// matches both spellings.
-		code = _g2208._g2243(code, "System.Text.RegularExpressions.Regex.Split", "Regex.Split", true, true);
+		code = CodeTextSearch.ReplaceWholeWord(code, "System.Text.RegularExpressions.Regex.Split", "Regex.Split", true, true);
 		int position = -1;
-		while ((position = _g2208._g2247(code, ".Split(", position + 1, true)) > -1)
+		while ((position = CodeTextSearch.IndexOfCode(code, ".Split(", position + 1, true)) > -1)
 		{
 			if (AppCore.IsCancelled)
 				return;
@@ -184,8 +184,8 @@ internal static partial class Copyright_LorriVik_g1136
 						if (typeName.Length > 0 && (typeName == "Regex" || typeName == "System.Text.RegularExpressions.Regex"))
 							continue;
 					}
-					List<string> list = _g2208._g2244(arguments, ',', false);
-					if (_g2208._g2225(code, position - 1, "Regex", false, true))
+					List<string> list = CodeTextSearch.SplitTopLevel(arguments, ',', false);
+					if (CodeTextSearch.EndsWithAt(code, position - 1, "Regex", false, true))
 					{
 						if (list.Count == 2)
 						{
@@ -224,12 +224,12 @@ internal static partial class Copyright_LorriVik_g1136
 							charClass += "]\"";
 							newValue = charClass;
 						}
-						else if (list.Count == 1 || list.Count == 2 && Copyright_LorriVik_g2286._g2334(list[1].Trim()))
+						else if (list.Count == 1 || list.Count == 2 && Copyright_LorriVik_g2286.IsIntegralExpression(list[1].Trim()))
 						{
 							string separator = list[0].Trim();
 							if (_g730._g737(arguments, "new char"))
 							{
-								int bracePosition = _g2208._g2247(separator, '{', 0);
+								int bracePosition = CodeTextSearch.IndexOfCode(separator, '{', 0);
 								if (bracePosition > -1)
 								{
 									int braceEnd = _g305._g310(separator, bracePosition);
@@ -240,7 +240,7 @@ internal static partial class Copyright_LorriVik_g1136
 										{
 											newValue = "\"[";
 											charArrayLiterals = true;
-											List<string> elementList = _g2208._g2244(elements, ',', false);
+											List<string> elementList = CodeTextSearch.SplitTopLevel(elements, ',', false);
 											for (int j = 0; j < elementList.Count; j++)
 											{
 												string element = elementList[j].Trim();
@@ -314,99 +314,99 @@ internal static partial class Copyright_LorriVik_g1136
 			// that calls the plus* methods.
 			if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 			{
-				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddDays", "plusDays", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddDays", "plusDays", 1))
 				{
 					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
-				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddHours", "plusHours", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddHours", "plusHours", 1))
 				{
 					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
-				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddMinutes", "plusMinutes", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddMinutes", "plusMinutes", 1))
 				{
 					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
-				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddMonths", "plusMonths", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddMonths", "plusMonths", 1))
 				{
 					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
-				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddSeconds", "plusSeconds", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddSeconds", "plusSeconds", 1))
 				{
 					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
-				if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "AddYears", "plusYears", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddYears", "plusYears", 1))
 				{
 					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
 					return;
 				}
 			}
-			if (_g2208._g2224(_p0, _p3, ".DayOfWeek", false, true))
+			if (CodeTextSearch.MatchesAt(_p0, _p3, ".DayOfWeek", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "DayOfWeek", "getDayOfWeek()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "DayOfWeek", "getDayOfWeek()");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".DayOfYear", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".DayOfYear", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "DayOfYear", "getDayOfYear()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "DayOfYear", "getDayOfYear()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "DayOfYear".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Day", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Day", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Day", "getDayOfMonth()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Day", "getDayOfMonth()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Day".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Hour", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Hour", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Hour", "getHour()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Hour", "getHour()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Hour".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Millisecond", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Millisecond", false, true))
 			{
 				// Millisecond is only rewritten through the helper class; under _g1304 it is left
 				// as it is.
 				if (!Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime && Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Millisecond".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Minute", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Minute", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Minute", "getMinute()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Minute", "getMinute()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Minute".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Month", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Month", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Month", "getMonthValue()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Month", "getMonthValue()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Month".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Second", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Second", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Second", "getSecond()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Second", "getSecond()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Second".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Year", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Year", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "Year", "getYear()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Year", "getYear()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
 					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Year".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (_g2208._g2224(_p0, _p3, ".Ticks", false, true))
+			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Ticks", false, true))
 			{
 				// Ticks is rewritten as getTime() whichever date option is chosen.
 				_p0 = _g730._g735(_p0, _p3, ".Ticks".Length, ".getTime()");
@@ -418,7 +418,7 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		// CompareTo is mapped before the general conversions, which end this method as soon as one
 		// of them reports success.
-		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "CompareTo", "compareTo", 1))
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "CompareTo", "compareTo", 1))
 			return;
 		if (ConvertEqualityComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, false, ref _p2, ref _p3))
 			return;
@@ -429,9 +429,9 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		// Signal maps to countDown; only when that does not apply is CurrentCount tried as
 		// getCount().
-		if (Copyright_LorriVik_g1716._g1719(ref _p0, _p3, "Signal", "countDown", 0))
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "Signal", "countDown", 0))
 			return;
-		Copyright_LorriVik_g1716._g1718(ref _p0, _p3, "CurrentCount", "getCount()");
+		Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "CurrentCount", "getCount()");
 	}
 
 	private static string EscapeClassLiteral(string literal)

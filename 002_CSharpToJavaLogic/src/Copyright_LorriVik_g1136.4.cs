@@ -18,7 +18,7 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 		foreach (string member in _objectMethodNames.Keys)
 		{
-			if (Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, _objectMethodNames[member], member == "Equals" ? 1 : 0))
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref stm, variableNameIndex, member, _objectMethodNames[member], member == "Equals" ? 1 : 0))
 				return true;
 		}
 		return false;
@@ -45,11 +45,11 @@ internal static partial class Copyright_LorriVik_g1136
 				if (member == "Trim" || member == "Split")
 					return;
 				int argumentCount = member is "ToUpper" or "ToLower" or "ToCharArray" ? 0 : 1;
-				Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, javaName, argumentCount);
+				Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref stm, variableNameIndex, member, javaName, argumentCount);
 			}
 			else if (_objectMethodNames.TryGetValue(member, out javaName))
 			{
-				Copyright_LorriVik_g1716._g1719(ref stm, variableNameIndex, member, javaName, member == "Equals" ? 1 : 0);
+				Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref stm, variableNameIndex, member, javaName, member == "Equals" ? 1 : 0);
 			}
 		}
 	}
@@ -233,7 +233,7 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			if (AppCore.IsCancelled)
 				return;
-			Copyright_LorriVik_g1716._g1719(ref text, position, "GetValueOrDefault", "orElse", 1);
+			Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref text, position, "GetValueOrDefault", "orElse", 1);
 		}
 	}
 
@@ -247,12 +247,12 @@ internal static partial class Copyright_LorriVik_g1136
 	private static string GetDocumentationCommentExteriorText(string text)
 	{
 		int commentStart;
-		while ((commentStart = _g2208._g2247(text, "/*", 0, true)) > -1)
+		while ((commentStart = CodeTextSearch.IndexOfCode(text, "/*", 0, true)) > -1)
 		{
 			int commentEnd = text.IndexOf("*/", commentStart + 2, StringComparison.Ordinal);
 			text = commentEnd == -1 ? text.Substring(0, commentStart) : text.Remove(commentStart, commentEnd + 2 - commentStart);
 		}
-		int lineComment = _g2208._g2247(text, "//", 0, true);
+		int lineComment = CodeTextSearch.IndexOfCode(text, "//", 0, true);
 		if (lineComment > -1)
 			text = text.Substring(0, lineComment);
 		return text;
@@ -264,7 +264,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// </summary>
 	private static string GetJavaBoxedType(string typeName)
 	{
-		return JavaTypes.GetWrapperClassName(Copyright_LorriVik_g2286._g2349(typeName.Trim()));
+		return JavaTypes.GetWrapperClassName(Copyright_LorriVik_g2286.GetTypeKind(typeName.Trim()));
 	}
 
 	/// <summary>
@@ -273,7 +273,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// </summary>
 	private static bool IsLambdaOrAnonymousFunction(string expression)
 	{
-		return _g2208._g2247(expression, "=>", 0, true) > -1 || _g2208._g2247(expression, "->", 0, true) > -1 || _g2208._g2224(expression, 0, "delegate", true, true);
+		return CodeTextSearch.IndexOfCode(expression, "=>", 0, true) > -1 || CodeTextSearch.IndexOfCode(expression, "->", 0, true) > -1 || CodeTextSearch.MatchesAt(expression, 0, "delegate", true, true);
 	}
 
 	/// <summary>
@@ -372,7 +372,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (elements.Trim().Length == 0)
 			return;
 
-		PrimitiveKind elementKind = Copyright_LorriVik_g2286._g2349(elementType.Trim());
+		PrimitiveKind elementKind = Copyright_LorriVik_g2286.GetTypeKind(elementType.Trim());
 		if (elementKind == PrimitiveKind.None)
 			elementKind = WrapperKind(elementType.Trim());
 		if (elementKind == PrimitiveKind.None)
@@ -429,7 +429,7 @@ internal static partial class Copyright_LorriVik_g1136
 	private static string CorrectElement(string element, PrimitiveKind elementKind)
 	{
 		string literal = element.StartsWith('-') ? element.Substring(1).TrimStart() : element;
-		if (!_g1737.TryGetLiteralType(literal, out PrimitiveKind literalKind))
+		if (!NumericLiteralHelpers.TryGetLiteralType(literal, out PrimitiveKind literalKind))
 			return element;
 		bool isDecimalDigits = literal.Length > 0 && char.IsAsciiDigit(literal[0]) && !(literal.Length > 1 && literal[0] == '0' && char.IsAsciiLetter(literal[1]));
 
@@ -443,7 +443,7 @@ internal static partial class Copyright_LorriVik_g1136
 			case PrimitiveKind.Float:
 				if (literalKind == PrimitiveKind.Float)
 					return element;
-				if (literalKind == PrimitiveKind.Double && !_g1737.HasTypeSuffix(literal) || literalKind == PrimitiveKind.Int && isDecimalDigits)
+				if (literalKind == PrimitiveKind.Double && !NumericLiteralHelpers.HasTypeSuffix(literal) || literalKind == PrimitiveKind.Int && isDecimalDigits)
 					return element + "f";
 				return "(float)" + element;
 			case PrimitiveKind.Double:
@@ -461,7 +461,7 @@ internal static partial class Copyright_LorriVik_g1136
 			case PrimitiveKind.Decimal:
 				if (literalKind == PrimitiveKind.Int)
 					return "new java.math.BigDecimal(" + element + ")";
-				string digits = _g1737.HasTypeSuffix(element) ? element.Substring(0, element.Length - 1) : element;
+				string digits = NumericLiteralHelpers.HasTypeSuffix(element) ? element.Substring(0, element.Length - 1) : element;
 				return "new java.math.BigDecimal(\"" + digits + "\")";
 			default:
 				return element;
@@ -511,7 +511,7 @@ internal static partial class Copyright_LorriVik_g1136
 				return type;
 
 			// A static property or field chain: the longest type prefix, then each member's type.
-			List<string> parts = _g2208._g2244(owner, '.', true);
+			List<string> parts = CodeTextSearch.SplitTopLevel(owner, '.', true);
 			for (int typeParts = parts.Count - 1; typeParts > 0; typeParts--)
 			{
 				type = ResolveType(string.Join(".", parts.GetRange(0, typeParts)));
@@ -558,7 +558,7 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 				if (!name.EndsWith('>'))
 					return null;
-				int arity = _g2208._g2244(name.Substring(lessThan + 1, name.Length - lessThan - 2), ',', false).Count;
+				int arity = CodeTextSearch.SplitTopLevel(name.Substring(lessThan + 1, name.Length - lessThan - 2), ',', false).Count;
 				typeName = name.Substring(0, lessThan) + "`" + arity;
 			}
 			if (!IdentifierReader.IsQualifiedName(typeName.Replace("`", "")))

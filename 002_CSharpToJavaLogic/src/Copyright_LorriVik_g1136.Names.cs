@@ -11,24 +11,24 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The unqualified text helpers the LorriVik part calls; each forwards to the shared owner
-/// (_g2208 code-aware search, _g730 ordinal edits, _g305 brackets, _g1969 operands,
+/// (CodeTextSearch code-aware search, _g730 ordinal edits, _g305 brackets, ExpressionNavigator operands,
 /// Copyright_LorriVik_g2286 typing).
 /// </summary>
 internal static partial class Copyright_LorriVik_g1136
 {
-	private static string ReplaceWholeWord(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => _g2208._g2243(text, find, replacement, outsideLiterals, caseSensitive);
-	private static string ReplaceWholeText(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => _g2208.Copyright_LorriVik_g2241(text, find, replacement, outsideLiterals, caseSensitive);
-	private static int IndexOf(string text, string word, int start, bool outsideLiterals) => _g2208._g2250(text, word, start, outsideLiterals);
-	private static int IndexOfText(string text, string find, int start, bool outsideLiterals) => _g2208._g2247(text, find, start, outsideLiterals);
-	private static bool StartsWith(string text, int index, string find, bool skipBlanks, bool wholeWord) => _g2208._g2224(text, index, find, skipBlanks, wholeWord);
-	private static bool StartsWith(string text, int index, char c, bool skipBlanks) => _g2208._g2224(text, index, c, skipBlanks);
-	private static bool EndsWith(string text, int index, string find, bool skipBlanks, bool wholeWord) => _g2208._g2225(text, index, find, skipBlanks, wholeWord);
-	private static bool EndsWith(string text, int index, char c, bool skipBlanks) => _g2208._g2225(text, index, c, skipBlanks);
-	private static List<string> Split(string text, char separator) => _g2208._g2244(text, separator, false);
+	private static string ReplaceWholeWord(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => CodeTextSearch.ReplaceWholeWord(text, find, replacement, outsideLiterals, caseSensitive);
+	private static string ReplaceWholeText(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => CodeTextSearch.Copyright_LorriVik_g2241(text, find, replacement, outsideLiterals, caseSensitive);
+	private static int IndexOf(string text, string word, int start, bool outsideLiterals) => CodeTextSearch.IndexOfWholeWord(text, word, start, outsideLiterals);
+	private static int IndexOfText(string text, string find, int start, bool outsideLiterals) => CodeTextSearch.IndexOfCode(text, find, start, outsideLiterals);
+	private static bool StartsWith(string text, int index, string find, bool skipBlanks, bool wholeWord) => CodeTextSearch.MatchesAt(text, index, find, skipBlanks, wholeWord);
+	private static bool StartsWith(string text, int index, char c, bool skipBlanks) => CodeTextSearch.MatchesAt(text, index, c, skipBlanks);
+	private static bool EndsWith(string text, int index, string find, bool skipBlanks, bool wholeWord) => CodeTextSearch.EndsWithAt(text, index, find, skipBlanks, wholeWord);
+	private static bool EndsWith(string text, int index, char c, bool skipBlanks) => CodeTextSearch.EndsWithAt(text, index, c, skipBlanks);
+	private static List<string> Split(string text, char separator) => CodeTextSearch.SplitTopLevel(text, separator, false);
 	// The LorriVik passes compare CharAt with the next code char and then search for it with
-	// IndexOf ("new List<int>() { 1 }"), so their CharAt skips blanks, as _g2263 does.
-	private static char CharAt(string text, int index) => _g2208._g2263(text, index);
-	private static char PreviousNonWhiteSpaceChar(string text, int index) => _g2208._g2265(text, index);
+	// IndexOf ("new List<int>() { 1 }"), so their CharAt skips blanks, as NextNonWhitespaceChar does.
+	private static char CharAt(string text, int index) => CodeTextSearch.NextNonWhitespaceChar(text, index);
+	private static char PreviousNonWhiteSpaceChar(string text, int index) => CodeTextSearch.PreviousNonWhitespaceChar(text, index);
 	private static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
 	private static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
 	private static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
@@ -36,7 +36,7 @@ internal static partial class Copyright_LorriVik_g1136
 	private static int CloseParen(string text, int openIdx) => _g305._g310(text, openIdx);
 	private static int CloseAngleBracket(string text, int ltIdx) => _g305._g328(text, ltIdx);
 	private static string CurlyBraces(string text, int openIdx, int closeIdx) => _g305._g307(text, openIdx, closeIdx);
-	private static string PreviousWholeExpression(string text, int index, PatternOptions options) => _g1969.Copyright_LorriVik_g2031(text, index, options);
+	private static string PreviousWholeExpression(string text, int index, PatternOptions options) => ExpressionNavigator.Copyright_LorriVik_g2031(text, index, options);
 	private static bool IsPrimitiveType(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
-	private static PrimitiveKind DataTypeOf(string expression) => Copyright_LorriVik_g2286._g2357(expression);
+	private static PrimitiveKind DataTypeOf(string expression) => Copyright_LorriVik_g2286.GetExpressionKind(expression);
 }

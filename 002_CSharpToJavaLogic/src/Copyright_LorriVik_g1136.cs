@@ -5,11 +5,11 @@ internal static partial class Copyright_LorriVik_g1136
 {
 	public static void ConvertReflectionCalls(ref string code, Copyright_LorriVik_g2601 context)
 	{
-	code = _g2208._g2243(code, "Activator.CreateInstance", "System.Activator.CreateInstance", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Activator.CreateInstance", "System.Activator.CreateInstance", true, true);
 	int activatorIndex = -1;
 	// Each search restarts one past the last match, so a match that is left unchanged is not found
 	// again. Rewritten matches no longer contain the pattern, so the loop ends.
-	while ((activatorIndex = _g2208._g2250(code, "System.Activator.CreateInstance(", activatorIndex + 1, true)) > -1) {
+	while ((activatorIndex = CodeTextSearch.IndexOfWholeWord(code, "System.Activator.CreateInstance(", activatorIndex + 1, true)) > -1) {
 
 		// Cancellation returns straight away and leaves the line partly converted. The same check
 		// appears in every loop below.
@@ -21,7 +21,7 @@ internal static partial class Copyright_LorriVik_g1136
 	string arguments = _g305._g307(code, openParen, closeParen);
 	// Only a single argument is rewritten, as arguments + ".newInstance()". Calls that pass
 	// constructor arguments stay in their C# form.
-	if (arguments.Length > 0 && _g2208._g2244(arguments, ',', false).Count == 1) {
+	if (arguments.Length > 0 && CodeTextSearch.SplitTopLevel(arguments, ',', false).Count == 1) {
 	code = _g730._g735(code, activatorIndex, 1 + closeParen - activatorIndex, arguments + ".newInstance()");
 	}
 	}
@@ -30,13 +30,13 @@ internal static partial class Copyright_LorriVik_g1136
 
 	// Bare GetType() is rewritten before the qualified form. After that, ".GetType()" only matches
 	// calls that have a receiver.
-	code = _g2208._g2243(code, "GetType()", "this.getClass()", true, true);
-	code = _g2208.Copyright_LorriVik_g2241(code, ".GetType()", ".getClass()", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "GetType()", "this.getClass()", true, true);
+	code = CodeTextSearch.Copyright_LorriVik_g2241(code, ".GetType()", ".getClass()", true, true);
 	// This has to follow the GetType rewrite, because it matches the ".getClass()" text that step
 	// produces.
-	code = _g2208.Copyright_LorriVik_g2241(code, ".getClass().FullName", ".getClass().getName()", true, true);
+	code = CodeTextSearch.Copyright_LorriVik_g2241(code, ".getClass().FullName", ".getClass().getName()", true, true);
 	int getClassIndex = -1;
-	while ((getClassIndex = _g2208._g2247(code, ".getClass()", getClassIndex + 1, true)) > -1) {
+	while ((getClassIndex = CodeTextSearch.IndexOfCode(code, ".getClass()", getClassIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -46,7 +46,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// A System.Type description is built for each match and handed to ConvertVariableUsage. ConvertVariableUsage receives the
 	// qualifier-to-parenthesis span through startPos and endPos.
 	VariableMapping typeInfo = new VariableMapping("System.Type", "", "", new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
-	string qualifier = _g1969.Copyright_LorriVik_g2031(code, getClassIndex, OperatorPrecedence.None);
+	string qualifier = ExpressionNavigator.Copyright_LorriVik_g2031(code, getClassIndex, OperatorPrecedence.None);
 	// If no qualifier is found in front of ".getClass()", the call is left as it is.
 	if (qualifier.Length > 0) {
 	int startPos = _g730.Copyright_LorriVik_g746(code, qualifier, getClassIndex);
@@ -59,15 +59,15 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208.Copyright_LorriVik_g2241(code, ".class.Assembly", ".class.getPackage()", true, true);
+	code = CodeTextSearch.Copyright_LorriVik_g2241(code, ".class.Assembly", ".class.getPackage()", true, true);
 	// This matches the output of the ".class.Assembly" rewrite just above, so the two lines must
 	// stay in this order.
-	code = _g2208.Copyright_LorriVik_g2241(code, ".class.getPackage().GetName().Name", ".class.getPackage().getName()", true, true);
-	Copyright_LorriVik_g1716._g1722(ref code, "<any>", "BaseType", "", "getSuperclass", true);
-	code = _g2208._g2243(code, "Type.GetType(", "java.lang.Class.forName(", true, true);
-	code = _g2208._g2243(code, "System.Type.GetType(", "java.lang.Class.forName(", true, true);
+	code = CodeTextSearch.Copyright_LorriVik_g2241(code, ".class.getPackage().GetName().Name", ".class.getPackage().getName()", true, true);
+	Copyright_LorriVik_g1716.ConvertPropertyToAccessors(ref code, "<any>", "BaseType", "", "getSuperclass", true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Type.GetType(", "java.lang.Class.forName(", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.Type.GetType(", "java.lang.Class.forName(", true, true);
 	int assignableIndex = -1;
-	while ((assignableIndex = _g2208._g2247(code, ".IsAssignableFrom(", assignableIndex + 1, true)) > -1) {
+	while ((assignableIndex = CodeTextSearch.IndexOfCode(code, ".IsAssignableFrom(", assignableIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -75,7 +75,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1) {
 	string argument = _g305._g307(code, openParen, closeParen);
-	string typeExpression = _g1969.Copyright_LorriVik_g2031(code, assignableIndex, OperatorPrecedence.None).Trim();
+	string typeExpression = ExpressionNavigator.Copyright_LorriVik_g2031(code, assignableIndex, OperatorPrecedence.None).Trim();
 	int typeStart = _g730.Copyright_LorriVik_g746(code, typeExpression, assignableIndex);
 	code = _g730._g735(code, typeStart, 1 + closeParen - typeStart, typeExpression + ".isAssignableFrom(" + argument + ")");
 	}
@@ -83,7 +83,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 
 	int attributesIndex = -1;
-	while ((attributesIndex = _g2208._g2247(code, ".GetCustomAttributes(", attributesIndex + 1, true)) > -1) {
+	while ((attributesIndex = CodeTextSearch.IndexOfCode(code, ".GetCustomAttributes(", attributesIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -91,7 +91,7 @@ internal static partial class Copyright_LorriVik_g1136
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1) {
 	string argument = _g305._g307(code, openParen, closeParen);
-	if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1) {
+	if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1) {
 	// Literal true and false map directly to getAnnotations() and getDeclaredAnnotations(). Any
 	// other expression becomes a conditional that is chosen at run time.
 	if (argument == "true") {
@@ -101,7 +101,7 @@ internal static partial class Copyright_LorriVik_g1136
 	code = _g730._g735(code, attributesIndex, 1 + closeParen - attributesIndex, ".getDeclaredAnnotations()");
 	}
 	else {
-	string target = _g1969.Copyright_LorriVik_g2031(code, attributesIndex, OperatorPrecedence.None).Trim();
+	string target = ExpressionNavigator.Copyright_LorriVik_g2031(code, attributesIndex, OperatorPrecedence.None).Trim();
 	// If no target text comes before the call, the call is left unchanged.
 	if (target.Length > 0) {
 	int targetStart = _g730.Copyright_LorriVik_g746(code, target, attributesIndex);
@@ -121,8 +121,8 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 	// Fully qualified asserts are reduced to the short name first, so the single prefix check
 	// below covers both spellings.
-	code = _g2208._g2243(code, "System.Diagnostics.Debug.Assert", "Debug.Assert", false, true);
-	if (_g2208._g2224(code, 0, "Debug.Assert(", true, true)) {
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.Diagnostics.Debug.Assert", "Debug.Assert", false, true);
+	if (CodeTextSearch.MatchesAt(code, 0, "Debug.Assert(", true, true)) {
 
 	int openParen = code.IndexOf('(');
 	int closeParen = _g305._g310(code, openParen);
@@ -133,15 +133,15 @@ internal static partial class Copyright_LorriVik_g1136
 	string arguments = _g305._g307(code, openParen, closeParen);
 	// Only a single-argument assert is converted. A message argument would produce a list count of
 	// 2 and leave the line unchanged.
-	if (arguments.Length > 0 && _g2208._g2244(arguments, ',', false).Count == 1) {
-	code = _g2208._g2219(code) + "assert " + arguments + ";";
+	if (arguments.Length > 0 && CodeTextSearch.SplitTopLevel(arguments, ',', false).Count == 1) {
+	code = CodeTextSearch.GetIndentation(code) + "assert " + arguments + ";";
 	}
 	}
 	}
 	}
 	internal static void Copyright_LorriVik_g1216(ref string code)
 	{
-	if (_g2208._g2224(code, 0, "Assert.AreEqual(", true, true)) {
+	if (CodeTextSearch.MatchesAt(code, 0, "Assert.AreEqual(", true, true)) {
 
 	int openParen = code.IndexOf('(');
 	int closeParen = _g305._g310(code, openParen);
@@ -150,87 +150,87 @@ internal static partial class Copyright_LorriVik_g1136
 	if (closeParen > -1 && closeParen == code.Length - 2) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	// Only the two-argument form is converted. An overload with a message or a delta gives a
 	// different count and is skipped.
 	if (argumentList.Count == 2) {
-	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " == " + argumentList[1].Trim() + ";";
+	code = CodeTextSearch.GetIndentation(code) + "assert " + argumentList[0].Trim() + " == " + argumentList[1].Trim() + ";";
 	}
 	}
 	}
 	}
 
-	if (_g2208._g2224(code, 0, "Assert.AreNotEqual(", true, true)) {
+	if (CodeTextSearch.MatchesAt(code, 0, "Assert.AreNotEqual(", true, true)) {
 
 	int openParen = code.IndexOf('(');
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
-	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " != " + argumentList[1].Trim() + ";";
+	code = CodeTextSearch.GetIndentation(code) + "assert " + argumentList[0].Trim() + " != " + argumentList[1].Trim() + ";";
 	}
 	}
 	}
 	}
 
-	if (_g2208._g2224(code, 0, "Assert.IsTrue(", true, true)) {
+	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsTrue(", true, true)) {
 
 	int openParen = code.IndexOf('(');
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	// Only the single-condition form is converted. A version with a message is left as it is.
 	if (argumentList.Count == 1) {
-	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + ";";
+	code = CodeTextSearch.GetIndentation(code) + "assert " + argumentList[0].Trim() + ";";
 	}
 	}
 	}
 	}
 
-	if (_g2208._g2224(code, 0, "Assert.IsFalse(", true, true)) {
-
-	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
-	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
-	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
-	if (argumentList.Count == 1) {
-	code = _g2208._g2219(code) + "assert !(" + argumentList[0].Trim() + ");";
-	}
-	}
-	}
-	}
-
-	if (_g2208._g2224(code, 0, "Assert.IsNull(", true, true)) {
+	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsFalse(", true, true)) {
 
 	int openParen = code.IndexOf('(');
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
-	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " == null;";
+	code = CodeTextSearch.GetIndentation(code) + "assert !(" + argumentList[0].Trim() + ");";
 	}
 	}
 	}
 	}
 
-	if (_g2208._g2224(code, 0, "Assert.IsNotNull(", true, true)) {
+	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsNull(", true, true)) {
 
 	int openParen = code.IndexOf('(');
 	int closeParen = _g305._g310(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
-	code = _g2208._g2219(code) + "assert " + argumentList[0].Trim() + " != null;";
+	code = CodeTextSearch.GetIndentation(code) + "assert " + argumentList[0].Trim() + " == null;";
+	}
+	}
+	}
+	}
+
+	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsNotNull(", true, true)) {
+
+	int openParen = code.IndexOf('(');
+	int closeParen = _g305._g310(code, openParen);
+	if (closeParen > -1 && closeParen == code.Length - 2) {
+	string arguments = _g305._g307(code, openParen, closeParen);
+	if (arguments.Length > 0) {
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
+	if (argumentList.Count == 1) {
+	code = CodeTextSearch.GetIndentation(code) + "assert " + argumentList[0].Trim() + " != null;";
 	}
 	}
 	}
@@ -245,33 +245,33 @@ internal static partial class Copyright_LorriVik_g1136
 	{
 	// The first matching mapping returns, so order matters. "Parent.FullName" has to be tried
 	// before "Parent", or only the prefix would be rewritten.
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "MoveTo", "renameTo")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "MoveTo", "renameTo")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Name", "getName()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Name", "getName()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "FullName", "getPath()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "FullName", "getPath()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "DirectoryName", "getParent()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "DirectoryName", "getParent()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Directory", "getParentFile()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Directory", "getParentFile()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Parent.FullName", "getParent()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Parent.FullName", "getParent()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Parent", "getParentFile()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Parent", "getParentFile()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Exists", "exists()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Exists", "exists()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Delete()", "delete()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Delete()", "delete()")) return;
 
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "Length", "length()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "Length", "length()")) return;
 
 
 	// This guard keeps the prefix check from starting at or beyond the end of the string.
-	if (memberIndex < code.Length && _g2208._g2224(code, memberIndex, ".IsReadOnly", false, true)) {
+	if (memberIndex < code.Length && CodeTextSearch.MatchesAt(code, memberIndex, ".IsReadOnly", false, true)) {
 
 	// The assignment form is tried first, because the plain "IsReadOnly" rule below would also
 	// match it and turn a setter into a read.
-	if (Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "IsReadOnly = true", "setReadOnly()")) return;
+	if (Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "IsReadOnly = true", "setReadOnly()")) return;
 
 
 	string leftSide, rightSide;
@@ -279,11 +279,11 @@ internal static partial class Copyright_LorriVik_g1136
 	// code is left for other handling.
 	if (!Copyright_LorriVik_g1586.TryParseAssignment(code, "IsReadOnly", expressionStart, out leftSide, out rightSide)) {
 
-	Copyright_LorriVik_g1716._g1718(ref code, memberIndex, "IsReadOnly", "canWrite()");
+	Copyright_LorriVik_g1716.ReplaceMemberAt(ref code, memberIndex, "IsReadOnly", "canWrite()");
 
 	// Converting IsReadOnly to canWrite() inverts its meaning, so a '!' right before the
 	// expression is removed and a missing one is added, keeping the truth value the same.
-	if (expressionStart > 0 && _g2208._g2265(code, expressionStart - 1) == '!') {
+	if (expressionStart > 0 && CodeTextSearch.PreviousNonWhitespaceChar(code, expressionStart - 1) == '!') {
 
 	int bangIndex = code.LastIndexOf('!', expressionStart - 1);
 	code = code.Remove(bangIndex, 1);
@@ -322,19 +322,19 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	private static void ConvertPathAndEnvironmentCalls(ref string code)
 	{
-	code = _g2208._g2243(code, "System.IO.Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
-	code = _g2208._g2243(code, "Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
-	code = _g2208._g2243(code, "System.IO.Path.PathSeparator", "java.io.File.pathSeparatorChar", true, true);
-	code = _g2208._g2243(code, "Path.PathSeparator", "java.io.File.pathSeparatorChar", true, true);
-	code = _g2208._g2243(code, "System.Environment.OSVersion", "System.getProperty(\"os.version\")", true, true);
-	code = _g2208._g2243(code, "Environment.OSVersion", "System.getProperty(\"os.version\")", true, true);
-	code = _g2208._g2243(code, "System.Environment.UserName", "System.getProperty(\"user.name\")", true, true);
-	code = _g2208._g2243(code, "Environment.UserName", "System.getProperty(\"user.name\")", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Path.DirectorySeparatorChar", "java.io.File.separatorChar", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.PathSeparator", "java.io.File.pathSeparatorChar", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Path.PathSeparator", "java.io.File.pathSeparatorChar", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.Environment.OSVersion", "System.getProperty(\"os.version\")", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Environment.OSVersion", "System.getProperty(\"os.version\")", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.Environment.UserName", "System.getProperty(\"user.name\")", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Environment.UserName", "System.getProperty(\"user.name\")", true, true);
 	// The qualified name is shortened first, so the loop only has to search for the short form.
 	// The same is done before each helper below.
-	code = _g2208._g2243(code, "System.IO.Path.IsPathRooted", "Path.IsPathRooted", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.IsPathRooted", "Path.IsPathRooted", true, true);
 	int rootedIndex = -1;
-	while ((rootedIndex = _g2208._g2250(code, "Path.IsPathRooted(", rootedIndex + 1, true)) > -1) {
+	while ((rootedIndex = CodeTextSearch.IndexOfWholeWord(code, "Path.IsPathRooted(", rootedIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -349,11 +349,11 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	string arguments = _g305._g307(code, openParen, closeParen);
 	// Only single-argument calls are rewritten. Others are skipped, and the search moves on.
-	if (arguments.Length > 0 && _g2208._g2244(arguments, ',', false).Count == 1) {
+	if (arguments.Length > 0 && CodeTextSearch.SplitTopLevel(arguments, ',', false).Count == 1) {
 
 	// A negated call is handled by rewriting the call and then deleting the '!'. The '!' lies
 	// before rootedIndex, so the replacement does not move it, and LastIndexOf still finds it.
-	if (rootedIndex > 0 && _g2208._g2265(code, rootedIndex - 1) == '!') {
+	if (rootedIndex > 0 && CodeTextSearch.PreviousNonWhitespaceChar(code, rootedIndex - 1) == '!') {
 
 	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() == null");
 	int bangIndex = code.LastIndexOf('!', rootedIndex - 1);
@@ -381,9 +381,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Path.Combine", "Path.Combine", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.Combine", "Path.Combine", true, true);
 	int combineIndex = -1;
-	while ((combineIndex = _g2208._g2250(code, "Path.Combine(", combineIndex + 1, true)) > -1) {
+	while ((combineIndex = CodeTextSearch.IndexOfWholeWord(code, "Path.Combine(", combineIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -397,7 +397,7 @@ internal static partial class Copyright_LorriVik_g1136
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 
 	string basePath = argumentList[0].Trim();
@@ -420,9 +420,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Path.GetFullPath", "Path.GetFullPath", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.GetFullPath", "Path.GetFullPath", true, true);
 	int fullPathIndex = -1;
-	while ((fullPathIndex = _g2208._g2250(code, "Path.GetFullPath(", fullPathIndex + 1, true)) > -1) {
+	while ((fullPathIndex = CodeTextSearch.IndexOfWholeWord(code, "Path.GetFullPath(", fullPathIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -442,9 +442,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Path.GetFileName", "Path.GetFileName", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.GetFileName", "Path.GetFileName", true, true);
 	int fileNameIndex = -1;
-	while ((fileNameIndex = _g2208._g2250(code, "Path.GetFileName(", fileNameIndex + 1, true)) > -1) {
+	while ((fileNameIndex = CodeTextSearch.IndexOfWholeWord(code, "Path.GetFileName(", fileNameIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -464,9 +464,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Path.GetDirectoryName", "Path.GetDirectoryName", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Path.GetDirectoryName", "Path.GetDirectoryName", true, true);
 	int directoryNameIndex = -1;
-	while ((directoryNameIndex = _g2208._g2250(code, "Path.GetDirectoryName(", directoryNameIndex + 1, true)) > -1) {
+	while ((directoryNameIndex = CodeTextSearch.IndexOfWholeWord(code, "Path.GetDirectoryName(", directoryNameIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -486,9 +486,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.File.Copy", "File.Copy", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.File.Copy", "File.Copy", true, true);
 	int copyIndex = -1;
-	while ((copyIndex = _g2208._g2250(code, "File.Copy(", copyIndex + 1, true)) > -1) {
+	while ((copyIndex = CodeTextSearch.IndexOfWholeWord(code, "File.Copy(", copyIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -506,7 +506,7 @@ internal static partial class Copyright_LorriVik_g1136
 	continue;
 
 	}
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	// Three arguments ending in false are treated the same as the two-argument form. Only literal
 	// true adds REPLACE_EXISTING, and any other third argument is left unchanged.
 	if (argumentList.Count == 2 || (argumentList.Count == 3 && argumentList[2].Trim() == "false")) {
@@ -522,9 +522,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.File.Move", "File.Move", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.File.Move", "File.Move", true, true);
 	int moveIndex = -1;
-	while ((moveIndex = _g2208._g2250(code, "File.Move(", moveIndex + 1, true)) > -1) {
+	while ((moveIndex = CodeTextSearch.IndexOfWholeWord(code, "File.Move(", moveIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -541,7 +541,7 @@ internal static partial class Copyright_LorriVik_g1136
 	continue;
 
 	}
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 
 	code = _g730._g735(code, moveIndex, 1 + closeParen - moveIndex, "java.nio.file.Files.move(Paths.get(" + argumentList[0].Trim() + "), java.nio.file.Paths.get(" + argumentList[1].Trim() + "))");
@@ -550,9 +550,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.File.ReadAllText", "File.ReadAllText", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.File.ReadAllText", "File.ReadAllText", true, true);
 	int readIndex = -1;
-	while ((readIndex = _g2208._g2250(code, "File.ReadAllText(", readIndex + 1, true)) > -1) {
+	while ((readIndex = CodeTextSearch.IndexOfWholeWord(code, "File.ReadAllText(", readIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -561,7 +561,7 @@ internal static partial class Copyright_LorriVik_g1136
 	if (closeParen > -1) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 	// Only the method name is swapped, so the original parentheses and path argument stay in
 	// place.
@@ -576,9 +576,9 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	}
 
-	code = _g2208._g2243(code, "System.IO.File.WriteAllText", "File.WriteAllText", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.File.WriteAllText", "File.WriteAllText", true, true);
 	int writeIndex = -1;
-	while ((writeIndex = _g2208._g2250(code, "File.WriteAllText(", writeIndex + 1, true)) > -1) {
+	while ((writeIndex = CodeTextSearch.IndexOfWholeWord(code, "File.WriteAllText(", writeIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -587,7 +587,7 @@ internal static partial class Copyright_LorriVik_g1136
 	if (closeParen > -1) {
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 	// Only the name is replaced, so the path and contents arguments are kept exactly as written.
 	code = _g730._g735(code, writeIndex, "File.WriteAllText".Length, "java.nio.file.Files.writeString");
@@ -602,23 +602,23 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	}
 
-	code = _g2208._g2243(code, "System.IO.File.Exists", "File.Exists", true, true);
-	// The trailing 1 is passed to _g1735 with each mapping. The same value is used for all four
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.File.Exists", "File.Exists", true, true);
+	// The trailing 1 is passed to ConvertStaticMethodCall with each mapping. The same value is used for all four
 	// File and Directory members.
-	Copyright_LorriVik_g1716._g1735(ref code, "File.Exists", "isFile()", "java.io.File", 1);
+	Copyright_LorriVik_g1716.ConvertStaticMethodCall(ref code, "File.Exists", "isFile()", "java.io.File", 1);
 
-	code = _g2208._g2243(code, "System.IO.File.Delete", "File.Delete", true, true);
-	Copyright_LorriVik_g1716._g1735(ref code, "File.Delete", "delete()", "java.io.File", 1);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.File.Delete", "File.Delete", true, true);
+	Copyright_LorriVik_g1716.ConvertStaticMethodCall(ref code, "File.Delete", "delete()", "java.io.File", 1);
 
-	code = _g2208._g2243(code, "System.IO.Directory.Exists", "Directory.Exists", true, true);
-	Copyright_LorriVik_g1716._g1735(ref code, "Directory.Exists", "isDirectory()", "java.io.File", 1);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.Exists", "Directory.Exists", true, true);
+	Copyright_LorriVik_g1716.ConvertStaticMethodCall(ref code, "Directory.Exists", "isDirectory()", "java.io.File", 1);
 
-	code = _g2208._g2243(code, "System.IO.Directory.CreateDirectory", "Directory.CreateDirectory", true, true);
-	Copyright_LorriVik_g1716._g1735(ref code, "Directory.CreateDirectory", "mkdirs()", "java.io.File", 1);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.CreateDirectory", "Directory.CreateDirectory", true, true);
+	Copyright_LorriVik_g1716.ConvertStaticMethodCall(ref code, "Directory.CreateDirectory", "mkdirs()", "java.io.File", 1);
 
-	code = _g2208._g2243(code, "System.IO.Directory.Move", "Directory.Move", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.Move", "Directory.Move", true, true);
 	int directoryMoveIndex = -1;
-	while ((directoryMoveIndex = _g2208._g2250(code, "Directory.Move(", directoryMoveIndex + 1, true)) > -1) {
+	while ((directoryMoveIndex = CodeTextSearch.IndexOfWholeWord(code, "Directory.Move(", directoryMoveIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -632,7 +632,7 @@ internal static partial class Copyright_LorriVik_g1136
 	string arguments = _g305._g307(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 
 	code = _g730._g735(code, directoryMoveIndex, 1 + closeParen - directoryMoveIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).renameTo(new java.io.File(" + argumentList[1].Trim() + "))");
@@ -643,9 +643,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Directory.GetParent", "Directory.GetParent", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.GetParent", "Directory.GetParent", true, true);
 	int parentIndex = -1;
-	while ((parentIndex = _g2208._g2250(code, "Directory.GetParent(", parentIndex + 1, true)) > -1) {
+	while ((parentIndex = CodeTextSearch.IndexOfWholeWord(code, "Directory.GetParent(", parentIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -660,7 +660,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// Calls with no such suffix are left unchanged.
 	if (closeParen + 1 < code.Length) {
 
-	if (_g2208._g2224(code, closeParen + 1, ".FullName", false, true)) {
+	if (CodeTextSearch.MatchesAt(code, closeParen + 1, ".FullName", false, true)) {
 
 	// The suffix after the closing parenthesis is replaced before the name in front. Doing the
 	// front first would change its length and shift closeParen. For example,
@@ -669,7 +669,7 @@ internal static partial class Copyright_LorriVik_g1136
 	code = _g730._g735(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
 
 	}
-	else if (_g2208._g2224(code, closeParen + 1, ".getPath()", false, true)) {
+	else if (CodeTextSearch.MatchesAt(code, closeParen + 1, ".getPath()", false, true)) {
 
 	code = _g730._g735(code, closeParen + 1, ".getPath()".Length, ").getParent()");
 	code = _g730._g735(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
@@ -680,9 +680,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Directory.Delete", "Directory.Delete", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.Delete", "Directory.Delete", true, true);
 	int directoryDeleteIndex = -1;
-	while ((directoryDeleteIndex = _g2208._g2250(code, "Directory.Delete(", directoryDeleteIndex + 1, true)) > -1) {
+	while ((directoryDeleteIndex = CodeTextSearch.IndexOfWholeWord(code, "Directory.Delete(", directoryDeleteIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -699,7 +699,7 @@ internal static partial class Copyright_LorriVik_g1136
 	continue;
 
 	}
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 
 	code = _g730._g735(code, directoryDeleteIndex, 1 + closeParen - directoryDeleteIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).delete()");
@@ -708,9 +708,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Directory.GetFiles", "Directory.GetFiles", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.GetFiles", "Directory.GetFiles", true, true);
 	int getFilesIndex = -1;
-	while ((getFilesIndex = _g2208._g2250(code, "Directory.GetFiles(", getFilesIndex + 1, true)) > -1) {
+	while ((getFilesIndex = CodeTextSearch.IndexOfWholeWord(code, "Directory.GetFiles(", getFilesIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -727,7 +727,7 @@ internal static partial class Copyright_LorriVik_g1136
 	continue;
 
 	}
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 
 	// With a single argument, the whole argument text is used as the File constructor argument.
@@ -737,9 +737,9 @@ internal static partial class Copyright_LorriVik_g1136
 
 	}
 
-	code = _g2208._g2243(code, "System.IO.Directory.GetDirectories", "Directory.GetDirectories", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.IO.Directory.GetDirectories", "Directory.GetDirectories", true, true);
 	int getDirectoriesIndex = -1;
-	while ((getDirectoriesIndex = _g2208._g2250(code, "Directory.GetDirectories(", getDirectoriesIndex + 1, true)) > -1) {
+	while ((getDirectoriesIndex = CodeTextSearch.IndexOfWholeWord(code, "Directory.GetDirectories(", getDirectoriesIndex + 1, true)) > -1) {
 
 		if (AppCore.IsCancelled) return;
 
@@ -756,7 +756,7 @@ internal static partial class Copyright_LorriVik_g1136
 	continue;
 
 	}
-	List<string> argumentList = _g2208._g2244(arguments, ',', false);
+	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 
 	code = _g730._g735(code, getDirectoriesIndex, 1 + closeParen - getDirectoriesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isDirectory)");
@@ -768,7 +768,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// This runs last so the Path.Combine special case above still sees the C# spelling. The
 	// qualified form is replaced before the short form, so the short pattern does not match inside
 	// the qualified one.
-	code = _g2208._g2243(code, "System.Environment.CurrentDirectory", "java.nio.file.Paths.get(\"\").toAbsolutePath().toString()", true, true);
-	code = _g2208._g2243(code, "Environment.CurrentDirectory", "java.nio.file.Paths.get(\"\").toAbsolutePath().toString()", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "System.Environment.CurrentDirectory", "java.nio.file.Paths.get(\"\").toAbsolutePath().toString()", true, true);
+	code = CodeTextSearch.ReplaceWholeWord(code, "Environment.CurrentDirectory", "java.nio.file.Paths.get(\"\").toAbsolutePath().toString()", true, true);
 	}
 }

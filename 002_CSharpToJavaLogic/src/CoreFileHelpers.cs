@@ -51,7 +51,7 @@ internal static class StatementHelper
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				int close = _g2208.IndexOfClosingQuote(line, i);
+				int close = CodeTextSearch.IndexOfClosingQuote(line, i);
 				if (close == -1)
 				{
 					return false;
@@ -119,7 +119,7 @@ internal static class EnumConversion
 		string after = line.Substring(end).TrimStart();
 		string before = line.Substring(0, start).TrimEnd();
 		int castOpen = before.EndsWith(')') ? before.LastIndexOf('(') : -1;
-		bool numericCast = castOpen > -1 && Copyright_LorriVik_g2286.IsNumeric(Copyright_LorriVik_g2286._g2349(before.Substring(castOpen + 1, before.Length - castOpen - 2).Trim()));
+		bool numericCast = castOpen > -1 && Copyright_LorriVik_g2286.IsNumeric(Copyright_LorriVik_g2286.GetTypeKind(before.Substring(castOpen + 1, before.Length - castOpen - 2).Trim()));
 		if (!after.StartsWith(".getValue()") && (numericCast || ((after.StartsWith("==") || after.StartsWith("!=")) && NumberUtility.IsIntegerLiteral(IdentifierReader.ReadIdentifierAt(after.Substring(2), 0))) || ((before.EndsWith("==") || before.EndsWith("!=")) && NumberUtility.IsIntegerLiteral(IdentifierReader.ReadWordEndingAt(before.Substring(0, before.Length - 2), -1)))))
 		{
 			line = line.Insert(end, ".getValue()");

@@ -475,7 +475,7 @@ internal static partial class Copyright_LorriVik_g1136
         {
             // The message is added whenever SequenceEqual follows the array, even if the call is
             // not converted below.
-            ConversionIssueCollector._g1683(ConversionMessage.ArrayEqualsNotIdenticalToSequenceEqual);
+            ConversionIssueCollector.RecordIssue(ConversionMessage.ArrayEqualsNotIdenticalToSequenceEqual);
             int argumentListOpenParenIndex = convertedLine.IndexOf('(', endIndex);
             int argumentListCloseParenIndex = BracketMatching.FindCloseParen(convertedLine, argumentListOpenParenIndex);
             if (argumentListCloseParenIndex > -1) // If the method has a valid closing parenthesis...
@@ -572,7 +572,7 @@ internal static partial class Copyright_LorriVik_g1136
                             }
                         }
                         else
-                            ConversionIssueCollector._g1683(ConversionMessage.UpperBoundOrGetLengthMethodCanOnlyBeConvertedWhenArgumentIsIntegerLiteral, "GetLength");
+                            ConversionIssueCollector.RecordIssue(ConversionMessage.UpperBoundOrGetLengthMethodCanOnlyBeConvertedWhenArgumentIsIntegerLiteral, "GetLength");
                     }
                 }
             }
@@ -619,7 +619,7 @@ internal static partial class Copyright_LorriVik_g1136
                             }
                         }
                         else
-                            ConversionIssueCollector._g1683(ConversionMessage.UpperBoundOrGetLengthMethodCanOnlyBeConvertedWhenArgumentIsIntegerLiteral, "GetUpperBound");
+                            ConversionIssueCollector.RecordIssue(ConversionMessage.UpperBoundOrGetLengthMethodCanOnlyBeConvertedWhenArgumentIsIntegerLiteral, "GetUpperBound");
                     }
                 }
             }
@@ -628,7 +628,7 @@ internal static partial class Copyright_LorriVik_g1136
         // Java arrays always start at index 0, so GetLowerBound is only reported, not rewritten.
         if (endIndex < convertedLine.Length && StringSearch.MatchesAt(convertedLine, endIndex, ".GetLowerBound", false, true))
         {
-            ConversionIssueCollector._g1683(ConversionMessage.NoEquivalentToGetLowerBound);
+            ConversionIssueCollector.RecordIssue(ConversionMessage.NoEquivalentToGetLowerBound);
             return;
         }
         // If there are multiple dimensions...
@@ -805,7 +805,7 @@ internal static partial class Copyright_LorriVik_g1136
                     }
                     // If there's an ignore case parameter,...
                     if (argumentsList.Count == 3)
-                        ConversionIssueCollector._g1683(ConversionMessage.NoIgnoreCaseParameterForEnumValueOf);
+                        ConversionIssueCollector.RecordIssue(ConversionMessage.NoIgnoreCaseParameterForEnumValueOf);
                 }
             }
         }

@@ -18,18 +18,18 @@ internal static partial class Copyright_LorriVik_g1136
 			// is left untouched.
 			if (code.Substring(0, startIndex).EndsWith(')'))
 				return false;
-			isEqual = _g2208._g2224(code, endIndex, "==", true, true);
+			isEqual = CodeTextSearch.MatchesAt(code, endIndex, "==", true, true);
 			if (isEqual)
 				isNotEqual = false;
 			else
-				isNotEqual = _g2208._g2224(code, endIndex, "!=", true, true);
+				isNotEqual = CodeTextSearch.MatchesAt(code, endIndex, "!=", true, true);
 			if (isEqual || isNotEqual)
 			{
 				if (startIndex > 0)
 				{
 					// A listed character just before the variable means it is part of a larger
 					// operand, so rewriting it alone would change the expression's meaning.
-					char previousChar = _g2208._g2265(code, startIndex - 1);
+					char previousChar = CodeTextSearch.PreviousNonWhitespaceChar(code, startIndex - 1);
 					if (_operatorChars.Contains(previousChar))
 						return false;
 				}
@@ -39,7 +39,7 @@ internal static partial class Copyright_LorriVik_g1136
 					operatorIndex = _g730.Copyright_LorriVik_g741(code, "==", endIndex);
 				else
 					operatorIndex = _g730.Copyright_LorriVik_g741(code, "!=", endIndex);
-				string rightOperand = _g1969._g2032(code, operatorIndex + 1, OperatorPrecedence.None).Trim();
+				string rightOperand = ExpressionNavigator.GetOperandAfter(code, operatorIndex + 1, OperatorPrecedence.None).Trim();
 				// The right operand is searched for again after the operator so rightEnd covers
 				// its full original text, including any surrounding spaces dropped by Trim.
 				int rightEnd = _g730.Copyright_LorriVik_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
@@ -85,7 +85,7 @@ internal static partial class Copyright_LorriVik_g1136
 						code = code.Insert(startIndex, "! ");
 					// The variable has moved inside the call text, so both indexes are found again
 					// from startIndex.
-					startIndex = _g2208._g2250(code, variableName, startIndex, true);
+					startIndex = CodeTextSearch.IndexOfWholeWord(code, variableName, startIndex, true);
 					endIndex = startIndex + variableName.Length;
 				}
 				else
@@ -115,7 +115,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (endIndex == code.Length)
 			nextChar = '\0';
 		else
-			nextChar = _g2208._g2263(code, endIndex);
+			nextChar = CodeTextSearch.NextNonWhitespaceChar(code, endIndex);
 		// A following '.', '(', '[' or '+' means the variable is only the start of a larger
 		// operand, so it is not the right side of a comparison.
 		if (nextChar == '.' || nextChar == '(' || nextChar == '[' || nextChar == '+')
@@ -125,9 +125,9 @@ internal static partial class Copyright_LorriVik_g1136
 		isNotEqual = false;
 		// The second form handles the variable on the right of the operator, as in "y == x",
 		// scanning backward from the character before the variable.
-		if (_g2208._g2225(code, startIndex - 1, "==", true, true))
+		if (CodeTextSearch.EndsWithAt(code, startIndex - 1, "==", true, true))
 			isEqual = true;
-		else if (_g2208._g2225(code, startIndex - 1, "!=", true, true))
+		else if (CodeTextSearch.EndsWithAt(code, startIndex - 1, "!=", true, true))
 			isNotEqual = true;
 		if (isEqual || isNotEqual)
 		{
@@ -136,7 +136,7 @@ internal static partial class Copyright_LorriVik_g1136
 				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "==", startIndex);
 			else
 				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "!=", startIndex);
-			string leftOperand = _g1969.Copyright_LorriVik_g2031(code, leftOperatorIndex, OperatorPrecedence.None).Trim();
+			string leftOperand = ExpressionNavigator.Copyright_LorriVik_g2031(code, leftOperatorIndex, OperatorPrecedence.None).Trim();
 			if (leftOperand.Length > 0)
 			{
 				int leftStart = _g730.Copyright_LorriVik_g746(code, leftOperand, leftOperatorIndex);
@@ -146,14 +146,14 @@ internal static partial class Copyright_LorriVik_g1136
 					// The span from the left operand through the variable is replaced by one call,
 					// so the operator disappears.
 					code = _g730._g735(code, leftStart, endIndex - leftStart, stringComparison);
-					startIndex = _g2208._g2250(code, variableName, leftStart, true);
+					startIndex = CodeTextSearch.IndexOfWholeWord(code, variableName, leftStart, true);
 					endIndex = startIndex + variableName.Length;
 				}
 				else
 				{
 					string equalsCall = variableName + ".equals(" + leftOperand + ")";
 					code = _g730._g735(code, leftStart, endIndex - leftStart, equalsCall);
-					startIndex = _g2208._g2250(code, variableName, leftStart, true);
+					startIndex = CodeTextSearch.IndexOfWholeWord(code, variableName, leftStart, true);
 					endIndex = startIndex + variableName.Length;
 				}
 				if (isNotEqual)
@@ -188,33 +188,33 @@ internal static partial class Copyright_LorriVik_g1136
 			if (code.Substring(0, startIndex).EndsWith(')'))
 				return false;
 			string comparisonOperator = "";
-			char nextChar = _g2208._g2263(code, endIndex);
+			char nextChar = CodeTextSearch.NextNonWhitespaceChar(code, endIndex);
 			if (nextChar == '<')
 			{
-				if (_g2208._g2224(code, endIndex, "<<", true, true))
+				if (CodeTextSearch.MatchesAt(code, endIndex, "<<", true, true))
 					return false;
 				// Adds a space between the variable and the operator so the operator offsets
 				// computed from endIndex fit the spaced form.
-				code = _g2208.Copyright_LorriVik_g2241(code, variableName + "<", variableName + " <", false, true);
-				if (endIndex < code.Length && _g2208._g2224(code, endIndex, "<=", true, true))
+				code = CodeTextSearch.Copyright_LorriVik_g2241(code, variableName + "<", variableName + " <", false, true);
+				if (endIndex < code.Length && CodeTextSearch.MatchesAt(code, endIndex, "<=", true, true))
 					comparisonOperator = "<=";
 				else
 					comparisonOperator = "<";
 			}
 			else if (nextChar == '>')
 			{
-				if (_g2208._g2224(code, endIndex, ">>", true, true))
+				if (CodeTextSearch.MatchesAt(code, endIndex, ">>", true, true))
 					return false;
 				char previousChar;
 				
 				if (startIndex > 0)
-					previousChar = _g2208._g2265(code, startIndex - 1);
+					previousChar = CodeTextSearch.PreviousNonWhitespaceChar(code, startIndex - 1);
 				else
 					previousChar = '\0';
 				if (previousChar != '<' && previousChar != ',')
 				{
-					code = _g2208.Copyright_LorriVik_g2241(code, variableName + ">", variableName + " >", false, true);
-					if (endIndex < code.Length && _g2208._g2224(code, endIndex, ">=", true, true))
+					code = CodeTextSearch.Copyright_LorriVik_g2241(code, variableName + ">", variableName + " >", false, true);
+					if (endIndex < code.Length && CodeTextSearch.MatchesAt(code, endIndex, ">=", true, true))
 						comparisonOperator = ">=";
 					else
 						comparisonOperator = ">";
@@ -224,7 +224,7 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 				if (startIndex > 0)
 				{
-					char precedingChar = _g2208._g2265(code, startIndex - 1);
+					char precedingChar = CodeTextSearch.PreviousNonWhitespaceChar(code, startIndex - 1);
 					if (_nonBracketOperatorChars.Contains(precedingChar))
 						return false;
 				}
@@ -236,7 +236,7 @@ internal static partial class Copyright_LorriVik_g1136
 					code = code.Insert(afterOperatorIndex, " ");
 				if (variableType != PrimitiveKind.String)
 				{
-					string rightOperand = _g1969._g2032(code, endIndex + comparisonOperator.Length + 1, OperatorPrecedence.None);
+					string rightOperand = ExpressionNavigator.GetOperandAfter(code, endIndex + comparisonOperator.Length + 1, OperatorPrecedence.None);
 					string argument = rightOperand;
 					// A number compared with a decimal is a BigDecimal as well.
 					if (variableType == PrimitiveKind.Decimal)
@@ -264,7 +264,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		public void Copyright_LorriVik_g1151(ref string code)
 		{
-			code = _g2208._g2243(code, "System." + _sourceMethod, _sourceMethod, true, true);
+			code = CodeTextSearch.ReplaceWholeWord(code, "System." + _sourceMethod, _sourceMethod, true, true);
 		}
 
 		public void ConvertCalls(ref string code)
@@ -272,7 +272,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int matchIndex = -1;
 			// matchIndex + 1 continues the scan after each match. Replacements start at
 			// matchIndex, so rewritten text is scanned again from just after its start.
-			while ((matchIndex = _g2208._g2250(code, _sourceMethod + "(", matchIndex + 1, true)) > -1)
+			while ((matchIndex = CodeTextSearch.IndexOfWholeWord(code, _sourceMethod + "(", matchIndex + 1, true)) > -1)
 			{
 				// Stops early when the shared cancellation flag is set, leaving code partly
 				// converted.
@@ -305,20 +305,20 @@ internal static partial class Copyright_LorriVik_g1136
 								case "Convert.ToUInt16":
 								case "Convert.ToUInt32":
 								case "Convert.ToUInt64":
-									arguments = _g2208._g2244(argument, ',', false);
+									arguments = CodeTextSearch.SplitTopLevel(argument, ',', false);
 									// A two-argument form keeps its arguments and is renamed only
 									// when the second argument passes the check; otherwise the
 									// call stays as written.
 									if (arguments.Count == 2)
 									{
-										if (!Copyright_LorriVik_g2286._g2334(arguments[1]))
+										if (!Copyright_LorriVik_g2286.IsIntegralExpression(arguments[1]))
 											continue;
 										code = _g730._g735(code, matchIndex, _sourceMethod.Length, _replacementMethod);
 										continue;
 									}
 									else
 									{
-										PrimitiveKind argumentType = Copyright_LorriVik_g2286._g2357(argument);
+										PrimitiveKind argumentType = Copyright_LorriVik_g2286.GetExpressionKind(argument);
 										if (argumentType is PrimitiveKind.Float or PrimitiveKind.Double or PrimitiveKind.Decimal)
 										{
 											string helperMethod = "";
@@ -359,7 +359,7 @@ internal static partial class Copyright_LorriVik_g1136
 							}
 							if (castExpression.Length == 0)
 							{
-								if (_g1969._g2043(argument))
+								if (ExpressionNavigator.IsCompoundExpression(argument))
 									castExpression = "(" + _javaType + ")(" + argument + ")";
 								else
 									castExpression = "(" + _javaType + ")" + argument;

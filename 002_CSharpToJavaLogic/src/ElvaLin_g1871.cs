@@ -25,7 +25,7 @@ internal sealed class ElvaLin_g1871
         if (isDeclaringType || _name.Length == 0)
             return;
         string qualifier = typeName + typeSuffix + ".";
-        for (int index = -1; (index = _g2208._g2250(line, _name, index + 1, true)) > -1; )
+        for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, _name, index + 1, true)) > -1; )
         {
             if (AppCore.IsCancelled)
                 return;
@@ -45,7 +45,7 @@ internal sealed class ElvaLin_g1871
         if (_name.Length == 0)
             return;
         string qualified = typeName + typeSuffix + "." + _name;
-        for (int index = -1; (index = _g2208._g2250(line, qualified, index + 1, true)) > -1; )
+        for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, qualified, index + 1, true)) > -1; )
         {
             if (AppCore.IsCancelled)
                 return;
@@ -59,7 +59,7 @@ internal sealed class ElvaLin_g1871
     /// </summary>
     private bool IsDeclaration(string line, int index)
     {
-        char before = _g2208._g2265(line, index - 1);
+        char before = CodeTextSearch.PreviousNonWhitespaceChar(line, index - 1);
         if (!(IdentifierReader.IsIdentifierChar(before) || before == '>' || before == ']' || before == '?'))
             return false;
         if (IdentifierReader.IsIdentifierChar(before))
@@ -68,7 +68,7 @@ internal sealed class ElvaLin_g1871
             if (wordBefore == "return" || wordBefore == "new" || wordBefore == "case" || wordBefore == "in" || wordBefore == "throw" || wordBefore == "yield" || wordBefore == "await")
                 return false;
         }
-        char after = _g2208._g2263(line, index + _name.Length);
+        char after = CodeTextSearch.NextNonWhitespaceChar(line, index + _name.Length);
         return after == ';' || after == '=' || after == '{' || after == ',' || after == '(' || after == '\0';
     }
 }

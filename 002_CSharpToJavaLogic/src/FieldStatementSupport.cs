@@ -29,10 +29,10 @@ internal static class ValueHelperClass
         string arguments = typeArguments.Trim();
         if (arguments.Length < 2 || arguments[0] != '<' || arguments[arguments.Length - 1] != '>')
             return;
-        List<string> types = _g2208._g2244(arguments.Substring(1, arguments.Length - 2), ',', true);
+        List<string> types = CodeTextSearch.SplitTopLevel(arguments.Substring(1, arguments.Length - 2), ',', true);
         if (types.Count > 2)
             return;
-        int equals = _g2208._g2247(statement, '=', 0);
+        int equals = CodeTextSearch.IndexOfCode(statement, '=', 0);
         if (equals == -1)
             return;
         int open = statement.IndexOf('{', equals);
@@ -60,7 +60,7 @@ internal static class InitializerConversion
     /// </summary>
     public static void RemoveLeadingSpaces(ref string line)
     {
-        string indentation = _g2208._g2219(line);
+        string indentation = CodeTextSearch.GetIndentation(line);
         string text = line.Substring(indentation.Length);
         System.Text.StringBuilder result = new System.Text.StringBuilder(indentation);
         int i = 0;
@@ -69,7 +69,7 @@ internal static class InitializerConversion
             char c = text[i];
             if (c == '"' || c == '\'')
             {
-                int closeQuote = _g2208.IndexOfClosingQuote(text, i);
+                int closeQuote = CodeTextSearch.IndexOfClosingQuote(text, i);
                 int literalEnd = closeQuote == -1 ? text.Length : closeQuote + 1;
                 result.Append(text, i, literalEnd - i);
                 i = literalEnd;

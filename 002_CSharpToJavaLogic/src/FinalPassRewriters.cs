@@ -14,9 +14,9 @@ internal static class EnumMemberLines
 	/// </summary>
 	public static void TidyMemberLine(ref string line, out bool isSingleMember)
 	{
-		line = _g2208._g2272(line);
+		line = CodeTextSearch.TrimTrailingWhitespace(line);
 		int members = 0;
-		foreach (string member in _g2208._g2244(line, ',', true))
+		foreach (string member in CodeTextSearch.SplitTopLevel(line, ',', true))
 		{
 			if (member.Length > 0)
 			{
@@ -71,7 +71,7 @@ internal static class DocCommentLayout
 	/// </summary>
 	public static void LayoutDocCommentLine(ref string line, ref string trailingComment)
 	{
-		string indentation = _g2208._g2219(line);
+		string indentation = CodeTextSearch.GetIndentation(line);
 		string text = line.Substring(indentation.Length);
 		if (text.StartsWith("/**", StringComparison.Ordinal))
 		{
@@ -94,7 +94,7 @@ internal static class DocCommentLayout
 		{
 			body = body.Substring(1);
 		}
-		line = _g2208._g2272(_indentation + " * " + body);
+		line = CodeTextSearch.TrimTrailingWhitespace(_indentation + " * " + body);
 	}
 }
 
@@ -110,7 +110,7 @@ internal static class ModifierRewrites
 	/// </summary>
 	public static void ElvaLin_g1286(ref string line)
 	{
-		line = _g2208._g2243(line, _g438._g479, _g438.Copyright_LorriVik_g456, true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, _g438._g479, _g438.Copyright_LorriVik_g456, true, true);
 	}
 }
 
@@ -130,53 +130,53 @@ internal static class UnsupportedKeywordIssues
 	{
 		if (HasWord(line, "goto"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoGoto);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoGoto);
 		}
 		if (HasWord(line, "await"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToAwait);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToAwait);
 		}
 		if (HasWord(line, "async"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToAsync);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToAsync);
 		}
 		if (HasWord(line, "stackalloc"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.StackAlloc);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.StackAlloc);
 		}
-		int fixedIndex = _g2208._g2250(line, "fixed", 0, true);
+		int fixedIndex = CodeTextSearch.IndexOfWholeWord(line, "fixed", 0, true);
 		if (fixedIndex > -1)
 		{
-			if (_g2208._g2263(line, fixedIndex + "fixed".Length) == '(')
+			if (CodeTextSearch.NextNonWhitespaceChar(line, fixedIndex + "fixed".Length) == '(')
 			{
-				ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToFixedBlocks);
 			}
 			else
 			{
-				ConversionIssueCollector._g1683(ConversionIssue.FixedSizeBuffers);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.FixedSizeBuffers);
 			}
 		}
 		if (HasWord(line, "checked"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoCheckedBlocks);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoCheckedBlocks);
 		}
 		if (HasWord(line, "unchecked"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoUncheckedBlocks);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoUncheckedBlocks);
 		}
 		if (HasWord(line, "sizeof"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToSizeOf);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToSizeOf);
 		}
-		if (_g2208._g2224(line, 0, "extern", true, true) && HasWord(line, "alias"))
+		if (CodeTextSearch.MatchesAt(line, 0, "extern", true, true) && HasWord(line, "alias"))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToExternAlias);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToExternAlias);
 		}
 	}
 
 	private static bool HasWord(string line, string word)
 	{
-		return _g2208._g2250(line, word, 0, true) > -1;
+		return CodeTextSearch.IndexOfWholeWord(line, word, 0, true) > -1;
 	}
 }
 
@@ -211,7 +211,7 @@ internal static class FinalTextCleanup
 			result.Append(line);
 			first = false;
 			previousBlank = blank && !inTextBlock;
-			if (_g2208.CountOccurrences(line, "\"\"\"") % 2 == 1)
+			if (CodeTextSearch.CountOccurrences(line, "\"\"\"") % 2 == 1)
 			{
 				inTextBlock = !inTextBlock;
 			}
@@ -355,7 +355,7 @@ internal static class BlockComments
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				int closeQuote = _g2208.IndexOfClosingQuote(line, i);
+				int closeQuote = CodeTextSearch.IndexOfClosingQuote(line, i);
 				if (closeQuote == -1)
 				{
 					return -1;

@@ -88,7 +88,7 @@ internal static class ArgumentHelper
 		failed = false;
 		if (argumentsText.Trim().Length == 0)
 			return;
-		List<string> arguments = _g2208._g2244(argumentsText, ',', true);
+		List<string> arguments = CodeTextSearch.SplitTopLevel(argumentsText, ',', true);
 		bool anyNamed = false;
 		string[] slots = new string[System.Math.Max(parameterCount, arguments.Count)];
 		int lastSlot = -1;
@@ -183,7 +183,7 @@ internal static class ArgumentHelper
 	public static void ExtractAttributeSections(ref string text, out List<string> sections)
 	{
 		sections = new List<string>();
-		string indentation = _g2208._g2219(text);
+		string indentation = CodeTextSearch.GetIndentation(text);
 		string rest = text.TrimStart();
 		while (rest.StartsWith('['))
 		{

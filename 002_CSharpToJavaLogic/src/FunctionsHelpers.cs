@@ -33,7 +33,7 @@ internal static class Formatter
 			char c = statement[i];
 			if (c == '"' || c == '\'')
 			{
-				int close = _g2208.IndexOfClosingQuote(statement, i);
+				int close = CodeTextSearch.IndexOfClosingQuote(statement, i);
 				int end = close == -1 ? statement.Length : close + 1;
 				result.Append(statement, i, end - i);
 				i = end;
@@ -93,7 +93,7 @@ internal static class AssignmentParser
 			char c = text[i];
 			if (c == '"' || c == '\'')
 			{
-				int close = _g2208.IndexOfClosingQuote(text, i);
+				int close = CodeTextSearch.IndexOfClosingQuote(text, i);
 				if (close == -1)
 					return false;
 				i = close;

@@ -52,7 +52,7 @@ internal static class GenericArgumentText
 				{
 					int end = i + word.Length;
 					bool qualified = end < inner.Length && inner[end] == '.';
-					if (!qualified && _g2208._g2263(inner, end) != '[' && _boxedNames.TryGetValue(word, out string boxed))
+					if (!qualified && CodeTextSearch.NextNonWhitespaceChar(inner, end) != '[' && _boxedNames.TryGetValue(word, out string boxed))
 						result.Append(boxed);
 					else
 						result.Append(word);
@@ -90,7 +90,7 @@ internal static class GenericArgumentText
 		string text = typeText.Trim();
 		if (text.Length == 0)
 			return new List<string>();
-		return _g2208._g2244(InnerText(text), ',', true);
+		return CodeTextSearch.SplitTopLevel(InnerText(text), ',', true);
 	}
 
 	/// <summary>

@@ -46,14 +46,14 @@ internal static class GenericTypeResolution
 		{
 			if (parameters == null || parameters.Count == 0)
 				return "";
-			int open = _g2208._g2247(text, '(', System.Math.Max(position, 0));
+			int open = CodeTextSearch.IndexOfCode(text, '(', System.Math.Max(position, 0));
 			if (open == -1)
 				return "";
 			int close = _g305._g310(text, open);
 			if (close == -1)
 				return "";
 			string argumentText = text.Substring(open + 1, close - open - 1);
-			List<string> arguments = argumentText.Trim().Length > 0 ? _g2208._g2244(argumentText, ',', true) : new List<string>();
+			List<string> arguments = argumentText.Trim().Length > 0 ? CodeTextSearch.SplitTopLevel(argumentText, ',', true) : new List<string>();
 			List<string> order = new List<string>();
 			Dictionary<string, string> inferred = new Dictionary<string, string>();
 			for (int i = 0; i < parameters.Count; i++)
@@ -108,7 +108,7 @@ internal static class GenericTypeResolution
 		string resolved = ReplaceIdentifiers(declared, arguments);
 		if (resolved == declared)
 			return false;
-		_g1969._g2010(resolved, out typeName, out genericArguments, out arraySuffix);
+		ExpressionNavigator.SplitTypeName(resolved, out typeName, out genericArguments, out arraySuffix);
 		return true;
 	}
 
@@ -127,7 +127,7 @@ internal static class GenericTypeResolution
 		}
 		else
 		{
-			_g1969._g2010(qualifier, out typeName, out typeArguments, out _);
+			ExpressionNavigator.SplitTypeName(qualifier, out typeName, out typeArguments, out _);
 		}
 		if (typeArguments.Length == 0)
 			return;
@@ -147,7 +147,7 @@ internal static class GenericTypeResolution
 		string inner = typeArguments.Trim();
 		if (inner.StartsWith('<') && inner.EndsWith('>'))
 			inner = inner.Substring(1, inner.Length - 2);
-		return inner.Trim().Length > 0 ? _g2208._g2244(inner, ',', true) : new List<string>();
+		return inner.Trim().Length > 0 ? CodeTextSearch.SplitTopLevel(inner, ',', true) : new List<string>();
 	}
 
 	/// <summary>
@@ -184,7 +184,7 @@ internal static class GenericTypeResolution
 	/// </summary>
 	private static bool IsTypeParameterName(string name)
 	{
-		return name.Length > 0 && IdentifierReader.IsIdentifier(name) && name.IndexOf('.') == -1 && Copyright_LorriVik_g2286._g2349(name) == PrimitiveKind.None && Copyright_LorriVik_g1136.GetJavaTypeName(name).Length == 0 && SymbolTable.Instance.LookupType(name, -1) == null;
+		return name.Length > 0 && IdentifierReader.IsIdentifier(name) && name.IndexOf('.') == -1 && Copyright_LorriVik_g2286.GetTypeKind(name) == PrimitiveKind.None && Copyright_LorriVik_g1136.GetJavaTypeName(name).Length == 0 && SymbolTable.Instance.LookupType(name, -1) == null;
 	}
 
 	/// <summary>

@@ -204,7 +204,7 @@ internal static class IdentifierReader
 
 /// <summary>
 /// Identifier reading (SymbolTable, MemberConverter, MemberCallConverter): forwards to IdentifierReader.
-/// Partial: the preceding-operand reader of this name belongs to _g1969.
+/// Partial: the preceding-operand reader of this name belongs to ExpressionNavigator.
 /// </summary>
 static partial class Identifiers
 {

@@ -124,7 +124,7 @@ internal static class JavaNameRules
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				int close = _g2208.IndexOfClosingQuote(line, i);
+				int close = CodeTextSearch.IndexOfClosingQuote(line, i);
 				if (close == -1)
 					break;
 				i = close;

@@ -59,7 +59,7 @@ internal static class JavaStreamConversion {
 				// comment does not decide the direction.
 				if (string_line.Length != 0 && !_g730._g737(string_line, "//")) {
 					int int_matchPosition = -1;
-					while ((int_matchPosition = _g2208._g2250(string_line, identifier, int_matchPosition + 1, true)) > -1) {
+					while ((int_matchPosition = CodeTextSearch.IndexOfWholeWord(string_line, identifier, int_matchPosition + 1, true)) > -1) {
 						// When this flag is set the whole scan is abandoned and None is returned,
 						// even if a type was already recognised.
 						if (AppCore.IsCancelled) {
@@ -67,13 +67,13 @@ internal static class JavaStreamConversion {
 						}
 						int int_pos = int_matchPosition + identifier.Length;
 						if (int_pos < string_line.Length) {
-							char char_nextSignificantChar = _g2208._g2263(string_line, int_pos);
+							char char_nextSignificantChar = CodeTextSearch.NextNonWhitespaceChar(string_line, int_pos);
 							if (char_nextSignificantChar == '=') {
 								string string_afterEqual = string_line.Substring(int_pos).TrimStart();
 								// A "==" after the identifier is a comparison, not an assignment,
 								// and must not be read as a File.Open or File.Create call.
 								if (!_g730._g737(string_afterEqual, "==")) {
-									if (_g2208._g2247(string_afterEqual, "File.Open(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.OpenRead(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.OpenText(", 0, true) > -1) {
+									if (CodeTextSearch.IndexOfCode(string_afterEqual, "File.Open(", 0, true) > -1 || CodeTextSearch.IndexOfCode(string_afterEqual, "File.OpenRead(", 0, true) > -1 || CodeTextSearch.IndexOfCode(string_afterEqual, "File.OpenText(", 0, true) > -1) {
 										// No StreamWriter case in this branch: a writer assigned
 										// from File.Open falls through and later defaults to
 										// OutputStreamWriter.
@@ -90,7 +90,7 @@ internal static class JavaStreamConversion {
 											return Copyright_LorriVik_g1316.FileReader;
 										}
 									}
-									else if (_g2208._g2247(string_afterEqual, "File.Create(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.OpenWrite(", 0, true) > -1 || _g2208._g2247(string_afterEqual, "File.CreateText(", 0, true) > -1) {
+									else if (CodeTextSearch.IndexOfCode(string_afterEqual, "File.Create(", 0, true) > -1 || CodeTextSearch.IndexOfCode(string_afterEqual, "File.OpenWrite(", 0, true) > -1 || CodeTextSearch.IndexOfCode(string_afterEqual, "File.CreateText(", 0, true) > -1) {
 										// No StreamReader case here for the same reason; a reader
 										// assigned from File.Create later defaults to
 										// InputStreamReader.
@@ -141,7 +141,7 @@ internal static class JavaStreamConversion {
 							// direction, scanning goes on to later uses.
 							if (bool_isFileStream && char_nextSignificantChar == '=') {
 								int int_posEqual = string_line.IndexOf('=', int_pos);
-								if (_g2208._g2224(string_line, int_posEqual + 1, "new ", true, true)) {
+								if (CodeTextSearch.MatchesAt(string_line, int_posEqual + 1, "new ", true, true)) {
 									int int_parenPosition = string_line.IndexOf('(', int_pos);
 									if (int_parenPosition > -1) {
 										int int_closingParenPosition = _g305._g310(string_line, int_parenPosition);
@@ -180,10 +180,10 @@ internal static class JavaStreamConversion {
 										if (int_eqPosition > -1) {
 											string string_afterIdentifier = _g305._g307(string_line, int_periodPosition, int_eqPosition);
 											if (string_afterIdentifier.Length > 0) {
-												if (_g2208._g2247(string_afterIdentifier, ".Read", 0, true) > -1) {
+												if (CodeTextSearch.IndexOfCode(string_afterIdentifier, ".Read", 0, true) > -1) {
 													bool_isReader = true;
 												}
-												else if (_g2208._g2247(string_afterIdentifier, ".Write", 0, true) > -1) {
+												else if (CodeTextSearch.IndexOfCode(string_afterIdentifier, ".Write", 0, true) > -1) {
 													bool_isWriter = true;
 												}
 											}
@@ -233,25 +233,25 @@ internal static class JavaStreamConversion {
 	/// tried only for InputStreamReader and FileReader.
 	/// </summary>
 	public static void ConvertReaderMember(ref string line, Copyright_LorriVik_g1316 streamType, string replacement, string originalText, int originalPosition, int position) {
-		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Close", "close")) {
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "Close", "close")) {
 			return;
 		}
-		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Read", "read", 3)) {
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "Read", "read", 3)) {
 			return;
 		}
 		if (streamType == Copyright_LorriVik_g1316.InputStreamReader || streamType == Copyright_LorriVik_g1316.FileReader) {
-			if (Copyright_LorriVik_g1716._g1719(ref line, position, "Read", "read")) {
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "Read", "read")) {
 				return;
 			}
 		}
 		// ReadByte becomes read() for every type except InputStreamReader.
-		if (streamType != Copyright_LorriVik_g1316.InputStreamReader && Copyright_LorriVik_g1716._g1719(ref line, position, "ReadByte", "read")) {
+		if (streamType != Copyright_LorriVik_g1316.InputStreamReader && Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "ReadByte", "read")) {
 			return;
 		}
 		if (streamType == Copyright_LorriVik_g1316.FileReader && position < line.Length) {
 			// ReadLine is renamed only when a non-empty replacement is given, and then the
 			// original text at originalPosition is also replaced with it.
-			if (replacement != null && replacement.Length > 0 && Copyright_LorriVik_g1716._g1719(ref line, position, "ReadLine", "readLine")) {
+			if (replacement != null && replacement.Length > 0 && Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "ReadLine", "readLine")) {
 				line = _g730._g735(line, originalPosition, originalText.Length, replacement);
 				return;
 			}
@@ -270,22 +270,22 @@ internal static class JavaStreamConversion {
 		}
 	}
 	public static void ConvertWriterMember(ref string line, Copyright_LorriVik_g1316 streamType, int identifierPosition, int position) {
-		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Close", "close")) {
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "Close", "close")) {
 			return;
 		}
-		if (Copyright_LorriVik_g1716._g1719(ref line, position, "Flush", "flush")) {
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "Flush", "flush")) {
 			return;
 		}
 		// OutputStreamWriter is left out here; its Write calls are handled further down with
 		// String.valueOf and lineSeparator rewrites.
 		if (streamType != Copyright_LorriVik_g1316.OutputStreamWriter) {
-			if (Copyright_LorriVik_g1716._g1719(ref line, position, "Write", "write", 3)) {
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "Write", "write", 3)) {
 				return;
 			}
-			if (Copyright_LorriVik_g1716._g1719(ref line, position, "WriteByte", "write", 1)) {
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "WriteByte", "write", 1)) {
 				return;
 			}
-			if (Copyright_LorriVik_g1716._g1719(ref line, position, "ReadByte", "read")) {
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "ReadByte", "read")) {
 				return;
 			}
 		}
@@ -303,23 +303,23 @@ internal static class JavaStreamConversion {
 			}
 		}
 		if (streamType == Copyright_LorriVik_g1316.OutputStreamWriter || streamType == Copyright_LorriVik_g1316.FileWriter) {
-			if (Copyright_LorriVik_g1716._g1719(ref line, position, "BaseStream.WriteByte", "write", 1)) {
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "BaseStream.WriteByte", "write", 1)) {
 				return;
 			}
-			if (Copyright_LorriVik_g1716._g1719(ref line, position, "BaseStream.Write", "write", 3)) {
+			if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "BaseStream.Write", "write", 3)) {
 				return;
 			}
 			// Write is tested first. Because ".Write(" needs the parenthesis right after the name,
 			// it does not also match WriteLine.
-			bool bool_isWrite = position < line.Length && _g2208._g2224(line, position, ".Write(", false, true);
-			bool bool_isWriteLine = !bool_isWrite && position < line.Length && _g2208._g2224(line, position, ".WriteLine(", false, true);
+			bool bool_isWrite = position < line.Length && CodeTextSearch.MatchesAt(line, position, ".Write(", false, true);
+			bool bool_isWriteLine = !bool_isWrite && position < line.Length && CodeTextSearch.MatchesAt(line, position, ".WriteLine(", false, true);
 			if (bool_isWrite || bool_isWriteLine) {
 				int int_parenPosition = line.IndexOf('(', position);
 				int int_closingParenPosition = _g305._g310(line, int_parenPosition);
 				if (int_closingParenPosition > -1) {
 					string string_arguments = _g305._g307(line, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length > 0) {
-						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						// With three arguments (buffer, offset, count), only Write is renamed. A
 						// three-argument WriteLine is left unchanged.
 						if (list_arguments.Count == 3) {
@@ -333,11 +333,11 @@ internal static class JavaStreamConversion {
 							string string_name;
 							string string_castTo;
 							string string_castType;
-							Copyright_LorriVik_g2286._g133(string_argument, out string_name, out string_castTo, out string_castType);
+							Copyright_LorriVik_g2286.TryGetExpressionType(string_argument, out string_name, out string_castTo, out string_castType);
 							// An argument with a cast target is left untouched. An argument with
 							// only a cast type is renamed only when it is a char.
 							if (string_castTo.Length == 0) {
-								PrimitiveKind enum_type = Copyright_LorriVik_g2286._g2349(string_name);
+								PrimitiveKind enum_type = Copyright_LorriVik_g2286.GetTypeKind(string_name);
 								if (string_castType.Length > 0) {
 									if (enum_type == PrimitiveKind.Char) {
 										if (bool_isWrite) {
@@ -395,30 +395,30 @@ internal static class JavaStreamConversion {
 	public static void CheckAmbiguousStreamTypes(string code) {
 		// Each type is flagged at most once. The fully qualified name always flags. The short name
 		// flags only when it resolves to System.IO and no type of that name is otherwise known.
-		if (_g2208._g2250(code, "System.IO.Stream", 0, true) > -1) {
-			ConversionIssueCollector._g1683(ConversionIssue.StreamAmbiguous);
+		if (CodeTextSearch.IndexOfWholeWord(code, "System.IO.Stream", 0, true) > -1) {
+			ConversionIssueCollector.RecordIssue(ConversionIssue.StreamAmbiguous);
 		}
-		else if (_g2208._g2250(code, "Stream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("Stream", "System.IO.Stream") && !SymbolTable.Current.Copyright_LorriVik_g1916("Stream")) {
-				ConversionIssueCollector._g1683(ConversionIssue.StreamAmbiguous);
+		else if (CodeTextSearch.IndexOfWholeWord(code, "Stream", 0, true) > -1) {
+			if (Copyright_LorriVik_g2286.RefersToType("Stream", "System.IO.Stream") && !SymbolTable.Current.Copyright_LorriVik_g1916("Stream")) {
+				ConversionIssueCollector.RecordIssue(ConversionIssue.StreamAmbiguous);
 			}
 		}
-		if (_g2208._g2250(code, "System.IO.FileStream", 0, true) > -1) {
-			ConversionIssueCollector._g1683(ConversionIssue.FileStreamAmbiguous);
+		if (CodeTextSearch.IndexOfWholeWord(code, "System.IO.FileStream", 0, true) > -1) {
+			ConversionIssueCollector.RecordIssue(ConversionIssue.FileStreamAmbiguous);
 		}
-		else if (_g2208._g2250(code, "FileStream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("FileStream", "System.IO.FileStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("FileStream")) {
-				ConversionIssueCollector._g1683(ConversionIssue.FileStreamAmbiguous);
+		else if (CodeTextSearch.IndexOfWholeWord(code, "FileStream", 0, true) > -1) {
+			if (Copyright_LorriVik_g2286.RefersToType("FileStream", "System.IO.FileStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("FileStream")) {
+				ConversionIssueCollector.RecordIssue(ConversionIssue.FileStreamAmbiguous);
 			}
 		}
-		if (_g2208._g2250(code, "System.IO.MemoryStream", 0, true) > -1) {
-			ConversionIssueCollector._g1683(ConversionIssue.MemoryStreamAmbiguous);
+		if (CodeTextSearch.IndexOfWholeWord(code, "System.IO.MemoryStream", 0, true) > -1) {
+			ConversionIssueCollector.RecordIssue(ConversionIssue.MemoryStreamAmbiguous);
 			// This early return has no effect, since nothing follows in the method.
 			return;
 		}
-		else if (_g2208._g2250(code, "MemoryStream", 0, true) > -1) {
-			if (Copyright_LorriVik_g2286._g2389("MemoryStream", "System.IO.MemoryStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("MemoryStream")) {
-				ConversionIssueCollector._g1683(ConversionIssue.MemoryStreamAmbiguous);
+		else if (CodeTextSearch.IndexOfWholeWord(code, "MemoryStream", 0, true) > -1) {
+			if (Copyright_LorriVik_g2286.RefersToType("MemoryStream", "System.IO.MemoryStream") && !SymbolTable.Current.Copyright_LorriVik_g1916("MemoryStream")) {
+				ConversionIssueCollector.RecordIssue(ConversionIssue.MemoryStreamAmbiguous);
 			}
 		}
 	}
@@ -431,7 +431,7 @@ internal static class JavaStreamConversion {
 				line = _g730._g735(line, int_startPosition, variable.CSharpTypeName.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
 			}
 			else if (variable.CSharpTypeName.IndexOf('.') > -1) {
-				string string_type = _g1969._g2017(variable.CSharpTypeName);
+				string string_type = ExpressionNavigator.GetSimpleTypeName(variable.CSharpTypeName);
 				if (_g730._g738(line.Substring(position).TrimStart(), "= new " + string_type + "[")) {
 					int int_startPosition = _g730._g742(line, string_type, position);
 					line = _g730._g735(line, int_startPosition, string_type.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
@@ -454,7 +454,7 @@ internal static class JavaStreamConversion {
 		list_classes.Add("StreamReader");
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
-			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+			while ((int_matchPosition = CodeTextSearch.IndexOfWholeWord(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
 				if (AppCore.IsCancelled) {
 					return;
 				}
@@ -463,7 +463,7 @@ internal static class JavaStreamConversion {
 				if (int_closingParenPosition != -1) {
 					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length != 0) {
-						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						// Java readers take only a stream and a charset. A recognised encoding in
 						// the second argument is kept. Any other extra argument is dropped and a
 						// warning is recorded.
@@ -475,13 +475,13 @@ internal static class JavaStreamConversion {
 									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 									code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 									if (list_arguments.Count > 2) {
-										ConversionIssueCollector._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
+										ConversionIssueCollector.RecordIssue(ConversionIssue.StreamReaderConstructorNotIdentical);
 									}
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								ConversionIssueCollector._g1683(ConversionIssue.StreamReaderConstructorNotIdentical);
+								ConversionIssueCollector.RecordIssue(ConversionIssue.StreamReaderConstructorNotIdentical);
 							}
 						}
 						// The class name is replaced last, after the argument rewrite, which does
@@ -499,7 +499,7 @@ internal static class JavaStreamConversion {
 		list_classes.Add("StreamWriter");
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
-			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+			while ((int_matchPosition = CodeTextSearch.IndexOfWholeWord(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
 				if (AppCore.IsCancelled) {
 					return;
 				}
@@ -508,7 +508,7 @@ internal static class JavaStreamConversion {
 				if (int_closingParenPosition != -1) {
 					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length != 0) {
-						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						if (list_arguments.Count > 1) {
 							string string_argument2 = list_arguments[1].Trim();
 							string string_encoding = "";
@@ -525,12 +525,12 @@ internal static class JavaStreamConversion {
 								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 								if (list_arguments.Count > 2) {
-									ConversionIssueCollector._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
+									ConversionIssueCollector.RecordIssue(ConversionIssue.StreamWriterConstructorNotIdentical);
 								}
 							}
 							else {
 								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
-								ConversionIssueCollector._g1683(ConversionIssue.StreamWriterConstructorNotIdentical);
+								ConversionIssueCollector.RecordIssue(ConversionIssue.StreamWriterConstructorNotIdentical);
 							}
 						}
 						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
@@ -546,14 +546,14 @@ internal static class JavaStreamConversion {
 		list_classes.Add("MemoryStream");
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
-			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+			while ((int_matchPosition = CodeTextSearch.IndexOfWholeWord(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
 				if (AppCore.IsCancelled) {
 					return;
 				}
 				// The target class comes from the type recorded for the assigned variable, so this
 				// only applies to "x = new MemoryStream(...)". Stand-alone creations keep their
 				// name.
-				if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
+				if (CodeTextSearch.PreviousNonWhitespaceChar(code, int_matchPosition - 1) == '=') {
 					int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 					string string_identifier = IdentifierReader.ReadQualifiedNameEndingAt(code, int_equalPosition - 1);
 					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
@@ -574,7 +574,7 @@ internal static class JavaStreamConversion {
 		list_classes.Add("FileStream");
 		foreach (string string_class in list_classes) {
 			int int_matchPosition = -1;
-			while ((int_matchPosition = _g2208._g2250(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
+			while ((int_matchPosition = CodeTextSearch.IndexOfWholeWord(code, "new " + string_class + "(", int_matchPosition + 1, true)) > -1) {
 				if (AppCore.IsCancelled) {
 					return;
 				}
@@ -583,14 +583,14 @@ internal static class JavaStreamConversion {
 				if (int_closingParenPosition != -1) {
 					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length != 0) {
-						System.Collections.Generic.List<string> list_arguments = _g2208._g2244(string_arguments, ',', false);
+						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						bool bool_isInput;
 						bool bool_isOutput;
 						GetFileStreamDirection(string_arguments, out bool_isInput, out bool_isOutput);
 						// When the arguments do not show the direction, the type already
 						// determined for the assigned variable decides it.
 						if (!bool_isInput && !bool_isOutput) {
-							if (_g2208._g2265(code, int_matchPosition - 1) == '=') {
+							if (CodeTextSearch.PreviousNonWhitespaceChar(code, int_matchPosition - 1) == '=') {
 								int int_equalPosition = code.LastIndexOf('=', int_matchPosition - 1);
 								string string_identifier = IdentifierReader.ReadQualifiedNameEndingAt(code, int_equalPosition - 1);
 								CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
@@ -622,12 +622,12 @@ internal static class JavaStreamConversion {
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
 									}
 									else {
-										ConversionIssueCollector._g1683(ConversionIssue.FileModeAmbiguous);
+										ConversionIssueCollector.RecordIssue(ConversionIssue.FileModeAmbiguous);
 										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 									}
 								}
 								else if (!string_argument2.Contains("FileMode")) {
-									ConversionIssueCollector._g1683(ConversionIssue.FileModeAmbiguous);
+									ConversionIssueCollector.RecordIssue(ConversionIssue.FileModeAmbiguous);
 									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 								}
 								else {

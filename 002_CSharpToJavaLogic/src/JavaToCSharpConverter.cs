@@ -3,14 +3,14 @@ using System.Text;
 
 /// <summary>
 /// The sibling product's name under which the operator pass (CSharpToJavaConverter.cs and .2.cs)
-/// calls the shared text and bracket helpers; every member forwards to its owner (_g2208 code-aware
+/// calls the shared text and bracket helpers; every member forwards to its owner (CodeTextSearch code-aware
 /// search, _g305 brackets). Its nested enum Operators is declared in OperatorKind.cs.
 /// </summary>
 static partial class JavaToCSharpConverter
 {
-    public static string ReplaceCode(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => _g2208._g2243(text, find, replacement, outsideLiterals, caseSensitive);
-    public static List<string> SplitBalanceable(string text, char separator, bool trimItems) => _g2208._g2244(text, separator, trimItems);
-    public static int IndexOfCodeOfType(string text, string word, int start, bool outsideLiterals) => _g2208._g2250(text, word, start, outsideLiterals);
+    public static string ReplaceCode(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive) => CodeTextSearch.ReplaceWholeWord(text, find, replacement, outsideLiterals, caseSensitive);
+    public static List<string> SplitBalanceable(string text, char separator, bool trimItems) => CodeTextSearch.SplitTopLevel(text, separator, trimItems);
+    public static int IndexOfCodeOfType(string text, string word, int start, bool outsideLiterals) => CodeTextSearch.IndexOfWholeWord(text, word, start, outsideLiterals);
 
     /// <summary>
     /// The text with its first character upper-cased, e.g. "foo" gives "Foo" (the target type in
@@ -38,16 +38,16 @@ static partial class JavaToCSharpConverter
 
 /// <summary>
 /// The global string helper (not CSharpToJavaLogic.StringHelper): the members the operator pass
-/// calls unqualified, forwarding to _g2208.
+/// calls unqualified, forwarding to CodeTextSearch.
 /// </summary>
 static partial class StringHelper
 {
-    public static int IndexOfCodeOfAnyType(string code, int start, IReadOnlyList<string> operators, out string op) => _g2208.IndexOfCodeOfAnyType(code, start, operators, out op);
+    public static int IndexOfCodeOfAnyType(string code, int start, IReadOnlyList<string> operators, out string op) => CodeTextSearch.IndexOfCodeOfAnyType(code, start, operators, out op);
     // The operator pass asks for the character before a sign or a parenthesis to tell a binary
     // "a - b" from a unary "x = -b" and a call "f (a)" from a grouping "= (a)", so blanks are
     // skipped: the last non-blank character at or before index.
-    public static char GetChar(string text, int index) => _g2208._g2265(text, index);
-    public static bool IsLetter(char c) => _g2208.IsLetter(c);
+    public static char GetChar(string text, int index) => CodeTextSearch.PreviousNonWhitespaceChar(text, index);
+    public static bool IsLetter(char c) => CodeTextSearch.IsLetter(c);
 }
 
 /// <summary>
@@ -57,9 +57,9 @@ static class NameParser
 {
     /// <summary>
     /// The type of the expression, split into type name, generic arguments and array suffix (see
-    /// Copyright_LorriVik_g2286._g133); false when the type is not known.
+    /// Copyright_LorriVik_g2286.TryGetExpressionType); false when the type is not known.
     /// </summary>
-    public static bool SeparateNameFromArgs(string expression, out string typeName, out string genericArguments, out string arraySuffix, bool flag1, bool flag2) => Copyright_LorriVik_g2286._g133(expression, out typeName, out genericArguments, out arraySuffix, flag1, flag2);
+    public static bool SeparateNameFromArgs(string expression, out string typeName, out string genericArguments, out string arraySuffix, bool flag1, bool flag2) => Copyright_LorriVik_g2286.TryGetExpressionType(expression, out typeName, out genericArguments, out arraySuffix, flag1, flag2);
 
     /// <summary>
     /// Pointer depth of a type name: the number of '*' after it, e.g. "int*" gives 1 and "Money"
@@ -94,7 +94,7 @@ static class ParameterLogic
             arguments = arguments.Substring(1, arguments.Length - 2).Trim();
         if (arguments.Length == 0)
             return 0;
-        return _g2208._g2244(arguments, ',', false).Count;
+        return CodeTextSearch.SplitTopLevel(arguments, ',', false).Count;
     }
 }
 

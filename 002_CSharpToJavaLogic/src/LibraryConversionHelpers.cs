@@ -114,7 +114,7 @@ static class CommonConversions
 	/// </summary>
 	public static bool IsExplicitInvocationOfThisOrBaseDotMethodMember(string text, int index)
 	{
-		return index > 0 && _g2208._g2265(text, index - 1) == '.';
+		return index > 0 && CodeTextSearch.PreviousNonWhitespaceChar(text, index - 1) == '.';
 	}
 }
 
@@ -154,16 +154,16 @@ static class ConversionTables
 		count = count.Trim();
 		if (index.Length == 0 || count.Length == 0)
 			return null;
-		if (_g1737._g1742(index) && _g1737._g1742(count))
+		if (NumericLiteralHelpers.IsSignedIntegerLiteral(index) && NumericLiteralHelpers.IsSignedIntegerLiteral(count))
 		{
 			isLiteral = true;
-			return ((long)_g1737.ParseInt(index) + _g1737.ParseInt(count)).ToString();
+			return ((long)NumericLiteralHelpers.ParseInt(index) + NumericLiteralHelpers.ParseInt(count)).ToString();
 		}
 		if (index == "0")
 			return count;
 		if (count == "0")
 			return index;
-		return index + " + " + (_g1969._g2043(count) ? "(" + count + ")" : count);
+		return index + " + " + (ExpressionNavigator.IsCompoundExpression(count) ? "(" + count + ")" : count);
 	}
 }
 
@@ -180,7 +180,7 @@ static partial class StatementParser
 	/// </summary>
 	public static void PrepareAssignment(ref string line, string variableName)
 	{
-		int nameStart = _g2208._g2250(line, variableName, 0, true);
+		int nameStart = CodeTextSearch.IndexOfWholeWord(line, variableName, 0, true);
 		if (nameStart == -1)
 			return;
 		int nameEnd = nameStart + variableName.Length;
@@ -204,9 +204,9 @@ static partial class StatementParser
 		if (equalsIndex < 0 || equalsIndex + 1 >= line.Length)
 			return "";
 		string rest = line.Substring(equalsIndex + 1);
-		List<string> statements = _g2208._g2244(rest, ';', false);
+		List<string> statements = CodeTextSearch.SplitTopLevel(rest, ';', false);
 		string expression = statements.Count > 0 ? statements[0] : rest;
-		List<string> declarators = _g2208._g2244(expression, ',', false);
+		List<string> declarators = CodeTextSearch.SplitTopLevel(expression, ',', false);
 		return declarators.Count > 0 ? declarators[0] : expression;
 	}
 }

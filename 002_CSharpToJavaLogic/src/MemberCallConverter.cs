@@ -38,7 +38,7 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 			if (StringUtil.PosIsAt(stm, variableNameIndex, ".CompareTo", false, true))
 			{
-				ConversionIssueCollector._g1683(WarningMessages.StringCompareNotConverted);
+				ConversionIssueCollector.RecordIssue(WarningMessages.StringCompareNotConverted);
 				return;
 			}
 			if (StringUtil.PosIsAt(stm, variableNameIndex, ".Equals(", false, true))

@@ -98,7 +98,7 @@ internal static class StatementConversion
 		{
 			string javaName = Copyright_LorriVik_g2286.ConvertTypeName(keyword);
 			if (javaName != keyword)
-				statement = _g2208._g2243(statement, keyword, javaName, true, true);
+				statement = CodeTextSearch.ReplaceWholeWord(statement, keyword, javaName, true, true);
 		}
 	}
 }
@@ -130,7 +130,7 @@ internal static class SignatureConversionTwins
 			if (parameterText.Trim().Length == 0)
 				return;
 			string converted = "";
-			foreach (string parameter in _g2208._g2244(parameterText, ',', true))
+			foreach (string parameter in CodeTextSearch.SplitTopLevel(parameterText, ',', true))
 			{
 				MethodHeader.ParseParameter(parameter, false, out string name, out string typeArguments, out string typeName, out string arrayBrackets, out string modifiers, out bool isOptional, out string defaultValue, out bool isArgList, out bool isReadOnly);
 				string javaParameter;
@@ -142,7 +142,7 @@ internal static class SignatureConversionTwins
 				{
 					string javaType = TypeMapping.ToJava(typeName) + typeArguments;
 					javaParameter = isReadOnly ? CSharpKeyword.FINAL + " " : "";
-					if (_g2208._g2250(modifiers, "params", 0, true) > -1)
+					if (CodeTextSearch.IndexOfWholeWord(modifiers, "params", 0, true) > -1)
 					{
 						int innerBrackets = arrayBrackets.IndexOf("][", System.StringComparison.Ordinal);
 						javaParameter += javaType + (innerBrackets > -1 ? arrayBrackets.Substring(innerBrackets + 1) : "") + "... " + name;

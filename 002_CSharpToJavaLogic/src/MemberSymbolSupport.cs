@@ -43,7 +43,7 @@ internal static class MemberSymbolTwins
 		/// <summary>
 		/// The member is brought in by a "using static" directive, so its uses stay unqualified.
 		/// </summary>
-		public bool IsStaticImport => Directives.TryGetValue(info, out string directive) && _g2208._g2224(directive, 0, "using static", true, true);
+		public bool IsStaticImport => Directives.TryGetValue(info, out string directive) && CodeTextSearch.MatchesAt(directive, 0, "using static", true, true);
 	}
 
 	extension<T>(IReadOnlyList<T> source)
@@ -78,7 +78,7 @@ internal static class MemberAccess
 	/// True when the name starting at index is written after a '.' (blanks between allowed), as
 	/// in "list.Count" or "a . Count".
 	/// </summary>
-	public static bool IsQualified(string code, int index) => index > 0 && _g2208._g2224(code, index - 1, '.', true);
+	public static bool IsQualified(string code, int index) => index > 0 && CodeTextSearch.MatchesAt(code, index - 1, '.', true);
 }
 
 /// <summary>
@@ -114,10 +114,10 @@ internal static class PropertyRewriter
 	/// </summary>
 	public static void Rewrite(ref string code, string name, string getterName, string setterName, int nameIndex)
 	{
-		if (nameIndex < 0 || nameIndex >= code.Length || !_g2208._g2224(code, nameIndex, name, false, true))
+		if (nameIndex < 0 || nameIndex >= code.Length || !CodeTextSearch.MatchesAt(code, nameIndex, name, false, true))
 			return;
 		int afterName = nameIndex + name.Length;
-		if (_g2208._g2224(code, afterName, '(', true))
+		if (CodeTextSearch.MatchesAt(code, afterName, '(', true))
 			return;
 		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out string receiver, out int operandStart);
 		string oldValue = (receiver.Length > 0 ? receiver + "." : "") + getterName + "()";
@@ -130,7 +130,7 @@ internal static class PropertyRewriter
 			{
 				if (getterName.Length == 0)
 					return;
-				if (!IdentifierReader.IsQualifiedName(value) && !_g1737.TryGetLiteralType(value, out _))
+				if (!IdentifierReader.IsQualifiedName(value) && !NumericLiteralHelpers.TryGetLiteralType(value, out _))
 					value = "(" + value + ")";
 				value = oldValue + " " + assignmentOperator.Substring(0, assignmentOperator.Length - 1) + " " + value;
 			}
@@ -140,11 +140,11 @@ internal static class PropertyRewriter
 		int next = afterName;
 		while (next < code.Length && char.IsWhiteSpace(code[next]))
 			next++;
-		bool isPostfix = _g2208._g2224(code, next, "++", false, false) || _g2208._g2224(code, next, "--", false, false);
+		bool isPostfix = CodeTextSearch.MatchesAt(code, next, "++", false, false) || CodeTextSearch.MatchesAt(code, next, "--", false, false);
 		int before = operandStart - 1;
 		while (before >= 0 && char.IsWhiteSpace(code[before]))
 			before--;
-		bool isPrefix = !isPostfix && before >= 1 && (_g2208._g2224(code, before - 1, "++", false, false) || _g2208._g2224(code, before - 1, "--", false, false));
+		bool isPrefix = !isPostfix && before >= 1 && (CodeTextSearch.MatchesAt(code, before - 1, "++", false, false) || CodeTextSearch.MatchesAt(code, before - 1, "--", false, false));
 		if (isPostfix || isPrefix)
 		{
 			if (setterName.Length == 0 || getterName.Length == 0)
@@ -297,14 +297,14 @@ internal static class MemberRewriter
 			wrapper = "java.util.Collections.unmodifiableMap";
 		else
 			return;
-		int nameIndex = _g2208._g2247(code, getterName + "(", 0, true);
+		int nameIndex = CodeTextSearch.IndexOfCode(code, getterName + "(", 0, true);
 		if (nameIndex == -1)
 			return;
 		int close = _g305._g310(code, nameIndex + getterName.Length);
 		if (close == -1)
 			return;
 		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out _, out int start);
-		if (start >= wrapper.Length + 1 && _g2208._g2224(code, start - wrapper.Length - 1, wrapper + "(", false, false))
+		if (start >= wrapper.Length + 1 && CodeTextSearch.MatchesAt(code, start - wrapper.Length - 1, wrapper + "(", false, false))
 			return;
 		code = code.Insert(close + 1, ")").Insert(start, wrapper + "(");
 	}
@@ -366,7 +366,7 @@ internal static class PropertyElementAccess
 		/// </summary>
 		public static void ConvertPropertyAccess(ref string code, string name, ref int qualifierStart, ref int nameIndex, ref int endIndex, string qualifier, bool noGet, bool noSet, List<string> lines, ref int position, StringBuilder output, string typeText, ConversionContext context)
 		{
-			if (nameIndex < 0 || nameIndex >= code.Length || !_g2208._g2224(code, nameIndex, name, false, true) || typeText.EndsWith(']'))
+			if (nameIndex < 0 || nameIndex >= code.Length || !CodeTextSearch.MatchesAt(code, nameIndex, name, false, true) || typeText.EndsWith(']'))
 				return;
 			int open = nameIndex + name.Length;
 			while (open < code.Length && char.IsWhiteSpace(code[open]))
@@ -389,7 +389,7 @@ internal static class PropertyElementAccess
 				if (noSet)
 					return;
 				string rest = code.Substring(after + 1);
-				string value = _g2208._g2244(rest, ';', false)[0];
+				string value = CodeTextSearch.SplitTopLevel(rest, ';', false)[0];
 				int valueEnd = after + 1 + value.Length;
 				code = _g730._g735(code, nameIndex, valueEnd - nameIndex, getterCall + (isMap ? ".put(" : ".set(") + index + ", " + value.Trim() + ")");
 			}

@@ -29,7 +29,7 @@ internal sealed class NamespaceImportList
     public void RemoveNamespaceQualifiers(ref string line)
     {
         // Import lines are skipped so their namespaces stay intact.
-        if (!_g2208._g2224(line, 0, "import ", true, true))
+        if (!CodeTextSearch.MatchesAt(line, 0, "import ", true, true))
         {
             foreach (NamespaceImportList.NamespaceShort namespaceShort in _namespaces)
             {
@@ -43,7 +43,7 @@ internal sealed class NamespaceImportList
     {
         bool found = false;
 
-        for (int index = -1; (index = _g2208._g2250(line, namespaceName + ".", index + 1, true)) > -1; )
+        for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, namespaceName + ".", index + 1, true)) > -1; )
         {
             if (AppCore.IsCancelled)
                 return false;
@@ -84,7 +84,7 @@ internal sealed class NamespaceImportList
                 string importStatement = "import " + namespaceShort._name + ".*;";
                 // An import already present in the code is not added twice; statements are joined
                 // with CRLF, and the result is empty when none apply.
-                if (_g2208._g2247(code.ToString(), importStatement, 0, true) == -1) // no existing import statement
+                if (CodeTextSearch.IndexOfCode(code.ToString(), importStatement, 0, true) == -1) // no existing import statement
                 {
                     if (importStatements.Length > 0)
                         importStatements += "\r\n";

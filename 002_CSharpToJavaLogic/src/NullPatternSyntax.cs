@@ -33,7 +33,7 @@ public static class NullPatternSyntax
 	/// </summary>
 	public static void ConvertNullPatterns(ref string line)
 	{
-		line = _g2208._g2243(line, "is " + Copyright_LorriVik_g1581 + " " + NullKeyword, "!= " + NullKeyword, true, true);
-		line = _g2208._g2243(line, "is " + NullKeyword, "== " + NullKeyword, true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "is " + Copyright_LorriVik_g1581 + " " + NullKeyword, "!= " + NullKeyword, true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, "is " + NullKeyword, "== " + NullKeyword, true, true);
 	}
 }

@@ -49,10 +49,10 @@ internal sealed class OptionalArgumentCallConverter
   }
   private bool FillArguments(ref string code, string callName, string arguments, System.Text.StringBuilder output, System.Collections.Generic.List<string> messages, ref int counter, ref int position, ref int endPosition, Copyright_LorriVik_g2601 context)
   {
-    if (Parameters != null && position < code.Length && _g2208._g2224(code, position, callName, false, true))
+    if (Parameters != null && position < code.Length && CodeTextSearch.MatchesAt(code, position, callName, false, true))
     {
       string prefix;
-      int openParen = _g1969._g2008(code, position, callName, out prefix);
+      int openParen = ExpressionNavigator.FindArgumentListStart(code, position, callName, out prefix);
       if (openParen == -1)
         return false;
       int closeParen = _g305._g310(code, openParen);
@@ -78,10 +78,10 @@ internal sealed class OptionalArgumentCallConverter
         // no longer point at this call.
         if (firstChange | secondChange)
         {
-          position = _g2208._g2247(code, callName, position, true);
+          position = CodeTextSearch.IndexOfCode(code, callName, position, true);
           if (position == -1)
             return false;
-          openParen = _g1969._g2008(code, position, callName, out prefix);
+          openParen = ExpressionNavigator.FindArgumentListStart(code, position, callName, out prefix);
           endPosition = _g305._g310(code, openParen) + 1;
         }
         // The original argument text is replaced in place, and endPosition is shifted by the
@@ -96,7 +96,7 @@ internal sealed class OptionalArgumentCallConverter
         closeParen = _g305._g310(code, openParen);
         string remainingArguments = _g305._g307(code, openParen, closeParen);
         // An empty argument list counts as zero, not as one empty item from the split.
-        int argumentCount = remainingArguments.Length == 0 ? 0 : _g2208._g2244(remainingArguments, ',', false).Count;
+        int argumentCount = remainingArguments.Length == 0 ? 0 : CodeTextSearch.SplitTopLevel(remainingArguments, ',', false).Count;
         // When fewer arguments were written than Method.MaxArgumentCount, the missing trailing ones are
         // appended from Parameters in order, because Java has no optional parameters. Example: two
         // arguments written and MaxArgumentCount of four adds Parameters[2] and Parameters[3] before the

@@ -154,7 +154,7 @@ internal static class PropertyArgumentTemporaries
 			bool isOut = keyword == _g438.Out;
 			if (!isRef && !isOut)
 				return;
-			if (!_g2208._g2224(text, end, ',', true) && !_g2208._g2224(text, end, ')', true))
+			if (!CodeTextSearch.MatchesAt(text, end, ',', true) && !CodeTextSearch.MatchesAt(text, end, ')', true))
 				return;
 			if ((isRef && !(hasGetter && hasSetter)) || (isOut && !hasSetter))
 				return;
@@ -186,7 +186,7 @@ internal static class PropertyAccessConverter
 	public static void ConvertAccess(ref string text, string name, string getterName, string setterName, int position)
 	{
 		int nameIndex = System.Math.Max(position, 0) - 1;
-		while ((nameIndex = _g2208._g2247(text, name, nameIndex + 1, true)) > -1 && !_g2208._g2224(text, nameIndex, name, false, true))
+		while ((nameIndex = CodeTextSearch.IndexOfCode(text, name, nameIndex + 1, true)) > -1 && !CodeTextSearch.MatchesAt(text, nameIndex, name, false, true))
 		{
 		}
 		if (nameIndex > -1)
@@ -208,9 +208,9 @@ internal static class GetterRenamer
 		if (getterName.Length == 0 || newName.Length == 0 || getterName == newName)
 			return;
 		int index = -1;
-		while ((index = _g2208._g2247(text, getterName, index + 1, true)) > -1)
+		while ((index = CodeTextSearch.IndexOfCode(text, getterName, index + 1, true)) > -1)
 		{
-			if (_g2208._g2224(text, index, getterName, false, true) && (index == 0 || !IdentifierReader.IsIdentifierChar(text[index - 1])) && _g2208._g2224(text, index + getterName.Length, '(', true))
+			if (CodeTextSearch.MatchesAt(text, index, getterName, false, true) && (index == 0 || !IdentifierReader.IsIdentifierChar(text[index - 1])) && CodeTextSearch.MatchesAt(text, index + getterName.Length, '(', true))
 			{
 				text = _g730._g735(text, index, getterName.Length, newName);
 				index += newName.Length - 1;

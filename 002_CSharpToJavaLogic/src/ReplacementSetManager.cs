@@ -34,7 +34,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 	/// </summary>
 	internal bool IsKnownTypeName(string typeName)
 	{
-		string strippedName = _g1969._g2017(typeName);
+		string strippedName = ExpressionNavigator.GetSimpleTypeName(typeName);
 
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in PrimarySets.Sets)
 		{
@@ -99,7 +99,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			{
 				foreach (string key in set.Copyright_LorriVik_g2506.Keys)
 				{
-					if (Copyright_LorriVik_g2286._g2389(name, key))
+					if (Copyright_LorriVik_g2286.RefersToType(name, key))
 					{
 						// TryAdd leaves an existing entry untouched instead of throwing on a
 						// duplicate.
@@ -116,7 +116,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			{
 				foreach (string key in set.Copyright_LorriVik_g2506.Keys)
 				{
-					if (Copyright_LorriVik_g2286._g2389(name, key))
+					if (Copyright_LorriVik_g2286.RefersToType(name, key))
 					{
 						replacementKeyCache.TryAdd(name, true);
 						return true;
@@ -315,7 +315,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 	/// </summary>
 	public bool IsMatchingType(string text, string typeName)
 	{
-		string strippedName = _g1969._g2017(typeName);
+		string strippedName = ExpressionNavigator.GetSimpleTypeName(typeName);
 
 		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
 		{
@@ -346,7 +346,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 		int parenIndex = -1;
 		// The next search starts at parenIndex + 1. After a set rewrites line in place, later
 		// positions refer to the new text.
-		while ((parenIndex = _g2208._g2247(line, '(', parenIndex + 1)) > -1)
+		while ((parenIndex = CodeTextSearch.IndexOfCode(line, '(', parenIndex + 1)) > -1)
 		{
 			if (AppCore.IsCancelled)
 			{
@@ -361,9 +361,9 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 				// The check is on the text just before the start of the type name, so "new Foo("
 				// qualifies but "Foo(" alone does not.
-				if (_g2208._g2225(line, typeStart - 1, "new", true, true))
+				if (CodeTextSearch.EndsWithAt(line, typeStart - 1, "new", true, true))
 				{
-					string strippedName = _g1969._g2017(typeName);
+					string strippedName = ExpressionNavigator.GetSimpleTypeName(typeName);
 
 					bool converted = false;
 
@@ -398,7 +398,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 	internal void ConvertMethodCalls(ref string line, StringBuilder output, List<string> lines, ref int lineIndex, bool flag, string text, Copyright_LorriVik_g2601 context)
 	{
 		int dotIndex = -1;
-		while ((dotIndex = _g2208._g2247(line, '.', dotIndex + 1)) > -1)
+		while ((dotIndex = CodeTextSearch.IndexOfCode(line, '.', dotIndex + 1)) > -1)
 		{
 			if (AppCore.IsCancelled)
 			{
@@ -412,9 +412,9 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			{
 				int memberEnd = memberStart + memberName.Length;
 
-				if (memberEnd != line.Length && _g2208._g2263(line, memberEnd) == '(')
+				if (memberEnd != line.Length && CodeTextSearch.NextNonWhitespaceChar(line, memberEnd) == '(')
 				{
-					string qualifier = _g1969.Copyright_LorriVik_g2031(line, dotIndex, OperatorPrecedence.None);
+					string qualifier = ExpressionNavigator.Copyright_LorriVik_g2031(line, dotIndex, OperatorPrecedence.None);
 
 					if (qualifier.Length != 0)
 					{
@@ -461,7 +461,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 	internal void ConvertMemberAccesses(ref string line, bool flag, string text, StringBuilder output, List<string> lines, ref int lineIndex, Copyright_LorriVik_g2601 context)
 	{
 		int dotIndex = line.Length;
-		while ((dotIndex = _g2208._g2252(line, '.', dotIndex - 1)) > -1)
+		while ((dotIndex = CodeTextSearch.LastIndexOfCodeChar(line, '.', dotIndex - 1)) > -1)
 		{
 			if (AppCore.IsCancelled)
 			{
@@ -476,9 +476,9 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 				int memberEnd = memberStart + memberName.Length;
 				// When the name is followed by '(', only the first two set handlers are tried. The
 				// third one is meant for non-call accesses.
-				bool isCall = memberEnd < line.Length && _g2208._g2263(line, memberEnd) == '(';
+				bool isCall = memberEnd < line.Length && CodeTextSearch.NextNonWhitespaceChar(line, memberEnd) == '(';
 
-				string qualifier = _g1969.Copyright_LorriVik_g2031(line, dotIndex, OperatorPrecedence.None);
+				string qualifier = ExpressionNavigator.Copyright_LorriVik_g2031(line, dotIndex, OperatorPrecedence.None);
 
 				if (qualifier.Length != 0)
 				{

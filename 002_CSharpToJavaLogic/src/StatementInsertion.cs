@@ -60,7 +60,7 @@ static partial class ConversionHelper
 			case "case":
 				return ControlBlockKind.OtherBlock;
 			case "default":
-				return _g2208._g2263(code, word.Length) == ':' ? ControlBlockKind.OtherBlock : ControlBlockKind.NoBlock;
+				return CodeTextSearch.NextNonWhitespaceChar(code, word.Length) == ':' ? ControlBlockKind.OtherBlock : ControlBlockKind.NoBlock;
 		}
 		return closesBlock ? ControlBlockKind.OtherBlock : ControlBlockKind.NoBlock;
 	}
@@ -80,7 +80,7 @@ static partial class ConversionHelper
 		inserted = false;
 		if (usage == ControlBlockKind.OtherBlock || string.IsNullOrWhiteSpace(newStatement))
 			return;
-		string indentation = _g2208._g2219(statement);
+		string indentation = CodeTextSearch.GetIndentation(statement);
 		string text = newStatement.Trim();
 		if (usage == ControlBlockKind.DoWhileBlock)
 		{
@@ -96,7 +96,7 @@ static partial class ConversionHelper
 					lineStart++;
 				if (!written.Substring(lineStart).TrimStart().StartsWith('}'))
 					return;
-				string braceIndentation = _g2208._g2219(written.Substring(lineStart));
+				string braceIndentation = CodeTextSearch.GetIndentation(written.Substring(lineStart));
 				output.Insert(lineStart, braceIndentation + Formatting.IndentUnit + text + "\r\n");
 				inserted = true;
 				return;
@@ -111,7 +111,7 @@ static partial class ConversionHelper
 		{
 			int close = _g422._g428(lines, lineIndex);
 			if (close > lineIndex)
-				lines.Insert(close, _g2208._g2219(lines[close]) + Formatting.IndentUnit + repeatStatement.Trim());
+				lines.Insert(close, CodeTextSearch.GetIndentation(lines[close]) + Formatting.IndentUnit + repeatStatement.Trim());
 		}
 	}
 
@@ -128,7 +128,7 @@ static partial class ConversionHelper
 	{
 		if (usage == ControlBlockKind.SwitchBlock || usage == ControlBlockKind.DoWhileBlock || usage == ControlBlockKind.OtherBlock || string.IsNullOrWhiteSpace(newStatement))
 			return;
-		string indentation = indentLikeStatement ? _g2208._g2219(statement) : "";
+		string indentation = indentLikeStatement ? CodeTextSearch.GetIndentation(statement) : "";
 		string text = indentLikeStatement ? newStatement.Trim() : newStatement;
 		string code = CodeOf(statement).TrimEnd();
 		if (code.EndsWith('{'))
@@ -145,12 +145,12 @@ static partial class ConversionHelper
 		}
 		if (lines == null || lineIndex < 0)
 			return;
-		int next = _g1969.ElvaLin_g2021(lines, lineIndex + 1);
+		int next = ExpressionNavigator.ElvaLin_g2021(lines, lineIndex + 1);
 		if (usage != ControlBlockKind.NoBlock)
 		{
 			if (next > -1 && lines[next].Trim() == "{")
 			{
-				lines.Insert(next + 1, (indentLikeStatement ? _g2208._g2219(lines[next]) + Formatting.IndentUnit : "") + text);
+				lines.Insert(next + 1, (indentLikeStatement ? CodeTextSearch.GetIndentation(lines[next]) + Formatting.IndentUnit : "") + text);
 				added = true;
 			}
 			return;
@@ -194,7 +194,7 @@ static partial class ConversionHelper
 	/// </summary>
 	public static string NormalizePreprocessorLine(string text)
 	{
-		string indentation = _g2208._g2219(text);
+		string indentation = CodeTextSearch.GetIndentation(text);
 		if (indentation.Length >= text.Length || text[indentation.Length] != '#')
 			return text;
 		int i = indentation.Length + 1;
@@ -218,7 +218,7 @@ static partial class ConversionHelper
 
 /// <summary>
 /// Statement-insertion names of the main pass (CSharpToJavaLogic): forwards to ConversionHelper.
-/// Partial: the navigation members of this name forward to _g1969 (_g1969.Twins.cs).
+/// Partial: the navigation members of this name forward to ExpressionNavigator (ExpressionNavigator.Twins.cs).
 /// </summary>
 static partial class CodeNavigator
 {
@@ -369,21 +369,21 @@ static class StatementAnalyzer
 			return false;
 		switchEndIndex = _g422._g428(lines, switchOpen);
 		string code = (statement ?? "").TrimEnd();
-		if (_g2208._g2225(code, code.Length - 1, "switch", false, true))
+		if (CodeTextSearch.EndsWithAt(code, code.Length - 1, "switch", false, true))
 		{
 			closeCurlyPos = code.Length - "switch".Length;
-			precedesCloseCurly = _g1969.Copyright_LorriVik_g2031(statement, closeCurlyPos, OperatorPrecedence.None);
+			precedesCloseCurly = ExpressionNavigator.Copyright_LorriVik_g2031(statement, closeCurlyPos, OperatorPrecedence.None);
 		}
 		if (switchEndIndex < 0 || precedesCloseCurly.Trim().Length == 0 || lines[switchOpen].Trim() != "{")
 			return false;
-		if (_g2208._g2247(lines[switchEndIndex], "=>", 0, true) > -1)
+		if (CodeTextSearch.IndexOfCode(lines[switchEndIndex], "=>", 0, true) > -1)
 			return false;
 		for (int i = switchOpen + 1; i < switchEndIndex; i++)
 		{
 			string arm = lines[i];
 			string comment = "";
 			_g331._g340(ref arm, ref comment);
-			int arrow = _g2208._g2247(arm, "=>", 0, true);
+			int arrow = CodeTextSearch.IndexOfCode(arm, "=>", 0, true);
 			if (arrow < 0)
 				continue;
 			if (!IsConstantPattern(arm.Substring(0, arrow)))
@@ -410,7 +410,7 @@ static class StatementAnalyzer
 				return false;
 			if (constant[0] == '"' || constant[0] == '\'')
 			{
-				if (_g2208.IndexOfClosingQuote(constant, 0) != constant.Length - 1)
+				if (CodeTextSearch.IndexOfClosingQuote(constant, 0) != constant.Length - 1)
 					return false;
 				continue;
 			}
@@ -445,7 +445,7 @@ static class SwitchExpressionHelper
 		switchOpen = -1;
 		if (lines == null)
 			return false;
-		int next = _g1969.ElvaLin_g2021(lines, lineIndex + 1);
+		int next = ExpressionNavigator.ElvaLin_g2021(lines, lineIndex + 1);
 		if (next < 0 || !lines[next].TrimStart().StartsWith('{') || _g422._g428(lines, next) < 0)
 			return false;
 		switchOpen = next;
@@ -505,9 +505,9 @@ static class CaseHelper
 	/// </summary>
 	private static bool IsCaseLabel(string text)
 	{
-		if (_g2208._g2224(text, 0, "case", false, true))
-			return _g2208._g2247(text, ':', 0) > -1;
-		return _g2208._g2224(text, 0, "default", false, true) && _g2208._g2263(text, "default".Length) == ':';
+		if (CodeTextSearch.MatchesAt(text, 0, "case", false, true))
+			return CodeTextSearch.IndexOfCode(text, ':', 0) > -1;
+		return CodeTextSearch.MatchesAt(text, 0, "default", false, true) && CodeTextSearch.NextNonWhitespaceChar(text, "default".Length) == ':';
 	}
 
 	private static bool InLiteral(string line, int index)

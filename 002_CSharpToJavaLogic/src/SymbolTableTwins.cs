@@ -310,6 +310,6 @@ internal static class EnumModel
 			return PrimitiveKind.None;
 		}
 		TypeReference underlying = SymbolTable.Instance.LookupType(enumName, 0).BaseType;
-		return Copyright_LorriVik_g2286._g2349(underlying == null ? "int" : underlying.Name);
+		return Copyright_LorriVik_g2286.GetTypeKind(underlying == null ? "int" : underlying.Name);
 	}
 }

@@ -286,7 +286,7 @@ internal sealed class EventSymbol
 		string arguments = "";
 		if (inner.Trim().Length > 0)
 		{
-			List<string> items = _g2208._g2244(inner, ',', false);
+			List<string> items = CodeTextSearch.SplitTopLevel(inner, ',', false);
 			for (int i = 0; i < items.Count; i++)
 			{
 				if (i > 0)
@@ -495,7 +495,7 @@ internal sealed class TypeSymbol
 		{
 			return;
 		}
-		foreach (string item in _g2208._g2244(baseTypes.Trim().TrimStart(':'), ',', true))
+		foreach (string item in CodeTextSearch.SplitTopLevel(baseTypes.Trim().TrimStart(':'), ',', true))
 		{
 			string baseType = item.Trim();
 			if (baseType.Length > 0 && !_baseTypes.Contains(baseType))

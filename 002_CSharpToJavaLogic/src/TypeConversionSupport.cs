@@ -110,7 +110,7 @@ internal static class TypeParser
     /// </summary>
     public static string GetCastTypeName(string target)
     {
-        List<string> arguments = _g2208._g2244(GetGenericArguments(target), ',', true);
+        List<string> arguments = CodeTextSearch.SplitTopLevel(GetGenericArguments(target), ',', true);
         return arguments.Count > 0 ? arguments[arguments.Count - 1] : "";
     }
 
@@ -157,7 +157,7 @@ internal static class TypeParser
         {
             typeArguments = typeWithoutSuffix.Substring(angle);
             name = typeWithoutSuffix.Substring(0, angle).TrimEnd();
-            arity = _g2208._g2244(GetGenericArguments(typeArguments), ',', true).Count;
+            arity = CodeTextSearch.SplitTopLevel(GetGenericArguments(typeArguments), ',', true).Count;
         }
         else
         {

@@ -38,7 +38,7 @@ internal sealed class TypeDeclaration
         {
             for (int index = 0; index < _nestedTypeNames.Count; index++)
             {
-                for (int nextIndex = -1; (nextIndex = _g2208._g2250(line, _nestedTypeNames[index], nextIndex + 1, true)) > -1; )
+                for (int nextIndex = -1; (nextIndex = CodeTextSearch.IndexOfWholeWord(line, _nestedTypeNames[index], nextIndex + 1, true)) > -1; )
                 {
                     if (AppCore.IsCancelled)
                         return;
@@ -49,14 +49,14 @@ internal sealed class TypeDeclaration
                     {
                         string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "::" : "") 
                                 + _typeName + _typeSuffix + "::" + _nestedTypeNames[index];
-                        if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, _nestedTypeNames[index], false))
+                        if (!Copyright_LorriVik_g2286.IsNotTypeUsage(line, nextIndex, _nestedTypeNames[index], false))
                             line = _g730._g735(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName);
                     }
                     else
                     {
                         string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "." : "") 
                                 + _typeName + _typeSuffix + "." + _nestedTypeNames[index];
-                        if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, _nestedTypeNames[index], false))
+                        if (!Copyright_LorriVik_g2286.IsNotTypeUsage(line, nextIndex, _nestedTypeNames[index], false))
                         {
                             int nextI = nextIndex + _nestedTypeNames[index].Length;
                             // A nullable nested type name ending in '?' loses the '?' when a
@@ -99,12 +99,12 @@ internal sealed class TypeDeclaration
             {
                 string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "." : "")
                         + _typeName + _typeSuffix + "." + _nestedTypeNames[otherClassIndex];
-                for (int nextIndex = -1; (nextIndex = _g2208._g2250(line, nestedClassName, nextIndex + 1, true)) > -1; )
+                for (int nextIndex = -1; (nextIndex = CodeTextSearch.IndexOfWholeWord(line, nestedClassName, nextIndex + 1, true)) > -1; )
                 {
                     if (AppCore.IsCancelled)
                         return;
 
-                    if (!Copyright_LorriVik_g2286._g2403(line, nextIndex, nestedClassName, false))
+                    if (!Copyright_LorriVik_g2286.IsNotTypeUsage(line, nextIndex, nestedClassName, false))
                     {
                         int nextI = nextIndex + nestedClassName.Length;
                         // A trailing '?' is kept on the bare name unless a member access follows

@@ -5,7 +5,7 @@
 
 /// <summary>
 /// Type-name conversion and tests (SymbolTable, VariableMapping, Symbols). Partial: the
-/// expression readers of this name belong to _g1969.
+/// expression readers of this name belong to ExpressionNavigator.
 /// </summary>
 static partial class TypeNames
 {
@@ -66,7 +66,7 @@ static partial class TypeNames
 	/// </summary>
 	public static void SplitTypeArguments(string typeName, out string name, out string typeArguments)
 	{
-		_g1969._g2010(typeName, out name, out typeArguments, out _);
+		ExpressionNavigator.SplitTypeName(typeName, out name, out typeArguments, out _);
 	}
 
 	/// <summary>
@@ -129,5 +129,5 @@ static class JavaTypes
 static class JavaTypeNames
 {
 	public static string GetName(PrimitiveKind kind) => Copyright_LorriVik_g2286.GetJavaTypeName(kind);
-	public static PrimitiveKind GetBuiltInType(string typeName) => Copyright_LorriVik_g2286._g2349(typeName);
+	public static PrimitiveKind GetBuiltInType(string typeName) => Copyright_LorriVik_g2286.GetTypeKind(typeName);
 }

@@ -29,9 +29,9 @@ internal sealed class TypeReplacement
         {
             if (SymbolTable.Current.Copyright_LorriVik_g1916(typeName))
                 return ""; // return empty string to signal to caller not to replace
-            else if (Copyright_LorriVik_g2286._g2389(typeName, typeName))
+            else if (Copyright_LorriVik_g2286.RefersToType(typeName, typeName))
                 return _replacement;
-            else if (_checkNonGenericCollections && Copyright_LorriVik_g2286._g2389(typeName, "System.Collections." + typeName))
+            else if (_checkNonGenericCollections && Copyright_LorriVik_g2286.RefersToType(typeName, "System.Collections." + typeName))
                 return _replacement.Replace("System.Collections.Generic", "System.Collections");
             else
                 return ""; // for other types, return empty string to signal to caller not to replace
@@ -57,8 +57,8 @@ internal sealed class TypeReplacement
         {
             // A space before the opening angle bracket is collapsed first, so the search below
             // finds "Name<" in both spellings.
-            line = _g2208._g2243(line, _fullName + " <", _fullName + "<", true, true);
-            for (int index = -1; (index = _g2208._g2250(line, _fullName + "<", index + 1, true)) > -1; )
+            line = CodeTextSearch.ReplaceWholeWord(line, _fullName + " <", _fullName + "<", true, true);
+            for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, _fullName + "<", index + 1, true)) > -1; )
             {
                 // The loop ends as soon as the AppCore flag is set, leaving the line partly
                 // rewritten.
@@ -72,15 +72,15 @@ internal sealed class TypeReplacement
                     int nextI = indexOfEndGenericArg + 1;
                     // When the closing bracket is followed by a dot, the type is being constructed
                     // and a method called on it at once, so the name is kept.
-                    if (nextI >= line.Length || _g2208._g2263(line, nextI) != '.') // not a case where object created first then method called
+                    if (nextI >= line.Length || CodeTextSearch.NextNonWhitespaceChar(line, nextI) != '.') // not a case where object created first then method called
                         line = _g730._g735(line, index, _fullName.Length, replacement);
                 }
             }
 
             // The same collapse for the short name, so the search below finds "Name<" in both
             // spellings.
-            line = _g2208._g2243(line, _shortName + " <", _shortName + "<", true, true);
-            for (int index = -1; (index = _g2208._g2250(line, _shortName + "<", index + 1, true)) > -1; )
+            line = CodeTextSearch.ReplaceWholeWord(line, _shortName + " <", _shortName + "<", true, true);
+            for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, _shortName + "<", index + 1, true)) > -1; )
             {
                 if (AppCore.IsCancelled)
                     return;
@@ -90,7 +90,7 @@ internal sealed class TypeReplacement
                 if (indexOfEndGenericArg > -1)
                 {
                     int nextI = indexOfEndGenericArg + 1;
-                    if (nextI >= line.Length || _g2208._g2263(line, nextI) != '.') // not a case where object created first then method called
+                    if (nextI >= line.Length || CodeTextSearch.NextNonWhitespaceChar(line, nextI) != '.') // not a case where object created first then method called
                     {
                         if (SymbolTable.Current.Copyright_LorriVik_g1916(_shortName))
                             return;
@@ -102,31 +102,31 @@ internal sealed class TypeReplacement
         }
         else
         {
-            for (int index = -1; (index = _g2208._g2250(line, _fullName, index + 1, true)) > -1; )
+            for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, _fullName, index + 1, true)) > -1; )
             {
                 if (AppCore.IsCancelled)
                     return;
 
                 int nextI = index + _fullName.Length;
                 // A name followed by a dot is a qualifier of something longer and is not replaced.
-                if (nextI >= line.Length || _g2208._g2263(line, nextI) != '.')
+                if (nextI >= line.Length || CodeTextSearch.NextNonWhitespaceChar(line, nextI) != '.')
                     line = _g730._g735(line, index, _fullName.Length, replacement);
             }
 
-            for (int index = -1; (index = _g2208._g2250(line, _shortName, index + 1, true)) > -1; )
+            for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, _shortName, index + 1, true)) > -1; )
             {
                 if (AppCore.IsCancelled)
                     return;
 
                 int nextI = index + _shortName.Length;
-                if (nextI >= line.Length || _g2208._g2263(line, nextI) != '.')
+                if (nextI >= line.Length || CodeTextSearch.NextNonWhitespaceChar(line, nextI) != '.')
                 {
                     // Once the short name fails the helper check, the whole method stops, not just
                     // this match.
                     if (SymbolTable.Current.Copyright_LorriVik_g1916(_shortName))
                         return;
 
-                    if (!Copyright_LorriVik_g2286._g2403(line, index, _shortName, false))
+                    if (!Copyright_LorriVik_g2286.IsNotTypeUsage(line, index, _shortName, false))
                         line = _g730._g735(line, index, _shortName.Length, replacement);
                 }
             }

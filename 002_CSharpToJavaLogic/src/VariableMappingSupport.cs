@@ -66,7 +66,7 @@ internal static class GenericArgumentConverter
         string text = genericArguments.Trim();
         if (text.Length < 2 || text[0] != '<' || text[text.Length - 1] != '>')
             return;
-        List<string> arguments = _g2208._g2244(text.Substring(1, text.Length - 2), ',', true);
+        List<string> arguments = CodeTextSearch.SplitTopLevel(text.Substring(1, text.Length - 2), ',', true);
         for (int i = 0; i < arguments.Count; i++)
             arguments[i] = ConvertArgument(arguments[i]);
         genericArguments = "<" + string.Join(", ", arguments) + ">";
@@ -80,7 +80,7 @@ internal static class GenericArgumentConverter
         bool isNullable = type.EndsWith('?');
         if (isNullable)
             type = type.Substring(0, type.Length - 1).TrimEnd();
-        _g1969._g2010(type, out string name, out string typeArguments, out string arraySuffix);
+        ExpressionNavigator.SplitTypeName(type, out string name, out string typeArguments, out string arraySuffix);
         if (name.Length == 0)
             return argument.Trim();
         string javaName = TypeNames.ToJava(name);
@@ -129,7 +129,7 @@ internal static class NestedExpressions
         int close = _g305._g310(line, open);
         if (close == -1)
             return false;
-        int found = _g2208._g2250(line, expression, open + 1, true);
+        int found = CodeTextSearch.IndexOfWholeWord(line, expression, open + 1, true);
         if (found == -1 || found + expression.Length > close)
             return false;
         innerStart = found;
@@ -170,7 +170,7 @@ internal static class ObjectCreations
         argumentStart = -1;
         argumentEnd = -1;
         isLambda = false;
-        if (newIndex < 0 || !_g2208._g2224(line, newIndex, "new", false, true))
+        if (newIndex < 0 || !CodeTextSearch.MatchesAt(line, newIndex, "new", false, true))
             return;
         int typeStart = newIndex + "new".Length;
         while (typeStart < line.Length && char.IsWhiteSpace(line[typeStart]))
@@ -195,7 +195,7 @@ internal static class ObjectCreations
         argumentStart = open + 1;
         argumentEnd = _g305._g310(line, open);
         string argument = (argumentEnd > -1 ? line.Substring(argumentStart, argumentEnd - argumentStart) : line.Substring(argumentStart)).Trim();
-        if (_g2208._g2247(argument, "=>", 0, true) > -1 || _g2208._g2224(argument, 0, "delegate", true, true))
+        if (CodeTextSearch.IndexOfCode(argument, "=>", 0, true) > -1 || CodeTextSearch.MatchesAt(argument, 0, "delegate", true, true))
         {
             isLambda = true;
             return;
@@ -390,7 +390,7 @@ internal static class MemberMappings
     {
         if (string.IsNullOrEmpty(typeName))
             return null;
-        string strippedName = _g1969._g2017(typeName);
+        string strippedName = ExpressionNavigator.GetSimpleTypeName(typeName);
         List<MemberMapping> mappings = null;
         foreach (CSharpToJavaLogic.DotNetTypeIndex set in Sets.Referenced)
         {
@@ -430,9 +430,9 @@ internal static class MemberConversions
         if (memberName.Length == 0)
             return false;
         int memberEnd = memberStart + memberName.Length;
-        if ((!convertIncrement && _g2208._g2224(line, memberEnd, "++", true, false)) || (!convertDecrement && _g2208._g2224(line, memberEnd, "--", true, false)))
+        if ((!convertIncrement && CodeTextSearch.MatchesAt(line, memberEnd, "++", true, false)) || (!convertDecrement && CodeTextSearch.MatchesAt(line, memberEnd, "--", true, false)))
             return false;
-        bool isCall = _g2208._g2263(line, memberEnd) == '(';
+        bool isCall = CodeTextSearch.NextNonWhitespaceChar(line, memberEnd) == '(';
         bool isStatement = line.Substring(0, start).Trim().Length == 0;
         foreach (MemberMapping mapping in mappings)
         {

@@ -143,7 +143,7 @@ internal static class Copyright_LorriVik_g1586
 			if (memberInfo is ArgumentCount count)
 			{
 				string arguments = _g305.Copyright_LorriVik_g306(line, open, close);
-				int given = arguments.Length > 0 ? _g2208._g2244(arguments, ',', false).Count : 0;
+				int given = arguments.Length > 0 ? CodeTextSearch.SplitTopLevel(arguments, ',', false).Count : 0;
 				if (given > count.Maximum || given < count.Minimum)
 					return false;
 			}
@@ -174,7 +174,7 @@ internal static class Copyright_LorriVik_g1586
 		if (!IsNameAt(line, name, index))
 			return false;
 		int nameEnd = index + name.Length;
-		if (_g2208._g2263(line, nameEnd) == '(')
+		if (CodeTextSearch.NextNonWhitespaceChar(line, nameEnd) == '(')
 			return false;
 		GetQualifier(line, index, out string foundQualifier, out int foundStart);
 		if (!QualifierFits(foundQualifier, scope, isStatic, owner, currentType, resolveQualifier, strict))
@@ -192,7 +192,7 @@ internal static class Copyright_LorriVik_g1586
 	/// </summary>
 	public static bool IsUnqualifiedNameAt(string line, string name, int index, bool strict, bool last)
 	{
-		return IsNameAt(line, name, index) && _g2208._g2265(line, index - 1) != '.';
+		return IsNameAt(line, name, index) && CodeTextSearch.PreviousNonWhitespaceChar(line, index - 1) != '.';
 	}
 
 	/// <summary>
@@ -207,9 +207,9 @@ internal static class Copyright_LorriVik_g1586
 		qualifier = "";
 		found = false;
 		excluded = false;
-		int dot = _g2208._g2252(line, '.', -1);
+		int dot = CodeTextSearch.LastIndexOfCodeChar(line, '.', -1);
 		while (dot > -1 && _g305._g317(line, dot, BracketKind.Round))
-			dot = dot > 0 ? _g2208._g2252(line, '.', dot - 1) : -1;
+			dot = dot > 0 ? CodeTextSearch.LastIndexOfCodeChar(line, '.', dot - 1) : -1;
 		if (dot == -1)
 			return;
 		string name = IdentifierReader.ReadIdentifierAt(line, dot + 1);
@@ -234,7 +234,7 @@ internal static class Copyright_LorriVik_g1586
 		valueStart = -1;
 		valueEnd = -1;
 		int found = Math.Max(index, 0) - 1;
-		while ((found = _g2208._g2247(line, name, found + 1, true)) > -1 && !IsNameAt(line, name, found))
+		while ((found = CodeTextSearch.IndexOfCode(line, name, found + 1, true)) > -1 && !IsNameAt(line, name, found))
 		{
 		}
 		if (found == -1)
@@ -245,9 +245,9 @@ internal static class Copyright_LorriVik_g1586
 			return false;
 		int start = NextNonBlank(line, operatorStart + op.Length);
 		string rest = line.Substring(start);
-		string raw = _g2208._g2244(rest, ';', false)[0];
+		string raw = CodeTextSearch.SplitTopLevel(rest, ';', false)[0];
 		int unmatched = -1;
-		while ((unmatched = _g2208._g2247(raw, ")", unmatched + 1, true)) > -1)
+		while ((unmatched = CodeTextSearch.IndexOfCode(raw, ")", unmatched + 1, true)) > -1)
 		{
 			if (_g305.Copyright_LorriVik_g311(raw, unmatched) == -1)
 			{
@@ -296,7 +296,7 @@ internal static class Copyright_LorriVik_g1586
 		int end = index + name.Length;
 		if (IdentifierReader.IsIdentifierChar(name[name.Length - 1]) && end < line.Length && IdentifierReader.IsIdentifierChar(line[end]))
 			return false;
-		return _g2208._g2247(line, name, index, true) == index;
+		return CodeTextSearch.IndexOfCode(line, name, index, true) == index;
 	}
 
 	/// <summary>
@@ -315,7 +315,7 @@ internal static class Copyright_LorriVik_g1586
 		int receiverEnd = line[dot - 1] == '?' ? dot - 1 : dot;
 		if (receiverEnd < 1)
 			return;
-		string receiver = _g1969.Copyright_LorriVik_g2031(line, receiverEnd, OperatorPrecedence.None).Trim();
+		string receiver = ExpressionNavigator.Copyright_LorriVik_g2031(line, receiverEnd, OperatorPrecedence.None).Trim();
 		if (receiver.Length == 0)
 			return;
 		int receiverStart = line.LastIndexOf(receiver, receiverEnd - 1, StringComparison.Ordinal);

@@ -6,8 +6,8 @@
 /// </summary>
 internal static class MemberReplacer
 {
-	public static bool Replace(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716._g1718(ref line, dotIndex, oldMember, newMember);
-	public static bool ReplaceMethod(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716._g1719(ref line, dotIndex, oldMember, newMember, argumentCount);
+	public static bool Replace(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, dotIndex, oldMember, newMember);
+	public static bool ReplaceMethod(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, dotIndex, oldMember, newMember, argumentCount);
 	public static void ReplaceSetter(ref string line, string propertyName, int index, string value, string assignmentOperator, string setterName) => Copyright_LorriVik_g1716.ReplaceSetter(ref line, propertyName, index, value, assignmentOperator, setterName);
 }
 
@@ -16,8 +16,8 @@ internal static class MemberReplacer
 /// </summary>
 internal static class StringReplacers
 {
-	public static bool Convert_Function_Simple(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716._g1718(ref line, dotIndex, oldMember, newMember);
-	public static bool Convert_Function_With_Parameters(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716._g1719(ref line, dotIndex, oldMember, newMember, argumentCount);
+	public static bool Convert_Function_Simple(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, dotIndex, oldMember, newMember);
+	public static bool Convert_Function_With_Parameters(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, dotIndex, oldMember, newMember, argumentCount);
 	public static void Replace_Code(ref string line, string propertyName, int index, string value, string assignmentOperator, string setterName) => Copyright_LorriVik_g1716.ReplaceSetter(ref line, propertyName, index, value, assignmentOperator, setterName);
 }
 
@@ -26,9 +26,9 @@ internal static class StringReplacers
 /// </summary>
 internal static class MemberRenamer
 {
-	public static bool StartsWith(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716._g1718(ref line, dotIndex, oldMember, newMember);
-	public static bool ConvertPhrases(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716._g1719(ref line, dotIndex, oldMember, newMember, argumentCount);
-	public static void ConvertProperty(ref string line, string receiverType, string propertyName, string setterName, string getterName, bool getterIsMethod) => Copyright_LorriVik_g1716._g1722(ref line, receiverType, propertyName, setterName, getterName, getterIsMethod);
+	public static bool StartsWith(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, dotIndex, oldMember, newMember);
+	public static bool ConvertPhrases(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, dotIndex, oldMember, newMember, argumentCount);
+	public static void ConvertProperty(ref string line, string receiverType, string propertyName, string setterName, string getterName, bool getterIsMethod) => Copyright_LorriVik_g1716.ConvertPropertyToAccessors(ref line, receiverType, propertyName, setterName, getterName, getterIsMethod);
 	public static void ConvertPropertiesToMethods(ref string line, string propertyName, string setterName, string getterName, int nameStart) => Copyright_LorriVik_g1716.ConvertPropertiesToMethods(ref line, propertyName, setterName, getterName, nameStart);
 }
 
@@ -37,7 +37,7 @@ internal static class MemberRenamer
 /// </summary>
 internal static class MemberCalls
 {
-	public static bool TryReplaceAt(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716._g1718(ref line, dotIndex, oldMember, newMember);
+	public static bool TryReplaceAt(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, dotIndex, oldMember, newMember);
 }
 
 /// <summary>
@@ -46,7 +46,7 @@ internal static class MemberCalls
 /// </summary>
 internal static class NamespaceMethodPropertyConversionHelper
 {
-	public static void ConvertStaticMethodCall(ref string line, string staticCall, string newCall, int argumentCount) => Copyright_LorriVik_g1716._g1735(ref line, staticCall, newCall, "", argumentCount);
-	public static bool ConvertAmbiguousPropertyCall(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716._g1718(ref line, dotIndex, oldMember, newMember);
-	public static bool ConvertMethodCall(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716._g1719(ref line, dotIndex, oldMember, newMember, argumentCount);
+	public static void ConvertStaticMethodCall(ref string line, string staticCall, string newCall, int argumentCount) => Copyright_LorriVik_g1716.ConvertStaticMethodCall(ref line, staticCall, newCall, "", argumentCount);
+	public static bool ConvertAmbiguousPropertyCall(ref string line, int dotIndex, string oldMember, string newMember) => Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, dotIndex, oldMember, newMember);
+	public static bool ConvertMethodCall(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount) => Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, dotIndex, oldMember, newMember, argumentCount);
 }

@@ -15,7 +15,7 @@ internal static class Copyright_LorriVik_g1716
 	/// the line is left unchanged and false is returned. ("list.Count", 4, "Count", "size()") gives
 	/// "list.size()".
 	/// </summary>
-	public static bool _g1718(ref string line, int dotIndex, string oldMember, string newMember)
+	public static bool ReplaceMemberAt(ref string line, int dotIndex, string oldMember, string newMember)
 	{
 		if (!IsMemberAt(line, dotIndex, oldMember))
 			return false;
@@ -30,7 +30,7 @@ internal static class Copyright_LorriVik_g1716
 	/// "size", 0) gives "list.size()". With the default -1 any call of the member is renamed. True
 	/// when the line was changed.
 	/// </summary>
-	public static bool _g1719(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount = -1)
+	public static bool ReplaceMethodCallAt(ref string line, int dotIndex, string oldMember, string newMember, int argumentCount = -1)
 	{
 		if (!IsMemberAt(line, dotIndex, oldMember))
 			return false;
@@ -64,12 +64,12 @@ internal static class Copyright_LorriVik_g1716
 	/// ("t.BaseType.Name", "&lt;any&gt;", "BaseType", "", "getSuperclass", true) gives
 	/// "t.getSuperclass().Name".
 	/// </summary>
-	public static void _g1722(ref string line, string receiverType, string propertyName, string setterName, string getterName, bool getterIsMethod)
+	public static void ConvertPropertyToAccessors(ref string line, string receiverType, string propertyName, string setterName, string getterName, bool getterIsMethod)
 	{
 		string getterCall = getterIsMethod ? getterName + "()" : getterName;
 		string pattern = "." + propertyName;
 		int dotIndex = -1;
-		while ((dotIndex = _g2208._g2247(line, pattern, dotIndex + 1, true)) > -1)
+		while ((dotIndex = CodeTextSearch.IndexOfCode(line, pattern, dotIndex + 1, true)) > -1)
 		{
 			if (AppCore.IsCancelled)
 				return;
@@ -88,10 +88,10 @@ internal static class Copyright_LorriVik_g1716
 	/// parentheses: ("c = Convert.ToChar(n + 1);", "Convert.ToChar", "char", true) gives
 	/// "c = (char)(n + 1);". Calls with another number of arguments are left alone.
 	/// </summary>
-	public static void _g1734(ref string line, string conversionCall, string targetType, bool parenthesize)
+	public static void ConvertCallToCast(ref string line, string conversionCall, string targetType, bool parenthesize)
 	{
 		int index = -1;
-		while ((index = _g2208._g2250(line, conversionCall, index + 1, true)) > -1)
+		while ((index = CodeTextSearch.IndexOfWholeWord(line, conversionCall, index + 1, true)) > -1)
 		{
 			if (AppCore.IsCancelled)
 				return;
@@ -116,10 +116,10 @@ internal static class Copyright_LorriVik_g1716
 	/// "new java.io.File(p).isFile()"; with objectType "" it becomes the call newCall(args):
 	/// ("Environment.Exit(1)", "Environment.Exit", "System.exit", "", 1) gives "System.exit(1)".
 	/// </summary>
-	public static void _g1735(ref string line, string staticCall, string newCall, string objectType, int argumentCount)
+	public static void ConvertStaticMethodCall(ref string line, string staticCall, string newCall, string objectType, int argumentCount)
 	{
 		int index = -1;
-		while ((index = _g2208._g2250(line, staticCall, index + 1, true)) > -1)
+		while ((index = CodeTextSearch.IndexOfWholeWord(line, staticCall, index + 1, true)) > -1)
 		{
 			if (AppCore.IsCancelled)
 				return;
@@ -272,7 +272,7 @@ internal static class Copyright_LorriVik_g1716
 	{
 		if (arguments.Trim().Length == 0)
 			return 0;
-		return _g2208._g2244(arguments, ',', false).Count;
+		return CodeTextSearch.SplitTopLevel(arguments, ',', false).Count;
 	}
 
 	private static bool IsNumber(string text)

@@ -104,7 +104,7 @@ internal static class Copyright_LorriVik_g2286
 	/// "System.IO.Stream" depends on the using directives of the file, which are not recorded
 	/// anywhere yet (the using registry ImportedNamespaces.IsImported is missing), so such a short name gives false.
 	/// </summary>
-	public static bool _g2389(string shortName, string qualifiedName)
+	public static bool RefersToType(string shortName, string qualifiedName)
 	{
 		return shortName == qualifiedName;
 	}
@@ -115,7 +115,7 @@ internal static class Copyright_LorriVik_g2286
 	/// "java.math.BigDecimal", "java.util.Date", "java.time.LocalDateTime"); None for any other
 	/// name, including generic, array and nullable forms and the Java wrappers ("Integer").
 	/// </summary>
-	public static PrimitiveKind _g2349(string typeName)
+	public static PrimitiveKind GetTypeKind(string typeName)
 	{
 		return _kindsByTypeName.TryGetValue(typeName, out PrimitiveKind kind) ? kind : PrimitiveKind.None;
 	}
@@ -133,7 +133,7 @@ internal static class Copyright_LorriVik_g2286
 	/// and anonymous types. ignoredFlag is false at every call site
 	/// and has no effect.
 	/// </summary>
-	public static bool _g133(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag = false, bool creationOnly = false)
+	public static bool TryGetExpressionType(string expression, out string typeName, out string typeArguments, out string arraySuffix, bool ignoredFlag = false, bool creationOnly = false)
 	{
 		typeName = "";
 		typeArguments = "";
@@ -146,7 +146,7 @@ internal static class Copyright_LorriVik_g2286
 		if (creationOnly)
 			return false;
 		if (expr[0] == '(' && _g305._g310(expr, 0) == expr.Length - 1)
-			return _g133(expr.Substring(1, expr.Length - 2), out typeName, out typeArguments, out arraySuffix, ignoredFlag, false);
+			return TryGetExpressionType(expr.Substring(1, expr.Length - 2), out typeName, out typeArguments, out arraySuffix, ignoredFlag, false);
 		string literalType = LiteralTypeName(expr);
 		if (literalType.Length > 0)
 		{
@@ -161,7 +161,7 @@ internal static class Copyright_LorriVik_g2286
 		if ((expr[0] == '-' || expr[0] == '+') && !expr.StartsWith("--") && !expr.StartsWith("++"))
 		{
 			// A sign keeps the numeric type of its operand: "-5" is an int, "-(long)x" a long.
-			if (_g133(expr.Substring(1), out string operandType, out string operandArguments, out string operandSuffix, ignoredFlag, false) && operandArguments.Length == 0 && operandSuffix.Length == 0 && IsNumeric(_g2349(operandType)))
+			if (TryGetExpressionType(expr.Substring(1), out string operandType, out string operandArguments, out string operandSuffix, ignoredFlag, false) && operandArguments.Length == 0 && operandSuffix.Length == 0 && IsNumeric(GetTypeKind(operandType)))
 			{
 				typeName = operandType;
 				return true;
@@ -170,8 +170,8 @@ internal static class Copyright_LorriVik_g2286
 		}
 		if (!HasTopLevelChar(expr, "=<>?:&|"))
 		{
-			List<string> parts = _g2208._g2244(expr, '+', true);
-			if (parts.Count > 1 && parts.Exists(part => part.Length > 0 && _g133(part, out string partType, out string partArguments, out string partSuffix, ignoredFlag, false) && partType == "string" && partSuffix.Length == 0))
+			List<string> parts = CodeTextSearch.SplitTopLevel(expr, '+', true);
+			if (parts.Count > 1 && parts.Exists(part => part.Length > 0 && TryGetExpressionType(part, out string partType, out string partArguments, out string partSuffix, ignoredFlag, false) && partType == "string" && partSuffix.Length == 0))
 			{
 				typeName = "string";
 				return true;
@@ -187,15 +187,15 @@ internal static class Copyright_LorriVik_g2286
 	}
 
 	/// <summary>
-	/// The basic type kind of an expression from its form (see _g133): "5" Int, "5u"
+	/// The basic type kind of an expression from its form (see TryGetExpressionType): "5" Int, "5u"
 	/// UnsignedInt, "1.5" Double, "\"a\"" String, "(long)x" Long, "(object)x" Object,
 	/// "new DateTime(…)" Date; None when the form does not show it or the type has no basic
 	/// kind (arrays, generic types, user types, variables).
 	/// </summary>
-	public static PrimitiveKind _g2357(string expression)
+	public static PrimitiveKind GetExpressionKind(string expression)
 	{
-		if (_g133(expression, out string typeName, out string typeArguments, out string arraySuffix) && typeArguments.Length == 0 && arraySuffix.Length == 0)
-			return _g2349(typeName);
+		if (TryGetExpressionType(expression, out string typeName, out string typeArguments, out string arraySuffix) && typeArguments.Length == 0 && arraySuffix.Length == 0)
+			return GetTypeKind(typeName);
 		return PrimitiveKind.None;
 	}
 
@@ -207,14 +207,14 @@ internal static class Copyright_LorriVik_g2286
 	/// after class, struct, interface, enum, record or namespace. ignoredFlag is false at every
 	/// call site and has no effect.
 	/// </summary>
-	public static bool _g2403(string line, int index, string name, bool ignoredFlag)
+	public static bool IsNotTypeUsage(string line, int index, string name, bool ignoredFlag)
 	{
-		char before = _g2208._g2265(line, index - 1);
+		char before = CodeTextSearch.PreviousNonWhitespaceChar(line, index - 1);
 		if (before == '.')
 			return true;
 		int end = index + name.Length;
-		char after = _g2208._g2263(line, end);
-		if (after == '=' && !_g2208._g2224(line, end, "==", true, false) && !_g2208._g2224(line, end, "=>", true, false))
+		char after = CodeTextSearch.NextNonWhitespaceChar(line, end);
+		if (after == '=' && !CodeTextSearch.MatchesAt(line, end, "==", true, false) && !CodeTextSearch.MatchesAt(line, end, "=>", true, false))
 			return true;
 		if (after == ':' && (before == '(' || before == ','))
 			return true;
@@ -238,22 +238,22 @@ internal static class Copyright_LorriVik_g2286
 	}
 
 	/// <summary>
-	/// True when the expression has an integral type by its form (see _g2357): "3", "0xFF",
+	/// True when the expression has an integral type by its form (see GetExpressionKind): "3", "0xFF",
 	/// "(long)n", "-1".
 	/// </summary>
-	public static bool _g2334(string expression)
+	public static bool IsIntegralExpression(string expression)
 	{
-		return IsIntegral(_g2357(expression));
+		return IsIntegral(GetExpressionKind(expression));
 	}
 
 	/// <summary>
-	/// True when the expression is a string by its form (see _g133): a string literal, an
+	/// True when the expression is a string by its form (see TryGetExpressionType): a string literal, an
 	/// interpolated string, a concatenation with a string part, a ToString() call, a (string)
 	/// cast.
 	/// </summary>
 	public static bool Copyright_LorriVik_g2331(string expression)
 	{
-		return _g2357(expression) == PrimitiveKind.String;
+		return GetExpressionKind(expression) == PrimitiveKind.String;
 	}
 
 	/// <summary>
@@ -276,13 +276,13 @@ internal static class Copyright_LorriVik_g2286
 	}
 
 	/// <summary>
-	/// The type name of the expression as _g133 finds it, with its type arguments and array
+	/// The type name of the expression as TryGetExpressionType finds it, with its type arguments and array
 	/// suffix ("new List&lt;int&gt;()" gives "List&lt;int&gt;", "\"a\"" gives "string"); "" when the form
 	/// does not show it. ignoredFlag is false at every call site and has no effect.
 	/// </summary>
 	public static string Copyright_LorriVik_g1911(string expression, bool ignoredFlag)
 	{
-		return _g133(expression, out string typeName, out string typeArguments, out string arraySuffix) ? typeName + typeArguments + arraySuffix : "";
+		return TryGetExpressionType(expression, out string typeName, out string typeArguments, out string arraySuffix) ? typeName + typeArguments + arraySuffix : "";
 	}
 
 	/// <summary>
@@ -358,7 +358,7 @@ internal static class Copyright_LorriVik_g2286
 	/// True when the type name is the Nullable wrapper ("Nullable", "System.Nullable"), whose
 	/// type argument is the wrapped type.
 	/// </summary>
-	public static bool _g2395(string typeName)
+	public static bool IsNullableTypeName(string typeName)
 	{
 		return typeName == "Nullable" || typeName == "System.Nullable";
 	}
@@ -370,11 +370,11 @@ internal static class Copyright_LorriVik_g2286
 	/// to string or object may be null). Variables and method results need the symbol registry
 	/// and give false.
 	/// </summary>
-	public static bool _g2397(string expression)
+	public static bool IsNeverNull(string expression)
 	{
-		if (_g133(expression, out _, out _, out _, false, true))
+		if (TryGetExpressionType(expression, out _, out _, out _, false, true))
 			return true;
-		PrimitiveKind kind = _g2357(expression);
+		PrimitiveKind kind = GetExpressionKind(expression);
 		if (kind == PrimitiveKind.None || kind == PrimitiveKind.Object)
 			return false;
 		return kind != PrimitiveKind.String || !TryParseCast(StripParentheses(expression.Trim()), out _);
@@ -388,7 +388,7 @@ internal static class Copyright_LorriVik_g2286
 	/// int to long, float, double; long to float, double; float to double), or any known kind to
 	/// Object. None on either side gives false.
 	/// </summary>
-	public static bool _g2380(PrimitiveKind from, PrimitiveKind to)
+	public static bool IsAssignableWithoutCast(PrimitiveKind from, PrimitiveKind to)
 	{
 		if (from == PrimitiveKind.None || to == PrimitiveKind.None)
 			return false;
@@ -427,7 +427,7 @@ internal static class Copyright_LorriVik_g2286
 	/// </summary>
 	public static string ConvertTypeName(string castType)
 	{
-		PrimitiveKind kind = _g2349(castType);
+		PrimitiveKind kind = GetTypeKind(castType);
 		return kind == PrimitiveKind.None ? castType : GetJavaTypeName(kind);
 	}
 
@@ -470,13 +470,13 @@ internal static class Copyright_LorriVik_g2286
 	/// </summary>
 	private static string LiteralTypeName(string expr)
 	{
-		if (_g1737.IsStringLiteralText(expr))
+		if (NumericLiteralHelpers.IsStringLiteralText(expr))
 			return "string";
-		if (_g1737.IsCharLiteralText(expr))
+		if (NumericLiteralHelpers.IsCharLiteralText(expr))
 			return "char";
-		if (_g2208._g2229(expr))
+		if (CodeTextSearch.IsBooleanLiteral(expr))
 			return "bool";
-		if (!_g1737.TryGetLiteralType(expr, out PrimitiveKind kind))
+		if (!NumericLiteralHelpers.TryGetLiteralType(expr, out PrimitiveKind kind))
 			return "";
 		return kind switch
 		{
@@ -500,7 +500,7 @@ internal static class Copyright_LorriVik_g2286
 		typeName = "";
 		typeArguments = "";
 		arraySuffix = "";
-		if (!_g2208._g2224(expr, 0, "new", false, true))
+		if (!CodeTextSearch.MatchesAt(expr, 0, "new", false, true))
 			return false;
 		int pos = SkipBlanks(expr, 3);
 		if (pos >= expr.Length || !(char.IsLetter(expr[pos]) || expr[pos] == '_' || expr[pos] == '@'))
@@ -531,7 +531,7 @@ internal static class Copyright_LorriVik_g2286
 				int close = _g305._g310(expr, pos);
 				if (close == -1)
 					return false;
-				suffix += "[" + new string(',', _g2208._g2244(expr.Substring(pos + 1, close - pos - 1), ',', false).Count - 1) + "]";
+				suffix += "[" + new string(',', CodeTextSearch.SplitTopLevel(expr.Substring(pos + 1, close - pos - 1), ',', false).Count - 1) + "]";
 				pos = SkipBlanks(expr, close + 1);
 			}
 		}
@@ -589,7 +589,7 @@ internal static class Copyright_LorriVik_g2286
 		string inside = expr.Substring(open + 1, close - open - 1).Trim();
 		if (!IsTypeText(inside))
 			return false;
-		char next = _g2208._g2263(expr, close + 1);
+		char next = CodeTextSearch.NextNonWhitespaceChar(expr, close + 1);
 		if (next == '\0')
 			return false;
 		bool predefined = _predefinedTypeNames.Contains(inside.TrimEnd('?', '[', ']'));
@@ -649,14 +649,14 @@ internal static class Copyright_LorriVik_g2286
 		}
 		else if (IsLiteralStart(expr, i, out int quote))
 		{
-			int close = _g2208.IndexOfClosingQuote(expr, quote);
+			int close = CodeTextSearch.IndexOfClosingQuote(expr, quote);
 			if (close == -1)
 				return -1;
 			i = close + 1;
 		}
 		else if (char.IsAsciiDigit(c) || c == '.')
 		{
-			int end = _g1737.NumericLiteralEnd(expr, i);
+			int end = NumericLiteralHelpers.NumericLiteralEnd(expr, i);
 			if (end == i)
 				return -1;
 			i = end;
@@ -678,7 +678,7 @@ internal static class Copyright_LorriVik_g2286
 			if (j >= expr.Length)
 				return i;
 			char p = expr[j];
-			if (p == '.' && IdentifierReader.IsIdentifierChar(_g2208._g2263(expr, j + 1)))
+			if (p == '.' && IdentifierReader.IsIdentifierChar(CodeTextSearch.NextNonWhitespaceChar(expr, j + 1)))
 			{
 				int k = SkipBlanks(expr, j + 1);
 				i = k + IdentifierReader.ReadIdentifierAt(expr, k).Length;
@@ -702,7 +702,7 @@ internal static class Copyright_LorriVik_g2286
 			{
 				i = j + 1;
 			}
-			else if (p == '<' && _g305._g328(expr, j) is int angleClose && angleClose > -1 && _g2208._g2263(expr, angleClose + 1) == '(')
+			else if (p == '<' && _g305._g328(expr, j) is int angleClose && angleClose > -1 && CodeTextSearch.NextNonWhitespaceChar(expr, angleClose + 1) == '(')
 			{
 				i = angleClose + 1;
 			}
@@ -740,7 +740,7 @@ internal static class Copyright_LorriVik_g2286
 		while (nameEnd > 0 && char.IsWhiteSpace(expr[nameEnd]))
 			nameEnd--;
 		int nameStart = nameEnd - "ToString".Length + 1;
-		return nameStart > 0 && _g2208._g2265(expr, nameStart - 1) == '.';
+		return nameStart > 0 && CodeTextSearch.PreviousNonWhitespaceChar(expr, nameStart - 1) == '.';
 	}
 
 	/// <summary>

@@ -48,10 +48,10 @@ internal class _g2785
 		string text = value.Trim();
 		bool negative = text.StartsWith('-');
 		string literal = negative ? text.Substring(1).TrimStart() : text;
-		if (!_g1737.TryGetLiteralType(literal, out PrimitiveKind literalKind))
+		if (!NumericLiteralHelpers.TryGetLiteralType(literal, out PrimitiveKind literalKind))
 			return false;
 		bool isInteger = literalKind == PrimitiveKind.Int || literalKind == PrimitiveKind.UnsignedInt || literalKind == PrimitiveKind.Long || literalKind == PrimitiveKind.UnsignedLong;
-		bool hasSuffix = _g1737.HasTypeSuffix(literal);
+		bool hasSuffix = NumericLiteralHelpers.HasTypeSuffix(literal);
 		bool isDecimalDigits = !(literal.Length > 1 && literal[0] == '0' && char.IsLetter(literal[1]));
 		string sign = negative ? "-" : "";
 		PrimitiveKind target = TargetKind(typeArguments, out bool boxed);
@@ -78,7 +78,7 @@ internal class _g2785
 			case PrimitiveKind.Char:
 				if (isInteger && !hasSuffix)
 				{
-					double number = _g1737.ToDouble(literal) * (negative ? -1 : 1);
+					double number = NumericLiteralHelpers.ToDouble(literal) * (negative ? -1 : 1);
 					bool outOfByteRange = target == PrimitiveKind.Byte && (number > sbyte.MaxValue || number < sbyte.MinValue);
 					if (castNarrowing || outOfByteRange)
 						converted = "(" + (target == PrimitiveKind.Byte ? "byte" : target == PrimitiveKind.Short ? "short" : "char") + ")" + sign + literal;
@@ -206,7 +206,7 @@ internal class _g2785
 		}
 		if (!isInteger)
 			return "\"" + sign + digits + "\"";
-		double number = _g1737.ToDouble(digits);
+		double number = NumericLiteralHelpers.ToDouble(digits);
 		if (number > long.MaxValue)
 			return "\"" + sign + digits + "\"";
 		if (number > int.MaxValue)
@@ -227,9 +227,9 @@ internal sealed class NumericLiteralConverter : _g2785
 
 	/// <summary>
 	/// Rewrites the numeric literals of text that Java does not accept ("5u" gives "5", "1.5m"
-	/// gives "1.5"); see _g1737._g1770.
+	/// gives "1.5"); see NumericLiteralHelpers.ConvertNumericLiterals.
 	/// </summary>
-	public static void Convert(ref string text) => _g1737._g1770(ref text);
+	public static void Convert(ref string text) => NumericLiteralHelpers.ConvertNumericLiterals(ref text);
 }
 
 /// <summary>
@@ -257,7 +257,7 @@ internal sealed class DefaultValueConverter : _g2785
 			char c = text[i];
 			if (c == '"' || c == '\'')
 			{
-				int close = _g2208.IndexOfClosingQuote(text, i);
+				int close = CodeTextSearch.IndexOfClosingQuote(text, i);
 				if (close == -1)
 					break;
 				i = close;

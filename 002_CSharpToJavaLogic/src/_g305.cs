@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Bracket matching in a line or expression: ( ), [ ], { } and &lt; &gt;. Brackets inside string
-/// and char literals ("...", @"...", '...', as _g2208 reads them) do not count; only brackets of
+/// and char literals ("...", @"...", '...', as CodeTextSearch reads them) do not count; only brackets of
 /// the same kind as the one matched are counted. Positions are indexes into the text; -1 means
 /// "not found".
 /// </summary>
@@ -271,12 +271,12 @@ internal static class _g305
 
 	/// <summary>
 	/// Index of the last character of the string or char literal whose opening quote is at
-	/// quoteIdx (the literal rules are _g2208's); an unclosed literal runs to the end of the text.
+	/// quoteIdx (the literal rules are CodeTextSearch's); an unclosed literal runs to the end of the text.
 	/// Also used by the block search (_g422) and the identifier tests (IdentifierReader).
 	/// </summary>
 	internal static int LiteralEnd(string text, int quoteIdx)
 	{
-		int close = _g2208.IndexOfClosingQuote(text, quoteIdx);
+		int close = CodeTextSearch.IndexOfClosingQuote(text, quoteIdx);
 		return close == -1 ? text.Length - 1 : close;
 	}
 

@@ -69,7 +69,7 @@ internal static class _g422
 		for (int i = System.Math.Max(startIdx, 0); i < lines.Count; i++)
 		{
 			string line = lines[i];
-			if (_g2208._g2247(line, text, 0, true) > -1)
+			if (CodeTextSearch.IndexOfCode(line, text, 0, true) > -1)
 			{
 				foundIdx = i;
 				return true;

@@ -1,6 +1,6 @@
 // Other names the callers use for the plain (ordinal) text editing of _g730. Each member forwards
 // to _g730. TextSearch, TextHelper and the global StringHelper are
-// partial: their code-aware members belong to _g2208.
+// partial: their code-aware members belong to CodeTextSearch.
 
 /// <summary>
 /// Ordinal text editing (JavaConversionRules): forwards to _g730.

@@ -3,7 +3,7 @@ using System.Text;
 
 /// <summary>
 /// Plain text editing and searching: ordinal comparisons only, string and char literals are not
-/// treated specially (the code-aware searches are in _g2208). Positions follow the .NET string
+/// treated specially (the code-aware searches are in CodeTextSearch). Positions follow the .NET string
 /// methods: a start index searches forward from that index, a "before" index searches backward
 /// and the match must end at or before it.
 /// </summary>

@@ -76,7 +76,7 @@ internal static class _g938
 		if (!FindDeclaredName(header, out int nameStart, out int nameEnd))
 			return false;
 		string name = header.Substring(nameStart, nameEnd - nameStart);
-		return (name == _g438._g484 || name.EndsWith("." + _g438._g484, StringComparison.Ordinal)) && _g2208._g2263(header, nameEnd) == '[';
+		return (name == _g438._g484 || name.EndsWith("." + _g438._g484, StringComparison.Ordinal)) && CodeTextSearch.NextNonWhitespaceChar(header, nameEnd) == '[';
 	}
 
 	/// <summary>
@@ -212,7 +212,7 @@ internal static class _g938
 	{
 		hasGet = false;
 		hasSet = false;
-		int open = _g2208._g2247(braceText, '{', 0);
+		int open = CodeTextSearch.IndexOfCode(braceText, '{', 0);
 		if (open == -1)
 			return;
 		int close = _g305._g310(braceText, open);
@@ -234,7 +234,7 @@ internal static class _g938
 			}
 			else if (c == '=' && i + 1 < inner.Length && inner[i + 1] == '>')
 			{
-				int semicolon = _g2208._g2247(inner, ';', i);
+				int semicolon = CodeTextSearch.IndexOfCode(inner, ';', i);
 				i = semicolon == -1 ? inner.Length : semicolon + 1;
 			}
 			else if (IdentifierReader.IsIdentifierChar(c) && (i == 0 || !IdentifierReader.IsIdentifierChar(inner[i - 1])))
@@ -276,7 +276,7 @@ internal static class _g938
 			int from = 0;
 			if (firstLine == -1)
 			{
-				int brace = _g2208._g2247(line, '{', 0);
+				int brace = CodeTextSearch.IndexOfCode(line, '{', 0);
 				if (brace == -1)
 				{
 					// Only the declaration line itself or the line right after it may open the
@@ -384,7 +384,7 @@ internal static class _g938
 			return;
 		}
 
-		int equals = _g2208._g2247(text, "=", 0, true);
+		int equals = CodeTextSearch.IndexOfCode(text, "=", 0, true);
 		if (equals > -1 && !(equals + 1 < text.Length && (text[equals + 1] == '=' || text[equals + 1] == '>')))
 		{
 			defaultValue = text.Substring(equals + 1).Trim();
@@ -478,7 +478,7 @@ internal static class _g938
 		if (genericParameters.Length > 0)
 			rest = declaration.IndexOf('<', nameEnd) + genericParameters.Length;
 		string remainder = declaration.Substring(rest);
-		int brace = _g2208._g2247(remainder, '{', 0);
+		int brace = CodeTextSearch.IndexOfCode(remainder, '{', 0);
 		if (brace > -1)
 			remainder = remainder.Substring(0, brace);
 		remainder = remainder.Trim();
@@ -488,7 +488,7 @@ internal static class _g938
 			int close = _g305._g310(remainder, 0);
 			remainder = close == -1 ? "" : remainder.Substring(close + 1).Trim();
 		}
-		int where = _g2208._g2250(remainder, "where", 0, true);
+		int where = CodeTextSearch.IndexOfWholeWord(remainder, "where", 0, true);
 		if (where > -1)
 		{
 			constraints = remainder.Substring(where).Trim();
@@ -549,7 +549,7 @@ internal static class _g938
 	public static bool RemoveReadOnlyModifier(ref string header)
 	{
 		int limit = FindDeclaredName(header, out int nameStart, out _) ? nameStart : header.Length;
-		int index = _g2208._g2250(header, _g438.Copyright_LorriVik_g476, 0, true);
+		int index = CodeTextSearch.IndexOfWholeWord(header, _g438.Copyright_LorriVik_g476, 0, true);
 		if (index == -1 || index >= limit)
 			return false;
 		int end = index + _g438.Copyright_LorriVik_g476.Length;
@@ -564,10 +564,10 @@ internal static class _g938
 	/// </summary>
 	public static void RemoveDoubleSpaces(ref string header)
 	{
-		string indentation = _g2208._g2219(header);
+		string indentation = CodeTextSearch.GetIndentation(header);
 		string body = header.Substring(indentation.Length);
 		int index;
-		while ((index = _g2208._g2247(body, "  ", 0, true)) > -1)
+		while ((index = CodeTextSearch.IndexOfCode(body, "  ", 0, true)) > -1)
 			body = _g730._g735(body, index, 2, " ");
 		header = indentation + body;
 	}
@@ -679,7 +679,7 @@ internal static class _g938
 		foreach (string keyword in TypeKeywords)
 		{
 			int index = -1;
-			while ((index = _g2208._g2250(header, keyword, index + 1, true)) > -1 && index < limit)
+			while ((index = CodeTextSearch.IndexOfWholeWord(header, keyword, index + 1, true)) > -1 && index < limit)
 			{
 				if (!InsideBrackets(header, index))
 					break;
@@ -705,9 +705,9 @@ internal static class _g938
 	/// </summary>
 	private static int ParenthesisBefore(string header, int index)
 	{
-		int open = _g2208._g2247(header, '(', 0);
+		int open = CodeTextSearch.IndexOfCode(header, '(', 0);
 		while (open > -1 && open < index && InsideBrackets(header, open))
-			open = _g2208._g2247(header, '(', open + 1);
+			open = CodeTextSearch.IndexOfCode(header, '(', open + 1);
 		return open > -1 && open < index ? open : -1;
 	}
 
@@ -771,7 +771,7 @@ internal static class _g938
 	{
 		int limit = FindDeclaredName(header, out int nameStart, out _) ? nameStart : header.Length;
 		int index = -1;
-		while ((index = _g2208._g2250(header, modifier, index + 1, true)) > -1 && index < limit)
+		while ((index = CodeTextSearch.IndexOfWholeWord(header, modifier, index + 1, true)) > -1 && index < limit)
 		{
 			if (!InsideBrackets(header, index))
 				return true;

@@ -16,11 +16,11 @@ public class ConversionRuleTests
     {
         ConversionIssueCollector.ClearPendingIssues();
         _g387.CurrentLine = "        event Handler Changed;";
-        ConversionIssueCollector._g1683(ConversionIssue.PartialEvents);
-        ConversionIssueCollector._g1683(ConversionIssue.PartialEvents);
+        ConversionIssueCollector.RecordIssue(ConversionIssue.PartialEvents);
+        ConversionIssueCollector.RecordIssue(ConversionIssue.PartialEvents);
         StringBuilder output = new StringBuilder();
 
-        ConversionIssueCollector._g1676(output);
+        ConversionIssueCollector.WritePendingIssues(output);
 
         Assert.Equal("        // TODO: Partial events are not converted by " + CSharpToJavaLogic.AppCore.CurrentProductName + ":", output.ToString());
     }

@@ -507,7 +507,7 @@ internal sealed class DefinedTypeDirectives
 					int contentsStart = nameIndex + name.Length, noLineIndex = -1, oldLength = code.Length;
 					Functions.ConvertIncrementOrDecrement(ref code, name, ref operandStart, ref nameIndex, ref contentsStart, receiver, true, true, null, ref noLineIndex, output, "", context);
 					if (code.Length > oldLength)
-						nameIndex = _g2208._g2250(code, name, 0, true); // the "P = P + 1;" statement comes first or is the statement
+						nameIndex = CodeTextSearch.IndexOfWholeWord(code, name, 0, true); // the "P = P + 1;" statement comes first or is the statement
 					PropertyRewriter.Rewrite(ref code, name, getterSubstitution, setterSubstitution, nameIndex);
 				}
 

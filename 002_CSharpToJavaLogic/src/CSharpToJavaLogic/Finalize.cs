@@ -68,18 +68,18 @@ namespace CSharpToJavaLogic
 			// later emitted as static final instances rather than enum constants.
 			if(_isFlags)
 			{
-				line = _g2208._g2243(line, _g438._g452, _g438._g445, false, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, _g438._g452, _g438._g445, false, true);
 			}
 			
 			// The block is pushed with the leading whitespace of the declaration so the closing
 			// brace can be matched to this enum.
-			context.OpenBlocks.Push(new CodeBlock(BlockKind.EnumBlock, _g2208._g2219(line)));
+			context.OpenBlocks.Push(new CodeBlock(BlockKind.EnumBlock, CodeTextSearch.GetIndentation(line)));
 
 			// The rename is applied after the block is pushed, so the pushed entry takes its
 			// indentation from the line before the name is replaced.
 			if(JavaNameRules.TryRenameType(_name, out string replacementName))
 			{
-				line = _g2208._g2243(line, _name, replacementName, false, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, _name, replacementName, false, true);
 			}
 		}
 		
@@ -97,11 +97,11 @@ namespace CSharpToJavaLogic
 			// Blank lines and lone braces are left unhandled so the caller writes them unchanged.
 			if(!String.IsNullOrWhiteSpace(line) && (line.Trim() != "{") && (line.Trim() != "}"))
 			{
-				string leadingWhitespace = _g2208._g2219(line);
+				string leadingWhitespace = CodeTextSearch.GetIndentation(line);
 
 				ElvaLin_g1136.WarnUnsignedTypes(line);
 
-				ConversionIssueCollector._g1676(output);
+				ConversionIssueCollector.WritePendingIssues(output);
 
 				bool hasAssignment = (line.IndexOf('=') > -1);
 
@@ -126,11 +126,11 @@ namespace CSharpToJavaLogic
 				}
 
 				
-				int nextLineIndex = _g1969._g2023(lines, lineIndex + 1, true);
+				int nextLineIndex = ExpressionNavigator.FindSignificantLine(lines, lineIndex + 1, true);
 				bool nextLineIsCloseBrace;
 				// Knowing whether the next significant line closes the enum decides below whether
 				// the constant list is terminated with a semicolon.
-				if(_g2208._g2224(lines[nextLineIndex], 0, '}', true))
+				if(CodeTextSearch.MatchesAt(lines[nextLineIndex], 0, '}', true))
 				{
 					nextLineIsCloseBrace = true;
 				}
@@ -149,7 +149,7 @@ namespace CSharpToJavaLogic
 
 				// One source line may declare several members separated by commas, e.g. "A, B = 4,
 				// C" gives three entries.
-				List<string> dec_list = _g2208._g2244(line, ',', false); // handles multiple declarations
+				List<string> dec_list = CodeTextSearch.SplitTopLevel(line, ',', false); // handles multiple declarations
 
 				for(int d = 0; d < dec_list.Count; d++)
 				{
@@ -176,8 +176,8 @@ namespace CSharpToJavaLogic
 
 						if(memberAttributes.ElvaLin_g2546.Length > 0)
 						{
-							ConversionIssueCollector._g1683(ConversionIssue.Attributes);
-							ConversionIssueCollector._g1676(output);
+							ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
+							ConversionIssueCollector.WritePendingIssues(output);
 							ConversionIssueCollector.ClearPendingIssues();
 						}
 					}
@@ -208,11 +208,11 @@ namespace CSharpToJavaLogic
 						{
 							if((_lastValue == (currentMemberName + " + 1")) || (_lastValue == (currentMemberName + "+1")))
 							{
-								_lastValue = _g1737.ElvaLin_g1776(_memberValues[currentMemberName]);
+								_lastValue = NumericLiteralHelpers.ElvaLin_g1776(_memberValues[currentMemberName]);
 							}
 							else
 							{
-								_lastValue = _g2208._g2243(_lastValue, currentMemberName, _memberValues[currentMemberName], true, true);
+								_lastValue = CodeTextSearch.ReplaceWholeWord(_lastValue, currentMemberName, _memberValues[currentMemberName], true, true);
 							}
 						}
 
@@ -246,7 +246,7 @@ namespace CSharpToJavaLogic
 					}
 					else if(_lastValue.Length > 0) // if there was a previous declaration that was assigned a value
 					{
-						string memberAssignment = _g1737.ElvaLin_g1776(_lastValue);
+						string memberAssignment = NumericLiteralHelpers.ElvaLin_g1776(_lastValue);
 						memberEnum = member + "(" + memberAssignment + ")";
 						_lastValue = memberAssignment;
 					}
@@ -340,12 +340,12 @@ namespace CSharpToJavaLogic
 				}
 
 				string methodDeclaration = declarationLine;
-				methodDeclaration = _g2208._g2243(methodDeclaration, "java.util.", "", true, true);
-				methodDeclaration = _g2208._g2243(methodDeclaration, _g438._g475, _g438._g475 + " " + _g438.Copyright_LorriVik_g456, false, true);
+				methodDeclaration = CodeTextSearch.ReplaceWholeWord(methodDeclaration, "java.util.", "", true, true);
+				methodDeclaration = CodeTextSearch.ReplaceWholeWord(methodDeclaration, _g438._g475, _g438._g475 + " " + _g438.Copyright_LorriVik_g456, false, true);
 					
 				// Void methods forward the call as a statement; others return its result.
-				bool isVoid = _g2208._g2250(methodDeclaration, _g438._g493, 0, true) > -1;
-				string leadingWhitespace = _g2208._g2219(declarationLine);
+				bool isVoid = CodeTextSearch.IndexOfWholeWord(methodDeclaration, _g438._g493, 0, true) > -1;
+				string leadingWhitespace = CodeTextSearch.GetIndentation(declarationLine);
 
 				output.Append("\r\n" + methodDeclaration);
 				output.Append("\r\n" + leadingWhitespace + "{");
@@ -394,7 +394,7 @@ namespace CSharpToJavaLogic
 			int statementStart = Environment.TickCount;
 			System.Text.StringBuilder output = new System.Text.StringBuilder(code.Length);
 
-			List<string> lines = _g2208._g2223(code);
+			List<string> lines = CodeTextSearch.SplitLines(code);
 			
 			string originalWhitespace = "";
 			bool awaitingClose = false;
@@ -465,7 +465,7 @@ namespace CSharpToJavaLogic
 							{
 								LineIndentation.ExpandTabIndentation(ref currentLine);
 
-								if(_g2208._g2224(currentLine, 0, _g331._g333, true, true))
+								if(CodeTextSearch.MatchesAt(currentLine, 0, _g331._g333, true, true))
 								{
 									// A doc comment line that is to be merged into neighbouring
 									// lines is skipped here.
@@ -504,33 +504,33 @@ namespace CSharpToJavaLogic
 									JavaNameRules.ApplyRenames(ref currentLine);
 									// The readonly collection placeholders become the List and Map
 									// interfaces.
-									currentLine = _g2208._g2243(currentLine, "java.util.ArrayList_readonly".Replace("java.util.", ""), "List", true, true);
-									currentLine = _g2208._g2243(currentLine, "java.util.HashMap_readonly".Replace("java.util.", ""), "Map", true, true);
+									currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, "java.util.ArrayList_readonly".Replace("java.util.", ""), "List", true, true);
+									currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, "java.util.HashMap_readonly".Replace("java.util.", ""), "Map", true, true);
 
 									// Annotations and the package line are kept as they are apart
 									// from trimming trailing space, skipping every rewrite that
 									// follows.
-									if((_g2208._g2224(currentLine, 0, "@Deprecated", true, true)) || (_g2208._g2224(currentLine, 0, "@WebService", true, true)) || (_g2208._g2224(currentLine, 0, "@WebMethod", true, true)) || (_g2208._g2224(currentLine, 0, "package ", true, true)))
+									if((CodeTextSearch.MatchesAt(currentLine, 0, "@Deprecated", true, true)) || (CodeTextSearch.MatchesAt(currentLine, 0, "@WebService", true, true)) || (CodeTextSearch.MatchesAt(currentLine, 0, "@WebMethod", true, true)) || (CodeTextSearch.MatchesAt(currentLine, 0, "package ", true, true)))
 									{
-										currentLine = _g2208._g2272(currentLine);
+										currentLine = CodeTextSearch.TrimTrailingWhitespace(currentLine);
 										isLineComplete = true;
 									}
 									else
 									{
-										currentLine = _g2208.Copyright_LorriVik_g2241(currentLine, "=>", "->", true, true);
+										currentLine = CodeTextSearch.Copyright_LorriVik_g2241(currentLine, "=>", "->", true, true);
 										ConversionRules.ConvertHexEscapeSequences(ref currentLine);
-										currentLine = _g2208._g2243(currentLine, _g438._g492 + " ", "", false, true);
+										currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, _g438._g492 + " ", "", false, true);
 
-										if(_g2208._g2250(currentLine, _g438._g472, 0, true) > -1)
+										if(CodeTextSearch.IndexOfWholeWord(currentLine, _g438._g472, 0, true) > -1)
 										{	
 											// The keyword found here is removed and replaced by a
 											// separate @Override line unless the option suppresses
 											// it.
-											currentLine = _g2208._g2243(currentLine, _g438._g472 + " ", "", false, true);
+											currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, _g438._g472 + " ", "", false, true);
 											
 											if(Options.CSharpToJavaOptions.BypassAttributeConversion == false)
 											{
-												output.Append("\r\n" + _g2208._g2272(_g2208._g2219(currentLine) + "@Override"));
+												output.Append("\r\n" + CodeTextSearch.TrimTrailingWhitespace(CodeTextSearch.GetIndentation(currentLine) + "@Override"));
 											}
 										}
 
@@ -539,20 +539,20 @@ namespace CSharpToJavaLogic
 										ConversionRules.BoxPrimitiveTypeArguments(ref currentLine);
 										ElvaLin_g1136.ConvertLiteralToString(ref currentLine);
 										ConversionRules.MoveGenericMethodTypeArguments(ref currentLine);
-										_g1737._g1770(ref currentLine);
-										_g1969._g2002(ref currentLine);
+										NumericLiteralHelpers.ConvertNumericLiterals(ref currentLine);
+										ExpressionNavigator.RemoveNullForgivingOperators(ref currentLine);
 
-										if((_g2208._g2224(currentLine, 0, "yield ", true, true)) && (_g2208._g2224(currentLine, 0, "yield =", true, true) == false))
+										if((CodeTextSearch.MatchesAt(currentLine, 0, "yield ", true, true)) && (CodeTextSearch.MatchesAt(currentLine, 0, "yield =", true, true) == false))
 										{
-											ConversionIssueCollector._g1683(ConversionIssue.YieldKeyword);
+											ConversionIssueCollector.RecordIssue(ConversionIssue.YieldKeyword);
 										}
 
 										// A label right before a closing brace gets an empty
 										// statement, since a Java label must precede a statement.
 										if(currentLine.EndsWith(':'))
 										{
-											int nextLineIndex = _g1969.ElvaLin_g2021(lines, lineIndex + 1);
-											if((nextLineIndex > -1) && _g2208._g2224(lines[nextLineIndex], 0, '}', true))
+											int nextLineIndex = ExpressionNavigator.ElvaLin_g2021(lines, lineIndex + 1);
+											if((nextLineIndex > -1) && CodeTextSearch.MatchesAt(lines[nextLineIndex], 0, '}', true))
 											{
 												currentLine += " ;";
 											}
@@ -566,13 +566,13 @@ namespace CSharpToJavaLogic
 
 										// This call may merge the line with later ones, in which
 										// case nothing is written for it now.
-										if(_g1969._g2014(currentLine, lines, ref originalLineIndex, leadingComment))
+										if(ExpressionNavigator.JoinContinuedLine(currentLine, lines, ref originalLineIndex, leadingComment))
 										{
 											continue;
 										}
 
 										Options.ElvaLin_g1056.CommentOutPreprocessorLine(ref currentLine);
-										ConversionIssueCollector._g1676(output);
+										ConversionIssueCollector.WritePendingIssues(output);
 									}
 								}
 							}
@@ -585,7 +585,7 @@ namespace CSharpToJavaLogic
 								Options.ElvaLin_g1056.ElvaLin_g1071(ref currentLine, lines, lineIndex, false);
 							}
 
-							currentLine = _g2208._g2272(currentLine);
+							currentLine = CodeTextSearch.TrimTrailingWhitespace(currentLine);
 						}
 					}
 
@@ -595,7 +595,7 @@ namespace CSharpToJavaLogic
 					{
 						if(currentLine.Length > "DorbevoGlobalScope".Length)
 						{
-							currentLine = _g2208._g2243(currentLine, "DorbevoGlobalScope.", "", true, true);
+							currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, "DorbevoGlobalScope.", "", true, true);
 						}
 					}
 							
@@ -646,7 +646,7 @@ namespace CSharpToJavaLogic
 				}
 				catch
 				{
-					ConversionIssueCollector._g1693(output);
+					ConversionIssueCollector.WriteUnconvertedLine(output);
 				}
 			}
 
@@ -764,12 +764,12 @@ namespace CSharpToJavaLogic
 
 						if((quoteIndex + consecutiveQuotes) == stringInnerContents.Length)
 						{
-							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, _g2208._g2269(consecutiveQuotes, "\\\""));
+							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, CodeTextSearch.Repeat(consecutiveQuotes, "\\\""));
 							break;
 						}
 						else if(consecutiveQuotes > 2)
 						{
-							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, _g2208._g2269(consecutiveQuotes, "\\\""));
+							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, CodeTextSearch.Repeat(consecutiveQuotes, "\\\""));
 							// Each escaped quote becomes two characters, so the index skips twice
 							// the run length.
 							quoteIndex += (consecutiveQuotes * 2); // to skip over the escapement
@@ -785,7 +785,7 @@ namespace CSharpToJavaLogic
 					// Content that starts with a blank line gets no trailing strip, while other
 					// content has a line break added before the closing delimiter and trailing
 					// whitespace stripped.
-					if(_g2208._g2219(stringInnerContents.TrimStart('\r')).Length == 0)
+					if(CodeTextSearch.GetIndentation(stringInnerContents.TrimStart('\r')).Length == 0)
 					{
 						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\"\"\"");
 					}

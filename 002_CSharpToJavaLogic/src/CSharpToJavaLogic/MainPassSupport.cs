@@ -162,7 +162,7 @@ internal static class LineConverter
 	{
 		Project project = Project.Current ?? new Project();
 		string converted = CSharpToJavaLogic.StringHelper.Old(code, project).TrimStart('\r', '\n');
-		listSizeChange = _g2208._g2223(converted).Count - _g2208._g2223(code).Count;
+		listSizeChange = CodeTextSearch.SplitLines(converted).Count - CodeTextSearch.SplitLines(code).Count;
 		return converted;
 	}
 }
@@ -445,7 +445,7 @@ internal static class LineScanner
 				pending = hasBody ? BlockKind.MethodBlock : BlockKind.UnknownBlock;
 				break;
 			case LineKind.PropertyMethodHeader:
-				if (Options.CSharpToJavaOptions.ConvertAutomaticPropertiesToFields && top != BlockKind.InterfaceBlock && CodeText.TopLevelBrace(maskedDeclaration) > -1 && _g2208._g2250(maskedDeclaration, "abstract", 0, true) == -1 && Project.IsAutoAccessorList(maskedDeclaration, CodeText.TopLevelBrace(maskedDeclaration)))
+				if (Options.CSharpToJavaOptions.ConvertAutomaticPropertiesToFields && top != BlockKind.InterfaceBlock && CodeText.TopLevelBrace(maskedDeclaration) > -1 && CodeTextSearch.IndexOfWholeWord(maskedDeclaration, "abstract", 0, true) == -1 && Project.IsAutoAccessorList(maskedDeclaration, CodeText.TopLevelBrace(maskedDeclaration)))
 				{
 					// The automatic property is a field: the main pass converts the line as one,
 					// and the property's uses stay field uses.
@@ -514,7 +514,7 @@ internal static class LineScanner
 		_g938._g995(declaration, out string head, out string genericParameters, out string baseList, out string constraints);
 		string name = IdentifierReader.ReadWordEndingAt(head, head.Length - 1);
 		List<string> typeParameters = Project.TypeParameterNames(genericParameters);
-		List<string> baseTypes = baseList.Length > 0 ? _g2208._g2244(baseList, ',', true) : new List<string>();
+		List<string> baseTypes = baseList.Length > 0 ? CodeTextSearch.SplitTopLevel(baseList, ',', true) : new List<string>();
 		TypeKind typeKind = kind switch
 		{
 			LineKind.StructureHeader => TypeKind.DotNetStructType,
@@ -593,7 +593,7 @@ internal static class LineScanner
 		{
 			return;
 		}
-		foreach (string item in _g2208._g2244(members, ',', true))
+		foreach (string item in CodeTextSearch.SplitTopLevel(members, ',', true))
 		{
 			string member = item.Substring(AttributeSectionsEnd(CodeText.Mask(item))).Trim();
 			if (member.Length == 0)
@@ -616,14 +616,14 @@ internal static class LineScanner
 	private static void AddEvent(string declaration, string maskedDeclaration)
 	{
 		string text = declaration.TrimEnd(';').TrimEnd();
-		int keyword = _g2208._g2250(text, "event", 0, true);
+		int keyword = CodeTextSearch.IndexOfWholeWord(text, "event", 0, true);
 		if (keyword == -1)
 		{
 			return;
 		}
 		string modifiers = text.Substring(0, keyword);
 		string rest = text.Substring(keyword + "event".Length).Trim();
-		foreach (string part in _g2208._g2244(rest, ',', true))
+		foreach (string part in CodeTextSearch.SplitTopLevel(rest, ',', true))
 		{
 			string item = part.Trim();
 			int equals = item.IndexOf('=');
@@ -637,9 +637,9 @@ internal static class LineScanner
 			{
 				continue;
 			}
-			bool isStatic = _g2208._g2250(modifiers, "static", 0, true) > -1;
-			bool isPrivate = _g2208._g2250(modifiers, "public", 0, true) == -1 && _g2208._g2250(modifiers, "protected", 0, true) == -1 && _g2208._g2250(modifiers, "internal", 0, true) == -1;
-			bool isAbstract = _g2208._g2250(modifiers, "abstract", 0, true) > -1;
+			bool isStatic = CodeTextSearch.IndexOfWholeWord(modifiers, "static", 0, true) > -1;
+			bool isPrivate = CodeTextSearch.IndexOfWholeWord(modifiers, "public", 0, true) == -1 && CodeTextSearch.IndexOfWholeWord(modifiers, "protected", 0, true) == -1 && CodeTextSearch.IndexOfWholeWord(modifiers, "internal", 0, true) == -1;
+			bool isAbstract = CodeTextSearch.IndexOfWholeWord(modifiers, "abstract", 0, true) > -1;
 			string owner = CurrentScope.Instance.QualifiedClassName;
 			PendingEvents.Add(() => SymbolTable.Instance.AddEvent(name, delegateType, owner, isStatic, isPrivate, isAbstract));
 		}

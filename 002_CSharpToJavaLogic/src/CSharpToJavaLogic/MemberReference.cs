@@ -110,7 +110,7 @@ namespace CSharpToJavaLogic
 			int StartIndex = -1;
 			if (scope == VariableScope.Global)
 			{
-				while ((StartIndex = _g2208._g2250(line, _name, StartIndex + 1, true)) > -1)
+				while ((StartIndex = CodeTextSearch.IndexOfWholeWord(line, _name, StartIndex + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
@@ -128,7 +128,7 @@ namespace CSharpToJavaLogic
 			}
 			else
 			{
-				while ((StartIndex = _g2208._g2247(line, _name, StartIndex + 1, true)) > -1)
+				while ((StartIndex = CodeTextSearch.IndexOfCode(line, _name, StartIndex + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
@@ -142,7 +142,7 @@ namespace CSharpToJavaLogic
 						// An unqualified class-level use that still reads as the original name
 						// after conversion is handed on for further rewriting, except for the two
 						// names compared here.
-						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != NullPatternSyntax.Copyright_LorriVik_g1581 && _name != NullPatternSyntax.NotNullKeyword && StartIndex < line.Length && _g2208._g2224(line, StartIndex, _name, false, true))
+						if (qualifier.Length == 0 && scope == VariableScope.ClassLevel && _name != NullPatternSyntax.Copyright_LorriVik_g1581 && _name != NullPatternSyntax.NotNullKeyword && StartIndex < line.Length && CodeTextSearch.MatchesAt(line, StartIndex, _name, false, true))
 							SymbolTable.Current.ConvertIndexerAccess(ref line, StartIndex, currentType, inSetter, output, lines, lineNumber, ref offset, strict, context);
 					}
 				}
@@ -167,7 +167,7 @@ namespace CSharpToJavaLogic
 					// plain name, and the finally block puts the original index expression back.
 					if (MemberType.ArraySuffixText.Length > 0)
 					{
-						int IndexFrom = _g2208._g2247(line, _name + "[", 0, true);
+						int IndexFrom = CodeTextSearch.IndexOfCode(line, _name + "[", 0, true);
 						if (IndexFrom > -1)
 						{
 							int openBracket = line.IndexOf('[', IndexFrom);
@@ -193,7 +193,7 @@ namespace CSharpToJavaLogic
 				{
 					if (tempName.Length > 0)
 					{
-						line = _g2208.Copyright_LorriVik_g2241(line, tempName, indexExpression, false, true);
+						line = CodeTextSearch.Copyright_LorriVik_g2241(line, tempName, indexExpression, false, true);
 					}
 				}
 			}
@@ -226,7 +226,7 @@ namespace CSharpToJavaLogic
 			// An unqualified name that a local or parameter of the same name shadows is that
 			// variable, not this member, and is left alone; a local or parameter (no ClassName)
 			// is that variable itself.
-			if (nameStart < line.Length && _g2208._g2224(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable.Current.IsLocalInScope(_name)))
+			if (nameStart < line.Length && CodeTextSearch.MatchesAt(line, nameStart, _name, false, true) && (qualifier.Length > 0 || ClassName.Length == 0 || !SymbolTable.Current.IsLocalInScope(_name)))
 			{
 				int nameEnd = nameStart + _name.Length;
 				new VariableTypeInfo(memberType.JavaType, memberType.JavaGenericArguments, memberType.ArraySuffixText).AdjustAssignedExpression(ref line, "", ref nameStart, ref nameEnd);
@@ -290,7 +290,7 @@ namespace CSharpToJavaLogic
 			{
 				// The ".Invoke" form is checked at the index first; the bare name is tried only
 				// when that text is absent.
-				if (_g2208._g2224(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586.TryMatchInvocation(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false))
+				if (CodeTextSearch.MatchesAt(line, index, _name + ".Invoke", false, true) && Copyright_LorriVik_g1586.TryMatchInvocation(line, _name + ".Invoke", index, scope, Namespace, ScopeIndex, Scopes, out string qualifier, out int qualifierStart, out int EndIndex, out string arguments, true, currentType, delegateMember.Info, strict, CodeOrigin.UserCode, null, false, false, false, false))
 				{
 					if (delegateMember.Copyright_LorriVik_g2836(ref line, _name + ".Invoke", qualifier, arguments, scope, output, lines, ref offset, ref qualifierStart, ref index, ref EndIndex, true, out bool HasParenthesis, context))
 						return true;
@@ -307,7 +307,7 @@ namespace CSharpToJavaLogic
 		public void ConvertClassLevel(ref string line, bool inSetter, string currentType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
 		{
 			HasParenthesis = false;
-			if (_g2208._g2247(line, _name, 0, true) > -1)
+			if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 			{
 				// Inside a setter, a member whose name equals the keyword held in _g438._g490 is
 				// left alone.
@@ -325,7 +325,7 @@ namespace CSharpToJavaLogic
 			// never converted here.
 			if (IsStatic)
 			{
-				if (_g2208._g2247(line, _name, 0, true) > -1)
+				if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 				{
 					if (inSetter && _name == _g438._g490)
 						return;
@@ -335,7 +335,7 @@ namespace CSharpToJavaLogic
 			}
 			else if (IsPublic || IsInternal)
 			{
-				if (_g2208._g2247(line, _name, 0, true) > -1)
+				if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 				{
 					if (inSetter && _name == _g438._g490)
 						return;
@@ -347,7 +347,7 @@ namespace CSharpToJavaLogic
 		public void ConvertLocal(ref string line, bool inSetter, string currentType, System.Text.StringBuilder output, System.Collections.Generic.List<string> lines, int lineNumber, ref int offset, bool strict, out bool HasParenthesis, Copyright_LorriVik_g2601 context)
 		{
 			HasParenthesis = false;
-			if (_g2208._g2247(line, _name, 0, true) > -1)
+			if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 			{
 				ReplaceOccurrences(ref line, VariableScope.Local, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
 			}
@@ -364,7 +364,7 @@ namespace CSharpToJavaLogic
 				string declaredType = ActiveClassContext.Current.GetDeclaredType(MemberType.SourceDeclaration.DeclaredTypeIndex);
 				if (declaredType.Length > 0)
 				{
-					_g1969._g2010(declaredType, out string typeName, out string genericArguments, out string arraySuffix);
+					ExpressionNavigator.SplitTypeName(declaredType, out string typeName, out string genericArguments, out string arraySuffix);
 					MemberType = new VariableMapping(typeName, genericArguments, arraySuffix, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 				}
 			}

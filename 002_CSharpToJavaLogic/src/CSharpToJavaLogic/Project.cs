@@ -206,14 +206,14 @@ internal sealed class Project
 		try
 		{
 			_g387.CurrentLine = line;
-			StringUtils.Indent = _g2208._g2219(line);
+			StringUtils.Indent = CodeTextSearch.GetIndentation(line);
 			ProcessLineCore(ref line, lines, ref idx, output, usePackage && !removeHelperClasses, ref waitMethodBlockEnd);
 		}
 		catch (Exception) when (!AppCore.IsCancelled)
 		{
 			// As in the final pass, a line a converter fails on is written as it came, after the
 			// "could not be converted" note.
-			ConversionIssueCollector._g1683(ConversionIssue.LineCouldNotBeConverted);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.LineCouldNotBeConverted);
 			Write(output, original);
 		}
 		finally
@@ -224,7 +224,7 @@ internal sealed class Project
 
 	private void ProcessLineCore(ref string line, List<string> lines, ref int idx, StringBuilder output, bool usePackage, ref bool waitMethodBlockEnd)
 	{
-		string indent = _g2208._g2219(line);
+		string indent = CodeTextSearch.GetIndentation(line);
 		string trimmed = line.Trim();
 
 		if (_inBlockComment)
@@ -397,7 +397,7 @@ internal sealed class Project
 		{
 			FlushDocumentation(output);
 		}
-		ConversionIssueCollector._g1676(output);
+		ConversionIssueCollector.WritePendingIssues(output);
 		output.Append("\r\n" + text);
 	}
 
@@ -431,7 +431,7 @@ internal sealed class Project
 	/// </summary>
 	private void StartSkippedBlock(ConversionIssue issue, string line, StringBuilder output, ref bool waitMethodBlockEnd)
 	{
-		ConversionIssueCollector._g1683(issue);
+		ConversionIssueCollector.RecordIssue(issue);
 		_skippedBlockDepth = 0;
 		waitMethodBlockEnd = true;
 		Write(output, _g331.CommentOut(line));
@@ -476,7 +476,7 @@ internal sealed class Project
 		Functions.ConvertUndefine(ref text);
 		if (JavaConversionRules.IsPreprocessorDirective(text))
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.NoPreprocessor);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoPreprocessor);
 			Write(output, indent + text);
 		}
 		else
@@ -497,7 +497,7 @@ internal sealed class Project
 		{
 			if (!JavaConversionHelper.ConvertAssemblyAttribute(code, _g387.Copyright_LorriVik_g391 ?? "", AssemblyInfoFields))
 			{
-				ConversionIssueCollector._g1683(ConversionIssue.Attributes);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
 				Write(output, indent + _g331.CommentOut(WithComment(trimmed, comment)));
 			}
 			return true;
@@ -555,7 +555,7 @@ internal sealed class Project
 		}
 		if (unconverted.Length > 0)
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.Attributes);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
 			Write(output, indent + _g331.CommentOut(unconverted));
 		}
 	}
@@ -588,11 +588,11 @@ internal sealed class Project
 			string header = _pendingBlockHeader;
 			int open = header.IndexOf('(');
 			string switchType = "";
-			if (open > -1 && !Copyright_LorriVik_g2286._g133(_g305._g307(header, open), out switchType, out _, out _))
+			if (open > -1 && !Copyright_LorriVik_g2286.TryGetExpressionType(_g305._g307(header, open), out switchType, out _, out _))
 			{
 				// A property of the class is no variable: the type is the qualifier of the first
 				// case label ("case Status.Open:") when the property is declared with that type.
-				int labelIndex = lines.FindIndex(idx + 1, line => _g2208._g2224(line, 0, "case", true, true));
+				int labelIndex = lines.FindIndex(idx + 1, line => CodeTextSearch.MatchesAt(line, 0, "case", true, true));
 				string label = labelIndex > -1 ? lines[labelIndex].Trim().Substring(4).Split(':')[0].Trim() : "";
 				string qualifier = label.Substring(0, Math.Max(0, label.LastIndexOf('.')));
 				switchType = SymbolTable.Instance.IsPropertyOfType(_g305._g307(header, open), qualifier) ? qualifier : "";
@@ -629,7 +629,7 @@ internal sealed class Project
 	/// </summary>
 	private void CloseBlock(string code, string comment, List<string> lines, ref int idx, StringBuilder output)
 	{
-		string indent = _g2208._g2219(code);
+		string indent = CodeTextSearch.GetIndentation(code);
 		string rest = code.Trim().Substring(1).Trim();
 		if (rest.Length > 0 && rest != ";" && !rest.StartsWith(')') && !rest.StartsWith(';') && !rest.StartsWith(','))
 		{
@@ -683,7 +683,7 @@ internal sealed class Project
 		if (block.Kind != BlockKind.NamespaceBlock)
 		{
 			FlushDocumentation(output);
-			ConversionIssueCollector._g1676(output);
+			ConversionIssueCollector.WritePendingIssues(output);
 		}
 		block.AppendClosing(code, output, ref comment);
 	}
@@ -727,7 +727,7 @@ internal sealed class Project
 		string package = Options.SharedConversionOptions.LowercasePackageNames ? name.ToLowerInvariant() : name;
 		if (_packageClosed)
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.FollowingPackageShouldBeSavedToSeparateFile);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.FollowingPackageShouldBeSavedToSeparateFile);
 			Write(output, indent + _g331.CommentOut("package " + package + ";"));
 		}
 		else if (usePackage)
@@ -753,7 +753,7 @@ internal sealed class Project
 	/// </summary>
 	private void ConvertUsingDirective(string code, string comment, StringBuilder output)
 	{
-		string indent = _g2208._g2219(code);
+		string indent = CodeTextSearch.GetIndentation(code);
 		string statement = code.Trim();
 		if (statement.StartsWith("global ", StringComparison.Ordinal))
 		{
@@ -798,7 +798,7 @@ internal sealed class Project
 		string name = IdentifierReader.ReadWordEndingAt(head, head.Length - 1);
 		List<string> typeParameters = TypeParameterNames(genericParameters);
 		int genericCount = typeParameters.Count;
-		List<string> baseTypes = baseList.Length > 0 ? _g2208._g2244(baseList, ',', true) : new List<string>();
+		List<string> baseTypes = baseList.Length > 0 ? CodeTextSearch.SplitTopLevel(baseList, ',', true) : new List<string>();
 
 		TypeKind typeKind;
 		BlockKind blockKind;
@@ -817,7 +817,7 @@ internal sealed class Project
 				blockKind = BlockKind.InterfaceBlock;
 				break;
 			case LineKind.RecordHeader:
-				ConversionIssueCollector._g1683(ConversionIssue.RecordsNotConverted);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.RecordsNotConverted);
 				typeKind = TypeKind.RecordType;
 				blockKind = BlockKind.ClassBlock;
 				break;
@@ -835,7 +835,7 @@ internal sealed class Project
 		if (attributes.IsSerializable && kind != LineKind.InterfaceHeader)
 		{
 			// [Serializable] is the marker interface java.io.Serializable.
-			int implementsWord = _g2208._g2250(declaration, "implements", 0, true);
+			int implementsWord = CodeTextSearch.IndexOfWholeWord(declaration, "implements", 0, true);
 			declaration = implementsWord > -1 ? declaration.Insert(implementsWord + "implements".Length, " java.io.Serializable,") : declaration.TrimEnd() + " implements java.io.Serializable";
 		}
 		bool isTopLevel = ClassContextTracker.Instance.GetClassName().Length == 0;
@@ -879,7 +879,7 @@ internal sealed class Project
 		string text = genericParameters.Trim();
 		if (text.StartsWith('<') && text.EndsWith('>'))
 		{
-			foreach (string parameter in _g2208._g2244(text.Substring(1, text.Length - 2), ',', true))
+			foreach (string parameter in CodeTextSearch.SplitTopLevel(text.Substring(1, text.Length - 2), ',', true))
 			{
 				List<(string Word, int Index)> words = CodeText.Words(parameter);
 				if (words.Count > 0)
@@ -927,7 +927,7 @@ internal sealed class Project
 	/// </summary>
 	private void ConvertEnumLine(string code, string masked, string comment, List<string> lines, int idx, StringBuilder output)
 	{
-		string indent = _g2208._g2219(code);
+		string indent = CodeTextSearch.GetIndentation(code);
 		string trimmed = code.Trim();
 		if (trimmed == "{")
 		{
@@ -937,7 +937,7 @@ internal sealed class Project
 		if (trimmed.StartsWith('}'))
 		{
 			FlushDocumentation(output);
-			ConversionIssueCollector._g1676(output);
+			ConversionIssueCollector.WritePendingIssues(output);
 			_enumConverter.EndEnum(code, output);
 			_context.LevelStarts.Pop();
 			output.Append("\r\n" + WithComment(code.TrimEnd(), comment));
@@ -978,17 +978,17 @@ internal sealed class Project
 			SymbolTable.Instance.AddDelegate(declaration, name, lines, idx);
 			symbol = SymbolTable.Instance.GetDelegate(name, arity);
 		}
-		int keyword = _g2208._g2250(declaration, "delegate", 0, true);
+		int keyword = CodeTextSearch.IndexOfWholeWord(declaration, "delegate", 0, true);
 		string modifiers = keyword > 0 ? declaration.Substring(0, keyword).Trim() : "";
 		Functions.ConvertAccessModifiers(ref modifiers, false, false);
-		modifiers = _g2208._g2243(modifiers, "new", "", false, true).Trim();
+		modifiers = CodeTextSearch.ReplaceWholeWord(modifiers, "new", "", false, true).Trim();
 		if (modifiers.Length == 0)
 		{
 			modifiers = "public";
 		}
 		WriteAnnotations(attributes, unconverted, indent, output);
 		FlushDocumentation(output);
-		ConversionIssueCollector._g1676(output);
+		ConversionIssueCollector.WritePendingIssues(output);
 		if (symbol == null)
 		{
 			Write(output, WithComment(indent + declaration, comment));
@@ -1009,7 +1009,7 @@ internal sealed class Project
 	{
 		AttributeFlags attributes = TakeAttributes(out string unconverted);
 		string declaration = code.Trim().TrimEnd(';').TrimEnd();
-		int keyword = _g2208._g2250(declaration, "event", 0, true);
+		int keyword = CodeTextSearch.IndexOfWholeWord(declaration, "event", 0, true);
 		string modifiers = declaration.Substring(0, keyword).Trim();
 		string rest = declaration.Substring(keyword + "event".Length).Trim();
 		string name = IdentifierReader.ReadWordEndingAt(rest, rest.Length - 1);
@@ -1073,7 +1073,7 @@ internal sealed class Project
 		bool isOperator = kind == LineKind.OperatorMethodHeader;
 		if (kind == LineKind.PartialConstructorDefinition)
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.PartialConstructors);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.PartialConstructors);
 		}
 
 		// A constructor initializer ": base(x)" or ": this(x)" becomes the first statement.
@@ -1105,7 +1105,7 @@ internal sealed class Project
 		}
 		else if (isOperator)
 		{
-			int operatorWord = _g2208._g2250(masked, "operator", 0, true);
+			int operatorWord = CodeTextSearch.IndexOfWholeWord(masked, "operator", 0, true);
 			int open = masked.IndexOf('(', operatorWord);
 			basicName = open > -1 ? header.Substring(operatorWord + "operator".Length, open - operatorWord - "operator".Length).Trim() : "";
 		}
@@ -1140,13 +1140,13 @@ internal sealed class Project
 		}
 
 		int brace = CodeText.TopLevelBrace(masked);
-		bool isAbstractMember = _g2208._g2250(masked, "abstract", 0, true) > -1;
+		bool isAbstractMember = CodeTextSearch.IndexOfWholeWord(masked, "abstract", 0, true) > -1;
 		bool isAutoProperty = kind == LineKind.PropertyMethodHeader && brace > -1 && !isInterfaceMember && !isAbstractMember && IsAutoAccessorList(masked, brace);
 		bool isAbstract = isAbstractMember && !hasBody;
 		bool isDeclarationOnly = !hasBody && !isAbstract && !isInterfaceMember && !isAutoProperty && kind != LineKind.PropertyMethodHeader;
-		if (isDeclarationOnly && _g2208._g2250(masked, "partial", 0, true) > -1)
+		if (isDeclarationOnly && CodeTextSearch.IndexOfWholeWord(masked, "partial", 0, true) > -1)
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.PartialMethods);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.PartialMethods);
 		}
 		bool isStatic = _g938.IsStatic(header);
 
@@ -1187,7 +1187,7 @@ internal sealed class Project
 			_documentationWaitsForMethod = DocumentationComments.Count > 0;
 			if (unconverted.Length > 0)
 			{
-				ConversionIssueCollector._g1683(ConversionIssue.Attributes);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
 				Write(output, indent + _g331.CommentOut(unconverted));
 			}
 			return;
@@ -1198,7 +1198,7 @@ internal sealed class Project
 			// A static constructor is the static initializer block of the Java class.
 			header = indent + "static";
 		}
-		else if (isOperator && _g2208._g2250(header, "operator", 0, true) > -1)
+		else if (isOperator && CodeTextSearch.IndexOfWholeWord(header, "operator", 0, true) > -1)
 		{
 			// An operator without a Java form (true, false) stays as a comment with its note, and
 			// so does its body.
@@ -1217,8 +1217,8 @@ internal sealed class Project
 		if (implementations != null)
 		{
 			SymbolTable.Instance.ParseParameters(code.Trim(), false, out _, out _, out _, out List<ParameterSymbol> parameters);
-			string dispatcher = _g2208._g2243(header.Trim().TrimEnd(';'), basicName, dispatchedName, false, true);
-			ConversionIssueCollector._g1676(output);
+			string dispatcher = CodeTextSearch.ReplaceWholeWord(header.Trim().TrimEnd(';'), basicName, dispatchedName, false, true);
+			ConversionIssueCollector.WritePendingIssues(output);
 			InterfaceMethodDispatcher.WriteDispatchMethod(indent + dispatcher, parameters, output, implementations);
 		}
 		WriteAnnotations(attributes, unconverted, indent, output);
@@ -1252,7 +1252,7 @@ internal sealed class Project
 			text = text.Substring(0, brace);
 		}
 		int square = text.IndexOf('[');
-		if (square > -1 && _g2208._g2250(text, "this", 0, true) > -1)
+		if (square > -1 && CodeTextSearch.IndexOfWholeWord(text, "this", 0, true) > -1)
 		{
 			return "this";
 		}
@@ -1314,7 +1314,7 @@ internal sealed class Project
 		bool namespaceLevel = _context.LevelStarts.Count == 0 || TopKind == BlockKind.NamespaceBlock;
 		if (namespaceLevel && !TreatAsSnippet && !_topLevelStatementReported)
 		{
-			ConversionIssueCollector._g1683(ConversionIssue.TopLevelStatements);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.TopLevelStatements);
 			_topLevelStatementReported = true;
 		}
 		_pendingAttributes = "";
@@ -1387,7 +1387,7 @@ internal sealed class Project
 	/// </summary>
 	private bool ConvertControlHeader(string keyword, ref string statement, List<string> lines, int idx, StringBuilder output)
 	{
-		string indent = _g2208._g2219(statement);
+		string indent = CodeTextSearch.GetIndentation(statement);
 		switch (keyword)
 		{
 			case "foreach":
@@ -1414,16 +1414,16 @@ internal sealed class Project
 				}
 				break;
 			case "checked":
-				ConversionIssueCollector._g1683(ConversionIssue.NoCheckedBlocks);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.NoCheckedBlocks);
 				return false;
 			case "unchecked":
-				ConversionIssueCollector._g1683(ConversionIssue.NoUncheckedBlocks);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.NoUncheckedBlocks);
 				return false;
 			case "unsafe":
-				ConversionIssueCollector._g1683(ConversionIssue.CSharpUnsafeCode);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.CSharpUnsafeCode);
 				return false;
 			case "fixed":
-				ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToFixedBlocks);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToFixedBlocks);
 				break;
 		}
 		return true;
@@ -1435,11 +1435,11 @@ internal sealed class Project
 	/// </summary>
 	private void ConvertForEachHeader(ref string statement, List<string> lines, int idx)
 	{
-		string indent = _g2208._g2219(statement);
+		string indent = CodeTextSearch.GetIndentation(statement);
 		string masked = CodeText.Mask(statement);
 		int open = masked.IndexOf('(');
 		int close = open > -1 ? _g305._g310(masked, open) : -1;
-		int inWord = open > -1 ? _g2208._g2250(masked, "in", open, true) : -1;
+		int inWord = open > -1 ? CodeTextSearch.IndexOfWholeWord(masked, "in", open, true) : -1;
 		if (open == -1 || close == -1 || inWord == -1 || inWord > close)
 		{
 			return;
@@ -1587,7 +1587,7 @@ internal sealed class Project
 	private static void ConvertSizeOfOperators(ref string code)
 	{
 		int index = -1;
-		while ((index = _g2208._g2250(code, "sizeof", index + 1, true)) > -1)
+		while ((index = CodeTextSearch.IndexOfWholeWord(code, "sizeof", index + 1, true)) > -1)
 		{
 			int open = code.IndexOf('(', index);
 			int close = open > -1 && code.Substring(index + "sizeof".Length, open - index - "sizeof".Length).Trim().Length == 0 ? _g305._g310(code, open) : -1;
@@ -1608,10 +1608,10 @@ internal sealed class Project
 	private static void UseWrappedValue(ref string code, string name, string valueField)
 	{
 		int index = -1;
-		while ((index = _g2208._g2250(code, name, index + 1, true)) > -1)
+		while ((index = CodeTextSearch.IndexOfWholeWord(code, name, index + 1, true)) > -1)
 		{
 			int end = index + name.Length;
-			if (_g2208._g2265(code, index - 1) == '.' || _g2208._g2224(code, end, "." + valueField, true, true))
+			if (CodeTextSearch.PreviousNonWhitespaceChar(code, index - 1) == '.' || CodeTextSearch.MatchesAt(code, end, "." + valueField, true, true))
 			{
 				continue;
 			}

@@ -43,7 +43,7 @@ internal static class SourcePreprocessor
 	public static string Process(string csharpCode)
 	{
 		DirectiveLineNumbers.Clear();
-		List<string> originalLines = _g2208._g2223(csharpCode);
+		List<string> originalLines = CodeTextSearch.SplitLines(csharpCode);
 		for (int i = 0; i < originalLines.Count; i++)
 		{
 			if (originalLines[i].TrimStart().StartsWith('#'))
@@ -52,7 +52,7 @@ internal static class SourcePreprocessor
 			}
 		}
 		string text = MarkVerbatimStringsAndGlobalScope(csharpCode);
-		List<string> lines = _g2208._g2223(text);
+		List<string> lines = CodeTextSearch.SplitLines(text);
 		lines = MarkDocumentationComments(lines);
 		lines = NormalizeLayout(lines);
 		return string.Join("\r\n", lines);
@@ -242,12 +242,12 @@ internal static class SourcePreprocessor
 				i++;
 				continue;
 			}
-			string indent = _g2208._g2219(lines[i]);
+			string indent = CodeTextSearch.GetIndentation(lines[i]);
 			result.Add(indent + start);
 			while (i < lines.Count && IsDocumentationLine(lines[i]))
 			{
 				string text = lines[i].TrimStart().Substring(_g331.ClassDocumentationCommentToken.Length);
-				result.Add(_g2208._g2272(indent + body + text));
+				result.Add(CodeTextSearch.TrimTrailingWhitespace(indent + body + text));
 				i++;
 			}
 			result.Add(indent + end);
@@ -289,7 +289,7 @@ internal static class SourcePreprocessor
 				continue;
 			}
 
-			string indent = _g2208._g2219(line);
+			string indent = CodeTextSearch.GetIndentation(line);
 			int codeEnd = commentStart > -1 ? commentStart : line.Length;
 			string code = line.Substring(0, codeEnd).TrimEnd();
 			string comment = commentStart > -1 ? " " + line.Substring(commentStart) : "";
@@ -813,7 +813,7 @@ internal static class SourcePreprocessor
 			// "new" as a modifier stands after modifiers; "new()" as a constraint after ':' or ','.
 			if (CodeText.IsModifier(words[w - 1].Word))
 				continue;
-			char before = _g2208._g2265(head, words[w].Index - 1);
+			char before = CodeTextSearch.PreviousNonWhitespaceChar(head, words[w].Index - 1);
 			if ((before == ':' || before == ',') && head.Substring(words[w].Index + 3).TrimStart().StartsWith("()", StringComparison.Ordinal))
 				continue;
 			return false;

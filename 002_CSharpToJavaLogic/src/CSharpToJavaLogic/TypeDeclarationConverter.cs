@@ -12,32 +12,32 @@ namespace CSharpToJavaLogic
 
 			// Adds the modifier _g438._g365 before _g438._g445 when the option flag is off and the
 			// modifier is absent.
-			if (!ActiveClassContext.Current.IsTopLevel && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
-				declaration = _g2208._g2243(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
+			if (!ActiveClassContext.Current.IsTopLevel && CodeTextSearch.IndexOfWholeWord(declaration, _g438._g365, 0, true) == -1)
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
 		}
 		public static void ConvertStructDeclaration(string typeName, int genericCount, ref string declaration, out bool hasInterfaces, out System.Collections.Generic.List<string> interfaces)
 		{
 			// readonly and ref modifiers are removed from structs; each one found is recorded as a
 			// conversion note.
-			if (_g2208._g2250(declaration, _g438.Copyright_LorriVik_g476, 0, true) > -1)
+			if (CodeTextSearch.IndexOfWholeWord(declaration, _g438.Copyright_LorriVik_g476, 0, true) > -1)
 			{
-				declaration = _g2208._g2243(declaration, _g438.Copyright_LorriVik_g476 + " ", "", false, true);
-				ConversionIssueCollector._g1683(ConversionIssue.ReadOnlyStruct);
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438.Copyright_LorriVik_g476 + " ", "", false, true);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.ReadOnlyStruct);
 			}
-			if (_g2208._g2250(declaration, _g438._g477, 0, true) > -1)
+			if (CodeTextSearch.IndexOfWholeWord(declaration, _g438._g477, 0, true) > -1)
 			{
-				declaration = _g2208._g2243(declaration, _g438._g477 + " ", "", false, true);
-				ConversionIssueCollector._g1683(ConversionIssue.RefStruct);
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g477 + " ", "", false, true);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.RefStruct);
 			}
 
 			// The struct keyword becomes the two replacement words, so the struct is then handled
 			// as a non-class type.
-			declaration = _g2208._g2243(declaration, _g438.Copyright_LorriVik_g481 + " ", _g438.Copyright_LorriVik_g456 + " " + _g438._g445 + " ", false, true);
+			declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438.Copyright_LorriVik_g481 + " ", _g438.Copyright_LorriVik_g456 + " " + _g438._g445 + " ", false, true);
 
 			ConvertTypeDeclaration(typeName, genericCount, ref declaration, false, false, out string baseClassName, out int baseClassGenericCount, out hasInterfaces, out bool isFinal, out interfaces);
 
-			if (!ActiveClassContext.Current.IsTopLevel && _g2208._g2250(declaration, _g438._g365, 0, true) == -1)
-				declaration = _g2208._g2243(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
+			if (!ActiveClassContext.Current.IsTopLevel && CodeTextSearch.IndexOfWholeWord(declaration, _g438._g365, 0, true) == -1)
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
 		}
 		public static void ConvertInterfaceDeclaration(string typeName, int genericCount, ref string declaration, out System.Collections.Generic.List<string> interfaces)
 		{
@@ -51,7 +51,7 @@ namespace CSharpToJavaLogic
 			isFinal = false;
 			interfaces = new System.Collections.Generic.List<string>();
 
-			if (_g2208._g2250(declaration, "partial", 0, true) > -1)
+			if (CodeTextSearch.IndexOfWholeWord(declaration, "partial", 0, true) > -1)
 			{
 				// The partial parts' extra text is prepended only when the header's _g973 part is
 				// empty. It is looked up by namespace-qualified name and generic count, and the
@@ -66,9 +66,9 @@ namespace CSharpToJavaLogic
 
 					TypeSymbol partialInfo = SymbolTable.Current.FindUserType(FullName, genericCount);
 					if (partialInfo != null && partialInfo.AccessModifiers.Length > 0)
-						declaration = _g2208._g2219(declaration) + partialInfo.AccessModifiers + " " + declaration.TrimStart();
+						declaration = CodeTextSearch.GetIndentation(declaration) + partialInfo.AccessModifiers + " " + declaration.TrimStart();
 				}
-				declaration = _g2208._g2243(declaration, "partial ", "", false, true);
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, "partial ", "", false, true);
 			}
 
 			FunctionsForwarder.ConvertAccessModifiers(ref declaration, ActiveClassContext.Current.IsTopLevel, true);
@@ -80,15 +80,15 @@ namespace CSharpToJavaLogic
 				// option flag decides this branch.
 				if (!isClass || ActiveClassContext.Current.IsTopLevel)
 				{
-					if (_g2208._g2250(declaration, _g438._g365, 0, true) > -1)
+					if (CodeTextSearch.IndexOfWholeWord(declaration, _g438._g365, 0, true) > -1)
 					{
-						declaration = _g2208._g2243(declaration, _g438._g365 + " ", _g438.Copyright_LorriVik_g456 + " ", false, true);
+						declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g365 + " ", _g438.Copyright_LorriVik_g456 + " ", false, true);
 						isFinal = true;
 					}
 				}
-				if (_g2208._g2250(declaration, _g438._g479, 0, true) > -1)
+				if (CodeTextSearch.IndexOfWholeWord(declaration, _g438._g479, 0, true) > -1)
 				{
-					declaration = _g2208._g2243(declaration, _g438._g479, _g438.Copyright_LorriVik_g456, false, true);
+					declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g479, _g438.Copyright_LorriVik_g456, false, true);
 					isFinal = true;
 				}
 			}
@@ -100,11 +100,11 @@ namespace CSharpToJavaLogic
 			{
 				// Java has no declaration-site variance, so in/out markers are removed and the
 				// removal is recorded as a conversion note.
-				if (_g2208._g2250(genericParameters, "out ", 0, true) > -1 || _g2208._g2250(genericParameters, "in ", 0, true) > -1)
+				if (CodeTextSearch.IndexOfWholeWord(genericParameters, "out ", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(genericParameters, "in ", 0, true) > -1)
 				{
-					ConversionIssueCollector._g1683(ConversionIssue.GenericCovarianceContravariance);
-					genericParameters = _g2208._g2243(genericParameters, "out ", "", true, true);
-					genericParameters = _g2208._g2243(genericParameters, "in ", "", true, true);
+					ConversionIssueCollector.RecordIssue(ConversionIssue.GenericCovarianceContravariance);
+					genericParameters = CodeTextSearch.ReplaceWholeWord(genericParameters, "out ", "", true, true);
+					genericParameters = CodeTextSearch.ReplaceWholeWord(genericParameters, "in ", "", true, true);
 				}
 				if (constraints.Length > 0)
 					FunctionsForwarder.ConvertGenericConstraints(ref genericParameters, constraints);
@@ -116,7 +116,7 @@ namespace CSharpToJavaLogic
 			{
 				if (isClass)
 				{
-					System.Collections.Generic.List<string> fullBases = _g2208._g2244(baseList, ',', false);
+					System.Collections.Generic.List<string> fullBases = CodeTextSearch.SplitTopLevel(baseList, ',', false);
 
 					// Only the first base can be a class; its generic argument count is needed to
 					// decide whether it names an interface. For example, "Base<A, B>" gives the
@@ -182,7 +182,7 @@ namespace CSharpToJavaLogic
 			}
 
 			declaration = declaration + genericParameters + inheritance;
-			_g2208.Copyright_LorriVik_g2251(ref declaration);
+			CodeTextSearch.Copyright_LorriVik_g2251(ref declaration);
 		}
 	}
 }

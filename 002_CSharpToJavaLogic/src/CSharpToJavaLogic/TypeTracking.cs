@@ -40,14 +40,14 @@ internal sealed class VariableTypeInfo
         }
         else
         {
-            BasicType = Copyright_LorriVik_g2286._g2349(_typeName);
+            BasicType = Copyright_LorriVik_g2286.GetTypeKind(_typeName);
         }
 
         // Only a non-array generic with no basic type can be a nullable wrapper, such as a name
         // with a single type argument.
         if (_arrayTrail.Length == 0 && BasicType == PrimitiveKind.None && _typeArguments.Length > 0)
         {
-            _isNullableType = Copyright_LorriVik_g2286._g2395(_typeName);
+            _isNullableType = Copyright_LorriVik_g2286.IsNullableTypeName(_typeName);
         }
 
         // When the wrapped argument resolves to a basic type, the variable is re-described as that
@@ -56,7 +56,7 @@ internal sealed class VariableTypeInfo
         if (_isNullableType)
         {
             string t = GenericArgumentText.GetFirstArgument(_typeArguments);
-            BasicType = Copyright_LorriVik_g2286._g2349(t);
+            BasicType = Copyright_LorriVik_g2286.GetTypeKind(t);
             if (BasicType != PrimitiveKind.None)
             {
                 _typeName = t;
@@ -134,7 +134,7 @@ internal sealed class VariableTypeInfo
         else
         {
             // Counts the '[' characters in the trail. For example, "[][]" gives 2.
-            _arrayDimensions = _g2208.Copyright_LorriVik_g2261(_arrayTrail, '[');
+            _arrayDimensions = CodeTextSearch.Copyright_LorriVik_g2261(_arrayTrail, '[');
         }
     }
 
@@ -207,8 +207,8 @@ internal sealed class VariableTypeInfo
                 {
                     // For a one-dimensional array, every bracket is swapped for a brace. For
                     // example, "[1, 2]" becomes "{1, 2}".
-                    expression = _g2208.Copyright_LorriVik_g2241(expression, "[", "{", true, true);
-                    expression = _g2208.Copyright_LorriVik_g2241(expression, "]", "}", true, true);
+                    expression = CodeTextSearch.Copyright_LorriVik_g2241(expression, "[", "{", true, true);
+                    expression = CodeTextSearch.Copyright_LorriVik_g2241(expression, "]", "}", true, true);
                     return true;
                 }
                 else if (_arrayDimensions > 1)
@@ -228,9 +228,9 @@ internal sealed class VariableTypeInfo
                     // idx + 1 moves the search past the bracket just replaced. The closing bracket
                     // is replaced before the opening one, so nextIdx is still valid when it is
                     // used.
-                    while ((idx = _g2208._g2247(newExpr, "[", idx + 1, true)) > -1)
+                    while ((idx = CodeTextSearch.IndexOfCode(newExpr, "[", idx + 1, true)) > -1)
                     {
-                        if (_g2208._g2263(newExpr, idx + 1) != ']') // if not empty array
+                        if (CodeTextSearch.NextNonWhitespaceChar(newExpr, idx + 1) != ']') // if not empty array
                         {
                             int nextIdx = _g305._g310(newExpr, idx);
                             if (nextIdx > -1)
@@ -249,7 +249,7 @@ internal sealed class VariableTypeInfo
                                 }
 
                                 newExpr = _g730.Copyright_LorriVik_g736(newExpr, nextIdx, "}"); // C# 12 collection expressions
-                                newExpr = _g730._g735(newExpr, idx, 1, "new " + _typeName + _typeArguments + _g2208._g2269(totalDimensions, "[]") + " {");
+                                newExpr = _g730._g735(newExpr, idx, 1, "new " + _typeName + _typeArguments + CodeTextSearch.Repeat(totalDimensions, "[]") + " {");
                             }
                         }
                     }
@@ -357,7 +357,7 @@ internal sealed class VariableTypeInfo
                         return true;
                     }
 
-                    if (Copyright_LorriVik_g2286._g2397(expression))
+                    if (Copyright_LorriVik_g2286.IsNeverNull(expression))
                     {
                         expression = "java.util.Optional.of(" + expression + ")";
                         return true;
@@ -374,7 +374,7 @@ internal sealed class VariableTypeInfo
                 if (_g730._g737(expression, "new[]"))
                 {
                     int closeBracketIdx = expression.IndexOf(']');
-                    if (closeBracketIdx + 1 < expression.Length && _g2208._g2263(expression, closeBracketIdx + 1) == '{')
+                    if (closeBracketIdx + 1 < expression.Length && CodeTextSearch.NextNonWhitespaceChar(expression, closeBracketIdx + 1) == '{')
                     {
                         int startIdx = expression.IndexOf('{', closeBracketIdx + 1);
                         // The match requires the brace opened after "new[]" to close at the final
@@ -396,7 +396,7 @@ internal sealed class VariableTypeInfo
                 {
                     int startIdx = expression.IndexOf('<');
                     int endIdx = _g305._g328(expression, startIdx);
-                    if (endIdx > -1 && endIdx < expression.Length - 1 && _g2208._g2263(expression, endIdx + 1) == '(')
+                    if (endIdx > -1 && endIdx < expression.Length - 1 && CodeTextSearch.NextNonWhitespaceChar(expression, endIdx + 1) == '(')
                     {
                         int start2Idx = expression.IndexOf('(', endIdx + 1);
                         int end2Idx = _g305._g310(expression, start2Idx);
@@ -404,7 +404,7 @@ internal sealed class VariableTypeInfo
                         {
                             string existingParamBody = _g305._g307(expression, start2Idx, end2Idx);
                             if (existingParamBody.Length > 0 &&
-                                Copyright_LorriVik_g2286._g133(existingParamBody, out _,
+                                Copyright_LorriVik_g2286.TryGetExpressionType(existingParamBody, out _,
                                     out string existingParamTypeArgs, out string existingParamTypeName, false, false) &&
                                 existingParamTypeName.Length > 0 && existingParamTypeArgs.Length == 0)
                             {
@@ -425,7 +425,7 @@ internal sealed class VariableTypeInfo
 
                 if (expression != "null")
                 {
-                    if (Copyright_LorriVik_g2286._g133(expression, out string newInstantiationPrefix,
+                    if (Copyright_LorriVik_g2286.TryGetExpressionType(expression, out string newInstantiationPrefix,
                         out _, out string arrayTypeName, false, false))
                     {
                         if (_isReadOnlyArrayList) // ArrayList_readonly
@@ -458,7 +458,7 @@ internal sealed class VariableTypeInfo
         {
             if (expression != "null")
             {
-                if (Copyright_LorriVik_g2286._g133(expression, out string newInstantiationPrefix, out _,
+                if (Copyright_LorriVik_g2286.TryGetExpressionType(expression, out string newInstantiationPrefix, out _,
                     out _, false, false))
                 {
                     // As with lists, a value created as the read-only map type is not wrapped
@@ -484,7 +484,7 @@ internal sealed class VariableTypeInfo
             // short and ushort both use "short".
             if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte || BasicType == PrimitiveKind.Short || BasicType == PrimitiveKind.UnsignedShort)
             {
-                string p0Corrected = _g1969._g2042(expression.Trim());
+                string p0Corrected = ExpressionNavigator.StripOuterParentheses(expression.Trim());
                 string hintType;
                 if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte)
                 {
@@ -495,14 +495,14 @@ internal sealed class VariableTypeInfo
                     hintType = "short";
                 }
 
-                if (_g1737._g1742(p0Corrected))
+                if (NumericLiteralHelpers.IsSignedIntegerLiteral(p0Corrected))
                 {
                     expression = "(" + hintType + ")" + expression;
                     modified2 = true;
                 }
                 else
                 {
-                    var exprType = Copyright_LorriVik_g2286._g2357(expression);
+                    var exprType = Copyright_LorriVik_g2286.GetExpressionKind(expression);
                     if (exprType == PrimitiveKind.Object)
                     {
                         // An expression of type Object is cast to the mapped Java type of the
@@ -511,7 +511,7 @@ internal sealed class VariableTypeInfo
                         var castType = ConversionRules.GetWrapperClassName(_typeName);
                         if (castType.Length > 0)
                         {
-                            if (_g1969._g2043(expression))
+                            if (ExpressionNavigator.IsCompoundExpression(expression))
                             {
                                 expression = "(" + castType + ")(" + expression + ")";
                             }
@@ -522,9 +522,9 @@ internal sealed class VariableTypeInfo
                             modified2 = true;
                         }
                     }
-                    else if (!Copyright_LorriVik_g2286._g2380(exprType, BasicType))
+                    else if (!Copyright_LorriVik_g2286.IsAssignableWithoutCast(exprType, BasicType))
                     {
-                        if (_g1969._g2043(expression))
+                        if (ExpressionNavigator.IsCompoundExpression(expression))
                         {
                             expression = "(" + hintType + ")(" + expression + ")";
                         }
@@ -564,7 +564,7 @@ internal sealed class VariableTypeInfo
         {
             // A long target gets an L suffix on an integer literal that lacks one. For example,
             // "5" becomes "5L".
-            if (_g1737._g1794(expression) && !expression.EndsWith('l') && !expression.EndsWith('L'))
+            if (NumericLiteralHelpers.IsAnyIntegerLiteral(expression) && !expression.EndsWith('l') && !expression.EndsWith('L'))
             {
                 expression += "L";
                 modified2 = true;
@@ -587,7 +587,7 @@ internal sealed class VariableTypeInfo
                     {
                         if (fieldFromExpr.Copyright_LorriVik_g2921)
                         {
-                            PrimitiveKind fieldType = Copyright_LorriVik_g2286._g2349(fieldFromExpr.Copyright_LorriVik_g2886.JavaTypeName);
+                            PrimitiveKind fieldType = Copyright_LorriVik_g2286.GetTypeKind(fieldFromExpr.Copyright_LorriVik_g2886.JavaTypeName);
                             if (BasicType == PrimitiveKind.Byte || BasicType == PrimitiveKind.SByte)
                             {
                                 // A field of int or uint type assigned to a byte or short target
@@ -622,11 +622,11 @@ internal sealed class VariableTypeInfo
     /// </summary>
     private bool AdjustSubExpressions(ref string expression, string typeArgumentsOverride, bool addCastHints)
     {
-        if (_g1969._g2005(expression, out int exprPos, out string exprStr, out int typeExprPos, out string typeExprStr))
+        if (ExpressionNavigator.TrySplitConditional(expression, out int exprPos, out string exprStr, out int typeExprPos, out string typeExprStr))
         {
             bool typeExprModified = false;
 
-            if (!_g1969._g2018(typeExprStr))
+            if (!ExpressionNavigator.IsBlankOrThrow(typeExprStr))
             {
                 // The length is captured before the recursive call, because the call can lengthen
                 // typeExprStr and the splice must replace the original span.
@@ -643,7 +643,7 @@ internal sealed class VariableTypeInfo
 
             bool exprModified = false;
 
-            if (!_g1969._g2018(exprStr))
+            if (!ExpressionNavigator.IsBlankOrThrow(exprStr))
             {
                 int origLen = exprStr.Length;
                 if (AdjustExpression(ref exprStr, typeArgumentsOverride, addCastHints,
@@ -671,7 +671,7 @@ internal sealed class VariableTypeInfo
     /// </summary>
     public void AdjustAssignedExpression(ref string line, string typeArgumentsOverride, ref int nameStart, ref int nameEnd)
     {
-        if (nameStart > 0 && _g2208._g2265(line, nameStart - 1) == ')') // return type includes array stuff
+        if (nameStart > 0 && CodeTextSearch.PreviousNonWhitespaceChar(line, nameStart - 1) == ')') // return type includes array stuff
         {
             return;
         }
@@ -680,12 +680,12 @@ internal sealed class VariableTypeInfo
         {
             // A non-empty marker after the name means there is a value to adjust to the right of
             // the name.
-            string typeWordBegins = _g1969._g2029(line, nameEnd, out bool conditionalTypeDeclaration);
+            string typeWordBegins = ExpressionNavigator.GetOperatorAfterName(line, nameEnd, out bool conditionalTypeDeclaration);
 
             if (typeWordBegins.Length > 0)
             {
                 int typeExprStart = _g730.Copyright_LorriVik_g741(line, typeWordBegins, nameEnd) + typeWordBegins.Length;
-                string typeExpr = _g1969._g2032(line, typeExprStart - 1, OperatorPrecedence.None).Trim();
+                string typeExpr = ExpressionNavigator.GetOperandAfter(line, typeExprStart - 1, OperatorPrecedence.None).Trim();
                 int newTypeExprLength = typeExpr.Length;
 
                 if (newTypeExprLength == 0)
@@ -709,18 +709,18 @@ internal sealed class VariableTypeInfo
         if (nameStart > 0)
         {
             // A name followed by '.' is a member access, not an assignment target.
-            if (nameEnd < line.Length && _g2208._g2263(line, nameEnd) == '.')
+            if (nameEnd < line.Length && CodeTextSearch.NextNonWhitespaceChar(line, nameEnd) == '.')
             {
                 return;
             }
 
-            string exprWordEnds = _g1969._g2028(line, nameStart);
+            string exprWordEnds = ExpressionNavigator.GetComparisonBefore(line, nameStart);
             if (exprWordEnds.Length > 0)
             {
                 // A backward search from just before the name finds the expression to the left of
                 // it.
                 int exprEnd = _g730.Copyright_LorriVik_g746(line, exprWordEnds, nameStart - 1);
-                string expr = _g1969.Copyright_LorriVik_g2031(line, exprEnd, OperatorPrecedence.None).Trim();
+                string expr = ExpressionNavigator.Copyright_LorriVik_g2031(line, exprEnd, OperatorPrecedence.None).Trim();
                 int newExprLength = expr.Length;
 
                 if (newExprLength == 0)
@@ -846,7 +846,7 @@ internal sealed class TrackedVariable
             if (varInitExprOrg.Length > 0)
             {
                 Declaration.ClearDeclaredType();
-                _g1969._g2010(varInitExprOrg, out string newType, out string newTypeArgs, out string newRemainingArrayTrail);
+                ExpressionNavigator.SplitTypeName(varInitExprOrg, out string newType, out string newTypeArgs, out string newRemainingArrayTrail);
                 TypeName = newType;
                 TypeArguments = newTypeArgs;
                 ArrayTrail = newRemainingArrayTrail;

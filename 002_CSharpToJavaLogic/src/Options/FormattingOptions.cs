@@ -120,7 +120,7 @@ namespace Options
 				return;
 			}
 			string following = lines[next].TrimStart();
-			bool continuesBlock = _g2208._g2224(following, 0, "else", false, true) || _g2208._g2224(following, 0, "catch", false, true) || _g2208._g2224(following, 0, "finally", false, true) || (_g2208._g2224(following, 0, "while", false, true) && following.TrimEnd().EndsWith(';'));
+			bool continuesBlock = CodeTextSearch.MatchesAt(following, 0, "else", false, true) || CodeTextSearch.MatchesAt(following, 0, "catch", false, true) || CodeTextSearch.MatchesAt(following, 0, "finally", false, true) || (CodeTextSearch.MatchesAt(following, 0, "while", false, true) && following.TrimEnd().EndsWith(';'));
 			if (!continuesBlock)
 			{
 				return;
@@ -145,7 +145,7 @@ namespace Options
 		/// </summary>
 		public static void CommentOutPreprocessorLine(ref string line)
 		{
-			string indentation = _g2208._g2219(line);
+			string indentation = CodeTextSearch.GetIndentation(line);
 			if (indentation.Length < line.Length && line[indentation.Length] == '#')
 			{
 				line = indentation + "//" + line.Substring(indentation.Length);

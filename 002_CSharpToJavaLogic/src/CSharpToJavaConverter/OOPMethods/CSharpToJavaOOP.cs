@@ -129,15 +129,15 @@ internal static partial class Copyright_LorriVik_g1136
 		// Each search starts one past the previous match; after a replacement the search position
 		// may point into the new text, and "Integer.toHexString" does not contain the searched
 		// pattern, so it is not matched again.
-		while ((searchPosition = _g2208._g2247(csharpCode, ".ToString(\"x\")", searchPosition + 1, true)) > -1)
+		while ((searchPosition = CodeTextSearch.IndexOfCode(csharpCode, ".ToString(\"x\")", searchPosition + 1, true)) > -1)
 			{
 			// Each loop checks this flag and stops early, leaving the text partly converted.
 			if (AppCore.IsCancelled)
 				return;
 
 			// This code only converts instances of ".ToString("x")".
-			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
-			PrimitiveKind type = Copyright_LorriVik_g2286._g2357(arg.Trim());
+			string arg = ExpressionNavigator.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
+			PrimitiveKind type = Copyright_LorriVik_g2286.GetExpressionKind(arg.Trim());
 			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
 			int closeParen = csharpCode.IndexOf(')', searchPosition);
 			switch (type)
@@ -155,14 +155,14 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 
 		searchPosition = -1;
-		while ((searchPosition = _g2208._g2247(csharpCode, ".ToString(\"X\")", searchPosition + 1, true)) > -1)
+		while ((searchPosition = CodeTextSearch.IndexOfCode(csharpCode, ".ToString(\"X\")", searchPosition + 1, true)) > -1)
 			{
 			if (AppCore.IsCancelled)
 				return;
 
 			// This code only converts instances of ".ToString("X")".
-			string arg = _g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
-			PrimitiveKind type = Copyright_LorriVik_g2286._g2357(arg.Trim());
+			string arg = ExpressionNavigator.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
+			PrimitiveKind type = Copyright_LorriVik_g2286.GetExpressionKind(arg.Trim());
 			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
 			int closeParen = csharpCode.IndexOf(')', searchPosition);
 			switch (type)
@@ -193,7 +193,7 @@ internal static partial class Copyright_LorriVik_g1136
 					return;
 
 				string className, fieldName, fullyQualifiedExpression;
-				_g1969._g2010(methodBlock, out className, out fieldName, out fullyQualifiedExpression);
+				ExpressionNavigator.SplitTypeName(methodBlock, out className, out fieldName, out fullyQualifiedExpression);
 				int oldStart = start;
 				VariableMapping attributesObject = new VariableMapping(className, fieldName, fullyQualifiedExpression, new DeclaredTypeRecord(), false, Copyright_LorriVik_g1316.None);
 				int possibleMethodStart = -1;
@@ -287,10 +287,10 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 		// Unqualified "Guid" is qualified first so a single search pattern covers both spellings.
 		if (ImportedNamespaces.IsImported("System") || _g387.ElvaLin_g396)
-			csharpCode = _g2208._g2243(csharpCode, "Guid", "System.Guid", true, true);
+			csharpCode = CodeTextSearch.ReplaceWholeWord(csharpCode, "Guid", "System.Guid", true, true);
 
 		int guidCreationPosition = -1;
-		while ((guidCreationPosition = _g2208._g2250(csharpCode, "new System.Guid(", guidCreationPosition + 1, true)) > -1)
+		while ((guidCreationPosition = CodeTextSearch.IndexOfWholeWord(csharpCode, "new System.Guid(", guidCreationPosition + 1, true)) > -1)
 			{
 			if (AppCore.IsCancelled)
 				return;
@@ -304,7 +304,7 @@ internal static partial class Copyright_LorriVik_g1136
 				// Only a single non-empty argument that passes the string check is converted,
 				// since UUID.fromString takes exactly one string; other Guid constructor forms are
 				// left as they are.
-				if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1 && Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
+				if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1 && Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
 					{
 					csharpCode = _g730._g735(csharpCode, guidCreationPosition, 1 + closeParen - guidCreationPosition,
 						"java.util.UUID.fromString(" + argument + ")");
@@ -318,11 +318,11 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 		// "new ThreadStart" is qualified only when the name resolves to
 		// System.Threading.ThreadStart.
-		if (Copyright_LorriVik_g2286._g2389("ThreadStart", "System.Threading.ThreadStart"))
-			csharpCode = _g2208._g2243(csharpCode, "new ThreadStart", "new System.Threading.ThreadStart", true, true);
+		if (Copyright_LorriVik_g2286.RefersToType("ThreadStart", "System.Threading.ThreadStart"))
+			csharpCode = CodeTextSearch.ReplaceWholeWord(csharpCode, "new ThreadStart", "new System.Threading.ThreadStart", true, true);
 
 		int threadStartPosition = -1;
-		while ((threadStartPosition = _g2208._g2250(csharpCode, "new System.Threading.ThreadStart(", threadStartPosition + 1, true)) > -1)
+		while ((threadStartPosition = CodeTextSearch.IndexOfWholeWord(csharpCode, "new System.Threading.ThreadStart(", threadStartPosition + 1, true)) > -1)
 			{
 			if (AppCore.IsCancelled)
 				return;
@@ -333,7 +333,7 @@ internal static partial class Copyright_LorriVik_g1136
 			if (closeParen > -1)
 				{
 				string argument = _g305._g307(csharpCode, openParen, closeParen);
-				if (argument.Length > 0 && _g2208._g2244(argument, ',', false).Count == 1)
+				if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1)
 					csharpCode = _g730._g735(csharpCode, threadStartPosition, 1 + closeParen - threadStartPosition, argument);
 				}
 			else /* Check for a lambda method chunk. */
@@ -343,8 +343,8 @@ internal static partial class Copyright_LorriVik_g1136
 				if (!_g730._g739(csharpCode, "=>"))
 					continue;
 
-				int lambdaBlockStart = _g1969._g2023(codeChunks, chunkIndex + 1, true);
-				if (lambdaBlockStart <= -1 || !_g2208._g2224(codeChunks[lambdaBlockStart], 0, '{', true))
+				int lambdaBlockStart = ExpressionNavigator.FindSignificantLine(codeChunks, chunkIndex + 1, true);
+				if (lambdaBlockStart <= -1 || !CodeTextSearch.MatchesAt(codeChunks[lambdaBlockStart], 0, '{', true))
 					continue;
 				int lambdaBlockEnd = _g422._g428(codeChunks, lambdaBlockStart);
 				if (lambdaBlockEnd <= -1)
@@ -354,7 +354,7 @@ internal static partial class Copyright_LorriVik_g1136
 				int lambdaClosingParenPosition = codeChunks[lambdaBlockEnd].IndexOf('}');
 				// The lambda's closing parenthesis is either right after the "}" on the block's
 				// last line or first on the next non-empty line; anything else stops processing.
-				if (_g2208._g2263(codeChunks[lambdaBlockEnd], lambdaClosingParenPosition + 1) == ')')
+				if (CodeTextSearch.NextNonWhitespaceChar(codeChunks[lambdaBlockEnd], lambdaClosingParenPosition + 1) == ')')
 					{
 					lastLambdaLine = lambdaBlockEnd;
 					closeParen = codeChunks[lambdaBlockEnd].IndexOf(')', lambdaClosingParenPosition + 1);
@@ -362,10 +362,10 @@ internal static partial class Copyright_LorriVik_g1136
 				else
 					{
 					// This assumes that the parenthesis is on the next non-empty line.
-					int lambdaParenNextLine = _g1969._g2023(codeChunks, lambdaBlockEnd + 1, true);
+					int lambdaParenNextLine = ExpressionNavigator.FindSignificantLine(codeChunks, lambdaBlockEnd + 1, true);
 					if (lambdaParenNextLine == -1)
 						return;
-					if (_g2208._g2224(codeChunks[lambdaParenNextLine], 0, ')', true))
+					if (CodeTextSearch.MatchesAt(codeChunks[lambdaParenNextLine], 0, ')', true))
 						{
 						lastLambdaLine = lambdaParenNextLine;
 						closeParen = codeChunks[lambdaParenNextLine].IndexOf(')');
@@ -394,15 +394,15 @@ internal static partial class Copyright_LorriVik_g1136
 			case "Cursor":
 				// The short names count as unconvertible only when they resolve to the framework
 				// type, unlike IntPtr and Version, which always count.
-				return Copyright_LorriVik_g2286._g2389(type, "System.Windows.Forms.Cursor");
+				return Copyright_LorriVik_g2286.RefersToType(type, "System.Windows.Forms.Cursor");
 			case "System.Windows.Forms.HtmlDocument":
 				return true;
 			case "HtmlDocument":
-				return Copyright_LorriVik_g2286._g2389(type, "System.Windows.Forms.HtmlDocument");
+				return Copyright_LorriVik_g2286.RefersToType(type, "System.Windows.Forms.HtmlDocument");
 			case "System.Security.Principal.SecurityIdentifier":
 				return true;
 			case "SecurityIdentifier":
-				return Copyright_LorriVik_g2286._g2389(type, "System.Security.Principal.SecurityIdentifier");
+				return Copyright_LorriVik_g2286.RefersToType(type, "System.Security.Principal.SecurityIdentifier");
 			default:
 				return false;
 			}
@@ -412,7 +412,7 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 		if (IsLinqQuerySyntax(csharpCode))
 			{
-			ConversionIssueCollector._g1683(ConversionIssue.NoEquivalentToLINQQuerySyntax);
+			ConversionIssueCollector.RecordIssue(ConversionIssue.NoEquivalentToLINQQuerySyntax);
 			return;
 			}
 
@@ -426,7 +426,7 @@ internal static partial class Copyright_LorriVik_g1136
 		foreach (string methodSyntax in _linqChainStartMethods)
 			{
 			int methodStart = -1;
-			while ((methodStart = _g2208._g2247(csharpCode, "." + methodSyntax + "(", methodStart + 1, true)) > -1)
+			while ((methodStart = CodeTextSearch.IndexOfCode(csharpCode, "." + methodSyntax + "(", methodStart + 1, true)) > -1)
 				{
 				if (AppCore.IsCancelled)
 					return;
@@ -441,14 +441,14 @@ internal static partial class Copyright_LorriVik_g1136
 					return;
 				// Only chains are converted: the call must be followed by '.' and a known chained
 				// method that is itself invoked.
-				if (closeParen + 1 >= csharpCode.Length || _g2208._g2263(csharpCode, closeParen + 1) != '.')
+				if (closeParen + 1 >= csharpCode.Length || CodeTextSearch.NextNonWhitespaceChar(csharpCode, closeParen + 1) != '.')
 					continue;
 				string chainCall = IdentifierReader.ReadIdentifierAt(csharpCode, closeParen + 2);
 				if (chainCall.Length <= 0 || !_linqChainedMethods.Contains(chainCall))
 					continue;
 
 				int methodInvocationFirstChar = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 2);
-				if (_g2208._g2263(csharpCode, methodInvocationFirstChar + chainCall.Length) != '(')
+				if (CodeTextSearch.NextNonWhitespaceChar(csharpCode, methodInvocationFirstChar + chainCall.Length) != '(')
 					continue;
 
 				if (methodSyntax == "Where")
@@ -529,7 +529,7 @@ internal static partial class Copyright_LorriVik_g1136
 							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "toArray");
 							break;
 						// ToDictionary without an argument list is left unchanged.
-						case "ToDictionary" when _g2208._g2263(csharpCode, nextExpression + chainCall.Length) != '(':
+						case "ToDictionary" when CodeTextSearch.NextNonWhitespaceChar(csharpCode, nextExpression + chainCall.Length) != '(':
 							break;
 						case "ToDictionary":
 							int openParen2 = csharpCode.IndexOf('(', nextExpression + chainCall.Length);
@@ -545,7 +545,7 @@ internal static partial class Copyright_LorriVik_g1136
 							int postCall = nextExpression + chainCall.Length;
 							// Only the empty-argument form is converted, since "ToList()" has a
 							// fixed length of 8 characters to replace.
-							if (!_g2208._g2224(csharpCode, postCall, "()", false, true))
+							if (!CodeTextSearch.MatchesAt(csharpCode, postCall, "()", false, true))
 								// Avoid this case: ToList(list).
 								break;
 							csharpCode = _g730._g735(csharpCode, nextExpression, "ToList()".Length, "collect(java.util.stream.Collectors.toList())");
@@ -562,7 +562,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 					// The loop continues while each call is followed by ".name(", walking the
 					// chain left to right after each replacement.
-					if (closeParenPosition + 1 < csharpCode.Length && _g2208._g2263(csharpCode, closeParenPosition + 1) == '.')
+					if (closeParenPosition + 1 < csharpCode.Length && CodeTextSearch.NextNonWhitespaceChar(csharpCode, closeParenPosition + 1) == '.')
 						{
 						chainCall = IdentifierReader.ReadIdentifierAt(csharpCode, closeParenPosition + 2);
 						if (chainCall.Length == 0)
@@ -570,7 +570,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 						nextExpression = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParenPosition + 2);
 						int startOfnextChainCall = nextExpression + chainCall.Length;
-						if (startOfnextChainCall == csharpCode.Length || _g2208._g2263(csharpCode, startOfnextChainCall) != '(')
+						if (startOfnextChainCall == csharpCode.Length || CodeTextSearch.NextNonWhitespaceChar(csharpCode, startOfnextChainCall) != '(')
 							hasMethodChain = false;
 						}
 					else
@@ -586,12 +586,12 @@ internal static partial class Copyright_LorriVik_g1136
 
 	private static bool ContainsMethodSyntax(string csharpCode)
 		{
-		return _g2208._g2247(csharpCode, ".Where(", 0, true) > -1 || _g2208._g2247(csharpCode, ".Distinct(", 0, true) > -1 || _g2208._g2247(csharpCode, ".OrderBy(", 0, true) > -1 || _g2208._g2247(csharpCode, ".OrderByDescending(", 0, true) > -1 || _g2208._g2247(csharpCode, ".ThenBy(", 0, true) > -1 || _g2208._g2247(csharpCode, ".ThenByDescending(", 0, true) > -1;
+		return CodeTextSearch.IndexOfCode(csharpCode, ".Where(", 0, true) > -1 || CodeTextSearch.IndexOfCode(csharpCode, ".Distinct(", 0, true) > -1 || CodeTextSearch.IndexOfCode(csharpCode, ".OrderBy(", 0, true) > -1 || CodeTextSearch.IndexOfCode(csharpCode, ".OrderByDescending(", 0, true) > -1 || CodeTextSearch.IndexOfCode(csharpCode, ".ThenBy(", 0, true) > -1 || CodeTextSearch.IndexOfCode(csharpCode, ".ThenByDescending(", 0, true) > -1;
 		}
 
 	private static bool IsLinqQuerySyntax(string csharpCode)
 		{
-		int queryStart = _g2208._g2250(csharpCode, "from", 0, true);
+		int queryStart = CodeTextSearch.IndexOfWholeWord(csharpCode, "from", 0, true);
 		if (queryStart > -1)
 			{
 			int fromKeywordLength = queryStart + "from".Length;
@@ -599,7 +599,7 @@ internal static partial class Copyright_LorriVik_g1136
 				{
 				// "from" followed by '(', '.' or '{' is a call, member access or block, not the
 				// start of a query.
-				switch (_g2208._g2263(csharpCode, fromKeywordLength))
+				switch (CodeTextSearch.NextNonWhitespaceChar(csharpCode, fromKeywordLength))
 					{
 					case '(':
 					case '.':
@@ -623,15 +623,15 @@ internal static partial class Copyright_LorriVik_g1136
 	public static void ConvertLiteralToString(ref string csharpCode)
 		{
 		int searchPosition = -1;
-		while ((searchPosition = _g2208._g2247(csharpCode, ".toString()", searchPosition + 1, true)) > -1)
+		while ((searchPosition = CodeTextSearch.IndexOfCode(csharpCode, ".toString()", searchPosition + 1, true)) > -1)
 			{
 			if (AppCore.IsCancelled)
 				return;
 
-			if (_g1969.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None) is { Length: > 0 } operatorExpression)
+			if (ExpressionNavigator.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None) is { Length: > 0 } operatorExpression)
 				{
-				string operand = _g1969._g2042(operatorExpression.Trim());
-				if (_g2208.Copyright_LorriVik_g2226(operand) || _g2208._g2229(operand) || _g1737._g1740(operand))
+				string operand = ExpressionNavigator.StripOuterParentheses(operatorExpression.Trim());
+				if (CodeTextSearch.Copyright_LorriVik_g2226(operand) || CodeTextSearch.IsBooleanLiteral(operand) || NumericLiteralHelpers.IsIntegerLiteral(operand))
 					{
 					// Position just past ".toString()", so the replaced span runs from the operand
 					// start to the end of the call.
@@ -653,9 +653,9 @@ internal static partial class Copyright_LorriVik_g1136
 			{
 			// Operands already containing '&' are assumed masked and skipped so a mask is never
 			// applied twice; a conversion function or type argument also disables masking.
-			if (rightOperand.IndexOf('&') == -1 && !_g1737._g1740(rightOperand) && Copyright_LorriVik_g2286._g133(rightOperand, out string leftType, out string fullyQualifiedLeftTypeArgument, out string integerConversionFunction, false, false) && fullyQualifiedLeftTypeArgument.Length == 0 && integerConversionFunction.Length == 0)
+			if (rightOperand.IndexOf('&') == -1 && !NumericLiteralHelpers.IsIntegerLiteral(rightOperand) && Copyright_LorriVik_g2286.TryGetExpressionType(rightOperand, out string leftType, out string fullyQualifiedLeftTypeArgument, out string integerConversionFunction, false, false) && fullyQualifiedLeftTypeArgument.Length == 0 && integerConversionFunction.Length == 0)
 				{
-				PrimitiveKind sourceType = Copyright_LorriVik_g2286._g2349(leftType);
+				PrimitiveKind sourceType = Copyright_LorriVik_g2286.GetTypeKind(leftType);
 				string mask = "";
 				// A mask is needed only when the target type is wider than the unsigned source,
 				// e.g. ushort into int or long but not into short.
@@ -683,19 +683,19 @@ internal static partial class Copyright_LorriVik_g1136
 
 	public static void WarnUnsignedTypes(string csharpCode)
 		{
-		if (_g2208._g2250(csharpCode, "byte", 0, true) > -1 || _g2208._g2250(csharpCode, "ushort", 0, true) > -1 || _g2208._g2250(csharpCode, "uint", 0, true) > -1 || _g2208._g2250(csharpCode, "ulong", 0, true) > -1 || _g2208._g2250(csharpCode, "Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "UShort", 0, true) > -1 || _g2208._g2250(csharpCode, "UInteger", 0, true) > -1 || _g2208._g2250(csharpCode, "ULong", 0, true) > -1)
+		if (CodeTextSearch.IndexOfWholeWord(csharpCode, "byte", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "ushort", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "uint", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "ulong", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "Byte", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "UShort", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "UInteger", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "ULong", 0, true) > -1)
 			{
 			// "Byte.SIZE" suppresses this first warning, but the later System.Byte check can still
 			// report it.
 			if (!csharpCode.Contains("Byte.SIZE"))
 				{
-				ConversionIssueCollector._g1683(ConversionIssue.Copyright_LorriVik_g1486);
+				ConversionIssueCollector.RecordIssue(ConversionIssue.Copyright_LorriVik_g1486);
 				return;
 				}
 			}
 
-		if (_g2208._g2250(csharpCode, "System.Byte", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "System.UInt64", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt16", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt32", 0, true) > -1 || _g2208._g2250(csharpCode, "UInt64", 0, true) > -1)
-			ConversionIssueCollector._g1683(ConversionIssue.Copyright_LorriVik_g1486);
+		if (CodeTextSearch.IndexOfWholeWord(csharpCode, "System.Byte", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "System.UInt16", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "System.UInt32", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "System.UInt64", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "UInt16", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "UInt32", 0, true) > -1 || CodeTextSearch.IndexOfWholeWord(csharpCode, "UInt64", 0, true) > -1)
+			ConversionIssueCollector.RecordIssue(ConversionIssue.Copyright_LorriVik_g1486);
 		}
 
 	// Creates conversions for use with certain types.
@@ -742,18 +742,18 @@ internal static partial class Copyright_LorriVik_g1136
 				operandLength = operand.Length;
 				operandText = operand;
 				}
-			else if (checkCastOperand && operandStart > 0 && _g2208._g2265(javaCode, operandStart - 1) == '(')
+			else if (checkCastOperand && operandStart > 0 && CodeTextSearch.PreviousNonWhitespaceChar(javaCode, operandStart - 1) == '(')
 				{
 				int openParenPosition = javaCode.LastIndexOf('(', operandStart - 1);
 				// A parenthesis preceded by an identifier character is a method call, not a cast
 				// or grouping, and is skipped.
-				if (openParenPosition <= 0 || !IdentifierReader.IsIdentifierChar(_g2208._g2265(javaCode, openParenPosition - 1)))
+				if (openParenPosition <= 0 || !IdentifierReader.IsIdentifierChar(CodeTextSearch.PreviousNonWhitespaceChar(javaCode, openParenPosition - 1)))
 					{
 					int matchingParen = _g305._g310(javaCode, openParenPosition);
 					if (matchingParen > -1 && matchingParen < javaCode.Length - 1 && javaCode[matchingParen + 1] == '.')
 						{
 						// Check if a cast operation is in between the field or method call, e.g., "((double)(Value)).CompareTo(USD.Value)".
-						char operatorChar = _g2208._g2263(javaCode, operandEnd);
+						char operatorChar = CodeTextSearch.NextNonWhitespaceChar(javaCode, operandEnd);
 						switch (operatorChar)
 							{
 							case '&' : case '+' : case '-' : case '|':
@@ -761,7 +761,7 @@ internal static partial class Copyright_LorriVik_g1136
 								// The right-hand side of the operator up to the matching
 								// parenthesis must pass the value check before the whole
 								// parenthesized expression is treated as the operand.
-								if (_g1737._g1742(javaCode.Substring(operatorCharPosition + 1, matchingParen - operatorCharPosition - 1).Trim()))
+								if (NumericLiteralHelpers.IsSignedIntegerLiteral(javaCode.Substring(operatorCharPosition + 1, matchingParen - operatorCharPosition - 1).Trim()))
 									{
 									methodName = IdentifierReader.Copyright_LorriVik_g1396(javaCode, matchingParen + 2);
 									methodNameStart = matchingParen + 2;
@@ -793,7 +793,7 @@ internal static partial class Copyright_LorriVik_g1136
 				string arguments = _g305._g307(javaCode, openParen);
 				if (arguments.Length > 0)
 					{
-					List<string> argumentList = _g2208._g2244(arguments, ',', false);
+					List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 					// A ToString call whose first argument passes the format check is left for
 					// other handling; note argumentList is never empty here because arguments is
 					// non-empty.
@@ -803,14 +803,14 @@ internal static partial class Copyright_LorriVik_g1136
 				else
 					{
 					int postCall = methodNameStart + methodName.Length;
-					if (_g2208._g2224(javaCode, postCall, "()", false, true))
+					if (CodeTextSearch.MatchesAt(javaCode, postCall, "()", false, true))
 						{
 						int closeParen = javaCode.IndexOf(')', postCall);
 						// Rewrite "x.ToString()" as "String.valueOf(x)" and move operandStart and
 						// operandEnd back onto the operand so callers keep valid positions after
 						// the text length changes.
 						javaCode = _g730._g735(javaCode, operandPosition, 1 + closeParen - operandPosition, "String.valueOf(" + operandText + ")");
-						operandStart = _g2208._g2250(javaCode, operand, operandStart, true);
+						operandStart = CodeTextSearch.IndexOfWholeWord(javaCode, operand, operandStart, true);
 						operandEnd = operandStart + operand.Length;
 						return;
 						}

@@ -8,18 +8,18 @@ using System.Text;
 /// opening quote itself counts as code, so a search for "\"" finds the start of a literal.
 /// A whole word may not be preceded or followed by an identifier character (letter, digit or
 /// '_'); the check applies at each end of the pattern that is itself an identifier character.
-/// The replace and index-of-word searches (_g2243, _g2250) also skip a match right after '.', so
+/// The replace and index-of-word searches (ReplaceWholeWord, IndexOfWholeWord) also skip a match right after '.', so
 /// "GetType()" does not match "x.GetType()" and "Int32.Parse" does not match inside
 /// "System.Int32.Parse" (the callers rewrite the qualified forms separately).
 /// </summary>
-public static class _g2208
+public static class CodeTextSearch
 {
 	/// <summary>
 	/// Replaces every whole-word occurrence of find, e.g. ("uint x = y.uint2;", "uint", "int")
 	/// gives "int x = y.uint2;". outsideLiterals leaves string and char literals untouched;
 	/// caseSensitive false compares ignoring case.
 	/// </summary>
-	public static string _g2243(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive)
+	public static string ReplaceWholeWord(string text, string find, string replacement, bool outsideLiterals, bool caseSensitive)
 	{
 		return ReplaceAll(text, find, replacement, outsideLiterals, caseSensitive, true);
 	}
@@ -39,7 +39,7 @@ public static class _g2208
 	/// (line, 0, "package ", true, true) means "the line starts with package". With wholeWord the
 	/// match must not be part of a longer identifier ("do" does not match "double").
 	/// </summary>
-	public static bool _g2224(string text, int index, string find, bool skipBlanks, bool wholeWord)
+	public static bool MatchesAt(string text, int index, string find, bool skipBlanks, bool wholeWord)
 	{
 		if (skipBlanks)
 			index = SkipBlanksForward(text, index);
@@ -51,7 +51,7 @@ public static class _g2208
 	/// <summary>
 	/// True when the char at index (after whitespace when skipBlanks) is c.
 	/// </summary>
-	public static bool _g2224(string text, int index, char c, bool skipBlanks)
+	public static bool MatchesAt(string text, int index, char c, bool skipBlanks)
 	{
 		if (skipBlanks)
 			index = SkipBlanksForward(text, index);
@@ -64,7 +64,7 @@ public static class _g2208
 	/// With wholeWord the match must not be part of a longer identifier ("byte" does not match
 	/// the end of "sbyte").
 	/// </summary>
-	public static bool _g2225(string text, int index, string find, bool skipBlanks, bool wholeWord)
+	public static bool EndsWithAt(string text, int index, string find, bool skipBlanks, bool wholeWord)
 	{
 		if (skipBlanks)
 			index = SkipBlanksBackward(text, index);
@@ -77,7 +77,7 @@ public static class _g2208
 	/// <summary>
 	/// True when the char at index (after moving back over whitespace when skipBlanks) is c.
 	/// </summary>
-	public static bool _g2225(string text, int index, char c, bool skipBlanks)
+	public static bool EndsWithAt(string text, int index, char c, bool skipBlanks)
 	{
 		if (skipBlanks)
 			index = SkipBlanksBackward(text, index);
@@ -88,7 +88,7 @@ public static class _g2208
 	/// Index of the first whole-word occurrence of word at or after start, not right after '.'
 	/// (and outside literals when outsideLiterals); -1 if none.
 	/// </summary>
-	public static int _g2250(string text, string word, int start, bool outsideLiterals)
+	public static int IndexOfWholeWord(string text, string word, int start, bool outsideLiterals)
 	{
 		if (word.Length == 0)
 			return -1;
@@ -99,7 +99,7 @@ public static class _g2208
 	/// Index of the first occurrence of find at or after start (outside literals when
 	/// outsideLiterals; not whole-word); -1 if none.
 	/// </summary>
-	public static int _g2247(string text, string find, int start, bool outsideLiterals)
+	public static int IndexOfCode(string text, string find, int start, bool outsideLiterals)
 	{
 		if (find.Length == 0)
 			return -1;
@@ -109,7 +109,7 @@ public static class _g2208
 	/// <summary>
 	/// Index of the first c outside literals at or after start; -1 if none.
 	/// </summary>
-	public static int _g2247(string text, char c, int start)
+	public static int IndexOfCode(string text, char c, int start)
 	{
 		return Search(text, start, true, i => text[i] == c);
 	}
@@ -118,7 +118,7 @@ public static class _g2208
 	/// Index of the last c outside literals at or before before (before = -1: from the end); -1
 	/// if none.
 	/// </summary>
-	public static int _g2252(string text, char c, int before)
+	public static int LastIndexOfCodeChar(string text, char c, int before)
 	{
 		bool[] code = CodeMask(text);
 		int i = before < 0 || before >= text.Length ? text.Length - 1 : before;
@@ -160,7 +160,7 @@ public static class _g2208
 	/// " f(b, c)", " Map&lt;K, V&gt; m". "" gives one empty item; items are trimmed only when
 	/// trimItems.
 	/// </summary>
-	public static List<string> _g2244(string text, char separator, bool trimItems)
+	public static List<string> SplitTopLevel(string text, char separator, bool trimItems)
 	{
 		List<string> items = new List<string>();
 		int depth = 0;
@@ -211,7 +211,7 @@ public static class _g2208
 	/// <summary>
 	/// First non-whitespace char at or after index; '\0' if there is none.
 	/// </summary>
-	public static char _g2263(string text, int index)
+	public static char NextNonWhitespaceChar(string text, int index)
 	{
 		for (int i = Math.Max(index, 0); i < text.Length; i++)
 		{
@@ -224,7 +224,7 @@ public static class _g2208
 	/// <summary>
 	/// Last non-whitespace char at or before index; '\0' if there is none (also for index -1).
 	/// </summary>
-	public static char _g2265(string text, int index)
+	public static char PreviousNonWhitespaceChar(string text, int index)
 	{
 		for (int i = Math.Min(index, text.Length - 1); i >= 0; i--)
 		{
@@ -237,7 +237,7 @@ public static class _g2208
 	/// <summary>
 	/// The leading whitespace (indentation) of line.
 	/// </summary>
-	public static string _g2219(string line)
+	public static string GetIndentation(string line)
 	{
 		int i = 0;
 		while (i < line.Length && char.IsWhiteSpace(line[i]))
@@ -248,7 +248,7 @@ public static class _g2208
 	/// <summary>
 	/// line without its trailing whitespace.
 	/// </summary>
-	public static string _g2272(string line)
+	public static string TrimTrailingWhitespace(string line)
 	{
 		return line.TrimEnd();
 	}
@@ -282,7 +282,7 @@ public static class _g2208
 	/// </summary>
 	public static void Copyright_LorriVik_g2251(ref string declaration)
 	{
-		string indentation = _g2219(declaration);
+		string indentation = GetIndentation(declaration);
 		bool[] code = CodeMask(declaration);
 		StringBuilder result = new StringBuilder(indentation, declaration.Length);
 		for (int i = indentation.Length; i < declaration.Length; i++)
@@ -304,7 +304,7 @@ public static class _g2208
 	/// <summary>
 	/// text split into lines at "\r\n" (a lone "\n" or "\r" also ends a line).
 	/// </summary>
-	public static List<string> _g2223(string text)
+	public static List<string> SplitLines(string text)
 	{
 		return new List<string>(text.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.None));
 	}
@@ -312,7 +312,7 @@ public static class _g2208
 	/// <summary>
 	/// text repeated count times ("" for count 0 or less).
 	/// </summary>
-	public static string _g2269(int count, string text)
+	public static string Repeat(int count, string text)
 	{
 		StringBuilder result = new StringBuilder();
 		for (int i = 0; i < count; i++)
@@ -399,7 +399,7 @@ public static class _g2208
 	/// <summary>
 	/// True when text is the literal true or false.
 	/// </summary>
-	public static bool _g2229(string text)
+	public static bool IsBooleanLiteral(string text)
 	{
 		return text == "true" || text == "false";
 	}

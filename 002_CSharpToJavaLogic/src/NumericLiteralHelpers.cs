@@ -7,16 +7,16 @@ using System.Text;
 /// and the rewrite of C# literal forms that Java does not accept. A numeric literal is one token:
 /// decimal digits ("12", "1_000"), hex ("0xFF") or binary ("0b1010") digits, a real form
 /// ("1.5", ".5", "1e3", "2.5e-3") and an optional type suffix (u, l, ul/lu in any case for
-/// integers; f, d, m for reals). A sign is never part of a literal; only _g1742, _g1794, ParseInt
+/// integers; f, d, m for reals). A sign is never part of a literal; only IsSignedIntegerLiteral, IsAnyIntegerLiteral, ParseInt
 /// and IsLiteral accept a leading '-'.
 /// </summary>
-internal static class _g1737
+internal static class NumericLiteralHelpers
 {
 	/// <summary>
 	/// True when text is exactly an integer literal without a type suffix, in decimal, hex or
 	/// binary form: "42", "0xFF", "0b1010", "1_000"; false for "5L", "-1", "1.0".
 	/// </summary>
-	public static bool _g1740(string text)
+	public static bool IsIntegerLiteral(string text)
 	{
 		return IsWholeLiteral(text, out NumericToken token) && !token.IsReal && token.Suffix.Length == 0;
 	}
@@ -25,16 +25,16 @@ internal static class _g1737
 	/// True when text is an integer literal without a type suffix, optionally negative: "200",
 	/// "-5", "0xFF" (the operand tests before a cast or a masked operation).
 	/// </summary>
-	public static bool _g1742(string text)
+	public static bool IsSignedIntegerLiteral(string text)
 	{
-		return _g1740(WithoutMinus(text));
+		return IsIntegerLiteral(WithoutMinus(text));
 	}
 
 	/// <summary>
 	/// True when text is an integer literal, optionally negative and optionally with an integer
 	/// type suffix: "5", "-5", "5L", "0xFFu".
 	/// </summary>
-	public static bool _g1794(string text)
+	public static bool IsAnyIntegerLiteral(string text)
 	{
 		return IsWholeLiteral(WithoutMinus(text), out NumericToken token) && !token.IsReal;
 	}
@@ -62,7 +62,7 @@ internal static class _g1737
 	/// </summary>
 	public static bool IsLiteral(string text)
 	{
-		if (text == "null" || _g2208._g2229(text))
+		if (text == "null" || CodeTextSearch.IsBooleanLiteral(text))
 			return true;
 		if (IsStringLiteralText(text) || IsCharLiteralText(text))
 			return true;
@@ -203,7 +203,7 @@ internal static class _g1737
 	/// binary prefix is removed ("0x_FF" gives "0xFF"). String and char literals are left as
 	/// they are.
 	/// </summary>
-	public static void _g1770(ref string line)
+	public static void ConvertNumericLiterals(ref string line)
 	{
 		StringBuilder result = null;
 		int copied = 0;
@@ -213,7 +213,7 @@ internal static class _g1737
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				int close = _g2208.IndexOfClosingQuote(line, i);
+				int close = CodeTextSearch.IndexOfClosingQuote(line, i);
 				if (close == -1)
 					break;
 				i = close + 1;
@@ -252,10 +252,10 @@ internal static class _g1737
 	/// </summary>
 	internal static bool IsStringLiteralText(string text)
 	{
-		if (_g2208.Copyright_LorriVik_g2226(text))
+		if (CodeTextSearch.Copyright_LorriVik_g2226(text))
 			return true;
 		int quote = text.StartsWith("$\"") ? 1 : text.StartsWith("$@\"") || text.StartsWith("@$\"") ? 2 : -1;
-		return quote > 0 && text.Length > quote + 1 && _g2208.IndexOfClosingQuote(text, quote) == text.Length - 1;
+		return quote > 0 && text.Length > quote + 1 && CodeTextSearch.IndexOfClosingQuote(text, quote) == text.Length - 1;
 	}
 
 	/// <summary>
@@ -263,7 +263,7 @@ internal static class _g1737
 	/// </summary>
 	internal static bool IsCharLiteralText(string text)
 	{
-		return text.Length > 2 && text[0] == '\'' && _g2208.IndexOfClosingQuote(text, 0) == text.Length - 1;
+		return text.Length > 2 && text[0] == '\'' && CodeTextSearch.IndexOfClosingQuote(text, 0) == text.Length - 1;
 	}
 
 	/// <summary>

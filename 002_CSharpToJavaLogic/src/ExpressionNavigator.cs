@@ -30,7 +30,7 @@ using System.Text;
 /// tighter ones: Multiplicative takes "a * b", Additive "a * b + c", and so on up to LogicalOr.
 /// The conditional, null-coalescing, assignment and lambda operators are never taken.
 /// </summary>
-internal static class _g1969
+internal static class ExpressionNavigator
 {
 	// ---------------------------------------------------------------- operand readers
 
@@ -57,7 +57,7 @@ internal static class _g1969
 	/// " y.Length". The text runs from idx + 1 to the operand's last char, so blanks between idx and
 	/// the operand are kept. "" when no operand starts there.
 	/// </summary>
-	public static string _g2032(string text, int idx, OperatorPrecedence level)
+	public static string GetOperandAfter(string text, int idx, OperatorPrecedence level)
 	{
 		if (string.IsNullOrEmpty(text))
 			return "";
@@ -74,7 +74,7 @@ internal static class _g1969
 	/// The expression without the parentheses that enclose all of it (repeatedly, trimmed):
 	/// "((5))" gives "5"; "(a)(b)" and "(int)x" are kept.
 	/// </summary>
-	public static string _g2042(string expr)
+	public static string StripOuterParentheses(string expr)
 	{
 		string text = (expr ?? "").Trim();
 		while (text.Length >= 2 && text[0] == '(' && _g305._g310(text, 0) == text.Length - 1)
@@ -87,7 +87,7 @@ internal static class _g1969
 	/// a prefix sign), so it needs parentheses before a cast is put in front of it: "a + b" and
 	/// "-1" are compound, "a.b(c)[0]" and "new Foo()" are not.
 	/// </summary>
-	public static bool _g2043(string expr)
+	public static bool IsCompoundExpression(string expr)
 	{
 		string text = (expr ?? "").Trim();
 		if (text.Length == 0)
@@ -101,7 +101,7 @@ internal static class _g1969
 	/// the part after '?', typeExprPos/typeExprStr the part after ':'. False when expr is not a
 	/// conditional expression at its top level.
 	/// </summary>
-	public static bool _g2005(string expr, out int exprPos, out string exprStr, out int typeExprPos, out string typeExprStr)
+	public static bool TrySplitConditional(string expr, out int exprPos, out string exprStr, out int typeExprPos, out string typeExprStr)
 	{
 		exprPos = -1;
 		exprStr = "";
@@ -182,10 +182,10 @@ internal static class _g1969
 	/// True for a part of a split expression that holds no value to adjust: blank, or a throw
 	/// expression ("throw new E()").
 	/// </summary>
-	public static bool _g2018(string part)
+	public static bool IsBlankOrThrow(string part)
 	{
 		string text = (part ?? "").Trim();
-		return text.Length == 0 || _g2208._g2224(text, 0, "throw", false, true);
+		return text.Length == 0 || CodeTextSearch.MatchesAt(text, 0, "throw", false, true);
 	}
 
 	/// <summary>
@@ -194,7 +194,7 @@ internal static class _g1969
 	/// "&lt;=" or "&gt;=" for a comparison (conditional true). "" for anything else (a compound
 	/// assignment, "=&gt;", a shift, a member access...).
 	/// </summary>
-	public static string _g2029(string line, int nameEnd, out bool conditional)
+	public static string GetOperatorAfterName(string line, int nameEnd, out bool conditional)
 	{
 		conditional = false;
 		int i = SkipFwd(line, Math.Max(nameEnd, 0));
@@ -233,7 +233,7 @@ internal static class _g1969
 	/// "!=", "&lt;", "&gt;", "&lt;=" or "&gt;="), so the expression before it is compared with the
 	/// name; "" for anything else (an assignment, "=&gt;", "-&gt;", a shift...).
 	/// </summary>
-	public static string _g2028(string line, int nameStart)
+	public static string GetComparisonBefore(string line, int nameStart)
 	{
 		int i = SkipBack(line, Math.Min(nameStart, line.Length) - 1);
 		if (i < 0)
@@ -335,7 +335,7 @@ internal static class _g1969
 	/// rest (array suffix): "List&lt;int&gt;[]" gives "List", "&lt;int&gt;", "[]"; "int[,]" gives
 	/// "int", "", "[,]"; "Foo" gives "Foo", "", "".
 	/// </summary>
-	public static void _g2010(string type, out string name, out string genericArguments, out string arraySuffix)
+	public static void SplitTypeName(string type, out string name, out string genericArguments, out string arraySuffix)
 	{
 		string text = (type ?? "").Trim();
 		name = text;
@@ -366,7 +366,7 @@ internal static class _g1969
 	/// "System.IO.Stream" gives "Stream", "System.Collections.Generic.List&lt;System.String&gt;"
 	/// gives "List", "global::A.B" gives "B".
 	/// </summary>
-	public static string _g2017(string typeName)
+	public static string GetSimpleTypeName(string typeName)
 	{
 		string text = (typeName ?? "").Trim();
 		int angle = text.IndexOf('<');
@@ -381,7 +381,7 @@ internal static class _g1969
 	/// type argument list, which is returned with its angle brackets in typeArguments
 	/// ("Foo&lt;int&gt;(x)" gives "&lt;int&gt;"); -1 when no argument list follows the name.
 	/// </summary>
-	public static int _g2008(string code, int nameIdx, string name, out string typeArguments)
+	public static int FindArgumentListStart(string code, int nameIdx, string name, out string typeArguments)
 	{
 		typeArguments = "";
 		if (string.IsNullOrEmpty(code) || nameIdx < 0)
@@ -414,7 +414,7 @@ internal static class _g1969
 	/// </summary>
 	public static IntegralType IntegralTypeFromName(string typeName)
 	{
-		switch (_g2017(typeName))
+		switch (GetSimpleTypeName(typeName))
 		{
 			case "Byte":
 			case "byte":
@@ -471,7 +471,7 @@ internal static class _g1969
 	/// </summary>
 	public static bool IsCollection(string csharpType)
 	{
-		switch (_g2017(csharpType))
+		switch (GetSimpleTypeName(csharpType))
 		{
 			case "List":
 			case "IList":
@@ -492,7 +492,7 @@ internal static class _g1969
 	/// </summary>
 	public static bool IsJavaCollection(string javaType)
 	{
-		switch (_g2017(javaType))
+		switch (GetSimpleTypeName(javaType))
 		{
 			case "ArrayList":
 			case "List":
@@ -538,10 +538,10 @@ internal static class _g1969
 		if (idx > -1 && idx < text.Length)
 			text = text.Substring(0, idx);
 		StringBuilder names = new StringBuilder();
-		foreach (string item in _g2208._g2244(text, ',', true))
+		foreach (string item in CodeTextSearch.SplitTopLevel(text, ',', true))
 		{
 			string parameter = item;
-			int equals = _g2208._g2247(parameter, '=', 0);
+			int equals = CodeTextSearch.IndexOfCode(parameter, '=', 0);
 			if (equals > -1)
 				parameter = parameter.Substring(0, equals).TrimEnd();
 			string name = IdentifierReader.ReadWordEndingAt(parameter, -1);
@@ -561,7 +561,7 @@ internal static class _g1969
 	/// marker, and with skipComments not a comment-only line ("// ..." or "/* ... */"). -1 when
 	/// there is none.
 	/// </summary>
-	public static int _g2023(List<string> lines, int start, bool skipComments)
+	public static int FindSignificantLine(List<string> lines, int start, bool skipComments)
 	{
 		if (lines == null)
 			return -1;
@@ -581,14 +581,14 @@ internal static class _g1969
 	/// Index of the next code line at or after start (blank, "ignore" and comment-only lines
 	/// skipped); -1 when there is none.
 	/// </summary>
-	public static int ElvaLin_g2021(List<string> lines, int start) => _g2023(lines, start, true);
+	public static int ElvaLin_g2021(List<string> lines, int start) => FindSignificantLine(lines, start, true);
 
 	/// <summary>
 	/// Final pass: removes C# null-forgiving operators, which Java does not have: "x!.Length" gives
 	/// "x.Length" and "GetValue()!;" gives "GetValue();". A '!' counts as one when it directly
 	/// follows a name, ')' or ']' and is not part of "!=".
 	/// </summary>
-	public static void _g2002(ref string line)
+	public static void RemoveNullForgivingOperators(ref string line)
 	{
 		if (string.IsNullOrEmpty(line) || line.IndexOf('!') == -1)
 			return;
@@ -624,7 +624,7 @@ internal static class _g1969
 	/// it. True when the line was joined, so it is not written now; the joined line is written
 	/// when the pass reaches it.
 	/// </summary>
-	public static bool _g2014(string line, List<string> lines, ref int lineIndex, string comment)
+	public static bool JoinContinuedLine(string line, List<string> lines, ref int lineIndex, string comment)
 	{
 		if (string.IsNullOrWhiteSpace(line) || lines == null)
 			return false;
