@@ -51,8 +51,8 @@ internal static class JavaFileSplitter {
                 trailingComment = "";
                 // Comment-only lines, preprocessor lines and lines of at most one non-blank
                 // character bypass parsing and go straight into pendingText.
-                if (line.Trim().Length > 1 && !CodeTextSearch.MatchesAt(line, 0, _g331._g333, true, true) && !CodeTextSearch.MatchesAt(line, 0, '#', true)) {
-                    _g331._g340(ref line, ref trailingComment);
+                if (line.Trim().Length > 1 && !CodeTextSearch.MatchesAt(line, 0, LineComments.LineCommentToken, true, true) && !CodeTextSearch.MatchesAt(line, 0, '#', true)) {
+                    LineComments.SplitTrailingComment(ref line, ref trailingComment);
                     _g387.CurrentLine = line;
                     // A new package line resets the header, so types after it get only that
                     // package's imports. The java.* imports are not cleared and carry over.
@@ -101,14 +101,14 @@ internal static class JavaFileSplitter {
                             typeName = "";
                         }
                         if (typeName.Length > 0) {
-                            bool opensBlock = _g422._g427(line, lines, lineIndex);
-                            if (!opensBlock && Options.ElvaLin_g1056._g1062) {
+                            bool opensBlock = BlockSearch.LineOpensBlock(line, lines, lineIndex);
+                            if (!opensBlock && Options.ElvaLin_g1056.OpeningBraceOnSameLine) {
                                 // With this option, a '{' at the end of the line counts as opening
                                 // the block.
                                 opensBlock = CodeTextSearch.EndsWithAt(line, line.Length - 1, '{', true);
                             }
                             if (opensBlock) {
-                                int blockEnd = _g422._g428(lines, lineIndex);
+                                int blockEnd = BlockSearch.IndexOfBlockEnd(lines, lineIndex);
                                 if (blockEnd == -1) {
                                     return false;
                                 }
@@ -150,7 +150,7 @@ internal static class JavaFileSplitter {
                                         fileText.Append("\r\n" + blockText);
                                     }
                                 }
-                                if (!_g730._g739(fileText.ToString(), "\r\n")) {
+                                if (!OrdinalText.EndsWithOrdinal(fileText.ToString(), "\r\n")) {
                                     fileText.Append("\r\n");
                                 }
                                 string basePath;
@@ -203,7 +203,7 @@ internal static class JavaFileSplitter {
                     pendingText.Append("\r\n" + line);
                 }
                 if (trailingComment.Length > 0) {
-                    pendingText.Append(" " + _g331._g333 + trailingComment);
+                    pendingText.Append(" " + LineComments.LineCommentToken + trailingComment);
                     trailingComment = "";
                 }
             } catch {

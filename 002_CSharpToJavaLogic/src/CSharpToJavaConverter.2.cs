@@ -202,7 +202,7 @@ static partial class CSharpToJavaConverter
                         int valueStart = startIndex + op.Length + 1;
                         string value = code.Substring(valueStart, ElementAccessScanner.ExpressionEnd(code, valueStart) - valueStart).Trim();
                         if (GetRightOperand(code, valueStart - 1, JavaPrecedence.UnaryOps).Trim() != value)
-                            code = _g730._g735(code, code.IndexOf(value, valueStart), value.Length, "(" + value + ")");
+                            code = OrdinalText.ReplaceRange(code, code.IndexOf(value, valueStart), value.Length, "(" + value + ")");
                         if (ConversionHelper.ConvertCompoundOperator(ref code, operand1, op, endIndex1))
                             continue;
                     }

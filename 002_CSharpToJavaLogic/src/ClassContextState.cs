@@ -260,7 +260,7 @@ internal abstract class ClassContextTrackerBase
         {
             return false;
         }
-        int close = _g305._g328(code, open);
+        int close = BracketMatcher.IndexOfMatchingCloseAngle(code, open);
         if (close < 0)
         {
             return false;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 // Other names the callers use for the code-aware text search and replace of CodeTextSearch. Each member
 // forwards to CodeTextSearch. CSharpProjectLogic, StringUtils, TextSearch, TextHelper and the global
-// StringHelper are partial: other owners (_g730, the indentation unit) add their members there.
+// StringHelper are partial: other owners (OrdinalText, the indentation unit) add their members there.
 
 /// <summary>
 /// Code-aware text search and replace (JavaConversionRules, JavaConversionHelper): forwards to CodeTextSearch.
@@ -145,7 +145,7 @@ static partial class StringUtils
 }
 
 /// <summary>
-/// Text search; these code-aware members forward to CodeTextSearch (the ordinal ones to _g730).
+/// Text search; these code-aware members forward to CodeTextSearch (the ordinal ones to OrdinalText).
 /// </summary>
 static partial class TextSearch
 {
@@ -169,7 +169,7 @@ static partial class TextSearch
 }
 
 /// <summary>
-/// Text helper; these code-aware members forward to CodeTextSearch (the ordinal ones to _g730).
+/// Text helper; these code-aware members forward to CodeTextSearch (the ordinal ones to OrdinalText).
 /// </summary>
 static partial class TextHelper
 {
@@ -187,7 +187,7 @@ static partial class TextHelper
 
 /// <summary>
 /// The global string helper (not CSharpToJavaLogic.StringHelper); these code-aware members
-/// forward to CodeTextSearch (the ordinal ones to _g730).
+/// forward to CodeTextSearch (the ordinal ones to OrdinalText).
 /// </summary>
 static partial class StringHelper
 {

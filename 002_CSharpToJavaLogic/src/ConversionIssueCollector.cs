@@ -9,18 +9,18 @@ using System.Text;
 public static class ConversionIssueCollector
 {
 	// Filled on first use by JavaConversionMessages.AddJavaMessages.
-	private static Dictionary<ConversionIssue, _g383> _messages;
+	private static Dictionary<ConversionIssue, IssueMessage> _messages;
 
 	// Issues recorded for the current line and not yet written, each with its detail text.
 	private static readonly List<(ConversionIssue Issue, string Detail)> _pending = new List<(ConversionIssue Issue, string Detail)>();
 
-	private static Dictionary<ConversionIssue, _g383> Messages
+	private static Dictionary<ConversionIssue, IssueMessage> Messages
 	{
 		get
 		{
 			if(_messages == null)
 			{
-				Dictionary<ConversionIssue, _g383> messages = new Dictionary<ConversionIssue, _g383>();
+				Dictionary<ConversionIssue, IssueMessage> messages = new Dictionary<ConversionIssue, IssueMessage>();
 				JavaConversionMessages.AddJavaMessages(messages);
 				_messages = messages;
 			}
@@ -32,10 +32,10 @@ public static class ConversionIssueCollector
 	/// Registers the messages the collector writes itself: the note for a line that failed to
 	/// convert, and the one for invalid syntax.
 	/// </summary>
-	public static void AddCollectorMessages(Dictionary<ConversionIssue, _g383> messages)
+	public static void AddCollectorMessages(Dictionary<ConversionIssue, IssueMessage> messages)
 	{
-		messages.Add(ConversionIssue.LineCouldNotBeConverted, new _g383("The following line could not be converted:", CommentKind.Task, false));
-		messages.Add(ConversionIssue.InvalidSyntax, new _g383("The following line has invalid syntax:", CommentKind.Task, false));
+		messages.Add(ConversionIssue.LineCouldNotBeConverted, new IssueMessage("The following line could not be converted:", CommentKind.Task, false));
+		messages.Add(ConversionIssue.InvalidSyntax, new IssueMessage("The following line has invalid syntax:", CommentKind.Task, false));
 	}
 
 	/// <summary>
@@ -78,7 +78,7 @@ public static class ConversionIssueCollector
 	/// </summary>
 	public static void AppendIssueComment(StringBuilder text, ConversionIssue issue, string detail = "")
 	{
-		_g383 message = Messages[issue];
+		IssueMessage message = Messages[issue];
 
 		string prefix;
 		switch(message.Kind)

@@ -38,18 +38,18 @@ internal static partial class Copyright_LorriVik_g1136
 				return;
 
 			int openParen = line.IndexOf('(', i);
-			// _g305._g310 gives the index of the parenthesis matching openParen, or -1, and an
+			// BracketMatcher.IndexOfMatchingClose gives the index of the parenthesis matching openParen, or -1, and an
 			// unbalanced call is left untouched. The replaced span 1 + closeParen - i runs from
 			// the start of the name through the closing parenthesis.
-			int closeParen = _g305._g310(line, openParen);
+			int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 			if (closeParen > -1)
 			{
-				List<string> arguments = CodeTextSearch.SplitTopLevel(_g305._g307(line, openParen, closeParen), ',', false);
+				List<string> arguments = CodeTextSearch.SplitTopLevel(BracketMatcher.GetInnerText(line, openParen, closeParen), ',', false);
 				// One argument maps to String.valueOf. A radix form is rewritten only for int or
 				// long values with a base of 2, 8 or 16; any other base or type is kept as
 				// written.
 				if (arguments.Count == 1)
-					line = _g730._g735(line, i, 1 + closeParen - i, "String.valueOf(" + arguments[0].Trim() + ")");
+					line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "String.valueOf(" + arguments[0].Trim() + ")");
 				else if (arguments.Count == 2)
 				{
 					string firstArgument = arguments[0].Trim();
@@ -62,20 +62,20 @@ internal static partial class Copyright_LorriVik_g1136
 						// The base is compared as literal text, so a constant or an expression for
 						// the base is not recognised.
 						if (secondArgument == "2")
-							line = _g730._g735(line, i, 1 + closeParen - i, "Integer.toBinaryString(" + firstArgument + ")");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Integer.toBinaryString(" + firstArgument + ")");
 						else if (secondArgument == "8")
-							line = _g730._g735(line, i, 1 + closeParen - i, "Integer.toOctalString(" + firstArgument + ")");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Integer.toOctalString(" + firstArgument + ")");
 						else if (secondArgument == "16")
-							line = _g730._g735(line, i, 1 + closeParen - i, "Integer.toHexString(" + firstArgument + ")");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Integer.toHexString(" + firstArgument + ")");
 					}
 					else if (datatypeEnum == PrimitiveKind.Long)
 					{
 						if (secondArgument == "2")
-							line = _g730._g735(line, i, 1 + closeParen - i, "Long.toBinaryString(" + firstArgument + ")");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Long.toBinaryString(" + firstArgument + ")");
 						else if (secondArgument == "8")
-							line = _g730._g735(line, i, 1 + closeParen - i, "Long.toOctalString(" + firstArgument + ")");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Long.toOctalString(" + firstArgument + ")");
 						else if (secondArgument == "16")
-							line = _g730._g735(line, i, 1 + closeParen - i, "Long.toHexString(" + firstArgument + ")");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Long.toHexString(" + firstArgument + ")");
 					}
 				}
 			}
@@ -90,10 +90,10 @@ internal static partial class Copyright_LorriVik_g1136
 				return;
 
 			int openParen = line.IndexOf('(', j);
-			int closeParen = _g305._g310(line, openParen);
+			int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 			if (closeParen > -1)
 			{
-				string argument = _g305._g307(line, openParen, closeParen);
+				string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 
 				// The argument test picks between a parse call and a cast. With the LocalDateTime
 				// option the name is replaced by LocalDateTime.parse and the argument list is
@@ -102,16 +102,16 @@ internal static partial class Copyright_LorriVik_g1136
 				if (Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
 				{
 					if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-						line = _g730._g735(line, j, "Convert.ToDateTime".Length, "java.time.LocalDateTime.parse");
+						line = OrdinalText.ReplaceRange(line, j, "Convert.ToDateTime".Length, "java.time.LocalDateTime.parse");
 					else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-						line = _g730._g735(line, j, 1 + closeParen - j, "(java.util.Date)" + argument);
+						line = OrdinalText.ReplaceRange(line, j, 1 + closeParen - j, "(java.util.Date)" + argument);
 				}
 				else
 				{
 					if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-						line = _g730._g735(line, j, 1 + closeParen - j, "(java.time.LocalDateTime)" + argument);
+						line = OrdinalText.ReplaceRange(line, j, 1 + closeParen - j, "(java.time.LocalDateTime)" + argument);
 					else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-						line = _g730._g735(line, j, 1 + closeParen - j, "(java.util.Date)" + argument);
+						line = OrdinalText.ReplaceRange(line, j, 1 + closeParen - j, "(java.util.Date)" + argument);
 				}
 			}
 		}
@@ -187,10 +187,10 @@ internal static partial class Copyright_LorriVik_g1136
 					return;
 
 				int openParen = line.IndexOf('(', i);
-				int closeParen = _g305._g310(line, openParen);
+				int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 				if (closeParen > -1)
 				{
-					string argument = _g305._g307(line, openParen, closeParen);
+					string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 					if (argument.Length > 0)
 					{
 						List<string> args = CodeTextSearch.SplitTopLevel(argument, ',', false);
@@ -207,11 +207,11 @@ internal static partial class Copyright_LorriVik_g1136
 								{
 									// convert hexadecimal Int32, Int64 or Short to decimal:
 									argument = args[0].Trim() + ", 16";
-									line = _g730._g735(line, openParen + 1, closeParen - openParen - 1, argument);
+									line = OrdinalText.ReplaceRange(line, openParen + 1, closeParen - openParen - 1, argument);
 								}
 							}
 							else if (!argument.Contains("DateTimeStyles"))
-								line = _g730._g735(line, openParen + 1, closeParen - openParen - 1, "String.Format(" + args[1].Trim() + ", " + args[0].Trim() + ")");
+								line = OrdinalText.ReplaceRange(line, openParen + 1, closeParen - openParen - 1, "String.Format(" + args[1].Trim() + ", " + args[0].Trim() + ")");
 						}
 					}
 				}
@@ -235,10 +235,10 @@ internal static partial class Copyright_LorriVik_g1136
 					return;
 
 				int openParen = line.IndexOf('(', i);
-				int closeParen = _g305._g310(line, openParen);
+				int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 				if (closeParen > -1)
 				{
-					string argument = _g305._g307(line, openParen, closeParen);
+					string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 					if (argument.Length > 0)
 					{
 						// Only single-argument Parse calls are rewritten; calls that pass a format
@@ -246,9 +246,9 @@ internal static partial class Copyright_LorriVik_g1136
 						if (CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1)
 						{
 							if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-								line = _g730._g735(line, i, 1 + closeParen - i, "java.time.LocalDateTime.parse(" + argument + ")");
+								line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "java.time.LocalDateTime.parse(" + argument + ")");
 							else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-								line = _g730._g735(line, i, 1 + closeParen - i, "new java.util.Date(java.util.Date.parse(" + argument + "))");
+								line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "new java.util.Date(java.util.Date.parse(" + argument + "))");
 						}
 					}
 				}
@@ -284,7 +284,7 @@ internal static partial class Copyright_LorriVik_g1136
 		line = CodeTextSearch.ReplaceWholeWord(line, "System.Math.", "Math.", true, true);
 		line = CodeTextSearch.ReplaceWholeWord(line, "System.MathF.", "MathF.", true, true);
 
-		if (_g730.Copyright_LorriVik_g741(line, "Math.") > -1)
+		if (OrdinalText.Copyright_LorriVik_g741(line, "Math.") > -1)
 		{
 			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Abs", "Math.abs", true, true);
 			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Acos", "Math.acos", true, true);
@@ -315,7 +315,7 @@ internal static partial class Copyright_LorriVik_g1136
 			line = CodeTextSearch.ReplaceWholeWord(line, "Math.Tanh", "Math.tanh", true, true);
 		}
 
-		if (_g730.Copyright_LorriVik_g741(line, "MathF.") > -1)
+		if (OrdinalText.Copyright_LorriVik_g741(line, "MathF.") > -1)
 		{
 			// MathF works on float while Java's Math returns double, so results are cast back to
 			// float. Abs, Max, Min, CopySign and ScaleB have float overloads in Java and need no
@@ -366,10 +366,10 @@ internal static partial class Copyright_LorriVik_g1136
 					if (CodeTextSearch.NextNonWhitespaceChar(line, i + className.Length) == '(')
 					{
 						int openParen = line.IndexOf('(', i);
-						int closeParen = _g305._g310(line, openParen);
+						int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 						if (closeParen > -1)
 						{
-							string argument = _g305._g307(line, openParen, closeParen);
+							string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 							if (argument.Length > 0)
 							{
 								bool isFloatOrSingle = className == "MathF.Round" || className == "float.Round"
@@ -384,9 +384,9 @@ internal static partial class Copyright_LorriVik_g1136
 									// what Java's Math.rint does, so only the name is swapped and
 									// the argument text stays in place.
 									if (isFloatOrSingle)
-										line = _g730._g735(line, i, className.Length, "(float)Math.rint");
+										line = OrdinalText.ReplaceRange(line, i, className.Length, "(float)Math.rint");
 									else
-										line = _g730._g735(line, i, className.Length, "Math.rint");
+										line = OrdinalText.ReplaceRange(line, i, className.Length, "Math.rint");
 								}
 								// value and mode or digits
 								else if (args.Count == 2)
@@ -397,16 +397,16 @@ internal static partial class Copyright_LorriVik_g1136
 									if (args[1].Contains("MidpointRounding.ToEven"))
 									{
 										if (isFloatOrSingle)
-											line = _g730._g735(line, i, 1 + closeParen - i, "(float)Math.rint(" + args[0].Trim() + ")");
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "(float)Math.rint(" + args[0].Trim() + ")");
 										else
-											line = _g730._g735(line, i, 1 + closeParen - i, "Math.rint(" + args[0].Trim() + ")");
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Math.rint(" + args[0].Trim() + ")");
 									}
 									else if (args[1].Contains("MidpointRounding.AwayFromZero"))
 									{
 										if (isFloatOrSingle)
-											line = _g730._g735(line, i, 1 + closeParen - i, "(float)Math.round(" + args[0].Trim() + ")");
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "(float)Math.round(" + args[0].Trim() + ")");
 										else
-											line = _g730._g735(line, i, 1 + closeParen - i, "Math.round(" + args[0].Trim() + ")");
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Math.round(" + args[0].Trim() + ")");
 									}
 									else
 									{
@@ -424,7 +424,7 @@ internal static partial class Copyright_LorriVik_g1136
 											// of the trimmed text. In ((a * b) + (c * d)) it
 											// closes earlier, so the whole argument still needs
 											// its own parentheses.
-											if (_g305._g310(args[0].Trim(), 0) != args[0].AsSpan().Trim().Length - 1)
+											if (BracketMatcher.IndexOfMatchingClose(args[0].Trim(), 0) != args[0].AsSpan().Trim().Length - 1)
 												// Identified case where the first parentheses do not contain all the operands, ex: ((a * b) + (c * d)):
 												containsOperator = true;
 										}
@@ -440,12 +440,12 @@ internal static partial class Copyright_LorriVik_g1136
 											// call returns NaN, so NaN is tested first and passed
 											// through. The value expression therefore appears
 											// twice in the output.
-											line = _g730._g735(line, i, 1 + closeParen - i, "Float.isNaN(" + arg + ") ? Float.NaN : (float)Math.round(" + arg + " * " + temp21 + ") / " + temp21);
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Float.isNaN(" + arg + ") ? Float.NaN : (float)Math.round(" + arg + " * " + temp21 + ") / " + temp21);
 										}
 										else
 										{
 											string temp21 = "Math.pow(10, " + args[1].Trim() + ")";
-											line = _g730._g735(line, i, 1 + closeParen - i, "Double.isNaN(" + arg + ") ? Double.NaN : Math.round(" + arg + " * " + temp21 + ") / " + temp21);
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Double.isNaN(" + arg + ") ? Double.NaN : Math.round(" + arg + " * " + temp21 + ") / " + temp21);
 										}
 									}
 								}
@@ -458,7 +458,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		foreach (string className in _floatTypeNames)
 		{
-			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
+			if (OrdinalText.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".E", "(float)Math.E", true, true);
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Pi", "(float)Math.PI", true, true);
@@ -492,7 +492,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		foreach (string className in _doubleTypeNames)
 		{
-			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
+			if (OrdinalText.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".E", "Math.E", true, true);
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Pi", "Math.PI", true, true);
@@ -526,7 +526,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		foreach (string className in _decimalTypeNames)
 		{
-			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
+			if (OrdinalText.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Abs", "Math.abs", true, true);
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".CopySign", "Math.copySign", true, true);
@@ -542,18 +542,18 @@ internal static partial class Copyright_LorriVik_g1136
 				while ((i = CodeTextSearch.IndexOfWholeWord(line, className + ".Floor(", i + 1, true)) > -1)
 				{
 					int openParen = line.IndexOf('(', i);
-					int closeParen = _g305._g310(line, openParen);
+					int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 
 					if (closeParen > -1)
 					{
-						string argument = _g305._g307(line, openParen, closeParen);
+						string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 
 						// Decimal maps to java.math.BigDecimal, as the Convert.ToDecimal rewrite
 						// shows, so Floor, Ceiling and Truncate become setScale(0, ...) with
 						// FLOOR, CEILING and DOWN. A call is rewritten only when IdentifierReader.IsQualifiedName
 						// accepts the argument; otherwise the search moves past it.
 						if (IdentifierReader.IsQualifiedName(argument))
-							line = _g730._g735(line, i, 1 + closeParen - i, argument + ".setScale(0, RoundingMode.FLOOR)");
+							line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, argument + ".setScale(0, RoundingMode.FLOOR)");
 					}
 				}
 
@@ -561,14 +561,14 @@ internal static partial class Copyright_LorriVik_g1136
 				while ((j = CodeTextSearch.IndexOfWholeWord(line, className + ".Ceiling(", j + 1, true)) > -1)
 				{
 					int openParen = line.IndexOf('(', j);
-					int closeParen = _g305._g310(line, openParen);
+					int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 
 					if (closeParen > -1)
 					{
-						string argument = _g305._g307(line, openParen, closeParen);
+						string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 
 						if (IdentifierReader.IsQualifiedName(argument))
-							line = _g730._g735(line, j, 1 + closeParen - j, argument + ".setScale(0, RoundingMode.CEILING)");
+							line = OrdinalText.ReplaceRange(line, j, 1 + closeParen - j, argument + ".setScale(0, RoundingMode.CEILING)");
 					}
 				}
 
@@ -576,14 +576,14 @@ internal static partial class Copyright_LorriVik_g1136
 				while ((k = CodeTextSearch.IndexOfWholeWord(line, className + ".Truncate(", k + 1, true)) > -1)
 				{
 					int openParen = line.IndexOf('(', k);
-					int closeParen = _g305._g310(line, openParen);
+					int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 
 					if (closeParen > -1)
 					{
-						string argument = _g305._g307(line, openParen, closeParen);
+						string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 
 						if (IdentifierReader.IsQualifiedName(argument))
-							line = _g730._g735(line, k, 1 + closeParen - k, argument + ".setScale(0, RoundingMode.DOWN)");
+							line = OrdinalText.ReplaceRange(line, k, 1 + closeParen - k, argument + ".setScale(0, RoundingMode.DOWN)");
 					}
 				}
 			}
@@ -591,7 +591,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		foreach (string className in _signedIntegerTypeNames)
 		{
-			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
+			if (OrdinalText.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Abs", "Math.abs", true, true);
 				// Java's Math.copySign takes floating arguments, so the integer result is cast
@@ -605,7 +605,7 @@ internal static partial class Copyright_LorriVik_g1136
 
 		foreach (string className in Copyright_LorriVik_g1226)
 		{
-			if (_g730.Copyright_LorriVik_g741(line, className + ".") > -1)
+			if (OrdinalText.Copyright_LorriVik_g741(line, className + ".") > -1)
 			{
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Max", "Math.max", true, true);
 				line = CodeTextSearch.ReplaceWholeWord(line, className + ".Min", "Math.min", true, true);
@@ -650,18 +650,18 @@ internal static partial class Copyright_LorriVik_g1136
 								int pos = i + 1;
 
 								int openParen = line.IndexOf('(', pos);
-								int closeParen = _g305._g310(line, openParen);
+								int closeParen = BracketMatcher.IndexOfMatchingClose(line, openParen);
 
 								if (closeParen > -1)
 								{
-									string argument = _g305._g307(line, openParen, closeParen);
+									string argument = BracketMatcher.GetInnerText(line, openParen, closeParen);
 									if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1)
 									{
 										string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 										// The call is left as is when the qualifier in front of
 										// the dot passes SymbolTable.Current.IsUserType.
 										if (!SymbolTable.Current.IsUserType(staticUser))
-											line = _g730._g735(line, pos, temp1.Length, _objectMethodNames[temp1]);
+											line = OrdinalText.ReplaceRange(line, pos, temp1.Length, _objectMethodNames[temp1]);
 									}
 								}
 							}
@@ -689,7 +689,7 @@ internal static partial class Copyright_LorriVik_g1136
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 								if (!SymbolTable.Current.IsUserType(staticUser))
-									line = _g730._g735(line, pos, temp1.Length, _objectMethodNames[temp1]);
+									line = OrdinalText.ReplaceRange(line, pos, temp1.Length, _objectMethodNames[temp1]);
 							}
 						}
 						break;

@@ -19,10 +19,10 @@ internal static partial class Copyright_LorriVik_g1136
 						return;
 					int nameStart = position + 1;
 					int openParen = _p0.IndexOf('(', nameStart);
-					int closeParen = _g305._g310(_p0, openParen);
+					int closeParen = BracketMatcher.IndexOfMatchingClose(_p0, openParen);
 					if (closeParen > -1)
 					{
-						string arguments = _g305._g307(_p0, openParen, closeParen);
+						string arguments = BracketMatcher.GetInnerText(_p0, openParen, closeParen);
 						if (arguments.Length > 0)
 						{
 							List<string> list = CodeTextSearch.SplitTopLevel(arguments, ',', false);
@@ -42,7 +42,7 @@ internal static partial class Copyright_LorriVik_g1136
 									}
 									// After this rewrite, closeParen and list are updated to
 									// match the shortened argument text.
-									_p0 = _g730._g735(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+									_p0 = OrdinalText.ReplaceRange(_p0, openParen + 1, closeParen - openParen - 1, newValue);
 									closeParen = openParen + 1 + newValue.Length;
 									list.RemoveAt(list.Count - 1);
 								}
@@ -78,7 +78,7 @@ internal static partial class Copyright_LorriVik_g1136
 											string newValue = list[0].Trim() + ", " + list[1].Trim() + ", " + list[1].Trim() + " + " + list[2].Trim();
 											if (list.Count == 4)
 												newValue = newValue + ", " + list[3].Trim();
-											_p0 = _g730._g735(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+											_p0 = OrdinalText.ReplaceRange(_p0, openParen + 1, closeParen - openParen - 1, newValue);
 											closeParen = openParen + 1 + newValue.Length;
 											list[2] = list[1].Trim() + " + " + list[2].Trim();
 										}
@@ -106,11 +106,11 @@ internal static partial class Copyright_LorriVik_g1136
 										// This replaces everything from the method name to the
 										// closing parenthesis, so the trailing comparison argument
 										// is removed along with it.
-										_p0 = _g730._g735(_p0, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _stringMethodNames[key] + "(" + upperArguments + ")");
+										_p0 = OrdinalText.ReplaceRange(_p0, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _stringMethodNames[key] + "(" + upperArguments + ")");
 									}
 									else
 									{
-										_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
+										_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, _stringMethodNames[key]);
 									}
 								}
 							}
@@ -140,17 +140,17 @@ internal static partial class Copyright_LorriVik_g1136
 								// removes Unicode whitespace as .NET does, while trim only removes
 								// control characters up to space.
 								if (key == "Trim")
-									_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
+									_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, "strip");
 								else
-									_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
+									_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, _stringMethodNames[key]);
 							}
 						}
 						else if (!SymbolTable.Current.IsUserType(caller))
 						{
 							if (key == "Trim")
-								_p0 = _g730._g735(_p0, nameStart, key.Length, "strip");
+								_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, "strip");
 							else
-								_p0 = _g730._g735(_p0, nameStart, key.Length, _stringMethodNames[key]);
+								_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, _stringMethodNames[key]);
 						}
 					}
 				}
@@ -169,10 +169,10 @@ internal static partial class Copyright_LorriVik_g1136
 			if (AppCore.IsCancelled)
 				return;
 			int openParen = code.IndexOf('(', position);
-			int closeParen = _g305._g310(code, openParen);
+			int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 			if (closeParen > -1)
 			{
-				string arguments = _g305._g307(code, openParen, closeParen);
+				string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 				if (arguments.Length > 0)
 				{
 					string caller = IdentifierReader.ReadQualifiedNameEndingAt(code, position - 1);
@@ -189,10 +189,10 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 						if (list.Count == 2)
 						{
-							int regexStart = _g730.Copyright_LorriVik_g746(code, "Regex", position);
+							int regexStart = OrdinalText.Copyright_LorriVik_g746(code, "Regex", position);
 							// Static Regex.Split(input, pattern) becomes input.split(pattern).
 							string replacement = list[0].Trim() + ".split(" + list[1].Trim() + ")";
-							code = _g730._g735(code, regexStart, 1 + closeParen - regexStart, replacement);
+							code = OrdinalText.ReplaceRange(code, regexStart, 1 + closeParen - regexStart, replacement);
 							// The loop position is moved by the change in length so the next
 							// search does not start inside the rewritten text.
 							if (list[0].Trim().Length > "Regex".Length)
@@ -227,15 +227,15 @@ internal static partial class Copyright_LorriVik_g1136
 						else if (list.Count == 1 || list.Count == 2 && Copyright_LorriVik_g2286.IsIntegralExpression(list[1].Trim()))
 						{
 							string separator = list[0].Trim();
-							if (_g730._g737(arguments, "new char"))
+							if (OrdinalText.StartsWithOrdinal(arguments, "new char"))
 							{
 								int bracePosition = CodeTextSearch.IndexOfCode(separator, '{', 0);
 								if (bracePosition > -1)
 								{
-									int braceEnd = _g305._g310(separator, bracePosition);
+									int braceEnd = BracketMatcher.IndexOfMatchingClose(separator, bracePosition);
 									if (braceEnd > -1)
 									{
-										string elements = _g305._g307(separator, bracePosition, braceEnd);
+										string elements = BracketMatcher.GetInnerText(separator, bracePosition, braceEnd);
 										if (elements.Length > 0)
 										{
 											newValue = "\"[";
@@ -259,23 +259,23 @@ internal static partial class Copyright_LorriVik_g1136
 									}
 								}
 							}
-							else if (_g730._g739(separator, ".ToCharArray()"))
+							else if (OrdinalText.EndsWithOrdinal(separator, ".ToCharArray()"))
 							{
 								newValue = "\"[\" + java.util.regex.Pattern.quote(" + separator.Substring(0, separator.Length - ".ToCharArray()".Length) + ") + \"]\"";
 								charArrayLiterals = true;
 							}
-							else if (_g730._g737(separator, "(char)"))
+							else if (OrdinalText.StartsWithOrdinal(separator, "(char)"))
 								newValue = separator.Substring("(char)".Length);
-							else if (_g730._g737(separator, "Convert.ToChar(") || _g730._g737(separator, "System.Convert.ToChar("))
+							else if (OrdinalText.StartsWithOrdinal(separator, "Convert.ToChar(") || OrdinalText.StartsWithOrdinal(separator, "System.Convert.ToChar("))
 							{
 								int convertOpen = separator.IndexOf('(');
-								int convertClose = _g305._g310(separator, convertOpen);
+								int convertClose = BracketMatcher.IndexOfMatchingClose(separator, convertOpen);
 								if (convertClose > -1 && convertClose == separator.Length - 1)
-									newValue = _g305._g307(separator, convertOpen, convertClose);
+									newValue = BracketMatcher.GetInnerText(separator, convertOpen, convertClose);
 							}
-							else if (_g730._g737(separator, "\""))
+							else if (OrdinalText.StartsWithOrdinal(separator, "\""))
 								newValue = separator;
-							else if (_g730._g739(separator, ".ToString()") || _g730._g739(separator, ".toString()") || _g730._g739(separator, ".Text") || _g730._g737(separator, "new String") || separator == "null")
+							else if (OrdinalText.EndsWithOrdinal(separator, ".ToString()") || OrdinalText.EndsWithOrdinal(separator, ".toString()") || OrdinalText.EndsWithOrdinal(separator, ".Text") || OrdinalText.StartsWithOrdinal(separator, "new String") || separator == "null")
 								newValue = separator;
 							else
 								newValue = "String.valueOf(" + separator + ")";
@@ -292,7 +292,7 @@ internal static partial class Copyright_LorriVik_g1136
 								// .NET Split does; without a limit Java drops them.
 								newValue += ", -1";
 							}
-							code = _g730._g735(code, openParen + 1, closeParen - openParen - 1, newValue);
+							code = OrdinalText.ReplaceRange(code, openParen + 1, closeParen - openParen - 1, newValue);
 						}
 					}
 				}
@@ -355,61 +355,61 @@ internal static partial class Copyright_LorriVik_g1136
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "DayOfYear", "getDayOfYear()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "DayOfYear".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "DayOfYear".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Day", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Day", "getDayOfMonth()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Day".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Day".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Hour", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Hour", "getHour()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Hour".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Hour".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Millisecond", false, true))
 			{
 				// Millisecond is only rewritten through the helper class; under _g1304 it is left
 				// as it is.
 				if (!Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime && Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Millisecond".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Millisecond".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Minute", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Minute", "getMinute()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Minute".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Minute".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Month", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Month", "getMonthValue()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Month".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Month".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Second", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Second", "getSecond()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Second".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Second".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Year", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Year", "getYear()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = _g730._g735(_p0, _p2, 1 + (_p3 + "Year".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
+					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Year".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
 			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Ticks", false, true))
 			{
 				// Ticks is rewritten as getTime() whichever date option is chosen.
-				_p0 = _g730._g735(_p0, _p3, ".Ticks".Length, ".getTime()");
+				_p0 = OrdinalText.ReplaceRange(_p0, _p3, ".Ticks".Length, ".getTime()");
 			}
 		}
 	}

@@ -368,7 +368,7 @@ internal static partial class Copyright_LorriVik_g1136
 	/// </summary>
 	private static void CorrectInitializerElements(ref string text, string elementType, InitializerKind kind, int startBrace, ref int endBrace)
 	{
-		string elements = _g305._g307(text, startBrace, endBrace);
+		string elements = BracketMatcher.GetInnerText(text, startBrace, endBrace);
 		if (elements.Trim().Length == 0)
 			return;
 

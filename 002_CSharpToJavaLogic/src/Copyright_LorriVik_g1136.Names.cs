@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The unqualified text helpers the LorriVik part calls; each forwards to the shared owner
-/// (CodeTextSearch code-aware search, _g730 ordinal edits, _g305 brackets, ExpressionNavigator operands,
+/// (CodeTextSearch code-aware search, OrdinalText ordinal edits, BracketMatcher brackets, ExpressionNavigator operands,
 /// Copyright_LorriVik_g2286 typing).
 /// </summary>
 internal static partial class Copyright_LorriVik_g1136
@@ -29,13 +29,13 @@ internal static partial class Copyright_LorriVik_g1136
 	// IndexOf ("new List<int>() { 1 }"), so their CharAt skips blanks, as NextNonWhitespaceChar does.
 	private static char CharAt(string text, int index) => CodeTextSearch.NextNonWhitespaceChar(text, index);
 	private static char PreviousNonWhiteSpaceChar(string text, int index) => CodeTextSearch.PreviousNonWhitespaceChar(text, index);
-	private static string ReplaceAt(string text, int start, int length, string replacement) => _g730._g735(text, start, length, replacement);
-	private static bool StartsWith(string text, string prefix) => _g730._g737(text, prefix);
-	private static bool EndsWith(string text, string suffix) => _g730._g739(text, suffix);
-	private static int LastIndexOf(string text, string find, int before) => _g730.Copyright_LorriVik_g746(text, find, before);
-	private static int CloseParen(string text, int openIdx) => _g305._g310(text, openIdx);
-	private static int CloseAngleBracket(string text, int ltIdx) => _g305._g328(text, ltIdx);
-	private static string CurlyBraces(string text, int openIdx, int closeIdx) => _g305._g307(text, openIdx, closeIdx);
+	private static string ReplaceAt(string text, int start, int length, string replacement) => OrdinalText.ReplaceRange(text, start, length, replacement);
+	private static bool StartsWith(string text, string prefix) => OrdinalText.StartsWithOrdinal(text, prefix);
+	private static bool EndsWith(string text, string suffix) => OrdinalText.EndsWithOrdinal(text, suffix);
+	private static int LastIndexOf(string text, string find, int before) => OrdinalText.Copyright_LorriVik_g746(text, find, before);
+	private static int CloseParen(string text, int openIdx) => BracketMatcher.IndexOfMatchingClose(text, openIdx);
+	private static int CloseAngleBracket(string text, int ltIdx) => BracketMatcher.IndexOfMatchingCloseAngle(text, ltIdx);
+	private static string CurlyBraces(string text, int openIdx, int closeIdx) => BracketMatcher.GetInnerText(text, openIdx, closeIdx);
 	private static string PreviousWholeExpression(string text, int index, PatternOptions options) => ExpressionNavigator.Copyright_LorriVik_g2031(text, index, options);
 	private static bool IsPrimitiveType(string typeName) => Copyright_LorriVik_g2286.IsBuiltInTypeName(typeName);
 	private static PrimitiveKind DataTypeOf(string expression) => Copyright_LorriVik_g2286.GetExpressionKind(expression);

@@ -16,13 +16,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', activatorIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	// Only a single argument is rewritten, as arguments + ".newInstance()". Calls that pass
 	// constructor arguments stay in their C# form.
 	if (arguments.Length > 0 && CodeTextSearch.SplitTopLevel(arguments, ',', false).Count == 1) {
-	code = _g730._g735(code, activatorIndex, 1 + closeParen - activatorIndex, arguments + ".newInstance()");
+	code = OrdinalText.ReplaceRange(code, activatorIndex, 1 + closeParen - activatorIndex, arguments + ".newInstance()");
 	}
 	}
 
@@ -41,7 +41,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', getClassIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1) {
 	// A System.Type description is built for each match and handed to ConvertVariableUsage. ConvertVariableUsage receives the
 	// qualifier-to-parenthesis span through startPos and endPos.
@@ -49,7 +49,7 @@ internal static partial class Copyright_LorriVik_g1136
 	string qualifier = ExpressionNavigator.Copyright_LorriVik_g2031(code, getClassIndex, OperatorPrecedence.None);
 	// If no qualifier is found in front of ".getClass()", the call is left as it is.
 	if (qualifier.Length > 0) {
-	int startPos = _g730.Copyright_LorriVik_g746(code, qualifier, getClassIndex);
+	int startPos = OrdinalText.Copyright_LorriVik_g746(code, qualifier, getClassIndex);
 	int endPos = closeParen + 1;
 	int adjustment = 0;
 	bool changed;
@@ -72,12 +72,12 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', assignableIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1) {
-	string argument = _g305._g307(code, openParen, closeParen);
+	string argument = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	string typeExpression = ExpressionNavigator.Copyright_LorriVik_g2031(code, assignableIndex, OperatorPrecedence.None).Trim();
-	int typeStart = _g730.Copyright_LorriVik_g746(code, typeExpression, assignableIndex);
-	code = _g730._g735(code, typeStart, 1 + closeParen - typeStart, typeExpression + ".isAssignableFrom(" + argument + ")");
+	int typeStart = OrdinalText.Copyright_LorriVik_g746(code, typeExpression, assignableIndex);
+	code = OrdinalText.ReplaceRange(code, typeStart, 1 + closeParen - typeStart, typeExpression + ".isAssignableFrom(" + argument + ")");
 	}
 
 	}
@@ -88,27 +88,27 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', attributesIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1) {
-	string argument = _g305._g307(code, openParen, closeParen);
+	string argument = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1) {
 	// Literal true and false map directly to getAnnotations() and getDeclaredAnnotations(). Any
 	// other expression becomes a conditional that is chosen at run time.
 	if (argument == "true") {
-	code = _g730._g735(code, attributesIndex, 1 + closeParen - attributesIndex, ".getAnnotations()");
+	code = OrdinalText.ReplaceRange(code, attributesIndex, 1 + closeParen - attributesIndex, ".getAnnotations()");
 	}
 	else if (argument == "false") {
-	code = _g730._g735(code, attributesIndex, 1 + closeParen - attributesIndex, ".getDeclaredAnnotations()");
+	code = OrdinalText.ReplaceRange(code, attributesIndex, 1 + closeParen - attributesIndex, ".getDeclaredAnnotations()");
 	}
 	else {
 	string target = ExpressionNavigator.Copyright_LorriVik_g2031(code, attributesIndex, OperatorPrecedence.None).Trim();
 	// If no target text comes before the call, the call is left unchanged.
 	if (target.Length > 0) {
-	int targetStart = _g730.Copyright_LorriVik_g746(code, target, attributesIndex);
+	int targetStart = OrdinalText.Copyright_LorriVik_g746(code, target, attributesIndex);
 	// For example, t.GetCustomAttributes(inh) becomes "(inh ? t.getAnnotations() :
 	// t.getDeclaredAnnotations())", replacing the text from the start of the target to the ')'.
 	string replacement = "(" + argument + " ? " + target + ".getAnnotations() : " + target + ".getDeclaredAnnotations())";
-	code = _g730._g735(code, targetStart, 1 + closeParen - targetStart, replacement);
+	code = OrdinalText.ReplaceRange(code, targetStart, 1 + closeParen - targetStart, replacement);
 	}
 	}
 	}
@@ -125,12 +125,12 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Debug.Assert(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	// The call must span the whole line apart from one trailing character. For example, in
 	// "Debug.Assert(x);" (length 15) the ')' is at index 13, which is 15 - 2. Calls followed by
 	// more code are not turned into an assert statement.
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	// Only a single-argument assert is converted. A message argument would produce a list count of
 	// 2 and leave the line unchanged.
 	if (arguments.Length > 0 && CodeTextSearch.SplitTopLevel(arguments, ',', false).Count == 1) {
@@ -144,11 +144,11 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Assert.AreEqual(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	// Same whole-statement rule as Debug.Assert: the ')' must be the last character but one, or
 	// the line is left unchanged.
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	// Only the two-argument form is converted. An overload with a message or a delta gives a
@@ -163,9 +163,9 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Assert.AreNotEqual(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
@@ -178,9 +178,9 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsTrue(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	// Only the single-condition form is converted. A version with a message is left as it is.
@@ -194,9 +194,9 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsFalse(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
@@ -209,9 +209,9 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsNull(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
@@ -224,9 +224,9 @@ internal static partial class Copyright_LorriVik_g1136
 	if (CodeTextSearch.MatchesAt(code, 0, "Assert.IsNotNull(", true, true)) {
 
 	int openParen = code.IndexOf('(');
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1 && closeParen == code.Length - 2) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
@@ -339,7 +339,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', rootedIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	// An unbalanced parenthesis ends the whole loop, so later occurrences on the line are not
 	// rewritten either. The other helper loops do the same.
 	if (closeParen == -1) {
@@ -347,7 +347,7 @@ internal static partial class Copyright_LorriVik_g1136
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	// Only single-argument calls are rewritten. Others are skipped, and the search moves on.
 	if (arguments.Length > 0 && CodeTextSearch.SplitTopLevel(arguments, ',', false).Count == 1) {
 
@@ -355,7 +355,7 @@ internal static partial class Copyright_LorriVik_g1136
 	// before rootedIndex, so the replacement does not move it, and LastIndexOf still finds it.
 	if (rootedIndex > 0 && CodeTextSearch.PreviousNonWhitespaceChar(code, rootedIndex - 1) == '!') {
 
-	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() == null");
+	code = OrdinalText.ReplaceRange(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() == null");
 	int bangIndex = code.LastIndexOf('!', rootedIndex - 1);
 	// A space after the '!' is removed along with it, so "! Path.IsPathRooted(p)" leaves no stray
 	// leading space.
@@ -373,7 +373,7 @@ internal static partial class Copyright_LorriVik_g1136
 	}
 	else {
 
-	code = _g730._g735(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() != null");
+	code = OrdinalText.ReplaceRange(code, rootedIndex, 1 + closeParen - rootedIndex, "java.nio.file.Paths.get(" + arguments + ").getRoot() != null");
 
 	}
 
@@ -388,13 +388,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', combineIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
@@ -405,12 +405,12 @@ internal static partial class Copyright_LorriVik_g1136
 	// CurrentDirectory rewrite runs at the end of the method, so this loop must stay ahead of it.
 	if (basePath == "Environment.CurrentDirectory" || basePath == "System.Environment.CurrentDirectory") {
 
-	code = _g730._g735(code, combineIndex, 1 + closeParen - combineIndex, "java.nio.file.Paths.get(\"\").toAbsolutePath().resolve(" + argumentList[1].Trim() + ").toString()");
+	code = OrdinalText.ReplaceRange(code, combineIndex, 1 + closeParen - combineIndex, "java.nio.file.Paths.get(\"\").toAbsolutePath().resolve(" + argumentList[1].Trim() + ").toString()");
 
 	}
 	else {
 
-	code = _g730._g735(code, combineIndex, 1 + closeParen - combineIndex, "java.nio.file.Paths.get(" + argumentList[0].Trim() + ").resolve(" + argumentList[1].Trim() + ").toString()");
+	code = OrdinalText.ReplaceRange(code, combineIndex, 1 + closeParen - combineIndex, "java.nio.file.Paths.get(" + argumentList[0].Trim() + ").resolve(" + argumentList[1].Trim() + ").toString()");
 
 	}
 
@@ -427,16 +427,16 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', fullPathIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
-	code = _g730._g735(code, fullPathIndex, 1 + closeParen - fullPathIndex, "(new java.io.File(" + arguments + ")).getAbsolutePath()");
+	code = OrdinalText.ReplaceRange(code, fullPathIndex, 1 + closeParen - fullPathIndex, "(new java.io.File(" + arguments + ")).getAbsolutePath()");
 
 	}
 
@@ -449,16 +449,16 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', fileNameIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
-	code = _g730._g735(code, fileNameIndex, 1 + closeParen - fileNameIndex, "(new java.io.File(" + arguments + ")).getName()");
+	code = OrdinalText.ReplaceRange(code, fileNameIndex, 1 + closeParen - fileNameIndex, "(new java.io.File(" + arguments + ")).getName()");
 
 	}
 
@@ -471,16 +471,16 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', directoryNameIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
-	code = _g730._g735(code, directoryNameIndex, 1 + closeParen - directoryNameIndex, "(new java.io.File(" + arguments + ")).getParent()");
+	code = OrdinalText.ReplaceRange(code, directoryNameIndex, 1 + closeParen - directoryNameIndex, "(new java.io.File(" + arguments + ")).getParent()");
 
 	}
 
@@ -493,13 +493,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', copyIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	// An empty argument list skips this match but keeps searching further along the line.
 	if (arguments.Length == 0) {
 
@@ -511,12 +511,12 @@ internal static partial class Copyright_LorriVik_g1136
 	// true adds REPLACE_EXISTING, and any other third argument is left unchanged.
 	if (argumentList.Count == 2 || (argumentList.Count == 3 && argumentList[2].Trim() == "false")) {
 
-	code = _g730._g735(code, copyIndex, 1 + closeParen - copyIndex, "java.nio.file.Files.copy(Paths.get(" + argumentList[0].Trim() + "), Paths.get(" + argumentList[1].Trim() + "), StandardCopyOption.COPY_ATTRIBUTES)");
+	code = OrdinalText.ReplaceRange(code, copyIndex, 1 + closeParen - copyIndex, "java.nio.file.Files.copy(Paths.get(" + argumentList[0].Trim() + "), Paths.get(" + argumentList[1].Trim() + "), StandardCopyOption.COPY_ATTRIBUTES)");
 
 	}
 	else if (argumentList.Count == 3 && argumentList[2].Trim() == "true") {
 
-	code = _g730._g735(code, copyIndex, 1 + closeParen - copyIndex, "java.nio.file.Files.copy(Paths.get(" + argumentList[0].Trim() + "), Paths.get(" + argumentList[1].Trim() + "), StandardCopyOption.COPY_ATTRIBUTES, StandardCopyOption.REPLACE_EXISTING)");
+	code = OrdinalText.ReplaceRange(code, copyIndex, 1 + closeParen - copyIndex, "java.nio.file.Files.copy(Paths.get(" + argumentList[0].Trim() + "), Paths.get(" + argumentList[1].Trim() + "), StandardCopyOption.COPY_ATTRIBUTES, StandardCopyOption.REPLACE_EXISTING)");
 
 	}
 
@@ -529,13 +529,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', moveIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length == 0) {
 
 	continue;
@@ -544,7 +544,7 @@ internal static partial class Copyright_LorriVik_g1136
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 
-	code = _g730._g735(code, moveIndex, 1 + closeParen - moveIndex, "java.nio.file.Files.move(Paths.get(" + argumentList[0].Trim() + "), java.nio.file.Paths.get(" + argumentList[1].Trim() + "))");
+	code = OrdinalText.ReplaceRange(code, moveIndex, 1 + closeParen - moveIndex, "java.nio.file.Files.move(Paths.get(" + argumentList[0].Trim() + "), java.nio.file.Paths.get(" + argumentList[1].Trim() + "))");
 
 	}
 
@@ -557,20 +557,20 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', readIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 	// Only the method name is swapped, so the original parentheses and path argument stay in
 	// place.
-	code = _g730._g735(code, readIndex, "File.ReadAllText".Length, "java.nio.file.Files.readString");
+	code = OrdinalText.ReplaceRange(code, readIndex, "File.ReadAllText".Length, "java.nio.file.Files.readString");
 	}
 	else if (argumentList.Count == 2) {
 	string path = argumentList[0].Trim();
 	string encoding = Copyright_LorriVik_g1241(argumentList[1].Trim());
-	code = _g730._g735(code, readIndex, 1 + closeParen - readIndex, "java.nio.file.Files.readString(" + path + ", " + encoding + ")");
+	code = OrdinalText.ReplaceRange(code, readIndex, 1 + closeParen - readIndex, "java.nio.file.Files.readString(" + path + ", " + encoding + ")");
 	}
 	}
 	}
@@ -583,20 +583,20 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', writeIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen > -1) {
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 	// Only the name is replaced, so the path and contents arguments are kept exactly as written.
-	code = _g730._g735(code, writeIndex, "File.WriteAllText".Length, "java.nio.file.Files.writeString");
+	code = OrdinalText.ReplaceRange(code, writeIndex, "File.WriteAllText".Length, "java.nio.file.Files.writeString");
 	}
 	else if (argumentList.Count == 3) {
 	string path = argumentList[0].Trim();
 	string contents = argumentList[1].Trim();
 	string encoding = Copyright_LorriVik_g1241(argumentList[2].Trim());
-	code = _g730._g735(code, writeIndex, 1 + closeParen - writeIndex, "java.nio.file.Files.writeString(" + path + ", " + contents + ", " + encoding + ")");
+	code = OrdinalText.ReplaceRange(code, writeIndex, 1 + closeParen - writeIndex, "java.nio.file.Files.writeString(" + path + ", " + contents + ", " + encoding + ")");
 	}
 	}
 	}
@@ -623,19 +623,19 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', directoryMoveIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length > 0) {
 
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 2) {
 
-	code = _g730._g735(code, directoryMoveIndex, 1 + closeParen - directoryMoveIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).renameTo(new java.io.File(" + argumentList[1].Trim() + "))");
+	code = OrdinalText.ReplaceRange(code, directoryMoveIndex, 1 + closeParen - directoryMoveIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).renameTo(new java.io.File(" + argumentList[1].Trim() + "))");
 
 	}
 
@@ -650,7 +650,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', parentIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
@@ -665,14 +665,14 @@ internal static partial class Copyright_LorriVik_g1136
 	// The suffix after the closing parenthesis is replaced before the name in front. Doing the
 	// front first would change its length and shift closeParen. For example,
 	// "Directory.GetParent(d).FullName" becomes "(new java.io.File(d).getParent()".
-	code = _g730._g735(code, closeParen + 1, ".FullName".Length, ").getParent()");
-	code = _g730._g735(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
+	code = OrdinalText.ReplaceRange(code, closeParen + 1, ".FullName".Length, ").getParent()");
+	code = OrdinalText.ReplaceRange(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
 
 	}
 	else if (CodeTextSearch.MatchesAt(code, closeParen + 1, ".getPath()", false, true)) {
 
-	code = _g730._g735(code, closeParen + 1, ".getPath()".Length, ").getParent()");
-	code = _g730._g735(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
+	code = OrdinalText.ReplaceRange(code, closeParen + 1, ".getPath()".Length, ").getParent()");
+	code = OrdinalText.ReplaceRange(code, parentIndex, "Directory.GetParent".Length, "(new java.io.File");
 
 	}
 
@@ -687,13 +687,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', directoryDeleteIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length == 0) {
 
 	continue;
@@ -702,7 +702,7 @@ internal static partial class Copyright_LorriVik_g1136
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 
-	code = _g730._g735(code, directoryDeleteIndex, 1 + closeParen - directoryDeleteIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).delete()");
+	code = OrdinalText.ReplaceRange(code, directoryDeleteIndex, 1 + closeParen - directoryDeleteIndex, "(new java.io.File(" + argumentList[0].Trim() + ")).delete()");
 
 	}
 
@@ -715,13 +715,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', getFilesIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length == 0) {
 
 	continue;
@@ -731,7 +731,7 @@ internal static partial class Copyright_LorriVik_g1136
 	if (argumentList.Count == 1) {
 
 	// With a single argument, the whole argument text is used as the File constructor argument.
-	code = _g730._g735(code, getFilesIndex, 1 + closeParen - getFilesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isFile)");
+	code = OrdinalText.ReplaceRange(code, getFilesIndex, 1 + closeParen - getFilesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isFile)");
 
 	}
 
@@ -744,13 +744,13 @@ internal static partial class Copyright_LorriVik_g1136
 		if (AppCore.IsCancelled) return;
 
 	int openParen = code.IndexOf('(', getDirectoriesIndex);
-	int closeParen = _g305._g310(code, openParen);
+	int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 	if (closeParen == -1) {
 
 	break;
 
 	}
-	string arguments = _g305._g307(code, openParen, closeParen);
+	string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 	if (arguments.Length == 0) {
 
 	continue;
@@ -759,7 +759,7 @@ internal static partial class Copyright_LorriVik_g1136
 	List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
 	if (argumentList.Count == 1) {
 
-	code = _g730._g735(code, getDirectoriesIndex, 1 + closeParen - getDirectoriesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isDirectory)");
+	code = OrdinalText.ReplaceRange(code, getDirectoriesIndex, 1 + closeParen - getDirectoriesIndex, "(new java.io.File(" + arguments + ")).list(java.io.File::isDirectory)");
 
 	}
 

@@ -36,13 +36,13 @@ internal static partial class Copyright_LorriVik_g1136
 				
 				int operatorIndex;
 				if (isEqual)
-					operatorIndex = _g730.Copyright_LorriVik_g741(code, "==", endIndex);
+					operatorIndex = OrdinalText.Copyright_LorriVik_g741(code, "==", endIndex);
 				else
-					operatorIndex = _g730.Copyright_LorriVik_g741(code, "!=", endIndex);
+					operatorIndex = OrdinalText.Copyright_LorriVik_g741(code, "!=", endIndex);
 				string rightOperand = ExpressionNavigator.GetOperandAfter(code, operatorIndex + 1, OperatorPrecedence.None).Trim();
 				// The right operand is searched for again after the operator so rightEnd covers
 				// its full original text, including any surrounding spaces dropped by Trim.
-				int rightEnd = _g730.Copyright_LorriVik_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
+				int rightEnd = OrdinalText.Copyright_LorriVik_g741(code, rightOperand, operatorIndex) + rightOperand.Length;
 				if (rightOperand == "null")
 				{
 					if (isNullable)
@@ -53,9 +53,9 @@ internal static partial class Copyright_LorriVik_g1136
 						if (Options.CSharpToJavaOptions.ConvertNullableToOptional && (!Options.CSharpToJavaOptions.ConvertNullableToWrapperTypes || ! CSharpToJavaLogic.JavaConversionRules.IsPrimitiveType(variableType)))
 						{
 							if (isEqual)
-								code = _g730._g735(code, startIndex, rightEnd - startIndex, " ! " + variableName + ".isPresent()");
+								code = OrdinalText.ReplaceRange(code, startIndex, rightEnd - startIndex, " ! " + variableName + ".isPresent()");
 							else
-								code = _g730._g735(code, endIndex, rightEnd - endIndex, ".isPresent()");
+								code = OrdinalText.ReplaceRange(code, endIndex, rightEnd - endIndex, ".isPresent()");
 							return true;
 						}
 						return false;
@@ -73,14 +73,14 @@ internal static partial class Copyright_LorriVik_g1136
 						replacement = ".compareTo(" + rightOperand + ") != 0";
 					else
 						replacement = ".compareTo(" + rightOperand + ") == 0";
-					code = _g730._g735(code, endIndex, rightEnd - endIndex, replacement);
+					code = OrdinalText.ReplaceRange(code, endIndex, rightEnd - endIndex, replacement);
 				}
 				else if (variableType == PrimitiveKind.String)
 				{
 					// Objects.equals is used so a null on either side does not throw, unlike
 					// calling equals on the variable.
 					replacement = "java.util.Objects.equals(" + variableName + ", " + rightOperand + ")";
-					code = _g730._g735(code, startIndex, rightEnd - startIndex, replacement);
+					code = OrdinalText.ReplaceRange(code, startIndex, rightEnd - startIndex, replacement);
 					if (isNotEqual)
 						code = code.Insert(startIndex, "! ");
 					// The variable has moved inside the call text, so both indexes are found again
@@ -91,7 +91,7 @@ internal static partial class Copyright_LorriVik_g1136
 				else
 				{
 					replacement = ".equals(" + rightOperand + ")";
-					code = _g730._g735(code, endIndex, rightEnd - endIndex, replacement);
+					code = OrdinalText.ReplaceRange(code, endIndex, rightEnd - endIndex, replacement);
 					if (isNotEqual)
 					{
 						code = code.Insert(startIndex, "! ");
@@ -133,26 +133,26 @@ internal static partial class Copyright_LorriVik_g1136
 		{
 			int leftOperatorIndex;
 			if (isEqual)
-				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "==", startIndex);
+				leftOperatorIndex = OrdinalText.Copyright_LorriVik_g746(code, "==", startIndex);
 			else
-				leftOperatorIndex = _g730.Copyright_LorriVik_g746(code, "!=", startIndex);
+				leftOperatorIndex = OrdinalText.Copyright_LorriVik_g746(code, "!=", startIndex);
 			string leftOperand = ExpressionNavigator.Copyright_LorriVik_g2031(code, leftOperatorIndex, OperatorPrecedence.None).Trim();
 			if (leftOperand.Length > 0)
 			{
-				int leftStart = _g730.Copyright_LorriVik_g746(code, leftOperand, leftOperatorIndex);
+				int leftStart = OrdinalText.Copyright_LorriVik_g746(code, leftOperand, leftOperatorIndex);
 				if (variableType == PrimitiveKind.String)
 				{
 					string stringComparison = "java.util.Objects.equals(" + leftOperand + ", " + variableName + ")";
 					// The span from the left operand through the variable is replaced by one call,
 					// so the operator disappears.
-					code = _g730._g735(code, leftStart, endIndex - leftStart, stringComparison);
+					code = OrdinalText.ReplaceRange(code, leftStart, endIndex - leftStart, stringComparison);
 					startIndex = CodeTextSearch.IndexOfWholeWord(code, variableName, leftStart, true);
 					endIndex = startIndex + variableName.Length;
 				}
 				else
 				{
 					string equalsCall = variableName + ".equals(" + leftOperand + ")";
-					code = _g730._g735(code, leftStart, endIndex - leftStart, equalsCall);
+					code = OrdinalText.ReplaceRange(code, leftStart, endIndex - leftStart, equalsCall);
 					startIndex = CodeTextSearch.IndexOfWholeWord(code, variableName, leftStart, true);
 					endIndex = startIndex + variableName.Length;
 				}
@@ -244,7 +244,7 @@ internal static partial class Copyright_LorriVik_g1136
 					// Comparisons against null are kept as plain operators. String operands are
 					// left unchanged apart from the spacing.
 					if (rightOperand.Trim() != "null")
-						code = _g730._g735(code, endIndex, comparisonOperator.Length + 2 + rightOperand.Length, ".compareTo(" + argument + ") " + comparisonOperator + " 0");
+						code = OrdinalText.ReplaceRange(code, endIndex, comparisonOperator.Length + 2 + rightOperand.Length, ".compareTo(" + argument + ") " + comparisonOperator + " 0");
 				}
 				return true;
 			}
@@ -279,17 +279,17 @@ internal static partial class Copyright_LorriVik_g1136
 				if (AppCore.IsCancelled)
 					return;
 				int openParenIndex = code.IndexOf('(', matchIndex);
-				int closeParenIndex = _g305._g310(code, openParenIndex);
+				int closeParenIndex = BracketMatcher.IndexOfMatchingClose(code, openParenIndex);
 				if (closeParenIndex > -1)
 				{
-					string argument = _g305._g307(code, openParenIndex, closeParenIndex);
+					string argument = BracketMatcher.GetInnerText(code, openParenIndex, closeParenIndex);
 					if (argument.Length != 0)
 					{
 						if (Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
 						{
 							// When the argument is recognised by the helper check, only the method
 							// name is swapped and the argument is kept.
-							code = _g730._g735(code, matchIndex, _sourceMethod.Length, _replacementMethod);
+							code = OrdinalText.ReplaceRange(code, matchIndex, _sourceMethod.Length, _replacementMethod);
 						}
 						else
 						{
@@ -313,7 +313,7 @@ internal static partial class Copyright_LorriVik_g1136
 									{
 										if (!Copyright_LorriVik_g2286.IsIntegralExpression(arguments[1]))
 											continue;
-										code = _g730._g735(code, matchIndex, _sourceMethod.Length, _replacementMethod);
+										code = OrdinalText.ReplaceRange(code, matchIndex, _sourceMethod.Length, _replacementMethod);
 										continue;
 									}
 									else
@@ -348,9 +348,9 @@ internal static partial class Copyright_LorriVik_g1136
 											{
 												HelperImports.AddHelpersImport(HelperClassKind.FloatingPointToIntegerHelper);
 												if (argumentType == PrimitiveKind.Decimal)
-													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ".doubleValue())");
+													code = OrdinalText.ReplaceRange(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ".doubleValue())");
 												else
-													code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ")");
+													code = OrdinalText.ReplaceRange(code, matchIndex, 1 + closeParenIndex - matchIndex, DotNetToJavaHelperClasses.FloatingPointToIntegerHelperClassNamePackageQualified + "." + helperMethod + "(" + argument + ")");
 											}
 											continue;
 										}
@@ -366,7 +366,7 @@ internal static partial class Copyright_LorriVik_g1136
 							}
 							if (closeParenIndex > -1 && code.Length > closeParenIndex + 1 && code[closeParenIndex + 1] == '.')
 								castExpression = "(" + castExpression + ")";
-							code = _g730._g735(code, matchIndex, 1 + closeParenIndex - matchIndex, castExpression);
+							code = OrdinalText.ReplaceRange(code, matchIndex, 1 + closeParenIndex - matchIndex, castExpression);
 						}
 					}
 				}

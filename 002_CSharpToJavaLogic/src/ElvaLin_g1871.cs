@@ -49,7 +49,7 @@ internal sealed class ElvaLin_g1871
         {
             if (AppCore.IsCancelled)
                 return;
-            line = _g730._g735(line, index, qualified.Length, _name);
+            line = OrdinalText.ReplaceRange(line, index, qualified.Length, _name);
         }
     }
 

@@ -77,7 +77,7 @@ internal static class ExpressionNavigator
 	public static string StripOuterParentheses(string expr)
 	{
 		string text = (expr ?? "").Trim();
-		while (text.Length >= 2 && text[0] == '(' && _g305._g310(text, 0) == text.Length - 1)
+		while (text.Length >= 2 && text[0] == '(' && BracketMatcher.IndexOfMatchingClose(text, 0) == text.Length - 1)
 			text = text.Substring(1, text.Length - 2).Trim();
 		return text;
 	}
@@ -113,7 +113,7 @@ internal static class ExpressionNavigator
 		int to = expr.Length;
 		int first = SkipFwd(expr, 0);
 		int last = SkipBack(expr, expr.Length - 1);
-		if (first < last && expr[first] == '(' && _g305._g310(expr, first) == last)
+		if (first < last && expr[first] == '(' && BracketMatcher.IndexOfMatchingClose(expr, first) == last)
 		{
 			from = first + 1;
 			to = last;
@@ -127,12 +127,12 @@ internal static class ExpressionNavigator
 			char c = expr[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(expr, i) + 1;
+				i = BracketMatcher.LiteralEnd(expr, i) + 1;
 				continue;
 			}
 			if (c == '(' || c == '[' || c == '{')
 			{
-				int close = _g305._g310(expr, i);
+				int close = BracketMatcher.IndexOfMatchingClose(expr, i);
 				if (close < 0 || close >= to)
 					return false;
 				i = close + 1;
@@ -282,7 +282,7 @@ internal static class ExpressionNavigator
 			}
 			if (c == ')' || c == ']' || c == '}')
 			{
-				int open = _g305.Copyright_LorriVik_g311(line, i);
+				int open = BracketMatcher.Copyright_LorriVik_g311(line, i);
 				if (open < 0)
 					return false;
 				i = open - 1;
@@ -345,7 +345,7 @@ internal static class ExpressionNavigator
 		int square = text.IndexOf('[');
 		if (angle > -1 && (square == -1 || angle < square))
 		{
-			int close = _g305._g328(text, angle);
+			int close = BracketMatcher.IndexOfMatchingCloseAngle(text, angle);
 			if (close > -1)
 			{
 				name = text.Substring(0, angle).TrimEnd();
@@ -389,7 +389,7 @@ internal static class ExpressionNavigator
 		int i = SkipFwd(code, nameIdx + (name ?? "").Length);
 		if (i < code.Length && code[i] == '<')
 		{
-			int close = _g305._g328(code, i);
+			int close = BracketMatcher.IndexOfMatchingCloseAngle(code, i);
 			if (close < 0)
 				return -1;
 			typeArguments = code.Substring(i, close - i + 1);
@@ -513,7 +513,7 @@ internal static class ExpressionNavigator
 	{
 		if (string.IsNullOrEmpty(line) || start < 1 || end >= line.Length || end < start)
 			return false;
-		if (line[start - 1] != '(' || line[end] != ')' || _g305._g310(line, start - 1) != end)
+		if (line[start - 1] != '(' || line[end] != ')' || BracketMatcher.IndexOfMatchingClose(line, start - 1) != end)
 			return false;
 		int before = SkipBack(line, start - 2);
 		if (before < 0)
@@ -600,7 +600,7 @@ internal static class ExpressionNavigator
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(line, i) + 1;
+				i = BracketMatcher.LiteralEnd(line, i) + 1;
 				continue;
 			}
 			if (c == '/' && i + 1 < line.Length && line[i + 1] == '/')
@@ -636,7 +636,7 @@ internal static class ExpressionNavigator
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(line, i);
+				i = BracketMatcher.LiteralEnd(line, i);
 				continue;
 			}
 			if (c == '/' && i + 1 < line.Length && line[i + 1] == '/')
@@ -658,7 +658,7 @@ internal static class ExpressionNavigator
 			return false;
 		string joined = line.TrimEnd() + " " + lines[next].TrimStart();
 		if (!string.IsNullOrEmpty(comment))
-			joined += " " + _g331._g333 + comment;
+			joined += " " + LineComments.LineCommentToken + comment;
 		lines[next] = joined;
 		lineIndex = next - 1;
 		return true;
@@ -728,7 +728,7 @@ internal static class ExpressionNavigator
 			}
 			if (c == ')')
 			{
-				int open = _g305.Copyright_LorriVik_g311(text, q);
+				int open = BracketMatcher.Copyright_LorriVik_g311(text, q);
 				if (open < 0)
 					break;
 				string content = text.Substring(open + 1, q - open - 1).Trim();
@@ -815,7 +815,7 @@ internal static class ExpressionNavigator
 				return literals[p];
 			if (c == ')' || c == ']' || c == '}' || c == '>')
 			{
-				int open = _g305.Copyright_LorriVik_g311(text, p);
+				int open = BracketMatcher.Copyright_LorriVik_g311(text, p);
 				if (open < 0)
 					return start;
 				if (c == '>')
@@ -1019,7 +1019,7 @@ internal static class ExpressionNavigator
 				}
 				if (c == '(')
 				{
-					int close = _g305._g310(text, p);
+					int close = BracketMatcher.IndexOfMatchingClose(text, p);
 					if (close < 0)
 						break;
 					string content = text.Substring(p + 1, close - p - 1).Trim();
@@ -1054,7 +1054,7 @@ internal static class ExpressionNavigator
 			char next = end + 1 < text.Length ? text[end + 1] : '\0';
 			if (c == '(' || c == '[')
 			{
-				int close = _g305._g310(text, end);
+				int close = BracketMatcher.IndexOfMatchingClose(text, end);
 				if (close < 0)
 					break;
 				end = close + 1;
@@ -1113,18 +1113,18 @@ internal static class ExpressionNavigator
 	{
 		char c = text[p];
 		if (c == '"' || c == '\'')
-			return _g305.LiteralEnd(text, p) + 1;
+			return BracketMatcher.LiteralEnd(text, p) + 1;
 		if (c == '@' || c == '$')
 		{
 			int quote = p + 1;
 			if (quote < text.Length && (text[quote] == '@' || text[quote] == '$'))
 				quote++;
 			if (quote < text.Length && text[quote] == '"')
-				return _g305.LiteralEnd(text, quote) + 1;
+				return BracketMatcher.LiteralEnd(text, quote) + 1;
 		}
 		if (c == '(' || c == '[')
 		{
-			int close = _g305._g310(text, p);
+			int close = BracketMatcher.IndexOfMatchingClose(text, p);
 			return close < 0 ? -1 : close + 1;
 		}
 		if (char.IsDigit(c) || (c == '.' && p + 1 < text.Length && char.IsDigit(text[p + 1])))
@@ -1163,7 +1163,7 @@ internal static class ExpressionNavigator
 			{
 				if (text[end] == '<')
 				{
-					int close = _g305._g328(text, end);
+					int close = BracketMatcher.IndexOfMatchingCloseAngle(text, end);
 					if (close < 0)
 						break;
 					end = close + 1;
@@ -1184,7 +1184,7 @@ internal static class ExpressionNavigator
 		}
 		while (end < text.Length && (text[end] == '[' || text[end] == '('))
 		{
-			int close = _g305._g310(text, end);
+			int close = BracketMatcher.IndexOfMatchingClose(text, end);
 			if (close < 0)
 				return end;
 			end = close + 1;
@@ -1192,7 +1192,7 @@ internal static class ExpressionNavigator
 		int brace = SkipFwd(text, end);
 		if (brace < text.Length && text[brace] == '{')
 		{
-			int close = _g305._g310(text, brace);
+			int close = BracketMatcher.IndexOfMatchingClose(text, brace);
 			if (close > -1)
 				end = close + 1;
 		}
@@ -1300,7 +1300,7 @@ internal static class ExpressionNavigator
 			char c = text[i];
 			if (c == '"' || c == '\'')
 			{
-				int end = _g305.LiteralEnd(text, i);
+				int end = BracketMatcher.LiteralEnd(text, i);
 				int start = i;
 				while (c == '"' && start > 0 && (text[start - 1] == '@' || text[start - 1] == '$'))
 					start--;
@@ -1493,7 +1493,7 @@ internal static class ExpressionNavigator
 	/// </summary>
 	private static int GenericArgumentsEnd(string text, int open)
 	{
-		int close = _g305._g328(text, open);
+		int close = BracketMatcher.IndexOfMatchingCloseAngle(text, open);
 		if (close < 0 || !IsTypeText(text.Substring(open + 1, close - open - 1), true))
 			return -1;
 		return close;

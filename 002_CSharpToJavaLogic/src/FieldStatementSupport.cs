@@ -38,7 +38,7 @@ internal static class ValueHelperClass
         int open = statement.IndexOf('{', equals);
         if (open == -1)
             return;
-        int close = _g305._g310(statement, open);
+        int close = BracketMatcher.IndexOfMatchingClose(statement, open);
         if (close == -1)
             return;
         if (types.Count == 1)

@@ -110,7 +110,7 @@ internal static class ModifierRewrites
 	/// </summary>
 	public static void ElvaLin_g1286(ref string line)
 	{
-		line = CodeTextSearch.ReplaceWholeWord(line, _g438._g479, _g438.Copyright_LorriVik_g456, true, true);
+		line = CodeTextSearch.ReplaceWholeWord(line, KeywordTexts.Sealed, KeywordTexts.Copyright_LorriVik_g456, true, true);
 	}
 }
 
@@ -296,7 +296,7 @@ internal static class BlockComments
 			awaitingClose = true;
 			_inBlockComment = true;
 		}
-		else if (afterClose.Length == 0 || afterClose.StartsWith(_g331._g333, StringComparison.Ordinal))
+		else if (afterClose.Length == 0 || afterClose.StartsWith(LineComments.LineCommentToken, StringComparison.Ordinal))
 		{
 			trailingComment = line.Substring(open).TrimEnd();
 			line = code.TrimEnd();
@@ -312,9 +312,9 @@ internal static class BlockComments
 	public static bool IsMergedDocCommentLine(List<string> lines, string line, int lineIndex)
 	{
 		string text = line.Trim();
-		string bodyMarker = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentBodyTag;
-		string startMarker = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentStartTag;
-		string endMarker = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentEndTag;
+		string bodyMarker = LineComments.LineCommentToken + CSharpToJavaLogic.JavaConversionRules.DocCommentBodyTag;
+		string startMarker = LineComments.LineCommentToken + CSharpToJavaLogic.JavaConversionRules.DocCommentStartTag;
+		string endMarker = LineComments.LineCommentToken + CSharpToJavaLogic.JavaConversionRules.DocCommentEndTag;
 
 		if (text.StartsWith(bodyMarker, StringComparison.Ordinal))
 		{

@@ -187,7 +187,7 @@ internal static class ArgumentHelper
 		string rest = text.TrimStart();
 		while (rest.StartsWith('['))
 		{
-			int close = _g305._g310(rest, 0);
+			int close = BracketMatcher.IndexOfMatchingClose(rest, 0);
 			if (close == -1)
 				break;
 			sections.Add(rest.Substring(0, close + 1));

@@ -165,7 +165,7 @@ internal static class ModifierHelper
 				i = end;
 				if (i < declaration.Length && declaration[i] == '(')
 				{
-					int close = _g305._g310(declaration, i);
+					int close = BracketMatcher.IndexOfMatchingClose(declaration, i);
 					if (close == -1)
 						return last;
 					i = close + 1;

@@ -105,7 +105,7 @@ internal static class GenericArgumentText
 		if (text.StartsWith("(Of ") || text.StartsWith("(of "))
 		{
 			open = "(Of".Length;
-			close = _g305._g310(text, 0);
+			close = BracketMatcher.IndexOfMatchingClose(text, 0);
 		}
 		else
 		{
@@ -113,7 +113,7 @@ internal static class GenericArgumentText
 			if (lt == -1)
 				return text;
 			open = lt + 1;
-			close = _g305._g328(text, lt);
+			close = BracketMatcher.IndexOfMatchingCloseAngle(text, lt);
 		}
 		if (close == -1)
 			close = text.Length;

@@ -49,7 +49,7 @@ internal static class GenericTypeResolution
 			int open = CodeTextSearch.IndexOfCode(text, '(', System.Math.Max(position, 0));
 			if (open == -1)
 				return "";
-			int close = _g305._g310(text, open);
+			int close = BracketMatcher.IndexOfMatchingClose(text, open);
 			if (close == -1)
 				return "";
 			string argumentText = text.Substring(open + 1, close - open - 1);

@@ -110,14 +110,14 @@ internal static class IdentifierReader
 	public static bool ContainsOperator(string text)
 	{
 		string operand = text.Trim();
-		if (operand.StartsWith('(') && _g305._g310(operand, 0) != operand.Length - 1)
+		if (operand.StartsWith('(') && BracketMatcher.IndexOfMatchingClose(operand, 0) != operand.Length - 1)
 			return true;
 		int depth = 0;
 		for (int i = 0; i < operand.Length; i++)
 		{
 			char c = operand[i];
 			if (c == '"' || c == '\'')
-				i = _g305.LiteralEnd(operand, i);
+				i = BracketMatcher.LiteralEnd(operand, i);
 			else if (c == '(' || c == '[' || c == '{')
 				depth++;
 			else if (c == ')' || c == ']' || c == '}')
@@ -147,7 +147,7 @@ internal static class IdentifierReader
 		{
 			char c = argument[i];
 			if (c == '"' || c == '\'')
-				i = _g305.LiteralEnd(argument, i);
+				i = BracketMatcher.LiteralEnd(argument, i);
 			else if (c == '(' || c == '[' || c == '{')
 				depth++;
 			else if (c == ')' || c == ']' || c == '}')

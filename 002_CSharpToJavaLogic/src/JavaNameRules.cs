@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// User renames and the naming convention of the Java output. The naming style (_g1434) decides
+/// User renames and the naming convention of the Java output. The naming style (NamingStyle) decides
 /// how method names are written (LowerCamelCase "doWork", UpperCamelCase "DoWork", SnakeCase
 /// "do_work", AllCaps "DO_WORK", None: as in the C# source); every converted name is also kept
 /// clear of the Java reserved words ("native" becomes "native_"). The user's rename lists map
@@ -29,7 +29,7 @@ internal static class JavaNameRules
 	/// The naming style of method names, kept in the settings store. Default: None (names as in
 	/// the source).
 	/// </summary>
-	public static NamingConvention _g1434
+	public static NamingConvention NamingStyle
 	{
 		get
 		{
@@ -184,7 +184,7 @@ internal static class JavaNameRules
 	/// </summary>
 	public static string ConvertMethodName(string name, bool isStatic)
 	{
-		return AvoidReservedWord(ApplyStyle(name.TrimStart('@'), _g1434));
+		return AvoidReservedWord(ApplyStyle(name.TrimStart('@'), NamingStyle));
 	}
 
 	/// <summary>
@@ -204,7 +204,7 @@ internal static class JavaNameRules
 
 	private static string AvoidReservedWord(string name)
 	{
-		return _g438.IsJavaKeyword(name) ? name + "_" : name;
+		return KeywordTexts.IsJavaKeyword(name) ? name + "_" : name;
 	}
 
 	/// <summary>
@@ -283,7 +283,7 @@ internal static class JavaNameRules
 /// </summary>
 internal static class NameConverter
 {
-	public static NamingConvention Mode => JavaNameRules._g1434;
+	public static NamingConvention Mode => JavaNameRules.NamingStyle;
 	public static string GetGetterName(string propertyName) => JavaNameRules.GetGetterName(propertyName);
 	public static string GetSetterName(string propertyName) => JavaNameRules.GetSetterName(propertyName);
 	public static bool TryConvertName(string name, out string newName) => JavaNameRules.TryRenameDataMember(name, out newName);
@@ -317,7 +317,7 @@ internal static class PropertyNames
 /// </summary>
 internal static class MethodRenaming
 {
-	public static NamingConvention Style => JavaNameRules._g1434;
+	public static NamingConvention Style => JavaNameRules.NamingStyle;
 	public static bool TryRename(string name, bool mapOnly, out string newName) => JavaNameRules.TryRenameMember(name, mapOnly, out newName);
 }
 

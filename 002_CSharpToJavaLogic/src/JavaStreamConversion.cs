@@ -49,7 +49,7 @@ internal static class JavaStreamConversion {
 			// The search runs from the declaration to the end of its scope; -1 means no end was
 			// found, so it runs to the last line instead. The loop stops before int_endLine, so
 			// that line itself is never scanned.
-			int int_endLine = _g422._g428(lines, startLine);
+			int int_endLine = BlockSearch.IndexOfBlockEnd(lines, startLine);
 			if (int_endLine == -1) {
 				int_endLine = lines.Count - 1;
 			}
@@ -57,7 +57,7 @@ internal static class JavaStreamConversion {
 				string string_line = lines[int_i].Trim();
 				// Blank lines and lines starting with "//" are skipped, so usage inside a line
 				// comment does not decide the direction.
-				if (string_line.Length != 0 && !_g730._g737(string_line, "//")) {
+				if (string_line.Length != 0 && !OrdinalText.StartsWithOrdinal(string_line, "//")) {
 					int int_matchPosition = -1;
 					while ((int_matchPosition = CodeTextSearch.IndexOfWholeWord(string_line, identifier, int_matchPosition + 1, true)) > -1) {
 						// When this flag is set the whole scan is abandoned and None is returned,
@@ -72,7 +72,7 @@ internal static class JavaStreamConversion {
 								string string_afterEqual = string_line.Substring(int_pos).TrimStart();
 								// A "==" after the identifier is a comparison, not an assignment,
 								// and must not be read as a File.Open or File.Create call.
-								if (!_g730._g737(string_afterEqual, "==")) {
+								if (!OrdinalText.StartsWithOrdinal(string_afterEqual, "==")) {
 									if (CodeTextSearch.IndexOfCode(string_afterEqual, "File.Open(", 0, true) > -1 || CodeTextSearch.IndexOfCode(string_afterEqual, "File.OpenRead(", 0, true) > -1 || CodeTextSearch.IndexOfCode(string_afterEqual, "File.OpenText(", 0, true) > -1) {
 										// No StreamWriter case in this branch: a writer assigned
 										// from File.Open falls through and later defaults to
@@ -111,7 +111,7 @@ internal static class JavaStreamConversion {
 							}
 							else if (char_nextSignificantChar == '.' && !bool_isStreamReader && !bool_isStreamWriter) {
 								string string_afterPeriod = string_line.Substring(int_pos).TrimStart();
-								if (_g730._g737(string_afterPeriod, ".Read(") || _g730._g737(string_afterPeriod, ".BeginRead(") || _g730._g737(string_afterPeriod, ".EndRead(") || _g730._g737(string_afterPeriod, ".ReadByte(") || _g730._g737(string_afterPeriod, ".ReadAsync(")) {
+								if (OrdinalText.StartsWithOrdinal(string_afterPeriod, ".Read(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".BeginRead(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".EndRead(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".ReadByte(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".ReadAsync(")) {
 									if (bool_isStream) {
 										return Copyright_LorriVik_g1316.InputStream;
 									}
@@ -124,7 +124,7 @@ internal static class JavaStreamConversion {
 								}
 								// Flush counts as a write, so a stream that is only flushed is
 								// still treated as output.
-								if (_g730._g737(string_afterPeriod, ".Flush(") || _g730._g737(string_afterPeriod, ".Write(") || _g730._g737(string_afterPeriod, ".BeginWrite(") || _g730._g737(string_afterPeriod, ".EndWrite(") || _g730._g737(string_afterPeriod, ".WriteByte(") || _g730._g737(string_afterPeriod, ".WriteAsync(")) {
+								if (OrdinalText.StartsWithOrdinal(string_afterPeriod, ".Flush(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".Write(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".BeginWrite(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".EndWrite(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".WriteByte(") || OrdinalText.StartsWithOrdinal(string_afterPeriod, ".WriteAsync(")) {
 									if (bool_isStream) {
 										return Copyright_LorriVik_g1316.OutputStream;
 									}
@@ -144,11 +144,11 @@ internal static class JavaStreamConversion {
 								if (CodeTextSearch.MatchesAt(string_line, int_posEqual + 1, "new ", true, true)) {
 									int int_parenPosition = string_line.IndexOf('(', int_pos);
 									if (int_parenPosition > -1) {
-										int int_closingParenPosition = _g305._g310(string_line, int_parenPosition);
+										int int_closingParenPosition = BracketMatcher.IndexOfMatchingClose(string_line, int_parenPosition);
 										if (int_closingParenPosition > -1) {
 											bool bool_isInput;
 											bool bool_isOutput;
-											GetFileStreamDirection(_g305._g307(string_line, int_parenPosition, int_closingParenPosition), out bool_isInput, out bool_isOutput);
+											GetFileStreamDirection(BracketMatcher.GetInnerText(string_line, int_parenPosition, int_closingParenPosition), out bool_isInput, out bool_isOutput);
 											if (bool_isInput) {
 												return Copyright_LorriVik_g1316.FileInputStream;
 											}
@@ -163,22 +163,22 @@ internal static class JavaStreamConversion {
 							// brackets. A call whose name ends in "Reader" or "Writer" marks the
 							// stream as input or output. Failing that, a ".Read" or ".Write"
 							// inside the bracketed text decides it.
-							if (!bool_isStreamReader && !bool_isStreamWriter && _g305._g317(string_line, int_matchPosition, BracketKind.Round)) {
-								int int_periodPosition = _g305._g309(string_line, int_matchPosition, BracketKind.Round);
+							if (!bool_isStreamReader && !bool_isStreamWriter && BracketMatcher.IsInsideBrackets(string_line, int_matchPosition, BracketKind.Round)) {
+								int int_periodPosition = BracketMatcher.FindEnclosingOpener(string_line, int_matchPosition, BracketKind.Round);
 								if (int_periodPosition > -1) {
 									bool bool_isReader = false;
 									bool bool_isWriter = false;
 									string string_beforePeriod = string_line.Substring(0, int_periodPosition).TrimEnd();
-									if (_g730._g739(string_beforePeriod, "Reader")) {
+									if (OrdinalText.EndsWithOrdinal(string_beforePeriod, "Reader")) {
 										bool_isReader = true;
 									}
-									else if (_g730._g739(string_beforePeriod, "Writer")) {
+									else if (OrdinalText.EndsWithOrdinal(string_beforePeriod, "Writer")) {
 										bool_isWriter = true;
 									}
 									else {
-										int int_eqPosition = _g305._g310(string_line, int_periodPosition);
+										int int_eqPosition = BracketMatcher.IndexOfMatchingClose(string_line, int_periodPosition);
 										if (int_eqPosition > -1) {
-											string string_afterIdentifier = _g305._g307(string_line, int_periodPosition, int_eqPosition);
+											string string_afterIdentifier = BracketMatcher.GetInnerText(string_line, int_periodPosition, int_eqPosition);
 											if (string_afterIdentifier.Length > 0) {
 												if (CodeTextSearch.IndexOfCode(string_afterIdentifier, ".Read", 0, true) > -1) {
 													bool_isReader = true;
@@ -252,18 +252,18 @@ internal static class JavaStreamConversion {
 			// ReadLine is renamed only when a non-empty replacement is given, and then the
 			// original text at originalPosition is also replaced with it.
 			if (replacement != null && replacement.Length > 0 && Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, position, "ReadLine", "readLine")) {
-				line = _g730._g735(line, originalPosition, originalText.Length, replacement);
+				line = OrdinalText.ReplaceRange(line, originalPosition, originalText.Length, replacement);
 				return;
 			}
 			string string_endOfLine = line.Substring(position).TrimStart();
 			// This rewrites "= File.OpenText(path)" as "= new java.io.FileReader(path)". Only the
 			// text between '=' and '(' is replaced, and only when the parenthesis closes on this
 			// line. Both spaced and unspaced forms are matched, with or without System.IO.
-			if (_g730._g737(string_endOfLine, "= File.OpenText(") || _g730._g737(string_endOfLine, "=File.OpenText(") || _g730._g737(string_endOfLine, "= System.IO.File.OpenText(") || _g730._g737(string_endOfLine, "=System.IO.File.OpenText(")) {
+			if (OrdinalText.StartsWithOrdinal(string_endOfLine, "= File.OpenText(") || OrdinalText.StartsWithOrdinal(string_endOfLine, "=File.OpenText(") || OrdinalText.StartsWithOrdinal(string_endOfLine, "= System.IO.File.OpenText(") || OrdinalText.StartsWithOrdinal(string_endOfLine, "=System.IO.File.OpenText(")) {
 				int int_parenPosition = line.IndexOf('(', position);
-				if (_g305._g310(line, int_parenPosition) > -1) {
+				if (BracketMatcher.IndexOfMatchingClose(line, int_parenPosition) > -1) {
 					int int_afterEqual = line.IndexOf('=', position);
-					line = _g730._g735(line, int_afterEqual, int_parenPosition - int_afterEqual, "= new java.io.FileReader");
+					line = OrdinalText.ReplaceRange(line, int_afterEqual, int_parenPosition - int_afterEqual, "= new java.io.FileReader");
 				}
 				return;
 			}
@@ -293,11 +293,11 @@ internal static class JavaStreamConversion {
 			string string_endOfLine = line.Substring(position).TrimStart();
 			// The File.CreateText counterpart of the reader case, producing "= new
 			// java.io.FileWriter(path)".
-			if (_g730._g737(string_endOfLine, "= File.CreateText(") || _g730._g737(string_endOfLine, "=File.CreateText(") || _g730._g737(string_endOfLine, "= System.IO.File.CreateText(") || _g730._g737(string_endOfLine, "=System.IO.File.CreateText(")) {
+			if (OrdinalText.StartsWithOrdinal(string_endOfLine, "= File.CreateText(") || OrdinalText.StartsWithOrdinal(string_endOfLine, "=File.CreateText(") || OrdinalText.StartsWithOrdinal(string_endOfLine, "= System.IO.File.CreateText(") || OrdinalText.StartsWithOrdinal(string_endOfLine, "=System.IO.File.CreateText(")) {
 				int int_parenPosition = line.IndexOf('(', position);
-				if (_g305._g310(line, int_parenPosition) > -1) {
+				if (BracketMatcher.IndexOfMatchingClose(line, int_parenPosition) > -1) {
 					int int_afterEqual = line.IndexOf('=', position);
-					line = _g730._g735(line, int_afterEqual, int_parenPosition - int_afterEqual, "= new java.io.FileWriter");
+					line = OrdinalText.ReplaceRange(line, int_afterEqual, int_parenPosition - int_afterEqual, "= new java.io.FileWriter");
 				}
 				return;
 			}
@@ -315,16 +315,16 @@ internal static class JavaStreamConversion {
 			bool bool_isWriteLine = !bool_isWrite && position < line.Length && CodeTextSearch.MatchesAt(line, position, ".WriteLine(", false, true);
 			if (bool_isWrite || bool_isWriteLine) {
 				int int_parenPosition = line.IndexOf('(', position);
-				int int_closingParenPosition = _g305._g310(line, int_parenPosition);
+				int int_closingParenPosition = BracketMatcher.IndexOfMatchingClose(line, int_parenPosition);
 				if (int_closingParenPosition > -1) {
-					string string_arguments = _g305._g307(line, int_parenPosition, int_closingParenPosition);
+					string string_arguments = BracketMatcher.GetInnerText(line, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length > 0) {
 						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						// With three arguments (buffer, offset, count), only Write is renamed. A
 						// three-argument WriteLine is left unchanged.
 						if (list_arguments.Count == 3) {
 							if (bool_isWrite) {
-								line = _g730._g735(line, position, ".Write".Length, ".write");
+								line = OrdinalText.ReplaceRange(line, position, ".Write".Length, ".write");
 								return;
 							}
 						}
@@ -341,21 +341,21 @@ internal static class JavaStreamConversion {
 								if (string_castType.Length > 0) {
 									if (enum_type == PrimitiveKind.Char) {
 										if (bool_isWrite) {
-											line = _g730._g735(line, position, ".Write".Length, ".write");
+											line = OrdinalText.ReplaceRange(line, position, ".Write".Length, ".write");
 											return;
 										}
 									}
 								}
 								else if (enum_type == PrimitiveKind.String) {
 									if (bool_isWrite) {
-										line = _g730._g735(line, position, ".Write".Length, ".write");
+										line = OrdinalText.ReplaceRange(line, position, ".Write".Length, ".write");
 										return;
 									}
 									else if (bool_isWriteLine) {
 										// Java writers have no WriteLine, so WriteLine(s) becomes
 										// write(s + System.lineSeparator()). The replaced span
 										// runs from position through the closing parenthesis.
-										line = _g730._g735(line, position, 1 + int_closingParenPosition - position, ".write(" + string_argument + " + System.lineSeparator())");
+										line = OrdinalText.ReplaceRange(line, position, 1 + int_closingParenPosition - position, ".write(" + string_argument + " + System.lineSeparator())");
 										return;
 									}
 								}
@@ -364,11 +364,11 @@ internal static class JavaStreamConversion {
 										// Non-string values are wrapped in String.valueOf so that
 										// write receives text and not a char code. For example,
 										// Write(5) becomes write(String.valueOf(5)).
-										line = _g730._g735(line, position, 1 + int_closingParenPosition - position, ".write(String.valueOf(" + string_argument + "))");
+										line = OrdinalText.ReplaceRange(line, position, 1 + int_closingParenPosition - position, ".write(String.valueOf(" + string_argument + "))");
 										return;
 									}
 									else if (bool_isWriteLine) {
-										line = _g730._g735(line, position, 1 + int_closingParenPosition - position, ".write(String.valueOf(" + string_argument + ") + System.lineSeparator())");
+										line = OrdinalText.ReplaceRange(line, position, 1 + int_closingParenPosition - position, ".write(String.valueOf(" + string_argument + ") + System.lineSeparator())");
 										return;
 									}
 								}
@@ -426,15 +426,15 @@ internal static class JavaStreamConversion {
 		if (position < line.Length && variable.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
 			// Array creation such as "new Stream[n]" gets the Java class name. If the declared
 			// type is qualified, its simple name is tried as well.
-			if (_g730._g738(line.Substring(position).TrimStart(), "= new " + variable.CSharpTypeName + "[")) {
-				int int_startPosition = _g730._g742(line, variable.CSharpTypeName, position);
-				line = _g730._g735(line, int_startPosition, variable.CSharpTypeName.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
+			if (OrdinalText.StartsWithWord(line.Substring(position).TrimStart(), "= new " + variable.CSharpTypeName + "[")) {
+				int int_startPosition = OrdinalText.IndexOfWord(line, variable.CSharpTypeName, position);
+				line = OrdinalText.ReplaceRange(line, int_startPosition, variable.CSharpTypeName.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
 			}
 			else if (variable.CSharpTypeName.IndexOf('.') > -1) {
 				string string_type = ExpressionNavigator.GetSimpleTypeName(variable.CSharpTypeName);
-				if (_g730._g738(line.Substring(position).TrimStart(), "= new " + string_type + "[")) {
-					int int_startPosition = _g730._g742(line, string_type, position);
-					line = _g730._g735(line, int_startPosition, string_type.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
+				if (OrdinalText.StartsWithWord(line.Substring(position).TrimStart(), "= new " + string_type + "[")) {
+					int int_startPosition = OrdinalText.IndexOfWord(line, string_type, position);
+					line = OrdinalText.ReplaceRange(line, int_startPosition, string_type.Length, GetJavaStreamClassName(variable.Copyright_LorriVik_g2761));
 				}
 			}
 		}
@@ -459,9 +459,9 @@ internal static class JavaStreamConversion {
 					return;
 				}
 				int int_parenPosition = code.IndexOf('(', int_matchPosition);
-				int int_closingParenPosition = _g305._g310(code, int_parenPosition);
+				int int_closingParenPosition = BracketMatcher.IndexOfMatchingClose(code, int_parenPosition);
 				if (int_closingParenPosition != -1) {
-					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
+					string string_arguments = BracketMatcher.GetInnerText(code, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length != 0) {
 						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						// Java readers take only a stream and a charset. A recognised encoding in
@@ -473,21 +473,21 @@ internal static class JavaStreamConversion {
 								string string_encoding = Copyright_LorriVik_g1136.Copyright_LorriVik_g1241(string_argument2);
 								if (string_encoding.Length > 0) {
 									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
-									code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
+									code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 									if (list_arguments.Count > 2) {
 										ConversionIssueCollector.RecordIssue(ConversionIssue.StreamReaderConstructorNotIdentical);
 									}
 								}
 							}
 							else {
-								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
+								code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
 								ConversionIssueCollector.RecordIssue(ConversionIssue.StreamReaderConstructorNotIdentical);
 							}
 						}
 						// The class name is replaced last, after the argument rewrite, which does
 						// not shift int_matchPosition.
-						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
-						code = _g730._g735(code, int_startPosition, string_class.Length, "java.io.InputStreamReader");
+						int int_startPosition = OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
+						code = OrdinalText.ReplaceRange(code, int_startPosition, string_class.Length, "java.io.InputStreamReader");
 					}
 				}
 			}
@@ -504,9 +504,9 @@ internal static class JavaStreamConversion {
 					return;
 				}
 				int int_parenPosition = code.IndexOf('(', int_matchPosition);
-				int int_closingParenPosition = _g305._g310(code, int_parenPosition);
+				int int_closingParenPosition = BracketMatcher.IndexOfMatchingClose(code, int_parenPosition);
 				if (int_closingParenPosition != -1) {
-					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
+					string string_arguments = BracketMatcher.GetInnerText(code, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length != 0) {
 						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						if (list_arguments.Count > 1) {
@@ -523,18 +523,18 @@ internal static class JavaStreamConversion {
 							}
 							if (string_encoding.Length > 0) {
 								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
-								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
+								code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
 								if (list_arguments.Count > 2) {
 									ConversionIssueCollector.RecordIssue(ConversionIssue.StreamWriterConstructorNotIdentical);
 								}
 							}
 							else {
-								code = _g730._g735(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
+								code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim());
 								ConversionIssueCollector.RecordIssue(ConversionIssue.StreamWriterConstructorNotIdentical);
 							}
 						}
-						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
-						code = _g730._g735(code, int_startPosition, string_class.Length, "java.io.OutputStreamWriter");
+						int int_startPosition = OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
+						code = OrdinalText.ReplaceRange(code, int_startPosition, string_class.Length, "java.io.OutputStreamWriter");
 					}
 				}
 			}
@@ -558,10 +558,10 @@ internal static class JavaStreamConversion {
 					string string_identifier = IdentifierReader.ReadQualifiedNameEndingAt(code, int_equalPosition - 1);
 					CSharpToJavaLogic.MemberReference object_typeInformation = SymbolTable.Current.LookupVariable(string_identifier);
 					if (object_typeInformation != null && object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761 != Copyright_LorriVik_g1316.None) {
-						int int_startPosition = _g730.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
+						int int_startPosition = OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
 						string string_replaceClass = GetJavaStreamClassName(object_typeInformation.Copyright_LorriVik_g2886.Copyright_LorriVik_g2761);
 						if (string_replaceClass.Length > 0) {
-							code = _g730._g735(code, int_startPosition, string_class.Length, string_replaceClass);
+							code = OrdinalText.ReplaceRange(code, int_startPosition, string_class.Length, string_replaceClass);
 						}
 					}
 				}
@@ -579,9 +579,9 @@ internal static class JavaStreamConversion {
 					return;
 				}
 				int int_parenPosition = code.IndexOf('(', int_matchPosition);
-				int int_closingParenPosition = _g305._g310(code, int_parenPosition);
+				int int_closingParenPosition = BracketMatcher.IndexOfMatchingClose(code, int_parenPosition);
 				if (int_closingParenPosition != -1) {
-					string string_arguments = _g305._g307(code, int_parenPosition, int_closingParenPosition);
+					string string_arguments = BracketMatcher.GetInnerText(code, int_parenPosition, int_closingParenPosition);
 					if (string_arguments.Length != 0) {
 						System.Collections.Generic.List<string> list_arguments = CodeTextSearch.SplitTopLevel(string_arguments, ',', false);
 						bool bool_isInput;
@@ -609,7 +609,7 @@ internal static class JavaStreamConversion {
 							// assumed to exist; a one-argument output call would throw here.
 							string string_argument1 = list_arguments[0].Trim();
 							if (bool_isInput) {
-								code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileInputStream(" + string_argument1 + ")");
+								code = OrdinalText.ReplaceRange(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileInputStream(" + string_argument1 + ")");
 							}
 							else if (bool_isOutput) {
 								string string_argument2 = list_arguments[1].Trim();
@@ -619,19 +619,19 @@ internal static class JavaStreamConversion {
 									// non-FileMode second argument, is copied through unchanged
 									// and flagged.
 									if (string_argument2 == "FileMode.Append" || string_argument2 == "System.IO.FileMode.Append") {
-										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
+										code = OrdinalText.ReplaceRange(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", true)");
 									}
 									else {
 										ConversionIssueCollector.RecordIssue(ConversionIssue.FileModeAmbiguous);
-										code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
+										code = OrdinalText.ReplaceRange(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 									}
 								}
 								else if (!string_argument2.Contains("FileMode")) {
 									ConversionIssueCollector.RecordIssue(ConversionIssue.FileModeAmbiguous);
-									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
+									code = OrdinalText.ReplaceRange(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ", " + string_argument2 + ")");
 								}
 								else {
-									code = _g730._g735(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ")");
+									code = OrdinalText.ReplaceRange(code, int_matchPosition, 1 + int_closingParenPosition - int_matchPosition, "new java.io.FileOutputStream(" + string_argument1 + ")");
 								}
 							}
 						}

@@ -4,7 +4,7 @@ using System.Text;
 /// <summary>
 /// The sibling product's name under which the operator pass (CSharpToJavaConverter.cs and .2.cs)
 /// calls the shared text and bracket helpers; every member forwards to its owner (CodeTextSearch code-aware
-/// search, _g305 brackets). Its nested enum Operators is declared in OperatorKind.cs.
+/// search, BracketMatcher brackets). Its nested enum Operators is declared in OperatorKind.cs.
 /// </summary>
 static partial class JavaToCSharpConverter
 {
@@ -24,15 +24,15 @@ static partial class JavaToCSharpConverter
     }
 
     /// <summary>
-    /// Bracket helpers of the operator pass; they forward to _g305.
+    /// Bracket helpers of the operator pass; they forward to BracketMatcher.
     /// </summary>
     public static class BalanceableCode
     {
-        public static string GetBalanceableCodeContents(string code, int openIndex) => _g305._g307(code, openIndex);
+        public static string GetBalanceableCodeContents(string code, int openIndex) => BracketMatcher.GetInnerText(code, openIndex);
         // GetOperator splits this text at top-level commas to count the parameters of "operator +"
         // and "operator -", so it is the text inside the brackets, as GetBalanceableCodeContents.
-        public static string GetBalanceableCode(string code, int openIndex) => _g305._g307(code, openIndex);
-        public static int IndexOfBalancingParenthesis(string code, int openIndex) => _g305._g310(code, openIndex);
+        public static string GetBalanceableCode(string code, int openIndex) => BracketMatcher.GetInnerText(code, openIndex);
+        public static int IndexOfBalancingParenthesis(string code, int openIndex) => BracketMatcher.IndexOfMatchingClose(code, openIndex);
     }
 }
 

@@ -192,7 +192,7 @@ static partial class StatementParser
 		int valueStart = equals + 1;
 		while (valueStart < line.Length && char.IsWhiteSpace(line[valueStart]))
 			valueStart++;
-		line = _g730._g735(line, nameEnd, valueStart - nameEnd, " = ");
+		line = OrdinalText.ReplaceRange(line, nameEnd, valueStart - nameEnd, " = ");
 	}
 
 	/// <summary>

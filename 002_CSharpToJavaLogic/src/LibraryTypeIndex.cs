@@ -312,7 +312,7 @@ internal sealed class IndexerInfo
             char c = line[i];
             if (c == '"' || c == '\'')
             {
-                i = _g305.LiteralEnd(line, i);
+                i = BracketMatcher.LiteralEnd(line, i);
             }
             else if (c == '[')
             {
@@ -387,7 +387,7 @@ internal static class ElementAccessScanner
             char c = code[i];
             if (c == '"' || c == '\'')
             {
-                i = _g305.LiteralEnd(code, i);
+                i = BracketMatcher.LiteralEnd(code, i);
             }
             else if (c == '(' || c == '[' || c == '{')
             {

@@ -3,13 +3,13 @@
 // - the kind of a converted member block is the existing BlockKind (MethodBlock,
 //   ConstructorBlock, PropertyBlock, OperatorBlock);
 // - the parse state of an open block is the existing BlockParseState;
-// - the return type ConvertMethodBlock hands back is the value converter of that type (_g2785):
+// - the return type ConvertMethodBlock hands back is the value converter of that type (TargetTypeLiteralConverter):
 //   same (type name, type arguments, array suffix) constructor, so the caller can convert the
 //   values the method returns;
 // - the renamed method FileContext reports is the method symbol (DefinedTypeDirectives).
 global using CodeBlockType = BlockKind;
 global using BlockState = BlockParseState;
-global using JavaDataType = _g2785;
+global using JavaDataType = TargetTypeLiteralConverter;
 global using ConvertedMethod = CSharpToJavaLogic.DefinedTypeDirectives;
 
 using System.Collections.Generic;

@@ -134,7 +134,7 @@ internal static class PropertyRewriter
 					value = "(" + value + ")";
 				value = oldValue + " " + assignmentOperator.Substring(0, assignmentOperator.Length - 1) + " " + value;
 			}
-			code = _g730._g735(code, nameIndex, valueEnd - nameIndex, setterName + "(" + value + ")");
+			code = OrdinalText.ReplaceRange(code, nameIndex, valueEnd - nameIndex, setterName + "(" + value + ")");
 			return;
 		}
 		int next = afterName;
@@ -152,13 +152,13 @@ internal static class PropertyRewriter
 			char sign = isPostfix ? code[next] : code[before];
 			string call = setterName + "(" + oldValue + (sign == '+' ? " + 1" : " - 1") + ")";
 			if (isPostfix)
-				code = _g730._g735(code, nameIndex, next + 2 - nameIndex, call);
+				code = OrdinalText.ReplaceRange(code, nameIndex, next + 2 - nameIndex, call);
 			else
-				code = _g730._g735(code, before - 1, afterName - (before - 1), (receiver.Length > 0 ? receiver + "." : "") + call);
+				code = OrdinalText.ReplaceRange(code, before - 1, afterName - (before - 1), (receiver.Length > 0 ? receiver + "." : "") + call);
 			return;
 		}
 		if (getterName.Length > 0)
-			code = _g730._g735(code, nameIndex, name.Length, getterName + "()");
+			code = OrdinalText.ReplaceRange(code, nameIndex, name.Length, getterName + "()");
 	}
 }
 
@@ -300,7 +300,7 @@ internal static class MemberRewriter
 		int nameIndex = CodeTextSearch.IndexOfCode(code, getterName + "(", 0, true);
 		if (nameIndex == -1)
 			return;
-		int close = _g305._g310(code, nameIndex + getterName.Length);
+		int close = BracketMatcher.IndexOfMatchingClose(code, nameIndex + getterName.Length);
 		if (close == -1)
 			return;
 		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out _, out int start);
@@ -328,7 +328,7 @@ internal static class AssignmentRewriter
 		int open = code.IndexOf('(', nameIndex);
 		if (open == -1)
 			return;
-		int close = _g305._g310(code, open);
+		int close = BracketMatcher.IndexOfMatchingClose(code, open);
 		if (close == -1)
 			return;
 		Copyright_LorriVik_g1586.GetQualifier(code, nameIndex, out _, out int start);
@@ -373,7 +373,7 @@ internal static class PropertyElementAccess
 				open++;
 			if (open >= code.Length || code[open] != '[')
 				return;
-			int close = _g305.Copyright_LorriVik_g326(code, open);
+			int close = BracketMatcher.Copyright_LorriVik_g326(code, open);
 			if (close == -1)
 				return;
 			string index = code.Substring(open + 1, close - open - 1).Trim();
@@ -391,14 +391,14 @@ internal static class PropertyElementAccess
 				string rest = code.Substring(after + 1);
 				string value = CodeTextSearch.SplitTopLevel(rest, ';', false)[0];
 				int valueEnd = after + 1 + value.Length;
-				code = _g730._g735(code, nameIndex, valueEnd - nameIndex, getterCall + (isMap ? ".put(" : ".set(") + index + ", " + value.Trim() + ")");
+				code = OrdinalText.ReplaceRange(code, nameIndex, valueEnd - nameIndex, getterCall + (isMap ? ".put(" : ".set(") + index + ", " + value.Trim() + ")");
 			}
 			else
 			{
 				if (noGet)
 					return;
 				string accessor = typeText == "String" || typeText == "java.lang.String" ? ".charAt(" : ".get(";
-				code = _g730._g735(code, nameIndex, close + 1 - nameIndex, getterCall + accessor + index + ")");
+				code = OrdinalText.ReplaceRange(code, nameIndex, close + 1 - nameIndex, getterCall + accessor + index + ")");
 			}
 			endIndex += code.Length - length;
 		}

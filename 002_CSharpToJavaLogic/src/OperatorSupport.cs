@@ -112,7 +112,7 @@ internal sealed class OperatorMethod
             number.ConvertValue(ref right, "", false, false);
             call = Receiver(left) + "." + JavaMethod + "(" + right + ")";
         }
-        code = _g730._g735(code, spanStart, spanEnd - spanStart, call);
+        code = OrdinalText.ReplaceRange(code, spanStart, spanEnd - spanStart, call);
         return true;
     }
 
@@ -158,7 +158,7 @@ internal sealed class OperatorMethod
                 return false;
             call = operand + " = " + call;
         }
-        code = _g730._g735(code, spanStart, spanEnd - spanStart, call);
+        code = OrdinalText.ReplaceRange(code, spanStart, spanEnd - spanStart, call);
         return true;
     }
 
@@ -176,14 +176,14 @@ internal sealed class OperatorMethod
         int close = LastNonBlank(line, start - 1);
         if (close == -1 || line[close] != ')')
             return;
-        int open = _g305.Copyright_LorriVik_g311(line, close);
+        int open = BracketMatcher.Copyright_LorriVik_g311(line, close);
         if (open == -1 || !SameTypeName(line.Substring(open + 1, close - open - 1).Trim(), CastType))
             return;
 
         string variable = line.Substring(start, end - start);
         string owner = DeclaringType.Length > 0 ? DeclaringType : javaType;
         string prefix = owner + "." + JavaMethod + "(";
-        line = _g730._g735(line, open, end - open, prefix + variable + ")");
+        line = OrdinalText.ReplaceRange(line, open, end - open, prefix + variable + ")");
         start = open + prefix.Length;
         end = start + variable.Length;
     }

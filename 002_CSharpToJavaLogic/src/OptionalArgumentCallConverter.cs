@@ -25,9 +25,9 @@ internal sealed class OptionalArgumentCallConverter
     string arguments;
     int startPosition;
     int endPosition;
-    if (!Copyright_LorriVik_g1586.TryMatchCall(code, _g438._g484, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false))
+    if (!Copyright_LorriVik_g1586.TryMatchCall(code, KeywordTexts.This, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false))
       return false;
-    return FillArguments(ref code, _g438._g484, arguments, output, messages, ref counter, ref position, ref endPosition, context);
+    return FillArguments(ref code, KeywordTexts.This, arguments, output, messages, ref counter, ref position, ref endPosition, context);
   }
   public bool ProcessThisCall(ref string code, ref int position, System.Text.StringBuilder output, string className, System.Collections.Generic.List<string> messages, ref int counter, bool option, Copyright_LorriVik_g2601 context)
   {
@@ -35,11 +35,11 @@ internal sealed class OptionalArgumentCallConverter
     int startPosition;
     int endPosition;
     // A this-call is handled only when it sits in the class this converter was built for.
-    return _className == className && (Copyright_LorriVik_g1586.TryMatchCall(code, _g438._g482, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false) && FillArguments(ref code, _g438._g482, arguments, output, messages, ref counter, ref position, ref endPosition, context));
+    return _className == className && (Copyright_LorriVik_g1586.TryMatchCall(code, KeywordTexts.Super, position, out arguments, out startPosition, out endPosition, option, Method, Parameters, _extraFlag, false) && FillArguments(ref code, KeywordTexts.Super, arguments, output, messages, ref counter, ref position, ref endPosition, context));
   }
   public bool ProcessCall(ref string code, string callName, int startIndex, System.Text.StringBuilder output, System.Collections.Generic.List<string> messages, ref int counter, bool option, Copyright_LorriVik_g2601 context)
   {
-    int position = _g730.Copyright_LorriVik_g741(code, callName, startIndex);
+    int position = OrdinalText.Copyright_LorriVik_g741(code, callName, startIndex);
     string arguments;
     int startPosition;
     int endPosition;
@@ -55,10 +55,10 @@ internal sealed class OptionalArgumentCallConverter
       int openParen = ExpressionNavigator.FindArgumentListStart(code, position, callName, out prefix);
       if (openParen == -1)
         return false;
-      int closeParen = _g305._g310(code, openParen);
+      int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
       if (closeParen == -1)
         return false;
-      string argumentText = _g305.Copyright_LorriVik_g306(code, openParen, closeParen);
+      string argumentText = BracketMatcher.Copyright_LorriVik_g306(code, openParen, closeParen);
       if (argumentText.Length > 0)
       {
         int originalLength = closeParen - openParen - 1;
@@ -82,19 +82,19 @@ internal sealed class OptionalArgumentCallConverter
           if (position == -1)
             return false;
           openParen = ExpressionNavigator.FindArgumentListStart(code, position, callName, out prefix);
-          endPosition = _g305._g310(code, openParen) + 1;
+          endPosition = BracketMatcher.IndexOfMatchingClose(code, openParen) + 1;
         }
         // The original argument text is replaced in place, and endPosition is shifted by the
         // length difference so callers still see the end of the call.
-        code = _g730._g735(code, openParen + 1, originalLength, convertedArguments);
+        code = OrdinalText.ReplaceRange(code, openParen + 1, originalLength, convertedArguments);
         endPosition = endPosition + (convertedArguments.Length - originalLength);
       }
       if (!Options.SharedConversionOptions.GenerateOverloadsForOptionalParameters)
       {
         // The closing parenthesis is found again here because the replacement above may have
         // changed the length of code.
-        closeParen = _g305._g310(code, openParen);
-        string remainingArguments = _g305._g307(code, openParen, closeParen);
+        closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
+        string remainingArguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
         // An empty argument list counts as zero, not as one empty item from the split.
         int argumentCount = remainingArguments.Length == 0 ? 0 : CodeTextSearch.SplitTopLevel(remainingArguments, ',', false).Count;
         // When fewer arguments were written than Method.MaxArgumentCount, the missing trailing ones are

@@ -12,7 +12,7 @@ using CSharpToJavaLogic;
 /// Base of ReplacementSetManager: the replacement sets in two groups. The primary group (PrimarySets)
 /// holds the indexes of the reference assemblies of the converted project, which the project
 /// conversion hands in (UseProjectReferences); until it does, the group is empty. It is one
-/// group for every owner of sets. The secondary group (_g90) holds the indexes of the .NET core
+/// group for every owner of sets. The secondary group (CoreLibrarySets) holds the indexes of the .NET core
 /// library, read on first use. Reset drops the sets read, so the next use reads them again.
 /// </summary>
 public abstract class ReplacementSetManagerBase
@@ -37,7 +37,7 @@ public abstract class ReplacementSetManagerBase
 	/// <summary>The indexes of the converted project's reference assemblies (the primary sets).</summary>
 	internal static IReadOnlyList<DotNetTypeIndex> ProjectReferences => primarySets.Sets;
 
-	private protected ReplacementSetGroup _g90
+	private protected ReplacementSetGroup CoreLibrarySets
 	{
 		get
 		{
@@ -90,7 +90,7 @@ public abstract class ReplacementSetManagerBase
 		{
 			foreach (DotNetTypeIndex set in PrimarySets.Sets)
 				yield return set;
-			foreach (DotNetTypeIndex set in _g90.Sets)
+			foreach (DotNetTypeIndex set in CoreLibrarySets.Sets)
 				yield return set;
 		}
 	}

@@ -34,7 +34,7 @@ static partial class StatementParser
 		int bodyStart = i;
 		if (i < text.Length && text[i] == '(')
 		{
-			int close = _g305._g310(text, i);
+			int close = BracketMatcher.IndexOfMatchingClose(text, i);
 			i = close == -1 ? text.Length : close + 1;
 		}
 		else
@@ -48,7 +48,7 @@ static partial class StatementParser
 				}
 				else if (c == '<' || c == '[')
 				{
-					int close = c == '<' ? _g305._g328(text, i) : _g305.Copyright_LorriVik_g326(text, i);
+					int close = c == '<' ? BracketMatcher.IndexOfMatchingCloseAngle(text, i) : BracketMatcher.Copyright_LorriVik_g326(text, i);
 					if (close == -1)
 						break;
 					i = close + 1;
@@ -77,7 +77,7 @@ static partial class StatementParser
 	/// True for a statement keyword followed by a parenthesized expression ("switch", "if",
 	/// "while", ...).
 	/// </summary>
-	public static bool IsKeyword(string word) => _g438.IsControlKeyword(word);
+	public static bool IsKeyword(string word) => KeywordTexts.IsControlKeyword(word);
 
 	/// <summary>
 	/// True when the qualifier of a use can denote the declaring type of the used member
@@ -150,8 +150,8 @@ internal static class PropertyArgumentTemporaries
 				keywordStart--;
 			keywordStart++;
 			string keyword = keywordEnd >= keywordStart ? text.Substring(keywordStart, keywordEnd + 1 - keywordStart) : "";
-			bool isRef = keyword == _g438._g477;
-			bool isOut = keyword == _g438.Out;
+			bool isRef = keyword == KeywordTexts.Ref;
+			bool isOut = keyword == KeywordTexts.Out;
 			if (!isRef && !isOut)
 				return;
 			if (!CodeTextSearch.MatchesAt(text, end, ',', true) && !CodeTextSearch.MatchesAt(text, end, ')', true))
@@ -169,7 +169,7 @@ internal static class PropertyArgumentTemporaries
 			int found = text.IndexOf(original, keywordStart, System.StringComparison.Ordinal);
 			if (found == -1)
 				return;
-			text = _g730._g735(text, found, original.Length, argument);
+			text = OrdinalText.ReplaceRange(text, found, original.Length, argument);
 			start = found;
 			end = found + argument.Length;
 			position = found;
@@ -212,7 +212,7 @@ internal static class GetterRenamer
 		{
 			if (CodeTextSearch.MatchesAt(text, index, getterName, false, true) && (index == 0 || !IdentifierReader.IsIdentifierChar(text[index - 1])) && CodeTextSearch.MatchesAt(text, index + getterName.Length, '(', true))
 			{
-				text = _g730._g735(text, index, getterName.Length, newName);
+				text = OrdinalText.ReplaceRange(text, index, getterName.Length, newName);
 				index += newName.Length - 1;
 			}
 		}

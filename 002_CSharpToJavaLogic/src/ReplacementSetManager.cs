@@ -3,8 +3,8 @@ using System.Text;
 
 /// <summary>
 /// Routes every lookup through two groups of replacement sets: those in PrimarySets.Sets, then those in
-/// _g90.Sets. Most lookups try PrimarySets first and return the first match, so a set there shadows an
-/// equal match in _g90. IsMatchingType and the MatchesPrimarySets/MatchesSecondarySets pair are the
+/// CoreLibrarySets.Sets. Most lookups try PrimarySets first and return the first match, so a set there shadows an
+/// equal match in CoreLibrarySets. IsMatchingType and the MatchesPrimarySets/MatchesSecondarySets pair are the
 /// exceptions.
 /// </summary>
 public sealed class ReplacementSetManager : ReplacementSetManagerBase
@@ -44,7 +44,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			if (set.HasType(typeName, strippedName))
 			{
@@ -57,7 +57,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 	internal bool MatchesSecondarySets(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g1006(text, position))
 			{
@@ -110,7 +110,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g2506 != null)
 			{
@@ -142,7 +142,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
@@ -157,7 +157,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 	internal DelegateSymbol FindSecondaryReplacement(string text, int position)
 	{
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			DelegateSymbol replacement = set.FindDelegateShape(text, position);
 
@@ -195,7 +195,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g201(text, position))
 			{
@@ -248,7 +248,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			PrimitiveKind kind = set.Copyright_LorriVik_g2486(name);
 
@@ -298,7 +298,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 			}
 		}
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			if (set.Copyright_LorriVik_g131(line, qualifier, typeInfo, memberName, out handled, out result, isStaticReference))
 			{
@@ -310,14 +310,14 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 	}
 
 	/// <summary>
-	/// Checks _g90 before PrimarySets, unlike the other lookups. Reordering the loops changes nothing for
+	/// Checks CoreLibrarySets before PrimarySets, unlike the other lookups. Reordering the loops changes nothing for
 	/// a boolean, but do not copy this order into the methods that return a replacement.
 	/// </summary>
 	public bool IsMatchingType(string text, string typeName)
 	{
 		string strippedName = ExpressionNavigator.GetSimpleTypeName(typeName);
 
-		foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+		foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 		{
 			if (set.IsDotNetAccessor(text, strippedName))
 			{
@@ -357,7 +357,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 			if (typeName.Length != 0)
 			{
-				int typeStart = _g730.Copyright_LorriVik_g746(line, typeName, parenIndex);
+				int typeStart = OrdinalText.Copyright_LorriVik_g746(line, typeName, parenIndex);
 
 				// The check is on the text just before the start of the type name, so "new Foo("
 				// qualifies but "Foo(" alone does not.
@@ -378,7 +378,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 					if (!converted)
 					{
-						foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+						foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 						{
 							if (set.TryApplyMethodRecipes(ref line, output, lines, ref lineIndex, context, strippedName, typeName, parenIndex))
 							{
@@ -438,7 +438,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 							if (!converted)
 							{
-								foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+								foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 								{
 									if (set.TryApplyMethodRecipesWithParams(ref line, typeInfo, output, lines, ref lineIndex, flag, text, memberName, memberStart, context.OpenBlocks.Count, context, isStaticReference))
 									{
@@ -537,7 +537,7 @@ public sealed class ReplacementSetManager : ReplacementSetManagerBase
 
 						if (!converted)
 						{
-							foreach (CSharpToJavaLogic.DotNetTypeIndex set in _g90.Sets)
+							foreach (CSharpToJavaLogic.DotNetTypeIndex set in CoreLibrarySets.Sets)
 							{
 								if (set.TryApplyDotNetMethodRecipes(ref line, typeInfo, flag, text, output, lines, ref lineIndex, memberName, ref memberStart, context, isStaticReference))
 								{

@@ -107,9 +107,9 @@ static partial class ConversionHelper
 		}
 		statement = indentation + text + "\r\n" + statement;
 		inserted = true;
-		if (!string.IsNullOrWhiteSpace(repeatStatement) && (usage == ControlBlockKind.WhileBlock || usage == ControlBlockKind.ForBlock) && lines != null && lineIndex > -1 && lineIndex < lines.Count && _g422._g427(lines[lineIndex], lines, lineIndex))
+		if (!string.IsNullOrWhiteSpace(repeatStatement) && (usage == ControlBlockKind.WhileBlock || usage == ControlBlockKind.ForBlock) && lines != null && lineIndex > -1 && lineIndex < lines.Count && BlockSearch.LineOpensBlock(lines[lineIndex], lines, lineIndex))
 		{
-			int close = _g422._g428(lines, lineIndex);
+			int close = BlockSearch.IndexOfBlockEnd(lines, lineIndex);
 			if (close > lineIndex)
 				lines.Insert(close, CodeTextSearch.GetIndentation(lines[close]) + Formatting.IndentUnit + repeatStatement.Trim());
 		}
@@ -211,7 +211,7 @@ static partial class ConversionHelper
 	{
 		string code = line ?? "";
 		string comment = "";
-		_g331._g340(ref code, ref comment);
+		LineComments.SplitTrailingComment(ref code, ref comment);
 		return code;
 	}
 }
@@ -246,7 +246,7 @@ static class StatementAnalyzer
 	{
 		string code = statement ?? "";
 		string comment = "";
-		_g331._g340(ref code, ref comment);
+		LineComments.SplitTrailingComment(ref code, ref comment);
 		return code.TrimEnd().EndsWith('{');
 	}
 
@@ -266,7 +266,7 @@ static class StatementAnalyzer
 				i++;
 			if (i < text.Length && text[i] == '[')
 			{
-				int close = _g305._g310(text, i);
+				int close = BracketMatcher.IndexOfMatchingClose(text, i);
 				if (close < 0)
 					break;
 				i = close + 1;
@@ -305,7 +305,7 @@ static class StatementAnalyzer
 			i++;
 		while (i < text.Length && text[i] == '[')
 		{
-			int close = _g305._g310(text, i);
+			int close = BracketMatcher.IndexOfMatchingClose(text, i);
 			if (close < 0)
 				return -1;
 			i = close + 1;
@@ -317,12 +317,12 @@ static class StatementAnalyzer
 			char c = text[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(text, i);
+				i = BracketMatcher.LiteralEnd(text, i);
 				continue;
 			}
 			if (c == '<')
 			{
-				int close = _g305._g328(text, i);
+				int close = BracketMatcher.IndexOfMatchingCloseAngle(text, i);
 				if (close < 0)
 					break;
 				i = close;
@@ -341,7 +341,7 @@ static class StatementAnalyzer
 			last--;
 		if (last >= 0 && text[last] == '>')
 		{
-			last = _g305.Copyright_LorriVik_g311(text, last) - 1;
+			last = BracketMatcher.Copyright_LorriVik_g311(text, last) - 1;
 			while (last >= 0 && char.IsWhiteSpace(text[last]))
 				last--;
 		}
@@ -367,7 +367,7 @@ static class StatementAnalyzer
 		precedesCloseCurly = "";
 		if (lines == null || switchOpen < 0 || switchOpen >= lines.Count)
 			return false;
-		switchEndIndex = _g422._g428(lines, switchOpen);
+		switchEndIndex = BlockSearch.IndexOfBlockEnd(lines, switchOpen);
 		string code = (statement ?? "").TrimEnd();
 		if (CodeTextSearch.EndsWithAt(code, code.Length - 1, "switch", false, true))
 		{
@@ -382,7 +382,7 @@ static class StatementAnalyzer
 		{
 			string arm = lines[i];
 			string comment = "";
-			_g331._g340(ref arm, ref comment);
+			LineComments.SplitTrailingComment(ref arm, ref comment);
 			int arrow = CodeTextSearch.IndexOfCode(arm, "=>", 0, true);
 			if (arrow < 0)
 				continue;
@@ -446,7 +446,7 @@ static class SwitchExpressionHelper
 		if (lines == null)
 			return false;
 		int next = ExpressionNavigator.ElvaLin_g2021(lines, lineIndex + 1);
-		if (next < 0 || !lines[next].TrimStart().StartsWith('{') || _g422._g428(lines, next) < 0)
+		if (next < 0 || !lines[next].TrimStart().StartsWith('{') || BlockSearch.IndexOfBlockEnd(lines, next) < 0)
 			return false;
 		switchOpen = next;
 		return true;
@@ -472,7 +472,7 @@ static class CaseHelper
 		{
 			string line = lines[i];
 			string comment = "";
-			_g331._g340(ref line, ref comment);
+			LineComments.SplitTrailingComment(ref line, ref comment);
 			for (int j = line.Length - 1; j >= 0; j--)
 			{
 				char c = line[j];
@@ -516,7 +516,7 @@ static class CaseHelper
 		{
 			if (line[i] == '"' || line[i] == '\'')
 			{
-				int end = _g305.LiteralEnd(line, i);
+				int end = BracketMatcher.LiteralEnd(line, i);
 				if (end >= index)
 					return true;
 				i = end;

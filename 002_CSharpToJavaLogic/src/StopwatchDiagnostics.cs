@@ -19,7 +19,7 @@ public static class StopwatchDiagnostics
 	/// <summary>
 	/// True when the passes report their timings.
 	/// </summary>
-	public static bool _g1103
+	public static bool ShowStopWatches
 	{
 		get
 		{
@@ -70,7 +70,7 @@ public static class StopwatchDiagnostics
 /// </summary>
 public static class WatchHelper
 {
-	public static bool ShowStopWatches => StopwatchDiagnostics._g1103;
+	public static bool ShowStopWatches => StopwatchDiagnostics.ShowStopWatches;
 	public static void ReportWatchTime(string line, string label, string file, bool nested) => StopwatchDiagnostics.StartLineTimer(line, label, file, nested);
 	public static void ReportElapsedTime(string file, int milliseconds, string pass) => StopwatchDiagnostics.ElvaLin_g1106(file, milliseconds, pass);
 }

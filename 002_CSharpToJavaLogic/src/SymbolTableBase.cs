@@ -98,7 +98,7 @@ internal abstract class SymbolTableBase
 		{
 			type.AddBaseTypes(baseTypes);
 		}
-		type.AddAccessModifiers(_g938._g973(header));
+		type.AddAccessModifiers(DeclarationHeaderParser.GetAccessModifiers(header));
 		return type;
 	}
 

@@ -246,7 +246,7 @@ internal static class Attributes
 		string rest = text.TrimStart();
 		while (rest.StartsWith('['))
 		{
-			int close = _g305.Copyright_LorriVik_g326(rest, 0);
+			int close = BracketMatcher.Copyright_LorriVik_g326(rest, 0);
 			if (close == -1)
 			{
 				break;

@@ -135,14 +135,14 @@ internal class ParameterSymbol
 	public string Body => TypeArguments;
 	public string Suffix => ArraySuffix;
 
-	private _g2785 _expectedType;
+	private TargetTypeLiteralConverter _expectedType;
 
 	/// <summary>
 	/// The value converter of the parameter type, which adapts an argument to it (a numeric
 	/// literal for a long parameter gets "L"); made on first use and kept until Reset.
 	/// </summary>
-	public _g2785 ExpectedType => _expectedType ??= new _g2785(TypeName, TypeArguments, ArraySuffix);
-	public _g2785 Converter => ExpectedType;
+	public TargetTypeLiteralConverter ExpectedType => _expectedType ??= new TargetTypeLiteralConverter(TypeName, TypeArguments, ArraySuffix);
+	public TargetTypeLiteralConverter Converter => ExpectedType;
 
 	/// <summary>
 	/// Drops the value converter kept by the parameter, so a copy made with Clone gets its own.

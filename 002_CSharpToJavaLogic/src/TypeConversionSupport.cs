@@ -100,7 +100,7 @@ internal static class TypeParser
         {
             return "";
         }
-        int close = _g305._g328(text, open);
+        int close = BracketMatcher.IndexOfMatchingCloseAngle(text, open);
         return close > open ? text.Substring(open + 1, close - open - 1) : "";
     }
 

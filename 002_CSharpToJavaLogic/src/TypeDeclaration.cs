@@ -50,7 +50,7 @@ internal sealed class TypeDeclaration
                         string nestedClassName = (_qualifier.Length > 0 ? _qualifier + "::" : "") 
                                 + _typeName + _typeSuffix + "::" + _nestedTypeNames[index];
                         if (!Copyright_LorriVik_g2286.IsNotTypeUsage(line, nextIndex, _nestedTypeNames[index], false))
-                            line = _g730._g735(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName);
+                            line = OrdinalText.ReplaceRange(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName);
                     }
                     else
                     {
@@ -63,9 +63,9 @@ internal sealed class TypeDeclaration
                             // member access follows, so "Outer.Inner?" before a dot becomes
                             // "Outer.Inner".
                             if (nestedClassName.EndsWith('?') && nextI < line.Length && line[nextI] == '.')
-                                line = _g730._g735(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName.TrimEnd('?'));
+                                line = OrdinalText.ReplaceRange(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName.TrimEnd('?'));
                             else
-                                line = _g730._g735(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName);
+                                line = OrdinalText.ReplaceRange(line, nextIndex, _nestedTypeNames[index].Length, nestedClassName);
                         }
                     }
 
@@ -110,9 +110,9 @@ internal sealed class TypeDeclaration
                         // A trailing '?' is kept on the bare name unless a member access follows
                         // it.
                         if (_nestedTypeNames[otherClassIndex].EndsWith('?') && nextI < line.Length && line[nextI] == '.')
-                            line = _g730._g735(line, nextIndex, nestedClassName.Length, _nestedTypeNames[otherClassIndex].TrimEnd('?'));
+                            line = OrdinalText.ReplaceRange(line, nextIndex, nestedClassName.Length, _nestedTypeNames[otherClassIndex].TrimEnd('?'));
                         else
-                            line = _g730._g735(line, nextIndex, nestedClassName.Length, _nestedTypeNames[otherClassIndex]);
+                            line = OrdinalText.ReplaceRange(line, nextIndex, nestedClassName.Length, _nestedTypeNames[otherClassIndex]);
                     }
                 }
             }

@@ -54,7 +54,7 @@ static partial class TypeNames
 		int open = typeName.IndexOf('<');
 		if (open == -1)
 			return typeName;
-		int close = _g305._g328(typeName, open);
+		int close = BracketMatcher.IndexOfMatchingCloseAngle(typeName, open);
 		if (close == -1)
 			return typeName;
 		return typeName.Substring(0, open).TrimEnd() + typeName.Substring(close + 1);

@@ -66,14 +66,14 @@ internal sealed class TypeReplacement
                     return;
 
                 int indexOfGenericArg = line.IndexOf('<', index);
-                int indexOfEndGenericArg = _g305._g328(line, indexOfGenericArg);
+                int indexOfEndGenericArg = BracketMatcher.IndexOfMatchingCloseAngle(line, indexOfGenericArg);
                 if (indexOfEndGenericArg > -1)
                 {
                     int nextI = indexOfEndGenericArg + 1;
                     // When the closing bracket is followed by a dot, the type is being constructed
                     // and a method called on it at once, so the name is kept.
                     if (nextI >= line.Length || CodeTextSearch.NextNonWhitespaceChar(line, nextI) != '.') // not a case where object created first then method called
-                        line = _g730._g735(line, index, _fullName.Length, replacement);
+                        line = OrdinalText.ReplaceRange(line, index, _fullName.Length, replacement);
                 }
             }
 
@@ -86,7 +86,7 @@ internal sealed class TypeReplacement
                     return;
 
                 int indexOfGenericArg = line.IndexOf('<', index);
-                int indexOfEndGenericArg = _g305._g328(line, indexOfGenericArg);
+                int indexOfEndGenericArg = BracketMatcher.IndexOfMatchingCloseAngle(line, indexOfGenericArg);
                 if (indexOfEndGenericArg > -1)
                 {
                     int nextI = indexOfEndGenericArg + 1;
@@ -95,7 +95,7 @@ internal sealed class TypeReplacement
                         if (SymbolTable.Current.Copyright_LorriVik_g1916(_shortName))
                             return;
 
-                        line = _g730._g735(line, index, _shortName.Length, replacement);
+                        line = OrdinalText.ReplaceRange(line, index, _shortName.Length, replacement);
                     }
                 }
             }
@@ -110,7 +110,7 @@ internal sealed class TypeReplacement
                 int nextI = index + _fullName.Length;
                 // A name followed by a dot is a qualifier of something longer and is not replaced.
                 if (nextI >= line.Length || CodeTextSearch.NextNonWhitespaceChar(line, nextI) != '.')
-                    line = _g730._g735(line, index, _fullName.Length, replacement);
+                    line = OrdinalText.ReplaceRange(line, index, _fullName.Length, replacement);
             }
 
             for (int index = -1; (index = CodeTextSearch.IndexOfWholeWord(line, _shortName, index + 1, true)) > -1; )
@@ -127,7 +127,7 @@ internal sealed class TypeReplacement
                         return;
 
                     if (!Copyright_LorriVik_g2286.IsNotTypeUsage(line, index, _shortName, false))
-                        line = _g730._g735(line, index, _shortName.Length, replacement);
+                        line = OrdinalText.ReplaceRange(line, index, _shortName.Length, replacement);
                 }
             }
         }

@@ -126,7 +126,7 @@ internal static class NestedExpressions
         }
         if (open >= line.Length || (line[open] != '(' && line[open] != '['))
             return false;
-        int close = _g305._g310(line, open);
+        int close = BracketMatcher.IndexOfMatchingClose(line, open);
         if (close == -1)
             return false;
         int found = CodeTextSearch.IndexOfWholeWord(line, expression, open + 1, true);
@@ -183,7 +183,7 @@ internal static class ObjectCreations
             open++;
         if (open < line.Length && line[open] == '<')
         {
-            int closeAngle = _g305._g328(line, open);
+            int closeAngle = BracketMatcher.IndexOfMatchingCloseAngle(line, open);
             if (closeAngle == -1)
                 return;
             open = closeAngle + 1;
@@ -193,7 +193,7 @@ internal static class ObjectCreations
         if (open >= line.Length || line[open] != '(')
             return;
         argumentStart = open + 1;
-        argumentEnd = _g305._g310(line, open);
+        argumentEnd = BracketMatcher.IndexOfMatchingClose(line, open);
         string argument = (argumentEnd > -1 ? line.Substring(argumentStart, argumentEnd - argumentStart) : line.Substring(argumentStart)).Trim();
         if (CodeTextSearch.IndexOfCode(argument, "=>", 0, true) > -1 || CodeTextSearch.MatchesAt(argument, 0, "delegate", true, true))
         {

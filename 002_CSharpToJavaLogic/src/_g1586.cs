@@ -37,7 +37,7 @@ internal static class Copyright_LorriVik_g1586
 			return false;
 		if (!FindArgumentList(code, index + name.Length, out _, out int open))
 			return false;
-		int close = _g305._g310(code, open);
+		int close = BracketMatcher.IndexOfMatchingClose(code, open);
 		if (close == -1)
 			return false;
 		GetQualifier(code, index, out qualifier, out start);
@@ -85,7 +85,7 @@ internal static class Copyright_LorriVik_g1586
 	{
 		isStatic = false;
 		string expression = qualifier.Trim();
-		if (expression.Length == 0 || expression == _g438._g484 || expression == "base")
+		if (expression.Length == 0 || expression == KeywordTexts.This || expression == "base")
 			return null;
 		VariableSymbol variable = SymbolTable.Instance.FindVariable(expression);
 		if (variable != null && variable.MemberType.CSharpType.Length > 0)
@@ -135,14 +135,14 @@ internal static class Copyright_LorriVik_g1586
 		string foundTypeArguments = "";
 		if (FindArgumentList(line, nameEnd, out string written, out int open))
 		{
-			int close = _g305._g310(line, open);
+			int close = BracketMatcher.IndexOfMatchingClose(line, open);
 			if (close == -1)
 				return false;
 			// A replacement rule hands its argument count: a call whose arguments it cannot take
 			// is another overload's.
 			if (memberInfo is ArgumentCount count)
 			{
-				string arguments = _g305.Copyright_LorriVik_g306(line, open, close);
+				string arguments = BracketMatcher.Copyright_LorriVik_g306(line, open, close);
 				int given = arguments.Length > 0 ? CodeTextSearch.SplitTopLevel(arguments, ',', false).Count : 0;
 				if (given > count.Maximum || given < count.Minimum)
 					return false;
@@ -208,7 +208,7 @@ internal static class Copyright_LorriVik_g1586
 		found = false;
 		excluded = false;
 		int dot = CodeTextSearch.LastIndexOfCodeChar(line, '.', -1);
-		while (dot > -1 && _g305._g317(line, dot, BracketKind.Round))
+		while (dot > -1 && BracketMatcher.IsInsideBrackets(line, dot, BracketKind.Round))
 			dot = dot > 0 ? CodeTextSearch.LastIndexOfCodeChar(line, '.', dot - 1) : -1;
 		if (dot == -1)
 			return;
@@ -218,7 +218,7 @@ internal static class Copyright_LorriVik_g1586
 		memberName = name;
 		qualifier = Copyright_LorriVik_g1596(line, dot + 1);
 		found = qualifier.Length > 0;
-		excluded = qualifier == _g438._g484 || qualifier == "base";
+		excluded = qualifier == KeywordTexts.This || qualifier == "base";
 	}
 
 	/// <summary>
@@ -249,7 +249,7 @@ internal static class Copyright_LorriVik_g1586
 		int unmatched = -1;
 		while ((unmatched = CodeTextSearch.IndexOfCode(raw, ")", unmatched + 1, true)) > -1)
 		{
-			if (_g305.Copyright_LorriVik_g311(raw, unmatched) == -1)
+			if (BracketMatcher.Copyright_LorriVik_g311(raw, unmatched) == -1)
 			{
 				raw = raw.Substring(0, unmatched);
 				break;
@@ -336,7 +336,7 @@ internal static class Copyright_LorriVik_g1586
 		int next = NextNonBlank(line, nameEnd);
 		if (next < line.Length && line[next] == '<')
 		{
-			int close = _g305._g328(line, next);
+			int close = BracketMatcher.IndexOfMatchingCloseAngle(line, next);
 			if (close == -1)
 				return false;
 			int afterTypeArguments = NextNonBlank(line, close + 1);
@@ -367,7 +367,7 @@ internal static class Copyright_LorriVik_g1586
 			return true;
 		if (scope == VariableScope.Local)
 			return false;
-		if (qualifier == _g438._g484 || qualifier == "base")
+		if (qualifier == KeywordTexts.This || qualifier == "base")
 			return isStatic != true;
 		if (NamesType(qualifier, owner) || (scope == VariableScope.ClassLevel && NamesType(qualifier, currentType)))
 			return isStatic != false;

@@ -19,7 +19,7 @@ internal static class Copyright_LorriVik_g1716
 	{
 		if (!IsMemberAt(line, dotIndex, oldMember))
 			return false;
-		line = _g730._g735(line, dotIndex + 1, oldMember.Length, newMember);
+		line = OrdinalText.ReplaceRange(line, dotIndex + 1, oldMember.Length, newMember);
 		return true;
 	}
 
@@ -39,19 +39,19 @@ internal static class Copyright_LorriVik_g1716
 		int open = NextNonBlank(line, nameEnd);
 		if (open < line.Length && line[open] == '(')
 		{
-			int close = _g305._g310(line, open);
+			int close = BracketMatcher.IndexOfMatchingClose(line, open);
 			if (close == -1)
 				return false;
-			if (argumentCount >= 0 && CountArguments(_g305._g307(line, open, close)) != argumentCount)
+			if (argumentCount >= 0 && CountArguments(BracketMatcher.GetInnerText(line, open, close)) != argumentCount)
 				return false;
-			line = _g730._g735(line, nameStart, oldMember.Length, newMember);
+			line = OrdinalText.ReplaceRange(line, nameStart, oldMember.Length, newMember);
 			return true;
 		}
 		// Without an argument list the member is read like a property; only a zero-argument
 		// mapping turns it into a call.
 		if (argumentCount != 0)
 			return false;
-		line = _g730._g735(line, nameStart, oldMember.Length, newMember + "()");
+		line = OrdinalText.ReplaceRange(line, nameStart, oldMember.Length, newMember + "()");
 		return true;
 	}
 
@@ -98,14 +98,14 @@ internal static class Copyright_LorriVik_g1716
 			int open = NextNonBlank(line, index + conversionCall.Length);
 			if (open >= line.Length || line[open] != '(')
 				continue;
-			int close = _g305._g310(line, open);
+			int close = BracketMatcher.IndexOfMatchingClose(line, open);
 			if (close == -1)
 				continue;
-			string argument = _g305.Copyright_LorriVik_g306(line, open, close);
+			string argument = BracketMatcher.Copyright_LorriVik_g306(line, open, close);
 			if (CountArguments(argument) != 1)
 				continue;
 			string operand = parenthesize ? "(" + argument + ")" : argument;
-			line = _g730._g735(line, index, close + 1 - index, "(" + targetType + ")" + operand);
+			line = OrdinalText.ReplaceRange(line, index, close + 1 - index, "(" + targetType + ")" + operand);
 		}
 	}
 
@@ -126,10 +126,10 @@ internal static class Copyright_LorriVik_g1716
 			int open = NextNonBlank(line, index + staticCall.Length);
 			if (open >= line.Length || line[open] != '(')
 				continue;
-			int close = _g305._g310(line, open);
+			int close = BracketMatcher.IndexOfMatchingClose(line, open);
 			if (close == -1)
 				continue;
-			string arguments = _g305.Copyright_LorriVik_g306(line, open, close);
+			string arguments = BracketMatcher.Copyright_LorriVik_g306(line, open, close);
 			if (CountArguments(arguments) != argumentCount)
 				continue;
 			string replacement;
@@ -137,7 +137,7 @@ internal static class Copyright_LorriVik_g1716
 				replacement = "new " + objectType + "(" + arguments + ")." + newCall;
 			else
 				replacement = newCall + "(" + arguments + ")";
-			line = _g730._g735(line, index, close + 1 - index, replacement);
+			line = OrdinalText.ReplaceRange(line, index, close + 1 - index, replacement);
 		}
 	}
 
@@ -180,7 +180,7 @@ internal static class Copyright_LorriVik_g1716
 				ReplaceAssignment(ref line, propertyName, nameStart, line.Substring(valueStart, valueEnd - valueStart), assignmentOperator, setterName, getterCall);
 			return;
 		}
-		line = _g730._g735(line, nameStart, propertyName.Length, getterCall);
+		line = OrdinalText.ReplaceRange(line, nameStart, propertyName.Length, getterCall);
 	}
 
 	/// <summary>
@@ -204,7 +204,7 @@ internal static class Copyright_LorriVik_g1716
 				newValue = "(" + newValue + ")";
 			newValue = oldValue + " " + binaryOperator + " " + newValue;
 		}
-		line = _g730._g735(line, nameStart, valueEnd - nameStart, setterName + "(" + newValue + ")");
+		line = OrdinalText.ReplaceRange(line, nameStart, valueEnd - nameStart, setterName + "(" + newValue + ")");
 	}
 
 	/// <summary>

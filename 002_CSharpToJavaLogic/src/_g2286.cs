@@ -145,7 +145,7 @@ internal static class Copyright_LorriVik_g2286
 			return true;
 		if (creationOnly)
 			return false;
-		if (expr[0] == '(' && _g305._g310(expr, 0) == expr.Length - 1)
+		if (expr[0] == '(' && BracketMatcher.IndexOfMatchingClose(expr, 0) == expr.Length - 1)
 			return TryGetExpressionType(expr.Substring(1, expr.Length - 2), out typeName, out typeArguments, out arraySuffix, ignoredFlag, false);
 		string literalType = LiteralTypeName(expr);
 		if (literalType.Length > 0)
@@ -512,7 +512,7 @@ internal static class Copyright_LorriVik_g2286
 		string arguments = "";
 		if (pos < expr.Length && expr[pos] == '<')
 		{
-			int close = _g305._g328(expr, pos);
+			int close = BracketMatcher.IndexOfMatchingCloseAngle(expr, pos);
 			if (close == -1)
 				return false;
 			arguments = expr.Substring(pos, close - pos + 1);
@@ -528,7 +528,7 @@ internal static class Copyright_LorriVik_g2286
 		{
 			while (pos < expr.Length && expr[pos] == '[')
 			{
-				int close = _g305._g310(expr, pos);
+				int close = BracketMatcher.IndexOfMatchingClose(expr, pos);
 				if (close == -1)
 					return false;
 				suffix += "[" + new string(',', CodeTextSearch.SplitTopLevel(expr.Substring(pos + 1, close - pos - 1), ',', false).Count - 1) + "]";
@@ -537,7 +537,7 @@ internal static class Copyright_LorriVik_g2286
 		}
 		else if (pos < expr.Length && expr[pos] == '(')
 		{
-			int close = _g305._g310(expr, pos);
+			int close = BracketMatcher.IndexOfMatchingClose(expr, pos);
 			if (close == -1)
 				return false;
 			pos = SkipBlanks(expr, close + 1);
@@ -548,7 +548,7 @@ internal static class Copyright_LorriVik_g2286
 		}
 		if (pos < expr.Length && expr[pos] == '{')
 		{
-			int close = _g305._g310(expr, pos);
+			int close = BracketMatcher.IndexOfMatchingClose(expr, pos);
 			if (close == -1)
 				return false;
 			pos = SkipBlanks(expr, close + 1);
@@ -570,7 +570,7 @@ internal static class Copyright_LorriVik_g2286
 		castType = "";
 		if (expr.Length == 0 || expr[0] != '(')
 			return false;
-		int close = _g305._g310(expr, 0);
+		int close = BracketMatcher.IndexOfMatchingClose(expr, 0);
 		if (close == -1 || close == expr.Length - 1 || !IsCastAt(expr, 0, close))
 			return false;
 		if (SkipBlanks(expr, UnaryEnd(expr, close + 1)) != expr.Length)
@@ -640,7 +640,7 @@ internal static class Copyright_LorriVik_g2286
 		}
 		if (c == '(')
 		{
-			int close = _g305._g310(expr, i);
+			int close = BracketMatcher.IndexOfMatchingClose(expr, i);
 			if (close == -1)
 				return -1;
 			if (IsCastAt(expr, i, close))
@@ -685,7 +685,7 @@ internal static class Copyright_LorriVik_g2286
 			}
 			else if (p == '(' || p == '[')
 			{
-				int close = _g305._g310(expr, j);
+				int close = BracketMatcher.IndexOfMatchingClose(expr, j);
 				if (close == -1)
 					return -1;
 				i = close + 1;
@@ -702,7 +702,7 @@ internal static class Copyright_LorriVik_g2286
 			{
 				i = j + 1;
 			}
-			else if (p == '<' && _g305._g328(expr, j) is int angleClose && angleClose > -1 && CodeTextSearch.NextNonWhitespaceChar(expr, angleClose + 1) == '(')
+			else if (p == '<' && BracketMatcher.IndexOfMatchingCloseAngle(expr, j) is int angleClose && angleClose > -1 && CodeTextSearch.NextNonWhitespaceChar(expr, angleClose + 1) == '(')
 			{
 				i = angleClose + 1;
 			}
@@ -733,7 +733,7 @@ internal static class Copyright_LorriVik_g2286
 	{
 		if (!expr.EndsWith(')') || HasTopLevelChar(expr, "+-*/%=<>!?:&|^"))
 			return false;
-		int open = _g305.Copyright_LorriVik_g311(expr, expr.Length - 1);
+		int open = BracketMatcher.Copyright_LorriVik_g311(expr, expr.Length - 1);
 		if (open < 1 || IdentifierReader.ReadWordEndingAt(expr, open - 1) != "ToString")
 			return false;
 		int nameEnd = open - 1;
@@ -753,7 +753,7 @@ internal static class Copyright_LorriVik_g2286
 		{
 			char c = expr[i];
 			if (c == '"' || c == '\'')
-				i = _g305.LiteralEnd(expr, i);
+				i = BracketMatcher.LiteralEnd(expr, i);
 			else if (c == '(' || c == '[' || c == '{')
 				depth++;
 			else if (c == ')' || c == ']' || c == '}')
@@ -773,7 +773,7 @@ internal static class Copyright_LorriVik_g2286
 		int arrayStart = type.Length;
 		while (arrayStart > 0 && type[arrayStart - 1] == ']')
 		{
-			int open = _g305.Copyright_LorriVik_g311(type, arrayStart - 1);
+			int open = BracketMatcher.Copyright_LorriVik_g311(type, arrayStart - 1);
 			if (open == -1)
 				break;
 			arrayStart = open;
@@ -781,9 +781,9 @@ internal static class Copyright_LorriVik_g2286
 		arraySuffix = type.Substring(arrayStart).Replace(" ", "");
 		string rest = type.Substring(0, arrayStart).TrimEnd();
 		int lt = rest.IndexOf('<');
-		if (lt > -1 && _g305._g328(rest, lt) > -1)
+		if (lt > -1 && BracketMatcher.IndexOfMatchingCloseAngle(rest, lt) > -1)
 		{
-			int gt = _g305._g328(rest, lt);
+			int gt = BracketMatcher.IndexOfMatchingCloseAngle(rest, lt);
 			name = rest.Substring(0, lt).TrimEnd() + rest.Substring(gt + 1).Trim();
 			typeArguments = rest.Substring(lt, gt - lt + 1);
 		}
@@ -796,7 +796,7 @@ internal static class Copyright_LorriVik_g2286
 
 	private static string StripParentheses(string expr)
 	{
-		while (expr.Length > 1 && expr[0] == '(' && _g305._g310(expr, 0) == expr.Length - 1)
+		while (expr.Length > 1 && expr[0] == '(' && BracketMatcher.IndexOfMatchingClose(expr, 0) == expr.Length - 1)
 			expr = expr.Substring(1, expr.Length - 2).Trim();
 		return expr;
 	}

@@ -12,8 +12,8 @@ internal static class AttributeFlagsTwins
 	{
 		public bool TryConvert(string attribute) => attributes.TryRecognize(attribute);
 		public void AddSection(string attribute) => attributes.AddUnconverted(attribute);
-		public bool _g2540 => attributes.IsObsolete;
+		public bool IsDeprecated => attributes.IsObsolete;
 		public string ElvaLin_g2546 => attributes.UnconvertedAttributes;
-		public bool _g2547 => attributes.IsFlags;
+		public bool HasFlagsAttribute => attributes.IsFlags;
 	}
 }

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 #nullable enable
 namespace CSharpToJavaLogic;
-using TypeConverter = _g2785;
+using TypeConverter = TargetTypeLiteralConverter;
 using ConversionContext = DeclaredTypeRecord;
 
 internal sealed class MethodReplacementRule : Converter_Statement

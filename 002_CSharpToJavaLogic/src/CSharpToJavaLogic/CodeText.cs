@@ -133,7 +133,7 @@ internal static class CodeText
 	{
 		string code = line;
 		comment = "";
-		_g331._g340(ref code, ref comment);
+		LineComments.SplitTrailingComment(ref code, ref comment);
 		return code;
 	}
 
@@ -245,7 +245,7 @@ internal static class CodeText
 				i++;
 			if (i < n && masked[i] == '[')
 			{
-				int close = _g305._g310(masked, i);
+				int close = BracketMatcher.IndexOfMatchingClose(masked, i);
 				if (close == -1)
 					break;
 				i = close + 1;

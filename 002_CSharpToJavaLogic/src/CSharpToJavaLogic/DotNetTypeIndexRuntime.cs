@@ -30,7 +30,7 @@ namespace CSharpToJavaLogic
         /// </summary>
         protected static class JavaKeywords
         {
-            public static bool Contains(string name) => _g438.IsJavaKeyword(name);
+            public static bool Contains(string name) => KeywordTexts.IsJavaKeyword(name);
         }
 
         private readonly Dictionary<string, List<TypeInfo>> _typesByQualifiedName = new Dictionary<string, List<TypeInfo>>(StringComparer.Ordinal);

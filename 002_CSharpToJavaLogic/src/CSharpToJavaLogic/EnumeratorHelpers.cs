@@ -68,7 +68,7 @@ internal static class EnumeratorHelpers
 			{
 				blockStartIndex = BraceHelpers.GetNextLineIndexAfterOpenBrace(fileContentsList, currentFileContentsListIdx, true);
 				blockEndIndex = LambdaHelpers.FindCloseBrace(fileContentsList, currentFileContentsListIdx) - 1;
-				insertStatementsMethodCallIsValid = blockStartIndex > -1 && blockEndIndex >= blockStartIndex && _g422._g427(currentLine, fileContentsList, currentFileContentsListIdx);
+				insertStatementsMethodCallIsValid = blockStartIndex > -1 && blockEndIndex >= blockStartIndex && BlockSearch.LineOpensBlock(currentLine, fileContentsList, currentFileContentsListIdx);
 			}
 
 			if (insertStatementsMethodCallIsValid)
@@ -163,7 +163,7 @@ internal static class EnumeratorHelpers
 				{
 					blockStartIndex = BraceHelpers.GetNextLineIndexAfterOpenBrace(fileContentsList, currentFileContentsListIdx, true);
 					blockEndIndex = LambdaHelpers.FindCloseBrace(fileContentsList, currentFileContentsListIdx) - 1;
-					insertStatementsMethodCallIsValid = blockStartIndex > -1 && blockEndIndex >= blockStartIndex && _g422._g427(currentLine, fileContentsList, currentFileContentsListIdx);
+					insertStatementsMethodCallIsValid = blockStartIndex > -1 && blockEndIndex >= blockStartIndex && BlockSearch.LineOpensBlock(currentLine, fileContentsList, currentFileContentsListIdx);
 				}
 
 				if (insertStatementsMethodCallIsValid)

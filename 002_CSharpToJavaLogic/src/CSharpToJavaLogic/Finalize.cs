@@ -38,8 +38,8 @@ namespace CSharpToJavaLogic
 
 		public void BeginEnum(ref string line, ElvaLin_g2601 context, AttributeFlags attributes)
 		{
-			_name = _g938.ElvaLin_g981(line);
-			_isFlags = attributes._g2547;
+			_name = DeclarationHeaderParser.ElvaLin_g981(line);
+			_isFlags = attributes.HasFlagsAttribute;
 			_hasAssignedValue = false;
 			_lastValue = "";
 			ConversionRules.WarnIfKeywordName(_name);
@@ -68,7 +68,7 @@ namespace CSharpToJavaLogic
 			// later emitted as static final instances rather than enum constants.
 			if(_isFlags)
 			{
-				line = CodeTextSearch.ReplaceWholeWord(line, _g438._g452, _g438._g445, false, true);
+				line = CodeTextSearch.ReplaceWholeWord(line, KeywordTexts.Enum, KeywordTexts.Class, false, true);
 			}
 			
 			// The block is pushed with the leading whitespace of the declaration so the closing
@@ -142,7 +142,7 @@ namespace CSharpToJavaLogic
 				bool isSingleMember;
 				EnumMemberLines.TidyMemberLine(ref line, out isSingleMember);
 				
-				if(attributes._g2540)
+				if(attributes.IsDeprecated)
 				{
 					output.Append("\r\n" + leadingWhitespace + "@Deprecated");
 				}
@@ -169,7 +169,7 @@ namespace CSharpToJavaLogic
 						string attribTag;
 						FunctionsForwarder.ConvertAttributes(ref singleDec, out memberAttributes, out attribTag);
 
-						if(memberAttributes._g2540)
+						if(memberAttributes.IsDeprecated)
 						{
 							output.Append("\r\n" + leadingWhitespace + "@Deprecated");
 						}
@@ -230,7 +230,7 @@ namespace CSharpToJavaLogic
 							{
 								// With a declared underlying type, the value is converted as an
 								// expression of that type before being passed to the constructor.
-								_g2785 typeConverter = new _g2785(_underlyingType, "", "");
+								TargetTypeLiteralConverter typeConverter = new TargetTypeLiteralConverter(_underlyingType, "", "");
 								typeConverter.ElvaLin_g2796(ref _lastValue, "", true, false);
 							}
 							memberEnum = member + "(" + _lastValue + ")";
@@ -259,7 +259,7 @@ namespace CSharpToJavaLogic
 					// not overwrite the earlier entry or throw.
 					_memberValues.TryAdd(displayMember, _lastValue);
 						
-					if(JavaNameRules._g1434 != NamingConvention.None)
+					if(JavaNameRules.NamingStyle != NamingConvention.None)
 					{
 						int parenIndex = -1;
 						SymbolTable.Current.ConvertQualifiedFieldAccess(ref memberEnum, false, "", null, null, ref parenIndex, false, out bool hasConversion, null);
@@ -291,7 +291,7 @@ namespace CSharpToJavaLogic
 				// time.
 				if(trailingComment.Length > 0)
 				{
-					output.Append(" " + _g331._g333 + trailingComment);
+					output.Append(" " + LineComments.LineCommentToken + trailingComment);
 					trailingComment = "";
 				}
 
@@ -341,10 +341,10 @@ namespace CSharpToJavaLogic
 
 				string methodDeclaration = declarationLine;
 				methodDeclaration = CodeTextSearch.ReplaceWholeWord(methodDeclaration, "java.util.", "", true, true);
-				methodDeclaration = CodeTextSearch.ReplaceWholeWord(methodDeclaration, _g438._g475, _g438._g475 + " " + _g438.Copyright_LorriVik_g456, false, true);
+				methodDeclaration = CodeTextSearch.ReplaceWholeWord(methodDeclaration, KeywordTexts.Public, KeywordTexts.Public + " " + KeywordTexts.Copyright_LorriVik_g456, false, true);
 					
 				// Void methods forward the call as a statement; others return its result.
-				bool isVoid = CodeTextSearch.IndexOfWholeWord(methodDeclaration, _g438._g493, 0, true) > -1;
+				bool isVoid = CodeTextSearch.IndexOfWholeWord(methodDeclaration, KeywordTexts.Void, 0, true) > -1;
 				string leadingWhitespace = CodeTextSearch.GetIndentation(declarationLine);
 
 				output.Append("\r\n" + methodDeclaration);
@@ -369,7 +369,7 @@ namespace CSharpToJavaLogic
 					}
 					else
 					{
-						output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + FinalPassIndentation.Step + _g438._g478 + " " + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
+						output.Append("\r\n" + leadingWhitespace + FinalPassIndentation.Step + FinalPassIndentation.Step + KeywordTexts.Return + " " + implementations[i]._interfaceName + "_" + implementations[i]._methodName + "(" + bases + ");");
 					}
 
 					implementations[i]._isWritten = true;
@@ -400,7 +400,7 @@ namespace CSharpToJavaLogic
 			bool awaitingClose = false;
 			int foreachAssignedVarCount = 0;
 			
-			bool isLogToFile = StopwatchDiagnostics._g1103;
+			bool isLogToFile = StopwatchDiagnostics.ShowStopWatches;
 
 			int lineIndex = -1;
 
@@ -465,7 +465,7 @@ namespace CSharpToJavaLogic
 							{
 								LineIndentation.ExpandTabIndentation(ref currentLine);
 
-								if(CodeTextSearch.MatchesAt(currentLine, 0, _g331._g333, true, true))
+								if(CodeTextSearch.MatchesAt(currentLine, 0, LineComments.LineCommentToken, true, true))
 								{
 									// A doc comment line that is to be merged into neighbouring
 									// lines is skipped here.
@@ -477,9 +477,9 @@ namespace CSharpToJavaLogic
 									isDocCommentComplete = true;
 									ConversionRules.ConvertDocumentationComment(ref currentLine);
 																			
-									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_start", "/**");
-									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_body", "");
-									currentLine = currentLine.Replace(_g331._g333 + "Dorbevo_doc_comment_end", "*/");
+									currentLine = currentLine.Replace(LineComments.LineCommentToken + "Dorbevo_doc_comment_start", "/**");
+									currentLine = currentLine.Replace(LineComments.LineCommentToken + "Dorbevo_doc_comment_body", "");
+									currentLine = currentLine.Replace(LineComments.LineCommentToken + "Dorbevo_doc_comment_end", "*/");
 
 									DocCommentLayout.LayoutDocCommentLine(ref currentLine, ref leadingComment);
 								}
@@ -497,7 +497,7 @@ namespace CSharpToJavaLogic
 										}
 									}
 														
-									_g331._g340(ref currentLine, ref leadingComment);
+									LineComments.SplitTrailingComment(ref currentLine, ref leadingComment);
 																
 									_g387.CurrentLine = currentLine;
 										
@@ -519,14 +519,14 @@ namespace CSharpToJavaLogic
 									{
 										currentLine = CodeTextSearch.Copyright_LorriVik_g2241(currentLine, "=>", "->", true, true);
 										ConversionRules.ConvertHexEscapeSequences(ref currentLine);
-										currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, _g438._g492 + " ", "", false, true);
+										currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, KeywordTexts.Virtual + " ", "", false, true);
 
-										if(CodeTextSearch.IndexOfWholeWord(currentLine, _g438._g472, 0, true) > -1)
+										if(CodeTextSearch.IndexOfWholeWord(currentLine, KeywordTexts.Override, 0, true) > -1)
 										{	
 											// The keyword found here is removed and replaced by a
 											// separate @Override line unless the option suppresses
 											// it.
-											currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, _g438._g472 + " ", "", false, true);
+											currentLine = CodeTextSearch.ReplaceWholeWord(currentLine, KeywordTexts.Override + " ", "", false, true);
 											
 											if(Options.CSharpToJavaOptions.BypassAttributeConversion == false)
 											{
@@ -607,7 +607,7 @@ namespace CSharpToJavaLogic
 					}
 					else
 					{
-						if(Options.ElvaLin_g1056._g1064)
+						if(Options.ElvaLin_g1056.RemoveBlankLinesAfterOpeningBrace)
 						{
 							Options.ElvaLin_g1056.TrimBlankLinesAfterOpeningBrace(currentLine, lines, lineIndex);
 						}
@@ -636,7 +636,7 @@ namespace CSharpToJavaLogic
 
 					if(leadingComment.Length > 0)
 					{
-						output.Append(" " + Options.ElvaLin_g1056.FormatComment(_g331._g333 + leadingComment));
+						output.Append(" " + Options.ElvaLin_g1056.FormatComment(LineComments.LineCommentToken + leadingComment));
 					}
 					else if(originalWhitespace.Length > 0)
 					{
@@ -650,7 +650,7 @@ namespace CSharpToJavaLogic
 				}
 			}
 
-			if((_g387.ElvaLin_g396 == false) && (_g730._g739(output.ToString(), "\r\n") == false))
+			if((_g387.ElvaLin_g396 == false) && (OrdinalText.EndsWithOrdinal(output.ToString(), "\r\n") == false))
 			{
 				output.Append("\r\n");
 			}
@@ -671,11 +671,11 @@ namespace CSharpToJavaLogic
 
 			FinalTextCleanup.CollapseBlankLines(ref final);
 
-			if((fileName.Length > 0) && (Options.UserCustomizationOptions._g777.Length > 0))
+			if((fileName.Length > 0) && (Options.UserCustomizationOptions.FileHeader.Length > 0))
 			{
 				// Header text is placed after the package declaration when there is one, since
 				// Java requires the package line first.
-				if(_g730._g737(final, "package "))
+				if(OrdinalText.StartsWithOrdinal(final, "package "))
 				{
 					int firstSemicolon = final.IndexOf(';');
 					if(firstSemicolon > -1)
@@ -684,21 +684,21 @@ namespace CSharpToJavaLogic
 
 						if(firstSemicolon + 1 < final.Length)
 						{
-							final = packageDeclaration + "\r\n\r\n" + Options.UserCustomizationOptions._g777 + final.Substring(firstSemicolon + 1).TrimStart();
+							final = packageDeclaration + "\r\n\r\n" + Options.UserCustomizationOptions.FileHeader + final.Substring(firstSemicolon + 1).TrimStart();
 						}
 						else
 						{
-							final = packageDeclaration + "\r\n\r\n" + Options.UserCustomizationOptions._g777;
+							final = packageDeclaration + "\r\n\r\n" + Options.UserCustomizationOptions.FileHeader;
 						}
 					}
 					else
 					{
-						final = Options.UserCustomizationOptions._g777 + final;
+						final = Options.UserCustomizationOptions.FileHeader + final;
 					}
 				}
 				else
 				{
-					final = Options.UserCustomizationOptions._g777 + final;
+					final = Options.UserCustomizationOptions.FileHeader + final;
 				}
 			}
 
@@ -715,7 +715,7 @@ namespace CSharpToJavaLogic
 			bool haveVerbatimOpen = false;
 			int verbatimOpenTagIndex = -1;
 
-			while((verbatimOpenTagIndex = _g730.Copyright_LorriVik_g741(line, "\"" + "DorbevoTempVerbatimOpenTag", verbatimOpenTagIndex + 1)) > -1)
+			while((verbatimOpenTagIndex = OrdinalText.Copyright_LorriVik_g741(line, "\"" + "DorbevoTempVerbatimOpenTag", verbatimOpenTagIndex + 1)) > -1)
 			{
 				if(AppCore.IsCancelled)
 				{
@@ -723,7 +723,7 @@ namespace CSharpToJavaLogic
 				}
 
 				haveVerbatimOpen = true;
-				int verbatimCloseTagIndex = _g730.Copyright_LorriVik_g741(line, "DorbevoTempVerbatimCloseTag", verbatimOpenTagIndex + "DorbevoTempVerbatimOpenTag".Length);
+				int verbatimCloseTagIndex = OrdinalText.Copyright_LorriVik_g741(line, "DorbevoTempVerbatimCloseTag", verbatimOpenTagIndex + "DorbevoTempVerbatimOpenTag".Length);
 
 				// A string without its closing tag or quote ends processing and leaves the rest of
 				// the line unchanged.
@@ -732,7 +732,7 @@ namespace CSharpToJavaLogic
 					break;
 				}
 
-				int nextEndQuote = _g730.Copyright_LorriVik_g741(line, "\"", verbatimCloseTagIndex);
+				int nextEndQuote = OrdinalText.Copyright_LorriVik_g741(line, "\"", verbatimCloseTagIndex);
 
 				if(nextEndQuote == -1)
 				{
@@ -764,12 +764,12 @@ namespace CSharpToJavaLogic
 
 						if((quoteIndex + consecutiveQuotes) == stringInnerContents.Length)
 						{
-							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, CodeTextSearch.Repeat(consecutiveQuotes, "\\\""));
+							stringInnerContents = OrdinalText.ReplaceRange(stringInnerContents, quoteIndex, consecutiveQuotes, CodeTextSearch.Repeat(consecutiveQuotes, "\\\""));
 							break;
 						}
 						else if(consecutiveQuotes > 2)
 						{
-							stringInnerContents = _g730._g735(stringInnerContents, quoteIndex, consecutiveQuotes, CodeTextSearch.Repeat(consecutiveQuotes, "\\\""));
+							stringInnerContents = OrdinalText.ReplaceRange(stringInnerContents, quoteIndex, consecutiveQuotes, CodeTextSearch.Repeat(consecutiveQuotes, "\\\""));
 							// Each escaped quote becomes two characters, so the index skips twice
 							// the run length.
 							quoteIndex += (consecutiveQuotes * 2); // to skip over the escapement
@@ -787,11 +787,11 @@ namespace CSharpToJavaLogic
 					// whitespace stripped.
 					if(CodeTextSearch.GetIndentation(stringInnerContents.TrimStart('\r')).Length == 0)
 					{
-						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\"\"\"");
+						line = OrdinalText.ReplaceRange(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\"\"\"");
 					}
 					else
 					{
-						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\r\n" + "\"\"\".stripTrailing()");
+						line = OrdinalText.ReplaceRange(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"\"\"" + "\r\n" + stringInnerContents + "\r\n" + "\"\"\".stripTrailing()");
 					}
 				}
 				else
@@ -806,7 +806,7 @@ namespace CSharpToJavaLogic
 					stringInnerContents = stringInnerContents.Replace("DorbevoTempVerbatimBackslash", "\\\\");
 					stringInnerContents = stringInnerContents.Replace(" + \"\" + ", " + ");
 
-					if(_g730._g739(stringInnerContents, "\"" + " + " + "\""))
+					if(OrdinalText.EndsWithOrdinal(stringInnerContents, "\"" + " + " + "\""))
 					{
 						stringInnerContents = stringInnerContents.Substring(0, stringInnerContents.Length - ("\"" + " + " + "\"").Length);
 					}
@@ -815,11 +815,11 @@ namespace CSharpToJavaLogic
 					// concatenation instead of its last piece.
 					if(followedByMemberAccess) // if a method/property/etc. is being accessed from the string, enclose the entire string with parentheses
 					{
-						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "(\"" + stringInnerContents + "\")");
+						line = OrdinalText.ReplaceRange(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "(\"" + stringInnerContents + "\")");
 					}
 					else
 					{
-						line = _g730._g735(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"" + stringInnerContents + "\"");
+						line = OrdinalText.ReplaceRange(line, verbatimOpenTagIndex, 1 + nextEndQuote - verbatimOpenTagIndex, "\"" + stringInnerContents + "\"");
 					}
 				}
 			}

@@ -217,7 +217,7 @@ internal static class LineScanner
 		}
 		if (end >= 0 && maskedHeader[end] == '>')
 		{
-			end = _g305.Copyright_LorriVik_g311(maskedHeader, end) - 1;
+			end = BracketMatcher.Copyright_LorriVik_g311(maskedHeader, end) - 1;
 		}
 		int start = end;
 		while (start >= 0 && (char.IsLetterOrDigit(maskedHeader[start]) || maskedHeader[start] == '_' || maskedHeader[start] == '.' || maskedHeader[start] == '<' || maskedHeader[start] == '>' || maskedHeader[start] == ','))
@@ -394,7 +394,7 @@ internal static class LineScanner
 			}
 			case LineKind.DelegateDeclaration:
 			{
-				string name = _g938.ElvaLin_g981(declaration);
+				string name = DeclarationHeaderParser.ElvaLin_g981(declaration);
 				SymbolTable.Instance.AddDelegate(declaration, name, lines, idx);
 				break;
 			}
@@ -412,7 +412,7 @@ internal static class LineScanner
 			{
 				string header = declaration;
 				int open = maskedDeclaration.IndexOf('(');
-				int close = open > -1 ? _g305._g310(maskedDeclaration, open) : -1;
+				int close = open > -1 ? BracketMatcher.IndexOfMatchingClose(maskedDeclaration, open) : -1;
 				int colon = close > -1 ? maskedDeclaration.IndexOf(':', close + 1) : -1;
 				if (colon > -1)
 				{
@@ -477,7 +477,7 @@ internal static class LineScanner
 	private static string AutoPropertyAsField(string text, string masked)
 	{
 		int brace = CodeText.TopLevelBrace(masked);
-		string rest = text.Substring(_g305._g310(masked, brace) + 1).TrimStart();
+		string rest = text.Substring(BracketMatcher.IndexOfMatchingClose(masked, brace) + 1).TrimStart();
 		return text.Substring(0, brace).TrimEnd() + (rest.StartsWith('=') ? " " + rest : ";" + (rest.Length > 0 ? " " + rest : ""));
 	}
 
@@ -511,7 +511,7 @@ internal static class LineScanner
 	/// </summary>
 	private static string EnterType(string declaration, LineKind kind, Stack<string> namespaces, out int arity)
 	{
-		_g938._g995(declaration, out string head, out string genericParameters, out string baseList, out string constraints);
+		DeclarationHeaderParser.SplitTypeHeader(declaration, out string head, out string genericParameters, out string baseList, out string constraints);
 		string name = IdentifierReader.ReadWordEndingAt(head, head.Length - 1);
 		List<string> typeParameters = Project.TypeParameterNames(genericParameters);
 		List<string> baseTypes = baseList.Length > 0 ? CodeTextSearch.SplitTopLevel(baseList, ',', true) : new List<string>();
@@ -659,7 +659,7 @@ internal static class LineScanner
 			}
 			if (i < masked.Length && masked[i] == '[')
 			{
-				int close = _g305._g310(masked, i);
+				int close = BracketMatcher.IndexOfMatchingClose(masked, i);
 				if (close == -1)
 				{
 					return i;

@@ -172,13 +172,13 @@ namespace CSharpToJavaLogic
 						{
 							int openBracket = line.IndexOf('[', IndexFrom);
 
-							int closeBracket = _g305.Copyright_LorriVik_g326(line, openBracket);
+							int closeBracket = BracketMatcher.Copyright_LorriVik_g326(line, openBracket);
 							if (closeBracket > -1)
 							{
 								tempName = _name + "IndexedTemp";
 								indexExpression = line.Substring(IndexFrom, 1 + closeBracket - IndexFrom);
 								target = tempName;
-								line = _g730._g735(line, IndexFrom, 0 + indexExpression.Length, tempName);
+								line = OrdinalText.ReplaceRange(line, IndexFrom, 0 + indexExpression.Length, tempName);
 							}
 						}
 					}
@@ -234,23 +234,23 @@ namespace CSharpToJavaLogic
 				if (ConvertedName.Length > 0)
 				{
 					// A prefix is needed only for unqualified uses. Static members take the class
-					// name, others take the keyword held in _g438._g484.
+					// name, others take the keyword held in KeywordTexts.This.
 					if (QualifyWhenUnqualified && qualifier.Length == 0 && (SymbolTable.Current.IsJavaNameOfLocal(ConvertedName) || SymbolTable.Current.IsJavaNameOfOtherField(_name, ConvertedName)))
 					{
 						if (IsStatic)
 							prefix = ClassName;
 						else
-							prefix = _g438._g484;
+							prefix = KeywordTexts.This;
 					}
 
-					line = _g730._g735(line, nameStart, _name.Length, ConvertedName);
+					line = OrdinalText.ReplaceRange(line, nameStart, _name.Length, ConvertedName);
 				}
 				else if (QualifyWhenUnqualified && qualifier.Length == 0 && SymbolTable.Current.IsJavaNameOfLocal(_name))
 				{
 					if (IsStatic)
 						prefix = ClassName;
 					else
-						prefix = _g438._g484;
+						prefix = KeywordTexts.This;
 				}
 
 				if (prefix.Length > 0)
@@ -309,9 +309,9 @@ namespace CSharpToJavaLogic
 			HasParenthesis = false;
 			if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 			{
-				// Inside a setter, a member whose name equals the keyword held in _g438._g490 is
+				// Inside a setter, a member whose name equals the keyword held in KeywordTexts.Value is
 				// left alone.
-				if (inSetter && _name == _g438._g490)
+				if (inSetter && _name == KeywordTexts.Value)
 					return;
 
 				ReplaceOccurrences(ref line, VariableScope.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
@@ -327,7 +327,7 @@ namespace CSharpToJavaLogic
 			{
 				if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 				{
-					if (inSetter && _name == _g438._g490)
+					if (inSetter && _name == KeywordTexts.Value)
 						return;
 
 					ReplaceOccurrences(ref line, VariableScope.ClassLevel, output, lines, lineNumber, ref offset, currentType, strict, out HasParenthesis, context, inSetter);
@@ -337,7 +337,7 @@ namespace CSharpToJavaLogic
 			{
 				if (CodeTextSearch.IndexOfCode(line, _name, 0, true) > -1)
 				{
-					if (inSetter && _name == _g438._g490)
+					if (inSetter && _name == KeywordTexts.Value)
 						return;
 
 					ReplaceOccurrences(ref line, VariableScope.Global, output, lines, lineNumber, ref offset, globalType, strict, out HasParenthesis, context, inSetter);

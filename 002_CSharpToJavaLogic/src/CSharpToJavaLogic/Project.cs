@@ -245,9 +245,9 @@ internal sealed class Project
 			ConvertPreprocessorLine(trimmed, indent, output);
 			return;
 		}
-		if (trimmed.StartsWith(_g331._g333, StringComparison.Ordinal))
+		if (trimmed.StartsWith(LineComments.LineCommentToken, StringComparison.Ordinal))
 		{
-			bool startsDocumentation = trimmed.StartsWith(_g331._g333 + JavaConversionRules.DocCommentStartTag, StringComparison.Ordinal);
+			bool startsDocumentation = trimmed.StartsWith(LineComments.LineCommentToken + JavaConversionRules.DocCommentStartTag, StringComparison.Ordinal);
 			if (startsDocumentation && DocumentationComments.Count == 0)
 			{
 				_documentationWaitsForMethod = false;
@@ -422,7 +422,7 @@ internal sealed class Project
 
 	private static string WithComment(string code, string comment)
 	{
-		return comment.Length > 0 ? code + " " + _g331._g333 + comment : code;
+		return comment.Length > 0 ? code + " " + LineComments.LineCommentToken + comment : code;
 	}
 
 	/// <summary>
@@ -434,7 +434,7 @@ internal sealed class Project
 		ConversionIssueCollector.RecordIssue(issue);
 		_skippedBlockDepth = 0;
 		waitMethodBlockEnd = true;
-		Write(output, _g331.CommentOut(line));
+		Write(output, LineComments.CommentOut(line));
 	}
 
 	private void SkipBlockLine(string line, StringBuilder output, ref bool waitMethodBlockEnd)
@@ -443,7 +443,7 @@ internal sealed class Project
 		int opened = CodeText.Depth(masked, '{', '}');
 		bool hadOpened = _skippedBlockDepth > 0 || masked.IndexOf('{') > -1;
 		_skippedBlockDepth += opened;
-		output.Append("\r\n" + _g331.CommentOut(line));
+		output.Append("\r\n" + LineComments.CommentOut(line));
 		if (hadOpened && _skippedBlockDepth <= 0)
 		{
 			_skippedBlockDepth = 0;
@@ -469,7 +469,7 @@ internal sealed class Project
 			if (Options.CSharpToJavaOptions.RegionConversion == RegionConversionOption.CommentRegion)
 			{
 				string rest = isRegion ? text.Substring("#region".Length) : text.Substring("#endregion".Length);
-				WriteComment(output, indent + _g331._g333 + (isRegion ? "region" : "endregion") + rest.TrimEnd());
+				WriteComment(output, indent + LineComments.LineCommentToken + (isRegion ? "region" : "endregion") + rest.TrimEnd());
 			}
 			return;
 		}
@@ -481,7 +481,7 @@ internal sealed class Project
 		}
 		else
 		{
-			WriteComment(output, indent + _g331.CommentOut(text));
+			WriteComment(output, indent + LineComments.CommentOut(text));
 		}
 	}
 
@@ -498,7 +498,7 @@ internal sealed class Project
 			if (!JavaConversionHelper.ConvertAssemblyAttribute(code, _g387.Copyright_LorriVik_g391 ?? "", AssemblyInfoFields))
 			{
 				ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
-				Write(output, indent + _g331.CommentOut(WithComment(trimmed, comment)));
+				Write(output, indent + LineComments.CommentOut(WithComment(trimmed, comment)));
 			}
 			return true;
 		}
@@ -510,7 +510,7 @@ internal sealed class Project
 		{
 			if (comment.Length > 0)
 			{
-				WriteComment(output, indent + _g331._g333 + comment);
+				WriteComment(output, indent + LineComments.LineCommentToken + comment);
 			}
 			return true;
 		}
@@ -556,7 +556,7 @@ internal sealed class Project
 		if (unconverted.Length > 0)
 		{
 			ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
-			Write(output, indent + _g331.CommentOut(unconverted));
+			Write(output, indent + LineComments.CommentOut(unconverted));
 		}
 	}
 
@@ -588,14 +588,14 @@ internal sealed class Project
 			string header = _pendingBlockHeader;
 			int open = header.IndexOf('(');
 			string switchType = "";
-			if (open > -1 && !Copyright_LorriVik_g2286.TryGetExpressionType(_g305._g307(header, open), out switchType, out _, out _))
+			if (open > -1 && !Copyright_LorriVik_g2286.TryGetExpressionType(BracketMatcher.GetInnerText(header, open), out switchType, out _, out _))
 			{
 				// A property of the class is no variable: the type is the qualifier of the first
 				// case label ("case Status.Open:") when the property is declared with that type.
 				int labelIndex = lines.FindIndex(idx + 1, line => CodeTextSearch.MatchesAt(line, 0, "case", true, true));
 				string label = labelIndex > -1 ? lines[labelIndex].Trim().Substring(4).Split(':')[0].Trim() : "";
 				string qualifier = label.Substring(0, Math.Max(0, label.LastIndexOf('.')));
-				switchType = SymbolTable.Instance.IsPropertyOfType(_g305._g307(header, open), qualifier) ? qualifier : "";
+				switchType = SymbolTable.Instance.IsPropertyOfType(BracketMatcher.GetInnerText(header, open), qualifier) ? qualifier : "";
 			}
 			if (switchType.Length > 0)
 			{
@@ -611,7 +611,7 @@ internal sealed class Project
 		}
 		else if (comment.Length > 0)
 		{
-			WriteComment(output, indent + _g331._g333 + comment);
+			WriteComment(output, indent + LineComments.LineCommentToken + comment);
 		}
 		if (_pendingConstructorCall.Length > 0)
 		{
@@ -728,7 +728,7 @@ internal sealed class Project
 		if (_packageClosed)
 		{
 			ConversionIssueCollector.RecordIssue(ConversionIssue.FollowingPackageShouldBeSavedToSeparateFile);
-			Write(output, indent + _g331.CommentOut("package " + package + ";"));
+			Write(output, indent + LineComments.CommentOut("package " + package + ";"));
 		}
 		else if (usePackage)
 		{
@@ -742,7 +742,7 @@ internal sealed class Project
 		}
 		if (comment.Length > 0)
 		{
-			WriteComment(output, indent + _g331._g333 + comment);
+			WriteComment(output, indent + LineComments.LineCommentToken + comment);
 		}
 	}
 
@@ -794,7 +794,7 @@ internal sealed class Project
 	{
 		AttributeFlags attributes = TakeAttributes(out string unconverted);
 		string declaration = code.TrimEnd();
-		_g938._g995(declaration.Trim(), out string head, out string genericParameters, out string baseList, out string constraints);
+		DeclarationHeaderParser.SplitTypeHeader(declaration.Trim(), out string head, out string genericParameters, out string baseList, out string constraints);
 		string name = IdentifierReader.ReadWordEndingAt(head, head.Length - 1);
 		List<string> typeParameters = TypeParameterNames(genericParameters);
 		int genericCount = typeParameters.Count;
@@ -943,7 +943,7 @@ internal sealed class Project
 			output.Append("\r\n" + WithComment(code.TrimEnd(), comment));
 			return;
 		}
-		if (masked.TrimStart().StartsWith('[') && masked.TrimEnd().EndsWith(']') && _g305._g310(masked, masked.IndexOf('[')) == masked.TrimEnd().Length - 1)
+		if (masked.TrimStart().StartsWith('[') && masked.TrimEnd().EndsWith(']') && BracketMatcher.IndexOfMatchingClose(masked, masked.IndexOf('[')) == masked.TrimEnd().Length - 1)
 		{
 			string sections = code;
 			Functions.ConvertAttributes(ref sections, out _, out string raw);
@@ -969,8 +969,8 @@ internal sealed class Project
 	{
 		AttributeFlags attributes = TakeAttributes(out string unconverted);
 		string declaration = code.Trim();
-		string name = _g938.ElvaLin_g981(declaration);
-		string typeParameters = _g938.GetTypeParameters(declaration);
+		string name = DeclarationHeaderParser.ElvaLin_g981(declaration);
+		string typeParameters = DeclarationHeaderParser.GetTypeParameters(declaration);
 		int arity = TypeParameterNames(typeParameters).Count;
 		DelegateSymbol symbol = SymbolTable.Instance.GetDelegate(name, arity);
 		if (symbol == null)
@@ -997,7 +997,7 @@ internal sealed class Project
 		JavaConversionHelper.AppendFunctionalInterface(name, output, indent, modifiers, symbol.Signature, symbol.TypeParameters);
 		if (comment.Length > 0)
 		{
-			output.Append(" " + _g331._g333 + comment);
+			output.Append(" " + LineComments.LineCommentToken + comment);
 		}
 	}
 
@@ -1057,7 +1057,7 @@ internal sealed class Project
 		bool hasBody = !masked.TrimEnd().EndsWith(';');
 		bool isInterfaceMember = TypeContext.Current.IsInterface;
 		// The catch clauses of the body get their variables and "throw;" rethrows them.
-		JavaConversionRules.ConvertCatchClauses(ref header, lines, idx, _g422._g427(lines[idx], lines, idx) ? _g422._g428(lines, idx) : -1);
+		JavaConversionRules.ConvertCatchClauses(ref header, lines, idx, BlockSearch.LineOpensBlock(lines[idx], lines, idx) ? BlockSearch.IndexOfBlockEnd(lines, idx) : -1);
 
 		// A finalizer has one Java form.
 		if (first.StartsWith('~'))
@@ -1081,7 +1081,7 @@ internal sealed class Project
 		if (isConstructor)
 		{
 			int open = masked.IndexOf('(');
-			int close = open > -1 ? _g305._g310(masked, open) : -1;
+			int close = open > -1 ? BracketMatcher.IndexOfMatchingClose(masked, open) : -1;
 			if (close > -1)
 			{
 				int colon = masked.IndexOf(':', close + 1);
@@ -1115,7 +1115,7 @@ internal sealed class Project
 		}
 		else
 		{
-			basicName = _g938.ElvaLin_g981(header);
+			basicName = DeclarationHeaderParser.ElvaLin_g981(header);
 		}
 
 		// A method implemented explicitly for two or more interfaces ("void IFoo.Run()", "void
@@ -1148,12 +1148,12 @@ internal sealed class Project
 		{
 			ConversionIssueCollector.RecordIssue(ConversionIssue.PartialMethods);
 		}
-		bool isStatic = _g938.IsStatic(header);
+		bool isStatic = DeclarationHeaderParser.IsStatic(header);
 
 		if (isConstructor && !isStatic && TopKind == BlockKind.StructBlock)
 		{
 			int open = masked.IndexOf('(');
-			int close = open > -1 ? _g305._g310(masked, open) : -1;
+			int close = open > -1 ? BracketMatcher.IndexOfMatchingClose(masked, open) : -1;
 			_structHasConstructor = true;
 			_structHasParameterlessConstructor |= close > -1 && masked.Substring(open + 1, close - open - 1).Trim().Length == 0;
 		}
@@ -1188,7 +1188,7 @@ internal sealed class Project
 			if (unconverted.Length > 0)
 			{
 				ConversionIssueCollector.RecordIssue(ConversionIssue.Attributes);
-				Write(output, indent + _g331.CommentOut(unconverted));
+				Write(output, indent + LineComments.CommentOut(unconverted));
 			}
 			return;
 		}
@@ -1202,7 +1202,7 @@ internal sealed class Project
 		{
 			// An operator without a Java form (true, false) stays as a comment with its note, and
 			// so does its body.
-			Write(output, WithComment(indent + _g331.CommentOut(header.Trim()), comment));
+			Write(output, WithComment(indent + LineComments.CommentOut(header.Trim()), comment));
 			if (hasBody)
 			{
 				_skippedBlockDepth = 0;
@@ -1265,7 +1265,7 @@ internal sealed class Project
 	/// </summary>
 	internal static bool IsAutoAccessorList(string masked, int brace)
 	{
-		int close = _g305._g310(masked, brace);
+		int close = BracketMatcher.IndexOfMatchingClose(masked, brace);
 		if (close == -1)
 		{
 			return false;
@@ -1438,7 +1438,7 @@ internal sealed class Project
 		string indent = CodeTextSearch.GetIndentation(statement);
 		string masked = CodeText.Mask(statement);
 		int open = masked.IndexOf('(');
-		int close = open > -1 ? _g305._g310(masked, open) : -1;
+		int close = open > -1 ? BracketMatcher.IndexOfMatchingClose(masked, open) : -1;
 		int inWord = open > -1 ? CodeTextSearch.IndexOfWholeWord(masked, "in", open, true) : -1;
 		if (open == -1 || close == -1 || inWord == -1 || inWord > close)
 		{
@@ -1472,7 +1472,7 @@ internal sealed class Project
 	{
 		string masked = CodeText.Mask(statement);
 		int open = masked.IndexOf('(');
-		int close = open > -1 ? _g305._g310(masked, open) : -1;
+		int close = open > -1 ? BracketMatcher.IndexOfMatchingClose(masked, open) : -1;
 		if (close == -1)
 		{
 			return;
@@ -1590,7 +1590,7 @@ internal sealed class Project
 		while ((index = CodeTextSearch.IndexOfWholeWord(code, "sizeof", index + 1, true)) > -1)
 		{
 			int open = code.IndexOf('(', index);
-			int close = open > -1 && code.Substring(index + "sizeof".Length, open - index - "sizeof".Length).Trim().Length == 0 ? _g305._g310(code, open) : -1;
+			int close = open > -1 && code.Substring(index + "sizeof".Length, open - index - "sizeof".Length).Trim().Length == 0 ? BracketMatcher.IndexOfMatchingClose(code, open) : -1;
 			if (close > -1)
 			{
 				string typeName = code.Substring(open + 1, close - open - 1).Trim();
@@ -1829,7 +1829,7 @@ internal static class LineClassifier
 		}
 		if (i < text.Length && text[i] == '<')
 		{
-			int close = _g305._g328(text, i);
+			int close = BracketMatcher.IndexOfMatchingCloseAngle(text, i);
 			if (close == -1)
 				return false;
 			i = close + 1;

@@ -229,9 +229,9 @@ internal static class SourcePreprocessor
 	/// </summary>
 	private static List<string> MarkDocumentationComments(List<string> lines)
 	{
-		string start = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentStartTag;
-		string body = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentBodyTag;
-		string end = _g331._g333 + CSharpToJavaLogic.JavaConversionRules.DocCommentEndTag;
+		string start = LineComments.LineCommentToken + CSharpToJavaLogic.JavaConversionRules.DocCommentStartTag;
+		string body = LineComments.LineCommentToken + CSharpToJavaLogic.JavaConversionRules.DocCommentBodyTag;
+		string end = LineComments.LineCommentToken + CSharpToJavaLogic.JavaConversionRules.DocCommentEndTag;
 		List<string> result = new List<string>(lines.Count + 16);
 		int i = 0;
 		while (i < lines.Count)
@@ -246,7 +246,7 @@ internal static class SourcePreprocessor
 			result.Add(indent + start);
 			while (i < lines.Count && IsDocumentationLine(lines[i]))
 			{
-				string text = lines[i].TrimStart().Substring(_g331.ClassDocumentationCommentToken.Length);
+				string text = lines[i].TrimStart().Substring(LineComments.ClassDocumentationCommentToken.Length);
 				result.Add(CodeTextSearch.TrimTrailingWhitespace(indent + body + text));
 				i++;
 			}
@@ -258,7 +258,7 @@ internal static class SourcePreprocessor
 	private static bool IsDocumentationLine(string line)
 	{
 		string text = line.TrimStart();
-		return text.StartsWith(_g331.ClassDocumentationCommentToken, StringComparison.Ordinal) && !text.StartsWith("////", StringComparison.Ordinal);
+		return text.StartsWith(LineComments.ClassDocumentationCommentToken, StringComparison.Ordinal) && !text.StartsWith("////", StringComparison.Ordinal);
 	}
 
 	/// <summary>
@@ -304,7 +304,7 @@ internal static class SourcePreprocessor
 				string nextCode = CodeText.SplitComment(next, out string nextComment).Trim();
 				if (nextComment.Length > 0)
 				{
-					comment += " " + _g331._g333 + nextComment;
+					comment += " " + LineComments.LineCommentToken + nextComment;
 				}
 				if (nextCode.Length > 0)
 				{
@@ -474,7 +474,7 @@ internal static class SourcePreprocessor
 			int brace = CodeText.TopLevelBrace(trimmedMasked);
 			if (brace > 0 && IsPropertyHeader(trimmedMasked.Substring(0, brace)))
 			{
-				int close = _g305._g310(trimmedMasked, brace);
+				int close = BracketMatcher.IndexOfMatchingClose(trimmedMasked, brace);
 				if (close > -1 && trimmedMasked.Substring(close + 1).Trim().Length == 0)
 				{
 					string inside = trimmedMasked.Substring(brace + 1, close - brace - 1);
@@ -535,7 +535,7 @@ internal static class SourcePreprocessor
 		if ((enclosing == TypeBody || enclosing == CodeBody) && inlineBrace > 0 && (CodeText.TypeKeyword(trimmedMasked).Length > 0 || (!IsPropertyHeader(trimmedMasked.Substring(0, inlineBrace)) && IsBlockHeader(trimmedMasked.Substring(0, inlineBrace)))))
 		{
 			int brace = inlineBrace;
-			int close = brace > 0 ? _g305._g310(trimmedMasked, brace) : -1;
+			int close = brace > 0 ? BracketMatcher.IndexOfMatchingClose(trimmedMasked, brace) : -1;
 			if (close > -1 && trimmedMasked.Substring(close + 1).Trim().TrimEnd(';').Length == 0)
 			{
 				string inside = trimmedCode.Substring(brace + 1, close - brace - 1).Trim();
@@ -581,7 +581,7 @@ internal static class SourcePreprocessor
 		{
 			if (StartsWithWord(rest, keyword) && rest.Substring(keyword.Length).TrimStart().StartsWith('('))
 			{
-				int close = _g305._g310(maskedCode, maskedCode.IndexOf('(', start));
+				int close = BracketMatcher.IndexOfMatchingClose(maskedCode, maskedCode.IndexOf('(', start));
 				return close > -1 ? close + 1 : -1;
 			}
 		}
@@ -623,7 +623,7 @@ internal static class SourcePreprocessor
 			}
 			else if (brace > -1 && (semicolon == -1 || brace < semicolon))
 			{
-				int close = _g305._g310(masked, brace);
+				int close = BracketMatcher.IndexOfMatchingClose(masked, brace);
 				if (close == -1)
 				{
 					return null;
@@ -677,7 +677,7 @@ internal static class SourcePreprocessor
 		}
 		if (openBrace > -1)
 		{
-			int closeBrace = _g305._g310(masked, openBrace);
+			int closeBrace = BracketMatcher.IndexOfMatchingClose(masked, openBrace);
 			if (closeBrace == -1 || masked.Substring(closeBrace + 1).Trim().Length > 0)
 			{
 				return null;

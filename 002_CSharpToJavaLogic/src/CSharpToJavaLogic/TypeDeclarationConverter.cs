@@ -10,34 +10,34 @@ namespace CSharpToJavaLogic
 		{
 			ConvertTypeDeclaration(typeName, genericCount, ref declaration, true, false, out baseClassName, out baseClassGenericCount, out hasInterfaces, out isFinal, out interfaces);
 
-			// Adds the modifier _g438._g365 before _g438._g445 when the option flag is off and the
+			// Adds the modifier KeywordTexts.Static before KeywordTexts.Class when the option flag is off and the
 			// modifier is absent.
-			if (!ActiveClassContext.Current.IsTopLevel && CodeTextSearch.IndexOfWholeWord(declaration, _g438._g365, 0, true) == -1)
-				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
+			if (!ActiveClassContext.Current.IsTopLevel && CodeTextSearch.IndexOfWholeWord(declaration, KeywordTexts.Static, 0, true) == -1)
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Class, KeywordTexts.Static + " " + KeywordTexts.Class, false, true);
 		}
 		public static void ConvertStructDeclaration(string typeName, int genericCount, ref string declaration, out bool hasInterfaces, out System.Collections.Generic.List<string> interfaces)
 		{
 			// readonly and ref modifiers are removed from structs; each one found is recorded as a
 			// conversion note.
-			if (CodeTextSearch.IndexOfWholeWord(declaration, _g438.Copyright_LorriVik_g476, 0, true) > -1)
+			if (CodeTextSearch.IndexOfWholeWord(declaration, KeywordTexts.Copyright_LorriVik_g476, 0, true) > -1)
 			{
-				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438.Copyright_LorriVik_g476 + " ", "", false, true);
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Copyright_LorriVik_g476 + " ", "", false, true);
 				ConversionIssueCollector.RecordIssue(ConversionIssue.ReadOnlyStruct);
 			}
-			if (CodeTextSearch.IndexOfWholeWord(declaration, _g438._g477, 0, true) > -1)
+			if (CodeTextSearch.IndexOfWholeWord(declaration, KeywordTexts.Ref, 0, true) > -1)
 			{
-				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g477 + " ", "", false, true);
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Ref + " ", "", false, true);
 				ConversionIssueCollector.RecordIssue(ConversionIssue.RefStruct);
 			}
 
 			// The struct keyword becomes the two replacement words, so the struct is then handled
 			// as a non-class type.
-			declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438.Copyright_LorriVik_g481 + " ", _g438.Copyright_LorriVik_g456 + " " + _g438._g445 + " ", false, true);
+			declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Copyright_LorriVik_g481 + " ", KeywordTexts.Copyright_LorriVik_g456 + " " + KeywordTexts.Class + " ", false, true);
 
 			ConvertTypeDeclaration(typeName, genericCount, ref declaration, false, false, out string baseClassName, out int baseClassGenericCount, out hasInterfaces, out bool isFinal, out interfaces);
 
-			if (!ActiveClassContext.Current.IsTopLevel && CodeTextSearch.IndexOfWholeWord(declaration, _g438._g365, 0, true) == -1)
-				declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g445, _g438._g365 + " " + _g438._g445, false, true);
+			if (!ActiveClassContext.Current.IsTopLevel && CodeTextSearch.IndexOfWholeWord(declaration, KeywordTexts.Static, 0, true) == -1)
+				declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Class, KeywordTexts.Static + " " + KeywordTexts.Class, false, true);
 		}
 		public static void ConvertInterfaceDeclaration(string typeName, int genericCount, ref string declaration, out System.Collections.Generic.List<string> interfaces)
 		{
@@ -53,10 +53,10 @@ namespace CSharpToJavaLogic
 
 			if (CodeTextSearch.IndexOfWholeWord(declaration, "partial", 0, true) > -1)
 			{
-				// The partial parts' extra text is prepended only when the header's _g973 part is
+				// The partial parts' extra text is prepended only when the header's GetAccessModifiers part is
 				// empty. It is looked up by namespace-qualified name and generic count, and the
 				// leading indentation is kept.
-				if (_g938._g973(declaration).Length == 0)
+				if (DeclarationHeaderParser.GetAccessModifiers(declaration).Length == 0)
 				{
 					string FullName;
 					if (ActiveClassContext.Current.CurrentQualifiedClassName.Length > 0)
@@ -80,20 +80,20 @@ namespace CSharpToJavaLogic
 				// option flag decides this branch.
 				if (!isClass || ActiveClassContext.Current.IsTopLevel)
 				{
-					if (CodeTextSearch.IndexOfWholeWord(declaration, _g438._g365, 0, true) > -1)
+					if (CodeTextSearch.IndexOfWholeWord(declaration, KeywordTexts.Static, 0, true) > -1)
 					{
-						declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g365 + " ", _g438.Copyright_LorriVik_g456 + " ", false, true);
+						declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Static + " ", KeywordTexts.Copyright_LorriVik_g456 + " ", false, true);
 						isFinal = true;
 					}
 				}
-				if (CodeTextSearch.IndexOfWholeWord(declaration, _g438._g479, 0, true) > -1)
+				if (CodeTextSearch.IndexOfWholeWord(declaration, KeywordTexts.Sealed, 0, true) > -1)
 				{
-					declaration = CodeTextSearch.ReplaceWholeWord(declaration, _g438._g479, _g438.Copyright_LorriVik_g456, false, true);
+					declaration = CodeTextSearch.ReplaceWholeWord(declaration, KeywordTexts.Sealed, KeywordTexts.Copyright_LorriVik_g456, false, true);
 					isFinal = true;
 				}
 			}
 
-			_g938._g995(declaration, out string header, out string genericParameters, out string baseList, out string constraints);
+			DeclarationHeaderParser.SplitTypeHeader(declaration, out string header, out string genericParameters, out string baseList, out string constraints);
 			declaration = header;
 
 			if (genericParameters.Length > 0)
@@ -126,7 +126,7 @@ namespace CSharpToJavaLogic
 					int baseGenericCount = 0;
 					if (fullBase1.EndsWith('>'))
 					{
-						int genericStart = _g305.Copyright_LorriVik_g311(fullBase1, fullBase1.Length - 1);
+						int genericStart = BracketMatcher.Copyright_LorriVik_g311(fullBase1, fullBase1.Length - 1);
 						if (genericStart > -1)
 						{
 							baseGenericCount = GenericArgumentText.CountTypeArguments(fullBase1.Substring(genericStart));
@@ -138,10 +138,10 @@ namespace CSharpToJavaLogic
 					else
 						baseName = fullBase1;
 
-					if (_g938.Copyright_LorriVik_g1006(baseName, baseGenericCount))
+					if (DeclarationHeaderParser.Copyright_LorriVik_g1006(baseName, baseGenericCount))
 					{
 						hasInterfaces = true;
-						inheritance = " " + _g438._g463 + " " + baseList;
+						inheritance = " " + KeywordTexts.Implements + " " + baseList;
 						interfaces.Add(fullBase1);
 						for (int i = 1; i < fullBases.Count; i++)
 							interfaces.Add(fullBases[i].Trim());
@@ -154,11 +154,11 @@ namespace CSharpToJavaLogic
 
 						baseClassName = fullBase1;
 						baseClassGenericCount = baseGenericCount;
-						inheritance = " " + _g438._g453 + " " + baseClassName;
+						inheritance = " " + KeywordTexts.Extends + " " + baseClassName;
 
 						if (hasInterfaces)
 						{
-							inheritance += " " + _g438._g463 + " ";
+							inheritance += " " + KeywordTexts.Implements + " ";
 							for (int i = 1; i < fullBases.Count; i++)
 							{
 								if (i > 1)
@@ -173,9 +173,9 @@ namespace CSharpToJavaLogic
 				{
 					// An interface extends its bases; a struct implements them.
 					if (isInterface)
-						inheritance = " " + _g438._g453 + " " + baseList;
+						inheritance = " " + KeywordTexts.Extends + " " + baseList;
 					else
-						inheritance = " " + _g438._g463 + " " + baseList;
+						inheritance = " " + KeywordTexts.Implements + " " + baseList;
 
 					hasInterfaces = true;
 				}

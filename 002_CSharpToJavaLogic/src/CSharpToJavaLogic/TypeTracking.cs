@@ -174,7 +174,7 @@ internal sealed class VariableTypeInfo
                 {
                     // A non-empty list becomes an anonymous ArrayList subclass whose initializer
                     // body holds the contents of the brackets.
-                    expression = "new java.util.ArrayList<" + typeArgs + ">() { " + _g305._g307(expression, 0) + " }";
+                    expression = "new java.util.ArrayList<" + typeArgs + ">() { " + BracketMatcher.GetInnerText(expression, 0) + " }";
                 }
                 return true;
             }
@@ -198,7 +198,7 @@ internal sealed class VariableTypeInfo
             {
                 string typeArgs = GenericArgumentText.GetBoxedArguments(_typeArguments);
                 // Iterable and Span targets both become a Java array of the element type.
-                expression = "new " + typeArgs + "[] { " + _g305._g307(expression, 0) + " }";
+                expression = "new " + typeArgs + "[] { " + BracketMatcher.GetInnerText(expression, 0) + " }";
                 return true;
             }
             else if (_arrayTrail.Length > 0)
@@ -232,7 +232,7 @@ internal sealed class VariableTypeInfo
                     {
                         if (CodeTextSearch.NextNonWhitespaceChar(newExpr, idx + 1) != ']') // if not empty array
                         {
-                            int nextIdx = _g305._g310(newExpr, idx);
+                            int nextIdx = BracketMatcher.IndexOfMatchingClose(newExpr, idx);
                             if (nextIdx > -1)
                             {
                                 modified = true;
@@ -248,8 +248,8 @@ internal sealed class VariableTypeInfo
                                     startIdx += "[".Length;
                                 }
 
-                                newExpr = _g730.Copyright_LorriVik_g736(newExpr, nextIdx, "}"); // C# 12 collection expressions
-                                newExpr = _g730._g735(newExpr, idx, 1, "new " + _typeName + _typeArguments + CodeTextSearch.Repeat(totalDimensions, "[]") + " {");
+                                newExpr = OrdinalText.Copyright_LorriVik_g736(newExpr, nextIdx, "}"); // C# 12 collection expressions
+                                newExpr = OrdinalText.ReplaceRange(newExpr, idx, 1, "new " + _typeName + _typeArguments + CodeTextSearch.Repeat(totalDimensions, "[]") + " {");
                             }
                         }
                     }
@@ -263,7 +263,7 @@ internal sealed class VariableTypeInfo
             }
         }
 
-        if (expression == _g438._g448)
+        if (expression == KeywordTexts.Default)
         {
             string defaultValue;
 
@@ -306,7 +306,7 @@ internal sealed class VariableTypeInfo
                 {
                     // When the external type's name begins with the current class name followed by
                     // '.', the short declared name is used instead of the full name.
-                    if (_g730._g737(_externalType.Copyright_LorriVik_g286, ClassContextTracker.Instance.CurrentQualifiedClassName + "."))
+                    if (OrdinalText.StartsWithOrdinal(_externalType.Copyright_LorriVik_g286, ClassContextTracker.Instance.CurrentQualifiedClassName + "."))
                     {
                         expression = "new " + _typeName + typeArgs + "(" + expression + ")";
                     }
@@ -351,7 +351,7 @@ internal sealed class VariableTypeInfo
                 // stays set, so the collection rewrites below are skipped.
                 if (!isConditionalContext)
                 {
-                    if (expression == _g438._g468)
+                    if (expression == KeywordTexts.Null)
                     {
                         expression = "java.util.Optional.empty()";
                         return true;
@@ -369,9 +369,9 @@ internal sealed class VariableTypeInfo
         // An expression already ending in ".AsReadOnly()" is left to the rest of the method.
         if (!optionalTarget && _isArrayList)
         {
-            if (!_g730._g739(expression, ".AsReadOnly()"))
+            if (!OrdinalText.EndsWithOrdinal(expression, ".AsReadOnly()"))
             {
-                if (_g730._g737(expression, "new[]"))
+                if (OrdinalText.StartsWithOrdinal(expression, "new[]"))
                 {
                     int closeBracketIdx = expression.IndexOf(']');
                     if (closeBracketIdx + 1 < expression.Length && CodeTextSearch.NextNonWhitespaceChar(expression, closeBracketIdx + 1) == '{')
@@ -379,9 +379,9 @@ internal sealed class VariableTypeInfo
                         int startIdx = expression.IndexOf('{', closeBracketIdx + 1);
                         // The match requires the brace opened after "new[]" to close at the final
                         // character, so "new[] {a, b}" becomes Arrays.asList(a, b).
-                        if (_g305._g310(expression, startIdx) == expression.Length - 1 && _g305._g307(expression, 0, expression.Length - 1).Length > 0)
+                        if (BracketMatcher.IndexOfMatchingClose(expression, startIdx) == expression.Length - 1 && BracketMatcher.GetInnerText(expression, 0, expression.Length - 1).Length > 0)
                         {
-                            string existingInitBody = _g305._g307(expression, startIdx, expression.Length - 1);
+                            string existingInitBody = BracketMatcher.GetInnerText(expression, startIdx, expression.Length - 1);
                             expression = "java.util.Arrays.asList(" + existingInitBody + ")";
 
                             if (_isReadOnlyArrayList) // ArrayList_readonly
@@ -392,17 +392,17 @@ internal sealed class VariableTypeInfo
                         }
                     }
                 }
-                else if (_g730._g737(expression, "new java.util.ArrayList<"))
+                else if (OrdinalText.StartsWithOrdinal(expression, "new java.util.ArrayList<"))
                 {
                     int startIdx = expression.IndexOf('<');
-                    int endIdx = _g305._g328(expression, startIdx);
+                    int endIdx = BracketMatcher.IndexOfMatchingCloseAngle(expression, startIdx);
                     if (endIdx > -1 && endIdx < expression.Length - 1 && CodeTextSearch.NextNonWhitespaceChar(expression, endIdx + 1) == '(')
                     {
                         int start2Idx = expression.IndexOf('(', endIdx + 1);
-                        int end2Idx = _g305._g310(expression, start2Idx);
+                        int end2Idx = BracketMatcher.IndexOfMatchingClose(expression, start2Idx);
                         if (end2Idx > -1)
                         {
-                            string existingParamBody = _g305._g307(expression, start2Idx, end2Idx);
+                            string existingParamBody = BracketMatcher.GetInnerText(expression, start2Idx, end2Idx);
                             if (existingParamBody.Length > 0 &&
                                 Copyright_LorriVik_g2286.TryGetExpressionType(existingParamBody, out _,
                                     out string existingParamTypeArgs, out string existingParamTypeName, false, false) &&
@@ -411,7 +411,7 @@ internal sealed class VariableTypeInfo
                                 // Only the constructor's argument list is replaced, so that "new
                                 // java.util.ArrayList<T>(arr)" keeps its outer call and receives
                                 // Arrays.asList(arr).
-                                expression = _g730._g735(expression, start2Idx + 1, end2Idx - start2Idx - 1, "java.util.Arrays.asList(" + existingParamBody + ")");
+                                expression = OrdinalText.ReplaceRange(expression, start2Idx + 1, end2Idx - start2Idx - 1, "java.util.Arrays.asList(" + existingParamBody + ")");
 
                                 if (_isReadOnlyArrayList) // ArrayList_readonly
                                 {
@@ -637,7 +637,7 @@ internal sealed class VariableTypeInfo
                     typeExprModified = true;
                     // The type part is spliced first. The later splice at exprPos only lines up if
                     // exprPos lies before typeExprPos or the splice does not shift it.
-                    expression = _g730._g735(expression, typeExprPos, origLen, typeExprStr);
+                    expression = OrdinalText.ReplaceRange(expression, typeExprPos, origLen, typeExprStr);
                 }
             }
 
@@ -650,7 +650,7 @@ internal sealed class VariableTypeInfo
                     false))
                 {
                     exprModified = true;
-                    expression = _g730._g735(expression, exprPos, origLen, exprStr);
+                    expression = OrdinalText.ReplaceRange(expression, exprPos, origLen, exprStr);
                 }
             }
 
@@ -684,7 +684,7 @@ internal sealed class VariableTypeInfo
 
             if (typeWordBegins.Length > 0)
             {
-                int typeExprStart = _g730.Copyright_LorriVik_g741(line, typeWordBegins, nameEnd) + typeWordBegins.Length;
+                int typeExprStart = OrdinalText.Copyright_LorriVik_g741(line, typeWordBegins, nameEnd) + typeWordBegins.Length;
                 string typeExpr = ExpressionNavigator.GetOperandAfter(line, typeExprStart - 1, OperatorPrecedence.None).Trim();
                 int newTypeExprLength = typeExpr.Length;
 
@@ -695,12 +695,12 @@ internal sealed class VariableTypeInfo
 
                 // The search starts at typeExprStart, so an identical piece of text earlier in the
                 // line is never matched.
-                int typeExprIndex = _g730.Copyright_LorriVik_g741(line, typeExpr, typeExprStart);
+                int typeExprIndex = OrdinalText.Copyright_LorriVik_g741(line, typeExpr, typeExprStart);
 
                 if (AdjustExpression(ref typeExpr, typeArgumentsOverride, false,
                     conditionalTypeDeclaration))
                 {
-                    line = _g730._g735(line, typeExprIndex, newTypeExprLength, typeExpr);
+                    line = OrdinalText.ReplaceRange(line, typeExprIndex, newTypeExprLength, typeExpr);
                 }
                 return;
             }
@@ -719,7 +719,7 @@ internal sealed class VariableTypeInfo
             {
                 // A backward search from just before the name finds the expression to the left of
                 // it.
-                int exprEnd = _g730.Copyright_LorriVik_g746(line, exprWordEnds, nameStart - 1);
+                int exprEnd = OrdinalText.Copyright_LorriVik_g746(line, exprWordEnds, nameStart - 1);
                 string expr = ExpressionNavigator.Copyright_LorriVik_g2031(line, exprEnd, OperatorPrecedence.None).Trim();
                 int newExprLength = expr.Length;
 
@@ -728,14 +728,14 @@ internal sealed class VariableTypeInfo
                     return;
                 }
 
-                int exprIndex = _g730.Copyright_LorriVik_g746(line, expr, exprEnd);
+                int exprIndex = OrdinalText.Copyright_LorriVik_g746(line, expr, exprEnd);
 
                 // The left-side expression is always treated as a conditional context, so Optional
                 // and enum rewrites are not applied there.
                 if (AdjustExpression(ref expr, typeArgumentsOverride, false,
                     true))
                 {
-                    line = _g730._g735(line, exprIndex, newExprLength, expr);
+                    line = OrdinalText.ReplaceRange(line, exprIndex, newExprLength, expr);
                     // The name sits after the rewritten text, so both of its indices move by the
                     // change in length.
                     nameStart += expr.Length - newExprLength;

@@ -54,7 +54,7 @@ internal static partial class Copyright_LorriVik_g1136
             {
                 int start = text.IndexOf('(', index);
                 
-                string parameters = _g305._g307(text, start);
+                string parameters = BracketMatcher.GetInnerText(text, start);
                 // Write with no arguments is not converted.
                 if (parameters.Length == 0)
                     return false;
@@ -113,7 +113,7 @@ internal static partial class Copyright_LorriVik_g1136
             {
                 int start = text.IndexOf('(', index);
             
-                string parameters = _g305._g307(text, start);
+                string parameters = BracketMatcher.GetInnerText(text, start);
                 if (parameters.Length == 0)
                 {
                     text = ReplaceAt(text, index, before.Length, replace + ".println");
@@ -169,7 +169,7 @@ internal static partial class Copyright_LorriVik_g1136
 
             int startParen = text.IndexOf('(', start);
             int endParen = CloseParen(text, startParen);
-            string parameters = _g305._g307(text, startParen, endParen);
+            string parameters = BracketMatcher.GetInnerText(text, startParen, endParen);
             if (parameters.Length == 0)
                 continue;
 
@@ -232,7 +232,7 @@ internal static partial class Copyright_LorriVik_g1136
             int startParen = text.IndexOf('(', start);
             int end = CloseParen(text, startParen);
 
-            string parameters = _g305._g307(text, startParen, end);
+            string parameters = BracketMatcher.GetInnerText(text, startParen, end);
             if (parameters.Length == 0)
                 continue;
 
@@ -263,7 +263,7 @@ internal static partial class Copyright_LorriVik_g1136
 
             if (endParen > -1)
             {
-                string parameters = _g305._g307(text, startParen, endParen);
+                string parameters = BracketMatcher.GetInnerText(text, startParen, endParen);
                 if (parameters.Length > 0)
                 {
                     string objectText = PreviousWholeExpression(text, start, PatternOptions.None);
@@ -306,7 +306,7 @@ internal static partial class Copyright_LorriVik_g1136
                 continue;
             
             int startParen = text.IndexOf('(', start);
-            string parameters = _g305._g307(text, startParen);
+            string parameters = BracketMatcher.GetInnerText(text, startParen);
             if (parameters.Length == 0)
                 continue;
 
@@ -496,7 +496,7 @@ internal static partial class Copyright_LorriVik_g1136
             int closeAngle = CloseAngleBracket(text, startAngle);
             if (closeAngle > -1)
             {
-                string typeArgument = _g305._g307(text, startAngle, closeAngle);
+                string typeArgument = BracketMatcher.GetInnerText(text, startAngle, closeAngle);
                 string valueType = GetJavaBoxedType(typeArgument);
                 
                 // With boxed type arguments enabled, Nullable<int> becomes the boxed Java type;
@@ -559,7 +559,7 @@ internal static partial class Copyright_LorriVik_g1136
             int closeParen = CloseParen(text, startParen);
             if (closeParen == -1)
                 continue;
-            string args = _g305._g307(text, startParen, closeParen);
+            string args = BracketMatcher.GetInnerText(text, startParen, closeParen);
             if (args.Length > 0)
             {
                 List<string> parameterList = Split(args, ',');
@@ -579,7 +579,7 @@ internal static partial class Copyright_LorriVik_g1136
             int closeParen = CloseParen(text, startParen);
             if (closeParen == -1)
                 continue;
-            string args = _g305._g307(text, startParen, closeParen);
+            string args = BracketMatcher.GetInnerText(text, startParen, closeParen);
             if (args.Length <= 0)
                 continue;
             List<string> parameterList = Split(args, ',');
@@ -612,7 +612,7 @@ internal static partial class Copyright_LorriVik_g1136
                     if (closeAngle == -1)
                         return;
                     endNew = closeAngle + 1;
-                    typeArgument = _g305._g307(text, startAngle, closeAngle);
+                    typeArgument = BracketMatcher.GetInnerText(text, startAngle, closeAngle);
                 }
                 else
                 {
@@ -635,7 +635,7 @@ internal static partial class Copyright_LorriVik_g1136
                 if (endParen == -1)
                     return;
 
-                string parameters = _g305._g307(text, startParen, endParen);
+                string parameters = BracketMatcher.GetInnerText(text, startParen, endParen);
 
                 // A single collection argument is wrapped in Arrays.asList so it can be passed to
                 // a Java collection constructor.
@@ -697,7 +697,7 @@ internal static partial class Copyright_LorriVik_g1136
                                 }
                             }
                             
-                            string elements = _g305._g307(text, startBrace);
+                            string elements = BracketMatcher.GetInnerText(text, startBrace);
                             if (elements.Length <= 0)
                                 continue;
                             
@@ -760,7 +760,7 @@ internal static partial class Copyright_LorriVik_g1136
                 if (identifierSegmentEnd == -1)
                     return;
 
-                string identifier = _g305._g307(text, identifierSegmentStart, identifierSegmentEnd);
+                string identifier = BracketMatcher.GetInnerText(text, identifierSegmentStart, identifierSegmentEnd);
                 if (IsPrimitiveType(identifier))
                 {
                     string boxedIdentifier = GetJavaBoxedType(identifier);
@@ -795,7 +795,7 @@ internal static partial class Copyright_LorriVik_g1136
             if (endParen == -1)
                 return;
 
-            string parameters = _g305._g307(text, startParen, endParen);
+            string parameters = BracketMatcher.GetInnerText(text, startParen, endParen);
 
             // Only the two-argument form, new String(char, count), is turned into the helper's
             // repeatChar.
@@ -886,7 +886,7 @@ internal static partial class Copyright_LorriVik_g1136
             
             if (endParen > -1)
             {
-                string parameters = _g305._g307(text, startParen, endParen);
+                string parameters = BracketMatcher.GetInnerText(text, startParen, endParen);
                 if (parameters.Length > 0)
                 {
                     List<string> parameterList = Split(parameters, ',');
@@ -946,7 +946,7 @@ internal static partial class Copyright_LorriVik_g1136
             
             if (endParen > -1)
             {
-                string parameters = _g305._g307(text, startParen, endParen);
+                string parameters = BracketMatcher.GetInnerText(text, startParen, endParen);
                 if (parameters.Length > 0)
                 {
                     List<string> parameterList = Split(parameters, ',');

@@ -10,7 +10,7 @@ namespace Options
 		/// If true, an opening brace stands at the end of the line that opens the block.
 		/// <para>Default value is false.</para>
 		/// </summary>
-		public static bool _g1062
+		public static bool OpeningBraceOnSameLine
 		{
 			get
 			{
@@ -28,7 +28,7 @@ namespace Options
 		/// removed, so a block starts with its first statement.
 		/// <para>Default value is false.</para>
 		/// </summary>
-		public static bool _g1064
+		public static bool RemoveBlankLinesAfterOpeningBrace
 		{
 			get
 			{
@@ -41,7 +41,7 @@ namespace Options
 		}
 
 		/// <summary>
-		/// Final pass, with _g1064: when line (the output line at lineIndex) ends with an opening
+		/// Final pass, with RemoveBlankLinesAfterOpeningBrace: when line (the output line at lineIndex) ends with an opening
 		/// brace, the blank lines after it are removed from lines ("ignore" lines between them are
 		/// passed over).
 		/// </summary>
@@ -71,7 +71,7 @@ namespace Options
 
 		/// <summary>
 		/// Final pass, for a line that is not a doc comment: its indentation is written with the
-		/// indentation unit (see LineIndentation.ExpandTabIndentation), and with _g1062 a block-opening brace standing
+		/// indentation unit (see LineIndentation.ExpandTabIndentation), and with OpeningBraceOnSameLine a block-opening brace standing
 		/// alone on the next line is moved to the end of this line ("if (x)" and "{" give
 		/// "if (x) {"; the brace line becomes "ignore"). Nothing is moved for a comment line, a
 		/// line ending a statement or a block (';', '{', '}'), an annotation or a preprocessor line.
@@ -79,7 +79,7 @@ namespace Options
 		public static void ElvaLin_g1071(ref string line, System.Collections.Generic.List<string> lines, int lineIndex, bool isCommentLine)
 		{
 			LineIndentation.ExpandTabIndentation(ref line);
-			if (isCommentLine || !_g1062)
+			if (isCommentLine || !OpeningBraceOnSameLine)
 			{
 				return;
 			}
@@ -97,7 +97,7 @@ namespace Options
 		}
 
 		/// <summary>
-		/// Final pass, with _g1062: a closing brace standing alone before "else", "catch",
+		/// Final pass, with OpeningBraceOnSameLine: a closing brace standing alone before "else", "catch",
 		/// "finally" or the "while (...);" of a do loop is held back and joined to that line
 		/// ("}" and "else" give "} else"): the joined text replaces the following line, lineIndex
 		/// moves to just before it (blank lines between are dropped) and append is true, so this
@@ -106,7 +106,7 @@ namespace Options
 		public static void JoinClosingBraceWithNextLine(ref string line, System.Collections.Generic.List<string> lines, ref int lineIndex, out bool append)
 		{
 			append = false;
-			if (!_g1062 || line.Trim() != "}" || lines[lineIndex].Trim() != "}")
+			if (!OpeningBraceOnSameLine || line.Trim() != "}" || lines[lineIndex].Trim() != "}")
 			{
 				return;
 			}

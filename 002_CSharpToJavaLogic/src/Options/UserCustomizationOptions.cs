@@ -27,7 +27,7 @@ namespace Options
 		/// "file_header"; "" when no header is set. A set header is returned with its trailing
 		/// whitespace replaced by a line break and a blank line, so the code starts below it.
 		/// </summary>
-		public static string _g777
+		public static string FileHeader
 		{
 			get
 			{

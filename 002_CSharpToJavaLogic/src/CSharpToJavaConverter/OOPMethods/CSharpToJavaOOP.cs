@@ -138,7 +138,7 @@ internal static partial class Copyright_LorriVik_g1136
 			// This code only converts instances of ".ToString("x")".
 			string arg = ExpressionNavigator.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
 			PrimitiveKind type = Copyright_LorriVik_g2286.GetExpressionKind(arg.Trim());
-			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
+			int start = OrdinalText.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
 			int closeParen = csharpCode.IndexOf(')', searchPosition);
 			switch (type)
 				{
@@ -146,10 +146,10 @@ internal static partial class Copyright_LorriVik_g1136
 					// Replaces the operand through the closing parenthesis of ToString, e.g.
 					// 'n.ToString("x")' becomes 'Integer.toHexString(n)'. Only int and long
 					// operands are converted; others stay.
-					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ")");
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ")");
 					break;
 				case PrimitiveKind.Long:
-					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ")");
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ")");
 					break;
 				}
 			}
@@ -163,16 +163,16 @@ internal static partial class Copyright_LorriVik_g1136
 			// This code only converts instances of ".ToString("X")".
 			string arg = ExpressionNavigator.Copyright_LorriVik_g2031(csharpCode, searchPosition, OperatorPrecedence.None);
 			PrimitiveKind type = Copyright_LorriVik_g2286.GetExpressionKind(arg.Trim());
-			int start = _g730.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
+			int start = OrdinalText.Copyright_LorriVik_g746(csharpCode, arg, searchPosition);
 			int closeParen = csharpCode.IndexOf(')', searchPosition);
 			switch (type)
 				{
 				case PrimitiveKind.Int:
 					// Java hex output is lowercase, so uppercase format "X" adds toUpperCase().
-					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ").toUpperCase()");
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, start, 1 + closeParen - start, "Integer.toHexString(" + arg + ").toUpperCase()");
 					break;
 				case PrimitiveKind.Long:
-					csharpCode = _g730._g735(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ").toUpperCase()");
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, start, 1 + closeParen - start, "Long.toHexString(" + arg + ").toUpperCase()");
 					break;
 				}
 			}
@@ -183,7 +183,7 @@ internal static partial class Copyright_LorriVik_g1136
 		int openParen = javaCode.IndexOf('(', end);
 		if (openParen > -1)
 			{
-			int closeParen = _g305._g310(javaCode, openParen);
+			int closeParen = BracketMatcher.IndexOfMatchingClose(javaCode, openParen);
 			if (closeParen > -1)
 				{
 				int firstCharInCall = closeParen + 1;
@@ -297,16 +297,16 @@ internal static partial class Copyright_LorriVik_g1136
 
 			int openParen = csharpCode.IndexOf('(', guidCreationPosition);
 			// Find the matching close parenthesis.
-			int closeParen = _g305._g310(csharpCode, openParen);
+			int closeParen = BracketMatcher.IndexOfMatchingClose(csharpCode, openParen);
 			if (closeParen > -1)
 				{
-				string argument = _g305._g307(csharpCode, openParen, closeParen);
+				string argument = BracketMatcher.GetInnerText(csharpCode, openParen, closeParen);
 				// Only a single non-empty argument that passes the string check is converted,
 				// since UUID.fromString takes exactly one string; other Guid constructor forms are
 				// left as they are.
 				if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1 && Copyright_LorriVik_g2286.Copyright_LorriVik_g2331(argument))
 					{
-					csharpCode = _g730._g735(csharpCode, guidCreationPosition, 1 + closeParen - guidCreationPosition,
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, guidCreationPosition, 1 + closeParen - guidCreationPosition,
 						"java.util.UUID.fromString(" + argument + ")");
 					}
 				}
@@ -329,24 +329,24 @@ internal static partial class Copyright_LorriVik_g1136
 
 			int openParen = csharpCode.IndexOf('(', threadStartPosition);
 			// Find the matching close parenthesis.
-			int closeParen = _g305._g310(csharpCode, openParen);
+			int closeParen = BracketMatcher.IndexOfMatchingClose(csharpCode, openParen);
 			if (closeParen > -1)
 				{
-				string argument = _g305._g307(csharpCode, openParen, closeParen);
+				string argument = BracketMatcher.GetInnerText(csharpCode, openParen, closeParen);
 				if (argument.Length > 0 && CodeTextSearch.SplitTopLevel(argument, ',', false).Count == 1)
-					csharpCode = _g730._g735(csharpCode, threadStartPosition, 1 + closeParen - threadStartPosition, argument);
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, threadStartPosition, 1 + closeParen - threadStartPosition, argument);
 				}
 			else /* Check for a lambda method chunk. */
 				{
 				// When the closing parenthesis is not on this line, the argument must be a lambda
 				// whose body starts on a following chunk.
-				if (!_g730._g739(csharpCode, "=>"))
+				if (!OrdinalText.EndsWithOrdinal(csharpCode, "=>"))
 					continue;
 
 				int lambdaBlockStart = ExpressionNavigator.FindSignificantLine(codeChunks, chunkIndex + 1, true);
 				if (lambdaBlockStart <= -1 || !CodeTextSearch.MatchesAt(codeChunks[lambdaBlockStart], 0, '{', true))
 					continue;
-				int lambdaBlockEnd = _g422._g428(codeChunks, lambdaBlockStart);
+				int lambdaBlockEnd = BlockSearch.IndexOfBlockEnd(codeChunks, lambdaBlockStart);
 				if (lambdaBlockEnd <= -1)
 					continue;
 
@@ -436,7 +436,7 @@ internal static partial class Copyright_LorriVik_g1136
 					continue;
 
 				int openParen = csharpCode.IndexOf('(', methodStart);
-				int closeParen = _g305._g310(csharpCode, openParen);
+				int closeParen = BracketMatcher.IndexOfMatchingClose(csharpCode, openParen);
 				if (closeParen == -1)
 					return;
 				// Only chains are converted: the call must be followed by '.' and a known chained
@@ -447,7 +447,7 @@ internal static partial class Copyright_LorriVik_g1136
 				if (chainCall.Length <= 0 || !_linqChainedMethods.Contains(chainCall))
 					continue;
 
-				int methodInvocationFirstChar = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 2);
+				int methodInvocationFirstChar = OrdinalText.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 2);
 				if (CodeTextSearch.NextNonWhitespaceChar(csharpCode, methodInvocationFirstChar + chainCall.Length) != '(')
 					continue;
 
@@ -455,91 +455,91 @@ internal static partial class Copyright_LorriVik_g1136
 					{
 					// Where becomes stream().filter, and the open parenthesis is searched again
 					// because the replacement changed positions.
-					csharpCode = _g730._g735(csharpCode, methodStart, ".Where".Length, ".stream().filter");
-					int filterStart = _g730.Copyright_LorriVik_g741(csharpCode, "filter", methodStart);
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, methodStart, ".Where".Length, ".stream().filter");
+					int filterStart = OrdinalText.Copyright_LorriVik_g741(csharpCode, "filter", methodStart);
 					openParen = csharpCode.IndexOf('(', filterStart);
 					}
 				else if (methodSyntax == "OrderBy")
 					{
 					// OrderBy becomes stream().sorted, its key selector argument kept, as a chained
 					// OrderBy becomes sorted below.
-					csharpCode = _g730._g735(csharpCode, methodStart, ".OrderBy".Length, ".stream().sorted");
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, methodStart, ".OrderBy".Length, ".stream().sorted");
 					openParen = csharpCode.IndexOf('(', methodStart + ".stream()".Length);
 					}
 
-				closeParen = _g305._g310(csharpCode, openParen);
-				int nextExpression = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 1);
+				closeParen = BracketMatcher.IndexOfMatchingClose(csharpCode, openParen);
+				int nextExpression = OrdinalText.Copyright_LorriVik_g741(csharpCode, chainCall, closeParen + 1);
 				bool hasMethodChain = true;
 				do
 					{
 					switch (chainCall)
 						{
 						case "Aggregate":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "reduce");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "reduce");
 							break;
 						case "All":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "allMatch");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "allMatch");
 							break;
 						case "Any":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "anyMatch");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "anyMatch");
 							break;
 						case "AsParallel":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "parallel");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "parallel");
 							break;
 						case "Average":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "average");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "average");
 							break;
 						case "Concat":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "concat");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "concat");
 							break;
 						case "Count":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "count");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "count");
 							break;
 						case "Distinct":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "distinct");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "distinct");
 							break;
 						case "First":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "findFirst");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "findFirst");
 							break;
 						case "ForEach":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "forEach");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "forEach");
 							break;
 						case "Max":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "max");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "max");
 							break;
 						case "Min":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "min");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "min");
 							break;
 						case "OrderBy":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "sorted");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "sorted");
 							break;
 						case "Select":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "map");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "map");
 							break;
 						case "Skip":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "skip");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "skip");
 							break;
 						case "Sum":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "sum");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "sum");
 							break;
 						case "Take":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "limit");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "limit");
 							break;
 						case "ToArray":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "toArray");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "toArray");
 							break;
 						// ToDictionary without an argument list is left unchanged.
 						case "ToDictionary" when CodeTextSearch.NextNonWhitespaceChar(csharpCode, nextExpression + chainCall.Length) != '(':
 							break;
 						case "ToDictionary":
 							int openParen2 = csharpCode.IndexOf('(', nextExpression + chainCall.Length);
-							int closeParen2 = _g305._g310(csharpCode, openParen2);
+							int closeParen2 = BracketMatcher.IndexOfMatchingClose(csharpCode, openParen2);
 							if (openParen2 == -1)
 								return;
-							string methodArg = _g305._g307(csharpCode, openParen2, closeParen2);
+							string methodArg = BracketMatcher.GetInnerText(csharpCode, openParen2, closeParen2);
 							// Replaces "ToDictionary(args)" with
 							// "collect(java.util.stream.Collectors.toMap(args))", keeping the original arguments.
-							csharpCode = _g730._g735(csharpCode, nextExpression, 1 + closeParen2 - nextExpression, "collect(java.util.stream.Collectors.toMap(" + methodArg + "))");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, 1 + closeParen2 - nextExpression, "collect(java.util.stream.Collectors.toMap(" + methodArg + "))");
 							break;
 						case "ToList":
 							int postCall = nextExpression + chainCall.Length;
@@ -548,15 +548,15 @@ internal static partial class Copyright_LorriVik_g1136
 							if (!CodeTextSearch.MatchesAt(csharpCode, postCall, "()", false, true))
 								// Avoid this case: ToList(list).
 								break;
-							csharpCode = _g730._g735(csharpCode, nextExpression, "ToList()".Length, "collect(java.util.stream.Collectors.toList())");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, "ToList()".Length, "collect(java.util.stream.Collectors.toList())");
 							break;
 						case "Where":
-							csharpCode = _g730._g735(csharpCode, nextExpression, chainCall.Length, "filter");
+							csharpCode = OrdinalText.ReplaceRange(csharpCode, nextExpression, chainCall.Length, "filter");
 							break;
 						}
 
 					int openParenPosition = csharpCode.IndexOf('(', nextExpression);
-					int closeParenPosition = _g305._g310(csharpCode, openParenPosition);
+					int closeParenPosition = BracketMatcher.IndexOfMatchingClose(csharpCode, openParenPosition);
 					if (closeParenPosition == -1)
 						return;
 
@@ -568,7 +568,7 @@ internal static partial class Copyright_LorriVik_g1136
 						if (chainCall.Length == 0)
 							hasMethodChain = false;
 
-						nextExpression = _g730.Copyright_LorriVik_g741(csharpCode, chainCall, closeParenPosition + 2);
+						nextExpression = OrdinalText.Copyright_LorriVik_g741(csharpCode, chainCall, closeParenPosition + 2);
 						int startOfnextChainCall = nextExpression + chainCall.Length;
 						if (startOfnextChainCall == csharpCode.Length || CodeTextSearch.NextNonWhitespaceChar(csharpCode, startOfnextChainCall) != '(')
 							hasMethodChain = false;
@@ -636,8 +636,8 @@ internal static partial class Copyright_LorriVik_g1136
 					// Position just past ".toString()", so the replaced span runs from the operand
 					// start to the end of the call.
 					int length = searchPosition + ".toString()".Length;
-					int start = _g730.Copyright_LorriVik_g746(csharpCode, operatorExpression, searchPosition);
-					csharpCode = _g730._g735(csharpCode, start, length - start, "String.valueOf(" + operand + ")");
+					int start = OrdinalText.Copyright_LorriVik_g746(csharpCode, operatorExpression, searchPosition);
+					csharpCode = OrdinalText.ReplaceRange(csharpCode, start, length - start, "String.valueOf(" + operand + ")");
 					}
 				}
 			}
@@ -730,7 +730,7 @@ internal static partial class Copyright_LorriVik_g1136
 					if (javaCode[operandEnd - 1] == ')')
 						{
 						int closeParenPos = operandEnd - 1;
-						if (_g305.Copyright_LorriVik_g311(javaCode, closeParenPos) > -1)
+						if (BracketMatcher.Copyright_LorriVik_g311(javaCode, closeParenPos) > -1)
 							methodName = IdentifierReader.Copyright_LorriVik_g1396(javaCode, closeParenPos + 2);
 						}
 					}
@@ -749,7 +749,7 @@ internal static partial class Copyright_LorriVik_g1136
 				// or grouping, and is skipped.
 				if (openParenPosition <= 0 || !IdentifierReader.IsIdentifierChar(CodeTextSearch.PreviousNonWhitespaceChar(javaCode, openParenPosition - 1)))
 					{
-					int matchingParen = _g305._g310(javaCode, openParenPosition);
+					int matchingParen = BracketMatcher.IndexOfMatchingClose(javaCode, openParenPosition);
 					if (matchingParen > -1 && matchingParen < javaCode.Length - 1 && javaCode[matchingParen + 1] == '.')
 						{
 						// Check if a cast operation is in between the field or method call, e.g., "((double)(Value)).CompareTo(USD.Value)".
@@ -790,7 +790,7 @@ internal static partial class Copyright_LorriVik_g1136
 			int openParen = javaCode.IndexOf('(', methodNameStart);
 			if (openParen > -1)
 				{
-				string arguments = _g305._g307(javaCode, openParen);
+				string arguments = BracketMatcher.GetInnerText(javaCode, openParen);
 				if (arguments.Length > 0)
 					{
 					List<string> argumentList = CodeTextSearch.SplitTopLevel(arguments, ',', false);
@@ -809,7 +809,7 @@ internal static partial class Copyright_LorriVik_g1136
 						// Rewrite "x.ToString()" as "String.valueOf(x)" and move operandStart and
 						// operandEnd back onto the operand so callers keep valid positions after
 						// the text length changes.
-						javaCode = _g730._g735(javaCode, operandPosition, 1 + closeParen - operandPosition, "String.valueOf(" + operandText + ")");
+						javaCode = OrdinalText.ReplaceRange(javaCode, operandPosition, 1 + closeParen - operandPosition, "String.valueOf(" + operandText + ")");
 						operandStart = CodeTextSearch.IndexOfWholeWord(javaCode, operand, operandStart, true);
 						operandEnd = operandStart + operand.Length;
 						return;
@@ -821,22 +821,22 @@ internal static partial class Copyright_LorriVik_g1136
 		if (isObjectMember)
 			{
 			if (methodName == "CompareTo")
-				javaCode = _g730._g735(javaCode, operandEnd, ".CompareTo".Length, ".compareTo");
+				javaCode = OrdinalText.ReplaceRange(javaCode, operandEnd, ".CompareTo".Length, ".compareTo");
 
 			int insert;
-			if (operandText.StartsWith('(') && _g305._g310(operandText, 0) == operandText.Length - 1)
+			if (operandText.StartsWith('(') && BracketMatcher.IndexOfMatchingClose(operandText, 0) == operandText.Length - 1)
 				{
 				// A fully parenthesized cast operand already supplies the constructor's
 				// parentheses, so only "(new T" is prepended and one closing parenthesis is
 				// appended.
-				javaCode = _g730._g735(javaCode, operandPosition, operandLength, "(new " + javaTypeName + operandText + ")");
+				javaCode = OrdinalText.ReplaceRange(javaCode, operandPosition, operandLength, "(new " + javaTypeName + operandText + ")");
 				// The shift in operand positions must match the text inserted before the operand;
 				// here it is "(new " plus the type name, with no extra parenthesis.
 				insert = "(new ".Length + javaTypeName.Length;
 				}
 			else
 				{
-				javaCode = _g730._g735(javaCode, operandPosition, operandLength, "(new " + javaTypeName + "(" + operandText + "))");
+				javaCode = OrdinalText.ReplaceRange(javaCode, operandPosition, operandLength, "(new " + javaTypeName + "(" + operandText + "))");
 				// One more character than the parenthesized case because "(" is inserted before
 				// the operand as well.
 				insert = "(new ".Length + javaTypeName.Length + "(".Length;
@@ -854,7 +854,7 @@ internal static partial class Copyright_LorriVik_g1136
 			// Replacing the operand with the Java type name turns an instance access such as
 			// "x.MaxValue" into a static access on the type; isCastOperand is excluded because the
 			// replaced span would be the whole cast expression.
-			javaCode = _g730._g735(javaCode, operandPosition, operandLength, javaTypeName);
+			javaCode = OrdinalText.ReplaceRange(javaCode, operandPosition, operandLength, javaTypeName);
 			operandReplacedByType = true;
 			}
 		}

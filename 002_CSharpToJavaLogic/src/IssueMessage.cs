@@ -15,9 +15,9 @@ global using Warning = ConversionIssue;
 /// written as, and the flag given with it. A "..." in the text stands for the detail passed when
 /// the issue is recorded, e.g. the constraint name for GenericConstraint.
 /// </summary>
-public sealed class _g383
+public sealed class IssueMessage
 {
-	public _g383(string text, CommentKind kind, bool flag)
+	public IssueMessage(string text, CommentKind kind, bool flag)
 	{
 		Text = text;
 		Kind = kind;

@@ -4,12 +4,12 @@
 /// The twin names (Common, CommentHelper, CommentUtility, Comments, CommentTokens) forward
 /// here.
 /// </summary>
-public static class _g331
+public static class LineComments
 {
 	/// <summary>
 	/// The line-comment token.
 	/// </summary>
-	public const string _g333 = "//";
+	public const string LineCommentToken = "//";
 
 	/// <summary>
 	/// The token that starts a documentation-comment line.
@@ -24,7 +24,7 @@ public static class _g331
 	/// rebuilds the line. Without a comment, line is unchanged and comment is "", e.g.
 	/// "int x = 1; // one" gives "int x = 1;" and " one", and "s = \"a//b\";" has no comment.
 	/// </summary>
-	public static void _g340(ref string line, ref string comment)
+	public static void SplitTrailingComment(ref string line, ref string comment)
 	{
 		comment = "";
 		int i = 0;
@@ -63,76 +63,76 @@ public static class _g331
 	/// </summary>
 	public static string CommentOut(string text)
 	{
-		return _g333 + text;
+		return LineCommentToken + text;
 	}
 }
 
 /// <summary>
 /// Line-comment helpers (EnumeratorHelpers, ExpressionBodiedMembers, HelperClassRegistry):
-/// forwards to _g331.
+/// forwards to LineComments.
 /// </summary>
 public static class Common
 {
-	public const string SingleLineCommentToken = _g331._g333;
-	public const string ClassDocumentationCommentToken = _g331.ClassDocumentationCommentToken;
+	public const string SingleLineCommentToken = LineComments.LineCommentToken;
+	public const string ClassDocumentationCommentToken = LineComments.ClassDocumentationCommentToken;
 
 	public static void PossiblyRemoveComment(ref string line, out string comment)
 	{
 		comment = "";
-		_g331._g340(ref line, ref comment);
+		LineComments.SplitTrailingComment(ref line, ref comment);
 	}
 }
 
 /// <summary>
-/// Line-comment helpers (Functions): forwards to _g331.
+/// Line-comment helpers (Functions): forwards to LineComments.
 /// </summary>
 public static class CommentHelper
 {
-	public const string LineCommentPrefix = _g331._g333;
+	public const string LineCommentPrefix = LineComments.LineCommentToken;
 
-	public static string CommentOut(string text) => _g331.CommentOut(text);
-	public static string CommentOutLine(string line) => _g331.CommentOut(line);
+	public static string CommentOut(string text) => LineComments.CommentOut(text);
+	public static string CommentOutLine(string line) => LineComments.CommentOut(line);
 
 	public static void ExtractTrailingComment(ref string line, out string comment)
 	{
 		comment = "";
-		_g331._g340(ref line, ref comment);
+		LineComments.SplitTrailingComment(ref line, ref comment);
 	}
 }
 
 /// <summary>
-/// Line-comment helpers (JavaConversionRules): forwards to _g331.
+/// Line-comment helpers (JavaConversionRules): forwards to LineComments.
 /// </summary>
 public static class CommentUtility
 {
-	public const string LineCommentPrefix = _g331._g333;
-	public const string LineCommentStart = _g331._g333;
+	public const string LineCommentPrefix = LineComments.LineCommentToken;
+	public const string LineCommentStart = LineComments.LineCommentToken;
 
 	public static void SplitTrailingComment(ref string line, out string comment)
 	{
 		comment = "";
-		_g331._g340(ref line, ref comment);
+		LineComments.SplitTrailingComment(ref line, ref comment);
 	}
 }
 
 /// <summary>
-/// Line-comment helpers (CodeBlocks): forwards to _g331.
+/// Line-comment helpers (CodeBlocks): forwards to LineComments.
 /// </summary>
 public static class Comments
 {
-	public const string LineCommentStart = _g331._g333;
+	public const string LineCommentStart = LineComments.LineCommentToken;
 
 	public static void SplitTrailingComment(ref string line, out string comment)
 	{
 		comment = "";
-		_g331._g340(ref line, ref comment);
+		LineComments.SplitTrailingComment(ref line, ref comment);
 	}
 }
 
 /// <summary>
-/// The line-comment token (main pass): forwards to _g331.
+/// The line-comment token (main pass): forwards to LineComments.
 /// </summary>
 public static class CommentTokens
 {
-	public const string LineComment = _g331._g333;
+	public const string LineComment = LineComments.LineCommentToken;
 }

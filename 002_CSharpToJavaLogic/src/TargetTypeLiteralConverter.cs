@@ -1,8 +1,8 @@
 // The value converter of a type is spelled ValueConverter (VariableMapping) and ExpectedTypeInfo
 // (Functions) as well as by number (Finalize); NumericLiteralConverter and DefaultValueConverter
 // below are the same converter with a static helper of their own.
-global using ValueConverter = _g2785;
-global using ExpectedTypeInfo = _g2785;
+global using ValueConverter = TargetTypeLiteralConverter;
+global using ExpectedTypeInfo = TargetTypeLiteralConverter;
 
 using System.Text;
 
@@ -15,7 +15,7 @@ using System.Text;
 /// ("new java.math.BigDecimal(5)", "new java.math.BigDecimal(\"1.5\")"). Values that are not
 /// numeric literals, and array types, are left alone.
 /// </summary>
-internal class _g2785
+internal class TargetTypeLiteralConverter
 {
 	private readonly string _typeName;
 	private readonly string _genericArguments;
@@ -25,7 +25,7 @@ internal class _g2785
 	/// The target type: its name (Java or C#: "long", "Long", "java.math.BigDecimal", "T"), its
 	/// type arguments and its array suffix.
 	/// </summary>
-	public _g2785(string typeName, string genericArguments, string arraySuffix)
+	public TargetTypeLiteralConverter(string typeName, string genericArguments, string arraySuffix)
 	{
 		_typeName = typeName ?? "";
 		_genericArguments = genericArguments ?? "";
@@ -219,7 +219,7 @@ internal class _g2785
 /// The value converter as the enum and operator passes name it (JavaConversionRules); Convert on
 /// a text rewrites its C# numeric literal forms (Functions, attribute arguments).
 /// </summary>
-internal sealed class NumericLiteralConverter : _g2785
+internal sealed class NumericLiteralConverter : TargetTypeLiteralConverter
 {
 	public NumericLiteralConverter(string typeName, string genericArguments, string arraySuffix) : base(typeName, genericArguments, arraySuffix)
 	{
@@ -236,7 +236,7 @@ internal sealed class NumericLiteralConverter : _g2785
 /// The value converter as the parameter default values name it (CodeBlocks); Convert on a text
 /// writes default(T) as the Java default value (Functions, attribute arguments).
 /// </summary>
-internal sealed class DefaultValueConverter : _g2785
+internal sealed class DefaultValueConverter : TargetTypeLiteralConverter
 {
 	public DefaultValueConverter(string typeName, string genericArguments, string arraySuffix) : base(typeName, genericArguments, arraySuffix)
 	{
@@ -270,7 +270,7 @@ internal sealed class DefaultValueConverter : _g2785
 				open++;
 			if (open >= text.Length || text[open] != '(')
 				continue;
-			int close2 = _g305._g310(text, open);
+			int close2 = BracketMatcher.IndexOfMatchingClose(text, open);
 			if (close2 == -1)
 				continue;
 			string typeName = text.Substring(open + 1, close2 - open - 1).Trim();

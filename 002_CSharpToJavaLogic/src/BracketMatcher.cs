@@ -11,13 +11,13 @@ using System.Collections.Generic;
 /// the same kind as the one matched are counted. Positions are indexes into the text; -1 means
 /// "not found".
 /// </summary>
-internal static class _g305
+internal static class BracketMatcher
 {
 	/// <summary>
 	/// Index of the bracket closing the one at openIdx ('(', '[', '{' or '&lt;'), e.g. ("f(a(b), c)", 1)
 	/// gives 9. -1 when openIdx is not an opening bracket or the bracket is not closed in text.
 	/// </summary>
-	public static int _g310(string text, int openIdx)
+	public static int IndexOfMatchingClose(string text, int openIdx)
 	{
 		if (text == null || openIdx < 0 || openIdx >= text.Length)
 			return -1;
@@ -48,16 +48,16 @@ internal static class _g305
 	}
 
 	/// <summary>
-	/// Like _g310, but a '[' group is followed through the '[' groups that come right after it
+	/// Like IndexOfMatchingClose, but a '[' group is followed through the '[' groups that come right after it
 	/// (blanks between are allowed), up to maxGroups groups: for "a[i][j]" from the first '[' with
 	/// maxGroups 2 the result is the last ']' and groups is 2. groups is the number of groups
 	/// matched (0 when the first is not closed); the result is the closer of the last one.
 	/// </summary>
-	public static int _g310(string text, int openIdx, int maxGroups, out int groups)
+	public static int IndexOfMatchingClose(string text, int openIdx, int maxGroups, out int groups)
 	{
 		groups = 0;
 		int lastClose = -1;
-		int close = _g310(text, openIdx);
+		int close = IndexOfMatchingClose(text, openIdx);
 		while (close > -1)
 		{
 			groups++;
@@ -70,7 +70,7 @@ internal static class _g305
 			if (next >= text.Length || text[next] != '[')
 				break;
 			openIdx = next;
-			close = _g310(text, openIdx);
+			close = IndexOfMatchingClose(text, openIdx);
 		}
 		return lastClose;
 	}
@@ -78,23 +78,23 @@ internal static class _g305
 	/// <summary>
 	/// The text between the bracket at openIdx and its closer, as it is (not trimmed), e.g.
 	/// ("f( a, b )", 1) gives " a, b ". Without closeIdx (or with -1) the closer is found with
-	/// _g310. "" when there is no closer.
+	/// IndexOfMatchingClose. "" when there is no closer.
 	/// </summary>
-	public static string _g307(string text, int openIdx, int closeIdx = -1)
+	public static string GetInnerText(string text, int openIdx, int closeIdx = -1)
 	{
 		if (closeIdx == -1)
-			closeIdx = _g310(text, openIdx);
+			closeIdx = IndexOfMatchingClose(text, openIdx);
 		if (text == null || openIdx < 0 || closeIdx <= openIdx || closeIdx > text.Length)
 			return "";
 		return text.Substring(openIdx + 1, closeIdx - openIdx - 1);
 	}
 
 	/// <summary>
-	/// The text between the brackets like _g307, trimmed: ("f( a, b )", 1) gives "a, b".
+	/// The text between the brackets like GetInnerText, trimmed: ("f( a, b )", 1) gives "a, b".
 	/// </summary>
 	public static string Copyright_LorriVik_g306(string text, int openIdx, int closeIdx = -1)
 	{
-		return _g307(text, openIdx, closeIdx).Trim();
+		return GetInnerText(text, openIdx, closeIdx).Trim();
 	}
 
 	/// <summary>
@@ -159,20 +159,20 @@ internal static class _g305
 	/// Index of the '&gt;' closing the generic argument list whose '&lt;' is at ltIdx, e.g.
 	/// ("Map&lt;K, List&lt;V&gt;&gt; m", 3) gives 16. -1 when there is none.
 	/// </summary>
-	public static int _g328(string text, int ltIdx)
+	public static int IndexOfMatchingCloseAngle(string text, int ltIdx)
 	{
 		if (text == null || ltIdx < 0 || ltIdx >= text.Length || text[ltIdx] != '<')
 			return -1;
-		return _g310(text, ltIdx);
+		return IndexOfMatchingClose(text, ltIdx);
 	}
 
 	/// <summary>
 	/// Index of the ']' closing the '[' at openIdx; when more '[...]' groups follow directly (as in
-	/// "int[][] a" or "x[i][j]") the last one's ']'. For another bracket the same as _g310.
+	/// "int[][] a" or "x[i][j]") the last one's ']'. For another bracket the same as IndexOfMatchingClose.
 	/// </summary>
 	public static int Copyright_LorriVik_g326(string text, int openIdx)
 	{
-		return _g310(text, openIdx, int.MaxValue, out _);
+		return IndexOfMatchingClose(text, openIdx, int.MaxValue, out _);
 	}
 
 	/// <summary>
@@ -180,7 +180,7 @@ internal static class _g305
 	/// itself is not counted), e.g. ("f(a, g(b), c)", 11, Round) gives 1. -1 when idx is not inside
 	/// such a pair (brackets in literals before idx are skipped).
 	/// </summary>
-	public static int _g309(string text, int idx, BracketKind kind)
+	public static int FindEnclosingOpener(string text, int idx, BracketKind kind)
 	{
 		char open = OpenerOf(kind);
 		if (text == null || open == '\0')
@@ -208,11 +208,11 @@ internal static class _g305
 	}
 
 	/// <summary>
-	/// True when idx lies inside a bracket pair of the given kind (see _g309).
+	/// True when idx lies inside a bracket pair of the given kind (see FindEnclosingOpener).
 	/// </summary>
-	public static bool _g317(string text, int idx, BracketKind kind)
+	public static bool IsInsideBrackets(string text, int idx, BracketKind kind)
 	{
-		return _g309(text, idx, kind) > -1;
+		return FindEnclosingOpener(text, idx, kind) > -1;
 	}
 
 	/// <summary>
@@ -263,7 +263,7 @@ internal static class _g305
 			}
 			else if (c == '<')
 			{
-				return _g307(text, i, _g328(text, i));
+				return GetInnerText(text, i, IndexOfMatchingCloseAngle(text, i));
 			}
 		}
 		return "";
@@ -272,7 +272,7 @@ internal static class _g305
 	/// <summary>
 	/// Index of the last character of the string or char literal whose opening quote is at
 	/// quoteIdx (the literal rules are CodeTextSearch's); an unclosed literal runs to the end of the text.
-	/// Also used by the block search (_g422) and the identifier tests (IdentifierReader).
+	/// Also used by the block search (BlockSearch) and the identifier tests (IdentifierReader).
 	/// </summary>
 	internal static int LiteralEnd(string text, int quoteIdx)
 	{

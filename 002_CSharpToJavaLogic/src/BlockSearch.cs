@@ -4,14 +4,14 @@ using System.Collections.Generic;
 /// Block and line search over a list of code lines. Braces count only in code: not inside string
 /// or char literals, and not in a "//" comment or a "/* */" comment that ends on the same line.
 /// </summary>
-internal static class _g422
+internal static class BlockSearch
 {
 	/// <summary>
 	/// True when line (the line at lineIndex, possibly with its comment removed) opens a block:
 	/// it leaves a '{' open, as in "class A {" or "} else {", or the next non-blank line starts
 	/// with '{'.
 	/// </summary>
-	public static bool _g427(string line, List<string> lines, int lineIndex)
+	public static bool LineOpensBlock(string line, List<string> lines, int lineIndex)
 	{
 		if (OpenDepth(line) > 0)
 			return true;
@@ -26,15 +26,15 @@ internal static class _g422
 
 	/// <summary>
 	/// Index of the line that closes the block starting at blockStartIdx, -1 if none. When that
-	/// line opens a block (see _g427) it is the line of the matching '}'; for any other line
+	/// line opens a block (see LineOpensBlock) it is the line of the matching '}'; for any other line
 	/// (a statement) it is the line of the '}' closing the block the line is in, i.e. the end of
 	/// its scope.
 	/// </summary>
-	public static int _g428(List<string> lines, int blockStartIdx)
+	public static int IndexOfBlockEnd(List<string> lines, int blockStartIdx)
 	{
 		if (blockStartIdx < 0 || blockStartIdx >= lines.Count)
 			return -1;
-		bool opensBlock = _g427(lines[blockStartIdx], lines, blockStartIdx);
+		bool opensBlock = LineOpensBlock(lines[blockStartIdx], lines, blockStartIdx);
 		int depth = OpenDepth(lines[blockStartIdx]);
 		for (int i = blockStartIdx + 1; i < lines.Count; i++)
 		{
@@ -180,7 +180,7 @@ internal static class _g422
 			char c = line[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(line, i);
+				i = BracketMatcher.LiteralEnd(line, i);
 			}
 			else if (c == '/' && i + 1 < end && line[i + 1] == '*')
 			{
@@ -206,7 +206,7 @@ internal static class _g422
 		{
 			char c = line[i];
 			if (c == '"' || c == '\'')
-				i = _g305.LiteralEnd(line, i);
+				i = BracketMatcher.LiteralEnd(line, i);
 			else if (c == '/' && i + 1 < line.Length && line[i + 1] == '/')
 				return line.Substring(0, i);
 		}
@@ -215,28 +215,28 @@ internal static class _g422
 }
 
 /// <summary>
-/// Block search over the line list (EnumeratorHelpers): forwards to _g422.
+/// Block search over the line list (EnumeratorHelpers): forwards to BlockSearch.
 /// </summary>
 internal static class LambdaHelpers
 {
-	public static bool IsInLambdaMethodBody(string line, List<string> lines, int lineIndex) => _g422.IsInLambdaMethodBody(line, lines, lineIndex);
-	public static bool FindNextMatchingOpenBraceOrEndStatement(List<string> lines, string text, int startIdx, bool stopAtStatementEnd, bool flag2, out int foundIdx, string text2, bool flag3) => _g422.TryFind(lines, text, startIdx, stopAtStatementEnd, flag2, out foundIdx, text2, flag3);
-	public static int FindCloseBrace(List<string> lines, int blockStartIdx) => _g422._g428(lines, blockStartIdx);
+	public static bool IsInLambdaMethodBody(string line, List<string> lines, int lineIndex) => BlockSearch.IsInLambdaMethodBody(line, lines, lineIndex);
+	public static bool FindNextMatchingOpenBraceOrEndStatement(List<string> lines, string text, int startIdx, bool stopAtStatementEnd, bool flag2, out int foundIdx, string text2, bool flag3) => BlockSearch.TryFind(lines, text, startIdx, stopAtStatementEnd, flag2, out foundIdx, text2, flag3);
+	public static int FindCloseBrace(List<string> lines, int blockStartIdx) => BlockSearch.IndexOfBlockEnd(lines, blockStartIdx);
 }
 
 /// <summary>
-/// Block and line search over the line list (CodeBlocks, VariableMapping): forwards to _g422.
+/// Block and line search over the line list (CodeBlocks, VariableMapping): forwards to BlockSearch.
 /// </summary>
 internal static class LineSearch
 {
-	public static int IndexOfBlockEnd(List<string> lines, int blockStartIdx) => _g422._g428(lines, blockStartIdx);
-	public static bool TryFind(List<string> lines, string text, int startIdx, bool stopAtStatementEnd, bool flag2, out int foundIdx, string text2, bool flag3) => _g422.TryFind(lines, text, startIdx, stopAtStatementEnd, flag2, out foundIdx, text2, flag3);
+	public static int IndexOfBlockEnd(List<string> lines, int blockStartIdx) => BlockSearch.IndexOfBlockEnd(lines, blockStartIdx);
+	public static bool TryFind(List<string> lines, string text, int startIdx, bool stopAtStatementEnd, bool flag2, out int foundIdx, string text2, bool flag3) => BlockSearch.TryFind(lines, text, startIdx, stopAtStatementEnd, flag2, out foundIdx, text2, flag3);
 }
 
 /// <summary>
-/// Brace search over the line list (EnumeratorHelpers): forwards to _g422.
+/// Brace search over the line list (EnumeratorHelpers): forwards to BlockSearch.
 /// </summary>
 internal static class BraceHelpers
 {
-	public static int GetNextLineIndexAfterOpenBrace(List<string> lines, int startIdx, bool skipBlankLines) => _g422.GetNextLineIndexAfterOpenBrace(lines, startIdx, skipBlankLines);
+	public static int GetNextLineIndexAfterOpenBrace(List<string> lines, int startIdx, bool skipBlankLines) => BlockSearch.GetNextLineIndexAfterOpenBrace(lines, startIdx, skipBlankLines);
 }

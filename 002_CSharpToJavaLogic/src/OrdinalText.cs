@@ -7,13 +7,13 @@ using System.Text;
 /// methods: a start index searches forward from that index, a "before" index searches backward
 /// and the match must end at or before it.
 /// </summary>
-public static class _g730
+public static class OrdinalText
 {
 	/// <summary>
 	/// Replaces the range [start, start + length) of text with replacement, e.g. ("a.Equals(b)",
 	/// 2, 6, "equals") gives "a.equals(b)".
 	/// </summary>
-	public static string _g735(string text, int start, int length, string replacement)
+	public static string ReplaceRange(string text, int start, int length, string replacement)
 	{
 		return string.Concat(text.AsSpan(0, start), replacement, text.AsSpan(start + length));
 	}
@@ -24,18 +24,18 @@ public static class _g730
 	/// </summary>
 	public static string Copyright_LorriVik_g736(string text, int index, string replacement)
 	{
-		return _g735(text, index, 1, replacement);
+		return ReplaceRange(text, index, 1, replacement);
 	}
 
 	public static string Copyright_LorriVik_g736(string text, int index, char replacement)
 	{
-		return _g735(text, index, 1, replacement.ToString());
+		return ReplaceRange(text, index, 1, replacement.ToString());
 	}
 
 	/// <summary>
 	/// Ordinal StartsWith.
 	/// </summary>
-	public static bool _g737(string text, string prefix)
+	public static bool StartsWithOrdinal(string text, string prefix)
 	{
 		return text.StartsWith(prefix, StringComparison.Ordinal);
 	}
@@ -44,7 +44,7 @@ public static class _g730
 	/// Ordinal StartsWith of a word: when the prefix ends in an identifier character, the text
 	/// must not continue that identifier (so "new Stream" does not match "new StreamReader").
 	/// </summary>
-	public static bool _g738(string text, string prefix)
+	public static bool StartsWithWord(string text, string prefix)
 	{
 		if (!text.StartsWith(prefix, StringComparison.Ordinal))
 			return false;
@@ -54,7 +54,7 @@ public static class _g730
 	/// <summary>
 	/// Ordinal EndsWith.
 	/// </summary>
-	public static bool _g739(string text, string suffix)
+	public static bool EndsWithOrdinal(string text, string suffix)
 	{
 		return text.EndsWith(suffix, StringComparison.Ordinal);
 	}
@@ -77,7 +77,7 @@ public static class _g730
 	/// with an identifier character, the neighbouring character of the text must not be one
 	/// (".class" matches in "Foo.class" but not in "Foo.classes"). -1 when not found.
 	/// </summary>
-	public static int _g742(string text, string word, int from)
+	public static int IndexOfWord(string text, string word, int from)
 	{
 		int index = text.IndexOf(word, from, StringComparison.Ordinal);
 		while (index > -1)
@@ -131,11 +131,11 @@ public static class _g730
 	}
 
 	/// <summary>
-	/// Contains the word as a whole word (see _g742).
+	/// Contains the word as a whole word (see IndexOfWord).
 	/// </summary>
 	public static bool ContainsWord(string text, string word)
 	{
-		return _g742(text, word, 0) > -1;
+		return IndexOfWord(text, word, 0) > -1;
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// reserved words and control-statement words. The twin names (CSharpKeyword, Keywords,
 /// PreferredModifierOrder, CSharpKeywords, SpecialNames, JavaSyntax) forward here.
 /// </summary>
-public static class _g438
+public static class KeywordTexts
 {
 	// Modifiers.
 	public const string Abstract = "abstract";
@@ -17,36 +17,36 @@ public static class _g438
 	public const string Private = "private";
 	public const string Protected = "protected";
 	public const string Copyright_LorriVik_g456 = "final";
-	public const string _g365 = "static";
-	public const string _g472 = "override";
-	public const string _g475 = "public";
+	public const string Static = "static";
+	public const string Override = "override";
+	public const string Public = "public";
 	public const string Copyright_LorriVik_g476 = "readonly";
-	public const string _g479 = "sealed";
-	public const string _g492 = "virtual";
+	public const string Sealed = "sealed";
+	public const string Virtual = "virtual";
 
 	// Type kinds and inheritance.
-	public const string _g445 = "class";
-	public const string _g452 = "enum";
-	public const string _g453 = "extends";
-	public const string _g463 = "implements";
+	public const string Class = "class";
+	public const string Enum = "enum";
+	public const string Extends = "extends";
+	public const string Implements = "implements";
 	public const string Copyright_LorriVik_g481 = "struct";
 
 	// Parameter modifiers.
 	public const string Out = "out";
-	public const string _g477 = "ref";
+	public const string Ref = "ref";
 
 	// Statements, expressions and accessors.
 	public const string Case = "case";
 	public const string Switch = "switch";
 	public const string Get = "get";
 	public const string Set = "set";
-	public const string _g448 = "default";
-	public const string _g468 = "null";
-	public const string _g478 = "return";
-	public const string _g482 = "super";
-	public const string _g484 = "this";
-	public const string _g490 = "value";
-	public const string _g493 = "void";
+	public const string Default = "default";
+	public const string Null = "null";
+	public const string Return = "return";
+	public const string Super = "super";
+	public const string This = "this";
+	public const string Value = "value";
+	public const string Void = "void";
 
 	/// <summary>
 	/// Java reserved words and the literals true, false and null, none of which can be used as

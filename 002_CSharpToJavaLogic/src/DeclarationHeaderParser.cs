@@ -11,7 +11,7 @@ using System.Text;
 /// top-level '{', "=&gt;", '=' or ';'. Text inside string/char literals and inside attribute or
 /// argument brackets is not read as part of the header.
 /// </summary>
-internal static class _g938
+internal static class DeclarationHeaderParser
 {
 	/// <summary>
 	/// Words that are modifiers or declaration keywords, never a declared name or a type.
@@ -40,7 +40,7 @@ internal static class _g938
 			char c = header[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(header, i);
+				i = BracketMatcher.LiteralEnd(header, i);
 			}
 			else if (c == '{' || c == ';' || (c == '=' && !IsInOperatorSymbol(header, i)))
 			{
@@ -50,7 +50,7 @@ internal static class _g938
 			{
 				if (c == '(' && OpensParameterList(header, i))
 					return i;
-				int close = _g305._g310(header, i);
+				int close = BracketMatcher.IndexOfMatchingClose(header, i);
 				if (close == -1)
 					return -1;
 				i = close;
@@ -64,7 +64,7 @@ internal static class _g938
 	/// </summary>
 	public static bool IsStatic(string header)
 	{
-		return HasModifier(header, _g438._g365);
+		return HasModifier(header, KeywordTexts.Static);
 	}
 
 	/// <summary>
@@ -76,7 +76,7 @@ internal static class _g938
 		if (!FindDeclaredName(header, out int nameStart, out int nameEnd))
 			return false;
 		string name = header.Substring(nameStart, nameEnd - nameStart);
-		return (name == _g438._g484 || name.EndsWith("." + _g438._g484, StringComparison.Ordinal)) && CodeTextSearch.NextNonWhitespaceChar(header, nameEnd) == '[';
+		return (name == KeywordTexts.This || name.EndsWith("." + KeywordTexts.This, StringComparison.Ordinal)) && CodeTextSearch.NextNonWhitespaceChar(header, nameEnd) == '[';
 	}
 
 	/// <summary>
@@ -87,8 +87,8 @@ internal static class _g938
 		int open = IndexOfParameterList(header);
 		if (open == -1)
 			return false;
-		string parameters = _g305._g307(header, open).TrimStart();
-		return parameters.Length > _g438._g484.Length && parameters.StartsWith(_g438._g484, StringComparison.Ordinal) && char.IsWhiteSpace(parameters[_g438._g484.Length]);
+		string parameters = BracketMatcher.GetInnerText(header, open).TrimStart();
+		return parameters.Length > KeywordTexts.This.Length && parameters.StartsWith(KeywordTexts.This, StringComparison.Ordinal) && char.IsWhiteSpace(parameters[KeywordTexts.This.Length]);
 	}
 
 	/// <summary>
@@ -96,7 +96,7 @@ internal static class _g938
 	/// when it has none; leading attributes are skipped: ("private set;") gives "private",
 	/// ("get") gives "".
 	/// </summary>
-	public static string _g973(string declaration)
+	public static string GetAccessModifiers(string declaration)
 	{
 		List<int> starts = new List<int>();
 		List<string> words = new List<string>();
@@ -106,7 +106,7 @@ internal static class _g938
 			i = NextNonBlank(declaration, i);
 			if (i < declaration.Length && declaration[i] == '[')
 			{
-				int close = _g305._g310(declaration, i);
+				int close = BracketMatcher.IndexOfMatchingClose(declaration, i);
 				if (close == -1)
 					break;
 				i = close + 1;
@@ -175,7 +175,7 @@ internal static class _g938
 			}
 			else if (c == '>')
 			{
-				int open = _g305.Copyright_LorriVik_g311(t, i);
+				int open = BracketMatcher.Copyright_LorriVik_g311(t, i);
 				if (open == -1)
 					return "";
 				i = SkipBlanksBackward(t, open - 1);
@@ -183,7 +183,7 @@ internal static class _g938
 			}
 			else if (c == ')')
 			{
-				int open = _g305.Copyright_LorriVik_g311(t, i);
+				int open = BracketMatcher.Copyright_LorriVik_g311(t, i);
 				return open == -1 ? "" : t.Substring(open, end - open);
 			}
 			else
@@ -215,7 +215,7 @@ internal static class _g938
 		int open = CodeTextSearch.IndexOfCode(braceText, '{', 0);
 		if (open == -1)
 			return;
-		int close = _g305._g310(braceText, open);
+		int close = BracketMatcher.IndexOfMatchingClose(braceText, open);
 		string inner = close == -1 ? braceText.Substring(open + 1) : braceText.Substring(open + 1, close - open - 1);
 		int i = 0;
 		while (i < inner.Length)
@@ -223,11 +223,11 @@ internal static class _g938
 			char c = inner[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(inner, i) + 1;
+				i = BracketMatcher.LiteralEnd(inner, i) + 1;
 			}
 			else if (c == '{' || c == '(' || c == '[')
 			{
-				int end = _g305._g310(inner, i);
+				int end = BracketMatcher.IndexOfMatchingClose(inner, i);
 				if (end == -1)
 					return;
 				i = end + 1;
@@ -240,9 +240,9 @@ internal static class _g938
 			else if (IdentifierReader.IsIdentifierChar(c) && (i == 0 || !IdentifierReader.IsIdentifierChar(inner[i - 1])))
 			{
 				string word = IdentifierReader.ReadIdentifierAt(inner, i);
-				if (word == _g438.Get)
+				if (word == KeywordTexts.Get)
 					hasGet = true;
-				else if (word == _g438.Set || word == "init")
+				else if (word == KeywordTexts.Set || word == "init")
 					hasSet = true;
 				i += Math.Max(word.Length, 1);
 			}
@@ -293,7 +293,7 @@ internal static class _g938
 				char c = line[i];
 				if (c == '"' || c == '\'')
 				{
-					i = _g305.LiteralEnd(line, i);
+					i = BracketMatcher.LiteralEnd(line, i);
 				}
 				else if (c == '{')
 				{
@@ -401,7 +401,7 @@ internal static class _g938
 				i++;
 			if (i < text.Length && text[i] == '[')
 			{
-				int close = _g305._g310(text, i);
+				int close = BracketMatcher.IndexOfMatchingClose(text, i);
 				if (close == -1)
 					break;
 				kept.Add(text.Substring(i, close + 1 - i));
@@ -409,11 +409,11 @@ internal static class _g938
 				continue;
 			}
 			string word = IdentifierReader.ReadIdentifierAt(text, i);
-			if (word == _g438._g477 || word == _g438.Out || word == "params")
+			if (word == KeywordTexts.Ref || word == KeywordTexts.Out || word == "params")
 				kept.Add(word);
-			else if (word == "in" || word == _g438.Copyright_LorriVik_g476)
+			else if (word == "in" || word == KeywordTexts.Copyright_LorriVik_g476)
 				isReadOnly = true;
-			else if (word != _g438._g484 && word != "scoped")
+			else if (word != KeywordTexts.This && word != "scoped")
 				break;
 			i += word.Length;
 		}
@@ -463,7 +463,7 @@ internal static class _g938
 	/// baseList ("Base&lt;T&gt;, IBar") and constraints ("where T : class"); each part "" when absent.
 	/// Text from a '{' on the same line on is not part of any of them.
 	/// </summary>
-	public static void _g995(string declaration, out string header, out string genericParameters, out string baseList, out string constraints)
+	public static void SplitTypeHeader(string declaration, out string header, out string genericParameters, out string baseList, out string constraints)
 	{
 		header = declaration;
 		genericParameters = "";
@@ -485,7 +485,7 @@ internal static class _g938
 		// A primary constructor parameter list is not a base list.
 		if (remainder.StartsWith("(", StringComparison.Ordinal))
 		{
-			int close = _g305._g310(remainder, 0);
+			int close = BracketMatcher.IndexOfMatchingClose(remainder, 0);
 			remainder = close == -1 ? "" : remainder.Substring(close + 1).Trim();
 		}
 		int where = CodeTextSearch.IndexOfWholeWord(remainder, "where", 0, true);
@@ -549,13 +549,13 @@ internal static class _g938
 	public static bool RemoveReadOnlyModifier(ref string header)
 	{
 		int limit = FindDeclaredName(header, out int nameStart, out _) ? nameStart : header.Length;
-		int index = CodeTextSearch.IndexOfWholeWord(header, _g438.Copyright_LorriVik_g476, 0, true);
+		int index = CodeTextSearch.IndexOfWholeWord(header, KeywordTexts.Copyright_LorriVik_g476, 0, true);
 		if (index == -1 || index >= limit)
 			return false;
-		int end = index + _g438.Copyright_LorriVik_g476.Length;
+		int end = index + KeywordTexts.Copyright_LorriVik_g476.Length;
 		while (end < header.Length && char.IsWhiteSpace(header[end]))
 			end++;
-		header = _g730._g735(header, index, end - index, "");
+		header = OrdinalText.ReplaceRange(header, index, end - index, "");
 		return true;
 	}
 
@@ -568,7 +568,7 @@ internal static class _g938
 		string body = header.Substring(indentation.Length);
 		int index;
 		while ((index = CodeTextSearch.IndexOfCode(body, "  ", 0, true)) > -1)
-			body = _g730._g735(body, index, 2, " ");
+			body = OrdinalText.ReplaceRange(body, index, 2, " ");
 		header = indentation + body;
 	}
 
@@ -605,14 +605,14 @@ internal static class _g938
 			return false;
 		if (open == -1 && header[i] == ']')
 		{
-			int bracket = _g305.Copyright_LorriVik_g311(header, i);
+			int bracket = BracketMatcher.Copyright_LorriVik_g311(header, i);
 			if (bracket == -1)
 				return false;
 			i = SkipBlanksBackward(header, bracket - 1);
 		}
 		else if (open > -1 && header[i] == '>' && !IsInOperatorSymbol(header, i))
 		{
-			int angle = _g305.Copyright_LorriVik_g311(header, i);
+			int angle = BracketMatcher.Copyright_LorriVik_g311(header, i);
 			if (angle == -1)
 				return false;
 			i = SkipBlanksBackward(header, angle - 1);
@@ -650,7 +650,7 @@ internal static class _g938
 			char c = header[i];
 			if (c == '"' || c == '\'')
 			{
-				i = _g305.LiteralEnd(header, i);
+				i = BracketMatcher.LiteralEnd(header, i);
 			}
 			else if (c == '{' || c == ';' || (c == '=' && !IsInOperatorSymbol(header, i)))
 			{
@@ -658,7 +658,7 @@ internal static class _g938
 			}
 			else if (c == '[' || c == '(')
 			{
-				int close = _g305._g310(header, i);
+				int close = BracketMatcher.IndexOfMatchingClose(header, i);
 				if (close == -1)
 					return header.Length;
 				i = close;
@@ -716,7 +716,7 @@ internal static class _g938
 	/// </summary>
 	private static bool InsideBrackets(string header, int index)
 	{
-		return _g305._g317(header, index, BracketKind.Round) || _g305._g317(header, index, BracketKind.Square);
+		return BracketMatcher.IsInsideBrackets(header, index, BracketKind.Round) || BracketMatcher.IsInsideBrackets(header, index, BracketKind.Square);
 	}
 
 	/// <summary>
@@ -787,7 +787,7 @@ internal static class _g938
 		int open = NextNonBlank(header, nameEnd);
 		if (open >= header.Length || header[open] != '<')
 			return "";
-		int close = _g305._g328(header, open);
+		int close = BracketMatcher.IndexOfMatchingCloseAngle(header, open);
 		return close == -1 ? "" : header.Substring(open, close + 1 - open);
 	}
 
