@@ -1,16 +1,17 @@
 // Class g1136 (Copyright_LorriVik_g1136) is one static partial class spread over
-// CSharpToJavaOOP.cs, ElvaLin_g1136.cs, Copyright_LorriVik_g1136(.2/.3/.4).cs, MemberCallConverter.cs,
+// CSharpToJavaOOP.cs, the Copyright_LorriVik_g1136 files (.cs, .ComparisonsAndConvertCalls, .ConvertParseAndMath,
+// .StringSearchAndSplit, .MemberNames, .ConsoleFormatAndNullable), MemberCallConverter.cs,
 // MemberConverter.cs, JavaMappings.cs, DotNetToJavaStringHelper.cs, Helpers_for_Property_Methods.cs
-// and LorriVik/Copyright_LorriVik.cs. This file holds the other names its callers use.
+// and this file, which holds the other names its callers use.
 global using ElvaLin_g1136 = Copyright_LorriVik_g1136;
-// Enums that exist under another name (GAPS section 3), as the parts of g1136 spell them.
+// Enums that exist under another name, as the parts of g1136 spell them.
 global using Copyright_LorriVik_g1316 = JavaStreamType;
 global using InitializerKind = CollectionKind;
 
 using System.Collections.Generic;
 
 /// <summary>
-/// The unqualified text helpers the LorriVik part calls; each forwards to the shared owner
+/// The unqualified text helpers the ConsoleFormatAndNullable part calls; each forwards to the shared owner
 /// (CodeTextSearch code-aware search, OrdinalText ordinal edits, BracketMatcher brackets, ExpressionNavigator operands,
 /// Copyright_LorriVik_g2286 typing).
 /// </summary>

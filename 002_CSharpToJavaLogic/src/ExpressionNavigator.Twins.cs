@@ -104,7 +104,7 @@ static partial class TypeNames
 }
 
 /// <summary>
-/// Operand readers of the operator-overload passes (CSharpToJavaConverter.2.cs, through
+/// Operand readers of the operator-overload passes (CSharpToJavaConverter.Operators.cs, through
 /// "using static"): forwards to ExpressionNavigator.
 /// </summary>
 static class CSharpBlockLogic

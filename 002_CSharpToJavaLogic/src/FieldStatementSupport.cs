@@ -101,7 +101,7 @@ internal static class InitializerConversion
 }
 
 /// <summary>
-/// The element correction of initializer lists (LorriVik part of class g1136), as the
+/// The element correction of initializer lists (ConsoleFormatAndNullable part of class g1136), as the
 /// declaration conversion reaches it.
 /// </summary>
 internal static partial class Copyright_LorriVik_g1136

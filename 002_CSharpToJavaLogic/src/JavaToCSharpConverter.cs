@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// The sibling product's name under which the operator pass (CSharpToJavaConverter.cs and .2.cs)
+/// The sibling product's name under which the operator pass (CSharpToJavaConverter.cs and .Operators.cs)
 /// calls the shared text and bracket helpers; every member forwards to its owner (CodeTextSearch code-aware
 /// search, BracketMatcher brackets). Its nested enum Operators is declared in OperatorKind.cs.
 /// </summary>

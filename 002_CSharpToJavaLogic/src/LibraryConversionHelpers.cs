@@ -1,7 +1,7 @@
-// Small helpers that only the .NET-library rewrites of class g1136 call (GAPS 4.17
-// ConverterOptions.FunctionSynonyms, 4.63 StatementParser (assignment part), 4.84
-// ConversionTables, 4.105 CommonConversions, 4.139 VariableTypes, 4.157 ProjectSettings, 4.159
-// ImportedNamespaces), and the helper-class registry under the names those rewrites use (GAPS 4.22).
+// Small helpers that only the .NET-library rewrites of class g1136 call
+// (ConverterOptions.FunctionSynonyms, StatementParser (assignment part), ConversionTables,
+// CommonConversions, VariableTypes, ProjectSettings, ImportedNamespaces), and the helper-class
+// registry under the names those rewrites use.
 global using DotNetClass = HelperClassKind;
 global using HelperClass = HelperClassKind;
 global using Conversion_Helper_Classes = HelperClassKind;
@@ -39,7 +39,7 @@ static partial class HelperClasses
 }
 
 /// <summary>
-/// Marks a helper class for output (LorriVik part of g1136): forwards to HelperClassRegistry.
+/// Marks a helper class for output (ConsoleFormatAndNullable part of g1136): forwards to HelperClassRegistry.
 /// </summary>
 static class ImportManager
 {
@@ -103,7 +103,7 @@ static class ConverterOptions
 }
 
 /// <summary>
-/// Call-site tests of the LorriVik part of g1136.
+/// Call-site tests of the ConsoleFormatAndNullable part of g1136.
 /// </summary>
 static class CommonConversions
 {

@@ -23,7 +23,7 @@ global using UserType = TypeSymbol;
 global using MemberTypeMap = TypeSymbol;
 // A type parameter of a user type is kept as its name.
 global using TypeParameter = System.String;
-// Enums the symbol records take under other names (GAPS §3).
+// Enums the symbol records take under other names.
 global using NameChange = NameConflictKind;
 global using MappingKind = NameConflictKind;
 global using NamingMode = NamingConvention;

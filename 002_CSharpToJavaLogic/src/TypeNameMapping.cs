@@ -1,4 +1,4 @@
-// Type-name mapping (GAPS 4.31): the Java name of a C#/.NET type name and the type-name tests
+// Type-name mapping: the Java name of a C#/.NET type name and the type-name tests
 // the callers spell as TypeNames, TypeMapping, JavaTypes, JavaTypeNames, ConversionsIndex,
 // DataTypeConversion and TypeMapper. The library type table is JavaMappings.GetJavaTypeName in
 // class g1136 (Copyright_LorriVik_g1136); the basic types are Copyright_LorriVik_g2286's.

@@ -4,7 +4,7 @@ using System.Text;
 
 /// <summary>
 /// The pass over the whole C# text before the main pass. It writes the temporary markers the
-/// later passes read (PIPELINE.md §4): verbatim strings become regular literals between
+/// later passes read: verbatim strings become regular literals between
 /// "DorbevoTempVerbatimOpenTag" and "DorbevoTempVerbatimCloseTag" (with "DorbevoTempVerbatimDoubleQuote",
 /// "DorbevoTempVerbatimBackslash" and "DorbevoTempVerbatimStringLiteralLineJoin" for "", \ and a line
 /// break, so a multi-line verbatim string stands on one line), "///" documentation comments become

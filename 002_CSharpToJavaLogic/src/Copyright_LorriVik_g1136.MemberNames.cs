@@ -5,7 +5,7 @@ using System.Reflection;
 /// <summary>
 /// Members of class g1136 that its parts call but that no part held: the object-member rename
 /// behind the collection members, the general string-member fallback, the passes chained in
-/// UpdateObjectMemberNames and the helpers of the LorriVik part.
+/// UpdateObjectMemberNames and the helpers of the ConsoleFormatAndNullable part.
 /// </summary>
 internal static partial class Copyright_LorriVik_g1136
 {
@@ -54,7 +54,7 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 	}
 
-	// The passes chained in UpdateObjectMemberNames (LorriVik part). Where the library member
+	// The passes chained in UpdateObjectMemberNames (ConsoleFormatAndNullable part). Where the library member
 	// family already has its pass in the DotNetToJavaStringHelper part, the pass is that one.
 
 	/// <summary>String.Concat(a, b) becomes the binary expression a + b (StringConcatToJava).</summary>
@@ -237,7 +237,7 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 	}
 
-	// Helpers of the LorriVik part.
+	// Helpers of the ConsoleFormatAndNullable part.
 
 	/// <summary>
 	/// The code of an expression outside its comments: block comments are removed and a trailing

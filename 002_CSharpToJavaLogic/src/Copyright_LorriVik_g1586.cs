@@ -1,5 +1,5 @@
 // The matchers take the scope of a reference as the existing enum VariableScope and the origin
-// of a member as CodeOrigin; their callers spell those enums also as below (GAPS §3).
+// of a member as CodeOrigin; their callers spell those enums also as below.
 global using ReferenceScope = VariableScope;
 global using RegexOptionsFlags = VariableScope;
 // References.ResolveType returns the same record as Copyright_LorriVik_g1586.ResolveQualifierType.
