@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 internal static partial class Copyright_LorriVik_g1136
 {
-    public static void ConvertStringSearchCalls(ref string _p0)
+    public static void ConvertStringSearchCalls(ref string code)
 	{
-		ConvertSplitCalls(ref _p0);
+		ConvertSplitCalls(ref code);
 		foreach (string key in _stringMethodNames.Keys)
 		{
 			if (key == "IndexOf" || key == "LastIndexOf" || key == "StartsWith" || key == "EndsWith" || key == "Equals")
@@ -13,16 +13,16 @@ internal static partial class Copyright_LorriVik_g1136
 				int position = -1;
 				// Each search resumes one character past the previous hit, so a rewrite that
 				// lengthens the text cannot match itself again.
-				while ((position = CodeTextSearch.IndexOfCode(_p0, "." + key + "(", position + 1, true)) > -1)
+				while ((position = CodeTextSearch.IndexOfCode(code, "." + key + "(", position + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
 					int nameStart = position + 1;
-					int openParen = _p0.IndexOf('(', nameStart);
-					int closeParen = BracketMatcher.IndexOfMatchingClose(_p0, openParen);
+					int openParen = code.IndexOf('(', nameStart);
+					int closeParen = BracketMatcher.IndexOfMatchingClose(code, openParen);
 					if (closeParen > -1)
 					{
-						string arguments = BracketMatcher.GetInnerText(_p0, openParen, closeParen);
+						string arguments = BracketMatcher.GetInnerText(code, openParen, closeParen);
 						if (arguments.Length > 0)
 						{
 							List<string> list = CodeTextSearch.SplitTopLevel(arguments, ',', false);
@@ -42,12 +42,12 @@ internal static partial class Copyright_LorriVik_g1136
 									}
 									// After this rewrite, closeParen and list are updated to
 									// match the shortened argument text.
-									_p0 = OrdinalText.ReplaceRange(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+									code = OrdinalText.ReplaceRange(code, openParen + 1, closeParen - openParen - 1, newValue);
 									closeParen = openParen + 1 + newValue.Length;
 									list.RemoveAt(list.Count - 1);
 								}
 							}
-							string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
+							string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(code, nameStart);
 							if (caller.Length > 0)
 							{
 								bool isString = false;
@@ -78,7 +78,7 @@ internal static partial class Copyright_LorriVik_g1136
 											string newValue = list[0].Trim() + ", " + list[1].Trim() + ", " + list[1].Trim() + " + " + list[2].Trim();
 											if (list.Count == 4)
 												newValue = newValue + ", " + list[3].Trim();
-											_p0 = OrdinalText.ReplaceRange(_p0, openParen + 1, closeParen - openParen - 1, newValue);
+											code = OrdinalText.ReplaceRange(code, openParen + 1, closeParen - openParen - 1, newValue);
 											closeParen = openParen + 1 + newValue.Length;
 											list[2] = list[1].Trim() + " + " + list[2].Trim();
 										}
@@ -106,11 +106,11 @@ internal static partial class Copyright_LorriVik_g1136
 										// This replaces everything from the method name to the
 										// closing parenthesis, so the trailing comparison argument
 										// is removed along with it.
-										_p0 = OrdinalText.ReplaceRange(_p0, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _stringMethodNames[key] + "(" + upperArguments + ")");
+										code = OrdinalText.ReplaceRange(code, nameStart, 1 + closeParen - nameStart, "toUpperCase()." + _stringMethodNames[key] + "(" + upperArguments + ")");
 									}
 									else
 									{
-										_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, _stringMethodNames[key]);
+										code = OrdinalText.ReplaceRange(code, nameStart, key.Length, _stringMethodNames[key]);
 									}
 								}
 							}
@@ -121,15 +121,15 @@ internal static partial class Copyright_LorriVik_g1136
 			else
 			{
 				int position = -1;
-				while ((position = CodeTextSearch.IndexOfCode(_p0, "." + key, position + 1, true)) > -1)
+				while ((position = CodeTextSearch.IndexOfCode(code, "." + key, position + 1, true)) > -1)
 				{
 					if (AppCore.IsCancelled)
 						return;
 					// ".ToLower" also starts ".ToLowerInvariant"; only the whole name is renamed here.
-					if (!CodeTextSearch.MatchesAt(_p0, position, "." + key, false, true))
+					if (!CodeTextSearch.MatchesAt(code, position, "." + key, false, true))
 						continue;
 					int nameStart = position + 1;
-					string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(_p0, nameStart);
+					string caller = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(code, nameStart);
 					if (caller.Length > 0)
 					{
 						if (Copyright_LorriVik_g2286.TryGetExpressionType(caller, out string typeName, out string secondPart, out string thirdPart, false, false))
@@ -140,17 +140,17 @@ internal static partial class Copyright_LorriVik_g1136
 								// removes Unicode whitespace as .NET does, while trim only removes
 								// control characters up to space.
 								if (key == "Trim")
-									_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, "strip");
+									code = OrdinalText.ReplaceRange(code, nameStart, key.Length, "strip");
 								else
-									_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, _stringMethodNames[key]);
+									code = OrdinalText.ReplaceRange(code, nameStart, key.Length, _stringMethodNames[key]);
 							}
 						}
 						else if (!SymbolTable.Current.IsUserType(caller))
 						{
 							if (key == "Trim")
-								_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, "strip");
+								code = OrdinalText.ReplaceRange(code, nameStart, key.Length, "strip");
 							else
-								_p0 = OrdinalText.ReplaceRange(_p0, nameStart, key.Length, _stringMethodNames[key]);
+								code = OrdinalText.ReplaceRange(code, nameStart, key.Length, _stringMethodNames[key]);
 						}
 					}
 				}
@@ -300,138 +300,138 @@ internal static partial class Copyright_LorriVik_g1136
 		}
 	}
 
-	public static void ConvertDateMember(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	public static void ConvertDateMember(ref string line, string Copyright_LorriVik_p1, ref int start, ref int end)
 	{
 		// The general conversions are tried first; the member-specific rewrites run only when
 		// neither of them handled the expression.
-		if (ConvertEqualityComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, false, ref _p2, ref _p3))
+		if (ConvertEqualityComparison(ref line, Copyright_LorriVik_p1, PrimitiveKind.Date, false, ref start, ref end))
 			return;
-		if (ConvertRelationalComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.Date, _p2, _p3))
+		if (ConvertRelationalComparison(ref line, Copyright_LorriVik_p1, PrimitiveKind.Date, start, end))
 			return;
-		if (_p3 < _p0.Length)
+		if (end < line.Length)
 		{
-			// The Add* methods are mapped only when _g1304 is set, since that is the only branch
+			// The Add* methods are mapped only when ConvertDateTimeToLocalDateTime is set, since that is the only branch
 			// that calls the plus* methods.
 			if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
 			{
-				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddDays", "plusDays", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "AddDays", "plusDays", 1))
 				{
-					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref line, "System.DateTime", ref start, ref end);
 					return;
 				}
-				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddHours", "plusHours", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "AddHours", "plusHours", 1))
 				{
-					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref line, "System.DateTime", ref start, ref end);
 					return;
 				}
-				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddMinutes", "plusMinutes", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "AddMinutes", "plusMinutes", 1))
 				{
-					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref line, "System.DateTime", ref start, ref end);
 					return;
 				}
-				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddMonths", "plusMonths", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "AddMonths", "plusMonths", 1))
 				{
-					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref line, "System.DateTime", ref start, ref end);
 					return;
 				}
-				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddSeconds", "plusSeconds", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "AddSeconds", "plusSeconds", 1))
 				{
-					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref line, "System.DateTime", ref start, ref end);
 					return;
 				}
-				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "AddYears", "plusYears", 1))
+				if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "AddYears", "plusYears", 1))
 				{
-					MethodInvocation(ref _p0, "System.DateTime", ref _p2, ref _p3);
+					MethodInvocation(ref line, "System.DateTime", ref start, ref end);
 					return;
 				}
 			}
-			if (CodeTextSearch.MatchesAt(_p0, _p3, ".DayOfWeek", false, true))
+			if (CodeTextSearch.MatchesAt(line, end, ".DayOfWeek", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "DayOfWeek", "getDayOfWeek()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "DayOfWeek", "getDayOfWeek()");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".DayOfYear", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".DayOfYear", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "DayOfYear", "getDayOfYear()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "DayOfYear", "getDayOfYear()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "DayOfYear".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "DayOfYear".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Day", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Day", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Day", "getDayOfMonth()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "Day", "getDayOfMonth()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Day".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Day".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.DAY_OF_MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Hour", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Hour", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Hour", "getHour()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "Hour", "getHour()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Hour".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Hour".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.HOUR_OF_DAY, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Millisecond", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Millisecond", false, true))
 			{
-				// Millisecond is only rewritten through the helper class; under _g1304 it is left
+				// Millisecond is only rewritten through the helper class; under ConvertDateTimeToLocalDateTime it is left
 				// as it is.
 				if (!Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime && Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Millisecond".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Millisecond".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MILLISECOND, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Minute", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Minute", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Minute", "getMinute()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "Minute", "getMinute()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Minute".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Minute".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MINUTE, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Month", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Month", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Month", "getMonthValue()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "Month", "getMonthValue()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Month".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Month".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.MONTH, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Second", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Second", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Second", "getSecond()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "Second", "getSecond()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Second".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Second".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.SECOND, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Year", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Year", false, true))
 			{
 				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
-					Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "Year", "getYear()");
+					Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "Year", "getYear()");
 				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
-					_p0 = OrdinalText.ReplaceRange(_p0, _p2, 1 + (_p3 + "Year".Length) - _p2, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Year".Length) - start, DotNetToJavaHelperClasses.DateHelperClassNamePackageQualified + ".datePart(java.util.Calendar.YEAR, " + Copyright_LorriVik_p1 + ")");
 			}
-			else if (CodeTextSearch.MatchesAt(_p0, _p3, ".Ticks", false, true))
+			else if (CodeTextSearch.MatchesAt(line, end, ".Ticks", false, true))
 			{
 				// Ticks is rewritten as getTime() whichever date option is chosen.
-				_p0 = OrdinalText.ReplaceRange(_p0, _p3, ".Ticks".Length, ".getTime()");
+				line = OrdinalText.ReplaceRange(line, end, ".Ticks".Length, ".getTime()");
 			}
 		}
 	}
 
-	public static void Copyright_LorriVik_g1236(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	public static void Copyright_LorriVik_g1236(ref string line, string Copyright_LorriVik_p1, ref int start, ref int end)
 	{
 		// CompareTo is mapped before the general conversions, which end this method as soon as one
 		// of them reports success.
-		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "CompareTo", "compareTo", 1))
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "CompareTo", "compareTo", 1))
 			return;
-		if (ConvertEqualityComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, false, ref _p2, ref _p3))
+		if (ConvertEqualityComparison(ref line, Copyright_LorriVik_p1, PrimitiveKind.None, false, ref start, ref end))
 			return;
-		ConvertRelationalComparison(ref _p0, Copyright_LorriVik_p1, PrimitiveKind.None, _p2, _p3);
+		ConvertRelationalComparison(ref line, Copyright_LorriVik_p1, PrimitiveKind.None, start, end);
 	}
 
-	public static void ConvertCountDownLatchMember(ref string _p0, string Copyright_LorriVik_p1, ref int _p2, ref int _p3)
+	public static void ConvertCountDownLatchMember(ref string line, string Copyright_LorriVik_p1, ref int start, ref int end)
 	{
 		// Signal maps to countDown; only when that does not apply is CurrentCount tried as
 		// getCount().
-		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref _p0, _p3, "Signal", "countDown", 0))
+		if (Copyright_LorriVik_g1716.ReplaceMethodCallAt(ref line, end, "Signal", "countDown", 0))
 			return;
-		Copyright_LorriVik_g1716.ReplaceMemberAt(ref _p0, _p3, "CurrentCount", "getCount()");
+		Copyright_LorriVik_g1716.ReplaceMemberAt(ref line, end, "CurrentCount", "getCount()");
 	}
 
 	private static string EscapeClassLiteral(string literal)

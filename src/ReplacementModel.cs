@@ -1,8 +1,7 @@
-// The replacement sets behind ReplacementSetManager: a set (DotNetTypeIndex) is the type index of one
-// .NET assembly (CSharpToJavaLogic.DotNetTypeIndex), and its numbered members are the index's
-// own members under their numbers: _g2486 GetEnumUnderlyingType, IsDotNetAccessor IsDotNetAccessor, _g131
-// IsDotNetProperty, _g1006 MethodHasNParams, and TryApplyMethodRecipes-_g2516 the five TryApply*Recipes
-// conversions, slot for slot.
+// The replacement sets behind ReplacementSetManager: a set is the type index of one .NET assembly
+// (CSharpToJavaLogic.DotNetTypeIndex), and its members are the index's own members, some under
+// their numbers: _g2486 GetEnumUnderlyingType, _g131 IsDotNetProperty, _g1006 MethodHasNParams and
+// _g2516 TryApplyDotNetFieldRecipes, slot for slot.
 
 using System.Collections.Generic;
 using System.Text;
