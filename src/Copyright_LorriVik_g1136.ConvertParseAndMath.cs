@@ -201,9 +201,9 @@ internal static partial class Copyright_LorriVik_g1136
 							// parseInt(s, 16). Any other NumberStyles value is left unchanged.
 							if (args[1].Contains("NumberStyles"))
 							{
-								string temp3 = args[1].Trim();
-								if (temp3 == "System.Globalization.NumberStyles.HexNumber"
-									|| temp3 == "NumberStyles.HexNumber")
+								string numberStyle = args[1].Trim();
+								if (numberStyle == "System.Globalization.NumberStyles.HexNumber"
+									|| numberStyle == "NumberStyles.HexNumber")
 								{
 									// convert hexadecimal Int32, Int64 or Short to decimal:
 									argument = args[0].Trim() + ", 16";
@@ -435,17 +435,17 @@ internal static partial class Copyright_LorriVik_g1136
 
 										if (isFloatOrSingle)
 										{
-											string temp21 = "(float)Math.pow(10, " + args[1].Trim() + ")";
+											string scale = "(float)Math.pow(10, " + args[1].Trim() + ")";
 											// Java's Math.round returns 0 for NaN, while the C#
 											// call returns NaN, so NaN is tested first and passed
 											// through. The value expression therefore appears
 											// twice in the output.
-											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Float.isNaN(" + arg + ") ? Float.NaN : (float)Math.round(" + arg + " * " + temp21 + ") / " + temp21);
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Float.isNaN(" + arg + ") ? Float.NaN : (float)Math.round(" + arg + " * " + scale + ") / " + scale);
 										}
 										else
 										{
-											string temp21 = "Math.pow(10, " + args[1].Trim() + ")";
-											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Double.isNaN(" + arg + ") ? Double.NaN : Math.round(" + arg + " * " + temp21 + ") / " + temp21);
+											string scale = "Math.pow(10, " + args[1].Trim() + ")";
+											line = OrdinalText.ReplaceRange(line, i, 1 + closeParen - i, "Double.isNaN(" + arg + ") ? Double.NaN : Math.round(" + arg + " * " + scale + ") / " + scale);
 										}
 									}
 								}
@@ -622,18 +622,18 @@ internal static partial class Copyright_LorriVik_g1136
 
 	public static void Copyright_LorriVik_g1231(ref string line, bool isMethodDeclaration)
 	{
-		foreach (string temp1 in _objectMethodNames.Keys)
+		foreach (string methodName in _objectMethodNames.Keys)
 		{
 			if (isMethodDeclaration)
 			{
 				// In a declaration only non-static methods are renamed, so a static method with
 				// the same name keeps its own name.
 				if (CodeTextSearch.IndexOfWholeWord(line, "static", 0, true) == -1)
-					line = CodeTextSearch.ReplaceWholeWord(line, temp1 + "(", _objectMethodNames[temp1] + "(", false, true);
+					line = CodeTextSearch.ReplaceWholeWord(line, methodName + "(", _objectMethodNames[methodName] + "(", false, true);
 			}
 			else
 			{
-				switch (temp1)
+				switch (methodName)
 				{
 					// "." before and "(" after the method name
 					case "Equals":
@@ -642,7 +642,7 @@ internal static partial class Copyright_LorriVik_g1136
 							// Only instance-style calls with a leading dot and exactly one
 							// argument are renamed. pos skips the dot so that just the method name
 							// is replaced.
-							while ((i = CodeTextSearch.IndexOfCode(line, "." + temp1 + "(", i + 1, true)) > -1)
+							while ((i = CodeTextSearch.IndexOfCode(line, "." + methodName + "(", i + 1, true)) > -1)
 							{
 								if (AppCore.IsCancelled)
 									return;
@@ -661,7 +661,7 @@ internal static partial class Copyright_LorriVik_g1136
 										// The call is left as is when the qualifier in front of
 										// the dot passes SymbolTable.Current.IsUserType.
 										if (!SymbolTable.Current.IsUserType(staticUser))
-											line = OrdinalText.ReplaceRange(line, pos, temp1.Length, _objectMethodNames[temp1]);
+											line = OrdinalText.ReplaceRange(line, pos, methodName.Length, _objectMethodNames[methodName]);
 									}
 								}
 							}
@@ -673,23 +673,23 @@ internal static partial class Copyright_LorriVik_g1136
 						// Unqualified calls inside a class are renamed first. The dotted loop then
 						// handles qualified calls and only renames names that are followed
 						// directly by "(".
-						line = CodeTextSearch.ReplaceWholeWord(line, temp1 + "(", _objectMethodNames[temp1] + "(", true, true);
+						line = CodeTextSearch.ReplaceWholeWord(line, methodName + "(", _objectMethodNames[methodName] + "(", true, true);
 
 						// else check: "." before method name
-						int temp = -1;
-						while ((temp = CodeTextSearch.IndexOfCode(line, "." + temp1, temp + 1, true)) > -1)
+						int dotIndex = -1;
+						while ((dotIndex = CodeTextSearch.IndexOfCode(line, "." + methodName, dotIndex + 1, true)) > -1)
 						{
 							if (AppCore.IsCancelled)
 								return;
 
-							int pos = temp + 1;
-							int posAfterMethodName = pos + temp1.Length;
+							int pos = dotIndex + 1;
+							int posAfterMethodName = pos + methodName.Length;
 
 							if (CodeTextSearch.NextNonWhitespaceChar(line, posAfterMethodName) == '(')
 							{
 								string staticUser = Copyright_LorriVik_g1586.Copyright_LorriVik_g1596(line, pos);
 								if (!SymbolTable.Current.IsUserType(staticUser))
-									line = OrdinalText.ReplaceRange(line, pos, temp1.Length, _objectMethodNames[temp1]);
+									line = OrdinalText.ReplaceRange(line, pos, methodName.Length, _objectMethodNames[methodName]);
 							}
 						}
 						break;

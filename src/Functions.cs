@@ -37,9 +37,9 @@ internal static class Functions
 				bool isRefOrOutStructArgvAssignment = false;
 				if (i == methodInfo.ParamsArrayIndex && i == arguments.Count - 1)
 				{
-					string ignore, temp2;
-					string temp3;
-					if (AssignmentParser.TryParseAssignment(arguments[i], out ignore, out temp2, out temp3, false, false) && temp3.Length > 0)
+					string target, assignmentOperator;
+					string value;
+					if (AssignmentParser.TryParseAssignment(arguments[i], out target, out assignmentOperator, out value, false, false) && value.Length > 0)
 						isRefOrOutStructArgvAssignment = true;
 				}
 
@@ -51,9 +51,9 @@ internal static class Functions
 					{
 						// change number literals for type arguments
 						ExpectedTypeInfo paramsTypeInfo = new ExpectedTypeInfo(parameters[methodInfo.ParamsArrayIndex].TypeName, parameters[methodInfo.ParamsArrayIndex].GenericPart, "");
-						string temp4 = arguments[i];
-						if (paramsTypeInfo.ConvertNumericLiteral(ref temp4, enclosingMethodName, true, false))
-							arguments[i] = temp4;
+						string literal = arguments[i];
+						if (paramsTypeInfo.ConvertNumericLiteral(ref literal, enclosingMethodName, true, false))
+							arguments[i] = literal;
 					}
 
 					result += arguments[i];
@@ -65,11 +65,11 @@ internal static class Functions
 
 			string type = parameters[i].TypeName;
 			string subType = parameters[i].GenericPart;
-			string temp5 = parameters[i].ArraySuffix;
+			string arraySuffix = parameters[i].ArraySuffix;
 			// For a generic method, an argument whose type comes from the enclosing generic type
 			// argument uses that resolved type; otherwise the parameter's declared expected type
 			// is used.
-			ExpectedTypeInfo enclosingExpectedArgTypeInfo; if (GenericTypeResolver.TryResolveArgumentType(enclosingMethodName, parameters[i].DeclaredGenericType, enclosingTypeName, ref type, ref subType, ref temp5, false)) enclosingExpectedArgTypeInfo = new ExpectedTypeInfo(type, subType, temp5); else enclosingExpectedArgTypeInfo = parameters[i].ExpectedType; // for generic method, use enclosing generic type argument type if argument type in not specified.
+			ExpectedTypeInfo enclosingExpectedArgTypeInfo; if (GenericTypeResolver.TryResolveArgumentType(enclosingMethodName, parameters[i].DeclaredGenericType, enclosingTypeName, ref type, ref subType, ref arraySuffix, false)) enclosingExpectedArgTypeInfo = new ExpectedTypeInfo(type, subType, arraySuffix); else enclosingExpectedArgTypeInfo = parameters[i].ExpectedType; // for generic method, use enclosing generic type argument type if argument type in not specified.
 
 			if (parameters[i].IsRef || parameters[i].IsOut)
 			{
@@ -107,15 +107,15 @@ internal static class Functions
 								lastLevelStart = context.LevelStarts.Count - 1;
 							else
 								lastLevelStart = context.LevelStarts.Count;
-							LocalVariable temp = TypeRegistry.Instance.AddLocalVariable(varName, declSubType, declSuffix, false, declTypeName, false, lastLevelStart, VariableFlags.None);
+							LocalVariable local = TypeRegistry.Instance.AddLocalVariable(varName, declSubType, declSuffix, false, declTypeName, false, lastLevelStart, VariableFlags.None);
 							// The argument and the inserted declaration use the registry's
 							// renamed name when there is one.
-							string newArgName = temp.RenamedName.Length > 0 ? temp.RenamedName : varName;
+							string newArgName = local.RenamedName.Length > 0 ? local.RenamedName : varName;
 							arguments[i] = Keywords.Out + " " + newArgName;
-							UsageTracker temp2 = ConversionHelper.GetUsage(statement);
+							UsageTracker usage = ConversionHelper.GetUsage(statement);
 							string declStatement = declType + " " + newArgName + ";";
 							declStatement = Formatter.FormatStatement(declStatement, true, null, false);
-							ConversionHelper.InsertStatementBefore(ref statement, temp2, commentsBuilder, declStatement, lines, lineIndex, out bool declarationInserted, context, "", "");
+							ConversionHelper.InsertStatementBefore(ref statement, usage, commentsBuilder, declStatement, lines, lineIndex, out bool declarationInserted, context, "", "");
 							if (declarationInserted)
 								statementInserted = true;
 						}
@@ -140,7 +140,7 @@ internal static class Functions
 					string convertedArgument = arguments[i];
 					// The type string is the resolved name, generic part and array suffix joined,
 					// e.g. "List" + "<int>" + "[]".
-					ConvertRefOrOutArgument(ref convertedArgument, argument, type + subType + temp5, ref statement, commentsBuilder, lines, ref lineIndex, parameters[i].IsRef, parameters[i].IsOut, out bool inserted, ref followingStatementAdded, context);
+					ConvertRefOrOutArgument(ref convertedArgument, argument, type + subType + arraySuffix, ref statement, commentsBuilder, lines, ref lineIndex, parameters[i].IsRef, parameters[i].IsOut, out bool inserted, ref followingStatementAdded, context);
 					arguments[i] = convertedArgument;
 					if (inserted)
 						statementInserted = true;
@@ -154,9 +154,9 @@ internal static class Functions
 
 			if (enclosingExpectedArgTypeInfo != null) // change number literals for type arguments
 			{
-				string temp2 = arguments[i];
-				if (enclosingExpectedArgTypeInfo.ConvertNumericLiteral(ref temp2, enclosingMethodName, true, false))
-					arguments[i] = temp2;
+				string literal = arguments[i];
+				if (enclosingExpectedArgTypeInfo.ConvertNumericLiteral(ref literal, enclosingMethodName, true, false))
+					arguments[i] = literal;
 			}
 
 			result += arguments[i];
@@ -220,11 +220,11 @@ internal static class Functions
 
 			if (!dontInsert)
 			{
-				string temp = ModifierHelper.GetLastModifier(resultText);
+				string lastModifier = ModifierHelper.GetLastModifier(resultText);
 				// A declaration without modifiers, or whose last modifier is "private", is left
 				// without "final".
-				if (temp.Length > 0 && temp != "private")
-					resultText = StringHelper.ReplaceWord(resultText, temp, temp + ' ' + Keywords.Final, false, true);
+				if (lastModifier.Length > 0 && lastModifier != "private")
+					resultText = StringHelper.ReplaceWord(resultText, lastModifier, lastModifier + ' ' + Keywords.Final, false, true);
 			}
 		}
 	}
@@ -240,13 +240,13 @@ internal static class Functions
 		bool isImportStatic = StringHelper.NextTextIs(statement, 0, "using static ", true, true);
 		statement = StringHelper.ReplaceText(statement, "using ", "import ", false, true);
 
-		int temp = statement.IndexOf('=');
-		bool isAlias = temp > -1;
+		int offset = statement.IndexOf('=');
+		bool isAlias = offset > -1;
 
 		if (isAlias)
 		{
-			target = statement.Substring(temp + 1).Trim();
-			alias = statement.Substring(0, temp).Trim().Substring("import ".Length).Trim();
+			target = statement.Substring(offset + 1).Trim();
+			alias = statement.Substring(0, offset).Trim().Substring("import ".Length).Trim();
 			// Alias targets that end in "]" or start with "(" are left unconverted.
 			if (target.EndsWith(']') || target.StartsWith('('))
 			{
@@ -257,10 +257,10 @@ internal static class Functions
 		else
 		{
 			if (isImportStatic)
-				temp = "import static ".Length;
+				offset = "import static ".Length;
 			else
-				temp = "import ".Length;
-			target = statement.TrimStart().Substring(temp).TrimEnd();
+				offset = "import ".Length;
+			target = statement.TrimStart().Substring(offset).TrimEnd();
 			alias = "";
 		}
 
@@ -390,9 +390,9 @@ internal static class Functions
 		if (genericArgTypeConstraintsStart > -1 && constraintsText.IndexOf(':', genericArgTypeConstraintsStart) > -1)
 		{
 			string genericArgTypeConstraints;
-			int temp = StringHelper.IndexOfWord(constraintsText, "where", constraintsText.IndexOf(':', genericArgTypeConstraintsStart), true);
-			if (temp > -1)
-				genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1, temp - (constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1)).Trim();
+			int whereIndex = StringHelper.IndexOfWord(constraintsText, "where", constraintsText.IndexOf(':', genericArgTypeConstraintsStart), true);
+			if (whereIndex > -1)
+				genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1, whereIndex - (constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1)).Trim();
 			else
 				genericArgTypeConstraints = constraintsText.Substring(constraintsText.IndexOf(':', genericArgTypeConstraintsStart) + 1).Trim();
 			if (genericArgTypeConstraints.Length > 0)
@@ -807,13 +807,13 @@ internal static class Functions
 				// back after the call.
 				if (!isArrayOrStringBuilder)
 				{
-					string temp;
+					string writeBack;
 					// A ref or out parameter passed on the other way gets the value in its wrapper's field.
 					string target = isRefParameter ? argument + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName : isOutArgKnownToBeAssigned ? argument + '.' + HelperClasses.OutArgValueFieldName : argument;
 					if (isRef)
-						temp = target + " = " + refObjectClassName + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName + ';';
+						writeBack = target + " = " + refObjectClassName + '.' + DotNetToJavaHelperClasses.RefArgValueFieldName + ';';
 					else
-						temp = target + " = " + refObjectClassName + '.' + HelperClasses.OutArgValueFieldName + ';';
+						writeBack = target + " = " + refObjectClassName + '.' + HelperClasses.OutArgValueFieldName + ';';
 					// The body of a negated if runs when the call fails: the condition is taken into a
 					// boolean temporary before the if, so the value is written back whichever way it goes.
 					int ifIndex = usageTracker == UsageTracker.IfBlock ? StringHelper.IndexOfWord(statement, "if", 0, true) : -1;
@@ -823,11 +823,11 @@ internal static class Functions
 					{
 						string indentation = StringHelper.GetIndentation(statement.Substring(statement.LastIndexOf('\n', ifIndex) + 1));
 						string conditionName = refObjectClassName + "Condition";
-						statement = statement.Substring(0, ifIndex) + "boolean " + conditionName + " = " + statement.Substring(conditionStart + 1, conditionEnd - conditionStart - 1).Trim() + ";\r\n" + indentation + temp + "\r\n" + indentation + statement.Substring(ifIndex, conditionStart + 1 - ifIndex) + conditionName + statement.Substring(conditionEnd);
+						statement = statement.Substring(0, ifIndex) + "boolean " + conditionName + " = " + statement.Substring(conditionStart + 1, conditionEnd - conditionStart - 1).Trim() + ";\r\n" + indentation + writeBack + "\r\n" + indentation + statement.Substring(ifIndex, conditionStart + 1 - ifIndex) + conditionName + statement.Substring(conditionEnd);
 						followingStatementAdded = true;
 					}
 					else
-						ConversionHelper.InsertStatementAfter(ref statement, usageTracker, lines, lineIndex, temp, ref followingStatementAdded, true);
+						ConversionHelper.InsertStatementAfter(ref statement, usageTracker, lines, lineIndex, writeBack, ref followingStatementAdded, true);
 				}
 
 				argument = exprResult;
@@ -1003,11 +1003,11 @@ internal static class Functions
 					ConversionHelper.InsertStatementAfter(ref full, usageTracker, tempStrings, tempStringTotalCharCounter, newValue, ref throwAwayNewSemicolonValue, true);
 					if (throwAwayNewSemicolonValue)
 					{
-						int temp = namePlaceStart;
+						int previousStart = namePlaceStart;
 						namePlaceStart = StringHelper.IndexOfIdentifier(full, memberName, 0, true);
 						if (namePlaceStart == -1)
 							return;
-						index1 = index1 + (namePlaceStart - temp);
+						index1 = index1 + (namePlaceStart - previousStart);
 
 						lineContentsStart = namePlaceStart + memberName.Length;
 					}
