@@ -242,7 +242,7 @@ namespace CSharpToJavaLogic
         {
             var isString = type.NetTypeEnum == TypeOf.SystemString;
             var indexProps = TypeReflection.TypesWithIndexPropsMethods(typeObject);
-            foreach (var propBase in typeObject.GetProperties(TypeReflection.BidnIgnoreSpecialName))
+            foreach (var propBase in typeObject.GetProperties(TypeReflection.AllMembers))
             {
                 // Properties named as index properties that really take index parameters are
                 // skipped. Parameterless ones carry on as ordinary properties.
@@ -312,7 +312,7 @@ namespace CSharpToJavaLogic
         {
             List<RecipesIndex> methods = null;
             var isConvert = type.NetTypeEnum == TypeOf.SystemConvert;
-            foreach (var method in typeObject.GetMethods(TypeReflection.BidnIgnoreSpecialName))
+            foreach (var method in typeObject.GetMethods(TypeReflection.AllMembers))
             {
                 // Only public, protected and protected internal methods are considered.
                 if (!method.IsPublic && !method.IsFamily && !method.IsFamilyOrAssembly) continue;
@@ -414,7 +414,7 @@ namespace CSharpToJavaLogic
         private void RegisterFieldsInfo(Type typeObject, string qualifiedName, string simpleName, int genArgsLength, TypeInfo type)
         {
                 var isString = type.NetTypeEnum == TypeOf.SystemString;
-                foreach (var field in typeObject.GetFields(TypeReflection.BidnIgnoreSpecialName))
+                foreach (var field in typeObject.GetFields(TypeReflection.AllMembers))
                     if (field.IsPublic || field.IsFamily || field.IsFamilyOrAssembly)
                     {
                         // Special-name fields are skipped.

@@ -753,7 +753,7 @@ namespace CSharpToJavaLogic
         /// The members read from a type: public and non-public, instance and static, inherited
         /// ones included (the reader itself keeps the public and protected ones).
         /// </summary>
-        public const BindingFlags BidnIgnoreSpecialName = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        public const BindingFlags AllMembers = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
         /// <summary>"List`1" gives "List".</summary>
         public static string WithoutArity(string name)
@@ -990,7 +990,7 @@ namespace CSharpToJavaLogic
         {
             string defaultMember = DefaultMemberName(type);
             HashSet<string> names = new HashSet<string>(StringComparer.Ordinal);
-            foreach (PropertyInfo property in type.GetProperties(BidnIgnoreSpecialName))
+            foreach (PropertyInfo property in type.GetProperties(AllMembers))
             {
                 if (property.Name != defaultMember && property.GetIndexParameters().Length > 0)
                 {
