@@ -101,7 +101,7 @@ internal static partial class Copyright_LorriVik_g1136
 						// preceding token, for example "a&&! b" becoming "a&& ! b".
 						if (startIndex > 2 && code[startIndex - 3] != ' ')
 						{
-							code = code.Insert(startIndex - 2, " ");
+							code = code.Insert(startIndex - "! ".Length, " ");
 							startIndex ++;
 							endIndex ++;
 						}

@@ -472,8 +472,7 @@ internal static class JavaStreamConversion {
 							if (string_argument2.Contains("Encoding.")) {
 								string string_encoding = Copyright_LorriVik_g1136.Copyright_LorriVik_g1241(string_argument2);
 								if (string_encoding.Length > 0) {
-									string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
-									code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
+									code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim() + ", " + string_encoding);
 									if (list_arguments.Count > 2) {
 										ConversionIssueCollector.RecordIssue(ConversionIssue.StreamReaderConstructorNotIdentical);
 									}
@@ -486,8 +485,7 @@ internal static class JavaStreamConversion {
 						}
 						// The class name is replaced last, after the argument rewrite, which does
 						// not shift int_matchPosition.
-						int int_startPosition = OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
-						code = OrdinalText.ReplaceRange(code, int_startPosition, string_class.Length, "java.io.InputStreamReader");
+						code = OrdinalText.ReplaceRange(code, OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition), string_class.Length, "java.io.InputStreamReader");
 					}
 				}
 			}
@@ -522,8 +520,7 @@ internal static class JavaStreamConversion {
 								}
 							}
 							if (string_encoding.Length > 0) {
-								string string_constructorArguments = list_arguments[0].Trim() + ", " + string_encoding;
-								code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, string_constructorArguments);
+								code = OrdinalText.ReplaceRange(code, int_parenPosition + 1, int_closingParenPosition - int_parenPosition - 1, list_arguments[0].Trim() + ", " + string_encoding);
 								if (list_arguments.Count > 2) {
 									ConversionIssueCollector.RecordIssue(ConversionIssue.StreamWriterConstructorNotIdentical);
 								}
@@ -533,8 +530,7 @@ internal static class JavaStreamConversion {
 								ConversionIssueCollector.RecordIssue(ConversionIssue.StreamWriterConstructorNotIdentical);
 							}
 						}
-						int int_startPosition = OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition);
-						code = OrdinalText.ReplaceRange(code, int_startPosition, string_class.Length, "java.io.OutputStreamWriter");
+						code = OrdinalText.ReplaceRange(code, OrdinalText.Copyright_LorriVik_g741(code, string_class, int_matchPosition), string_class.Length, "java.io.OutputStreamWriter");
 					}
 				}
 			}

@@ -746,7 +746,7 @@ internal static class SourcePreprocessor
 		{
 			if (word == "event")
 				return true;
-			if (word == "this" && index + 4 < header.Length && header.Substring(index + 4).TrimStart().StartsWith('['))
+			if (word == "this" && index + word.Length < header.Length && header.Substring(index + word.Length).TrimStart().StartsWith('['))
 				return true;
 		}
 		if (CodeText.TopLevelIndexOf(header, "(") > -1 || header.IndexOf('(') > -1)

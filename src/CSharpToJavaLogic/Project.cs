@@ -693,7 +693,7 @@ internal sealed class Project
 		switch (keyword)
 		{
 			case "if": return BlockKind.IfBlock;
-			case "else": return StartsWithWord(masked.Trim().Substring(4).TrimStart(), "if") ? BlockKind.ElseIfBlock : BlockKind.ElseBlock;
+			case "else": return StartsWithWord(masked.Trim().Substring(keyword.Length).TrimStart(), "if") ? BlockKind.ElseIfBlock : BlockKind.ElseBlock;
 			case "for": return BlockKind.ForBlock;
 			case "foreach": return BlockKind.ForEachBlock;
 			case "while": return BlockKind.WhileBlock;
@@ -1742,7 +1742,7 @@ internal static class LineClassifier
 	{
 		foreach ((string word, int index) in words)
 		{
-			if (word == "this" && masked.Substring(index + 4).TrimStart().StartsWith('['))
+			if (word == "this" && masked.Substring(index + word.Length).TrimStart().StartsWith('['))
 			{
 				return true;
 			}

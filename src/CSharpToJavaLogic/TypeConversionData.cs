@@ -127,8 +127,7 @@ internal sealed class TypeConversionData(string name, string fullName, ElementKi
 
 		if (se == OperatorKind.OpExplicitCast)
 		{
-			var f = TypeMapper.Map(TypeParser.GetCastTypeName(target)); // Targets the explicit Type Conversion Operator.
-			operators.Add(new(f));
+			operators.Add(new(TypeMapper.Map(TypeParser.GetCastTypeName(target)))); // Targets the explicit Type Conversion Operator.
 			return;
 		}
 
