@@ -193,8 +193,19 @@ public class LibraryRewriteTests
     }
 
     [Fact]
-    public void IndexOfWithACountAndAnOrdinalComparisonGivesTheEndIndex()
+    public void IndexOfWithACountAndAComparisonGivesTheEndIndex()
     {
-        Assert.Contains("int i = s.indexOf(\"a\", 2, 2 + 3);", Java("int i = s.IndexOf(\"a\", 2, 3, StringComparison.Ordinal);"));
+        string java = Java("int i = s.IndexOf(\"a\", 2, 3, StringComparison.Ordinal);", "int j = s.IndexOf(\"a\", 2, 3, StringComparison.OrdinalIgnoreCase);");
+
+        Assert.Contains("int i = s.indexOf(\"a\", 2, 2 + 3);", java);
+        Assert.Contains("int j = s.toUpperCase().indexOf(\"a\".toUpperCase(), 2, 2 + 3);", java);
+    }
+
+    [Fact]
+    public void AnEqualsCallOnAVariableWhoseNameEndsInStringKeepsTheVariable()
+    {
+        string java = Java("string nameString = s;", "bool e = nameString.Equals(s, StringComparison.Ordinal);");
+
+        Assert.Contains("boolean e = nameString.", java);
     }
 }
