@@ -83,4 +83,12 @@ public class EnumStringAndGenericRuleTests : SingleFileTest
         Assert.Contains("setColor(c);", java);
         Assert.Contains("return getColor() == c;", java);
     }
+
+    [Fact]
+    public void AStaticMethodOfAGenericClassDeclaresTheClassTypeParameterOnce()
+    {
+        string java = Convert("public class Box<T>\n{\n    public static T Pick(T a, T b)\n    {\n        return a;\n    }\n}\n");
+
+        Assert.Contains("public static <T> T Pick(T a, T b)", java);
+    }
 }
