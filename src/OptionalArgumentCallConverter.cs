@@ -66,6 +66,7 @@ internal sealed class OptionalArgumentCallConverter
         bool firstChange = false;
         bool secondChange = false;
         bool failed = false;
+        string codeBefore = code;
         convertedArguments = FunctionsForwarder.Copyright_LorriVik_g2666(ref code, Method, Parameters, argumentText, output, messages, ref counter, arguments, prefix, out firstChange, out secondChange, out failed, context);
         // An empty conversion result is a failure, so code stays unchanged for a non-empty
         // argument list.
@@ -74,11 +75,11 @@ internal sealed class OptionalArgumentCallConverter
         if (failed)
           return false;
         // When the conversion reported a change, the call is located again from its previous
-        // position and its parentheses recomputed, since the earlier openParen and endPosition may
-        // no longer point at this call.
+        // position, moved past a statement put before the old code, and its parentheses
+        // recomputed, since the earlier openParen and endPosition may no longer point at this call.
         if (firstChange | secondChange)
         {
-          position = CodeTextSearch.IndexOfCode(code, callName, position, true);
+          position = CodeTextSearch.IndexOfCode(code, callName, position + System.Math.Max(code.IndexOf(codeBefore, System.StringComparison.Ordinal), 0), true);
           if (position == -1)
             return false;
           openParen = ExpressionNavigator.FindArgumentListStart(code, position, callName, out prefix);

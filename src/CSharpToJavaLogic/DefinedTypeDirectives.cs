@@ -365,6 +365,7 @@ internal sealed class DefinedTypeDirectives
 			if (oldArguments.Length > 0)
 			{
 				int oldArgumentsLength = oldArguments.Length;
+				string codeBefore = code;
 				string newArguments = ArgumentConverter.ConvertArguments(ref code, Info, Parameters, oldArguments, output, lines, ref position, lcb_definitionNameSplit, rcb_definitionNameSplit, out var argumentsChanged, out var friendNameHasChanged, out var outOfOrderNamedArguments, context);
 				// An empty result counts as failure because argument text that was not empty can
 				// never legitimately convert to nothing.
@@ -375,10 +376,11 @@ internal sealed class DefinedTypeDirectives
 					return false;
 
 				// When argument conversion changed the code, the old offsets are stale, so the
-				// name and the closing parenthesis are found again from the start of the code.
+				// name and the closing parenthesis are found again from the call's previous position,
+				// moved past a statement put before the old code.
 				if (argumentsChanged || friendNameHasChanged)
 				{
-					nameIndex = TextSearch.IndexOfIdentifier(code, name, 0, true); // Fix nameIndex to reference the friend's name.
+					nameIndex = TextSearch.IndexOfIdentifier(code, name, nameIndex + System.Math.Max(code.IndexOf(codeBefore, System.StringComparison.Ordinal), 0), true); // Fix nameIndex to reference the friend's name.
 					if (nameIndex == -1)
 						return false;
 

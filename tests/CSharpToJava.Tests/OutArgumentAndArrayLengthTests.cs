@@ -40,4 +40,12 @@ public class OutArgumentAndArrayLengthTests : SingleFileTest
 
         Assert.Contains("        return names[0][1].length() + cube[0][1].length;\r\n", java);
     }
+
+    [Fact]
+    public void TwoCallsOfOneMethodWithOutArgumentsInAStatementAreEachConverted()
+    {
+        string java = Convert("class C\n{\n    static bool Get(string s, out int v) { v = 1; return true; }\n    void Run(string a, string b)\n    {\n        bool ok = Get(a, out int x) && Get(b, out int y);\n    }\n}\n");
+
+        Assert.Contains("        boolean ok = Get(a, tempOut_x) && Get(b, tempOut_y);\r\n        x = tempOut_x.outArgValue;\r\n        y = tempOut_y.outArgValue;\r\n", java);
+    }
 }
