@@ -821,7 +821,7 @@ internal static partial class Copyright_LorriVik_g1136
 		if (isObjectMember)
 			{
 			if (methodName == "CompareTo")
-				javaCode = OrdinalText.ReplaceRange(javaCode, operandEnd, ".CompareTo".Length, ".compareTo");
+				javaCode = OrdinalText.ReplaceRange(javaCode, methodNameStart - 1, ".CompareTo".Length, ".compareTo");
 
 			int insert;
 			if (operandText.StartsWith('(') && BracketMatcher.IndexOfMatchingClose(operandText, 0) == operandText.Length - 1)

@@ -566,7 +566,7 @@ internal static partial class Copyright_LorriVik_g1136
                 // Only the single-argument overload is renamed; the (string, index) form is left
                 // unchanged.
                 if (parameterList.Count == 1)
-                    text = ReplaceAt (text, start, "char.GetUnicodeCategory".Length, "char.getType");
+                    text = ReplaceAt (text, start, "char.GetUnicodeCategory".Length, "Character.getType");
             }
         }
 

@@ -408,8 +408,12 @@ internal static partial class Copyright_LorriVik_g1136
 			}
 			else if (CodeTextSearch.MatchesAt(line, end, ".Ticks", false, true))
 			{
-				// Ticks is rewritten as getTime() whichever date option is chosen.
-				line = OrdinalText.ReplaceRange(line, end, ".Ticks".Length, ".getTime()");
+				// Ticks counts 100-nanosecond intervals since the start of the year 1, not
+				// milliseconds since 1970.
+				if (Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime)
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Ticks".Length) - start, "java.time.Duration.between(java.time.LocalDateTime.of(1, 1, 1, 0, 0), " + Copyright_LorriVik_p1 + ").dividedBy(100).toNanos()");
+				else if (Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate)
+					line = OrdinalText.ReplaceRange(line, start, 1 + (end + "Ticks".Length) - start, "((" + Copyright_LorriVik_p1 + ".getTime() + java.util.TimeZone.getDefault().getOffset(" + Copyright_LorriVik_p1 + ".getTime())) * 10000L + 621355968000000000L)");
 			}
 		}
 	}

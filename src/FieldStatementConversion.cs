@@ -21,7 +21,7 @@ internal static class FieldStatementConversion
         fieldType = FieldType.None;
         statement = statement.Trim();
         int indexSpace;
-        // Fields strip every leading access, static, final and volatile word; locals strip only
+        // Fields strip every leading access, static, final, volatile and transient word; locals strip only
         // final, which the const rewrite may have produced. Stripping stops at the first word that
         // is not a modifier, which must be the type.
         if (removeModifier)
@@ -38,7 +38,7 @@ internal static class FieldStatementConversion
                 // stripping.
                 if (word.IndexOf('<') == -1)
                 {
-                    if (word == PreferredModifierOrder.PublicKeyword || word == PreferredModifierOrder.PrivateKeyword || word == PreferredModifierOrder.ProtectedKeyword || word == PreferredModifierOrder.InternalKeyword || word == PreferredModifierOrder.FinalKeyword || word == PreferredModifierOrder.StaticKeyword || word == "volatile")
+                    if (word == PreferredModifierOrder.PublicKeyword || word == PreferredModifierOrder.PrivateKeyword || word == PreferredModifierOrder.ProtectedKeyword || word == PreferredModifierOrder.InternalKeyword || word == PreferredModifierOrder.FinalKeyword || word == PreferredModifierOrder.StaticKeyword || word == "volatile" || word == "transient")
                     {
                         isModifier = true;
                     }

@@ -643,9 +643,9 @@ internal static class JavaConversionHelper
          if (targetType == BuiltInType.Byte || targetType == BuiltInType.SByte)
          {
             // Inserting just after the opening parenthesis places the cast inside it, e.g. "(a +
-            // b)" becomes "((sbyte)(a + b))", so end grows by 7.
-            line = line.Insert(openParenthesisIndex + 1, "(sbyte)");
-            end = end + "(sbyte)".Length;
+            // b)" becomes "((byte)(a + b))", so end grows by 6.
+            line = line.Insert(openParenthesisIndex + 1, "(byte)");
+            end = end + "(byte)".Length;
          }
          else if (targetType == BuiltInType.UnsignedShort || targetType == BuiltInType.Short)
          {

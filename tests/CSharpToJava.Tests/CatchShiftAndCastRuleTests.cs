@@ -82,6 +82,12 @@ public class CatchShiftAndCastRuleTests : SingleFileTest
     }
 
     [Fact]
+    public void CompareToOnAParenthesizedSumRenamesTheCallAndWrapsTheSum()
+    {
+        Assert.Contains("int c = (new Long(l + 1)).compareTo(l);", Java("int c = (l + 1).CompareTo(l);"));
+    }
+
+    [Fact]
     public void EnumGetNamesUsesAHelperThatCompiles()
     {
         string java = Java("string[] names = Enum.GetNames(typeof(DayOfWeek));");

@@ -17,6 +17,14 @@ public class DeclarationCaseTests : SingleFileTest
     }
 
     [Fact]
+    public void ANonSerializedFieldIsTransientAndKeepsItsTypeConversionAndDefault()
+    {
+        string java = Convert("using System;\nnamespace Shop\n{\n    public enum Color { Red, Green }\n    [Serializable]\n    public class Box\n    {\n        [NonSerialized]\n        private Color c;\n        [NonSerialized]\n        private Func<int> f;\n    }\n}\n");
+
+        Assert.Contains("        private transient Color c = Color.values()[0];\r\n        private transient helperclasses.Func0Param<Integer> f = null;\r\n", java);
+    }
+
+    [Fact]
     public void AnExtensionMethodCallIsACallOfTheStaticMethodOnItsClass()
     {
         string java = Convert("namespace Shop\n{\n    public static class TextTools\n    {\n        public static string Twice(this string s) { return s + s; }\n        public static string Repeat(this string s, int n) { return s; }\n    }\n    public class User\n    {\n        public string Twice() { return \"\"; }\n        public string Run(string name, User other)\n        {\n            return name.Twice() + name.Repeat(3) + other.Twice();\n        }\n    }\n}\n");

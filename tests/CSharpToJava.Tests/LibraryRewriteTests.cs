@@ -64,6 +64,24 @@ public class LibraryRewriteTests
     }
 
     [Fact]
+    public void TicksCountsHundredNanosecondIntervalsSinceTheYearOneUnderEitherDateOption()
+    {
+        Assert.Contains("long t = Duration.between(LocalDateTime.of(1, 1, 1, 0, 0), d).dividedBy(100).toNanos();", Java("DateTime d = DateTime.Now;", "long t = d.Ticks;"));
+
+        Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime = false;
+        Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate = true;
+        try
+        {
+            Assert.Contains("long t = ((d.getTime() + TimeZone.getDefault().getOffset(d.getTime())) * 10000L + 621355968000000000L);", Java("DateTime d = DateTime.Now;", "long t = d.Ticks;"));
+        }
+        finally
+        {
+            Options.CSharpToJavaOptions.ConvertDateTimeToLocalDateTime = true;
+            Options.CSharpToJavaOptions.ConvertDateTimeToJavaUtilDate = false;
+        }
+    }
+
+    [Fact]
     public void NewGuidGivesRandomUuid()
     {
         Assert.Contains("UUID g = UUID.randomUUID();", Java("Guid g = Guid.NewGuid();"));
