@@ -21,9 +21,9 @@ internal static class FieldStatementConversion
         fieldType = FieldType.None;
         statement = statement.Trim();
         int indexSpace;
-        // Fields strip every leading access, static, final, volatile and transient word; locals strip only
-        // final, which the const rewrite may have produced. Stripping stops at the first word that
-        // is not a modifier, which must be the type.
+        // Fields strip every leading access, static, final, volatile and transient word; locals
+        // strip only final, which the const rewrite may have produced. Stripping stops at the
+        // first word that is not a modifier, which must be the type.
         if (removeModifier)
         {
             while ((indexSpace = StringHelperClass.IndexOfOutsideLiterals(statement, ' ', 0)) > -1)
